@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Valrarel
+{
+    public class DontDestroyComponent : MonoBehaviour
+    {
+        private void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Valrarel.Handle
+{
+	public class ScriptHandleAsset : ScriptableObject 
+	{
+	}
+}

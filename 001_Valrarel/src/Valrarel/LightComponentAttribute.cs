@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+namespace Valrarel
+{
+	public class LightComponentAttribute : Attribute
+	{
+		public LightComponentAttribute()
+		{
+
+		}
+	}
+}

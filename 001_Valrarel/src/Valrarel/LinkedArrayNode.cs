@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+namespace Valrarel
+{
+	namespace Collection
+	{
+        [Serializable]
+		public class LinkedArrayNode<T>
+		{
+            public LinkedArrayNode(T value)
+            {
+                value_ = value;
+            }
+
+			public T pValue { get { return value_; } }
+			public LinkedArrayNode<T> pNext { get; set; }
+
+            [SerializeField]
+            private T value_;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+namespace Valrarel
+{
+    namespace Data
+    {
+        [Serializable]
+        public class StringDataMemento : DataMementoBase
+        {
+            public StringDataMemento()
+            {
+
+            }
+
+            public string pValue { get; private set; }
+
+            protected override bool TryGetValue(ref object target, bool callback)
+            {
+                target = this.pValue;
+
+                return true;
+            }
+
+            protected override void SetValue(object value, bool clone_values_if_possible, bool callback)
+            {
+                this.pValue = (string)value;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ZenraRen
+{
+    public class EmptyState : State
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+using ZenraRen;
+
+public class AttackerCompanionHFSM : HFSMComponent {
+	protected override void Initialization() {
+	}
+}

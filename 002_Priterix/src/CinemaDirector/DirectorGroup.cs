@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace CinemaDirector
+{
+	/// <summary>
+	/// A group of global tracks.
+	/// </summary>
+	[TrackGroup("Director Group", TimelineTrackGenre.GlobalTrack)]
+	public sealed class DirectorGroup : TrackGroup
+	{
+	}
+}

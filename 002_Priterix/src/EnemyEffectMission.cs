@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Priterix/Mission/EnemyEffectMission")]
+public class EnemyEffectMission : Mission
+{
+    public MissionEnemyTypes effectedEnemy;
+    public MissionEnemyEffects effect;
+}

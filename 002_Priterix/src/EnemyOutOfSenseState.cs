@@ -1,0 +1,37 @@
+/*
+ * Before its first update, resets the enemy's targeting to automatic retargeting among targets
+ * that are seekable now. They are ordered by SeekManagerComponent's AgroedMostNearTargetComparison
+ * for this enemy, and none are excluded.
+ */
+using UnityEngine;
+using Valrarel;
+using ZenraRen;
+using Priterix;
+using Priterix.Enemy;
+using Priterix.AI;
+
+public class EnemyOutOfSenseState : State
+{
+	private EnemyBase  enemy_;
+	
+	private float  target_sense_distance_;
+	
+	
+	public override void  InitializeState()
+	{
+		base.InitializeState();
+		
+		enemy_ = pGameObjectTransform.GetComponent<EnemyBase>();
+	}
+	
+	
+	protected override void  BeforeFirstUpdate(int event_code, System.Object sender, params System.Object[] event_parameters)
+	{
+		enemy_.pEnemySenseComponent.SetTargettingMethod(
+			EnemySenseComponent.RetargettingMode.Auto,
+			delegate(ISeekable target) { return target.GetIsSeekableNow(); },
+			SeekManagerComponent.sSingleton.AgroedMostNearTargetComparison(enemy_),
+			null // no exclude
+			);
+	}
+}

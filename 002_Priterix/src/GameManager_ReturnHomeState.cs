@@ -1,0 +1,36 @@
+using Priterix.GameManager;
+using Priterix.ConstValues;
+using Priterix.King;
+
+public class GameManager_ReturnHomeState : ZenraRen.State
+{
+	public GameManager_ReturnHomeState()
+	{
+	}
+
+	protected override void Enter(int event_code, object sender, params object[] event_parameters)
+	{
+		if(GameManagerComponent.sSingleton.pMode == GameManagerRunModeEnum.Game)
+		{			
+			GameManager_EventsEnum gm_event = (GameManager_EventsEnum)event_code;
+			switch(gm_event)
+			{
+				case GameManager_EventsEnum.PLAYER_DIED:
+				{
+					GameFlowInterface.Push_SessionEndRequested(GameRunFinishReasonEnum.Lose,
+						SessionEndMessages.GetPlayerDiedMessage(), false);
+				}break;
+				
+				case GameManager_EventsEnum.EXIT_TO_HOME_REQUESTED:
+				{
+					GameFlowInterface.Push_SessionEndRequested(GameRunFinishReasonEnum.Lose,
+						SessionEndMessages.GetReturningHomeMessage(), false);
+				}break;
+			}
+		}
+		else
+		{
+			GameFlowInterface.Push_EditorMode();
+		}
+	}
+}

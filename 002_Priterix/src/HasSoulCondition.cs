@@ -1,0 +1,19 @@
+using UnityEngine;
+using Priterix.Player;
+using ZenraRen;
+using Priterix.Inventory;
+using Priterix.Loot;
+
+
+public class HasSoulCondition : ICondition {
+    private PlayerBase m_player;
+
+    public void Initialize(Transform game_object_transform, State source_state, State target_state) {
+        m_player = game_object_transform.GetComponent<PlayerBase>();
+    }
+
+    public bool CheckCondition(int event_code, object sender, params object[] event_parameters) {
+        return InventoryComponent.sSingleton.GetItemCount(LootStaticDataContainer.sSingleton.GetSoulInventoryAsset()) > 0;
+
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using Priterix;
+using Priterix.Config;
+using Priterix.Feedback.FieldOfView;
+using Priterix.Effect;
+using Priterix.Rune;
+using Priterix.Player;
+using Priterix.FX;
+using Priterix.VFX;
+using Priterix.Sound;
+using Priterix.EventMgmt;
+using Priterix.HFSM;
+using ZenraRen;
+using Priterix.GameplayConnection;
+using Priterix.Scene;
+using Valrarel.Handle;
+using Priterix.UI;
+using Priterix.Animation;
+using Priterix.Sound.Attach;
+using Priterix.Heat;
+using Priterix.AI;
+
+public class LucyRageStartState : ZenraRen.State
+{
+  Lucy lucy;
+
+  public override void InitializeState()
+  {
+    base.InitializeState();
+
+    lucy = pGameObjectTransform.GetComponent<Lucy>();
+  }
+
+  protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)
+  {
+    lucy.pAnimation.Play("FocusStart", FaceDirectionMode.None);
+    lucy.mFaceFourDirectionComponent.Lock();
+  }
+
+  protected override void Exit(int event_code, object sender, params object[] event_parameters)
+  {
+    base.Exit(event_code, sender, event_parameters);
+
+    lucy.mFaceFourDirectionComponent.Unlock();
+  }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenuAttribute(menuName = "Priterix/Mission/MapRevealMission")]
+public class MapRevealMission : Mission
+{
+}

@@ -1,0 +1,20 @@
+/*
+ * Wind-up before the stun-range shot. It plays its start animation with hits disabled and the
+ * facing fixed.
+ */
+using Priterix.Enemy;
+
+class NoharStunRangeStartState : EnemyAttackStartState
+{
+    protected override bool pDisableHit
+    {
+        get { return true; }
+    }
+
+    protected override bool pSetFaceDirectionInUpdate
+    {
+        get { return false; }
+    }
+
+    protected override int pAnimation { get { return EnemyAnimationStates.Nohar.sStunRangeStart; } }
+}

@@ -1,0 +1,19 @@
+using ZenraRen;
+using Priterix.Player;
+
+public class PlayerIsSheathedCondition : ICondition {
+	private PlayerBase player_;
+	
+	public void Initialize (UnityEngine.Transform game_object_transform, State source_state, State target_state)
+	{
+		player_ = game_object_transform.GetComponent<PlayerBase>();
+	}
+	
+	public bool CheckCondition (int event_code, object sender, params object[] event_parameters)
+	{
+		if(player_.pSprintEnabled) {
+			return true;
+		}
+		return false;
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using ZenraRen;
+
+public class PlayerSwordStuffEffectsState : State {
+	protected override void Enter(int event_code, object sender, params object[] event_parameters) {
+	}
+
+	protected override void Exit(int event_code, object sender, params object[] event_parameters) {
+	}
+
+	protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters) {
+	}
+
+	protected override void Update() {
+	}
+
+	protected override void LateUpdate() {
+	}
+
+	public override void CheckNotification(object sender, params object[] notification_parameters) {
+	}
+}

@@ -1,0 +1,5 @@
+using Valrarel;
+using Valrarel.Data;
+
+namespace Priterix.Ability {
+}

@@ -1,0 +1,14 @@
+using Valrarel.Handle;
+using UnityEngine;
+
+namespace Priterix.CameraManager
+{
+	public class WeatherAsset : PrefabHandle
+	{
+		#region Constructors
+		#endregion
+
+		#region Methods
+		#endregion
+	}
+}

@@ -1,0 +1,28 @@
+using ZenraRen;
+using UnityEngine;
+
+namespace Priterix
+{
+    namespace DivineRelic
+    {
+        public class CombatPetAttackTimeCondition : ZenraRen.ICondition
+        {
+            CombatPet pet_;
+
+            public void Initialize(UnityEngine.Transform game_object_transform, ZenraRen.State source_state, ZenraRen.State target_state)
+            {
+                pet_ = game_object_transform.GetComponent<CombatPet>();
+            }
+
+            public bool CheckCondition(int event_code, object sender, params object[] event_parameters)
+            {
+                if(Time.GetTimeData(TimeType.GameTime).pTime > pet_.pLastAttackTime + pet_.pTimeBetweenAttacks)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Valrarel.Handle;
+
+namespace Priterix.Director
+{
+	public class DirectorHandleStack : ControlHandleStack<DirectorHandle>
+	{
+	}
+}

@@ -1,0 +1,4 @@
+using Priterix.Stat;
+
+namespace Priterix.DivineRelic {
+}

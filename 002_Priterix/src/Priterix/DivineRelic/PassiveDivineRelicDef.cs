@@ -1,0 +1,14 @@
+using UnityEngine;
+using Priterix.Effect;
+using Priterix.Damage;
+using Priterix.LevelGeneration;
+using Priterix.VFX;
+using Priterix.Enemy;
+using Priterix.Stat;
+using Priterix.Player;
+using Priterix.Loot;
+using Priterix.Inventory;
+using Priterix.InputHandling;
+
+namespace Priterix.DivineRelic {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Priterix.Effect
+{
+	public abstract class EffectAssetBase : ScriptableObject
+	{
+        public abstract EffectEnum GetEffectType ();
+	}
+}

@@ -1,0 +1,3 @@
+namespace Priterix.Enemy {
+	public delegate void EnemyDeadDelegate(EnemyBase enemy);
+}

@@ -1,0 +1,41 @@
+using System;
+
+using UnityEngine;
+
+using Priterix.Stat;
+
+namespace Priterix.Enemy
+{
+    [Serializable]
+    public class EnemyCriticalStat : Valrarel.Data.StatAssetBase, Valrarel.Data.IEntityStat
+	{
+        [SerializeField] private int row = 0;
+
+        public override float CalculateValue()
+        {
+            return StatStaticDataContainer.sSingleton.pEnemiesStatCSV.GetItemByAddress(
+                'G', row);
+        }
+        public string GetName()
+        {
+            return "Critical";
+        }
+        public int GetRow()
+        {
+            return row;
+        }
+
+        public override void InitializeInvalidateCallbacks()
+        {
+        }
+
+        public override void RemoveInvalidateCallbacks()
+        {
+        }
+
+        public void SetRow(int row)
+        {
+            this.row = row;
+        }
+    }
+}

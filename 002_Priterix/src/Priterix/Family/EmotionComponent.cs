@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Priterix.Family
+{
+	public class EmotionComponent : MonoBehaviour
+	{
+
+	}
+}

@@ -1,0 +1,6 @@
+namespace Priterix.GameManager {
+	public enum GameModeEnum {
+		GameMode = 0,
+		EditorMode = 1
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Priterix;
+using Priterix.GameManager;
+
+namespace Priterix.Home {
+}

@@ -1,0 +1,10 @@
+namespace Priterix.King {
+	public enum StatMeasureScopeEnum {
+		Run,
+		Level,
+	}
+	public enum GameRunFinishReasonEnum {
+		Lose,
+		Win,
+	}
+}

@@ -1,0 +1,8 @@
+namespace Priterix.LevelGeneration.Environment {
+	public enum TileTypeEnum {
+		Ground,
+		Wall,
+		Roof,
+		Nothing,
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using Priterix.LevelGeneration.Copenhagen;
+using Priterix.Stat;
+using Valrarel;
+using Priterix.Loot;
+using Priterix.Step;
+using Priterix.RichText;
+using Priterix.VisualEffect;
+using Priterix.LevelGeneration.Exploration;
+
+namespace Priterix.LevelGeneration {
+	public interface IDependency {
+		List<Type> GetRequiredTypes();
+		List<Type> GetDependentTypes();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Priterix.VFX;
+
+
+namespace Priterix.LevelGeneration {
+}

@@ -1,0 +1,7 @@
+using Priterix.Player.AI;
+using Priterix.Player;
+using Priterix.LevelGeneration.MapGimmick;
+using Priterix.Scene;
+
+namespace Priterix.LevelGeneration.Link {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Priterix.Effect;
+
+namespace Priterix.LevelGeneration {
+	public enum MatrixPassDataLoadTimeEnum {
+		Immediate,
+		FirstUpdate
+	}
+}

@@ -1,0 +1,5 @@
+using Priterix.LevelGeneration.Environment;
+
+namespace Priterix.LevelGeneration.Parameters {
+	public delegate void MatrixStructureCreatedDelegate( MatrixStructure structure );
+}

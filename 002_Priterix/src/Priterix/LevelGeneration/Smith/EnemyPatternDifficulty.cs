@@ -1,0 +1,7 @@
+namespace Priterix.LevelGeneration.Smith {
+	public enum EnemyPatternDifficulty {
+		Easy,
+		Normal,
+		Hard
+	}
+}

@@ -1,0 +1,9 @@
+using Valrarel.Data;
+using UnityEngine;
+
+namespace Priterix.LevelGeneration
+{
+    public class TileContainerTagAsset : IdentifiableAsset
+    {
+    }
+}

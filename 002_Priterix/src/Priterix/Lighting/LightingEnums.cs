@@ -1,0 +1,12 @@
+namespace Priterix.Lighting {
+	public enum ValrarelLightAttenuationModeEnum {
+		Ambient,
+		QuadraticRange,
+		LinearRange,
+		Custom,
+	}
+	public enum ValrarelLightPriorityModeEnum {
+		NotImportant,
+		Important,
+	}
+}

@@ -1,0 +1,12 @@
+using MiniJSON;
+using Valrarel.Quit;
+using Priterix.GameManager;
+
+namespace Priterix.Narrative {
+	public enum RecordBasedMentalPackageEnum {
+		JohnBeingDepp,
+		JoeyLucyPlaying,
+		KevinBeingDepp,
+		NoharSeen
+	}
+}

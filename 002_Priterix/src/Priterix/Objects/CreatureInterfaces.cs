@@ -1,0 +1,6 @@
+using Priterix.Controller;
+using Valrarel.Unity;
+using Priterix.Audio;
+
+namespace Priterix.Objects {
+}

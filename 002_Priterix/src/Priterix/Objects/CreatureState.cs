@@ -1,0 +1,7 @@
+namespace Priterix.Objects {
+	public enum CreatureState {
+		Stand,
+		Move,
+		Dead,
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using Priterix.VisualEffect;
+using Valrarel;
+using Priterix.Effect;
+using Priterix.Stat;
+using Priterix.LevelGeneration;
+using Priterix.Player;
+using Priterix.GameManager;
+using Priterix.Loot;
+
+namespace Priterix.Objects {
+}

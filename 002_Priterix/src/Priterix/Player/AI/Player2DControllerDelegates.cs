@@ -1,0 +1,6 @@
+using Priterix.Enemy;
+using Priterix.Loot;
+
+namespace Priterix.Player.AI {
+	public delegate void AIJobDoneDelegate();
+}

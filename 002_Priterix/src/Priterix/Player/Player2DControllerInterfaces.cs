@@ -1,0 +1,7 @@
+using UnityEngine;
+using Priterix.InputHandling;
+using Priterix.Controller;
+using Valrarel;
+
+namespace Priterix.Player {
+}

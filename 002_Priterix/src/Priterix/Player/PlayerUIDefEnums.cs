@@ -1,0 +1,6 @@
+using Valrarel;
+using Valrarel.Unity;
+using Priterix.Stat;
+
+namespace Priterix.Player {
+}

@@ -1,0 +1,7 @@
+using Priterix.Stat;
+using Priterix.LevelGeneration;
+using Priterix.Player;
+
+#pragma warning disable 1587
+namespace Priterix.Player {
+}

@@ -1,0 +1,12 @@
+namespace Priterix.Potion
+{
+    public enum PotionsEnum
+    {
+        HealthUp,
+        DamageUp,
+        AttackSpeedUp,
+        Antidote,
+        StaminaRegenrationSpeedUp,
+        PhysicalDamageReduction
+    }
+}

@@ -1,0 +1,8 @@
+namespace Priterix.RenderOrder
+{
+    public enum YBasedRenderOrderModeEnum
+    {
+        Home = 0,
+        Level = 10
+    }
+}

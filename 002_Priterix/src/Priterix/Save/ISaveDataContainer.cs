@@ -1,0 +1,8 @@
+namespace Priterix.Save
+{
+    public interface ISaveDataContainer<T>
+    {
+        void LoadFromSaveData(T data);
+        T GetSaveData();
+    }
+}

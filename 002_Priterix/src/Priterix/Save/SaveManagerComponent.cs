@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.Save {
+    public class SaveManagerComponent : MonoBehaviour {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Priterix.Shrines
+{
+    interface IActivatable
+    {
+        void Activate();
+        void Deactivate();
+    }
+}

@@ -1,0 +1,9 @@
+using Priterix.Player;
+
+namespace Priterix.Shrines
+{
+    interface INeedsPlayerOwner
+    {
+        void setOwner(PlayerBase player);
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using Pool = Valrarel.Pool;
+using Priterix.Valrarel;
+using Priterix.Player;
+namespace Priterix.Shrines {
+
+    /// <summary>
+    /// Fully heals HP and energy. Instant, so effect is immediately deleted after it is applied.
+    /// </summary>
+    public class InstantHealShrineEffect : ShrineEffect {
+        public InstantHealShrineEffect(PlayerBase player,
+            Sprite icon, ShrineTypeEnum shrine_type) : base(player, icon, shrine_type) {
+            CreateEffect();
+        }
+
+        public override void DestroyEffect() { }
+
+        protected override void CreateEffect() {
+            player_.pHealth.FillPointToMax();
+            player_.pPlayerEnergyComponent.FillPlayerEnergyToMax();
+            player_.pShrineEffectController.RemoveEffect(this);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.Shrines
+{
+    public delegate void ShrineEffectModifiedDelegate(ShrineEffect effect);
+}

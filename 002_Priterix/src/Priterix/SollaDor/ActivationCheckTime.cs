@@ -1,0 +1,12 @@
+namespace Priterix.SollaDor
+{
+    public enum ActivationCheckTime
+    {
+        BeforeLoadingScene,
+        CreatingMatrix,
+        BeforeStartingPlaceLevels,
+        BeforeLoadingHome,
+        LeavingHome,
+        EnteringHomeInitialState
+    }
+}

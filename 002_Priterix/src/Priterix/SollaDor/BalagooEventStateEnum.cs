@@ -1,0 +1,10 @@
+namespace Priterix.SollaDor
+{
+    public enum BalagooEventStateEnum
+    {
+        Finding,
+        Following,
+        NestFound,
+        EggFound
+    }
+}

@@ -1,0 +1,10 @@
+namespace Priterix.SollaDor
+{
+    public enum HFSMProceduralEventState
+    {
+        None,
+        PrePushingToHFSM,
+        PushingToHFSM,
+        PostPushingToHFSM
+    }
+}

@@ -1,0 +1,11 @@
+namespace Priterix.SollaDor
+{
+    public enum MysticBookEventStateEnum
+    {
+        InLevelFinding,
+        InLevelBookFound,
+        InHomeQuestSet,
+        CipherFound,
+        QuestDone
+    }
+}

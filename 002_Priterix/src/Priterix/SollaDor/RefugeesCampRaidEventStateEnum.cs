@@ -1,0 +1,10 @@
+namespace Priterix.SollaDor
+{
+    public enum RefugeesCampRaidEventStateEnum
+    {
+        Finding,
+        Fight,
+        Victory,
+        QuestDone
+    }
+}

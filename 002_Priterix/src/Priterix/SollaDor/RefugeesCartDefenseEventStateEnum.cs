@@ -1,0 +1,10 @@
+namespace Priterix.SollaDor
+{
+    public enum RefugeesCartDefenseEventStateEnum
+    {
+        Finding,
+        Saving,
+        Victory,
+        QuestDone
+    }
+}

@@ -1,0 +1,9 @@
+using Valrarel.Data;
+
+namespace Priterix.Stat
+{
+    public interface ILuck
+    {
+        IStat GetLuckStat();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Priterix
+{
+    public class StatusEffectSymbolManager : Valrarel.BehaviourSymbolManager<StatusEffectSymbolEnum>
+    {
+
+    }
+}

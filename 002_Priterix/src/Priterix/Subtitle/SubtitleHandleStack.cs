@@ -1,0 +1,6 @@
+namespace Priterix.Subtitle
+{
+    public class SubtitleHandleStack : Valrarel.Handle.ControlHandleStack<SubtitleHandle>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Priterix.ThirdParties.CinemaDirector
+{
+    public enum MimicCameraAction
+    {
+        None,
+        PushMimic,
+        PopMimicOrBlack,
+        PushBlack
+    }
+}

@@ -1,0 +1,9 @@
+namespace Priterix.ThirdParties.CinemaDirector
+{
+    public enum MimicManorHandleAction
+    {
+        None,
+        Push,
+        Pop
+    }
+}

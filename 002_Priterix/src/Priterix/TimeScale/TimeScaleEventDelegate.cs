@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.TimeScale
+{
+    public delegate void TimeScaleEventDelegate(TimeScaleHandle handle);
+}

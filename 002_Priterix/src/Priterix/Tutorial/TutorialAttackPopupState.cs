@@ -1,0 +1,20 @@
+using UnityEngine;
+using Priterix.FSM;
+using Valrarel.FSM.Collections;
+using Priterix.FSM.Components;
+using Priterix.UI;
+using Priterix.InputHandling;
+
+namespace Priterix.Tutorial
+{
+    public class TutorialAttackPopupState : TutorialPopupState
+    {
+        protected override void Update()
+        {
+            if (InputFoundationComponent.sSingleton.GetCharacterPack(0).GetButton(CharacterControlButton.PrimaryAttack).pJustPressed)
+            {
+                PushEvent((int)PopupMenuFSM.Events.ConfirmPressed, this);
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Priterix.UI
+{
+    public delegate void CancelButtonClickedDelegate();
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Priterix.UI
+{
+    public interface IMenu
+    {
+        void MenuCameUnderFocus();
+        void MenuExitedFocus();
+        bool ActiveMenuUpdate();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Priterix.UI
+{
+    public class NodeNumber : MonoBehaviour
+    {
+        public int nodeNumber;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.UI
+{
+    public delegate RectTransform RectTransformFinder();
+}

@@ -1,0 +1,11 @@
+namespace Priterix.Utilities
+{
+    public enum InGameCutsceneLoaderState
+    {
+        WaitingForPlayer,
+        CutsceneStarted,
+        Replaced,
+        Unloaded,
+        PlayerIsWaiting
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.Utilities
+{
+    public delegate void InGameCutsceneStartedDelegate(InGameCutsceneLoaderComponent ingame_cutscene_loader);
+}

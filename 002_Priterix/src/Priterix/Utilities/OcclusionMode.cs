@@ -1,0 +1,8 @@
+namespace Priterix.Utilities
+{
+    public enum OcclusionMode
+    {
+        Occluder,
+        Occludee
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Priterix.LevelGeneration;
+
+namespace Priterix.Utilities
+{
+    public delegate void TileContainerLoadedDelegate(RoomComponent tile_container);
+}

@@ -1,0 +1,8 @@
+namespace Priterix.VFX.Destructible
+{
+    public enum DestructiblePartStateEnum
+    {
+        Throwing,
+        OnGround
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Priterix.VFX.Throw
+{
+    public delegate void ThrowEffectDelegate(Transform target);
+}

@@ -1,0 +1,12 @@
+using Valrarel.Attributes.Clamping;
+using Valrarel.Handle;
+using UnityEngine;
+
+namespace Priterix.Video
+{
+	[System.Serializable]
+	public class VideoPlayerHandleStack : ControlHandleStack<VideoPlayerHandle>
+	{
+
+	}
+}

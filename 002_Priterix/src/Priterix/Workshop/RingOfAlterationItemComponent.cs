@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Valrarel.Handle;
+using FMOD;
+using Priterix;
+using DG.Tweening;
+using Valrarel.Data;
+using Priterix.Stat;
+using Priterix.Effect;
+using Priterix.Player;
+using Priterix.Loot;
+
+
+namespace Priterix.Workshop
+{
+	public class RingOfAlterationItemComponent : EquippableItemBase
+	{
+		private float lastHealthGlobeTime;
+		private bool bonusIsActive;
+
+		private float dmgModifierValue;
+		private StatModifier dmgModifier;
+
+		private float bonusTime;
+
+		private float hgFactorModifierValue;
+		private StatModifier hgFactorModifier;
+
+		public override void Equip(PlayerBase player_, int itemLevel_)
+		{
+
+			mPlayer = player_;
+			this.dmgModifierValue = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey(itemLevel_, this.itemRow);
+			this.bonusTime = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey(itemLevel_, this.itemRow*1000 + 1);
+			this.hgFactorModifierValue = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey(itemLevel_, this.itemRow*1000 + 2);
+
+			hgFactorModifier = new StatModifier (StatModifierType.FACTOR, hgFactorModifierValue);
+			dmgModifier = new StatModifier (StatModifierType.FACTOR, dmgModifierValue);
+
+			mPlayer.pStatsComponent.FindStat(StatEnum.HG_HealFactor).pModification.AddModifier (hgFactorModifier);
+
+			mPlayer.pHealth.OnHealthGlobeAcquired += OnHealthGlobeAcquired;
+
+
+			bonusIsActive = false;
+
+		}
+
+		public void OnHealthGlobeAcquired ()
+		{
+			if (!bonusIsActive)
+			{
+				StatStaticDataContainer.sSingleton.GetPlayerStats (mPlayer.pPlayerDescription.pPlayerCharacterEnum).GetStat (StatEnum.BaseDamage).pModification.AddModifier (dmgModifier);
+				bonusIsActive = true;
+			}
+
+			lastHealthGlobeTime = Priterix.Time.pLevel.pTime;
+		}
+
+		public void Update()
+		{
+			if (bonusIsActive && (Priterix.Time.pLevel.pTime - lastHealthGlobeTime) > bonusTime)
+			{
+				StatStaticDataContainer.sSingleton.GetPlayerStats (mPlayer.pPlayerDescription.pPlayerCharacterEnum).GetStat (StatEnum.BaseDamage).pModification.RemoveModifier (dmgModifier);
+			
+				bonusIsActive = false;
+			}
+		}
+
+		public override void UnEquip ()
+		{
+			if (bonusIsActive)
+			{
+				StatStaticDataContainer.sSingleton.GetPlayerStats (mPlayer.pPlayerDescription.pPlayerCharacterEnum).GetStat (StatEnum.BaseDamage).pModification.RemoveModifier (dmgModifier);
+				mPlayer.pStatsComponent.FindStat(StatEnum.HG_HealFactor).pModification.RemoveModifier (hgFactorModifier);
+				bonusIsActive = false;
+			}
+
+			mPlayer.pHealth.OnHealthGlobeAcquired -= OnHealthGlobeAcquired;
+			Valrarel.Pool.ObjectPool.sSingleton.ReleaseInstance (this.gameObject);
+		}
+			
+	}
+
+}

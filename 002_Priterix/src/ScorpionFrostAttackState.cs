@@ -1,0 +1,6 @@
+using UnityEngine;
+using ZenraRen;
+
+public class ScorpionFrostAttackState : EnemyAttackMeleeState
+{
+}

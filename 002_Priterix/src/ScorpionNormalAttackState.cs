@@ -1,0 +1,7 @@
+using UnityEngine;
+using ZenraRen;
+using Priterix.Enemy;
+
+public class ScorpionNormalAttackState : EnemyAttackMeleeState
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "Priterix/Mission/SecretRevealMission")]
+public class SecretRevealMission : Mission
+{
+}

@@ -1,0 +1,25 @@
+/*
+ * Spear enemy's attack start: it overrides EnemyAttackStartState to return true for pDisableHit
+ * and false for pSetFaceDirectionInUpdate.
+ */
+using UnityEngine;
+
+using Valrarel;
+using ZenraRen;
+using Valrarel.Renderer2D;
+using Valrarel.Input;
+using Valrarel.Movement;
+using Priterix.Weapon;
+using Priterix.Core;
+
+public class SpearSoldierAttackStartState : EnemyAttackStartState 
+{
+	protected override bool pDisableHit
+	{ 
+		get { return true; } 
+	}
+	protected override bool pSetFaceDirectionInUpdate
+	{ 
+		get { return false; } 
+	}
+}
