@@ -4,11 +4,9 @@ using UnityEngine.UI;
 using System;
 using Valrarel.Utilities;
 using Valrarel.Data;
-using Valrarel.Narrative;
 using Priterix.Utilities;
 
 using ZenraRen;
-using JsonFx.Json;
 
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
@@ -20,7 +18,6 @@ using Priterix.Morta;
 using Priterix.Home;
 using Valrarel.Handle;
 using Valrarel.Spawn;
-using Priterix.Database;
 using Valrarel.Events;
 
 public class AmirKabirHFSM : ZenraRen.HFSMComponent {

@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 
-using Priterix.Skill;
 using Priterix.Effect;
 
 using Valrarel;

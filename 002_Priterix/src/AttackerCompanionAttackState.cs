@@ -7,7 +7,6 @@ using Priterix.Weapon;
 using Valrarel.Utilities;
 
 using ZenraRen;
-using Valrarel.Utilities.Debug;
 #endregion namespaces
 
 public class AttackerCompanionAttackState {

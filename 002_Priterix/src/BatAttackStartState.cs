@@ -6,7 +6,6 @@ using UnityEngine;
 using Valrarel;
 using ZenraRen;
 using Priterix.Weapon;
-using Karma.Specialized.Physics;
 
 // 공격 시작 상태
 public class BatAttackStartState : EnemyAttackStartState

@@ -5,10 +5,8 @@
 using Valrarel;
 using ZenraRen;
 using UnityEngine;
-using Karma.Specialized.Physics;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Map;
 using Priterix.Stat;
 using Priterix.Weapon;
 

@@ -11,12 +11,8 @@ using Priterix;
 
 using Priterix.Enemy;
 using Priterix.Effect;
-using Priterix.Move;
-using Priterix.Status;
 using Priterix.Stat;
 using Priterix.Weapon;
-using Priterix.Projectile;
-using Priterix.PhysicalActor;
 
 public class BatMoveAroundPlayerState : ZenraRen.State
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Valrarel.Pool;
 using Valrarel.Handle;
-using Valrarel.Physics.PhysicsData;
 using Valrarel.Utilities;
 
 [ExecuteInEditMode]

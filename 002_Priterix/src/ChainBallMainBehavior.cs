@@ -6,11 +6,8 @@ using UnityEngine;
 
 using System;
 using Valrarel;
-using Priterix.Asset;
 using Priterix.Enemy;
-using Priterix.Status;
 using Priterix.Weapon;
-using Priterix.Projectile;
 
 public class ChainBallMainBehavior : ZenraRen.State
 {

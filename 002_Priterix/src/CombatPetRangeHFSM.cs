@@ -2,6 +2,8 @@ using ZenraRen;
 using Valrarel.Utilities;
 using UnityEngine;
 using System;
+using Valrarel;
+using Priterix.DivineRelic;
 
 public class CombatPetRangeHFSM : HFSMComponent
 {

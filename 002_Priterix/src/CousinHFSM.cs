@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenraRen;
 using Priterix.Player;
-using Valrarel.ParentedComponent;
 using Valrarel.Utilities;
 using System.Reflection;
 

@@ -1,8 +1,5 @@
 using Valrarel;
-using Valrarel.Constant;
 using Valrarel.Handle;
-using Valrarel.IO;
-using Valrarel.Log;
 using Valrarel.Utilities;
 using UnityEngine;
 using System.Collections.Generic;

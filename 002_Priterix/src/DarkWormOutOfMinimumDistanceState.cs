@@ -2,8 +2,6 @@ using UnityEngine;
 using ZenraRen;
 using Priterix;
 using Priterix.Enemy;
-using Priterix.Movement;
-using Priterix.Movement.Locomotion;
 using Priterix.Utilities;
 
 public class DarkWormOutOfMinimumDistanceState : State {

@@ -1,7 +1,6 @@
 using ZenraRen;
 using UnityEngine;
 using Priterix.Player;
-using Priterix.Attack;
 using Valrarel.Data;
 using Priterix.GameManager;
 using Priterix.Rune;

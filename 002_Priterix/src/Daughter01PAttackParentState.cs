@@ -7,7 +7,6 @@ using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.Animation;
 using Priterix.RenderOrder;
-using Priterix.Audio;
 using Valrarel.Data;
 using Valrarel.Utilities;
 using Priterix.Rune;

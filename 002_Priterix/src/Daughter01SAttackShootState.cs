@@ -5,8 +5,6 @@ using Valrarel;
 using Priterix;
 using Priterix.Player;
 using Priterix.Effect;
-using Priterix.Visuals;
-using Priterix.Debugging;
 using Priterix.Player.Input;
 using UnityEngine.Assertions;
 using Valrarel.Data;

@@ -10,7 +10,6 @@
 using UnityEngine;
 
 using Priterix.Enemy;
-using Priterix.Time;
 
 using ZenraRen;
 

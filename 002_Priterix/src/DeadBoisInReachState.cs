@@ -5,7 +5,6 @@
  */
 using ZenraRen;
 using Priterix.AI;
-using Priterix.Time;
 using Priterix.Boss.DeadBois;
 
 public class DeadBoisInReachState : State {

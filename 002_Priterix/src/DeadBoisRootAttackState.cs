@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using Priterix.Boss.DeadBois;
-using Priterix.FX;
 using ZenraRen;
 
 public class DeadBoisRootAttackState : State

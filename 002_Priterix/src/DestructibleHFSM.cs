@@ -1,6 +1,5 @@
 using UnityEngine;
 using ZenraRen;
-using Priterix.AI.Extension;
 
 public class DestructibleHFSM : HFSMComponent
 {

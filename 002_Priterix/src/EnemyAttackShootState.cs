@@ -5,7 +5,6 @@ using Valrarel.Data;
 using Priterix;
 using Priterix.Stat;
 using Priterix.Effect;
-using Priterix.Sense;
 using Priterix.Enemy;
 using Priterix.Utilities;
 

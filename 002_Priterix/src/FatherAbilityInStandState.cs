@@ -1,7 +1,6 @@
 using UnityEngine;
 using ZenraRen;
 using Priterix.Player;
-using Priterix.Player.Audio;
 using Priterix.Player.Input;
 
 public class FatherAbilityInStandState : State {

@@ -7,7 +7,6 @@ using Priterix.Effect;
 using Priterix.Player;
 using Priterix.Player.Input;
 using Priterix.Ability;
-using Priterix.FModIntegration;
 using Priterix.CameraManager;
 using Priterix.Rune;
 

@@ -6,7 +6,6 @@ using Valrarel.Messaging;
 using Priterix;
 using Priterix.UI;
 using Priterix.InputHandling;
-using Priterix.SceneManagement;
 
 public class GameManagerNoMenuState : State 
 {	

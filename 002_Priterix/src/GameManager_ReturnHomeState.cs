@@ -1,5 +1,5 @@
 using Priterix.GameManager;
-using Priterix.ConstValues;
+using static Priterix.ConstValues;
 using Priterix.King;
 
 public class GameManager_ReturnHomeState : ZenraRen.State

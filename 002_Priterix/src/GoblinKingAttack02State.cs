@@ -7,7 +7,6 @@
 using UnityEngine;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Notification;
 using Priterix.Utilities;
 
 public class GoblinKingAttack02State : EnemyAttackMeleeState

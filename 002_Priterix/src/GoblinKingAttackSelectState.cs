@@ -3,7 +3,6 @@
  * event 80, but only while the king's next attack number is 1. Every other callback does nothing.
  */
 using Priterix.Enemy;
-using Priterix.Notification;
 
 public class GoblinKingAttackSelectState : ZenraRen.State
 {

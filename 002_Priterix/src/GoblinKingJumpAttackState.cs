@@ -8,7 +8,6 @@ using ZenraRen;
 using UnityEngine;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Event;
 using Priterix.Utilities;
 using Priterix.Weapon;
 

@@ -3,7 +3,6 @@
  * facing updates in Update.
  */
 using Priterix.Enemy;
-using Priterix.Notification;
 
 public class GoblinKingJumpStartState : EnemyAttackStartState
 {

@@ -7,8 +7,6 @@
 using UnityEngine;
 using Priterix.Enemy;
 using Priterix.Effect;
-using Priterix.Event;
-using Priterix.Notification;
 using Priterix.Utilities;
 
 public class GoblinKingJumpState : EnemyJumpState

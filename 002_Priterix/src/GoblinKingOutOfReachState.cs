@@ -6,8 +6,6 @@
 using ZenraRen;
 using UnityEngine;
 using Priterix.Enemy;
-using Priterix.Event;
-using Priterix.Notification;
 using Priterix.Utilities;
 
 public class GoblinKingOutOfReachState : EnemyOutOfReachState

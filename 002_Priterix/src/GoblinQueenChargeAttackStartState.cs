@@ -7,6 +7,7 @@ using Valrarel;
 using Priterix;
 using Priterix.Enemy;
 using Priterix.MiniBoss;
+using ZenraRen;
 
 public class GoblinQueenChargeAttackStartState : EnemyAttackStartState {
   [ExposeField]

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using Priterix.Boss.DeadBois;
-using Priterix.FX;
 using ZenraRen;
 
 public class HitableRootDeadState : State

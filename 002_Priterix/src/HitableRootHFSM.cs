@@ -8,7 +8,6 @@
 using ZenraRen;
 using UnityEngine;
 using Priterix.Boss.DeadBois;
-using Priterix.FX;
 using Priterix.Enemy;
 
 

@@ -4,12 +4,8 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
-using Valrarel.Sense;
-using Valrarel.Util;
 using Priterix.Enemy;
 
 

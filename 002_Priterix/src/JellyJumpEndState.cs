@@ -4,13 +4,10 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Health;
 using Priterix.Weapon;
 
 

@@ -5,14 +5,10 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
-using Valrarel.Audio;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Health;
 using Priterix.Weapon;
 using Priterix.Utilities;
 

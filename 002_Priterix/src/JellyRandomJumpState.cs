@@ -4,15 +4,11 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
-using Valrarel.Audio;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
 using Priterix;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Health;
 using Priterix.Weapon;
 
 

@@ -5,15 +5,9 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
-using Valrarel.Audio;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
-using Valrarel.Sense;
-using Valrarel.Util;
 using Priterix.Enemy;
-using Priterix.Health;
 using Priterix.Stat;
 using Priterix.Weapon;
 using Priterix.Effect;

@@ -4,8 +4,6 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
-using Valrarel.Overlay;
 
 public class KamikazeAttackStartState : EnemyAttackStartState
 {

@@ -4,16 +4,10 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.AR;
-using Valrarel.Audio;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Overlay;
-using Valrarel.Sense;
-using Valrarel.Util;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Health;
 using Priterix.Stat;
 using Priterix.Weapon;
 using Priterix.Player;

@@ -5,7 +5,6 @@ using Priterix.Sound;
 using Priterix.Stat;
 using Priterix.Effect;
 using Priterix.VFX;
-using Priterix.StatusEffect;
 using Priterix.LevelGeneration;
 using Priterix.Rune;
 

@@ -3,7 +3,6 @@ using Priterix.Player;
 using Priterix.Weapon;
 using ZenraRen;
 
-using Priterix.Script;
 using Priterix.Rune;
 using Priterix.CameraManager;
 

@@ -4,7 +4,6 @@ using Priterix.Player;
 using Valrarel.Handle;
 using Priterix.Effect;
 using Valrarel.Data;
-using Priterix.Script;
 using Priterix.Rune;
 using Priterix;
 

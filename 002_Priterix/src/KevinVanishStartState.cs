@@ -3,8 +3,6 @@ using ZenraRen;
 using Priterix.Player;
 using Priterix.CameraManager;
 using Priterix;
-using Priterix.Script.Interface;
-using Priterix.Map;
 using Valrarel.Data;
 using Valrarel.Handle;
 using Priterix.Common;

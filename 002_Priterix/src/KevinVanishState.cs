@@ -1,18 +1,11 @@
 using UnityEngine;
 using Valrarel;
-using Valrarel.Notification;
 using Valrarel.Data;
 using ZenraRen;
 using Valrarel.Utilities;
-using Priterix.Bullet;
 using Priterix.Character;
 using Priterix.Level;
-using Zyklu.Gamesys.Encounter;
-using Priterix.Factions;
-using Priterix.LD;
 using Priterix.Stat;
-using Valrarel.FSM;
-using Valrarel.BT;
 using Priterix.Player;
 
 

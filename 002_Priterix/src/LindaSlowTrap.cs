@@ -5,8 +5,6 @@ using Priterix.Enemy;
 using Plugins.Physics;
 using Priterix.Sound;
 using Priterix.GameManager;
-using Priterix.Audio.WrapAround;
-using Priterix.VFX.WrapAround;
 using Priterix.Character.Daughter01.AbilitySlowArea;
 using Priterix.Player;
 using Priterix.Rune;

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-using Priterix.Golem;
 using Priterix.Stat;
 using Priterix.Player;
-using Priterix.Condition;
 using Priterix.Effect;
 using Priterix.Common;
 using Priterix;

@@ -5,7 +5,6 @@ using Priterix;
 using Priterix.Effect;
 using Priterix.Player;
 using Priterix.Player.Input;
-using Priterix.Projectile;
 using Priterix.Animation;
 using Priterix.Enemy;
 using Valrarel.Data;

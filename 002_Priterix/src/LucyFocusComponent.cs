@@ -1,6 +1,5 @@
 using UnityEngine;
 using Priterix;
-using Priterix.Stage;
 
 public class LucyFocusComponent : FocusComponent
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Priterix.Player;
 using ZenraRen;
-using Valrarel.Controllers;
 using Priterix;
 
 public class LucyMoveState : PlayerMoveState {

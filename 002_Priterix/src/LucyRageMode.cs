@@ -1,23 +1,14 @@
 using UnityEngine;
 using Priterix;
-using Priterix.Config;
-using Priterix.Feedback.FieldOfView;
 using Priterix.Effect;
 using Priterix.Rune;
 using Priterix.Player;
-using Priterix.FX;
 using Priterix.VFX;
 using Priterix.Sound;
-using Priterix.EventMgmt;
-using Priterix.HFSM;
 using ZenraRen;
-using Priterix.GameplayConnection;
-using Priterix.Scene;
 using Valrarel.Handle;
 using Priterix.UI;
 using Priterix.Animation;
-using Priterix.Sound.Attach;
-using Priterix.Heat;
 using Priterix.AI;
 
 public class LucyRageMode : ZenraRen.State

@@ -4,14 +4,10 @@ using Priterix.Narrative;
 using UnityEngine;
 using Valrarel.Utilities;
 using Priterix.Home;
-using Valrarel.Sound;
 using Priterix.Morta;
-using Valrarel.FSM;
-using Fallback;
 using Priterix.GameManager;
 using Priterix.Player;
 using Priterix.LevelGeneration;
-using Priterix.Arcade;
 using Assets.SollaDor.MainStory;
 
 public class MainStoryHFSM : HFSMComponent

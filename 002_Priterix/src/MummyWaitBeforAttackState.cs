@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using ZenraRen;
-using Valrarel.Util;
 using Priterix.Enemy;
 
 public class MummyWaitBeforAttackState : State

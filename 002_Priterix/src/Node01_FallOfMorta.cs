@@ -4,15 +4,11 @@ using Priterix.Narrative;
 using UnityEngine;
 using Valrarel.Utilities;
 using Priterix.Home;
-using Valrarel.Sound;
 using Priterix.Morta;
-using Valrarel.FSM;
-using Fallback;
 using Priterix.GameManager;
 using Priterix.Player;
 using Valrarel.Data;
 using Priterix.LevelGeneration;
-using Priterix.Arcade;
 using Priterix.King;
 using Priterix.Utilities;
 

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using Priterix.Enemy;
-using Priterix.Boss.NoHar;
 using Valrarel.Utilities;
 using ZenraRen;
 

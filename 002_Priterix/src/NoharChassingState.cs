@@ -5,9 +5,7 @@
  */
 using UnityEngine;
 using Priterix.Enemy;
-using Priterix.Boss.NoHar;
 using Valrarel;
-using Priterix.FX;
 using ZenraRen;
 
 internal class NoharChassingState : State

@@ -11,13 +11,10 @@ using ZenraRen;
 
 using Valrarel.Utilities; 
 
-using Valrarel.Value;
 
 using Valrarel.Data;
 
-using Valrarel.Statistics;
 
-using Valrarel.Serialization;
 
 using Priterix.Weapon;
 

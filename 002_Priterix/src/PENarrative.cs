@@ -6,14 +6,9 @@ using Valrarel.Data;
 using Valrarel.Events;
 using Valrarel.FMOD;
 using Valrarel.Handle;
-using Valrarel.Instrumentation;
-using Valrarel.Profiling;
-using Valrarel.Viewable;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Priterix;
 using Priterix.Castle;
-using Priterix.FML;
 using Priterix.Home;
 using Priterix.King;
 using Priterix.Morta;
@@ -22,19 +17,14 @@ using Priterix.Tutorial;
 using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.LevelGeneration;
-using Priterix.LevelGeneration.BehaviourLayer;
 using Priterix.Character;
 using Priterix.Character.Player;
 using Priterix.Inventory;
 using Priterix.Sound;
-using Priterix.Sound.Music;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.CameraManager;
 using Priterix.GameManager;
-using Valrarel.Resource;
-using Priterix.DataBase.Attributes;
-using Priterix.LevelGeneration.BrokenMirrorLayer;
 
 public class PEPutInventoryItemInLevelState : HFSMProceduralEventStateBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Valrarel.Utilities.MathUtility;
 
 public class PeriodicShake : MonoBehaviour {
 

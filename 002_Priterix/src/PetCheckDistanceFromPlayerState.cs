@@ -1,7 +1,6 @@
 using UnityEngine;
 using Priterix.DivineRelic;
 using ZenraRen;
-using Priterix.AI.Human;
 using Priterix.LevelGeneration;
 using Priterix.AI.Pathfinding;
 

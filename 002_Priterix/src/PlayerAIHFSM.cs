@@ -14,7 +14,6 @@ using Valrarel;
 using ZenraRen;
 using Valrarel.Collection;
 using Valrarel.Utilities;
-using Valrarel.Tween;
 using UnityEngine;
 
 public class PlayerAIHFSM : ZenraRen.HFSMComponent

@@ -103,7 +103,7 @@ public abstract class PlayerAttackShootState : State {
 			}
 
 			if(pPlayer.pPlayerInputsController.pJoystickBased) {
-				RaycastHit2D[] hit_enemies = Physics2D.CircleCastAll(pPlayer.transform.position + new Vector3(pWeaponDirection.x,pWeaponDirection.y,0), aimAssistRadius, pWeaponDirection, 100, 1 << LayerMask.NameToLayer("EnemyHitableL"));
+				RaycastHit2D[] hit_enemies = Physics2D.CircleCastAll(pPlayer.transform.position + new Vector3(pWeaponDirection.x,pWeaponDirection.y,0), aimAssistRadius, pWeaponDirection, 100, 1 << LayerMask.NameToLayer("EnemyHitable"));
 				if(hit_enemies != null && hit_enemies.Length > 0) {
 					RaycastHit2D closest_enemy = hit_enemies[0];
 					float closest_distance = aimAssistRadius;

@@ -5,7 +5,6 @@ using Priterix;
 using Priterix.Animation;
 using Priterix.Effect;
 using Priterix.Player;
-using Priterix.Throw;
 using Priterix.Utilities;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using ZenraRen;
 using UnityEngine;
-using Priterix.GameManager.GameFlowInterface.Scenes;
+using static Priterix.GameManager.GameFlowInterface.Scenes;
 using Priterix.Player;
 
 public class PlayerDeadState : State {

@@ -13,7 +13,6 @@ using ZenraRen;
 using Valrarel.Utilities;
 using Priterix;
 using Priterix.Effect;
-using Priterix.PowerUp;
 using Priterix.Enemy;
 using Priterix.Weapon;
 

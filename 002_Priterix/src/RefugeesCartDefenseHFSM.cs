@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Valrarel;
-using Valrarel.Logger;
 using Valrarel.Utilities;
 using Valrarel.Handle;
-using Valrarel.Audio;
 using ZenraRen;
-using Valrarel.Conditions;
 using Valrarel.Events;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
@@ -17,11 +14,7 @@ using Priterix.Utilities;
 using Priterix.SollaDor;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.Morta;
-using Priterix.UI.Popup;
 using Priterix.Player;
-using Priterix.Unhand;
-using WildSpawn = Priterix.Utilities.WildSpawn;
-using CrowdControl = Priterix.LevelGeneration.CrowdControl;
 	
 	
 public class RefugeesCartDefenseHFSM : HFSMComponent {

@@ -4,7 +4,6 @@
  * also adds a heavy camera shake. On exit it sets melee_atacked_ on the ScorpionKing.
  */
 using Priterix.Boss;
-using Priterix.Data;
 
 public class ScorpionKingAOEAttackState : EnemyAttackMeleeState
 {

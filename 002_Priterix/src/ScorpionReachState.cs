@@ -7,7 +7,6 @@
  * not.
  */
 using ZenraRen;
-using ZenraRen.Conditions;
 using Priterix.AI;
 
 public class ScorpionReachState : State

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using Valrarel.Events;
-using Valrarel.Platform2D;
 using Priterix.Player;
 using Priterix.Narrative;
 using Priterix.Utilities;

@@ -1,4 +1,3 @@
-using Rein.Utilities;
 using Priterix.Player;
 using Priterix.Rune;
 using UnityEngine;

@@ -1,11 +1,9 @@
-using Rein.Utilities;
 using Priterix.Player;
 using UnityEngine;
 using Priterix.Weapon;
 using Priterix.Utilities;
 using ZenraRen;
 using Priterix.Effect;
-using Priterix.Weapon.Projectile;
 
 public class Son02PAttack02State : PlayerAttackMeleeState
 {

@@ -6,11 +6,7 @@ using UnityEngine;
 
 using Valrarel;
 using ZenraRen;
-using Valrarel.Renderer2D;
-using Valrarel.Input;
-using Valrarel.Movement;
 using Priterix.Weapon;
-using Priterix.Core;
 
 public class SpearSoldierAttackStartState : EnemyAttackStartState 
 {

@@ -8,10 +8,6 @@ using System;
 using Valrarel;
 using ZenraRen;
 using Valrarel.Utilities;
-using Valrarel.Renderer2D;
-using Valrarel.Input;
-using Valrarel.Movement;
-using Priterix.Core;
 using Priterix.Enemy;
 using Priterix.Effect;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Priterix.Enemy;
 
-using Priterix.Audio;
 
 public class SpitterWormStandState : ZenraRen.State
 {

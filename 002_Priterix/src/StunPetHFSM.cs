@@ -3,12 +3,11 @@ using System;
 using ZenraRen;
 using Priterix.Player;
 using Priterix.Effect;
-using Priterix.World;
-using Priterix.Overlay;
 using Valrarel;
 using Priterix.Utilities;
 using Priterix.Weapon;
 using Priterix.Stat;
+using Priterix.DivineRelic;
 
 public class StunPetHFSM : HFSMComponent
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valrarel.Handle;
-using Valrarel.Event;
 using Valrarel.Utilities;
 using Priterix.GameManager;
 using Priterix.Player;

@@ -7,7 +7,6 @@ using Valrarel.Utilities;
 using Valrarel.Events;
 using Valrarel.FMOD;
 using Priterix.Tutorial;
-using Priterix.Extensions;
 using Priterix.Utilities;
 
 public class TutorialHFSM : HFSMComponent

@@ -3,12 +3,10 @@ using Valrarel.Data;
 using ZenraRen;
 using UnityEngine;
 
-using Priterix.Attack;
 using Priterix.Effect;
 using Priterix.Utilities;
 using Priterix.Enemy;
 using Priterix.Stat;
-using Priterix.Audio;
 
 public class VomiterGoblinAttackState : EnemyAttackThrowState
 {

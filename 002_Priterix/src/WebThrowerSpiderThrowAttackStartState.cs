@@ -2,7 +2,6 @@ using UnityEngine;
 
 using ZenraRen;
 using Priterix;
-using Priterix.States;
 using Priterix.Enemy;
 
 public class WebThrowerSpiderThrowAttackStartState : EnemyAttackStartState {

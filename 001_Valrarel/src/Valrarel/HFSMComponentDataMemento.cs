@@ -22,7 +22,7 @@ namespace Valrarel
 
             protected override void SetValue(object value, bool clone_values_if_possible, bool callback)
             {
-                AI.HFSMComponent hfsm = value as AI.HFSMComponent;
+                ZenraRen.HFSMComponent hfsm = value as ZenraRen.HFSMComponent;
                 this.pStates = hfsm.GetActiveStateIDs();
                 this.pStatesData = this.GetStatesData(hfsm);
             }
@@ -42,9 +42,9 @@ namespace Valrarel
                     return false;
                 }
 
-                AI.HFSMComponent hfsm_component = target as AI.HFSMComponent;
+                ZenraRen.HFSMComponent hfsm_component = target as ZenraRen.HFSMComponent;
 
-                hfsm_component.InitializeHFSM((AI.HFSMComponent hfsm) =>
+                hfsm_component.InitializeHFSM((ZenraRen.HFSMComponent hfsm) =>
                     {
                         if (this.pStatesData != null)
                         {
@@ -57,9 +57,9 @@ namespace Valrarel
                 return true;
             }
 
-            private static void SetStatesData(AI.HFSMComponent hfsm_component, List<Pair<int, DataMementoBase>> datas)
+            private static void SetStatesData(ZenraRen.HFSMComponent hfsm_component, List<Pair<int, DataMementoBase>> datas)
             {
-                hfsm_component.pHFSM.TraverseAllStatesDFS((AI.State state) =>
+                hfsm_component.pHFSM.TraverseAllStatesDFS((ZenraRen.State state) =>
                     {
                         int state_id = state.pStateID;
                         Pair<int, DataMementoBase> pair = datas.Find((Pair<int, DataMementoBase> item) => item.pPair1 == state_id);
@@ -71,23 +71,23 @@ namespace Valrarel
                         }
                     });
             }
-            private static void SetStateData(AI.State state, DataMementoBase data)
+            private static void SetStateData(ZenraRen.State state, DataMementoBase data)
             {
                 DataMementoBase.ToObject(data, state, true);
             }
 
-            private List<Pair<int, DataMementoBase>> GetStatesData(AI.HFSMComponent hfsm_component)
+            private List<Pair<int, DataMementoBase>> GetStatesData(ZenraRen.HFSMComponent hfsm_component)
             {
                 List<Pair<int, DataMementoBase>> data = new List<Pair<int, DataMementoBase>>();
 
-                hfsm_component.pHFSM.TraverseAllStatesDFS((AI.State state) =>
+                hfsm_component.pHFSM.TraverseAllStatesDFS((ZenraRen.State state) =>
                     {
                         data.Add(this.GetStateData(state));
                     });
 
                 return data;
             }
-            private Pair<int, DataMementoBase> GetStateData(AI.State state)
+            private Pair<int, DataMementoBase> GetStateData(ZenraRen.State state)
             {
                 int id = state.pStateID;
                 DataMementoBase memento = DataMementoBase.FromObject(state, true, true);

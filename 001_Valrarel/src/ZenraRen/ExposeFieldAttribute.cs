@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Valrarel;
 namespace ZenraRen
 {
     public class ExposeFieldAttribute : Attribute

@@ -230,7 +230,7 @@ namespace ZenraRen
             pRootState.InitializeStateDFS();
         }
 
-        public void PushEvent(int event_code, object sender, params object[] event_parameters)
+        public void PushEvent(int event_code, object sender = null, params object[] event_parameters)
         {
             queued_transitions_event_codes_.Add(event_code);
             queued_transitions_senders_.Add(sender);

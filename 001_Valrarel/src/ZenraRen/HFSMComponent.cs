@@ -3,7 +3,8 @@ using UnityEngine;
 
 namespace ZenraRen
 {
-    using Data;
+    using Valrarel;
+    using Valrarel.Data;
 
     [CustomDataMemento(typeof(HFSMComponentDataMemento))]
     public abstract class HFSMComponent : MonoBehaviour, IEventable
@@ -17,7 +18,7 @@ namespace ZenraRen
         public bool pIsInitialized { get; private set; }
 
         #region Raise Event Methods
-        public void PushEvent(int event_code, object sender, params object[] event_parameters)
+        public void PushEvent(int event_code, object sender = null, params object[] event_parameters)
         {
             if (isActiveAndEnabled == true)
                 hfsm_.PushEvent(event_code, sender, event_parameters);

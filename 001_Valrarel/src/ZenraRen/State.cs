@@ -53,7 +53,7 @@ namespace ZenraRen
 		public virtual void InitializeState() { }
 		public virtual void UnloadState() { }
 
-		public void SetParentParallelIndex(State parent_state, int parallel_index)
+		public void SetParentParallelIndex(State parent_state = null, int parallel_index = 0)
 		{
 			pParentState = parent_state;
 			parallel_index_in_parent_ = parallel_index;
@@ -423,7 +423,7 @@ namespace ZenraRen
 			}
 		}
 
-		public void AddChild(int parallel_index, State child_state, bool is_initial)
+		public void AddChild(int parallel_index, State child_state, bool is_initial = false)
 		{
 			int child_index = pChildren[parallel_index].Count;
 
@@ -457,7 +457,7 @@ namespace ZenraRen
 			Debug.Log("{" + pStateName + "} " + message);
 		}
 
-		public void PushEvent(int event_code, object sender, params object[] event_parameters)
+		public void PushEvent(int event_code, object sender = null, params object[] event_parameters)
 		{
 			pHFSM.PushEvent(event_code, sender, event_parameters);
 		}

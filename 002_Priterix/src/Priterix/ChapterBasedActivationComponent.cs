@@ -6,16 +6,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Priterix.Morta;
-using Priterix.AIPath;
 
 using Valrarel;
 using Valrarel.Events;
-using Valrarel.Inputs;
-using Valrarel.Updates;
 using Valrarel.Pool;
-using Valrarel.Music;
-using Valrarel.Sound;
-using Valrarel.Utilities.Performance;
 using Valrarel.UI;
 using Pathfinding;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Valrarel.Event;
 using UnityEngine;
 using Priterix.GameManager;
 using Priterix.Player;

@@ -2,15 +2,12 @@ using UnityEngine;
 using Valrarel;
 using Valrarel.Handle;
 using Priterix.Weapon;
-using Priterix.Player.Specialty;
 using Priterix.Player.Input;
 using Priterix.GameManager;
-using Priterix.FX;
 using Priterix.Rune;
 using Priterix.Effect;
 using Priterix.Sound;
 using Priterix.Stat;
-using Priterix.Steam;
 using Priterix.VFX;
 using Priterix.UI;
 using Valrarel.Data;
@@ -160,7 +157,7 @@ namespace Priterix {
 				johnSwordWaveRange = pStatsComponent.FindStat(StatEnum.JohnSwordWaveRange);
 			}
 
-			public void SwordFall(Vector3 position, EffectAssetPackage effectPackage, float haltDuration = 0, float pushSpeed = 0)
+			public void SwordFall(Vector3 position, EffectAssetPackage effectPackage = null, float haltDuration = 0, float pushSpeed = 0)
 			{
 				GameObject go;
 				if (pRuneManager.HasRune(RuneTypeEnum.JohnSwordFallBiggerRange))

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Priterix.Player;
 using Priterix.Player.Input;
-using Priterix.Player.Specialty;
 using Priterix.GameManager;
 using Priterix.UI;
 

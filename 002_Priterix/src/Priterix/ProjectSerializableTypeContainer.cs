@@ -6,13 +6,10 @@ using Priterix.LevelGeneration.Link;
 using Priterix.Loot;
 using Priterix.Morta;
 using Priterix.Objects;
-using Priterix.WeaponSystems;
 using Valrarel.Handle;
 using Priterix.Stat;
 using Valrarel.Data;
-using Priterix.Custom2DPhysics;
 using Priterix.Shrines;
-using Priterix.Pool;
 using Priterix.Inventory;
 
 namespace Priterix

@@ -6,7 +6,6 @@ namespace Priterix
  using Valrarel;
  using Valrarel.Handle;
  using Valrarel.Pool;
- using Valrarel.Pause;
  using Priterix.Player;
  using Priterix.CameraManager;
  using Priterix.Effect;

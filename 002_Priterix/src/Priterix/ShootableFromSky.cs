@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using Valrarel.Pool;
-using UnityEngine.SocialPlatforms;
 using Priterix.Effect;
 using Priterix.Rune;
 using Priterix.Player;

@@ -5,7 +5,6 @@ namespace Priterix
  using Valrarel;
  using Valrarel.Handle;
  using Valrarel.Pool;
- using Valrarel.Pause;
  using Priterix.Effect;
  using Priterix.Rune;
  using Priterix.Player;

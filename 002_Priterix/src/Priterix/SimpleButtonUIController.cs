@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Priterix.Audio;
 using Priterix.UI;
-using UIController = Priterix.UI.UIController;
 using Priterix.InputHandling;
 using Valrarel.Events;
 using System;

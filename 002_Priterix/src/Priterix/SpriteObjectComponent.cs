@@ -73,7 +73,7 @@ namespace Priterix {
             bool flip_x,
             bool flip_y,
             Material material,
-            bool use_discovery_texture) {
+            bool use_discovery_texture = false) {
             this.InitializeSpriteObject(sprite, "default", render_order, true, update_dynamic_render_order, dynamic_render_order_offset, color, parent_transform, local_position, rotation, set_local_rotation, flip_x, flip_y, material, use_discovery_texture);
         }
 
@@ -88,7 +88,7 @@ namespace Priterix {
             bool flip_x,
             bool flip_y,
             Material material,
-            bool use_discovery_texture) {
+            bool use_discovery_texture = false) {
             this.InitializeSpriteObject(sprite, sorting_layer_name, render_order, false, false, Vector2.zero, color, parent_transform, local_position, rotation, set_local_rotation, flip_x, flip_y, material, use_discovery_texture);
         }
         #endregion

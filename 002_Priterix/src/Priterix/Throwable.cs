@@ -5,7 +5,6 @@ namespace Priterix
  using UnityEngine;
  using Valrarel;
  using Valrarel.Pool;
- using Valrarel.Pause;
  using Priterix.Effect;
  using Priterix.CameraManager;
 

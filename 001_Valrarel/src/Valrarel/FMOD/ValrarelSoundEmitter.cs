@@ -42,7 +42,7 @@ namespace Valrarel.FMOD
             emitters_on_stopped_ = new FMODEventStoppedDelegate[emitters_.Length];
         }
 
-        public FMODUnity.StudioEventEmitter Play(int emitter_index, string event_path, bool start_only_if_event_changed, FMODEventStoppedDelegate on_stopped_callback = null)
+        public FMODUnity.StudioEventEmitter Play(int emitter_index, string event_path, bool start_only_if_event_changed = false, FMODEventStoppedDelegate on_stopped_callback = null)
         {
             if (CheckEmitterExistance(emitter_index))
             {

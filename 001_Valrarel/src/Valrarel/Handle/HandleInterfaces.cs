@@ -30,7 +30,7 @@ namespace Valrarel.Handle
     public interface IInstantiator
     {
 
-        GameObject AcquireInstance(bool pool_only_);
+        GameObject AcquireInstance(bool pool_only_ = false);
     }
 
     public interface IPrefabInstantiator : IInstantiator

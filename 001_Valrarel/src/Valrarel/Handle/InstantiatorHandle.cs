@@ -16,7 +16,7 @@ namespace Valrarel.Handle
         /// This instance can be recycled to save memory.
         /// </summary>
         /// <returns>An instance of the item.</returns>
-        public abstract GameObject AcquireInstance(bool pool_only_);
+        public abstract GameObject AcquireInstance(bool pool_only_ = false);
         #endregion methods
     }
 }

@@ -214,7 +214,7 @@ namespace Valrarel.Handle
 			}
 		}
 
-		public override GameObject AcquireInstance(bool pool_only_)
+		public override GameObject AcquireInstance(bool pool_only_ = false)
 		{
 			return AcquireInstance(pool_only_, true);
 		}

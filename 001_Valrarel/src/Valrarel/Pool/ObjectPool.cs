@@ -54,7 +54,7 @@ namespace Valrarel.Pool
             if (pool_items_check_rate_ > 0)
             {
                 float rate = 1.0f / this.pool_items_check_rate_;
-                this.timer_ += Time.deltaTime2;
+                this.timer_ += global::Time.deltaTime2;
                 if (this.timer_ >= rate)
                 {
                     this.timer_ = this.timer_ % rate;
@@ -138,7 +138,7 @@ namespace Valrarel.Pool
             }
         }
 
-        public GameObject AcquireInstance(PrefabHandle key_asset, bool pooled_only_)
+        public GameObject AcquireInstance(PrefabHandle key_asset, bool pooled_only_ = false)
         {
             //if requested object is already instantiated
             for (int i = 0; i < entries_.Count; ++i)
@@ -201,7 +201,7 @@ namespace Valrarel.Pool
             return instance;
         }
 
-        public void ReleaseInstance(GameObject instance, bool separate_before_release)
+        public void ReleaseInstance(GameObject instance, bool separate_before_release = false)
         {
             if (!this.is_active)
             {

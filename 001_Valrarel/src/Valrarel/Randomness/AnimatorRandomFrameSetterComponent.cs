@@ -25,7 +25,7 @@ namespace Valrarel.Randomness
         //engine callbacks
         void Awake()
         {
-            if (this.activation_mode_.Equals(ActivationModeEnum.Awake))
+            if (this.activation_mode_.Equals(ActivationModeEnum.AtAwake))
             {
                 this.Activate ();
             }

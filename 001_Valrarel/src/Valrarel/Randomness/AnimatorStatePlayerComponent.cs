@@ -28,7 +28,7 @@ namespace Valrarel.Randomness
         void Awake()
         {
 
-            if (this.activation_mode_.Equals(ActivationModeEnum.Awake))
+            if (this.activation_mode_.Equals(ActivationModeEnum.AtAwake))
             {
                 this.Activate ();
             }

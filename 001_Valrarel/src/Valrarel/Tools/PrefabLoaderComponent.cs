@@ -38,7 +38,7 @@ namespace Valrarel.Tools
         {
             switch (initialize_mode_)
             {
-                case ActivationModeEnum.AwakeOnly:
+                case ActivationModeEnum.AtAwake:
                     LoadPrefabs();
                     break;
             }

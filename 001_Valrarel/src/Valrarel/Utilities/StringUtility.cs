@@ -24,7 +24,7 @@ namespace Valrarel.Utilities
         #region StringBuilder colors methods
         public static void AppendWithColor(this StringBuilder string_builder, string text, Color color)
         {
-            AppendWithColor(string_builder, text, ColorUtility.ToHexCode(color));
+            AppendWithColor(string_builder, text, "#" + ColorUtility.ToHtmlStringRGBA(color));
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using Priterix;
 using Priterix.LevelGeneration;
 using Priterix.Utilities;
 using Priterix.LevelGeneration.KeyMaker;
-using Priterix.LevelGeneration.Mara;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.Smith;
 using System.Collections.Generic;

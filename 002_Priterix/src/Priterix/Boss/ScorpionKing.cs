@@ -10,10 +10,7 @@ using Priterix.Effect;
 using Priterix.Loot;
 using Priterix.Weapon;
 using Priterix.LevelGeneration;
-using Priterix.GameTime;
 using Priterix.GameManager;
-using Priterix.CharacterStates;
-using Priterix.UI.HUD;
 
 
 namespace Priterix.Boss

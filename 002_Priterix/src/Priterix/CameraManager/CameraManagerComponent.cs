@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityStandardAssets.ImageEffects;
-using Priterix.Attachment;
 using Priterix.Director;
 using Priterix.Lighting;
 using Priterix.UI;

@@ -16,11 +16,9 @@ namespace Priterix.CameraManager
             }
         }
 
-#if UNITY_EDITOR
         public void MimicManager()
         {
             camera_handle_.CloneFromManager();
         }
-#endif
     }
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Profiling;
-using Priterix.Event;
-using Priterix.Data;
 
 using Valrarel.Utilities;
 using Valrarel;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Priterix.Data;
 using Priterix.Enemy;
 using Priterix.Loot;
 using Priterix.Stat;

@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 
-using Zalvevio.Library.Commands;
 
 using Priterix.Animation;
 using Priterix.Effect;

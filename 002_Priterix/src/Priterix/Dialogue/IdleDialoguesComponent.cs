@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Priterix.Spot;
 
 namespace Priterix.Dialogue
 {

@@ -1,5 +1,4 @@
 using Priterix.CameraManager;
-using Priterix.PowerUp;
 using Priterix.UI;
 
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Priterix.Effect;
-using Priterix.Damage;
 using Priterix.LevelGeneration;
 using Priterix.VFX;
 using Priterix.Enemy;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Priterix.AI;
 using Priterix.Player;
-using Priterix.Spot;
 
 namespace Priterix.DivineRelic
 {

@@ -9,9 +9,6 @@ using UnityEngine;
 using Priterix.Animation;
 using Priterix.Effect;
 
-using Zalvevio.Library;
-using Zalvevio.Library.Commands;
-using Zalvevio.Library.ObjectModel;
 
 using Valrarel;
 using Valrarel.Utilities;

@@ -4,7 +4,6 @@
  * both on death and on release, so the movement sound ends whichever way the enemy leaves play.
  */
 using Valrarel;
-using Karma.Specialized.Physics;
 using UnityEngine;
 using Priterix.Effect;
 using Priterix.Enemy;

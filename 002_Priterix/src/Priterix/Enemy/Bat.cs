@@ -10,7 +10,6 @@ using Priterix.Weapon;
 using Priterix.Stat;
 using Valrarel;
 using Valrarel.Data;
-using Priterix.Map;
 
 namespace Priterix.Enemy
 {

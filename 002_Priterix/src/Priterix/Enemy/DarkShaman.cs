@@ -12,7 +12,7 @@ namespace Priterix.Enemy
 		#region variables
 
 		// Dark Shaman의 시체는 Giant Stone Armor 임 (이걸 지정해 줘야 함)
-		[SerializeField] private Priterix.EnemyCharacterEnum corpse_enemy_enum_;
+		[SerializeField] private Priterix.Enemy.EnemyCharacterEnum corpse_enemy_enum_;
 
 		// Valrarel 게임 오브젝트를 생성한다. Melsarix의 게임 오브젝트는 Altar와 게임 오브젝트, transform 을 공유하는 형태로 구현되어 있기 때문에
 		// 그냥 이 방식으로 생성하면 문제가 발생한다. 반드시 Valrarel.Handle.InstantiatorHandle 을 이용해서 생성해야 한다.
@@ -26,7 +26,7 @@ namespace Priterix.Enemy
 
 		#region properties
 
-		public Priterix.EnemyCharacterEnum pCorpseEnemyEnum { get { return corpse_enemy_enum_; } }
+		public Priterix.Enemy.EnemyCharacterEnum pCorpseEnemyEnum { get { return corpse_enemy_enum_; } }
 		public Valrarel.Handle.InstantiatorHandle minionPrefab { get { return m_minionPrefab; } }
 		public Priterix.RangeWeaponComponent pAttackRangeWeapon { get { return m_attackRangeWeapon; } }
 		public float pttackDelayTime { get { return m_attack_delay_time; } }

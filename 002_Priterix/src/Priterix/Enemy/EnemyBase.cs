@@ -503,7 +503,7 @@ namespace Priterix.Enemy {
 			if (stat_component_entry != null) {
 				ProfileDataComponent.sSingleton.ShareXPBetweenCurrentPlayers(Mathf.CeilToInt(stat_component_entry.GetValue()));
 			} else {
-				LogUtility.Log(this.enemy_character_enum_.ToString(), "Death XP reward stat doesn't exist", LogTypeEnum.WARNING);
+				LogUtility.Log(this.enemy_character_enum_.ToString(), "Death XP reward stat doesn't exist", LogTypeEnum.Warning);
 			}
 
 			this.RaiseOnEnteredDieState();

@@ -10,7 +10,6 @@ namespace Priterix.Enemy
     using Valrarel.Handle;
     using Valrarel.Utilities;
     using Priterix.Effect;
-    using Priterix.Item;
     using Priterix.Stat;
     using Priterix.Weapon;
 

@@ -9,7 +9,6 @@ using Priterix.Utilities;
 using Priterix.Stat;
 using Priterix.Effect;
 using Priterix.CameraManager;
-using Priterix.FMOD;
 
 namespace Priterix.Enemy
 {

@@ -7,7 +7,6 @@ using Priterix.Weapon;
 using Priterix.Utilities;
 using Priterix.Stat;
 using Priterix.Effect;
-using Priterix.FMOD;
 
 namespace Priterix.Enemy
 {

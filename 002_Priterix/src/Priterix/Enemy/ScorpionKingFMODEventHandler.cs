@@ -1,7 +1,6 @@
 using UnityEngine;
 using Priterix.Character;
 using Valrarel.FMOD;
-using Priterix.Equipment;
 
 namespace Priterix.Enemy
 {

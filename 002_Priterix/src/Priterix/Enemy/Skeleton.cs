@@ -3,15 +3,10 @@
  * its states. Otherwise it keeps EnemyBase behaviour, since its overrides only call base.
  */
 using UnityEngine;
-using Spine;
 
 using Valrarel;
 using ZenraRen;
 using Valrarel.Data;
-using Valrarel.Renderer2D;
-using Valrarel.Effect;
-using Valrarel.Collision2D;
-using Valrarel.Movement;
 using Priterix.Enemy;
 using Priterix.Weapon;
 using Priterix.Effect;

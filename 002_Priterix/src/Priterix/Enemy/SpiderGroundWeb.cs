@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Valrarel;
 using Valrarel.Pool;
 using Valrarel.Data;
-using Priterix.Shadow;
 using Priterix.Effect;
 using Priterix;
 using Priterix.Player;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Valrarel.Handle;
 using Valrarel.Pool;
-using Priterix.Shadow;
 using Priterix.VFX.Throw;
 using Priterix.VFX;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Priterix.Attack;
 
 namespace Priterix.Enemy
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Priterix.Attack;
 using Priterix.Effect;
 using Priterix.Stat;
 

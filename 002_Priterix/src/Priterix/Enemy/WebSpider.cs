@@ -6,7 +6,6 @@ using Priterix;
 using Priterix.Stat;
 using Priterix.Effect;
 using Priterix.Enemy;
-using Priterix.Sense;
 
 
 namespace Priterix.Enemy {

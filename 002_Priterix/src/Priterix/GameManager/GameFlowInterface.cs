@@ -10,7 +10,6 @@ using Priterix.LevelGeneration;
 using Priterix.Player;
 using Priterix.Home;
 using Priterix.Morta;
-using Priterix.Craft;
 using Priterix.King;
 using Priterix.Narrative;
 

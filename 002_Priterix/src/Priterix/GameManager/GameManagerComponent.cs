@@ -639,7 +639,7 @@ namespace Priterix.GameManager
 				sb.Append( e.Message );
 				sb.Append( "'" );
 
-				LogUtility.Log( "SaveUtility" , sb.ToString() , LogTypeEnum.LogError );
+				LogUtility.Log( "SaveUtility" , sb.ToString() , LogTypeEnum.Error );
 
 				data = null;
 			}

@@ -11,7 +11,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Valrarel;
 using FMODUnity;
-using Priterix.Pattern;
 using Priterix.Utilities;
 using Priterix.Player;
 using Priterix.Weapon;

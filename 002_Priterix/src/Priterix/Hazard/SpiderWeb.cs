@@ -13,9 +13,7 @@ using Priterix.Player;
 using Priterix.Effect;
 using Priterix.Stat;
 using Priterix.Sound;
-using Priterix.Assets;
 using Priterix.Utilities;
-using Priterix.IO.Save.Report;
 using Priterix.LevelGeneration;
 
 namespace Priterix.Hazard

@@ -9,12 +9,7 @@
 using UnityEngine;
 using Valrarel;
 using FMODUnity;
-using Priterix.Assets;
 using Priterix.Utilities;
-using Priterix.Utilities.Tag;
-using Priterix.IO.Save;
-using Priterix.IO.Save.Report;
-using Priterix.Expedition;
 using Priterix.Player;
 using Priterix.Weapon;
 using Priterix.Effect;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Priterix.SkritStortestForestDialogue;
 using Priterix.UI;
 using Priterix.InputHandling;
 using Priterix.Morta;

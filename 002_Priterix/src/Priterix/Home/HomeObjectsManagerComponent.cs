@@ -4,7 +4,6 @@ using Priterix.GameManager;
 using Priterix.Narrative;
 using Priterix.Lighting;
 using Priterix.CameraManager;
-using Priterix.Users;
 using Priterix.UI;
 
 namespace Priterix.Home

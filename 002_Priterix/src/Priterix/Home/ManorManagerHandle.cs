@@ -1,7 +1,6 @@
 using System;
 using Valrarel.Handle;
 using UnityEngine;
-using Priterix.Music;
 using Priterix.Narrative;
 using Priterix.Sound;
 

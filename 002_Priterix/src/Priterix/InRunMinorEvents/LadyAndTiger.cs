@@ -15,7 +15,6 @@ using System.Linq;
 using Valrarel;
 using Priterix.Player;
 using Priterix.Effect;
-using Priterix.Expedition;
 using Priterix.Utilities;
 using Priterix.Sound;
 using Priterix.LevelGeneration.Smith;

@@ -3,10 +3,8 @@ using System.Linq;
 using UnityEngine;
 
 using Valrarel;
-using Valrarel.Narrative;
 using Valrarel.Utilities;
 
-using Priterix.Console;
 using Priterix.CameraManager;
 using Priterix.Effect;
 using Priterix.Enemy;
@@ -16,16 +14,9 @@ using Priterix.Loot;
 using Priterix.Inventory;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Exploration;
-using Priterix.LevelManager;
-using Priterix.Locator;
-using Priterix.Map;
-using Priterix.Menu;
 using Priterix.Narrative;
 using Priterix.Player;
-using Priterix.Projectile;
-using Priterix.Report;
 using Priterix.UI;
-using Priterix.Session;
 using Priterix.Sound;
 
 namespace Priterix.King
@@ -58,7 +49,7 @@ namespace Priterix.King
             if (Input.GetKeyDown(KeyCode.C))
             {
                 cheat_char_check = 1;
-                cheat_type_time_start = Time.time;
+                cheat_type_time_start = Time.time2;
             }
             else
             {
@@ -79,7 +70,7 @@ namespace Priterix.King
                     case 4:
                         if (Input.GetKeyDown(KeyCode.T))
                         {
-                            if (Time.time - cheat_type_time_start < 5)
+                            if (Time.time2 - cheat_type_time_start < 5)
                             {
                                 Debug.Log("cheat " + cheat_enabled);
                                 cheat_enabled = !cheat_enabled;

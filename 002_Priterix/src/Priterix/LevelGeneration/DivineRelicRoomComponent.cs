@@ -1,5 +1,4 @@
 using Valrarel.FMOD;
-using Valrarel.Loot;
 using System.Collections.Generic;
 using UnityEngine;
 using Priterix.DivineRelic;

@@ -5,9 +5,6 @@ using Priterix.LevelGeneration.Copenhagen;
 using Priterix.Stat;
 using Valrarel;
 using Priterix.Loot;
-using Priterix.Step;
-using Priterix.RichText;
-using Priterix.VisualEffect;
 using Priterix.LevelGeneration.Exploration;
 
 namespace Priterix.LevelGeneration {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valrarel.Handle;
-using Priterix.Data;
 
 namespace Priterix.LevelGeneration
 {

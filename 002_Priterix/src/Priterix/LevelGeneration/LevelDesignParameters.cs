@@ -2,7 +2,6 @@ using Valrarel;
 using System.Collections.Generic;
 using UnityEngine;
 using Priterix.Morta;
-using Priterix.Data.Byte;
 using Priterix.LevelGeneration.Parameters;
 
 namespace Priterix.LevelGeneration

@@ -3,13 +3,10 @@ using UnityEngine;
 using Valrarel;
 using Valrarel.Events;
 using Valrarel.Handle;
-using Priterix.TimeManager;
 using Valrarel.Utilities;
 using Priterix.GameManager;
-using Priterix.Environment;
 using Priterix.Narrative;
 using Valrarel.Messaging;
-using Priterix.Area;
 
 namespace Priterix.LevelGeneration
 {

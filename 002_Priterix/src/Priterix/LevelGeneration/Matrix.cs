@@ -151,7 +151,7 @@ namespace Priterix.LevelGeneration
 
 				if (previous_tile_container_id == -1)
 				{
-					LogUtility.Log("Architect", "Failed! :D", LogTypeEnum.error);
+					LogUtility.Log("Architect", "Failed! :D", LogTypeEnum.Error);
 					return false;
 				}
 
@@ -805,7 +805,7 @@ namespace Priterix.LevelGeneration
 						error_builder.Append(generators[i].name);
 					}
 
-					LogUtility.Log("MatrixPassUtility", error_builder.ToString(), LogTypeEnum.error);
+					LogUtility.Log("MatrixPassUtility", error_builder.ToString(), LogTypeEnum.Error);
 					break;
 				}
 			}

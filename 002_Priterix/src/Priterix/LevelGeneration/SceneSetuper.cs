@@ -2,7 +2,6 @@ using UnityEngine;
 using Valrarel.Messaging;
 using Valrarel.Events;
 using Valrarel.Data;
-using Valrarel.Loot;
 using Valrarel.Handle;
 
 namespace Priterix.LevelGeneration

@@ -1,4 +1,3 @@
-using Priterix.Container;
 
 namespace Priterix.Loot {
 	public enum LootTypeEnum {

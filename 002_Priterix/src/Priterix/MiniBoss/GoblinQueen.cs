@@ -9,7 +9,6 @@ using UnityEngine;
 using Priterix.Effect;
 using Priterix.GameManager;
 using Priterix.Stat;
-using Priterix.Util;
 using Priterix.Utilities;
 
 namespace Priterix.MiniBoss

@@ -94,7 +94,7 @@ namespace Priterix.Narrative
 
             if (is_busy && new_entity)
             {
-                Valrarel.Utilities.LogUtility.Log("EntityContainer", entity_enum_ + " is already in use in " + (active_sequence_component_) , Valrarel.Utilities.LogTypeEnum.ComponentWarning);
+                Valrarel.Utilities.LogUtility.Log("EntityContainer", entity_enum_ + " is already in use in " + (active_sequence_component_) , Valrarel.Utilities.LogTypeEnum.Warning);
             }
             if (is_busy)
             {

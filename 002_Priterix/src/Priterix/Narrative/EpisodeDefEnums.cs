@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valrarel;
-using Priterix.Story;
 
 namespace Priterix.Narrative {
 	public enum EntityMecanimStateEnum {

@@ -1,14 +1,10 @@
 using UnityEngine;
 using Valrarel;
-using UnityEngine.Timeline;
 using Priterix.LevelGeneration;
 using Priterix.Enemy;
 using Priterix.Player;
 using Priterix.GameManager;
-using Priterix.OSCustom;
 using Priterix.LevelGeneration.Merovingian;
-using Priterix.L18n;
-using Priterix.Control;
 using Priterix.Stat;
 
 namespace Priterix.Narrative {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Valrarel.Core;
 using Valrarel.Utilities;
 using Priterix.Utilities;
 using Priterix.UI;

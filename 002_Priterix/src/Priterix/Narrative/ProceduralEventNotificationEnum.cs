@@ -1,4 +1,3 @@
-using MiniJSON;
 using Priterix.CameraManager;
 
 namespace Priterix.Narrative {

@@ -1,5 +1,3 @@
-using MiniJSON;
-using Valrarel.Quit;
 using Priterix.GameManager;
 
 namespace Priterix.Narrative {

@@ -8,7 +8,6 @@ using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Merovingian;
 using Priterix.LevelGeneration.Parameters;
 using Priterix.Home;
-using Priterix.Narrative.MentalTextSaveLoad;
 
 namespace Priterix.Narrative {
 		/// <summary>

@@ -1,6 +1,3 @@
-using Priterix.Controller;
-using Valrarel.Unity;
-using Priterix.Audio;
 
 namespace Priterix.Objects {
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Priterix.VisualEffect;
 using Valrarel;
 using Priterix.Effect;
 using Priterix.Stat;

@@ -1,25 +1,11 @@
 using Valrarel;
 using ZenraRen;
-using Rein;
-using Rein.Core;
-using Rein.Utilities;
-using Rein.Weapon.Projectile;
-using Rein.EventSystem;
-using Rein.Enemy;
-using Rein.UI;
-using Rein.EntityAttachments;
 using Priterix.Effect;
-using Priterix.Gameplay.Enemy;
-using Priterix.Item.Action;
 using Priterix.Level;
-using Priterix.Projectile;
-using Priterix.Audio;
 using Priterix.Utilities;
 using UnityEngine;
-using Priterix.Item;
 using Priterix.Stat;
 using Priterix.Weapon;
-using Priterix.Weapon.Projectile;
 
 namespace Priterix.Player
 {
@@ -104,7 +90,7 @@ namespace Priterix.Player
 			IEffect effect = AdaptEffect( effect_asset, effect_reciever, pre_apply, on_damage_done, direction, normal_damage_stat, over_time_damage_stat, push_speed, halt_duration_stat, critical_chance );
 
 			if( PriterixUtility.CheckForEffect( effect_reciever, EffectEnum.Poison ) == true
-			 	&& effect_asset.GetEffectType() == EffectTypeEnum.Damage )
+			 	&& effect_asset.GetEffectType() == EffectEnum.Damage )
 			{
 				(effect as DamageEffect).SetDamageValue( PoisonAttackDamageStat.GetValue() * (effect as DamageEffect).GetDamageValue() );
 			}
@@ -126,15 +112,15 @@ namespace Priterix.Player
 
 			if( is_in_vanish == true )
 			{
-				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( PlayerAbilityEnum.Kevin_Evade ) );
-				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( PlayerAbilityEnum.Kevin_EvadeAttack) );
+				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_ShadowDance ) );
+				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_Execute) );
 			}
 			else
 			{
 				pLastVanishTime = Priterix.Time.pPlayer.pTime;
-				pPlayerInputsController.GetAbilityDataPackage( PlayerAbilityEnum.Kevin_Roll ).ResetStartTime();
-				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( PlayerAbilityEnum.Kevin_Primary ) );
-				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( PlayerAbilityEnum.Kevin_Secondary) );
+				pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_Roll ).ResetStartTime();
+				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_Primary ) );
+				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_FanOfKnives) );
 			}
 		}
 

@@ -8,7 +8,6 @@ using Priterix.Effect;
 using Priterix.Enemy;
 using Valrarel.Pool;
 using Valrarel.Data;
-using Priterix.Pickup;
 
 namespace Priterix.Player
 {

@@ -3,7 +3,6 @@ using Priterix.Effect;
 using Priterix.Enemy;
 using Valrarel.Pool;
 using Priterix.Player;
-using Priterix.Attack;
 
 namespace Priterix.Player
 {

@@ -5,8 +5,6 @@ using Valrarel.Pool;
 using Priterix.Character;
 using Priterix.Rune;
 using Priterix.Stat;
-using Priterix.FSM;
-using Priterix.HFSM;
 using Priterix.Animation;
 using Priterix.Effect;
 using Priterix.TimeScale;

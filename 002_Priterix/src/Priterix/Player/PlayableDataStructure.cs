@@ -7,16 +7,10 @@ using Priterix.Stat;
 using Priterix.Effect;
 using Priterix.UI;
 using Priterix.Loot;
-using Priterix.Player.Camera;
-using Priterix.Scene;
 using Priterix.Player.AI;
 using Priterix.LevelGeneration.Merovingian;
-using Priterix.Story;
 using Priterix.GameManager;
-using Priterix.Stat.Upgrade;
 using Priterix.Save;
-using Priterix.OSCustom;
-using Priterix.L18n;
 
 namespace Priterix.Player {
 	public delegate Vector2 DynamicEffectDirectionCalculatorDelegate( EffectAssetBase effect_asset, EffectReceiver effect_receiver );

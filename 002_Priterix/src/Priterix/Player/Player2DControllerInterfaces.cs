@@ -1,6 +1,5 @@
 using UnityEngine;
 using Priterix.InputHandling;
-using Priterix.Controller;
 using Valrarel;
 
 namespace Priterix.Player {

@@ -1,5 +1,4 @@
 using Valrarel;
-using Valrarel.Unity;
 using Priterix.Stat;
 
 namespace Priterix.Player {

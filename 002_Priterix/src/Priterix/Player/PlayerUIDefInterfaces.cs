@@ -1,8 +1,6 @@
 using UnityEngine;
 using Valrarel;
-using Priterix.Controller;
 using Priterix.LevelGeneration;
-using Priterix.Damage;
 using Priterix.Effect;
 using Priterix.AI;
 

@@ -61,7 +61,7 @@ namespace Priterix.RenderOrder {
      var log_sb = new StringBuilder();
      log_sb.Append("No Renderer component on ");
      log_sb.AppendWithColor(LogUtility.GetGameObjectFullName(gameObject), "orange");
-     LogUtility.Log(kLogName, log_sb.ToString(), Valrarel.Utilities.LogTypeEnum.INFO, this);
+     LogUtility.Log(kLogName, log_sb.ToString(), Valrarel.Utilities.LogTypeEnum.Log, this);
      return;
     }
    }
@@ -75,7 +75,7 @@ namespace Priterix.RenderOrder {
      var log_sb = new StringBuilder();
      log_sb.Append("No Order Calcualter component on ");
      log_sb.AppendWithColor(LogUtility.GetGameObjectFullName(gameObject), "orange");
-     LogUtility.Log(kLogName, log_sb.ToString(), Valrarel.Utilities.LogTypeEnum.INFO, this);
+     LogUtility.Log(kLogName, log_sb.ToString(), Valrarel.Utilities.LogTypeEnum.Log, this);
      return;
     }
    }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Priterix.Inventory;
-using Priterix.PlayerSoul.UI;
-using Priterix.PlayerSoul;
 using Valrarel.Data;
 using Valrarel.Pool;
 using Priterix.LevelGeneration;

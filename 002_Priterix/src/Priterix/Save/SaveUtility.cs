@@ -25,7 +25,7 @@ namespace Priterix.Save {
                 string_builder.Append("data saved to '");
                 string_builder.Append(full_path);
                 string_builder.Append("'");
-                LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Normal);
+                LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Log);
                 return true;
             }
             catch(System.Exception error_message) {
@@ -47,7 +47,7 @@ namespace Priterix.Save {
             string_builder.Append("Data loaded from '");
             string_builder.Append(file.Name);
             string_builder.Append("'");
-            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Normal);
+            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Log);
             return true;
         }
 
@@ -58,7 +58,7 @@ namespace Priterix.Save {
             string_builder.Append("Data file '");
             string_builder.Append(full_path);
             string_builder.Append("' removed.");
-            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Normal);
+            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Log);
         }
 
         public static void ReplaceFile(string source_full_file_name, string save_file_name) {
@@ -69,7 +69,7 @@ namespace Priterix.Save {
             string_builder.Append("A save file copied to '");
             string_builder.Append(full_path);
             string_builder.Append("'");
-            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Normal);
+            LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Log);
         }
     }
 }

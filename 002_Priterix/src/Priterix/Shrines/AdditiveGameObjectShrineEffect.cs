@@ -2,7 +2,6 @@ using UnityEngine;
 using Priterix.Player;
 using Pool = Valrarel.Pool;
 using Priterix;
-using Priterix.Valrarel;
 using Valrarel.Data;
 
 namespace Priterix.Shrines {

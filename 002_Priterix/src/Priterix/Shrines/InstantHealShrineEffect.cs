@@ -1,6 +1,5 @@
 using UnityEngine;
 using Pool = Valrarel.Pool;
-using Priterix.Valrarel;
 using Priterix.Player;
 namespace Priterix.Shrines {
 

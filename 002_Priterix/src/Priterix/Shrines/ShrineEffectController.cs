@@ -12,10 +12,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using Priterix.LevelGeneration.Copenhagen;
 using DG.Tweening;
-using Boomlagoon.JSON;
 using Priterix.Loot;
 using UnityEngine.Assertions;
 using Pathfinding;
+using Valrarel.Data;
 
 namespace Priterix.Shrines {
 	public class ShrineEffectController : MonoBehaviour {

@@ -9,7 +9,6 @@
 using System;
 using UnityEngine;
 using Valrarel.Data;
-using Priterix.Narrative.Logic;
 using Priterix.Morta;
 using Priterix.LevelGeneration;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Valrarel;
-using Valrarel.Pathfinding;
 using Valrarel.Spawn;
 
 using Valrarel.Utilities;
@@ -10,6 +9,8 @@ using Valrarel.Utilities;
 using Priterix.AI.Pathfinding;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.KeyMaker;
+using Priterix.Morta;
+using Priterix.LevelGeneration.Smith;
 
 namespace Priterix.SollaDor {
     public static class BalagooFootprintAnimatorStates {

@@ -5,7 +5,6 @@
  * spawned enemy is hidden while a pooled spawn effect plays at its position, then shown again.
  */
 using UnityEngine;
-using Valrarel.Event;
 
 using System.Collections.Generic;
 using Plugins.Physics;
@@ -13,12 +12,10 @@ using Priterix.UI;
 using Priterix.King;
 using Priterix.LevelGeneration.KeyMaker;
 using Valrarel.Spawn;
-using Valrarel.Logic;
 using Priterix.Utilities;
 using Priterix.Narrative;
 using Valrarel.Pool;
 using Valrarel.Handle;
-using Priterix.Narrative.Logic;
 using Valrarel.Data;
 using Priterix.Morta;
 using Priterix.LevelGeneration;

@@ -5,13 +5,9 @@
  * 0.9. The event unloads itself when the player dies.
  */
 using UnityEngine;
-using Valrarel.Settings;
 using Valrarel.Data;
-using Valrarel.Logic;
 using Priterix.LevelGeneration;
-using Valrarel.Event;
 using Valrarel.Spawn;
-using Priterix.Narrative.Logic;
 
 namespace Priterix.SollaDor
 {

@@ -10,7 +10,6 @@ using Priterix.Player;
 using Priterix.LevelGeneration;
 using Priterix.Castle;
 using Priterix.Inventory;
-using Priterix.Audio;
 using Priterix.King;
 
 #pragma warning disable 162,219,414

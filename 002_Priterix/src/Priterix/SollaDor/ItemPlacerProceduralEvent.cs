@@ -10,7 +10,6 @@ using Priterix.Inventory;
 using Priterix.GameManager;
 using Priterix.LevelGeneration;
 using Priterix.Castle;
-using Priterix.Competitive;
 using Priterix.UI;
 using Priterix.CameraManager;
 using Priterix.Morta;

@@ -11,10 +11,7 @@ using System.Collections.Generic;
 using Priterix.SollaDor;
 using Priterix.LevelGeneration;
 using Priterix.King;
-using Priterix.Arcade;
 using Priterix.AI;
-using Priterix.Audio;
-using Priterix.AI.Bosses;
 using ZenraRen;
 using Valrarel.Utilities;
 

@@ -9,12 +9,10 @@
  */
 using System;
 using UnityEngine;
-using Valrarel.Settings;
 using Valrarel.Data;
 using Priterix.LevelGeneration;
 using Priterix.Utilities;
 using Priterix.King;
-using Priterix.Narrative.Logic;
 using Priterix.Narrative;
 
 namespace Priterix.SollaDor

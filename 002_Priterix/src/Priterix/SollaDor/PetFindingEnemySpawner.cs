@@ -1,21 +1,14 @@
 using Valrarel.Handle;
 using ZenraRen;
 using Valrarel.FMOD;
-using Valrarel.Utils;
 using Valrarel.Pool;
 using Priterix.Utilities;
-using Priterix.Graphics;
-using Priterix.Lifetime;
-using Valrarel.Skill;
-using Priterix.Trap;
 using Priterix.Enemy;
 using Priterix.Player;
 using Priterix.Animation;
-using Priterix.Specific;
 using Priterix;
 using UnityEngine;
 using Valrarel.Spawn;
-using Priterix.BossBattle;
 using Priterix.SollaDor;
 
 namespace Priterix.SollaDor

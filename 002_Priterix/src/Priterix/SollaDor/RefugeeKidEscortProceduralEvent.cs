@@ -17,6 +17,7 @@ using Priterix.King;
 using Priterix.Sound;
 using Priterix.UI;
 using Priterix.Castle;
+using Priterix.Narrative;
 
 namespace Priterix.SollaDor
 {

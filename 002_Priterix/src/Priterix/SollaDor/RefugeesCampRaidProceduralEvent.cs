@@ -20,12 +20,9 @@ using Priterix.Inventory;
 using Priterix.King;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
-using Priterix.LevelGeneration.Crow;
-using Priterix.LevelGeneration.Hammer;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.Morta;
 using Priterix.Narrative;
-using Priterix.PushSystem.Sequences;
 using Priterix.Sound;
 using Priterix.Utilities;
 

@@ -1,30 +1,22 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Valrarel;
-using Valrarel.Logger;
 using Valrarel.Utilities;
 using Valrarel.Data;
 using Valrarel.Handle;
-using Valrarel.Audio;
 using Valrarel.UI;
 using Valrarel.Events;
-using Unhand.King;
 using Priterix;
-using Priterix.Menu;
 using Priterix.Enemy;
-using Priterix.Frog;
 using Priterix.Player;
 using Priterix.King;
 using Priterix.LevelGeneration;
 using Priterix.Utilities;
 using Priterix.UI;
-using Priterix.UI.Popup;
 using Priterix.LevelGeneration.Smith;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
-using Priterix.Details.Copenhagen.Banter;
-using Priterix.Details.Copenhagen;
-using ProceduralNarrative = Priterix.LevelGeneration.ProceduralNarrative;
+using Priterix.Narrative;
 using Geo = Priterix.LevelGeneration.Geometry;
 
 namespace Priterix.SollaDor

@@ -9,7 +9,6 @@
  */
 using System;
 using UnityEngine;
-using Valrarel.Settings;
 using Valrarel.Data;
 using Valrarel.Spawn;
 using Priterix.LevelGeneration;

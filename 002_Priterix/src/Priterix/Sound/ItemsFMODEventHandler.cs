@@ -4,7 +4,6 @@
  * until the stop method passes the same event path to StopEvent.
  */
 using Valrarel.FMOD;
-using Valrarel.World;
 using FMODUnity;
 using UnityEngine;
 

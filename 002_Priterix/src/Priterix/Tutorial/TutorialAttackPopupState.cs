@@ -1,7 +1,4 @@
 using UnityEngine;
-using Priterix.FSM;
-using Valrarel.FSM.Collections;
-using Priterix.FSM.Components;
 using Priterix.UI;
 using Priterix.InputHandling;
 

@@ -2,7 +2,6 @@ using Priterix.Narrative;
 using Priterix.Utilities;
 using Priterix.UI;
 using Priterix.Enemy;
-using Priterix.SequenceNodes;
 using Valrarel.Handle;
 using Valrarel.Spawn;
 using Priterix.LevelGeneration.Smith;

@@ -5,10 +5,6 @@ using Valrarel.Spawn;
 using Priterix.Enemy;
 using Priterix.GameManager;
 using Priterix.UI;
-using Priterix.Input;
-using Priterix.Visualization;
-using Priterix.Visualization.View;
-using Priterix.Utilities.Scene_Transition.Plain_Transition;
 using System.Collections;
 
 

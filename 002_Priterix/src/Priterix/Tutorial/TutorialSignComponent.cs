@@ -1,6 +1,5 @@
 using UnityEngine;
 using Valrarel.Data;
-using Valrarel.Data.Attributes;
 using Priterix.Stat;
 
 namespace Priterix.Tutorial

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Valrarel.Pool;
-using Valrarel.Character;
 using Priterix.Effect;
 
 namespace Priterix.UI{

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Priterix;
-using Priterix.FMOD;
 using Priterix.GameManager;
 using Priterix.InputHandling;
 using Priterix.Morta;

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Valrarel.Data;
-using Valrarel.Cameras;
 using Valrarel.Handle;
 using Valrarel.Utilities;
 using Priterix.GameManager;

@@ -2,14 +2,12 @@ using System;
 using Valrarel.Utilities;
 using Priterix.Director;
 using Priterix.King;
-using Priterix.FMOD;
 using Priterix.GameManager;
 using Priterix.Narrative;
 using Priterix.Player;
 using Priterix.TimeScale;
 using UnityEngine;
 using UnityEngine.UI;
-using Priterix.Utils;
 
 namespace Priterix.UI
 {

@@ -10,7 +10,6 @@ using Priterix.Inventory;
 using Priterix.Player;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.Environment;
-using Priterix.LevelGeneration.Painter;
 using Priterix.Castle;
 using Priterix.GameManager;
 using Valrarel.Data;

@@ -1,22 +1,11 @@
 using Valrarel;
 using Valrarel.Handle;
 using Valrarel.Utilities;
-using Game.FundamentalClasses;
 using UnityEngine.UI;
 using Priterix.CameraManager;
 using Priterix.Narrative;
-using Priterix.Task;
 using Priterix.Player;
 using Priterix.Castle;
-using Priterix.Task.Invite;
-using Priterix.Task.Triggers;
-using Priterix.Task.Leave;
-using Priterix.Task.Work;
-using Priterix.Task.Drill;
-using Priterix.Task.ExitToHouse;
-using Priterix.Task.SampleInvite;
-using Priterix.Task.TakeOff;
-using Priterix.Task.Train;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,7 +14,6 @@ using Priterix.GameManager;
 using Priterix.Family;
 
 using Valrarel.Messaging;
-using InGameCutScene;
 using Priterix.InputHandling;
 using Priterix.King;
 using Priterix.LevelGeneration;
@@ -238,7 +226,7 @@ namespace Priterix.Utilities
             GameObject instance = transition_handle.AcquireInstance(false);
             TransitionCamera transition = instance.GetComponent<TransitionCamera>();
 
-            transition.StartTransition(target_handle, on_finished + ((TransitionCamera t) =>
+            transition.StartTransition(target_handle, on_finished + (TransitionCameraFinishedDelegate)((TransitionCamera t) =>
             {
                 GameObjectUtility.Release(t.gameObject);
             }));
@@ -249,7 +237,7 @@ namespace Priterix.Utilities
         {
             GameObject instance = transition_handle.AcquireInstance(false);
             TransitionCamera transition = instance.GetComponent<TransitionCamera>();
-            transition.StartTransition(initial_handle, target_handle, on_finished + ((TransitionCamera t) =>
+            transition.StartTransition(initial_handle, target_handle, on_finished + (TransitionCameraFinishedDelegate)((TransitionCamera t) =>
             {
                 GameObjectUtility.Release(t.gameObject);
             }));

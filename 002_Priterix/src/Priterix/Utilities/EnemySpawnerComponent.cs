@@ -1,7 +1,6 @@
 namespace Priterix.Utilities {
     using System.Collections.Generic;
     using UnityEngine;
-    using Valrarel.Behaviours;
     using Valrarel.Handle;
     using Valrarel.Spawn;
     using Valrarel.Events;

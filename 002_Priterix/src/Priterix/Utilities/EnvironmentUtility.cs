@@ -8,7 +8,6 @@ using Priterix.MaterialsAndShaders;
 
 using Valrarel;
 using Valrarel.Handle;
-using Valrarel.Serialization;
 using Valrarel.Utilities;
 
 namespace Priterix.Utilities

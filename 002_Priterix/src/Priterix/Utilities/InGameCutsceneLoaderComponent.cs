@@ -2,12 +2,9 @@ using Priterix.Castle;
 using Priterix.GameManager;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Exploration;
-using Priterix.LevelGeneration.Puzzle;
-using Priterix.LevelGeneration.Tile;
 using Priterix.Narrative;
 using Priterix.Player;
 using Priterix.Player.AI;
-using Priterix.Player.Lantern;
 using Priterix.ThirdParties.CinemaDirector;
 
 using Valrarel;

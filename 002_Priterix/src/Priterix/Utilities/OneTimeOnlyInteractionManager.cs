@@ -1,6 +1,5 @@
 using UnityEngine;
 using Priterix.King;
-using Contents.KingPackage;
 using Valrarel.Events;
 
 namespace Priterix.Utilities {

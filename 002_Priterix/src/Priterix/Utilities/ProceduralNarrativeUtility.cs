@@ -6,7 +6,6 @@ using Valrarel.Utilities;
 using Priterix.Castle;
 using Priterix.King;
 using Priterix.LevelGeneration;
-using Priterix.LevelGeneration.NodeGrid;
 using Priterix.Morta;
 using Priterix.SollaDor;
 using UnityEngine;

@@ -1,6 +1,5 @@
 namespace Priterix.Utilities {
     using UnityEngine;
-    using Valrarel.Behaviours;
     using Valrarel.Handle;
     using Valrarel.Spawn;
     using Valrarel.Pool;

@@ -6,7 +6,6 @@ using Priterix.LevelGeneration.Exploration;
 using Priterix.Morta;
 using Priterix.SollaDor;
 using UnityEngine;
-using Priterix.LevelGeneration.Puzzle;
 
 namespace Priterix.Utilities
 {

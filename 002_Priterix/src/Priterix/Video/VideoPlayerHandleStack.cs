@@ -1,4 +1,3 @@
-using Valrarel.Attributes.Clamping;
 using Valrarel.Handle;
 using UnityEngine;
 

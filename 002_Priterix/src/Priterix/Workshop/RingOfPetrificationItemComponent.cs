@@ -6,7 +6,6 @@ using FMOD;
 using Priterix;
 using DG.Tweening;
 using Priterix.Enemy;
-using Valrarel.Effect.Component;
 using Priterix.Effect;
 using Priterix.Utilities;
 using Valrarel.Data;

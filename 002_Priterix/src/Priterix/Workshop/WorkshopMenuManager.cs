@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Valrarel.Cameras;
 using Valrarel.Handle;
 using Priterix.Sound;
 using Priterix.CameraManager;

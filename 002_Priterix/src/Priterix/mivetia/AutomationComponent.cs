@@ -10,13 +10,10 @@ using Valrarel.Data;
 using ZenraRen;
 using FMODUnity;
 using Valrarel.Utilities;
-using Priterix.Plate;
 using Priterix.Stat;
 using Priterix.LevelGeneration;
 using Priterix.Enemy;
-using Priterix.Platform;
 using Priterix.UI;
-using Priterix.Automation;
 using Priterix.Sound;
 using Priterix.LevelGeneration.Copenhagen;
 

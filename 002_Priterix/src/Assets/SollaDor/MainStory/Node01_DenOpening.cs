@@ -1,6 +1,4 @@
 using UnityEngine;
-using Fallback;
-using Valrarel.FSM;
 using ZenraRen;
 using Priterix.Narrative;
 using Priterix.Utilities;
@@ -11,9 +9,7 @@ using Priterix.Player;
 using Valrarel.Data;
 using Priterix.Morta;
 using Priterix.AI;
-using Priterix.Arcade;
 using Priterix.LevelGeneration;
-using Priterix.Audio;
 using Priterix.SollaDor;
 using Priterix.Inventory;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using Valrarel.Utilities;
-using Valrarel.StateMachine;
 using Valrarel.FMOD;
 using CinemaDirector;
 

@@ -4,11 +4,7 @@ using Priterix;
 using Priterix.LevelGeneration;
 using Priterix.InputHandling;
 using Priterix.Effect;
-using Priterix.Audio;
-using Priterix.VisualEffect;
-using Priterix.Fight;
 using Priterix.GameManager;
-using Priterix.Player.Camera;
 using Priterix.Enemy;
 using Priterix.Narrative;
 using Priterix.Planner;
@@ -16,11 +12,8 @@ using Priterix.AI;
 using Priterix.LevelGeneration.Merovingian;
 using Priterix.Hazard;
 using Priterix.Stat;
-using Priterix.Story;
 using Priterix.VFX;
 using Priterix.Inventory;
-using Priterix.Consumable;
-using Priterix.L18n;
 using Priterix.Loot;
 
 

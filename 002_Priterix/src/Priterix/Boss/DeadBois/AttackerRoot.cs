@@ -6,7 +6,6 @@
 using ZenraRen;
 using UnityEngine;
 using Priterix.Boss.DeadBois;
-using Priterix.FX;
 using Priterix.Enemy;
 using Priterix.Weapon;
 

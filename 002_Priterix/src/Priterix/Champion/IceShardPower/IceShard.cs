@@ -6,7 +6,6 @@ namespace Priterix.Champion.IceShardPower {
 	using Valrarel.Data;
 	using Valrarel.Pool;
 	using FMOD = Valrarel.FMOD;
-	using Priterix.Projectile;
 	using Priterix.AI;
 	using Priterix.LevelGeneration;
 	using Priterix.Utilities;

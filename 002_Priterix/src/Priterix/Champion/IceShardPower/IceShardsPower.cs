@@ -6,7 +6,6 @@ using Valrarel.Utilities;
 using UnityEngine;
 using Priterix.AI;
 using Priterix.LevelGeneration;
-using Priterix.Projectile;
 using Priterix.Utilities;
 
 namespace Priterix.Champion.IceShardPower

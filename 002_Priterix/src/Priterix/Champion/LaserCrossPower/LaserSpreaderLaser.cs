@@ -51,7 +51,7 @@ namespace Priterix.Champion.LaserCrossPower
 
             RaycastHit2D[] hits =
                 Physics2D.CircleCastAll(transform.position, 1.0f, direction, maxRange,
-                    1 << LayerMask.NameToLayer("ObstacleHighL"));
+                    1 << LayerMask.NameToLayer("ObstacleHigh"));
 
             if (hits.Length > 0)
             {

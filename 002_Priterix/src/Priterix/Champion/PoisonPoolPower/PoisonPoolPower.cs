@@ -4,7 +4,6 @@ using UnityEngine;
 using Priterix.AI;
 using Priterix.Enemy;
 using Priterix.LevelGeneration;
-using Priterix.Projectile;
 using Priterix.Utilities;
 
 namespace Priterix.Champion.PoisonPoolPower

@@ -1,14 +1,11 @@
-using Priterix.Mechanics.Upgrade;
 using System;
 using UnityEngine;
 
 using Valrarel;
-using Valrarel.Constant;
 using Valrarel.Handle;
 using Valrarel.Utilities;
 
 using Priterix.Castle;
-using Priterix.GameEvents;
 using Priterix.GameManager;
 using Priterix.MaterialsAndShaders;
 using Priterix.Morta;

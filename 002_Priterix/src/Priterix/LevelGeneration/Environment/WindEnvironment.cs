@@ -9,7 +9,6 @@ using Priterix;
 using Priterix.Player;
 using Priterix.Utilities;
 using Random = UnityEngine.Random;
-using Priterix.MaterialsAndShaders.Containers;
 using Priterix.LevelGeneration.Fog;
 using Priterix.MaterialsAndShaders;
 

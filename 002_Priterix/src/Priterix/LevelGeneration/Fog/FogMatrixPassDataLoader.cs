@@ -1,4 +1,3 @@
-using Valrarel.Database;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using System;

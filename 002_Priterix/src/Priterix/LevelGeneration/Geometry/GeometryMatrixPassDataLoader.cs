@@ -4,7 +4,6 @@ using Priterix.LevelGeneration;
 using System;
 using System.Collections.Generic;
 using Valrarel.Handle;
-using Valrarel.Database;
 using Valrarel.Utilities;
 using Priterix.Castle;
 using Priterix.LevelGeneration.Environment;

@@ -1,12 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Valrarel.FSM.Graph;
 using Valrarel.Events;
 
 using Priterix.Utilities;
-using Priterix.GameManager.GameFlowComponent;
 using Priterix.GameManager;
-using Priterix.Achivements;
 
 namespace Priterix.LevelGeneration.KeyMaker
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Valrarel.Events;
 using Priterix.GameManager;
-using Priterix.GameManager.GameFlowComponent;
 
 namespace Priterix.LevelGeneration.KeyMaker
 {

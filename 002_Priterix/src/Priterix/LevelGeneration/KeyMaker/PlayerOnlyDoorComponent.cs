@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Valrarel.Events;
 
 using Priterix.Utilities;
-using Priterix.GameManager.GameFlowComponent;
 using Priterix.GameManager;
 
 namespace Priterix.LevelGeneration.KeyMaker

@@ -4,11 +4,8 @@ using Priterix.Utilities;
 using Priterix.LevelGeneration;
 
 using Priterix.GameManager;
-using Priterix.Achivements;
-using Priterix.GameManager.GameFlowComponent;
 
 using System;
-using Priterix.GameManager.MLManagement;
 
 namespace Priterix.LevelGeneration.Lighting
 {

@@ -1,5 +1,4 @@
 using Valrarel;
-using Valrarel.Geometry;
 using UnityEngine;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.Utilities;

@@ -211,7 +211,7 @@ namespace Priterix.LevelGeneration.Smith
                 Debug.LogError(LogUtility.GetGameObjectFullName(gameObject) + " has some not set areas!", this);
         }
 
-        Vector2 GetRandomPosition(RangeValue distance_pref)
+        Vector2 GetRandomPosition(Valrarel.RangeValue distance_pref)
         {
             SmithSpawnAreaComponent area = RandomUtility.GetRandomItem(areas_);
 

@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using Priterix.Player.Input;
-using Priterix.Player.Aim;
 using Valrarel;
 using ZenraRen;
 using Valrarel.Collection;

@@ -8,9 +8,7 @@ using UnityEngine.SceneManagement;
 
 using Valrarel;
 using Valrarel.Utilities;
-using Priterix.Messaging;
 
-using SequenceStateParameter = Priterix.Narrative.SequenceSetStateParameter;
 using SequenceStartParameter = Priterix.Narrative.SequenceStartParameter;
 
 namespace Priterix.ThirdParties.CinemaDirector
@@ -94,7 +92,7 @@ namespace Priterix.ThirdParties.CinemaDirector
                     entity_comp = runtime_entities.Find(entity_component => entity_component.pEntityEnum == actor_entity_enum_pair.pPair2);
                     if (entity_comp == null)
                     {
-                        LogUtility.Log(kLogName, actor_entity_enum_pair.pPair2 + " entitiy not found in scene!", LogTypeEnum.kError);
+                        LogUtility.Log(kLogName, actor_entity_enum_pair.pPair2 + " entitiy not found in scene!", LogTypeEnum.Error);
                     }
                     continue;
                 }

@@ -4,7 +4,6 @@ using UnityEngine;
 using CinemaDirector;
 using Priterix;
 using Valrarel;
-using Valrarel.Events.Internal;
 using Valrarel.Events;
 using Priterix.Subtitle;
 using Priterix.Player;

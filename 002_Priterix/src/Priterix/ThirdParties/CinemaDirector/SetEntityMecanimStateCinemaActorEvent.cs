@@ -42,7 +42,7 @@ namespace Priterix.ThirdParties.CinemaDirector
             }
             catch(Exception e)
             {
-                LogUtility.Log(kLogName, "Error on playing animation state '" + state + "' on '" + actor.name + "'\nMessage: " + e.ToString(), LogTypeEnum.kError);
+                LogUtility.Log(kLogName, "Error on playing animation state '" + state + "' on '" + actor.name + "'\nMessage: " + e.ToString(), LogTypeEnum.Error);
             }
         }
 

@@ -16,7 +16,7 @@ namespace Priterix.ThirdParties.CinemaDirector
         {
             SpriteRendererMirror mirror = Actor.GetComponent<SpriteRendererMirror>();
             if (mirror == null)
-                LogUtility.Log(kLogName, "No SpriteRendererMirror component found!", LogTypeEnum.kError, this);
+                LogUtility.Log(kLogName, "No SpriteRendererMirror component found!", LogTypeEnum.Error, this);
             else
                 mirror.pIsMirror = backup_;
         }
@@ -24,7 +24,7 @@ namespace Priterix.ThirdParties.CinemaDirector
         {
             SpriteRendererMirror mirror = Actor.GetComponent<SpriteRendererMirror>();
             if (mirror == null)
-                LogUtility.Log(kLogName, "No SpriteRendererMirror component found!", LogTypeEnum.kError, this);
+                LogUtility.Log(kLogName, "No SpriteRendererMirror component found!", LogTypeEnum.Error, this);
             else
             {
                 backup_ = mirror.pIsMirror;

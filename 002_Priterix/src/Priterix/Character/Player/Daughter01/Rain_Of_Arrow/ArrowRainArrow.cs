@@ -1,9 +1,7 @@
 using UnityEngine;
 
 using Valrarel.Pool;
-using Priterix.Character.Enemy;
 using Priterix.Effect;
-using Priterix.HFSM;
 
 namespace Priterix.Character.Player.Daughter01.Rain_Of_Arrow
 {

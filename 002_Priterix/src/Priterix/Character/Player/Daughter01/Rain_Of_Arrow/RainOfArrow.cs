@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Valrarel.Pool;
-using Priterix.Character.Enemy;
 using Priterix.Effect;
-using Priterix.HFSM;
 using Priterix.TimeScale;
 
 namespace Priterix.Character.Player.Daughter01.Rain_Of_Arrow

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Valrarel.Pool;
-using Priterix.Character.Enemy;
 using Priterix.Effect;
-using Priterix.HFSM;
 using Priterix.TimeScale;
 using Priterix.CameraManager;
 

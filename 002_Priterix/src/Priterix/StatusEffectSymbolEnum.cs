@@ -1,0 +1,8 @@
+// The symbols a status effect puts on its owner's StatusEffectSymbolManager while it lasts.
+namespace Priterix
+{
+	public enum StatusEffectSymbolEnum
+	{
+		JohnHeavensGrace = 0x01,
+	}
+}

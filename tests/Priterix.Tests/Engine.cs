@@ -1,0 +1,43 @@
+// Test helpers: does the engine's part for the tests, as the start program does it.
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Priterix.Tests
+{
+	public static class Engine
+	{
+		// Starts a fresh scene: everything not kept across loads is dropped.
+		public static void NewScene(string name = "Test")
+		{
+			SceneManager.LoadScene(name);
+			EngineLoop.StepFrame();
+		}
+
+		public static void Frames(int count, float delta_time = 1f / 60f)
+		{
+			for (int i = 0; i < count; ++i)
+			{
+				EngineLoop.StepFrame(delta_time);
+			}
+		}
+
+		// Sets a serialized field the way the engine's loader fills it from a scene or an asset.
+		public static T Fill<T>(T target, string field_name, object value)
+		{
+			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(field_name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return target;
+				}
+			}
+			throw new System.MissingFieldException(target.GetType().Name, field_name);
+		}
+	}
+}
