@@ -9,6 +9,7 @@ using Priterix.Effect;
 
 using Valrarel;
 using ZenraRen;
+using Priterix.Enemy;
 
 public class ArcherGoblinAttackAimState : State
 {

@@ -54,7 +54,7 @@ public class CombatPetStunAttack : State
     protected override void Exit(int event_code, object sender, params object[] event_parameters)
     {
         weapon_.DisableWeapon();
-        pet_.pLastAttackTime = Time.GetTimeData(TimeType.GAME_WORLD).pTime;
+        pet_.pLastAttackTime = Time.GetTimeData(TimeType.Game).pTime;
     }
 
     protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)

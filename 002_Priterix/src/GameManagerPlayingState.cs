@@ -37,6 +37,6 @@ public class GameManagerPlayingState : State
             GameManagerComponent.sSingleton.LevelFinished();
 		}
 
-		Hermes.sSingleton.DeliverMessage(new HermesMessage("LevelGenerator", new object[] { (int)LevelGeneratorMessagesEnum.SCENE_EXIT_COMPLETED, exit_mode }));
+		Hermes.sSingleton.DeliverMessage(new HermesMessage("LevelGenerator", new object[] { Priterix.ConstValues.Messaging.SceneSetuper.kExitScene, exit_mode }));
 	}
 }

@@ -38,7 +38,7 @@ public class GameManagerSequenceSceneState : State
 	
 	protected override void Exit(int event_code, object sender, params object[] event_parameters)
 	{
-		Hermes.sSingleton.DeliverMessage(new HermesMessage("LevelGenerator", new object[] { (int)LevelGeneratorMessagesEnum.SCENE_EXIT_COMPLETED, SceneExitModeEnum.Done }));
+		Hermes.sSingleton.DeliverMessage(new HermesMessage("LevelGenerator", new object[] { Priterix.ConstValues.Messaging.SceneSetuper.kExitScene, SceneExitModeEnum.Done }));
 	}
 
 	protected override void LateUpdate()

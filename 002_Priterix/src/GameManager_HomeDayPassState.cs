@@ -23,6 +23,6 @@ public class GameManager_HomeDayPassState : State
     protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)
 	{
         DayPassSequenceStateEnum state = (DayPassSequenceStateEnum)event_parameters[0];
-        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { HomeMessages.REQUESTED_DAY_PASS_DO_IT, state }));
+        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { Priterix.ConstValues.Messaging.HomeManager.kStartDayPass, state }));
     }
 }

@@ -38,7 +38,7 @@ public class GameManager_HomeInitialState : State
             GameManagerComponent manager = GameManagerComponent.sSingleton;
             manager.HFSMMethod_LoadHome();
             LoadingManagerComponent.sSingleton.StartLoading(false);
-            Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { HomeMessages.SET_ON_SPLASH_END_DELEGATE, (System.Action<HomeManager>)( home_manager =>
+            Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { Priterix.ConstValues.Messaging.HomeManager.kCallback, (System.Action<HomeManager>)( home_manager =>
                 {
                     if(show_start_screen)
                     {

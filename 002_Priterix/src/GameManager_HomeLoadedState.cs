@@ -21,7 +21,7 @@ public class GameManager_HomeLoadedState : State
     
     protected override void Exit (int event_code, object sender, params object[] event_parameters)
 	{
-        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { HomeMessages.RELINK }));
+        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { Priterix.ConstValues.Messaging.HomeManager.kLeavingHome }));
     }
     
     protected override void Update()

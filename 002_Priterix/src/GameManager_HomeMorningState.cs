@@ -23,7 +23,7 @@ public class GameManager_HomeMorningState : State
 	protected override void Enter(int event_code, object sender, params object[] event_parameters)
 	{
 		bool special_intro = (bool)event_parameters[0];
-		Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { HomeMessages.REQUESTED_MORNING_DO_IT, special_intro }));
+		Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { Priterix.ConstValues.Messaging.HomeManager.kHomeMorningStarted, special_intro }));
 	}
 	
 	protected override void Exit(int event_code, object sender, params object[] event_parameters)

@@ -24,7 +24,7 @@ public class GameManager_HomeStartScreenState : State
 
 	protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { HomeMessages.START_SCREEN }));
+        Hermes.sSingleton.DeliverMessage(new HermesMessage("HomeManager", new object[] { Priterix.ConstValues.Messaging.HomeManager.kStartStartScreen }));
     }
 
 	protected override void Exit(int event_code, object sender, params object[] event_parameters)

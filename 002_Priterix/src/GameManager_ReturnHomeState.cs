@@ -10,7 +10,7 @@ public class GameManager_ReturnHomeState : ZenraRen.State
 
 	protected override void Enter(int event_code, object sender, params object[] event_parameters)
 	{
-		if(GameManagerComponent.sSingleton.pMode == GameManagerRunModeEnum.Game)
+		if(GameManagerComponent.sSingleton.pMode == GameModeEnum.GameMode)
 		{			
 			GameManager_EventsEnum gm_event = (GameManager_EventsEnum)event_code;
 			switch(gm_event)

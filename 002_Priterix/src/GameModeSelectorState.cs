@@ -14,7 +14,7 @@ public class GameModeSelectorState : State
 	
 	protected override void Enter(int event_code, object sender, params object[] event_parameters)
 	{
-		if(GameManagerComponent.sSingleton.pMode == GameManagerRunModeEnum.Game)
+		if(GameManagerComponent.sSingleton.pMode == GameModeEnum.GameMode)
 		{
 			PushEvent((int)game_mode_event_, sender, event_parameters); 
 		}

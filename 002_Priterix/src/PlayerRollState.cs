@@ -6,6 +6,7 @@ using Priterix.Effect;
 using Priterix.Objects;
 using Priterix.Player;
 using Priterix.Utilities;
+using Valrarel.Data;
 
 public class PlayerRollState : State {
 	private const float rollStopAcc = 5.5f * 6;

@@ -4,7 +4,7 @@
  */
 public enum Priterix_NotificationsEnum
 {
-	ANIMATION_SHOOT = 0,
+	ANIMATION_SPAWN = 0,
 	ANIMATION_THROW = 1,
 	ANIMATION_MELEE_WEAPON_ENABLE = 2,
 	ANIMATION_MELEE_WEAPON_DISABLE = 3,
@@ -14,8 +14,9 @@ public enum Priterix_NotificationsEnum
 	ANIMATION_CACHE_DISABLE = 7,
 	ANIMATION_CANCEL_ENABLE = 8,
 	ANIMATION_CANCEL_DISABLE = 9,
-	// QueenSpiderSpawnState reads the raw code 10 as its spawn frame.
-	ANIMATION_SPAWN = 10,
+	// The raw code 10 is read as this frame by QueenSpiderSpawnState (spawn) and the root
+	// CombatPetStunAttack (hit), whose Priterix twin reacts to ANIMATION_SHOOT or WEAPON_SWING.
+	ANIMATION_SHOOT = 10,
 	ANIMATION_BEHAVIOR1_START = 11,
 	ANIMATION_NOTIFY_END = 12,
 	ANIMATION_END_DONE = 13,

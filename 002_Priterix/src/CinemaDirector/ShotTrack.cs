@@ -24,6 +24,9 @@ namespace CinemaDirector
 			this.shot = shot;
 		}
 	}
+
+	public delegate void ShotBeginsEventHandler(object sender, ShotEventArgs e);
+	public delegate void ShotEndsEventHandler(object sender, ShotEventArgs e);
 	
 	/// <summary>
 	/// A Cinema Director Track where shots can be added and removed, for categorizing cameras in a single track.

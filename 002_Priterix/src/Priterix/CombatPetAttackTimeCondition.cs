@@ -16,7 +16,7 @@ namespace Priterix
 
             public bool CheckCondition(int event_code, object sender, params object[] event_parameters)
             {
-                if(Time.GetTimeData(TimeType.GameTime).pTime > pet_.pLastAttackTime + pet_.pTimeBetweenAttacks)
+                if(Time.GetTimeData(TimeType.Game).pTime > pet_.pLastAttackTime + pet_.pTimeBetweenAttacks)
                 {
                     return true;
                 }

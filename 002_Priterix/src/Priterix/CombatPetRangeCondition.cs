@@ -15,7 +15,7 @@ namespace Priterix
 
             public bool CheckCondition(int event_code, object sender, params object[] event_parameters)
             {
-                if (pet_.pPetType == CombatPetEnum.RANGE)
+                if (pet_.pPetType == PetType.Range)
                 {
                     return true;
                 }

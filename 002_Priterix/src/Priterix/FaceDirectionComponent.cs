@@ -382,10 +382,10 @@ namespace Priterix
                         threshold = direction8_up_to_diagonal_threshold_m_;
                         break;
 
-                    case Valrarel.DirectionEnum.RightUp:
-                    case Valrarel.DirectionEnum.RightDown:
-                    case Valrarel.DirectionEnum.LeftUp:
-                    case Valrarel.DirectionEnum.LeftDown:
+                    case Valrarel.DirectionEnum.UpRight:
+                    case Valrarel.DirectionEnum.DownRight:
+                    case Valrarel.DirectionEnum.UpLeft:
+                    case Valrarel.DirectionEnum.DownLeft:
                         diagonal_threshold = direction8_diagonal_to_side_threshold_m_;
                         threshold = direction8_diagonal_to_up_threshold_m_;
                         break;
@@ -418,22 +418,22 @@ namespace Priterix
                     {
                         if ( vector.y > 0.0f )
                         {
-                            return Valrarel.DirectionEnum.RightUp;
+                            return Valrarel.DirectionEnum.UpRight;
                         }
                         else
                         {
-                            return Valrarel.DirectionEnum.RightDown;
+                            return Valrarel.DirectionEnum.DownRight;
                         }
                     }
                     else
                     {
                         if ( vector.y > 0.0f )
                         {
-                            return Valrarel.DirectionEnum.LeftUp;
+                            return Valrarel.DirectionEnum.UpLeft;
                         }
                         else
                         {
-                            return Valrarel.DirectionEnum.LeftDown;
+                            return Valrarel.DirectionEnum.DownLeft;
                         }
                     }
                 }
@@ -511,15 +511,15 @@ namespace Priterix
                             case Valrarel.DirectionEnum.Up:
                             case Valrarel.DirectionEnum.Down:
                             case Valrarel.DirectionEnum.Right:
-                            case Valrarel.DirectionEnum.RightDown:
-                            case Valrarel.DirectionEnum.RightUp:
+                            case Valrarel.DirectionEnum.DownRight:
+                            case Valrarel.DirectionEnum.UpRight:
                                 body_.rotation = Quaternion.Euler( 0.0f, 0.0f, 0.0f );
                                 pIsMirrored = false;
                                 break;
 
                             case Valrarel.DirectionEnum.Left:
-                            case Valrarel.DirectionEnum.LeftDown:
-                            case Valrarel.DirectionEnum.LeftUp:
+                            case Valrarel.DirectionEnum.DownLeft:
+                            case Valrarel.DirectionEnum.UpLeft:
                                 body_.rotation = Quaternion.Euler( 0.0f, 180.0f, 0.0f );
                                 pIsMirrored = true;
                                 break;
@@ -554,23 +554,23 @@ namespace Priterix
                 case Valrarel.DirectionEnum.Down:
                     return -90.0f;
 
-                case Valrarel.DirectionEnum.RightUp:
+                case Valrarel.DirectionEnum.UpRight:
                 {
                     return ( direction8_up_to_diagonal_threshold_angle_ + direction8_diagonal_to_up_threshold_angle_ + direction8_side_to_diagonal_threshold_angle_ + direction8_diagonal_to_side_threshold_angle_ ) / 4.0f;
                 }
 
-                case Valrarel.DirectionEnum.LeftUp:
+                case Valrarel.DirectionEnum.UpLeft:
                 {
                     return 180.0f - ( direction8_up_to_diagonal_threshold_angle_ + direction8_diagonal_to_up_threshold_angle_ + direction8_side_to_diagonal_threshold_angle_ + direction8_diagonal_to_side_threshold_angle_ ) / 4.0f;
                 }
                     
 
-                case Valrarel.DirectionEnum.RightDown:
+                case Valrarel.DirectionEnum.DownRight:
                 {
                     return -( direction8_up_to_diagonal_threshold_angle_ + direction8_diagonal_to_up_threshold_angle_ + direction8_side_to_diagonal_threshold_angle_ + direction8_diagonal_to_side_threshold_angle_ ) / 4.0f;
                 }
 
-                case Valrarel.DirectionEnum.LeftDown:
+                case Valrarel.DirectionEnum.DownLeft:
                 {
                     return 180.0f + ( direction8_up_to_diagonal_threshold_angle_ + direction8_diagonal_to_up_threshold_angle_ + direction8_side_to_diagonal_threshold_angle_ + direction8_diagonal_to_side_threshold_angle_ ) / 4.0f;
                 }

@@ -32,7 +32,7 @@ namespace Priterix {
         }
 
         protected void Update() {
-            this.UseFocus(depletionRatio.GetValue() * Priterix.Time.pPlayer.pDeltaTime);
+            this.UseFocus(depletionRatio.GetValue() * global::Time.pPlayer.pDeltaTime);
         }
 
         public virtual void UseFocus(float value) {

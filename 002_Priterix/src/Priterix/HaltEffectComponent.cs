@@ -165,7 +165,7 @@ namespace Priterix
 
                     if ( enabled == false )
                     {
-                        hfsm_.PushEvent( (int)HFSMEvent.Halt, null, this );
+                        hfsm_.PushEvent( (int)Priterix_EventsEnum.BEING_INTERRUPTED, null, this );
                         Halt( true );
 
                         for ( int i = 0; i < disable_components_.Count; ++i )
@@ -177,7 +177,7 @@ namespace Priterix
                         {
                             HaltType halt_type = ((HaltEffect)effect).GetHaltType();
 
-                            if ( halt_type == HaltType.Frozen )
+                            if ( halt_type == HaltType.Freez )
                             {
                                 PlayerVisualEffect( player_frozen_effect_, new Color( 137.0f / 255.0f, 241.0f / 255.0f, 1.0f ) );
                             }
@@ -215,7 +215,7 @@ namespace Priterix
 
                     if( halt_effect_count == 0 )
                     {
-                        hfsm_.PushEvent( (int)HFSMEvent.Walk, null, this );
+                        hfsm_.PushEvent( (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, this );
                         Halt( false );
                     }
             }

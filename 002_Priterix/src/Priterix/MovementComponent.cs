@@ -8,7 +8,7 @@ namespace Priterix
     public class MovementComponent : MonoBehaviour
     {
         [SerializeField]
-        TimeType time_type_ = TimeType.DELTA_FIXED;
+        TimeType time_type_ = TimeType.Game;
 
         bool is_any_movement_added_previous_frame_;
         bool is_any_movement_added_current_frame_;

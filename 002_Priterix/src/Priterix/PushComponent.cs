@@ -13,7 +13,7 @@ namespace Priterix
         [SerializeField] private float m_stopAcceleration;
         private MovementComponent m_movementComponent;
         private IStat m_pushbackResistStat;
-        [SerializeField] private TimeType time_type_ = TimeType.Normal;
+        [SerializeField] private TimeType time_type_ = TimeType.Game;
 
         private Vector2 m_direction;
         private float m_speed;

@@ -9,7 +9,7 @@ namespace Priterix
     public class ShieldComponent : MonoBehaviour, IEffectHandler
     {
         [SerializeField]
-        private TimeType time_type = TimeType.Combat;
+        private TimeType time_type = TimeType.Game;
 
         private MonoBehaviour m_owner;
         [SerializeField]

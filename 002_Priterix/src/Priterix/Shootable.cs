@@ -66,7 +66,7 @@ namespace Priterix
 
         [SerializeField, FormerlySerializedAs("m_maxTime")] private float max_time_ = 2f;
 
-        [SerializeField] TimeType time_type_ = TimeType.Normal;
+        [SerializeField] TimeType time_type_ = TimeType.Game;
 
         private DirectionMode direction_mode_;
         private bool destroy_on_contact_ = true;

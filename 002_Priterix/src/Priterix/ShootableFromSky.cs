@@ -43,7 +43,7 @@ namespace Priterix
         private ArrowStates currentState_;
         #endregion
 
-        [SerializeField] TimeType time_type_ = TimeType.Normal;
+        [SerializeField] TimeType time_type_ = TimeType.Game;
 
         #region Event Handler
 

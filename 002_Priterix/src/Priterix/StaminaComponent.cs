@@ -25,10 +25,10 @@ namespace Priterix {
             {
                 if (m_isInUse)
                 {
-                    this.ChangePlayerEnergy(-1f * m_player.GetEnergyUseSpeedFactor() * m_useSpeed * Priterix.Time.pPlayer.pDeltaTime);                    
+                    this.ChangePlayerEnergy(-1f * m_player.GetEnergyUseSpeedFactor() * m_useSpeed * global::Time.pPlayer.pDeltaTime);                    
                 }
                 else {
-                    this.ChangePlayerEnergy(m_player.GetEnergyRegenSpeedFactor() * m_regenSpeedStat.GetValue() * Priterix.Time.pPlayer.pDeltaTime);
+                    this.ChangePlayerEnergy(m_player.GetEnergyRegenSpeedFactor() * m_regenSpeedStat.GetValue() * global::Time.pPlayer.pDeltaTime);
                 }
             }
         }

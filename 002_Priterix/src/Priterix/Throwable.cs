@@ -67,7 +67,7 @@ namespace Priterix
 
   void ThrowingUpdate() {
    Vector3 last_position = transform_.position;
-   fraction_ = Mathf.Min(fraction_ + fraction_speed_ * Time.GetTimeData(time_type_).pDeltaTime, 1f);
+   fraction_ = Mathf.Min(fraction_ + fraction_speed_ * global::Time.GetTimeData(time_type_).pDeltaTime, 1f);
 
    if (fraction_ < 1f) {
     transform_.position = Vector2.Lerp(start_position_, target_position_, fraction_)

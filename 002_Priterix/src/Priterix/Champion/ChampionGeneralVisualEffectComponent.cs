@@ -93,11 +93,11 @@ namespace Priterix.Champion
         }
         void Update()
         {
-            if (spawn_ && Time.pEnemy.pTime > next_spawn_time_ && RandomUtility.TryChance(spawn_chance_.Evaluate(Priterix.Time.pEnemy.pTime)))
+            if (spawn_ && Time.pEnemy.pTime > next_spawn_time_ && RandomUtility.TryChance(spawn_chance_.Evaluate(global::Time.pEnemy.pTime)))
             {
                 Spawn();
             }
-            Color stroke_color = new Color(pColor.r, pColor.g, pColor.b, pColor.a * stroke_pulse_.Evaluate(Priterix.Time.pEnemy.pTime));
+            Color stroke_color = new Color(pColor.r, pColor.g, pColor.b, pColor.a * stroke_pulse_.Evaluate(global::Time.pEnemy.pTime));
             foreach (var item in affected_stroke_components_)
             {
                 item.pStrokeThickness = stroke_thinkness_;
@@ -111,7 +111,7 @@ namespace Priterix.Champion
 
         void Spawn()
         {
-            next_spawn_time_ = Priterix.Time.pEnemy.pTime + spawn_interval_.GetRandomFloat();
+            next_spawn_time_ = global::Time.pEnemy.pTime + spawn_interval_.GetRandomFloat();
 
             Vector2 center = transform.position;
 

@@ -14,7 +14,7 @@ namespace Priterix.DivineRelic
 {
     public class ContactDamageComponent : MonoBehaviour, IDamageOwner
     {
-        [SerializeField] private TimeType time_type_ = TimeType.delta_time;
+        [SerializeField] private TimeType time_type_ = TimeType.Game;
 
         [SerializeField] private float damageStep = 0.3f;
         [SerializeField] private StatNodeReference damageMultiplier;

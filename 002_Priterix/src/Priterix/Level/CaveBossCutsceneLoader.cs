@@ -162,7 +162,7 @@ namespace Priterix.Level
                     record_ = db_.AddRecord("AnaeedSaved");
                 }
 
-                GameFlowInterface.Scenes.Playing.LevelFinished(this.win_session_end_message_);
+                GameFlowInterface.Scenes.Playing.LevelFinished(this.win_session_end_message_, false);
             }, null);
 
             InGameCutsceneLoaderComponent final_loader_component__ = final_loader_.GetComponent<InGameCutsceneLoaderComponent>();
@@ -186,7 +186,7 @@ namespace Priterix.Level
 
         void OnFadeOutFinished()
         {
-            GameFlowInterface.Scenes.Playing.LevelFinished(win_session_end_message_);
+            GameFlowInterface.Scenes.Playing.LevelFinished(win_session_end_message_, false);
         }
         #endregion functions
     }

@@ -72,7 +72,7 @@ namespace Priterix.LevelGeneration
 
 				if(spawn_transform.gameObject.activeInHierarchy)
 				{
-					List<GameObject> drops = LootStaticDataContainer.sSingleton.Drop(spawn_transform.position, Vector2.zero, drop_parameters_);
+					List<GameObject> drops = LootStaticDataContainer.sSingleton.Drop(spawn_transform.position, Vector2.zero, drop_parameters_, null);
 					GameObject drop = drops[0];
 					drop.transform.SetParent(spawn_transform);
 				}

@@ -95,7 +95,7 @@ namespace Priterix.LevelGeneration
 			{
 				Vector2 direction_vector = first_door_tile.pMoveToNextWallTileVector;
 				DirectionEnum door_direction = DirectionEnum.Left;
-				if(direction_vector.TryGetDirection(ref door_direction) == false)
+				if(direction_vector.TryGetDirection(out door_direction) == false)
 				{
 					Debug.LogError("'" + LogUtility.GetGameObjectFullName(gameObject) + "' is door but its next clock wise wall tile isn't set.\nDoor tiles: " + LogUtility.GetLogReport(tiles_));
 				}

@@ -19,6 +19,7 @@ namespace Priterix.LevelGeneration {
 
 	[Flags]
 	public enum PathTypeEnum {
+		None = 0x00,
 		MainPath = 0x01,
 		SidePath = 0x02
 	}

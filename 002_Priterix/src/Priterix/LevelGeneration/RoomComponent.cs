@@ -2,6 +2,7 @@ using Valrarel;
 using Valrarel.Utilities;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Priterix.Utilities;
 

@@ -59,7 +59,7 @@ namespace Priterix.LevelGeneration
             return map.FindTiles(
                 (int x, int y, Tile tile) =>
             {
-                return (tile.GetTileTypeEnum() == tile_type_enum && tile.GetRoom() == tile_container);
+                return (tile.GetTileTypeEnum() == tile_type_enum && tile.pTileContainer == tile_container);
             });
         }
         public static List<Tile> FindTiles(this Tile[][] map, TileFindPredicate predicate)
@@ -84,7 +84,7 @@ namespace Priterix.LevelGeneration
             return result;
         }
 
-        public static bool CheckTilePhysicEnum(this Tile tile, TilePhysicEnum tile_physic_enum, bool null_value)
+        public static bool CheckTilePhysicEnum(this Tile tile, TilePhysicEnum tile_physic_enum, bool null_value = false)
         {
             if (tile == null)
             {
@@ -101,7 +101,7 @@ namespace Priterix.LevelGeneration
             return tile.pInitialTilePhysicEnum == tile_physic_enum;
         }
 
-        public static bool CheckTileTypeEnum(this Tile tile, TileTypeEnum tile_type_enum, bool null_value)
+        public static bool CheckTileTypeEnum(this Tile tile, TileTypeEnum tile_type_enum, bool null_value = false)
         {
             if (tile == null)
             {
@@ -110,7 +110,7 @@ namespace Priterix.LevelGeneration
             return tile.pTileTypeEnum == tile_type_enum;
         }
 
-        public static bool CheckMinimapState(this Tile tile, TilePhysicEnum physic_enum, bool null_value)
+        public static bool CheckMinimapState(this Tile tile, TilePhysicEnum physic_enum, bool null_value = false)
         {
             if (tile == null)
             {

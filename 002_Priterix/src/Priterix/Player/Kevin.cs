@@ -117,7 +117,7 @@ namespace Priterix.Player
 			}
 			else
 			{
-				pLastVanishTime = Priterix.Time.pPlayer.pTime;
+				pLastVanishTime = global::Time.pPlayer.pTime;
 				pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_Roll ).ResetStartTime();
 				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_Primary ) );
 				pPlayerInputsController.RaiseOnAbilityChanged( pPlayerInputsController.GetAbilityDataPackage( (int)PlayerAbilityEnum.Kevin_FanOfKnives) );

@@ -11,6 +11,7 @@ using UnityEngine;
 using Valrarel.Data;
 using Priterix.Morta;
 using Priterix.LevelGeneration;
+using Priterix.Utilities;
 
 namespace Priterix.SollaDor
 {

@@ -11,6 +11,7 @@ using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.Morta;
 using Priterix.LevelGeneration.Smith;
+using Priterix.LevelGeneration.Environment;
 
 namespace Priterix.SollaDor {
     public static class BalagooFootprintAnimatorStates {

@@ -37,11 +37,11 @@ namespace Priterix.SollaDor {
 		}
 
 		private void Update() {
-			if (Priterix.Time.pLevel.pTime >= start_time + challenge_time) {
+			if (global::Time.pLevel.pTime >= start_time + challenge_time) {
 				ChallengeAccomplished();
 			}
 			else {
-				count_down_text_.text = "Time to Endure: " + Mathf.CeilToInt(challenge_time - (Priterix.Time.pLevel.pTime - start_time));
+				count_down_text_.text = "Time to Endure: " + Mathf.CeilToInt(challenge_time - (global::Time.pLevel.pTime - start_time));
 			}
 		}
 

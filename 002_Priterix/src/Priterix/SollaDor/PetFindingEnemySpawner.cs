@@ -10,6 +10,7 @@ using Priterix;
 using UnityEngine;
 using Valrarel.Spawn;
 using Priterix.SollaDor;
+using Priterix.King;
 
 namespace Priterix.SollaDor
 {

@@ -32,12 +32,12 @@ namespace Priterix.Utilities
 		{
 			switch (door_direction)
 			{
-				case DirectionEnum.LEFT:
-				case DirectionEnum.RIGHT:
+				case DirectionEnum.Left:
+				case DirectionEnum.Right:
 					return new Vector2( 0, 1 );
 
-				case DirectionEnum.UP:
-				case DirectionEnum.DOWN:
+				case DirectionEnum.Up:
+				case DirectionEnum.Down:
 					return new Vector2( 1, 0 );
 
 				default:
@@ -439,10 +439,10 @@ namespace Priterix.Utilities
 
 		public static List<Tile> FindCornerTiles( this RoomComponent tile_container )
 		{
-			Vector2 up_vector = DirectionEnum.UP.GetVector();
-			Vector2 down_vector = DirectionEnum.DOWN.GetVector();
-			Vector2 left_vector = DirectionEnum.LEFT.GetVector();
-			Vector2 right_vector = DirectionEnum.RIGHT.GetVector();
+			Vector2 up_vector = DirectionEnum.Up.GetVector();
+			Vector2 down_vector = DirectionEnum.Down.GetVector();
+			Vector2 left_vector = DirectionEnum.Left.GetVector();
+			Vector2 right_vector = DirectionEnum.Right.GetVector();
 
 			return tile_container.FindTiles( ( tile ) =>
 			{

@@ -312,9 +312,9 @@ namespace Priterix.Utilities
 			List<DirectionEnum> unclosed_directions = new List<DirectionEnum> ()
 			{
 				DirectionEnum.Left,
-				DirectionEnum.Top,
+				DirectionEnum.Up,
 				DirectionEnum.Right,
-				DirectionEnum.Bottom,
+				DirectionEnum.Down,
 			};
 			int unclosed_directions_index = -1;
 
@@ -368,13 +368,13 @@ namespace Priterix.Utilities
 					max_x = (int) area.xMax + 1; max_y = (int) area.yMax;
 					break;
 				}
-				case DirectionEnum.Top:
+				case DirectionEnum.Up:
 				{
 					min_x = (int) area.xMin;     min_y = (int) area.yMin;
 					max_x = (int) area.xMax;     max_y = (int) area.yMax + 1;
 					break;
 				}
-				case DirectionEnum.Bottom:
+				case DirectionEnum.Down:
 				{
 					min_x = (int) area.xMin;     min_y = (int) area.yMin - 1;
 					max_x = (int) area.xMax;     max_y = (int) area.yMax;

@@ -30,7 +30,7 @@ namespace Priterix.LevelGeneration.CameraManager
             camera.transform.SetParent(Matrix.sSinglton.transform);
             this.camera_manager_ = camera.GetComponent<LevelCameraManager>();
             this.camera_manager_.PushHandles();
-            CameraManagerComponent.sSingleton.ForceUpdate();
+            CameraManagerComponent.sSingleton.ForceUpdate(true);
             CinematicUtility.FadeIn(null);
         }
         //------------------------------

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Valrarel;
 using Valrarel.Utilities;
 using UnityEngine;

@@ -69,7 +69,7 @@ namespace Priterix.LevelGeneration.Environment
         [SerializeField]
         private float ambient_light_intensity_;
 
-        [SerializeField, PairPropertyDrawer(PairPropertyNamingTypeEnum.NormalPairNaming, 0.6f)]
+        [SerializeField, PairPropertyDrawer(1, 0.6f)]
         private List<PrefabHandleProbabilityPair> ground_splats_;
         private float ground_splats_probability_value_sum_;
         [SerializeField]
@@ -79,7 +79,7 @@ namespace Priterix.LevelGeneration.Environment
 
         [SerializeField]
         private float wall_splat_probability_;
-        [SerializeField, PairPropertyDrawer(PairPropertyNamingTypeEnum.NormalPairNaming, 0.6f)]
+        [SerializeField, PairPropertyDrawer(1, 0.6f)]
         private List<SpriteProbabilityPair> wall_splats_;
         private float wall_splats_probability_value_sum_;
 
@@ -113,7 +113,7 @@ namespace Priterix.LevelGeneration.Environment
             TileTypeEnum tile_type = tile.GetTileTypeEnum();
             if (tile_type == TileTypeEnum.Ground)
             {
-                EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component);
+                EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component, true, true);
             }
             else if (tile_type == TileTypeEnum.Wall)
             {
@@ -206,7 +206,7 @@ namespace Priterix.LevelGeneration.Environment
             CargoComponent cargo = CargoComponent.sSingleton;
 
             float y_offset = UnityEngine.Random.value < 0.5f ? front_wall_y_low_random_range_.GetRandomFloat() : front_wall_y_high_random_range_.GetRandomFloat();
-            Transform sprite_container = EnvironmentUtility.AddFrontWallVisual(GetRandomFrontWallSprite(), wall_shadow_sprite_, tile_component, true, new Vector2(0.0f, y_offset));
+            Transform sprite_container = EnvironmentUtility.AddFrontWallVisual(GetRandomFrontWallSprite(), wall_shadow_sprite_, tile_component, true, new Vector2(0.0f, y_offset), true);
 
             GameObject circle_physic_prefab_instance = cargo.pCirclePhysicPrefabHandle.AcquireInstance();
             CirclePhysicComponent circle_physic_component = circle_physic_prefab_instance.GetComponent<CirclePhysicComponent>();
@@ -226,7 +226,7 @@ namespace Priterix.LevelGeneration.Environment
             CargoComponent cargo = CargoComponent.sSingleton;
 
             float y_offset = UnityEngine.Random.value < 0.5f ? back_wall_y_low_random_range_.GetRandomFloat() : back_wall_y_high_random_range_.GetRandomFloat();
-            EnvironmentUtility.AddBackWallVisual(GetRandomBackWallSprite(), null, tile_component.transform, new Vector2(0.0f, y_offset));
+            EnvironmentUtility.AddBackWallVisual(GetRandomBackWallSprite(), null, tile_component.transform, new Vector2(0.0f, y_offset), true, true);
         }
 
         private void AddSideWallVisual(TileComponent tile_component, int x_direction)
@@ -234,7 +234,7 @@ namespace Priterix.LevelGeneration.Environment
             CargoComponent cargo = CargoComponent.sSingleton;
 
             float x_offset = UnityEngine.Random.value < 0.5f ? side_wall_x_low_random_range_.GetRandomFloat() : side_wall_x_high_random_range_.GetRandomFloat();
-            Transform sprite_container = EnvironmentUtility.AddSideWallVisual(GetRandomSideWallSprite(), wall_shadow_sprite_, tile_component.transform, x_direction, new Vector2(x_offset, 0.0f));
+            Transform sprite_container = EnvironmentUtility.AddSideWallVisual(GetRandomSideWallSprite(), wall_shadow_sprite_, tile_component.transform, x_direction, new Vector2(x_offset, 0.0f), Vector2.zero, false, true, true);
 
             GameObject circle_physic_prefab_instance = cargo.pCirclePhysicPrefabHandle.AcquireInstance();
             CirclePhysicComponent circle_physic_component = circle_physic_prefab_instance.GetComponent<CirclePhysicComponent>();
@@ -247,7 +247,7 @@ namespace Priterix.LevelGeneration.Environment
         {
             CargoComponent cargo = CargoComponent.sSingleton;
 
-            GameObject sprite_object_prefab_instance = cargo.pSpriteObjectPrefabHandle.AcquireInstance("Filler");
+            GameObject sprite_object_prefab_instance = cargo.pSpriteObjectPrefabHandle.AcquireInstance("Filler", false);
             SpriteObjectComponent sprite_object_component = sprite_object_prefab_instance.GetComponent<SpriteObjectComponent>();
             sprite_object_component.InitializeWithDynamicRenderOrder(
                 GetRandomFillerSprite(), RenderOrderEnum.DEFAULT_Object3D, false,

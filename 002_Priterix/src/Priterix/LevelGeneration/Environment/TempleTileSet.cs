@@ -29,11 +29,11 @@ namespace Priterix.LevelGeneration.Environment
 
             if (tile_type_enum == TileTypeEnum.Ground)
             {
-                EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component);
+                EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component, true, false);
             }
             else if (tile_type_enum == TileTypeEnum.Wall)
             {
-                EnvironmentUtility.AddFrontWallVisual(GetRandomWallSprite(), null, tile_component);
+                EnvironmentUtility.AddFrontWallVisual(GetRandomWallSprite(), null, tile_component, true, Vector2.zero, false);
             }
         }
         public override void FinalizeEnvironment() { }

@@ -298,12 +298,12 @@ namespace Priterix.LevelGeneration.Environment
             {
                 case ObstacleTileType.NotObstacle:
 
-                    EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component);
+                    EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component, true, false);
                     IncreasePartsCount(kGround);
 
                     break;
                 case ObstacleTileType.FrontWall:
-                    EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component, false);
+                    EnvironmentUtility.AddGroundVisual(ground_sprites_, tile_component, false, false);
                     IncreasePartsCount(kGround);
 
                     HandleWall(tile, tile_component, true, x, y);
@@ -485,7 +485,7 @@ namespace Priterix.LevelGeneration.Environment
                     }
                     else
                     {
-                        var back_wall_transform = EnvironmentUtility.AddBackWallVisual(GetRandomBackWallSprite(), back_wall_shadow_sprite_, tile_component.transform, new Vector2(0f, back_wall_y_random_range_.GetRandomFloat()), false);
+                        var back_wall_transform = EnvironmentUtility.AddBackWallVisual(GetRandomBackWallSprite(), back_wall_shadow_sprite_, tile_component.transform, new Vector2(0f, back_wall_y_random_range_.GetRandomFloat()), false, true);
                         CreateBackWallcollider(back_wall_transform);
                         IncreasePartsCount(kBackWall);
                     }
@@ -524,7 +524,7 @@ namespace Priterix.LevelGeneration.Environment
             }
             else
             {
-                wall_transform = EnvironmentUtility.AddBackWallVisual(GetRandomHalfBackWallSprite(), null, tile_component.transform, new Vector2(direction / 4f * 2f, back_wall_y_random_range_.GetRandomFloat()), false);
+                wall_transform = EnvironmentUtility.AddBackWallVisual(GetRandomHalfBackWallSprite(), null, tile_component.transform, new Vector2(direction / 4f * 2f, back_wall_y_random_range_.GetRandomFloat()), false, true);
                 IncreasePartsCount(kHalfBackWall);
             }
 
@@ -653,7 +653,7 @@ namespace Priterix.LevelGeneration.Environment
                     }
                     else
                     {
-                        wall_transform = EnvironmentUtility.AddDiagonalBackWallVisual(GetRandomDiagonalBackWallSprite(), null, tile_component.transform, new Vector2(0f, back_wall_y_random_range_.GetRandomFloat()), direction, false);
+                        wall_transform = EnvironmentUtility.AddDiagonalBackWallVisual(GetRandomDiagonalBackWallSprite(), null, tile_component.transform, new Vector2(0f, back_wall_y_random_range_.GetRandomFloat()), direction, false, true);
                     }
 
                     AddDiagonalWallToDictionary(diagon_wall_info, diagonal_front, wall_transform);
@@ -799,7 +799,7 @@ namespace Priterix.LevelGeneration.Environment
 
         private void AddSideWallVisual(TileComponent tile_component, bool with_edge, int x_direction, float x_offset)
         {
-            var side_wall_transform = EnvironmentUtility.AddSideWallVisual(GetRandomSideWallSprite(with_edge), null, tile_component.transform, x_direction, new Vector2(x_offset, -1f));
+            var side_wall_transform = EnvironmentUtility.AddSideWallVisual(GetRandomSideWallSprite(with_edge), null, tile_component.transform, x_direction, new Vector2(x_offset, -1f), Vector2.zero, false, false, true);
             IncreasePartsCount(kSideWall);
 
             CreateSideWallCollider(side_wall_transform, x_direction, with_edge);
@@ -807,7 +807,7 @@ namespace Priterix.LevelGeneration.Environment
 
         private void AddSideEdgeVisual(TileComponent tile_component, int x_direction, bool additional_horizontal_flip, float x_offset)
         {
-            var side_edge_transform = EnvironmentUtility.AddSideWallVisual(GetRandomSideEdgeSprite(), null, tile_component.transform, x_direction, Vector2.zero, new Vector2(x_offset, -2f), additional_horizontal_flip);
+            var side_edge_transform = EnvironmentUtility.AddSideWallVisual(GetRandomSideEdgeSprite(), null, tile_component.transform, x_direction, Vector2.zero, new Vector2(x_offset, -2f), additional_horizontal_flip, false, true);
             IncreasePartsCount(kSideEdge);
 
             CreateSideEdgeCollider(side_edge_transform, x_direction);
@@ -1307,7 +1307,7 @@ namespace Priterix.LevelGeneration.Environment
         {
             if (tile.pSetSprite)
             {
-                var room = tile.GetRoom();
+                var room = tile.pTileContainer;
                 var container_data = room.pDataCollection.GetData<EnvironmentMatrixPassTileContainerData>();
                 if (container_data != null)
                 {

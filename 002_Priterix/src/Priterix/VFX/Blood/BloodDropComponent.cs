@@ -64,7 +64,7 @@ namespace Priterix.VFX.Blood
 		/// </summary>
 		private void Update()
 		{
-			timer_ += Time.pLevel.pDeltaTime;
+			timer_ += global::Time.pLevel.pDeltaTime;
 
 			if (timer_ >= life_)
 			{

@@ -182,7 +182,7 @@ namespace Priterix.VFX.Blood
 		/// </summary>
 		private void Update()
 		{
-			timer_ = Mathf.Max(0, timer_ - Time.pLevel.pDeltaTime);
+			timer_ = Mathf.Max(0, timer_ - global::Time.pLevel.pDeltaTime);
 
 			if (particles_.Count < particle_count_ &&
 			    timer_ == 0)

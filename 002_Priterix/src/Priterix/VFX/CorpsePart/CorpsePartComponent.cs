@@ -139,7 +139,7 @@ namespace Priterix.VFX.CorpsePart
 		{
 			if (is_dropped_)
 			{
-				after_drop_timer_ += Time.pLevel.pDeltaTime;
+				after_drop_timer_ += global::Time.pLevel.pDeltaTime;
 				float opacity = fade_opacity_curve_.Evaluate(after_drop_timer_);
 				sprite_renderer_.SetAlpha(opacity);
 				if (opacity <= 0)
@@ -152,7 +152,7 @@ namespace Priterix.VFX.CorpsePart
 			    after_drop_timer_ < after_drop_bleed_time_)
 			{
 				/* Bleed logic.*/
-				bleed_timer_ += Time.pLevel.pDeltaTime;
+				bleed_timer_ += global::Time.pLevel.pDeltaTime;
 			
 				if (bleed_timer_ > bleed_delay_)
 				{

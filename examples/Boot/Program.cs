@@ -1,0 +1,105 @@
+// The start: does the engine's part for the game's first scene and no more. It builds the scene's objects in code
+// (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
+// input named on the command line or standard input, and prints what the game does.
+//
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin]
+//
+// --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
+// --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Priterix.Boot
+{
+	public static class Program
+	{
+		public const string kBootScene = "Boot";
+
+		public static int Main(string[] args)
+		{
+			int frames = 600;
+			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
+			Dictionary<int, List<KeyCode>> keys = new Dictionary<int, List<KeyCode>>();
+			for (int i = 0; i < args.Length; ++i)
+			{
+				switch (args[i])
+				{
+					case "--frames":
+						frames = int.Parse(args[++i]);
+						break;
+					case "--data":
+						data_path = Path.GetFullPath(args[++i]);
+						break;
+					case "--key":
+						AddKey(keys, args[++i].Replace(':', ' '));
+						break;
+					case "--stdin":
+						for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
+						{
+							if (line.Trim().Length > 0)
+							{
+								AddKey(keys, line);
+							}
+						}
+						break;
+					default:
+						Console.Error.WriteLine("Unknown argument: " + args[i]);
+						return 2;
+				}
+			}
+
+			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
+			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
+
+			BootScene scene = new BootScene();
+			SceneManager.sceneLoaded += (Scene loaded, LoadSceneMode mode) =>
+			{
+				Console.WriteLine("[scene] loaded '" + loaded.name + "'");
+				if (loaded.name == kBootScene)
+				{
+					scene.Build();
+				}
+			};
+			SceneManager.LoadScene(kBootScene);
+
+			List<KeyCode> held = new List<KeyCode>();
+			for (int frame = 0; frame < frames && !Application.quitRequested; ++frame)
+			{
+				foreach (KeyCode key in held)
+				{
+					Input.SetKey(key, false);
+				}
+				held.Clear();
+				List<KeyCode> pressed;
+				if (keys.TryGetValue(frame, out pressed))
+				{
+					foreach (KeyCode key in pressed)
+					{
+						Console.WriteLine("[input] frame " + frame + ": " + key);
+						Input.SetKey(key, true);
+						held.Add(key);
+					}
+				}
+				EngineLoop.StepFrame();
+				scene.Report(frame);
+			}
+			Console.WriteLine("[boot] stopped after " + UnityEngine.Time.frameCount + " frames");
+			return 0;
+		}
+
+		private static void AddKey(Dictionary<int, List<KeyCode>> keys, string frame_and_key)
+		{
+			string[] parts = frame_and_key.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			int frame = int.Parse(parts[0]);
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1]);
+			if (!keys.ContainsKey(frame))
+			{
+				keys[frame] = new List<KeyCode>();
+			}
+			keys[frame].Add(key);
+		}
+	}
+}
