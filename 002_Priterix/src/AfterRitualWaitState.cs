@@ -25,7 +25,7 @@ public class AfterRitualWaitState : State
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        pEnteringTime = Priterix.Time.pEnemy.pTime;
+        pEnteringTime = Time.pEnemy.pTime;
 
         // Drawn anew on each entry, between 0 and 2.5 seconds.
         duration = Random.Range(0f ,2.5f);
@@ -40,7 +40,7 @@ public class AfterRitualWaitState : State
     {
         // Strict comparison: entered at 5.0 with duration 1.2, the event is pushed once time
         // exceeds 6.2, and each update after until exit.
-        if(Priterix.Time.pEnemy.pTime > duration + pEnteringTime)
+        if(Time.pEnemy.pTime > duration + pEnteringTime)
         {
             PushEvent((int)Priterix_EventsEnum.IDLE_COMPLETE,
                 this, null

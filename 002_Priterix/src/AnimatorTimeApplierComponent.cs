@@ -21,7 +21,7 @@ public class AnimatorTimeApplierComponent : MonoBehaviour
 	}
 	void RefreshSpeed()
 	{
-		float time = pRelativeSpeed * Priterix.Time.GetTimeData(time_type_).pTimeScale;
+		float time = pRelativeSpeed * Time.GetTimeData(time_type_).pTimeScale;
 		animator_.speed = time;
 		pFinalSpeed = time;
 	}

@@ -72,7 +72,7 @@ public class BirdComponent : MonoBehaviour
             #region Move_Action
             else if (is_moving_)
             {
-                rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, random_point_, move_heigh_, move_x_, move_y_, ref modified_movement, ref addition_height);
+                rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, random_point_, move_heigh_, move_x_, move_y_, out modified_movement, out addition_height);
 
                 shadow_.position = modified_movement;
             }
@@ -80,7 +80,7 @@ public class BirdComponent : MonoBehaviour
             #region Flying_Action
             else if (is_flying_)
             {
-                rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, run_point_, move_heigh_, move_x_, move_y_, ref modified_movement, ref addition_height);
+                rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, run_point_, move_heigh_, move_x_, move_y_, out modified_movement, out addition_height);
 
                 shadow_.position = modified_movement;
             }
@@ -92,7 +92,7 @@ public class BirdComponent : MonoBehaviour
         {
             if (point_1_ != null && point_2_ != null)
             {
-                transform.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(point_1_.position, point_2_.position, move_heigh_, move_x_, move_y_, ref modified_movement, ref addition_height);
+                transform.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(point_1_.position, point_2_.position, move_heigh_, move_x_, move_y_, out modified_movement, out addition_height);
             }
 
             shadow_.position = modified_movement;
@@ -157,7 +157,7 @@ public class BirdComponent : MonoBehaviour
             move_y_ = 0;
             Vector2 unused_out = Vector2.zero;
             float unused = 0;
-            rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, random_point_, move_heigh_, move_x_, move_y_, ref unused_out, ref unused);
+            rigid_body_.position = Valrarel.Utilities.BehaviourUtility.InterpolatePosition(start_point_, random_point_, move_heigh_, move_x_, move_y_, out unused_out, out unused);
 
             shadow_.position = unused_out;
         }

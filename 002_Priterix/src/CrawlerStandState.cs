@@ -42,7 +42,7 @@ public class CrawlerStandState : State
 		// Once 0.3 has elapsed, a Move event is pushed on every Update until the state is left.
 		if (Time.pEnemy.pTime - start_time_ >= 0.3f)
 		{
-			PushEvent((int)EnemyEventCode.Move, null);
+			PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE, null);
 		}
 	}
 

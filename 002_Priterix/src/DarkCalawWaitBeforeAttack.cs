@@ -78,7 +78,7 @@ public class DarkCalawWaitBeforeAttack : State
 
 		if (Time.pEnemy.pTime - pEnteringTime >= duration_)
 		{
-			PushEvent((int)EnemyEventCode.Attack, null);
+			PushEvent((int)Valrarel.Constant.GuardEventState.CHECK_ENEMY_MOVE, null);
 		}
 	}
 

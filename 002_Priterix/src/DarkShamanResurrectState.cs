@@ -57,7 +57,7 @@ public class DarkShamanResurrectState : State
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        pEnteringTime = Priterix.Time.pEnemy.pTime;
+        pEnteringTime = Time.pEnemy.pTime;
         deadMinion = (Priterix.GameManager.EnemyCorpseData)event_parameters[0];
         return;
     }
@@ -76,7 +76,7 @@ public class DarkShamanResurrectState : State
     {
         // Strictly more than two seconds: entered at 10.0, the event is first pushed above 12.0,
         // then again each update until the state is left.
-        if(Priterix.Time.pEnemy.pTime - pEnteringTime > 2.0f)
+        if(Time.pEnemy.pTime - pEnteringTime > 2.0f)
         {
             PushEvent(
                 (int)Priterix_EventsEnum.ANIMATION_COMPLETE

@@ -32,7 +32,7 @@ public class DarkWizardMoveToPlayerState : State
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        pEnteringTime = Priterix.Time.pEnemy.pTime;
+        pEnteringTime = Time.pEnemy.pTime;
     }
 
     protected override void Exit(int event_code, object sender, params object[] event_parameters)
@@ -64,7 +64,7 @@ public class DarkWizardMoveToPlayerState : State
             false
             );
 
-        if(Priterix.Time.pEnemy.pTime - pEnteringTime >= duration_)
+        if(Time.pEnemy.pTime - pEnteringTime >= duration_)
         {
             PushEvent((int)Priterix_EventsEnum.MOVE_COMPLETE);
         }

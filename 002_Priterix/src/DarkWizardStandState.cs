@@ -32,7 +32,7 @@ public class DarkWizardStandState : State
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        pEnteringTime = Priterix.Time.pEnemy.pTime;
+        pEnteringTime = Time.pEnemy.pTime;
 
         // Roll in 0 to 2; with the 1.3 threshold below, BEHAVIOR1 comes up about 35% of the time
         // and BEHAVIOR2 about 65%.
@@ -54,7 +54,7 @@ public class DarkWizardStandState : State
 
     protected override void Update()
     {
-        if (Priterix.Time.pEnemy.pTime - pEnteringTime >= duration_)
+        if (Time.pEnemy.pTime - pEnteringTime >= duration_)
         {
             // A roll of 1.5 gives BEHAVIOR1; exactly 1.3 gives BEHAVIOR2. The event repeats each
             // update after the duration until the state is left.

@@ -54,11 +54,11 @@ public class Daughter01PAttackParentState : ZenraRen.State
         {
             case AnimationDirectionEnum.Down:
                 return weapon_down_angle_;
-            case AnimationDirectionEnum.Right:
+            case AnimationDirectionEnum.Side:
                 return weapon_side_angle_;
-            case AnimationDirectionEnum.DownRight:
+            case AnimationDirectionEnum.SideDown:
                 return weapon_side_down_angle_;
-            case AnimationDirectionEnum.UpRight:
+            case AnimationDirectionEnum.SideUp:
                 return weapon_side_up_angle_;
             case AnimationDirectionEnum.Up:
                 return weapon_up_angle_;
@@ -85,9 +85,9 @@ public class Daughter01PAttackParentState : ZenraRen.State
 
     protected override void Update()
     {
-        if (Priterix.Time.pPlayer.pTime - m_player.pLatestPrimaryAttackStartTime >= m_player.GetDelayBetweenPrimaryAttacks())
+        if (Time.pPlayer.pTime - m_player.pLatestPrimaryAttackStartTime >= m_player.GetDelayBetweenPrimaryAttacks())
         {
-            PushEvent((int)PlayerEventEnum.INTERNAL_PRIMARY_ATTACK_END, null);
+            PushEvent((int)Priterix_EventsEnum.CAPABILITY_PRIMARY_ATTACK_END, null);
         }
     }
 

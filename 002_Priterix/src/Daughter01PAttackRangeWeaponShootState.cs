@@ -89,11 +89,11 @@ public class Daughter01PAttackRangeWeaponShootState : PlayerAttackShootState
         {
             case AnimationDirectionEnum.Down:
                 return weapon_down_angle_;
-            case AnimationDirectionEnum.Right:
+            case AnimationDirectionEnum.Side:
                 return weapon_side_angle_;
-            case AnimationDirectionEnum.DownRight:
+            case AnimationDirectionEnum.SideDown:
                 return weapon_side_down_angle_;
-            case AnimationDirectionEnum.UpRight:
+            case AnimationDirectionEnum.SideUp:
                 return weapon_side_up_angle_;
             case AnimationDirectionEnum.Up:
                 return weapon_up_angle_;
@@ -141,7 +141,7 @@ public class Daughter01PAttackRangeWeaponShootState : PlayerAttackShootState
 
         if (!pPlayer.pPlayerInputsController.isPrimaryAttackInSense)
         {
-            PushEvent((int)PlayerEventEnum.CAPABILITY_PRIMARY_ATTACK_END);
+            PushEvent((int)Priterix_EventsEnum.CAPABILITY_PRIMARY_ATTACK_END);
         }
     }
 
@@ -265,7 +265,7 @@ public class Daughter01PAttackRangeWeaponShootState : PlayerAttackShootState
         pPlayer.mFaceFourDirectionComponent.Lock();
         weapon_animator_.Play(PlayerAnimationStates.Linda.PWeaponShoot, FaceDirectionMode.EightDirection);
 
-        pPlayer.pLatestPrimaryAttackStartTime = Priterix.Time.pPlayer.pTime;
+        pPlayer.pLatestPrimaryAttackStartTime = Time.pPlayer.pTime;
 
         if ((pPlayer as Priterix.Player.Linda).isInFocus())
         {
@@ -333,7 +333,7 @@ public class Daughter01PAttackRangeWeaponShootState : PlayerAttackShootState
         if (enemy.GetAppliedEffects(EffectEnum.Slow).Count > 0
             || enemy.GetAppliedEffects(EffectEnum.Halt).Count > 0)
         {
-            if (effect.GetEffectType() == EffectType.Damage)
+            if (effect.GetEffectType() == EffectEnum.Damage)
             {
                 (effect as DamageEffect).SetDamageValue((effect as DamageEffect).GetDamageValue() * (pPlayer as Linda).getLindaSpecificStat(LindaStatsEnum.CullTheWeak).GetValue());
             }

@@ -36,7 +36,7 @@ public class Daughter01SAttackPowerfulParentState: State
 	protected override void Update ()
 	{
 		if (!m_player.pPlayerInputsController.isSecondaryAttackInSense)
-			this.PushEvent ((int)PlayerFiniteStateMachineEvents.LINDA_WEAPON_SEC_SHOOTING, null);
+			this.PushEvent ((int)Priterix_EventsEnum.LINDA_WEAPON_SEC_SHOOTING, null);
 	}
 
 	protected override void LateUpdate ()

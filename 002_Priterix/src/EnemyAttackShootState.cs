@@ -39,7 +39,7 @@ public abstract class EnemyAttackShootState : State {
 
     protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters) {
         if (pEnemy.pEnemySenseComponent.pSelectedTarget == null) {
-            PushEvent((int)HFSM_EventsEnum.FAIL);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_END);
             return;
         }
 

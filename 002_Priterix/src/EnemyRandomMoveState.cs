@@ -74,7 +74,7 @@ public class EnemyRandomMoveState : ZenraRen.State
         // state runs; entry at 10 with duration 2 fires from time 12.
         if (Time.pEnemy.pTime - pEnteringTime >= duration_)
         {
-            PushEvent((int)EnemyEvent.MoveDone);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
     // Called after all global Update

@@ -39,7 +39,7 @@ public class EnemyRoaringSymbolCheckState : ZenraRen.State
         // show for only one frame.
         if (!pEnemy.pBehaviourSymbols.CheckSymbol(EnemyBehaviourSymbolEnum.StayInStand))
         {
-            PushEvent((int)EnemyEvent.MoveDone);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 

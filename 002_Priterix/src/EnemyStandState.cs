@@ -61,7 +61,7 @@ public class EnemyStandState : ZenraRen.State
         {
             if (Time.pEnemy.pTime - pEnteringTime >= duration_)
             {
-                PushEvent((int)EnemyEvent.MoveDone);
+                PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
             }
         }
     }

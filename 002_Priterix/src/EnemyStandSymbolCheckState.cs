@@ -39,7 +39,7 @@ public class EnemyStandSymbolCheckState : ZenraRen.State
         // first Update if the flag was never set.
         if (!pEnemy.pBehaviourSymbols.CheckSymbol(EnemyBehaviourSymbolEnum.StayInStand))
         {
-            PushEvent((int)EnemyEvent.MoveDone);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 

@@ -72,7 +72,7 @@ public class EnemyWaitForAttackState : ZenraRen.State
         // with delay 1.5 fires from 5.5.
         if (Time.pEnemy.pTime - pEnteringTime >= delay_)
         {
-            PushEvent((int)EnemyEvent.AttackStarted);
+            PushEvent((int)Priterix_EventsEnum.AttackStarted);
         }
     }
     // Called after all global Update

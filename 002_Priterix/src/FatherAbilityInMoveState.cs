@@ -30,7 +30,7 @@ public class FatherAbilityInMoveState : State {
 
 
 		mPlayer.SetFaceDirectionToInputMoveDirection();
-		mPlayer.pMovementComponent.AddSpeed(mPlayer.pShieldMoveSpeedFactor * mPlayer.GetMoveSpeed() * faceDirection, flip_ape_mode: false);
+		mPlayer.pMovementComponent.AddSpeed(mPlayer.pShieldMoveSpeedFactor * mPlayer.GetMoveSpeed() * faceDirection, timescale_applied: false);
 	}
 
 	protected override void LateUpdate() {	

@@ -92,10 +92,10 @@ public class FatherAbilityParentState : State, IEnergyAbility
 
             pPlayer.pFMODEventHandler.FMODEvent_Player01_ShieldHit();
 
-            if (((DamageEffect)effect).GetDamageRange() == Priterix.DamageRangeEnum.Near)
+            if (((DamageEffect)effect).GetDamageRange() == Priterix.Effect.DamageRangeEnum.Melee)
                 pPlayer.pPlayerEnergyComponent.UseOnce(-1 * manaLeachStat.GetValue());
 
-            if (((DamageEffect)effect).GetDamageRange() == Priterix.DamageRangeEnum.Near)
+            if (((DamageEffect)effect).GetDamageRange() == Priterix.Effect.DamageRangeEnum.Melee)
             {
                 EffectReceiver rec = ((DamageEffect)effect).GetOwner().GetMainComponent().GetComponentInChildren<EffectReceiver>();
 

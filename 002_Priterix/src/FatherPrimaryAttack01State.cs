@@ -43,7 +43,7 @@ public class FatherPrimaryAttack01State : PlayerAttackMeleeState
 		
 		baseDamage = StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.BaseDamage);
 		
-		magicalDamageStatModifier = new StatModifier(StatModifierType.Original, 1f);
+		magicalDamageStatModifier = new StatModifier(StatModifierType.Multiplying, 1f);
 		magicalModifierValue = pPlayer.pRuneDataContainer.GetRuneData(RuneTypeEnum.JohnPrimaryAttackMagicalAttacks).GetParameter("bonus_multiplier_value");
 		
 		magicalEnergyUseAmount = pPlayer.pRuneDataContainer.GetRuneData(RuneTypeEnum.JohnPrimaryAttackMagicalAttacks).GetParameter("magic_use");

@@ -59,7 +59,7 @@ public class GamblerProceduralEvent : ProceduralEventBase
 				// AddRoom returns a handle to the new room's tile container, which the next call
 				// uses to put the gambler in that room and not in another one.
 				string unique_handle_for_tile_container = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(gambler_rooms_, true,
-					new RoomPlacementOptionParameters(-1, roome_placement_range), GetName());
+					new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, roome_placement_range, true) }, GetName());
 				Architect.PutPrefabInRoom(level_design_parameters, unique_handle_for_tile_container, LayoutChoosePriority.High, gambler_spawn_tag_, gambler, null);
 				Log("Gambler loaded in unique room by chance");
 			}

@@ -146,177 +146,177 @@ public class GameManagerHFSM : ZenraRen.HFSMComponent
 					__Game_state_parent.AddChild(1, __Tutorial_menu_visible, false);
 				}
 			}
+			__ROOT.SetParentParallelIndex(null, 0);
+			hfsm_.pRootState = __ROOT;
 		}
 		{
-			GameManager_LevelLoadingState state = (GameManager_LevelLoadingState) hfsm_.GetState(4);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_READY, null, hfsm_.GetState(2)));
+			GameManager_LevelLoadingState state = (GameManager_LevelLoadingState) hfsm_.FindState(4);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_READY, null, hfsm_.FindState(2)));
 		}
 		{
-			GameModeSelectorState state = (GameModeSelectorState) hfsm_.GetState(21);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAME_MODE, null, hfsm_.GetState(4)));
+			GameModeSelectorState state = (GameModeSelectorState) hfsm_.FindState(21);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAME_MODE, null, hfsm_.FindState(4)));
 		}
 		{
-			GameModeSelectorState state = (GameModeSelectorState) hfsm_.GetState(21);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.GetState(4)));
+			GameModeSelectorState state = (GameModeSelectorState) hfsm_.FindState(21);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.FindState(4)));
 		}
 		{
-			GameModeSelectorState state = (GameModeSelectorState) hfsm_.GetState(22);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAME_MODE, null, hfsm_.GetState(0)));
+			GameModeSelectorState state = (GameModeSelectorState) hfsm_.FindState(22);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAME_MODE, null, hfsm_.FindState(0)));
 		}
 		{
-			GameModeSelectorState state = (GameModeSelectorState) hfsm_.GetState(22);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.GetState(1)));
+			GameModeSelectorState state = (GameModeSelectorState) hfsm_.FindState(22);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.FindState(1)));
 		}
 		{
-			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.GetState(2);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.GetState(25)));
+			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.FindState(2);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.FindState(25)));
 		}
 		{
-			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.GetState(2);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_FAIL, null, hfsm_.GetState(25)));
+			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.FindState(2);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_FAIL, null, hfsm_.FindState(25)));
 		}
 		{
-			GameManager_ReturnHomeState state = (GameManager_ReturnHomeState) hfsm_.GetState(25);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.GetState(24)));
+			GameManager_ReturnHomeState state = (GameManager_ReturnHomeState) hfsm_.FindState(25);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EDITOR_MODE, null, hfsm_.FindState(24)));
 		}
 		{
-			EmptyState state = (EmptyState) hfsm_.GetState(0);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORTA_MENU, null, hfsm_.GetState(26)));
+			EmptyState state = (EmptyState) hfsm_.FindState(0);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORTA_MENU, null, hfsm_.FindState(26)));
 		}
 		{
-			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.GetState(26);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.RUN_STARTED, null, hfsm_.GetState(1)));
+			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.FindState(26);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.RUN_STARTED, null, hfsm_.FindState(1)));
 		}
 		{
-			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.GetState(2);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_DONE, null, hfsm_.GetState(26)));
+			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.FindState(2);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SCENE_DONE, null, hfsm_.FindState(26)));
 		}
 		{
-			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.GetState(2);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.RUN_FAILED, null, hfsm_.GetState(26)));
+			GameManagerPlayingState state = (GameManagerPlayingState) hfsm_.FindState(2);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.RUN_FAILED, null, hfsm_.FindState(26)));
 		}
 		{
-			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.GetState(26);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.GetState(0)));
+			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.FindState(26);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.FindState(0)));
 		}
 		{
-			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.GetState(40);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.DAY_PASS, null, hfsm_.GetState(41)));
+			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.FindState(40);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.DAY_PASS, null, hfsm_.FindState(41)));
 		}
 		{
-			GameManager_HomeDayPassState state = (GameManager_HomeDayPassState) hfsm_.GetState(41);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.GetState(42)));
+			GameManager_HomeDayPassState state = (GameManager_HomeDayPassState) hfsm_.FindState(41);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.FindState(42)));
 		}
 		{
-			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.GetState(40);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.GetState(42)));
+			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.FindState(40);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.FindState(42)));
 		}
 		{
-			GameManager_HomeDayPassState state = (GameManager_HomeDayPassState) hfsm_.GetState(41);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.GetState(46)));
+			GameManager_HomeDayPassState state = (GameManager_HomeDayPassState) hfsm_.FindState(41);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.FindState(46)));
 		}
 		{
-			EmptyState state = (EmptyState) hfsm_.GetState(46);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.DAY_PASS, null, hfsm_.GetState(41)));
+			EmptyState state = (EmptyState) hfsm_.FindState(46);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.DAY_PASS, null, hfsm_.FindState(41)));
 		}
 		{
-			EmptyState state = (EmptyState) hfsm_.GetState(46);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.GetState(42)));
+			EmptyState state = (EmptyState) hfsm_.FindState(46);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.FindState(42)));
 		}
 		{
-			GameManager_HomeMorningState state = (GameManager_HomeMorningState) hfsm_.GetState(42);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.GetState(46)));
+			GameManager_HomeMorningState state = (GameManager_HomeMorningState) hfsm_.FindState(42);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.FindState(46)));
 		}
 		{
-			GameManager_ReturnHomeState state = (GameManager_ReturnHomeState) hfsm_.GetState(25);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SESSION_END_SCREEN, null, hfsm_.GetState(48)));
+			GameManager_ReturnHomeState state = (GameManager_ReturnHomeState) hfsm_.FindState(25);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SESSION_END_SCREEN, null, hfsm_.FindState(48)));
 		}
 		{
-			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.GetState(26);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SESSION_END_SCREEN, null, hfsm_.GetState(48)));
+			GameManager_MortaMenuState state = (GameManager_MortaMenuState) hfsm_.FindState(26);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SESSION_END_SCREEN, null, hfsm_.FindState(48)));
 		}
 		{
-			GameManager_SessionEndState state = (GameManager_SessionEndState) hfsm_.GetState(48);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.GetState(0)));
+			GameManager_SessionEndState state = (GameManager_SessionEndState) hfsm_.FindState(48);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MAIN_MENU, null, hfsm_.FindState(0)));
 		}
 		{
-			Priterix.Managers.King.GameManager.HFSM.GameManagerLoreFictionPopupVisibleState state = (Priterix.Managers.King.GameManager.HFSM.GameManagerLoreFictionPopupVisibleState) hfsm_.GetState(49);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.LORE_FICTION_POPUP_HIDE, null, hfsm_.GetState(151)));
+			Priterix.Managers.King.GameManager.HFSM.GameManagerLoreFictionPopupVisibleState state = (Priterix.Managers.King.GameManager.HFSM.GameManagerLoreFictionPopupVisibleState) hfsm_.FindState(49);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.LORE_FICTION_POPUP_HIDE, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManagerWorkshopMenuVisibleState state = (GameManagerWorkshopMenuVisibleState) hfsm_.GetState(36);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EMPTY_STATE, null, hfsm_.GetState(151)));
+			GameManagerWorkshopMenuVisibleState state = (GameManagerWorkshopMenuVisibleState) hfsm_.FindState(36);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.EMPTY_STATE, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManagerCharacterSelectMenuVisibleState state = (GameManagerCharacterSelectMenuVisibleState) hfsm_.GetState(27);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GOTO_MAIN_MENU, null, hfsm_.GetState(151)));
+			GameManagerCharacterSelectMenuVisibleState state = (GameManagerCharacterSelectMenuVisibleState) hfsm_.FindState(27);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GOTO_MAIN_MENU, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManagerPauseMenuVisibleState state = (GameManagerPauseMenuVisibleState) hfsm_.GetState(30);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU_BACK, null, hfsm_.GetState(151)));
+			GameManagerPauseMenuVisibleState state = (GameManagerPauseMenuVisibleState) hfsm_.FindState(30);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU_BACK, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU, null, hfsm_.GetState(30)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU, null, hfsm_.FindState(30)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GO_TO_CHARACTER_SELECT, null, hfsm_.GetState(27)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GO_TO_CHARACTER_SELECT, null, hfsm_.FindState(27)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GO_TO_EQUIPMENTS, null, hfsm_.GetState(36)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GO_TO_EQUIPMENTS, null, hfsm_.FindState(36)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.LORE_FICTION_POPUP_SHOW, null, hfsm_.GetState(49)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.LORE_FICTION_POPUP_SHOW, null, hfsm_.FindState(49)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CHARACTER_UPGRADES_SHOW, null, hfsm_.GetState(153)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CHARACTER_UPGRADES_SHOW, null, hfsm_.FindState(153)));
 		}
 		{
-			GameManagerCharacterUpgradesVisibleState state = (GameManagerCharacterUpgradesVisibleState) hfsm_.GetState(153);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CHARACTER_UPGRADES_HIDE, null, hfsm_.GetState(151)));
+			GameManagerCharacterUpgradesVisibleState state = (GameManagerCharacterUpgradesVisibleState) hfsm_.FindState(153);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CHARACTER_UPGRADES_HIDE, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManager_HomeStartScreenState state = (GameManager_HomeStartScreenState) hfsm_.GetState(154);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.GetState(42)));
+			GameManager_HomeStartScreenState state = (GameManager_HomeStartScreenState) hfsm_.FindState(154);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.MORNING, null, hfsm_.FindState(42)));
 		}
 		{
-			GameManager_HomeStartScreenState state = (GameManager_HomeStartScreenState) hfsm_.GetState(154);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.GetState(46)));
+			GameManager_HomeStartScreenState state = (GameManager_HomeStartScreenState) hfsm_.FindState(154);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.CUTSCENE, null, hfsm_.FindState(46)));
 		}
 		{
-			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.GetState(40);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SPLASH, null, hfsm_.GetState(155)));
+			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.FindState(40);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.SPLASH, null, hfsm_.FindState(155)));
 		}
 		{
-			GameManager_HomeSplashState state = (GameManager_HomeSplashState) hfsm_.GetState(155);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.START_SCREEN, null, hfsm_.GetState(154)));
+			GameManager_HomeSplashState state = (GameManager_HomeSplashState) hfsm_.FindState(155);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.START_SCREEN, null, hfsm_.FindState(154)));
 		}
 		{
-			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.GetState(151);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL, null, hfsm_.GetState(156)));
+			GameManagerNoMenuState state = (GameManagerNoMenuState) hfsm_.FindState(151);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL, null, hfsm_.FindState(156)));
 		}
 		{
-			GameManager_TutorialMenuVisibleState state = (GameManager_TutorialMenuVisibleState) hfsm_.GetState(156);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL_BACK, null, hfsm_.GetState(151)));
+			GameManager_TutorialMenuVisibleState state = (GameManager_TutorialMenuVisibleState) hfsm_.FindState(156);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL_BACK, null, hfsm_.FindState(151)));
 		}
 		{
-			GameManagerPauseMenuVisibleState state = (GameManagerPauseMenuVisibleState) hfsm_.GetState(30);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL, null, hfsm_.GetState(156)));
+			GameManagerPauseMenuVisibleState state = (GameManagerPauseMenuVisibleState) hfsm_.FindState(30);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.GAMEPLAY_TUTORIAL, null, hfsm_.FindState(156)));
 		}
 		{
-			GameManager_TutorialMenuVisibleState state = (GameManager_TutorialMenuVisibleState) hfsm_.GetState(156);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU, null, hfsm_.GetState(30)));
+			GameManager_TutorialMenuVisibleState state = (GameManager_TutorialMenuVisibleState) hfsm_.FindState(156);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.PAUSE_MENU, null, hfsm_.FindState(30)));
 		}
 		{
-			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.GetState(40);
-			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.START_SCREEN, null, hfsm_.GetState(154)));
+			GameManager_HomeInitialState state = (GameManager_HomeInitialState) hfsm_.FindState(40);
+			state.AddTransition(new TransitionComponent(hfsm_, state, (int) GameManager_EventsEnum.START_SCREEN, null, hfsm_.FindState(154)));
 		}
-		__ROOT.SetParentParallelIndex(null, 0);
-		hfsm_.pRootState = __ROOT;
 		hfsm_.OnBeforeSettingHFSMState += new HFSMDelegate(hfsm_OnBeforeSettingHFSMState);
 	}
 

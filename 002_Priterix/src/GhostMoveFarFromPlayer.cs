@@ -43,7 +43,7 @@ public class GhostMoveFarFromPlayer : State {
         pEnemy.pMovementComponent.AddSpeed(-1.0f * pEnemy.GetMoveSpeed() * direction);
 
         if (Time.pEnemy.pTime - pEnteringTime > duration_) {
-            PushEvent((int)HFSM_EventsEnum.FINISH, null);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE, null);
         }
     }
 

@@ -43,7 +43,7 @@ public class GoblinQueenAttackDelayState : State {
     // Example: with a delay of 0.5 and entry at 10.0, the event fires on every Update from 10.5
     // on. A zero delay fires on the first Update.
     if (Time.pEnemy.pTime - pEnteringTime >= attack_delay_) {
-      PushEvent((int)EnemyEventCode.ANIMATION_END);
+      PushEvent((int)EventCode.ANIMATION_END);
     }
   }
 

@@ -4,6 +4,7 @@
  * Charge Attack End.
  */
 using UnityEngine;
+using Valrarel;
 using Priterix;
 using Priterix.Enemy;
 using Priterix.MiniBoss;
@@ -18,7 +19,7 @@ public class GoblinQueenChargeAttackState : EnemyAttackMeleeState {
     base.InitializeState();
     // This runs after base.InitializeState, so SecondaryAttackDamage is the stat left in
     // damage_stat_ once initialization ends.
-    damage_stat_ = pEnemy.pStatsComponent.FindStat(Stat.StatEnum.SecondaryAttackDamage);
+    damage_stat_ = pEnemy.pStatsComponent.FindStat(Priterix.Stat.StatEnum.SecondaryAttackDamage);
   }
   protected override void Enter(int event_code, object sender, params object[] event_parameters) {
     base.Enter(event_code, sender, event_parameters);
@@ -32,7 +33,7 @@ public class GoblinQueenChargeAttackState : EnemyAttackMeleeState {
   protected override void Update() {
     base.Update();
     if (Time.pEnemy.pTime - pEnteringTime >= m_duration) {
-      PushEvent((int)EnemyEventCode.ANIMATION_END);
+      PushEvent((int)EventCode.ANIMATION_END);
     }
   }
 }

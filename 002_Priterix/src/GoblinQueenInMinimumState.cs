@@ -52,7 +52,7 @@ public class GoblinQueenInMinimumState : State
         // without waiting for the first timed check.
         if (!enemy_.pEnemySenseComponent.IsTargetReached(target_minimum_distance_))
         {
-            PushEvent((int)EnemyEvents.GLOBAL_ENEMY_TARGET_COOLDOWN_START_EVENT, null);
+            PushEvent((int)GoblinQueen.EventCode.SHOULD_NOT_CHARGE_IN_MINIMUM, null);
         }
     }
 
@@ -63,7 +63,7 @@ public class GoblinQueenInMinimumState : State
         {
             if (!enemy_.pEnemySenseComponent.IsTargetReached(target_minimum_distance_))
             {
-                PushEvent((int)EnemyEvents.GLOBAL_ENEMY_TARGET_COOLDOWN_START_EVENT, null);
+                PushEvent((int)GoblinQueen.EventCode.SHOULD_NOT_CHARGE_IN_MINIMUM, null);
             }
 
             latest_check_time_ = Time.pEnemy.pTime;

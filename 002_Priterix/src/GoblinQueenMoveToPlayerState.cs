@@ -9,6 +9,7 @@ using Priterix.AI;
 using Priterix.Enemy;
 using Priterix.MiniBoss;
 using UnityEngine;
+using Valrarel;
 using ZenraRen;
 using Valrarel.Utilities;
 
@@ -60,7 +61,7 @@ public class GoblinQueenMoveToPlayerState : State
         // once the squared length is 9 or less.
         if (target_direction.sqrMagnitude <= minimun_distance_ * minimun_distance_)
         {
-            PushEvent((int)GoblinQueenEvents.SHOULD_SHOOT, null);
+            PushEvent((int)EventCode.ANIMATION_END, null);
         }
         else
         {

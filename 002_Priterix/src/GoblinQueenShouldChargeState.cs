@@ -40,11 +40,11 @@ public class GoblinQueenShouldChargeState : State
         // charge.
         if (!enemy_.pEnemySenseComponent.IsTargetReached(distance_ + charge_offset_))
         {
-            PushEvent((int)GoblinQueenEvents.SHOULD_RUN_UP, null);
+            PushEvent((int)GoblinQueen.EventCode.TO_MINIMAL, null);
         }
         else
         {
-            PushEvent((int)GoblinQueenEvents.SHOULD_CHARGE, null);
+            PushEvent((int)GoblinQueen.EventCode.CHARGE, null);
         }
     }
 }

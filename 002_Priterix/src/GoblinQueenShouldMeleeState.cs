@@ -30,11 +30,11 @@ internal class GoblinQueenShouldMeleeState : State
         // SHOULD_RUN_UP is pushed.
         if (!enemy_.melee_atacked_)
         {
-            PushEvent((int)GoblinQueenEvents.SHOULD_RUN_UP, null);
+            PushEvent((int)GoblinQueen.EventCode.GO_TO_CHOOSE_BEHAVIOR, null);
         }
         else
         {
-            PushEvent((int)GoblinQueenEvents.MELEE_ATACK, null);
+            PushEvent(-1, null);
             
         }
     }

@@ -29,7 +29,7 @@ public class HaltState : ZenraRen.State
         base.Exit(event_code, sender, event_parameters);
 
         // Disable halt when this state exit other than to self
-        if (event_code != (int)EnemyEvent.Halt)
+        if (event_code != (int)Priterix_EventsEnum.BEING_INTERRUPTED)
         {
             // Re-entering through another Halt event keeps the effect on, and Enter then replaces
             // haltComponent with the new event's component.

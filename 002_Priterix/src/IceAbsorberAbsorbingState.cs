@@ -40,7 +40,7 @@ public class IceAbsorberAbsorbingState : ZenraRen.State
         else
         {
             enemy_.shieldComponent.Refill(0);
-            PushEvent((int)EnemyEvent.IaToSummonNotify);
+            PushEvent((int)Priterix_EventsEnum.IaToSummonNotify);
         }
     }
 

@@ -34,13 +34,13 @@ public class IceAbsorberFirstTimeSeeState : ZenraRen.State
         //Shouting only first time
         if(enemy_.GetIsFirstTime())
         {
-            PushEvent((int)EnemyEvent.IaFirstTimeNotify);
+            PushEvent((int)Priterix_EventsEnum.IaFirstTimeNotify);
             // Cleared right after the push, so any re-entry takes the SpawnDone branch.
             enemy_.SetIsFirstTime(false);
         }
         else
         {
-            PushEvent((int)EnemyEvent.SpawnDone);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
 
     }

@@ -28,7 +28,7 @@ public class JohnPrimaryAttackTransitionState : State
 		switch(notificationEnum)
 		{
 		case Priterix_NotificationsEnum.ANIMATION_NOTIFY_END:
-			PushEvent((int)StateEvents.WeaponAnimationEnd, this);
+			PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE, this);
 			break;
         case Priterix_NotificationsEnum.ANIMATION_CANCEL_ENABLE:
 

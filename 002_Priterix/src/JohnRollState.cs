@@ -67,16 +67,16 @@ public class JohnRollState : State, ICancelableState
 		{
 			switch (mPlayer.mFaceFourDirectionComponent.GetDirection4())
 			{
-			case DirectionEnum.UpOrFront:
+			case DirectionEnum.Up:
 				roll_direction_.Set(0f, 1f);
 				break;
-			case DirectionEnum.DownOrBack:
+			case DirectionEnum.Down:
 				roll_direction_.Set(0f, -1f);
 				break;
-			case DirectionEnum.LeftOrDiag:
+			case DirectionEnum.Left:
 				roll_direction_.Set(-1f, 0f);
 				break;
-			case DirectionEnum.RightOrNone:
+			case DirectionEnum.Right:
 				roll_direction_.Set(1f, 0f);
 				break;
 			}
@@ -168,11 +168,11 @@ public class JohnRollState : State, ICancelableState
 		case Priterix_NotificationsEnum.ANIMATION_NOTIFY_END:
             if (mPlayer.pPlayerInputsController.isPrimaryAttackInSense)
             {
-                PushEvent((int)StateEvents.RollAttack, this);
+                PushEvent((int)Priterix_EventsEnum.RollAttack, this);
             }
             else
             {
-				PushEvent((int)StateEvents.RollAnimationEnd, this);
+				PushEvent((int)Priterix_EventsEnum.ANIMATION_END, this);
 			}
 			break;
 		}

@@ -103,40 +103,38 @@ public class KamikazeHFSM : HFSMComponent
 		_sm51134492.AddChild( 0, _s99084591, true );
 
 		#region StateTransitions
-		_sm84355175.AddTransition( new TransitionComponent( this.hfsm_, _sm84355175, 36 ) { pTargetMacroState = _sm33043319 } );
+		_sm84355175.AddTransition( new TransitionComponent( this.hfsm_, _sm84355175, 36, null, _sm33043319 ) );
 
-		_s9879405.AddTransition( new TransitionComponent( this.hfsm_, _s9879405, 33 ) { pTargetMacroState = _sm74859295 } );
+		_s9879405.AddTransition( new TransitionComponent( this.hfsm_, _s9879405, 33, null, _sm74859295 ) );
 
-		_s32186003.AddTransition( new TransitionComponent( this.hfsm_, _s32186003, 11 ) { pTargetMacroState = _s26671244 } );
+		_s32186003.AddTransition( new TransitionComponent( this.hfsm_, _s32186003, 11, null, _s26671244 ) );
 
-		_s10628629.AddTransition( new TransitionComponent( this.hfsm_, _s10628629, 46 ) { pTargetMacroState = _s42296621 } );
+		_s10628629.AddTransition( new TransitionComponent( this.hfsm_, _s10628629, 46, null, _s42296621 ) );
 
-		_s83112982.AddTransition( new TransitionComponent( this.hfsm_, _s83112982, 11 ) { pTargetMacroState = _s32186003 } );
+		_s83112982.AddTransition( new TransitionComponent( this.hfsm_, _s83112982, 11, null, _s32186003 ) );
 
-		_s21226206.AddTransition( new TransitionComponent( this.hfsm_, _s21226206, 11 ) { pTargetMacroState = _s42296621 } );
+		_s21226206.AddTransition( new TransitionComponent( this.hfsm_, _s21226206, 11, null, _s42296621 ) );
 
-		_sm33043319.AddTransition( new TransitionComponent( this.hfsm_, _sm33043319, 35 ) { pTargetMacroState = _sm84355175 } );
+		_sm33043319.AddTransition( new TransitionComponent( this.hfsm_, _sm33043319, 35, null, _sm84355175 ) );
 
-		_sm84355175.AddTransition( new TransitionComponent( this.hfsm_, _sm84355175, 94 ) { pTargetMacroState = _s21226206 } );
+		_sm84355175.AddTransition( new TransitionComponent( this.hfsm_, _sm84355175, 94, null, _s21226206 ) );
 
-		_s54400877.AddTransition( new TransitionComponent( this.hfsm_, _s54400877, 46 ) { pTargetMacroState = _s78415810 } );
+		_s54400877.AddTransition( new TransitionComponent( this.hfsm_, _s54400877, 46, null, _s78415810 ) );
 
-		_s78415810.AddTransition( new TransitionComponent( this.hfsm_, _s78415810, 11 ) { pTargetMacroState = _s10628629 } );
+		_s78415810.AddTransition( new TransitionComponent( this.hfsm_, _s78415810, 11, null, _s10628629 ) );
 
-		_s42296621.AddTransition( new TransitionComponent( this.hfsm_, _s42296621, 11 ) { pTargetMacroState = _s8359168 } );
+		_s42296621.AddTransition( new TransitionComponent( this.hfsm_, _s42296621, 11, null, _s8359168 ) );
 
-		_s8359168.AddTransition( new TransitionComponent( this.hfsm_, _s8359168, 11 ) { pTargetMacroState = _s83112982 } );
+		_s8359168.AddTransition( new TransitionComponent( this.hfsm_, _s8359168, 11, null, _s83112982 ) );
 
-		_s99084591.AddTransition( new TransitionComponent( this.hfsm_, _s99084591, -1 ) { pTargetMacroState = _s9879405 } );
+		_s99084591.AddTransition( new TransitionComponent( this.hfsm_, _s99084591, -1, null, _s9879405 ) );
 
-		_s9879405.AddTransition( new TransitionComponent( this.hfsm_, _s9879405, 75 ) { pTargetMacroState = _s99084591 } );
+		_s9879405.AddTransition( new TransitionComponent( this.hfsm_, _s9879405, 75, null, _s99084591 ) );
 
-		_sm74859295.AddTransition( new TransitionComponent( this.hfsm_, _sm74859295, 75 ) { pTargetMacroState = _s99084591 } );
+		_sm74859295.AddTransition( new TransitionComponent( this.hfsm_, _sm74859295, 75, null, _s99084591 ) );
 		#endregion
 
-#if UNITY_EDITOR
 		_sm51134492.SetParentParallelIndex( null, 0 );
-#endif
 		this.hfsm_.pRootState = _sm51134492;
 	}
 

@@ -112,7 +112,7 @@ public class KevinExecuteState : PlayerAttackMeleeState {
         CameraShakeComponent.sSingleton.HeavyAttackShake(CameraShakeTypeEnum.Perlin);
 
         execute_melee_weapon_.SetDirection(pWeaponDirection);
-        execute_melee_weapon_.EnableWeapon(pPlayer.GetEffectAdapter(null, null, pWeaponDirection, ExecuteStat, ExecuteBleedDamageStat), pWeaponDirection);
+        execute_melee_weapon_.EnableWeapon(pPlayer.GetEffectAdapter(null, null, pWeaponDirection, ExecuteStat, ExecuteBleedDamageStat, 0f), pWeaponDirection);
 
 		if (pPlayer.pRuneManager.HasRune(RuneTypeEnum.KevinExecuteMaxFrenzy)) {
 			if (Random.Range(0F, 1F) < pPlayer.pRuneDataContainer.GetRuneData(RuneTypeEnum.KevinExecuteMaxFrenzy).Chance) {

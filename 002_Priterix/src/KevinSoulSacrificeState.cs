@@ -15,7 +15,7 @@ public class KevinSoulSacrificeState : PlayerSoulSacrificeBaseState {
 
 	protected override void SoulSacrificeEffect() {
 		float duration = mPlayer.pStatsComponent.FindStat(Priterix.Stat.StatEnum.KevinSoulSacrificeStunTime).GetValue();
-		Priterix.Effect.HaltEffect haltEffect = new Priterix.Effect.HaltEffect(Priterix.Effect.HaltType.Freez, duration);
+		Priterix.Effect.HaltEffect haltEffect = new Priterix.Effect.HaltEffect(Priterix.Effect.HaltType.Freez, duration, false);
         
 		var enemies = EnemyBase.GetOnScreenEnemies().CloneListNonRecursive<EnemyBase>();
 		for (int i = 0; i < enemies.Count; ++i) {

@@ -31,7 +31,7 @@ public class KevinVanishState : ZenraRen.State
         pPlayer = pGameObjectTransform.GetComponent<Priterix.Player.PlayerBase>();
         VanishTime = pPlayer.pStatsComponent.FindStat(Priterix.Stat.StatEnum.KevinVanishTime);
         VanishSpeedBonusStat = pPlayer.pStatsComponent.FindStat(Priterix.Stat.StatEnum.KevinVanishMovementSpeedBonus);
-        movementSpeedModifier = new StatModifier(StatModifierType.ADD, 0, -1);
+        movementSpeedModifier = new StatModifier(StatModifierType.Additive, 0, -1);
     }
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)

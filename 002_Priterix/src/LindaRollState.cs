@@ -37,7 +37,7 @@ public class LindaRollState : PlayerRollState
             }
             else
             {
-                PushEvent((int)PlayerEventEnum.INTERNAL_ROLL_END, this, null);
+                PushEvent((int)Priterix_EventsEnum.INTERNAL_ROLL_END, this, null);
             }
         }
     }

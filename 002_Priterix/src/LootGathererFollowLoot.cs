@@ -33,7 +33,7 @@ public class LootGathererFollowLoot : State
     {
         if (lootGatherer.IsLootReached())
         {
-            PushEvent((int)AIEvents.IDLE);
+            PushEvent((int)PetProject_EventsEnum.PLAYER_FOLLOW_STOP);
         }
         else
         {

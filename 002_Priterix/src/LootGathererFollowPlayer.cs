@@ -33,7 +33,7 @@ public class LootGathererFollowPlayer : State
     {
         if (lootGatherer.IsPlayerReached())
         {
-            PushEvent((int)AIEvents.IDLE);
+            PushEvent((int)PetProject_EventsEnum.PLAYER_FOLLOW_STOP);
         }
         else
         {

@@ -30,11 +30,11 @@ public class LootGathererIdle : State
     {
         if (lootGatherer.IsLootSeen())
         {
-            PushEvent((int)AIEvents.COMBAT_LOOTSEEN);
+            PushEvent((int)PetProject_EventsEnum.COMBAT_LOOTSEEN);
         }
         else if (lootGatherer.IsPlayerFar())
         {
-            PushEvent((int)AIEvents.COMBAT_PLAYER_FAR);
+            PushEvent((int)PetProject_EventsEnum.PLAYER_FOLLOW_START);
         }
     }
 

@@ -174,24 +174,24 @@ public class LucyPAttackParentState : PlayerAttackShootState
     {
       case DirectionEnum.None:
         break;
-      case DirectionEnum.North:
+      case DirectionEnum.Up:
         local_adjustment.y = -0.1f;
         break;
-      case DirectionEnum.NorthWest:
+      case DirectionEnum.UpLeft:
         break;
-      case DirectionEnum.NorthEast:
+      case DirectionEnum.UpRight:
         break;
-      case DirectionEnum.West:        
+      case DirectionEnum.Left:        
         break;
-      case DirectionEnum.East:        
+      case DirectionEnum.Right:        
         break;
-      case DirectionEnum.South:
+      case DirectionEnum.Down:
         local_adjustment.y = 0.1f;
         break;
-      case DirectionEnum.SouthWest:
+      case DirectionEnum.DownLeft:
         local_adjustment.y = -0.1f;
         break;
-      case DirectionEnum.SouthEast:
+      case DirectionEnum.DownRight:
         local_adjustment.y = -0.1f;
         break;
       default:

@@ -100,50 +100,46 @@ public class MasherGoblinHSFM : HFSMComponent
 		_sm31226010.AddChild( 0, _s71953760 );
 
 		#region StateTransitions
-		_s9648478.AddTransition( new TransitionComponent( this.hfsm_, _s9648478, 46 ) { pTargetMacroState = _sm26195484 } );
+		_s9648478.AddTransition( new TransitionComponent( this.hfsm_, _s9648478, 46, null, _sm26195484 ) );
 
-		_sm26195484.AddTransition( new TransitionComponent( this.hfsm_, _sm26195484, 46 ) { pTargetMacroState = _s9648478 } );
+		_sm26195484.AddTransition( new TransitionComponent( this.hfsm_, _sm26195484, 46, null, _s9648478 ) );
 
-		_sm33043319.AddTransition( new TransitionComponent( this.hfsm_, _sm33043319, 35 ) { pTargetMacroState = _sm76881863 } );
+		_sm33043319.AddTransition( new TransitionComponent( this.hfsm_, _sm33043319, 35, null, _sm76881863 ) );
 
-		_sm76881863.AddTransition( new TransitionComponent( this.hfsm_, _sm76881863, 36 ) { pTargetMacroState = _sm33043319 } );
+		_sm76881863.AddTransition( new TransitionComponent( this.hfsm_, _sm76881863, 36, null, _sm33043319 ) );
 
-		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 33 ) { pTargetMacroState = _sm74859295 } );
+		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 33, null, _sm74859295 ) );
 
-		_sm30086220.AddTransition( new TransitionComponent( this.hfsm_, _sm30086220, 17 ) { pTargetMacroState = _s48163299 } );
+		_sm30086220.AddTransition( new TransitionComponent( this.hfsm_, _sm30086220, 17, null, _s48163299 ) );
 
-		_s39323933.AddTransition( new TransitionComponent( this.hfsm_, _s39323933, 11 ) { pTargetMacroState = _s89702251 } );
+		_s39323933.AddTransition( new TransitionComponent( this.hfsm_, _s39323933, 11, null, _s89702251 ) );
 
-		_s89702251.AddTransition( new TransitionComponent( this.hfsm_, _s89702251, 11 ) { pTargetMacroState = _s82355344 } );
+		_s89702251.AddTransition( new TransitionComponent( this.hfsm_, _s89702251, 11, null, _s82355344 ) );
 
-		_s71953760.AddTransition( new TransitionComponent( this.hfsm_, _s71953760, - 1 ) { pTargetMacroState = _sm9879405 } );
+		_s71953760.AddTransition( new TransitionComponent( this.hfsm_, _s71953760, - 1, null, _sm9879405 ) );
 
-		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 75 ) { pTargetMacroState = _s71953760 } );
+		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 75, null, _s71953760 ) );
 
-		_sm74859295.AddTransition( new TransitionComponent( this.hfsm_, _sm74859295, 75 ) { pTargetMacroState = _s71953760 } );
+		_sm74859295.AddTransition( new TransitionComponent( this.hfsm_, _sm74859295, 75, null, _s71953760 ) );
 
-		_sm89954622.AddTransition( new TransitionComponent( this.hfsm_, _sm89954622, 46 ) { pTargetMacroState = _s39323933 } );
+		_sm89954622.AddTransition( new TransitionComponent( this.hfsm_, _sm89954622, 46, null, _s39323933 ) );
 
-		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 17 ) { pTargetMacroState = _s48163299 } );
+		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 17, null, _s48163299 ) );
 
-		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 132 ) { pTargetMacroState = _s34678174 } );
+		_sm9879405.AddTransition( new TransitionComponent( this.hfsm_, _sm9879405, 132, null, _s34678174 ) );
 
-		_s34678174.AddTransition( new TransitionComponent( this.hfsm_, _s34678174, 46 ) { pTargetMacroState = _sm30086220 } );
+		_s34678174.AddTransition( new TransitionComponent( this.hfsm_, _s34678174, 46, null, _sm30086220 ) );
 
-		_s34678174.AddTransition( new TransitionComponent( this.hfsm_, _s34678174, 17 ) { pTargetMacroState = _s48163299 } );
+		_s34678174.AddTransition( new TransitionComponent( this.hfsm_, _s34678174, 17, null, _s48163299 ) );
 
-		_sm30086220.AddTransition( new TransitionComponent( this.hfsm_, _sm30086220, 132 ) { pTargetMacroState = _s34678174 } );
+		_sm30086220.AddTransition( new TransitionComponent( this.hfsm_, _sm30086220, 132, null, _s34678174 ) );
 		#endregion
 
-#if UNITY_EDITOR
 		_sm31226010.SetParentParallelIndex( null, 0 );
-#endif
 		this.hfsm_.pRootState = _sm31226010;
 
 
-#if UNITY_EDITOR
 		this.hfsm_.OnBeforeSettingHFSMState += hfsm_OnBeforeSettingHFSMState;
-#endif
 	}
 
 	#region Inspectable variables
@@ -158,7 +154,6 @@ public class MasherGoblinHSFM : HFSMComponent
 	#endregion
 
 	#region Editor Events
-#if UNITY_EDITOR
 	private void hfsm_OnBeforeSettingHFSMState( HFSM hfsm )
 	{
 		{
@@ -177,7 +172,6 @@ public class MasherGoblinHSFM : HFSMComponent
 			ReflectionUtility.GetField( _s89702251_type, "sprite_renderer_" ).SetValue( Attack_438, Attack_sprite_renderer_ );
 		}
 	}
-#endif
 	#endregion
 
 }

@@ -90,7 +90,7 @@ public class Node02_CompleteCaveMissionState : HFSMProceduralEventStateBase
 	}
 	public override void NotifySessionEndButtonClicked( MortaPlacesEnum place, GameRunFinishReasonEnum run_finish_reason)
 	{
-		if (MortaPlacesEnum.CaveWood == place && GameRunFinishReasonEnum.Win == run_finish_reason)
+		if (MortaPlacesEnum.Cave == place && GameRunFinishReasonEnum.Win == run_finish_reason)
 		{
 			should_play_wind_opening_= true;
 		}
@@ -98,7 +98,7 @@ public class Node02_CompleteCaveMissionState : HFSMProceduralEventStateBase
 	
 	public override void NotifyBeforeHomeDayPassStateSet(DayPassSequenceStateEnum state)
 	{
-		if (DayPassSequenceStateEnum.NightToDawnEnd == state && should_play_wind_opening_)
+		if (DayPassSequenceStateEnum.NightToDay == state && should_play_wind_opening_)
 		{
 			CinematicUtility.StartSequenceAtHome( wind_opening_in_den_sequence_, GameManagerComponent.sSingleton.GetLastSelectedPlayersEntityEnum(),
 						 delegate(SequenceComponent sequence)

@@ -55,17 +55,17 @@ public class NoharBehaviorChooseState : State
 			// Every failed chance falls back to melee, so there is no third outcome.
 			if(RandomUtility.TryChance(ray_probality_))
 			{
-				PushEvent((int)NoharStates.RAY_ATTACK);
+				PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR1);
 			}
 			else
 			{
-				PushEvent((int)NoharStates.MELEE_ATTACK);
+				PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
 			}
 		}
 		else
 		{
 			enemy_.is_first_time_ = false;
-			PushEvent((int)NoharStates.MELEE_ATTACK);
+			PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
 		}
 	}
 

@@ -49,7 +49,7 @@ public class NoharInMinimumState : State
     {
         if (enemy_.pEnemySenseComponent.IsTargetReached(target_minimum_distance_) == false)
         {
-            PushEvent((int)AI_EventsEnum.TOO_FAR, null);
+            PushEvent((int)Priterix_EventsEnum.TOO_FAR, null);
         }
     }
 
@@ -61,7 +61,7 @@ public class NoharInMinimumState : State
         {
             if (enemy_.pEnemySenseComponent.IsTargetReached(target_minimum_distance_) == false)
             {
-                PushEvent((int)AI_EventsEnum.TOO_FAR, null);
+                PushEvent((int)Priterix_EventsEnum.TOO_FAR, null);
             }
 
             latest_check_time_ = Time.pEnemy.pTime;

@@ -60,7 +60,7 @@ public class NoharMoveToPlayerState : State
         // once the waypoint vector is 3 units long or less (9 squared).
         if (target_approach_vector.sqrMagnitude <= minimun_distance_ * minimun_distance_)
         {
-            PushEvent((int)AI_EventsEnum.STOP, null);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE, null);
         }
         else
         {

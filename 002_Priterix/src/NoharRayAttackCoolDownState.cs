@@ -52,7 +52,7 @@ class NoharRayAttackCoolDownState : State
         // after Enter.
         if (Time.pEnemy.pTime - pEnteringTime >= cool_down_)
         {
-            PushEvent((int)AI_EventsEnum.STOP);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 }

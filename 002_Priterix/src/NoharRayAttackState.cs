@@ -48,8 +48,8 @@ class NoharRayAttackState : EnemyAttackShootState
         random_direction_ = Vector2.zero;
 
         // Replaces the inherited stats so the rays use the secondary attack damage stat.
-        damage_stat_ = enemy_.pStatsComponent.FindStat(Stat.StatEnum.SecondaryAttackDamage);
-        push_speed_stat_ = enemy_.pStatsComponent.FindStat(Stat.StatEnum.PrimaryAttackPushSpeed);
+        damage_stat_ = enemy_.pStatsComponent.FindStat(Priterix.Stat.StatEnum.SecondaryAttackDamage);
+        push_speed_stat_ = enemy_.pStatsComponent.FindStat(Priterix.Stat.StatEnum.PrimaryAttackPushSpeed);
     }
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
@@ -139,15 +139,15 @@ class NoharRayAttackState : EnemyAttackShootState
         // With a target of 3, the phase ends on the update after the third ANIMATION_SHOOT.
         if(counter_ >= attack_count_target_)
         {
-            shield_hfsm_.PushEvent((int)AI_EventsEnum.IS_TOUCHING);
+            shield_hfsm_.PushEvent((int)Priterix_EventsEnum.IS_TOUCHING);
             enemy_.pAurora.Play("End");
-            PushEvent((int)AI_EventsEnum.STOP);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 
     private void Enemy_OnEnteredDieState(EnemyBase enemy)
     {
-        PushEvent((int)AI_EventsEnum.IS_HIT);
+        PushEvent((int)Priterix_EventsEnum.IS_HIT);
         enemy_.pAurora.Play("End");
     }
 }

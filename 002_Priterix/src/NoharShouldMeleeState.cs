@@ -26,11 +26,11 @@ class NoharShouldMeleeState : State
     {
         if (enemy_.melee_atacked_ == false)
         {
-            PushEvent((int)AI_EventsEnum.NEARBY);
+            PushEvent((int)Priterix_EventsEnum.NEARBY);
         }
         else
         {
-            PushEvent((int)AI_EventsEnum.READY);
+            PushEvent((int)Priterix_EventsEnum.READY);
         }
     }
 

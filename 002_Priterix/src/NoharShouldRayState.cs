@@ -40,11 +40,11 @@ class NoharShouldRayState : State
         // true.
         if (enemy_.pEnemySenseComponent.IsTargetReached(distance_ + charge_offset_) == false)
         {
-            PushEvent((int)AI_EventsEnum.NEARBY);
+            PushEvent((int)Priterix_EventsEnum.NEARBY);
         }
         else
         {
-            PushEvent((int)AI_EventsEnum.RANGE_READY);
+            PushEvent((int)Priterix_EventsEnum.RANGE_READY);
         }
     }
 

@@ -161,7 +161,7 @@ public class PEPutInventoryItemInLevelState : HFSMProceduralEventStateBase
     {
         string item_guid = item.pGUID;
 
-        if (change == InventoryItemStateChangeEnum.ItemAdded)
+        if (change == InventoryItemStateChangeEnum.Added)
         {
             int current_item_count = 0;
             for (int i = 0; i < inventory_items_.Length; ++i)

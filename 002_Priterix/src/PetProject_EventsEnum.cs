@@ -24,4 +24,6 @@ public enum PetProject_EventsEnum
 	RECALL_TO_PLAYER = 13,
 	// Respawn / Return To Player -> Normal.
 	RESPAWN_COMPLETED = 14,
+	// Loot gatherer pet: Idle -> Follow Loot (no generated HFSM of this part has the edge: a free code).
+	COMBAT_LOOTSEEN = 15,
 }

@@ -1,6 +1,7 @@
 using ZenraRen;
 using UnityEngine;
 using Priterix.Player.Input;
+using Priterix.Player.AI;
 
 public class PlayerAI_StandState : State, IPlayerInputController{
     private Vector3 target_;
@@ -85,13 +86,13 @@ public class PlayerAI_StandState : State, IPlayerInputController{
     }
    
     protected override void Enter(int event_code, object sender, params object[] event_parameters) {
-        PlayerAI_EventsEnum event_enum = (PlayerAI_EventsEnum)event_code;
+        AIPlayerEvents event_enum = (AIPlayerEvents)event_code;
 
         switch (event_enum) {
-            case PlayerAI_EventsEnum.TARGET_REACHED:
+            case AIPlayerEvents.TARGET_REACHED:
                 target_ = (Vector3)event_parameters[0];
                 break;
-            case PlayerAI_EventsEnum.STAND_AI_REQUESTED:
+            case AIPlayerEvents.AI_TO_STAND:
                 target_ = player_.transform.position;
                 break;
         }

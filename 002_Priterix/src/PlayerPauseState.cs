@@ -28,7 +28,7 @@ public class PlayerPauseState : State {
 	
 	protected override void BeforeFirstUpdate (int event_code, object sender, params object[] event_parameters)
 	{
-		PushEvent((int)PlayerEvents.Player_Pause);
+		PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
 	}
 	
 	protected override void Update ()

@@ -20,11 +20,11 @@ public class PlayerPrimaryAttackSelectState : State {
 	{
 		if(player.pNextAttackNumber == 1)
 		{
-			PushEvent((int)PlayerEvents.Player_PrimaryAttack1); 
+			PushEvent((int)Priterix_EventsEnum.Player_PrimaryAttack1); 
 		}
 		else
 		{
-			PushEvent((int)PlayerEvents.Player_PrimaryAttack2); 
+			PushEvent((int)Priterix_EventsEnum.Player_PrimaryAttack2); 
 		}
 	}
 	

@@ -114,13 +114,13 @@ public class PlayerRollState : State {
 				PushEvent(GetPrimaryAttackEventToPush(), this);
 			}
 			else {
-				PushEvent((int)PlayerEvents.Player_MoveWithNoSprintAbility, this);
+				PushEvent((int)Priterix_EventsEnum.ANIMATION_END, this);
 			}
 		}
 	}
 
 	protected virtual int GetPrimaryAttackEventToPush() {
-		return (int)PlayerEvents.Player_PrimaryAttackWithSelection;
+		return (int)Priterix_EventsEnum.Player_PrimaryAttack1;
 	}
 
 	protected virtual void PlayAdditionalAnimationIfApplicable() {

@@ -33,7 +33,7 @@ public class PlayerStandMoveParentState : State {
  
 			float latest_attack = Mathf.Max(player_.pLatestPrimaryAttackStartTime, player_.pLatestSecondaryAttackStartTime, player_.pLatestAbilityStartTime);
 			if(Time.pPlayer.pTime - latest_attack >= 4.5f) {
-				PushEvent((int)PlayerEvents.Player_PlayerCanSprint);
+				PushEvent((int)Priterix_EventsEnum.Player_PlayerCanSprint);
 				player_.SetSprintEnabled(true);
 			}
 		}

@@ -19,11 +19,11 @@ public class PlayerStandMoveSelectState : State {
 	{
 		if(mPlayer.pPlayerInputsController.IsMoveAxisInSense)
 		{
-			PushEvent((int)PlayerEvents.Player_MoveWithNoSprint); 
+			PushEvent((int)Priterix_EventsEnum.Player_MoveWithNoSprint); 
 		}
 		else {
 			
-			PushEvent((int)PlayerEvents.Player_StandWaiting); 
+			PushEvent((int)Priterix_EventsEnum.Player_StandWaiting); 
 		}
 	}
 	

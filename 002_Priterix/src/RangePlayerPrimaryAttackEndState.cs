@@ -54,7 +54,7 @@ public class RangePlayerPrimaryAttackEndState : ZenraRen.State
 
         if (player_.pPlayerInputsController.IsMoveAxisInSense)
         {
-            PushEvent((int)PriterixPlayerStateInputEvent.MoveStart, this);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_END, this);
         }
 
 

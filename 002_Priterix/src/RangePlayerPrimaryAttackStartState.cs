@@ -26,7 +26,7 @@ public class RangePlayerPrimaryAttackStartState : ZenraRen.State
                 player_.pAnimation.Play(PlayerAnimationStates.Linda.PAttStandStart);
                 break;
             case RangePlayers.Lucy:
-                PushEvent((int)PriterixPlayerStateInputEvent.MoveStart, this, null);
+                PushEvent((int)Priterix_EventsEnum.ANIMATION_END, this, null);
                 break;
 
         }

@@ -137,7 +137,7 @@ public class ScorpionEgg : MonoBehaviour, IThrowable
     {
         health_component_.Initialize(stat_component_.FindStat(StatEnum.HealthMaximum).GetValue());
 
-        hfsm_component_.PushEvent((int)ScorpionEggEventCodeEnum.Spawn);
+        hfsm_component_.PushEvent((int)ZenraRen.EventCodeEnum.PopTransition);
 
         star_time_ = Time.pEnemy.pTime;
         state_ = State.Idle;
@@ -162,7 +162,7 @@ public class ScorpionEgg : MonoBehaviour, IThrowable
     {
         // The killing effect travels as the Die event's parameter to ScorpionEggDieState, which
         // calls Destruction with it. EggOnDie listeners hear of it after the push.
-        hfsm_component_.PushEvent((int)ScorpionEggEventCodeEnum.Die, null, on_die_damage_effect_);
+        hfsm_component_.PushEvent((int)ZenraRen.EventCodeEnum.HealthZero, null, on_die_damage_effect_);
 
         if(EggOnDie != null)
         EggOnDie(this);

@@ -53,7 +53,7 @@ public class ScorpionKingAOEAttackDelayState : State
         // this starts from the 1.5 s mark.
         if (Time.pEnemy.pTime - pEnteringTime >= attack_delay_)
         {
-            PushEvent((int)Priterix.Enemy.EnemyEventCodeEnum.ATTACK, null);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE, null);
         }
     }
 }

@@ -53,11 +53,11 @@ public class ScorpionKingBehaviorChooseState : State
         {
             if (RandomUtility.TryChance(poison_shot_probality_))
             {
-                PushEvent((int)ScorpionKingEventCodeEnum.THROWPOISONORB_MELEE);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR1);
             }
             else
             {
-                PushEvent((int)ScorpionKingEventCodeEnum.BEHAVIORCHOOSE_MELEE);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
             }
         }
         else
@@ -65,7 +65,7 @@ public class ScorpionKingBehaviorChooseState : State
             // Clearing the flag on the shared ScorpionKing makes the poison option possible on
             // every later visit.
             enemy_.is_first_time_ = false;
-            PushEvent((int)ScorpionKingEventCodeEnum.BEHAVIORCHOOSE_MELEE);
+            PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
         }
     }
 }

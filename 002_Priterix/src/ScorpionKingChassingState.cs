@@ -48,11 +48,11 @@ class ScorpionKingChassingState : State
             // roll stays fixed for the whole visit.
             if (behavior_choose_ < 0.5f)
             {
-                PushEvent((int)ScorpionKingEventCodeEnum.THROWPOISONORB_MELEE);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR1);
             }
             else
             {
-                PushEvent((int)ScorpionKingEventCodeEnum.BEHAVIORCHOOSE_MELEE);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
             }
         }
     }

@@ -33,16 +33,16 @@ public class ScorpionKingCheckForEggsState : State
         // the chance roll.
         if (enemy_.eggs_.Count <= minimum_egg_)
         {
-            PushEvent((int)ScorpionKingEventCodeEnum.THROWEGG);
+            PushEvent((int)Priterix_EventsEnum.THROWEGG);
         }
 
         else
         {
             if(RandomUtility.TryChance(spawn_babies_chance_))
-            PushEvent((int)ScorpionKingEventCodeEnum.SPAWN);
+            PushEvent((int)Priterix_EventsEnum.SPAWN);
 
             else
-            PushEvent((int)EnemyEventCodeEnum.ATTACK);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 }

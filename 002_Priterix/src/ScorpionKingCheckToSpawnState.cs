@@ -34,14 +34,14 @@ public class ScorpionKingCheckToSpawnState : State
         if (enemy_.babies_.Count <= minimum_babies_count_)
         {
             if (RandomUtility.TryChance(spawn_babies_probability_))
-                PushEvent((int)ScorpionKingEventCodeEnum.SPAWN);
+                PushEvent((int)Priterix_EventsEnum.SPAWN);
             else
-                PushEvent((int)EnemyEventCodeEnum.ATTACK);
+                PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
 
         else
         {
-            PushEvent((int)EnemyEventCodeEnum.ATTACK);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 }

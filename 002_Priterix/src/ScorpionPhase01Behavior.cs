@@ -37,7 +37,7 @@ public class ScorpionPhase01Behavior : State
         // holds while this state is active.
         if (enemy_.pHealthComponent.IsPointEqualOrLess(800))
         {
-            PushEvent((int)Priterix.Enemy.EnemyEventCodeEnum.ENTER_MID_HEALTH_PHASE, null);
+            PushEvent((int)Priterix_EventsEnum.ENTER_MID_HEALTH_PHASE, null);
         }
     }
 

@@ -37,7 +37,7 @@ public class ScorpionPhase02Behavior : State
         // holds while this state is active.
         if (enemy_.pHealthComponent.IsPointEqualOrLess(450))
         {
-            PushEvent((int)Priterix.Enemy.EnemyEventCodeEnum.ENTER_LOW_HEALTH_PHASE, null);
+            PushEvent((int)Priterix_EventsEnum.ENTER_LOW_HEALTH_PHASE, null);
         }
     }
 

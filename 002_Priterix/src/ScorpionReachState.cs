@@ -52,11 +52,11 @@ public class ScorpionReachState : State
         // ShortRangeReachedReach. One of the two is pushed on every frame.
         if (enemy_.pCurrentReachDistance >= 4f)
         {
-            PushEvent((int)Priterix.Boss.ScorpionKingEventCodeEnum.LongRangeReachedReach, null);
+            PushEvent((int)Priterix_EventsEnum.LongRangeReachedReach, null);
         }
         else
         {
-            PushEvent((int)Priterix.Boss.ScorpionKingEventCodeEnum.ShortRangeReachedReach, null);
+            PushEvent((int)Priterix_EventsEnum.ShortRangeReachedReach, null);
         }
 
         // This throttles the check: with checks at 1.00 s, a frame at 1.20 s skips it and a frame
@@ -65,7 +65,7 @@ public class ScorpionReachState : State
         {
             if (!enemy_.pEnemySenseComponent.IsTargetReached(enemy_.pCurrentReachDistance))
             {
-                PushEvent((int)Priterix.Enemy.EnemyEventCodeEnum.TARGET_NOT_REACHED, null);
+                PushEvent((int)Priterix_EventsEnum.TARGET_NOT_REACHED, null);
             }
 
             // Only a frame that ran the check moves the timer, so skipped frames do not postpone

@@ -19,13 +19,13 @@ public class SequenceLoaderComponent : MonoBehaviour {
     public SequenceAsset pSequence { get { return sequence_; } set { sequence_ = value; } }
 
     private void Start() {
-        if (playe_condition_ == ActivationModeEnum.OnStart) {
+        if (playe_condition_ == ActivationModeEnum.AtStart) {
             PlaySequence();
         }
     }
 
     private void Awake() {
-        if (playe_condition_ == ActivationModeEnum.OnAwake) {
+        if (playe_condition_ == ActivationModeEnum.AtAwake) {
             PlaySequence();
         }
     }

@@ -39,7 +39,7 @@ public class ShrineProceduralEvent : ProceduralEventBase {
                     }, shrines_[i],
                     node => {
                         if (node != null) rooms_id.Add(node.pTileContainerID);
-                    });
+                    }, null);
             }
         }
     }

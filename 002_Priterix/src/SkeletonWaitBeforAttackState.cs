@@ -50,7 +50,7 @@ public class SkeletonWaitBeforAttackState : State {
     protected override void Update() {
         // Once the wait has elapsed, the event is pushed on every update until the state is left.
         if(Time.pEnemy.pTime - pEnteringTime >= duration_) {
-            PushEvent((int)EnemyHFSMEventTypes.NT_END);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }   
     }
     protected override void LateUpdate() {

@@ -29,8 +29,8 @@ public class Son02PAttack01State : PlayerAttackMeleeState
 
 		frenzyComponent = pPlayer.GetComponentInChildren<KevinFrenzyComponent>();
 		animationNumber = 1;
-		frenzy_dmg_stat_modifier_ = new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.MULTIPLIER, 1.0f, -1 );
-		frenzy_crit_stat_modifier_ = new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.FLAT, 0.0f, -1 );
+		frenzy_dmg_stat_modifier_ = new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.Multiplying, 1.0f, -1 );
+		frenzy_crit_stat_modifier_ = new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.Additive, 0.0f, -1 );
 		
 		pPlayer.OnRuneChanged += OnRuneChange;
 	}
@@ -63,7 +63,7 @@ public class Son02PAttack01State : PlayerAttackMeleeState
 		}
 		else
 		{
-			if( slot == RuneSlotEnum.A )
+			if( slot == RuneSlotEnum.RuneSlot0 )
 			{
 				color_change.color = new Color( 0.243f, 0.734f, 0.691f );
 				(pPlayer as Kevin).frenzyComponent.UpdateTrailBaseColor(new Color(0.67f, 1, 1));

@@ -68,12 +68,12 @@ public class SpearSoldierBehaviorChooseState : State
                 && shoot_weight <= 2f) //如果连续投矛3次 防止投死的UI卡死 而且打起来不好玩
             {
                 shoot_weight += 1f;
-                PushEvent((int)EnemyHFSMEventTypes.SHOOT_SPEAR);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2);
             }
             else
             {
                 shoot_weight = Mathf.Max (shoot_weight - 2f, 0f);
-                PushEvent((int)EnemyHFSMEventTypes.MOVE_TO_TRAGET);
+                PushEvent((int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR1);
             }
 
         }

@@ -20,7 +20,7 @@ public class TimeScaleSetterComponent : MonoBehaviour
         last_set_scale_ = new float[scales_.Length];
         for (int i = 0; i < scales_.Length; i++)
         {
-            scales_[i].pPair2 = Priterix.Time.GetTimeData(scales_[i].pPair1).pTimeScale;
+            scales_[i].pPair2 = Time.GetTimeData(scales_[i].pPair1).pTimeScale;
             last_set_scale_[i] = scales_[i].pPair2;
         }
     }
@@ -30,13 +30,13 @@ public class TimeScaleSetterComponent : MonoBehaviour
         {
             if (scales_[i].pPair2 == last_set_scale_[i])
             {
-                scales_[i].pPair2 = Priterix.Time.GetTimeData(scales_[i].pPair1).pTimeScale;
+                scales_[i].pPair2 = Time.GetTimeData(scales_[i].pPair1).pTimeScale;
                 last_set_scale_[i] = scales_[i].pPair2;
             }
             else
             {
                 last_set_scale_[i] = scales_[i].pPair2;
-                Priterix.Time.GetTimeData(scales_[i].pPair1).pTimeScale = scales_[i].pPair2;
+                Time.GetTimeData(scales_[i].pPair1).pTimeScale = scales_[i].pPair2;
             }
         }
     }

@@ -97,11 +97,11 @@ public class TutorialHFSM : HFSMComponent
       State29.AddParallel();
       State29.AddParallel();
       State29.AddParallel();
-      ROOT.AddChild(0, State29, initial: true);
+      ROOT.AddChild(0, State29, is_initial: true);
 
         EmptyState Idle_13 = new EmptyState();
         Idle_13.InitializeStateBasics(owner, hfsm_, 13, "Idle");
-        State29.AddChild(0, Idle_13, initial: true);
+        State29.AddChild(0, Idle_13, is_initial: true);
 
         Move_Tutorial_14 = new TutorialMovePopupState();
         Move_Tutorial_14.InitializeStateBasics(owner, hfsm_, 14, "Move Tutorial");
@@ -137,7 +137,7 @@ public class TutorialHFSM : HFSMComponent
 
         EmptyState All_paths_blocked_23 = new EmptyState();
         All_paths_blocked_23.InitializeStateBasics(owner, hfsm_, 23, "All paths blocked");
-        State29.AddChild(1, All_paths_blocked_23, initial: true);
+        State29.AddChild(1, All_paths_blocked_23, is_initial: true);
 
         Paths_unblocked_1_24 = new TutorialUnblockPathState();
         Paths_unblocked_1_24.InitializeStateBasics(owner, hfsm_, 24, "Paths unblocked 1");
@@ -169,7 +169,7 @@ public class TutorialHFSM : HFSMComponent
 
         No_Checkpoint_32 = new TutorialNoCheckpointState();
         No_Checkpoint_32.InitializeStateBasics(owner, hfsm_, 32, "No Checkpoint");
-        State29.AddChild(2, No_Checkpoint_32, initial: true);
+        State29.AddChild(2, No_Checkpoint_32, is_initial: true);
 
         Start_Checkpoint_33 = new TutorialCheckpointState();
         Start_Checkpoint_33.InitializeStateBasics(owner, hfsm_, 33, "Start Checkpoint");
@@ -181,58 +181,58 @@ public class TutorialHFSM : HFSMComponent
 
       EmptyState Unloading_36 = new EmptyState();
       Unloading_36.InitializeStateBasics(owner, hfsm_, 36, "Unloading");
-      ROOT.AddChild(0, Unloading_36, initial: false);
+      ROOT.AddChild(0, Unloading_36, is_initial: false);
 
-    Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
     Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 2, null, Rune_Tutorial_16));
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialPopupState.TutorialTransitionType.ATTACK_POPUP, null, Attack_Tutorial_15));
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialPopupState.TutorialTransitionType.MOVE_POPUP, null, Move_Tutorial_14));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.ATTACK_POPUP, null, Attack_Tutorial_15));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP, null, Move_Tutorial_14));
 
-    Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
-    Rune_Tutorial_16.AddTransition(new TransitionComponent(hfsm_, Rune_Tutorial_16, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
+    Rune_Tutorial_16.AddTransition(new TransitionComponent(hfsm_, Rune_Tutorial_16, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
     Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 4, null, Roll_Tutorial_17));
 
-    Roll_Tutorial_17.AddTransition(new TransitionComponent(hfsm_, Roll_Tutorial_17, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Roll_Tutorial_17.AddTransition(new TransitionComponent(hfsm_, Roll_Tutorial_17, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialPopupState.TutorialTransitionType.INTERACT_POPUP, null, Interact_Tutorial_18));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.INTERACT_POPUP, null, Interact_Tutorial_18));
 
-    Interact_Tutorial_18.AddTransition(new TransitionComponent(hfsm_, Interact_Tutorial_18, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Interact_Tutorial_18.AddTransition(new TransitionComponent(hfsm_, Interact_Tutorial_18, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialPopupState.TutorialTransitionType.SHRINE_POPUP, null, Shrine_Tutorial_19));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP, null, Shrine_Tutorial_19));
 
-    Shrine_Tutorial_19.AddTransition(new TransitionComponent(hfsm_, Shrine_Tutorial_19, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Shrine_Tutorial_19.AddTransition(new TransitionComponent(hfsm_, Shrine_Tutorial_19, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
     Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 5, null, Shield_Tutorial_21));
 
-    Shield_Tutorial_21.AddTransition(new TransitionComponent(hfsm_, Shield_Tutorial_21, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Shield_Tutorial_21.AddTransition(new TransitionComponent(hfsm_, Shield_Tutorial_21, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialPopupState.TutorialTransitionType.RELIC_POPUP, null, Relic_Tutorial_22));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.RELIC_POPUP, null, Relic_Tutorial_22));
 
-    Relic_Tutorial_22.AddTransition(new TransitionComponent(hfsm_, Relic_Tutorial_22, (int)TutorialPopupState.TutorialTransitionType.ESCAPE, null, Idle_13));
+    Relic_Tutorial_22.AddTransition(new TransitionComponent(hfsm_, Relic_Tutorial_22, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    All_paths_blocked_23.AddTransition(new TransitionComponent(hfsm_, All_paths_blocked_23, (int)TutorialUnblockPathState.TutorialTransitionType.UNBLOCK_PASS, null, Paths_unblocked_1_24));
+    All_paths_blocked_23.AddTransition(new TransitionComponent(hfsm_, All_paths_blocked_23, (int)TutorialHFSMProjectSettings_EventsEnum.UNBLOCK_PASS, null, Paths_unblocked_1_24));
 
-    Paths_unblocked_1_24.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_1_24, (int)TutorialUnblockPathState.TutorialTransitionType.VISIT_ALL_ONCE, null, Paths_unblocked_2_25));
+    Paths_unblocked_1_24.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_1_24, (int)TutorialHFSMProjectSettings_EventsEnum.VISIT_ALL_ONCE, null, Paths_unblocked_2_25));
 
-    Paths_unblocked_2_25.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_2_25, (int)TutorialUnblockPathState.TutorialTransitionType.QUEST_COMPLETE, null, Paths_unblocked_3_26));
+    Paths_unblocked_2_25.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_2_25, (int)TutorialHFSMProjectSettings_EventsEnum.QUEST_COMPLETE, null, Paths_unblocked_3_26));
 
-    Paths_unblocked_5_28.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_5_28, (int)TutorialUnblockPathState.TutorialTransitionType.ALL_NODES_VISITED, null, Paths_unblocked_6_30));
+    Paths_unblocked_5_28.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_5_28, (int)TutorialHFSMProjectSettings_EventsEnum.ALL_NODES_VISITED, null, Paths_unblocked_6_30));
 
     Paths_unblocked_6_30.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_6_30, 17, null, Paths_unblocked_7_31));
 
-    Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialPopupState.TutorialTransitionType.ATTACK_POPUP, null, Attack_Tutorial_15));
-    Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialPopupState.TutorialTransitionType.ROLL_POPUP, null, Roll_Tutorial_17));
-    Roll_Tutorial_17.AddTransition(new TransitionComponent(hfsm_, Roll_Tutorial_17, (int)TutorialPopupState.TutorialTransitionType.RUNE_POPUP, null, Rune_Tutorial_16));
-    Rune_Tutorial_16.AddTransition(new TransitionComponent(hfsm_, Rune_Tutorial_16, (int)TutorialPopupState.TutorialTransitionType.INTERACT_POPUP, null, Interact_Tutorial_18));
-    Interact_Tutorial_18.AddTransition(new TransitionComponent(hfsm_, Interact_Tutorial_18, (int)TutorialPopupState.TutorialTransitionType.SHRINE_POPUP, null, Shrine_Tutorial_19));
-    Shrine_Tutorial_19.AddTransition(new TransitionComponent(hfsm_, Shrine_Tutorial_19, (int)TutorialPopupState.TutorialTransitionType.SHIELD_POPUP, null, Shield_Tutorial_21));
-    Shield_Tutorial_21.AddTransition(new TransitionComponent(hfsm_, Shield_Tutorial_21, (int)TutorialPopupState.TutorialTransitionType.RELIC_POPUP, null, Relic_Tutorial_22));
+    Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialHFSMProjectSettings_EventsEnum.ATTACK_POPUP, null, Attack_Tutorial_15));
+    Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP, null, Roll_Tutorial_17));
+    Roll_Tutorial_17.AddTransition(new TransitionComponent(hfsm_, Roll_Tutorial_17, (int)TutorialHFSMProjectSettings_EventsEnum.RUNE_POPUP, null, Rune_Tutorial_16));
+    Rune_Tutorial_16.AddTransition(new TransitionComponent(hfsm_, Rune_Tutorial_16, (int)TutorialHFSMProjectSettings_EventsEnum.INTERACT_POPUP, null, Interact_Tutorial_18));
+    Interact_Tutorial_18.AddTransition(new TransitionComponent(hfsm_, Interact_Tutorial_18, (int)TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP, null, Shrine_Tutorial_19));
+    Shrine_Tutorial_19.AddTransition(new TransitionComponent(hfsm_, Shrine_Tutorial_19, (int)TutorialHFSMProjectSettings_EventsEnum.SHIELD_POPUP, null, Shield_Tutorial_21));
+    Shield_Tutorial_21.AddTransition(new TransitionComponent(hfsm_, Shield_Tutorial_21, (int)TutorialHFSMProjectSettings_EventsEnum.RELIC_POPUP, null, Relic_Tutorial_22));
 
-    No_Checkpoint_32.AddTransition(new TransitionComponent(hfsm_, No_Checkpoint_32, (int)TutorialCheckpointState.TutorialTransitionType.SPAWN, null, Start_Checkpoint_33));
+    No_Checkpoint_32.AddTransition(new TransitionComponent(hfsm_, No_Checkpoint_32, (int)TutorialHFSMProjectSettings_EventsEnum.CHECKPOINT_REACHED, null, Start_Checkpoint_33));
 
-    Start_Checkpoint_33.AddTransition(new TransitionComponent(hfsm_, Start_Checkpoint_33, (int)TutorialCheckpointState.TutorialTransitionType.SPAWN, null, Block_Pass_Checkpoint_34));
+    Start_Checkpoint_33.AddTransition(new TransitionComponent(hfsm_, Start_Checkpoint_33, (int)TutorialHFSMProjectSettings_EventsEnum.CHECKPOINT_REACHED, null, Block_Pass_Checkpoint_34));
 
     Paths_unblocked_3_26.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_3_26, 12, null, Paths_unblocked_4_27));
     Paths_unblocked_4_27.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_4_27, -1, null, Paths_unblocked_5_28));

@@ -4,6 +4,22 @@
  */
 public enum TutorialHFSMProjectSettings_EventsEnum
 {
+	// The active tutorial popup is done (its input was performed).
+	ESCAPE = 1,
+	// Tutorial signs: show a popup. RUNE_POPUP, ROLL_POPUP and SHIELD_POPUP match the raw codes 2, 4 and 5 of TutorialHFSM's Idle transitions.
+	RUNE_POPUP = 2,
+	MOVE_POPUP = 3,
+	ROLL_POPUP = 4,
+	SHIELD_POPUP = 5,
+	ATTACK_POPUP = 6,
+	INTERACT_POPUP = 7,
+	SHRINE_POPUP = 8,
+	RELIC_POPUP = 9,
+	// Tutorial path blocks.
+	UNBLOCK_PASS = 10,
+	VISIT_ALL_ONCE = 11,
+	QUEST_COMPLETE = 13,
+	ALL_NODES_VISITED = 14,
 	// The level matrix is unloading.
 	TUTORIAL_END = 19,
 	CHECKPOINT_REACHED = 37,

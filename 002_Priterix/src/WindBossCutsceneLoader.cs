@@ -74,7 +74,7 @@ public class WindBossCutsceneLoader : MonoBehaviour {
 	private void MainBoss_OnEnteredDieState(Priterix.Enemy.EnemyBase enemy) {
 		// The music change happens at once; the fade only starts after the 6-second wait.
 		StartCoroutine(FadeOut(6.0f));
-		Priterix.King.MusicManagerComponent.sSingleton.SetParameterValue(MusicState.Boss, "Finish", 1.0f);
+		Priterix.King.MusicManagerComponent.sSingleton.SetParameterValue(Priterix.LevelGeneration.Music.MusicMatrixPassDataLoader.kMusicEmitterIndex, "Finish", 1.0f);
 	}
 
 	private void OnFadeOutFinished() {

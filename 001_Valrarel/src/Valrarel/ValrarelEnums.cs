@@ -36,7 +36,8 @@ namespace Valrarel
         UpLeft,
         UpRight,
         DownLeft,
-        DownRight
+        DownRight,
+        None
     }
 
     public enum FadeStateEnum

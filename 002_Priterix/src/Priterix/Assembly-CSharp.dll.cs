@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ZenraRen;
+using Valrarel;
 
 public class LucyPAttackRangeWeaponShootState : PlayerAttackShootState 
 {
@@ -46,11 +47,11 @@ public class LucyPAttackRangeWeaponShootState : PlayerAttackShootState
 		{
 			case Valrarel.AnimationDirectionEnum.Down:
 				return weapon_down_angle_;
-			case Valrarel.AnimationDirectionEnum.Left:
+			case Valrarel.AnimationDirectionEnum.Side:
 				return weapon_side_angle_;
-			case Valrarel.AnimationDirectionEnum.LeftDown:
+			case Valrarel.AnimationDirectionEnum.SideDown:
 				return weapon_side_down_angle_;
-			case Valrarel.AnimationDirectionEnum.LeftUp:
+			case Valrarel.AnimationDirectionEnum.SideUp:
 				return weapon_side_up_angle_;
 			case Valrarel.AnimationDirectionEnum.Up:
 				return weapon_up_angle_;

@@ -82,7 +82,7 @@ namespace Priterix
                     Valrarel.Data.DelegateStat damage_stat = new Valrarel.Data.DelegateStat(() => player_damage_stat_.GetValue() * damage_multiplier_);
 
                     weapon_.SetDirection(pDirection);
-                    weapon_.Shoot(Utilities.EffectUtility.CommonEffectAdapter(pet_, null, damage_stat, pDirection), pDirection);
+                    weapon_.Shoot(Utilities.EffectUtility.CommonEffectAdapter(pet_, null, damage_stat, pDirection), pDirection, 1f);
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace Priterix
 
             protected override void Exit(int event_code, object sender, params object[] event_parameters)
             {
-                pet_.pLastAttackTime = Time.GetTimeData(TimeType.GameTime).pTime;
+                pet_.pLastAttackTime = Time.GetTimeData(TimeType.Game).pTime;
             }
 
             protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)

@@ -131,7 +131,7 @@ namespace Priterix
         {
             retargetting_ = retargetting_mode;
         }
-        public void SetTargettingMethod(RetargettingMode retargetting_mode, TargetValidForSeekCheck target_validity, TargetForSeekComparison target_comparison, ISeekable default_target, bool select_now)
+        public void SetTargettingMethod(RetargettingMode retargetting_mode, TargetValidForSeekCheck target_validity, TargetForSeekComparison target_comparison, ISeekable default_target = null, bool select_now = true)
         {
             default_target_ = default_target;
             SetRetargettingMode(retargetting_mode);

@@ -56,13 +56,13 @@ namespace Priterix {
 
 			public void PlayShieldBlockVFX(DirectionEnum direction)
 			{
-				GameObject fx_object = m_shieldBlockVFXPrefabHandle.AcquireInstance(gameplay_used:false);
+				GameObject fx_object = m_shieldBlockVFXPrefabHandle.AcquireInstance(pool_only_: false);
 				fx_object.transform.position = (Vector3)((Vector2)pVFX.position + m_shieldBlockVFXDirectionalOffset.GetOffset(direction));
 			}
 
 			public void PlayShieldBlockVFX(DirectionEnum direction, PrefabHandle runeEffect)
 			{
-				GameObject fx_object = runeEffect.AcquireInstance(gameplay_used:false);
+				GameObject fx_object = runeEffect.AcquireInstance(pool_only_: false);
                 fx_object.transform.position = (Vector3)((Vector2)pVFX.position + m_shieldBlockVFXDirectionalOffset.GetOffset(direction));
             }
 
@@ -162,11 +162,11 @@ namespace Priterix {
 				GameObject go;
 				if (pRuneManager.HasRune(RuneTypeEnum.JohnSwordFallBiggerRange))
 				{
-					go = pRuneDataContainer.GetRuneData(RuneTypeEnum.JohnSwordFallBiggerRange).prefab_handle.AcquireInstance(gameplay_used: false);
+					go = pRuneDataContainer.GetRuneData(RuneTypeEnum.JohnSwordFallBiggerRange).prefab_handle.AcquireInstance(pool_only_: false);
 				}
 				else
 				{
-					go = fallingSwordHandle.AcquireInstance(gameplay_used: false);
+					go = fallingSwordHandle.AcquireInstance(pool_only_: false);
 				}
 
 				float criticalChance = 0;

@@ -79,7 +79,7 @@ namespace Priterix
 
         void Awake()
         {
-            if (initialization_mode_ == ActivationModeEnum.Awake)
+            if (initialization_mode_ == ActivationModeEnum.AtAwake)
             {
                 Initialize();
             }
@@ -87,7 +87,7 @@ namespace Priterix
 
         void Start()
         {
-            if (initialization_mode_ == ActivationModeEnum.Start)
+            if (initialization_mode_ == ActivationModeEnum.AtStart)
             {
                 Initialize();
             }

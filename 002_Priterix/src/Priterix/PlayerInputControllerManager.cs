@@ -53,7 +53,7 @@ namespace Priterix {
 
 				public void Initialize(PlayerBase player) {
 					player_ = player;
-					mIsPotionInUse = new bool[(int)ResourceType.Max];
+					mIsPotionInUse = new bool[System.Enum.GetValues(typeof(Priterix.Potion.PotionsEnum)).Length];
 				
 					last_input_controller_ = null;
 	

@@ -21,7 +21,7 @@ namespace Priterix
 
         private void Start()
         {
-            if (initialize_mode_ == ActivationModeEnum.START)
+            if (initialize_mode_ == ActivationModeEnum.AtStart)
             {
                 SetRandomSprite();
             }
@@ -29,7 +29,7 @@ namespace Priterix
 
         private void Awake()
         {
-            if (initialize_mode_ == ActivationModeEnum.AWAKE)
+            if (initialize_mode_ == ActivationModeEnum.AtAwake)
             {
                 SetRandomSprite();
             }

@@ -68,7 +68,7 @@ namespace Priterix
    m_effectPackage = NoRuneEffectPackage;
   }
 
-  public void SetDirection(Vector2 direction, bool is_mirror) {
+  public void SetDirection(Vector2 direction, bool is_mirror = false) {
    Vector2 position = m_pivot.position;
    position.y += m_offsetY;
    position += m_aimRadius * direction.normalized;
@@ -173,7 +173,7 @@ namespace Priterix
    }
   }
 
-  public void Shoot(EffectAdapterDelegate effect_adapter, Vector2 direction, float rangeFactor, bool is_penetrating = false, Action<Shootable> post_shoot_action = null) {
+  public void Shoot(EffectAdapterDelegate effect_adapter, Vector2 direction, float rangeFactor = 1f, bool is_penetrating = false, Action<Shootable> post_shoot_action = null) {
    float speed = rangeFactor * m_startSpeed;
 
    for (int i = 0; i < m_count; i++) {

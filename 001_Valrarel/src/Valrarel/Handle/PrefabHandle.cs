@@ -191,7 +191,7 @@ namespace Valrarel.Handle
 			}
 		}
 
-		public GameObject AcquireInstance(string new_name, bool pool_only_)
+		public GameObject AcquireInstance(string new_name, bool pool_only_ = false)
 		{
 			GameObject clone = AcquireInstance(pool_only_);
 			clone.name = new_name;

@@ -52,7 +52,7 @@ namespace Valrarel.Utilities
         /// Releases the instance: a pooled instance goes back to the object pool, any other one is destroyed.
         /// With separate_before_release, the pooled objects under it are detached and pooled one by one first.
         /// </summary>
-        public static void Release(GameObject instance, bool separate_before_release = false)
+        public static void Release(this GameObject instance, bool separate_before_release = false)
         {
             if (instance == null)
             {

@@ -36,7 +36,7 @@ namespace Valrarel.Utilities
         /// <summary>
         /// Returns the hierarchy path of the game object (Eg, 'Root/Parent/Child')
         /// </summary>
-        public static string GetGameObjectFullName(GameObject game_object)
+        public static string GetGameObjectFullName(this GameObject game_object)
         {
             if (game_object == null)
             {

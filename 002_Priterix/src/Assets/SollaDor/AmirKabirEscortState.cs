@@ -166,10 +166,10 @@ namespace Assets.SollaDor
             CinematicUtility.AddIngameCutsceneLoaderToLevel(level_design_parameters, LayoutChoosePriority.High,
                 InGameCutsceneLoaderData.CreateData(ostollab_sequence_player_wait_, ostollab_sequence_, ostollab_replacement_,
                     6.33f,
-                    positionOffset: new Vector2(3.00f, -2.3f),
-                    tileContainerDoorAction: InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors,
-                    startWhenPlayerArrives: true,
-                    finished_delegate: (ingame_loader) =>
+                    player_trigger_offset: new Vector2(3.00f, -2.3f),
+                    doors_action: InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors,
+                    reveal_room: true,
+                    on_finished: (ingame_loader) =>
                     {
                         Log("Lock chunk doors till end of quest");
                         first_chunk_doors_ = Architect.GetRoomDoors(first_room_id_);
@@ -179,7 +179,7 @@ namespace Assets.SollaDor
                             first_chunk_doors_[i].SetLock(true);
                         }
                     },
-                    ingame_cutscene_replaced_delegate: OnEscorteeReplacement),
+                    on_replaced: OnEscorteeReplacement),
 
                 InGameCutsceneLoaderComponent.StartMode.WaitForPlayer,
                 ()=> { return Matrix.sSinglton.FindTileContainerByDynamicGUID(first_room_dynamic_guid); },
@@ -306,9 +306,9 @@ namespace Assets.SollaDor
             escort_room_door_.SetLock(true);
 
             escortee_.Escort(
-                         target_position: escort_target_01_.transform,
+                         target: escort_target_01_.transform,
                          on_start: OnStart01,
-                         on_sucess: OnSucess01,
+                         on_success: OnSucess01,
                          on_fail: OnFail01);
         }
 
@@ -346,9 +346,9 @@ namespace Assets.SollaDor
         private void First_Target_Wave_manager_OnWavesFinished(WaveBasedSpawnManagerComponent wave_based_spawn_manager_component)
         {
             escortee_.Escort(
-                         target_position: escort_target_02_.transform,
+                         target: escort_target_02_.transform,
                          on_start: OnStart02,
-                         on_sucess: OnSucess02,
+                         on_success: OnSucess02,
                          on_fail: OnFail02);
              escortee_.pInteractible.enabled = true;
         }
@@ -385,11 +385,11 @@ namespace Assets.SollaDor
         private void Second_Target_Wave_manager_OnWavesFinished(WaveBasedSpawnManagerComponent wave_based_spawn_manager_component)
         {
             escortee_.Escort(
-                         target_position: escort_target_03_.transform,
+                         target: escort_target_03_.transform,
                          on_start: OnStart03,
-                         on_sucess: OnSucess03,
+                         on_success: OnSucess03,
                          on_fail: OnFail03, 
-                         last_escort:true);
+                         is_one_time:true);
             escortee_.pInteractible.enabled = true;
         }
 
@@ -459,10 +459,10 @@ namespace Assets.SollaDor
             InGameCutsceneLoaderData data =
                 InGameCutsceneLoaderData.CreateData(victory_sequence_player_wait_, victory_sequence_, victory_replacement_,
                     16f,
-                    positionOffset: new Vector2(6.60f, -1.66f),
-                    tileContainerDoorAction: InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing,
-                    startWhenPlayerArrives: false,
-                    finished_delegate: (console) =>
+                    player_trigger_offset: new Vector2(6.60f, -1.66f),
+                    doors_action: InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing,
+                    reveal_room: false,
+                    on_finished: (console) =>
                     {
                         pHFSM.PushEvent(0);
                     });

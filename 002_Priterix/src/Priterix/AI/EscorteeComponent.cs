@@ -211,7 +211,7 @@ namespace Priterix.AI
         /// Only stores the arguments and registers as a seekable; movement starts when StartEscort
         /// runs. A second call replaces the target and callbacks and calls AddSeekable again.
         /// </summary>
-        public void Escort(Transform target, EscortConclusionDelegate on_start, EscortConclusionDelegate on_success, EscortConclusionDelegate on_fail, bool is_one_time)
+        public void Escort(Transform target, EscortConclusionDelegate on_start, EscortConclusionDelegate on_success, EscortConclusionDelegate on_fail, bool is_one_time = false)
         {
             target_ = target;
             on_start_ = on_start;

@@ -125,7 +125,7 @@ namespace Priterix.Champion
                     * (2 * side_ratio - 1)
                 );
 
-            GameObject instance = effect_.AcquireInstance(resetState: false);
+            GameObject instance = effect_.AcquireInstance(pool_only_: false);
             instance.transform.position = new Vector2(x, y);
             instance.GetComponent<SpriteRenderer>().color = pColor;
             instance.transform.parent = transform;

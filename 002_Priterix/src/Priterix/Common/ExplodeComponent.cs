@@ -71,7 +71,7 @@ namespace Priterix.Common
 
         private bool lookForEffectRecieverInChildren = true;
 
-        public void Explode(Priterix.Effect.IDamageOwner damage_owner, Priterix.Effect.DamageDoneDelegate damageHandler, bool lookForEffectRecieverInChildren = true, bool playAnimation = true){
+        public void Explode(Priterix.Effect.IDamageOwner damage_owner, Priterix.Effect.DamageDoneDelegate damageHandler = null, bool lookForEffectRecieverInChildren = true, bool playAnimation = true){
             damage_owner_ = damage_owner;
             damageDelegate = damageHandler;
             if (playAnimation)
@@ -82,7 +82,7 @@ namespace Priterix.Common
             this.lookForEffectRecieverInChildren = lookForEffectRecieverInChildren;
         }
 
-        public void Explode(float damage, Priterix.Effect.IDamageOwner damage_owner, Priterix.Effect.DamageDoneDelegate damageHandler, bool lookForEffectRecieverInChildren = true, bool playAnimation = true, bool resetTimer = false)
+        public void Explode(float damage, Priterix.Effect.IDamageOwner damage_owner, Priterix.Effect.DamageDoneDelegate damageHandler = null, bool lookForEffectRecieverInChildren = true, bool playAnimation = true, bool resetTimer = false)
         {
             damage_owner_ = damage_owner;
             damageDelegate = damageHandler;

@@ -32,17 +32,14 @@ public class CompanionBase : MonoBehaviour
     /// same default.
     /// </summary>
     [SerializeField]
-    private RangeValue stand_duration_range_ = new RangeValue(RangeValueType.RandomFloatFromRange,
-                                                              new float[] { 0.0f, 2.0f });
+    private RangeValue stand_duration_range_ = new RangeValue(0.0f, 2.0f);
     [SerializeField]
-    private RangeValue move_duration_range_ = new RangeValue(RangeValueType.RandomFloatFromRange,
-                                                             new float[] { 0.0f, 2.0f });
+    private RangeValue move_duration_range_ = new RangeValue(0.0f, 2.0f);
     /// <summary>
     /// The default is the constant 2 rather than a range.
     /// </summary>
     [SerializeField]
-    protected RangeValue move_speed_ = new RangeValue(RangeValueType.ConstantFloat,
-                                                      new float[] { 2.0f });
+    protected RangeValue move_speed_ = new RangeValue(2.0f, 2.0f);
     private bool m_initializedOnce = false;
 
 
@@ -58,7 +55,7 @@ public class CompanionBase : MonoBehaviour
     /// Constant 0.5 by default, read only through GetRandomReachDistance.
     /// </summary>
     [SerializeField]
-    private RangeValue m_reachDistance = new RangeValue(RangeValueType.ConstantFloat, 0.5f);
+    private RangeValue m_reachDistance = new RangeValue(0.5f, 0.5f);
 
     public RangeValue pStandDurationRange { get { return this.stand_duration_range_; } }
     public RangeValue pMoveDurationRange { get { return this.move_duration_range_; } }

@@ -32,7 +32,7 @@ namespace Priterix.Dialogue
                 DialogueAsset selected_dialogue = dialogues_[index].pPair1;
                 if(selected_dialogue != null)
                 {
-                    active_dialogue_ = DialogueManager.sDialogueManager.StartDialogue(selected_dialogue, new List<GameObject>() { gameObject }, EArg1:DialogueReleased);
+                    active_dialogue_ = DialogueManager.sDialogueManager.StartDialogue(selected_dialogue, new List<GameObject>() { gameObject }, on_dialogue_release:DialogueReleased);
                 }
             }
         }

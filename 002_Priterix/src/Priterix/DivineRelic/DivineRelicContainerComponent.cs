@@ -132,7 +132,7 @@ namespace Priterix.DivineRelic
 
             passive_divine_relic_guids_.Add(passive_divine_relic.pGUID);
             passive_divine_relics_.Add(passive_divine_relic);
-            InventoryComponent.sSingleton.AddItem(passive_divine_relic.pGUID);
+            InventoryComponent.sSingleton.AddItem(passive_divine_relic.pGUID, 1);
             InventoryComponent.sSingleton.RegisterOnChange(passive_divine_relic.pGUID, PassiveRelicRemoved_EventHandler);
 
             RaiseOnPassiveDivineRelicAdded(passive_divine_relic);
@@ -154,7 +154,7 @@ namespace Priterix.DivineRelic
 
             m_usableDivineRelic = usable_divine_relic;
             usable_divine_relic_guid_ = usable_divine_relic.pGUID;
-            InventoryComponent.sSingleton.AddItem(usable_divine_relic.pGUID);
+            InventoryComponent.sSingleton.AddItem(usable_divine_relic.pGUID, 1);
             InventoryComponent.sSingleton.RegisterOnChange(usable_divine_relic.pGUID, UsableRelicRemoved_EventHandler);
 
             RaiseOnUsableDivineRelicAdded(usable_divine_relic);

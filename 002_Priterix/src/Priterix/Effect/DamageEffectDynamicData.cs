@@ -17,7 +17,7 @@ namespace Priterix.Effect
 			this.pOwnerID = owner_id;
 		}
 
-		public DamageEffectDynamicData (IDamageOwner damage_owner, IStat damage_stat, DamageDoneDelegate on_damage_done, Vector2 direction, bool is_critical = false, float critical_factor = 0)
+		public DamageEffectDynamicData (IDamageOwner damage_owner, IStat damage_stat, DamageDoneDelegate on_damage_done = null, Vector2 direction = default(Vector2), bool is_critical = false, float critical_factor = 0)
             : this(damage_owner, damage_stat, on_damage_done, direction, 0f, -1, is_critical, critical_factor)
 		{
 		}

@@ -110,7 +110,7 @@ namespace Priterix.Effect
 			return all_effects_applied;
 		}
 
-        public bool ApplyEffect (IEffect effect, bool clone)
+        public bool ApplyEffect (IEffect effect, bool clone = false)
 		{
 			EffectEnum effect_type = effect.GetEffectType ();
 

@@ -26,7 +26,7 @@ public class ArcherGoblin : EnemyBase
     /// The default aim time is drawn at random between 0.5 and 1.0.
     /// </summary>
     [SerializeField]
-    private RangeValue aim_duration_ = new RangeValue(RangeValueType.RandomFloatFromRange, new float[] { 0.5f, 1.0f });
+    private RangeValue aim_duration_ = new RangeValue(0.5f, 1.0f);
 
     public RangeWeaponComponent pAttackRangeWeapon { get { return this.m_attackRangeWeapon; } }
     public Animator pWeaponAnimator { get { return this.weapon_animator_; } }

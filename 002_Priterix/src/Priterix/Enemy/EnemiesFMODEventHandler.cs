@@ -20,7 +20,7 @@ namespace Priterix.Enemy
                     {
                         hit_event = "event:/Characters/Enemies/Common Hit";
                     }
-                    else if (player_character == PlayerCharacterEnum.JHON_00)
+                    else if (player_character == PlayerCharacterEnum.FATHER)
                     {
                         hit_event = "event:/Characters/Enemies/John Common Hit";
                     }

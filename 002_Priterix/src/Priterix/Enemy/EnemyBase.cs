@@ -538,7 +538,7 @@ namespace Priterix.Enemy {
 			this.pFMODEventHandler.CommonHit(damage_effect);
 			PriterixUtility.Blink(VFXStaticDataContainer.sSingleton.pEnemyBlinkerPrefab, this.pMaterialMedium);
 
-			if (damage_effect.GetOwner() is PlayerBase && damage_effect.GetDamageType() ==  DamageTypeEnum.Normal) {
+			if (damage_effect.GetOwner() is PlayerBase && damage_effect.GetDamageType() ==  DamageTypesEnum.Physical) {
 				if (this.effect_visualizer_component_.pHitVFXPos != null) {
 					PlayerBase player = (PlayerBase)damage_effect.GetOwner();
 					if (player.pPlayerDescription.pPlayerCharacterEnum != PlayerCharacterEnum.DAUGHTER_01) {

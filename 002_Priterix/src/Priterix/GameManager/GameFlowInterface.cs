@@ -20,116 +20,116 @@ namespace Priterix.GameManager
         public static void Push_GameMode()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.INPUT_GameMode);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GAME_MODE);
         }
 
         public static void Push_EditorMode()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.INPUT_EditorMode);
+            hfsm.PushEvent((int)GameManager_EventsEnum.EDITOR_MODE);
         }
 
         private static void Push_ShowingPauseMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SCENE_SHOWING_PAUSE_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.PAUSE_MENU);
         }
 
         private static void Push_HidingPauseMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SCENE_HIDING_PAUSE_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.PAUSE_MENU_BACK);
         }
 
         private static void Push_ShowingTutorialMenuRequested(bool from_pause_menu)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SCENE_SHOWING_TUTORIAL_MENU_REQUESTED, null, from_pause_menu);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GAMEPLAY_TUTORIAL, null, from_pause_menu);
         }
 
         private static void Push_HidingTutorialMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SCENE_HIDING_TUTORIAL_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GAMEPLAY_TUTORIAL_BACK);
         }
 
         private static void Push_ExitToHomeRequested(bool show_start_screen)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_EXIT_TO_HOME_REQUESTED, null, show_start_screen);
+            hfsm.PushEvent((int)GameManager_EventsEnum.MAIN_MENU, null, show_start_screen);
         }
 
         private static void Push_NextLevelRequested(string session_end_window_message, bool skip_session_end_window)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SCENE_NEXT_REQUESTED, null, session_end_window_message, skip_session_end_window);
+            hfsm.PushEvent((int)GameManager_EventsEnum.SCENE_DONE, null, session_end_window_message, skip_session_end_window);
         }
 
         private static void Push_RestartLevelRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.PLAYING_RESTART_LEVEL_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.RUN_FAILED);
         }
 
         private static void Push_LevelStartRequested(bool keep_players)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.PLAYING_START_REQUESTED, null, keep_players);
+            hfsm.PushEvent((int)GameManager_EventsEnum.RUN_STARTED, null, keep_players);
         }
 
         private static void Push_GameStartRequested(ScenePackage scene_package, MortaPlacesEnum place)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.GAME_START_REQUESTED, null
+            hfsm.PushEvent((int)GameManager_EventsEnum.MORTA_MENU, null
                 , ScenePackage.CreateScenePackage(scene_package), place);
         }
 
         private static void Push_ShowingPotionMenuRequested(Action on_hiding)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SHOWING_POTIONS_MENU_REQUESTED, null, on_hiding);
+            hfsm.PushEvent((int)GameManager_EventsEnum.POTIONS_MENU_SHOW, null, on_hiding);
         }
 
         private static void Push_HidingPotionsMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_HIDING_POTIONS_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.POTIONS_MENU_HIDE);
         }
 
         private static void Push_ShowingWorkshopMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SHOWING_WORKSHOP_MENU_REQUESTED, null, null);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GO_TO_EQUIPMENTS, null, null);
         }
 
         private static void Push_HidingWorkshopMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_HIDING_WORKSHOP_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.EMPTY_STATE);
         }
 
         private static void Push_ShowingLoreFictionPopupRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SHOWING_LORE_FICTION_POPUP_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.LORE_FICTION_POPUP_SHOW);
         }
 
         private static void Push_HidingLoreFictionPopupRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_HIDING_LORE_FICTION_POPUP_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.LORE_FICTION_POPUP_HIDE);
         }
 
         private static void Push_HidingCharacterUpgradePopupRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_HIDING_CHARACTER_UPGRADE_POPUP_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.CHARACTER_UPGRADES_HIDE);
         }
 
         private static void Push_ShowingCharacterUpgradePopupRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SHOWING_CHARACTER_UPGRADE_POPUP_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.CHARACTER_UPGRADES_SHOW);
         }
 
         private static void Push_ShowingFamilyStatsHUDRequested()
@@ -145,61 +145,61 @@ namespace Priterix.GameManager
         private static void Push_PlayerDied()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.PLAYING_PLAYER_DIED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.SCENE_FAIL);
         }
 
         private static void Push_ShowingCharacterSelectMenuRequested(MortaPlacesEnum place, Action on_hiding)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SHOWING_CHARACTER_SELECTION_MENU_REQUESTED, null, place, on_hiding);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GO_TO_CHARACTER_SELECT, null, place, on_hiding);
         }
 
         private static void Push_HidingCharacterSelectMenuRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_HIDING_CHARACTER_SELECTION_MENU_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.GOTO_MAIN_MENU);
         }
 
         private static void Push_HomeStartScreenRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_START_SCREEN_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.START_SCREEN);
         }
 
         private static void Push_HomeSplashScreenRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_SPLASH_SCREEN_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.SPLASH);
         }
 
         private static void Push_HomeDayPassRequested(DayPassSequenceStateEnum state)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_DAYPASS_REQUESTED, null, state);
+            hfsm.PushEvent((int)GameManager_EventsEnum.DAY_PASS, null, state);
         }
 
         private static void Push_HomeCutsceneRequested()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_CUTSCENE_REQUESTED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.CUTSCENE);
         }
 
         private static void Push_HomeMorningRequested(bool set_idles)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.HOME_MORNING_REQUESTED, null, set_idles);
+            hfsm.PushEvent((int)GameManager_EventsEnum.MORNING, null, set_idles);
         }
 
         public static void Push_SessionEndRequested(GameRunFinishReasonEnum reason, string message, bool skip_session_end_window)
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.SESSION_END_REQUESTED, null, reason, message, skip_session_end_window);
+            hfsm.PushEvent((int)GameManager_EventsEnum.SESSION_END_SCREEN, null, reason, message, skip_session_end_window);
         }
 
         public static void HFSMCALL_Push_LevelLoaded()
         {
             var hfsm = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM;
-            hfsm.PushEvent((int)GameStateManagerHFSM.GSMEvents.LEVEL_LOADED);
+            hfsm.PushEvent((int)GameManager_EventsEnum.SCENE_READY);
         }
 
         public static class Scenes
@@ -438,7 +438,7 @@ namespace Priterix.GameManager
 
                 public static void PlayerDied()
                 {
-                    if (GameManagerComponent.sSingleton.pMode == GameManagerComponent.ModeEnum.GAME)
+                    if (GameManagerComponent.sSingleton.pMode == GameModeEnum.GameMode)
                     {
                         var narr_mgr = NarrationManagerComponent.sSingleton;
                         narr_mgr.PlayerDied();

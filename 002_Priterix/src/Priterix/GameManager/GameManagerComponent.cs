@@ -378,7 +378,7 @@ namespace Priterix.GameManager
 
 		private List< PlayerBase > players_;
 
-		public List< PlayerBase > GetPlayers( bool initialize_if_not_valid )
+		public List< PlayerBase > GetPlayers( bool initialize_if_not_valid = false )
 		{
 			if( GetIsPlayersValid() == false )
 			{
@@ -645,7 +645,7 @@ namespace Priterix.GameManager
 			}
 
 			save_version_manager_component_.BeginLoading( data == null ? -1 : data.pSaveVersion );
-			if( save_version_manager_component_.ContainsActionCode( ( int ) SaveVersionActionTypeEnum.Delete ) )
+			if( save_version_manager_component_.ContainsActionCode( ( int ) PriterixSaveVersionActionEnum.ClearAll ) )
 			{
 				save_version_manager_component_.ClearRequiredActions();
 				data = null;
@@ -860,7 +860,7 @@ namespace Priterix.GameManager
 				}
 			}
 
-			object[] paramters = { ( int ) PackageDataLoadTypeEnum.LoadWorld , scene_package , scene_data , on_scene_setup_done };
+			object[] paramters = { ConstValues.Messaging.SceneSetuper.kSetupScene , scene_package , scene_data , on_scene_setup_done };
 			HermesMessage message = new HermesMessage( "LevelGenerator" , paramters );
 			Hermes.sSingleton.DeliverMessage( message );
 		}
@@ -873,7 +873,7 @@ namespace Priterix.GameManager
 
 			LoadScene( scene_data.pScene.pSceneName );
 
-			object[] paramters = { ( int ) PackageDataLoadTypeEnum.LoadWorld , null , scene_data , null };
+			object[] paramters = { ConstValues.Messaging.SceneSetuper.kSetupScene , null , scene_data , null };
 			HermesMessage message = new HermesMessage( "LevelGenerator" , paramters );
 			Hermes.sSingleton.DeliverMessage( message );
 		}

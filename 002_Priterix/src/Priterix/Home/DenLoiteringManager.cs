@@ -182,7 +182,7 @@ namespace Priterix.Home
 				aim_position = CameraManagerComponent.sSingleton.ScreenToWorldPoint( clamped_mouse_position ) - camera_handle_.pTransform.position;
 			}
 
-			var target_position = Vector3.Lerp( camera_handle_.pTransform.position, GetAimedTargetPosition( camera_aim_center_position_, aim_position, home_aim_factor_ ), cHomeDampFactor * Priterix.Time.pLevel.pDeltaTime );
+			var target_position = Vector3.Lerp( camera_handle_.pTransform.position, GetAimedTargetPosition( camera_aim_center_position_, aim_position, home_aim_factor_ ), cHomeDampFactor * Time.pLevel.pDeltaTime );
 
 			var limited_target_position = ApplyLimits( target_position );
 			

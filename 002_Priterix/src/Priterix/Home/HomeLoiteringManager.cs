@@ -151,7 +151,7 @@ namespace Priterix.Home{
             Vector3 aimed_target_position = GetAimedTargetPosition(camera_aim_center_position_, aim, home_aim_factor_);
 
             // Make camera smoothly move to its target position
-            Vector3 desired_position = Vector3.Lerp(camera_handle_.pTransform.position, aimed_target_position, home_damp_factor_ * Priterix.Time.pLevel.pDeltaTime);
+            Vector3 desired_position = Vector3.Lerp(camera_handle_.pTransform.position, aimed_target_position, home_damp_factor_ * Time.pLevel.pDeltaTime);
 
             // Apply camera boundary limits on camera position
             camera_handle_.pTransform.position = ApplyLimits(desired_position);

@@ -24,7 +24,7 @@ namespace Priterix.InRunMinorEvents
 {
     public class LadyAndTiger : MonoBehaviour, IDamageOwner
     {
-        public enum LadyAndTigerRewards { Chest, Ambush, Blade}
+        public enum LadyAndTigerRewards { Chest, Ambush, Blade, None }
 
         private static class AnimationNames
         {

@@ -173,11 +173,11 @@ namespace Priterix.InRunMinorEvents
             {
                 spawned_enemy_count_++;
                 enemy.OnEnteredDieState += SpawnedEnemies_OnEnteredDieState;
-                enemy.pStatsComponent.AddModifier(new StatEnumModifier(StatEnum.DeathXPReward, new Valrarel.Data.StatModifier(Valrarel.Data.StatModifierType.Multiply, 0.0f)));
+                enemy.pStatsComponent.AddModifier(new StatEnumModifier(StatEnum.DeathXPReward, new Valrarel.Data.StatModifier(Valrarel.Data.StatModifierType.Multiplying, 0.0f)));
             });
             enemyArea.champion_chance_ = champion_chance_;
             enemyArea.Prepare(patterns_[Random.Range(0, patterns_.Length)], true);
-            enemyArea.Spawn();
+            enemyArea.Spawn(true);
 
 
             nextIndexToFind = 1;

@@ -31,7 +31,7 @@ namespace Priterix.InRunMinorEvents
         private StatNodeReference active_chance_;
 
         [SerializeField]
-        private LevelLabelEnum activation_level_label_ = LevelLabelEnum.None;
+        private LevelLabelEnum activation_level_label_ = LevelLabelEnum.InvalidLevelLabel;
 
         [SerializeField]
         private FMODEvent room_music_;
@@ -56,7 +56,7 @@ namespace Priterix.InRunMinorEvents
 
             string event_room_guid = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(
                 sequence_puzzle_room_, true,
-                new RoomPlacementOptionParameters(-1, new Valrarel.RangeValue(0.4f, 0.6f), true), GetName()
+                new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, new Valrarel.RangeValue(0.4f, 0.6f), true) }, GetName()
             );
 
             level_design_parameters.OnMatrixStructureCreated += (structure) =>
@@ -64,13 +64,13 @@ namespace Priterix.InRunMinorEvents
                 room_id_ = structure.TileContainerDynamicGUIDToTileContainerID(event_room_guid);
 
                 // deactivate rewards.
-                TileContainerData smith_deactivation_container_data = LevelGeneration.Smith.SmithTileContainerData.CreateData(false);
+                TileContainerDataBase smith_deactivation_container_data = LevelGeneration.Smith.SmithTileContainerData.CreateData(false);
                 structure.GetTileContainerDataCollection(room_id_).AddData(smith_deactivation_container_data);
             };
             Architect.PutPrefabInRoom(level_design_parameters, event_room_guid, LayoutChoosePriority.High, events_spawn_tag_, sequence_puzzle_prefabe_handle_, null);
             level_design_parameters.OnMatrixGenerated += () =>
             {
-                KeyMakerMatrixPassPublicData key_maker_public_data = (KeyMakerMatrixPassPublicData)Matrix.sSinglton.pPublicDataBase.GetItem(KeyMakerMatrixPass.sPublicDataKey);
+                KeyMakerMatrixPassPublicData key_maker_public_data = (KeyMakerMatrixPassPublicData)Matrix.sSinglton.pPublicDataBase.GetItem("KeyMakerMatrixPass");
                 doors_ = key_maker_public_data.GetDoors(room_id_);
 
                 RoomComponent insider_room_component = Matrix.sSinglton.FindTileContainerByDynamicGUID(event_room_guid);

@@ -35,7 +35,7 @@ namespace Priterix.Inventory
             }
         }
 
-        public override UnityEngine.GameObject AcquireInstance(bool pool_only)
+        public override UnityEngine.GameObject AcquireInstance(bool pool_only = false)
         {
             var static_data_container = InventoryStaticDataContainer.sSingleton;
 

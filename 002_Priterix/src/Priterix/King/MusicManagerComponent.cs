@@ -4,6 +4,17 @@ namespace Priterix.King
 {
     public class MusicManagerComponent : UnityEngine.MonoBehaviour, Valrarel.Messaging.IHermesMessageReciever
     {
+        // The emitters of the sound emitter: the level music and the ambience (MusicMatrixPassDataLoader's
+        // music and ambient emitters), the event music that events end with "ToEnd" (the literal 2
+        // of the other event callers) and the in-game cutscene music.
+        public enum MusicChannel
+        {
+            Level = 0,
+            Ambient = 1,
+            Event = 2,
+            IGCutscene = 3,
+        }
+
         public static MusicManagerComponent sSingleton { get; private set; }
         public MusicManagerComponent()
         {

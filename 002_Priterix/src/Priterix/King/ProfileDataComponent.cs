@@ -256,7 +256,7 @@ namespace Priterix.King
         [Valrarel.Data.MementoField] 
         Valrarel.Data.SerializableStatAsset LucyMageWillUpgradeLevel;
 
-        public void AddXPDirect(Priterix.Player.PlayerCharacterEnum player, int xp_value, float xp_gain)
+        public void AddXPDirect(Priterix.Player.PlayerCharacterEnum player, int xp_value, float xp_gain = 1f)
         {
             if (player == Priterix.Player.PlayerCharacterEnum.ALL)
             {

@@ -8,5 +8,6 @@ namespace Priterix.LevelGeneration {
 		NarrativeEvent,		// 스토리와 관련된 이벤트 => FocusLevelScene은 해당 타입의 레벨에서만 사용 => 단, Macanism Code에서는 이와 무관한 MatrixPass가 있음.
 		WaveBasedChallenge,	// 최상의 난이도.
 		MinibossChallenge,	// 중간 보스와의 대결 레벨
+		InvalidLevelLabel,
 	}
 }

@@ -23,7 +23,7 @@ namespace Priterix.LevelGeneration
         private DirectorHandle director_handle_;
 
 		[SerializeField]
-		private	ActivationModeEnum push_mode_ = ActivationModeEnum.Light;
+		private	ActivationModeEnum push_mode_ = ActivationModeEnum.Manual;
 		
 		private Transform transform_;
 
@@ -123,7 +123,7 @@ namespace Priterix.LevelGeneration
 			last_player_postion_ = (Vector2)transform_.position;
 			aim_enabled_ = false;
 
-            if (push_mode_ == ActivationModeEnum.Awake)
+            if (push_mode_ == ActivationModeEnum.AtAwake)
             {
                 PushHandles();
             }
@@ -221,7 +221,7 @@ namespace Priterix.LevelGeneration
 
         private void Start()
         {
-            if (push_mode_ == ActivationModeEnum.Start)
+            if (push_mode_ == ActivationModeEnum.AtStart)
             {
                 PushHandles();
             }            

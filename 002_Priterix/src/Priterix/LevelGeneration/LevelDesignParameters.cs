@@ -22,7 +22,7 @@ namespace Priterix.LevelGeneration
 		//------------------------------
 		public LevelDesignModeEnum pMode { get { return this.mode_; } }
 		//------------------------------
-		public ProceduralLevelDesignParameters pProceduralParameters { get { if(this.mode_ == LevelDesignModeEnum.PROCEDURAL) return this.procedural_parameters_; else return null; } }
+		public ProceduralLevelDesignParameters pProceduralParameters { get { if(this.mode_ == LevelDesignModeEnum.Procedural) return this.procedural_parameters_; else return null; } }
 		//------------------------------
 		public int pMapMarginSize {
 			get{return this.map_margin_size_;}

@@ -68,11 +68,11 @@ namespace Priterix.LevelGeneration
         public void HermesMessageRecieved(HermesMessage message)
         {
             object[] parameters = (object[])message.pContents;
-            LevelDesignerCommandsEnum command = (LevelDesignerCommandsEnum)parameters[0];
+            int command = (int)parameters[0];
 
             switch (command)
             {
-                case LevelDesignerCommandsEnum.Load:
+                case ConstValues.Messaging.LevelDesigner.kLoadNewMatrix:
                     ScenePackage level_package = (ScenePackage)parameters[1];
                     bool notify_narration_manager = (bool)parameters[2];
                     LevelTraceHandle trace_parameters = (LevelTraceHandle)parameters[3];
@@ -81,7 +81,7 @@ namespace Priterix.LevelGeneration
                     LoadNewLevel(level_package, notify_narration_manager, trace_parameters, on_scene_setup_done);
 
                 break;
-                case LevelDesignerCommandsEnum.Exit:
+                case ConstValues.Messaging.LevelDesigner.kExitLevel:
                     SceneExitModeEnum exit_mode = (SceneExitModeEnum)((int)parameters[1]);
 
                     ExitLevel(exit_mode);
@@ -92,7 +92,7 @@ namespace Priterix.LevelGeneration
 
 		private void ExitLevel(SceneExitModeEnum exit_mode)
         {
-			if (game_state_manager_component_.pMode == Priterix.GameManager.ModeEnum.Play)
+			if (game_state_manager_component_.pMode == Priterix.GameManager.GameModeEnum.GameMode)
 			{
 				NarrationManagerComponent.sSingleton.UnloadingLevels(exit_mode);
 			}

@@ -120,7 +120,7 @@ namespace Priterix.LevelGeneration
         private Color GetRoomColor(MatrixStructure structure, LevelTraceState state, int tile_container_id)
         {
             int last_done_source_id = -1;
-            if (state.pLastDoneEvent.pEvent != LevelTraceEventEnum.None && state.pLastDoneEvent.pEvent != LevelTraceEventEnum.Success)
+            if (state.pLastDoneEvent.pEvent != LevelTraceEventEnum.Started && state.pLastDoneEvent.pEvent != LevelTraceEventEnum.Success)
             {
                 last_done_source_id = structure.GetTileContainerSourceID(state.pLastDoneEvent.pTileContainerID);
             }

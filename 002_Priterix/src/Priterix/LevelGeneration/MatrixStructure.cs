@@ -112,7 +112,7 @@ namespace Priterix.LevelGeneration
 				do
 				{
 					TileContainerGeneratorCapsule tile_container_generator_capsule = tile_containers_generator_capsules[current_tile_container_generator_id];
-					if (tile_container_generator_capsule.pState == TileContainerGeneratorCapsule.StateEnum.NotSetYet)
+					if (tile_container_generator_capsule.pState == TileContainerGeneratorCapsuleStateEnum.NotSetYet)
 					{
 						ApplyTileContainerGeneratorCapsule(place, structure_parameters, tile_container_generator_capsule, ref main_path, ref branches, tile_container_generators);
 						con_fail_counter = 0;
@@ -131,7 +131,7 @@ namespace Priterix.LevelGeneration
 			int not_set_yet_count = 0;
 			for (int i = 0; i < tile_containers_generator_capsule.Count; i++)
 			{
-				if (tile_containers_generator_capsule[i].pState == TileContainerGeneratorCapsule.StateEnum.NotSetYet)
+				if (tile_containers_generator_capsule[i].pState == TileContainerGeneratorCapsuleStateEnum.NotSetYet)
 				{
 					not_set_yet_count++;
 				}

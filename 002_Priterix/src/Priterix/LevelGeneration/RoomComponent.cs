@@ -2,7 +2,6 @@ using Valrarel;
 using Valrarel.Utilities;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Priterix.Utilities;
 
@@ -453,7 +452,7 @@ namespace Priterix.LevelGeneration
 				{
 					Debug.LogError("Updating tile map failed at '" + gameObject.name + "' for adding " + tiles_[i].ToString());
 				}
-				if (parameters.pMode == LevelDesignParameters.ModesEnum.DynamicLevel)
+				if (parameters.pMode == LevelDesignModeEnum.Procedural)
 				{
 					Renderer rend = tiles_[i].GetComponent<Renderer>();
 					rend.enabled = parameters.pProceduralParameters.pShowTileBlocks;

@@ -230,10 +230,10 @@ namespace Priterix.LevelGeneration
 
 					switch( direction )
 					{
-						case DirectionEnum.Backward:
+						case DirectionEnum.Down:
 							doors_directions[ 0 ]++;
 							break;
-						case DirectionEnum.Forward:
+						case DirectionEnum.Up:
 							doors_directions[ 1 ]++;
 							break;
 						case DirectionEnum.Left:

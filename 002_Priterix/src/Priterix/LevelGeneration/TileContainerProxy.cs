@@ -99,7 +99,7 @@ namespace Priterix.LevelGeneration
         public RoomComponent CreateTileContainerGameobject(Matrix matrix, List<RoomGeneratorAsset> tile_container_generators, TileContainersProxyCollection tile_containers_proxy_collection, LevelDesignParameters level_design_parameters)
         {
             var tile_container_generator_shake = matrix.pStructure.GetTileContainerGeneratorCapsule(this.pTileContainerID);
-            RoomGeneratorAsset tile_container_generator = Architect.GetTileContainerGenerator(tile_container_generators, tile_container_generator_shake.pTileContainerGeneratorAssetGUID);
+            RoomGeneratorAsset tile_container_generator = tile_container_generators.GetTileContainerGenerator(tile_container_generator_shake.pTileContainerGeneratorAssetGUID);
 
             RoomStructureGenerator structure_generator = tile_container_generator.GetStructureGenerator();
 

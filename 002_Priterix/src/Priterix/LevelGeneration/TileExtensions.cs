@@ -59,7 +59,7 @@ namespace Priterix.LevelGeneration
             return map.FindTiles(
                 (int x, int y, Tile tile) =>
             {
-                return (tile.GetTileTypeEnum() == tile_type_enum && tile.pTileContainer == tile_container);
+                return (tile.GetTileTypeEnum() == tile_type_enum && tile.GetRoom() == tile_container);
             });
         }
         public static List<Tile> FindTiles(this Tile[][] map, TileFindPredicate predicate)

@@ -37,7 +37,7 @@ namespace Priterix.Loot
 
 
         #region Private  -  
-        [PairPropertyDrawer(PairValuePropertyDrawerAttribute.RatioTotal.Two, 0.6f)]
+        [PairPropertyDrawer(2, 0.6f)]
         [SerializeField] private List<LootTypeDropProbabilityPair> drop_chances_;
         [SerializeField] private StatAssetBase passive_item_common_probability_;
         [SerializeField] private StatAssetBase passive_item_rare_probability_;

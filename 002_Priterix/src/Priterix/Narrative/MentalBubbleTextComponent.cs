@@ -23,12 +23,12 @@ namespace Priterix.Narrative
 		{
 			controller_ = controller;
 			this.text_.text = text;
-			this.fade_time_ = Priterix.Time.pLevel.pTime + duration;
+			this.fade_time_ = Time.pLevel.pTime + duration;
 		}
 
 		void Update()
 		{
-			if (Priterix.Time.pLevel.pTime > fade_time_)
+			if (Time.pLevel.pTime > fade_time_)
 			{
 				Terminate ();
 			}

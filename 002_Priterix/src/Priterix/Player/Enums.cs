@@ -34,6 +34,9 @@ namespace Priterix.Player {
 		Secondary = (int) AbilityEnum.Ability1,
 		Ability = (int) AbilityEnum.Ability2,
 		SoulSacrifice = (int) AbilityEnum.Ability3,
-		Roll = (int) AbilityEnum.Ability4
+		Roll = (int) AbilityEnum.Ability4,
+		// The number of ability types; the first packages (one per type) are announced at start even when locked.
+		Max,
+		LockCount = Max
 	}
 }

@@ -72,7 +72,7 @@ namespace Priterix.Player
 		{
 			if( ConcenterationTimeBonusStat.GetValue() > 0 )
 			{
-				StatModifierEffect effect = new StatModifierEffect( ConcenterationTimeBonusStat.GetValue(), new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.FLAT, ConcenterationDodgeBonusStat.GetValue(), 1 ), Priterix.Stat.StatEnum.DodgeChance );
+				StatModifierEffect effect = new StatModifierEffect( ConcenterationTimeBonusStat.GetValue(), new Valrarel.Data.StatModifier( Valrarel.Data.StatModifierType.Additive, ConcenterationDodgeBonusStat.GetValue(), 1 ), Priterix.Stat.StatEnum.DodgeChance );
 				pMainEffectReceiver.ApplyEffect( effect, false );
 			}
 		}

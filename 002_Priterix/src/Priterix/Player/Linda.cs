@@ -78,7 +78,7 @@ namespace Priterix.Player
         public void FirstUpdate(System.Object sender, System.Object parameter) {
             steadyAimIsLocked_ = ppassiveAbilities.IsLocked(PlayableCharacterUpgradeEnum.Linda_SteadyAim);
             LindaSteadyAimStat = getLindaSpecificStat(LindaStatsEnum.SteadyAimDamageGain);
-            steadyAimModifier.pType = StatModifierType.Value;
+            steadyAimModifier.pType = StatModifierType.Additive;
             steadyAimModifier.pRemoveOnOwnerDisable = false;
             if (!steadyAimIsLocked_) 
                 pStatsComponent.FindStat(StatEnum.PrimaryAttackDamage).pModification.AddModifier(steadyAimModifier);
@@ -162,7 +162,7 @@ namespace Priterix.Player
             else {
                 ApplyRuneEffectPackage(this.pRuneDataContainer.GetRuneData(pRuneManager.GetRune(RuneSlotEnum.RuneSlot2).pRuneEnum).effectPackage, m_latestSpawnedAbilitySlowArea.GetComponent<LindaAbilitySlowAreaComponent>());
                 if (pRuneManager.HasRune(RuneTypeEnum.LindaAbilityBloodMagic))
-                    pMainEffectReceiver.ApplyEffect(new DamageEffect(this, DamageTypesEnum.Physical, pHealth.GetMaxHealthValue() * 0.10f));
+                    pMainEffectReceiver.ApplyEffect(new DamageEffect(this, DamageTypesEnum.Physical, pHealth.GetMaxHealthValue() * 0.10f, null, Vector2.zero, false, 1.0f, 0, false, false, DamageRangeEnum.Melee));
             }
 
             m_latestSpawnedAbilitySlowArea.transform.position = pTransform.position;
@@ -196,7 +196,7 @@ namespace Priterix.Player
             else {
                 ApplyRuneEffectPackage(this.pRuneDataContainer.GetRuneData(pRuneManager.GetRune(RuneSlotEnum.RuneSlot2).pRuneEnum).effectPackage, m_latestSpawnedAbilitySlowArea.GetComponent<LindaAbilitySlowAreaComponent>());
                 if (pRuneManager.HasRune(RuneTypeEnum.LindaAbilityBloodMagic))
-                    pMainEffectReceiver.ApplyEffect(new DamageEffect(this, DamageTypesEnum.Physical, pHealth.GetMaxHealthValue() * 0.10f));
+                    pMainEffectReceiver.ApplyEffect(new DamageEffect(this, DamageTypesEnum.Physical, pHealth.GetMaxHealthValue() * 0.10f, null, Vector2.zero, false, 1.0f, 0, false, false, DamageRangeEnum.Melee));
             }
 
             m_latestSpawnedAbilitySlowArea.transform.position = position;

@@ -38,6 +38,8 @@ namespace Priterix.Player
 			Die = 17,
 			// Father's PrimaryAttack to PrimaryAttackTransition, carrying the next attack number.
 			AbilityAnimationEnd = 133,
+			// Stand Move to SoulInteraction, carrying the interactible and the interaction owner.
+			CutSceneInteraction = 145,
 		}
 
 		#endregion </HFSM events>

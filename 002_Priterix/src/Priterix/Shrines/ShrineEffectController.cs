@@ -11,7 +11,6 @@ using Priterix.Stat;
 using UnityEngine;
 using System.Collections.Generic;
 using Priterix.LevelGeneration.Copenhagen;
-using DG.Tweening;
 using Priterix.Loot;
 using UnityEngine.Assertions;
 using Pathfinding;

@@ -7,6 +7,7 @@ namespace Priterix.SollaDor
         BeforeStartingPlaceLevels,
         BeforeLoadingHome,
         LeavingHome,
-        EnteringHomeInitialState
+        EnteringHomeInitialState,
+        InvalidActivationCheckTime
     }
 }

@@ -43,7 +43,7 @@ namespace Priterix.SollaDor {
                     bool found_walkable_tile = false;
                     for (int k = 0; k < max_jazz_tile_tries_; k++) {
                         var tile = RandomUtility.GetRandomItem(tiles);
-                        if (tile.pTileTypeEnum == TileTypeEnum.Default && Tank.sSingleton.IsWalkable(claimed_rooms_[i], tile.transform.position)) {
+                        if (tile.pTileTypeEnum == TileTypeEnum.Ground && Tank.sSingleton.IsWalkable(claimed_rooms_[i], tile.transform.position)) {
                             jazz_tiles.Add(new Pair<RoomComponent, Vector3>(claimed_rooms_[i], tile.transform.position));
                             found_walkable_tile = true;
                             break;

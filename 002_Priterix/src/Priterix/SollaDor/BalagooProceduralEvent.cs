@@ -82,7 +82,7 @@ namespace Priterix.SollaDor {
 		}
 		private void OnEggItemStateChanged(InventoryComponent inventory, InventoryItemStateChangeEnum change, InventoryItemHandle item) {
 			if (state_ == BalagooEventStateEnum.NestFound) {
-				if (change == InventoryItemStateChangeEnum.Get) {
+				if (change == InventoryItemStateChangeEnum.Added) {
 					GameManagerComponent.sSingleton.AddEventReport(new Priterix.CameraManager.ReportItemData(egg_inventory_item_.pReportSprite, "You found a " + egg_inventory_item_.pDisplayName));
 					ScreenTextHUDComponent.sSingleton.ShowText(egg_inventory_item_.pDisplayName + " found", string.Empty, egg_inventory_item_.pSprite, 4f);
 					SetState(BalagooEventStateEnum.EggFound);

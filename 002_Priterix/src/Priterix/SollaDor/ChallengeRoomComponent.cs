@@ -143,10 +143,10 @@ namespace Priterix.SollaDor {
 		}
 
 		private void StartMusic() {
-			MusicManagerComponent.sSingleton.StartMusic(MusicAssetEnum.Combat, fight_music_.GetEventPath());
+			MusicManagerComponent.sSingleton.StartMusic((int)MusicManagerComponent.MusicChannel.Event, fight_music_.GetEventPath());
 		}
 		private void StopMusic() {
-			MusicManagerComponent.sSingleton.SetParameterValue(MusicAssetEnum.Combat, "ToEnd", 1.0f);
+			MusicManagerComponent.sSingleton.SetParameterValue((int)MusicManagerComponent.MusicChannel.Event, "ToEnd", 1.0f);
 		}
 
 		public void OnAcquired_EventHandler(object sender, object parameter) {

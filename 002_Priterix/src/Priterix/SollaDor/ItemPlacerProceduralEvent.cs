@@ -132,7 +132,7 @@ namespace Priterix.Sollador
 						string tile_container_label = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(
 							data.pOptionalTileContainer,
 							true,
-							new RoomPlacementOptionParameters(-1, data.pRoomPlacementRange),
+							new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, data.pRoomPlacementRange, true) },
 							GetName());
 
 						Architect.PutPrefabInRoom(
@@ -149,7 +149,7 @@ namespace Priterix.Sollador
 							level_design_parameters,
 							Priterix.LevelGeneration.Copenhagen.LayoutChoosePriority.High,
 							data.pItemAsset,
-							new RoomPlacementOptionParameters(-1, data.pRoomPlacementRange),
+							new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, data.pRoomPlacementRange, true) },
 							null,
 							GetName());
 				}

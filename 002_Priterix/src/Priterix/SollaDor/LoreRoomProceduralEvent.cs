@@ -28,7 +28,7 @@ namespace Priterix.SollaDor
 				level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(
 											lore_tile_container_generator_asset_,
 											true,
-											new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.7f)),
+											new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.7f), true) },
 											GetName());
 			}
 		}

@@ -112,7 +112,7 @@ namespace Priterix.SollaDor
 			Unload();
 			// Sets the Boss chorus parameter "ToEnd" to 1 on every level unload, whatever the exit
 			// mode.
-			MusicManagerComponent.sSingleton.SetParameterValue(MusicChorusEnum.Boss, "ToEnd", 1f);
+			MusicManagerComponent.sSingleton.SetParameterValue((int)MusicManagerComponent.MusicChannel.Event, "ToEnd", 1f);
 		}
 
 		public override void NotifyPlayerDied()

@@ -189,7 +189,7 @@ public class PELevelCutsceneState : HFSMProceduralEventStateBase
                 replacement_prefab_,
                 player_trigger_radius_,
                 player_trigger_offset_,
-                lock_room_door_ ? InGameCutsceneLoaderData.TileContainerDoorAction.Closed : InGameCutsceneLoaderData.TileContainerDoorAction.DontChange,
+                lock_room_door_ ? InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors : InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing,
                 reveal_room_,
                 (loader) =>
                 {

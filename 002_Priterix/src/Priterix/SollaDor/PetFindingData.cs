@@ -132,7 +132,7 @@ public class PetFindingData : MonoBehaviour,IActiveNarrativeEventSupporter
 		List<DoorComponentBase> doors = keymaker_matrix_pass_public_data.GetDoors( room_id);
 		for(int i = 0; i < doors.Count; ++i)
 		{
-			doors[i].CloseDoor();
+			doors[i].CloseDoor(false);
 			doors[i].SetLock(true);
 		}
 	}
@@ -196,7 +196,7 @@ public class PetFindingData : MonoBehaviour,IActiveNarrativeEventSupporter
 
                 ItemDoorManager(true);
 
-                MusicManagerComponent.sSingleton.StartMusic((int)MusicChannelEnum.Event, miniboss_fight_music_.GetEventPath());
+                MusicManagerComponent.sSingleton.StartMusic((int)MusicManagerComponent.MusicChannel.Event, miniboss_fight_music_.GetEventPath());
             }
         );
         cutscene_loader.pData = cutscene_data;
@@ -209,7 +209,7 @@ public class PetFindingData : MonoBehaviour,IActiveNarrativeEventSupporter
 
         ItemDoorManager(false);
         
-        MusicManagerComponent.sSingleton.SetParameterValue((int)MusicChannelEnum.Event, "ToEnd", 1);
+        MusicManagerComponent.sSingleton.SetParameterValue((int)MusicManagerComponent.MusicChannel.Event, "ToEnd", 1);
         
         enemy.OnEnteredDieState -= PetFindingData_BossOnEnteredDieState;
     }
@@ -221,7 +221,7 @@ public class PetFindingData : MonoBehaviour,IActiveNarrativeEventSupporter
 		for(int i = 0; i < doors_.Count; ++i)
 		{
 			doors_[i].SetLock(door_lock);
-			doors_[i].CloseDoor();
+			doors_[i].CloseDoor(false);
 		}
 	}
 
@@ -243,7 +243,7 @@ public class PetFindingData : MonoBehaviour,IActiveNarrativeEventSupporter
 	}
 	public void NotifyUnloadingLevel( SceneExitModeEnum exit_mode)
 	{
-		MusicManagerComponent.sSingleton.SetParameterValue((int)MusicChannelEnum.Event, "ToEnd", 1);
+		MusicManagerComponent.sSingleton.SetParameterValue((int)MusicManagerComponent.MusicChannel.Event, "ToEnd", 1);
 	}
 	public void NotifyBeforeStartingPlaceLevels(ScenePackage scene_package)
 	{

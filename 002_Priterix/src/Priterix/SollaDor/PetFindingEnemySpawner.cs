@@ -67,7 +67,7 @@ public class PetFindingEnemySpawner : MonoBehaviour
 			EnemyBase[] ally_enemies = GetComponentsInChildren<EnemyBase>();
 			for(int i =0;i<ally_enemies.Length;++i)
 			{
-				ally_enemies[i].pHFSM.PushEvent((int)EnemyEventEnum.Run,null);
+				ally_enemies[i].pHFSM.PushEvent((int)EnemyEvent.Run,null);
 			}
 		}
 

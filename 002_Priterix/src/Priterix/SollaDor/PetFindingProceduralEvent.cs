@@ -101,7 +101,7 @@ namespace Priterix.SollaDor
 				for (int i = 0; i < plants_inventory_items_.Length; ++i) {
 					if (target_item_guid_ == plants_inventory_items_[i].pGUID) { //( We Found New one )
 						GameManagerComponent.sSingleton.AddEventReport(new ReportItemData(plants_inventory_items_[i].pSprite, "You found " + plants_inventory_items_[i].pDisplayName));
-						ScreenTextHUDComponent.sSingleton.ShowText("Quest Item Found", plants_inventory_items_[i].pDisplayName, plants_inventory_items_[i].pSprite);
+						ScreenTextHUDComponent.sSingleton.ShowText("Quest Item Found", plants_inventory_items_[i].pDisplayName, plants_inventory_items_[i].pSprite, 4f);
 						++cur_obtained_count_;
 					} else if (inventory.GetItemCount(plants_inventory_items_[i]) > 0) { //( Item Obtained )
 						++cur_obtained_count_;
@@ -124,7 +124,7 @@ namespace Priterix.SollaDor
 				for (int i = 0; i < woods_inventory_items_.Length; ++i) {
 					if (target_item_guid_ == woods_inventory_items_[i].pGUID) { //( We Found New one )
 						GameManagerComponent.sSingleton.AddEventReport(new ReportItemData(woods_inventory_items_[i].pSprite, "You found wood and nails"));
-						ScreenTextHUDComponent.sSingleton.ShowText("Quest Item Found", "Wood and Nails", woods_inventory_items_[i].pSprite);
+						ScreenTextHUDComponent.sSingleton.ShowText("Quest Item Found", "Wood and Nails", woods_inventory_items_[i].pSprite, 4f);
 						++cur_obtained_count_;
 					} else if (inventory.GetItemCount(woods_inventory_items_[i]) > 0) { //( Item Obtained )
 						++cur_obtained_count_;

@@ -145,13 +145,13 @@ namespace Priterix.SollaDor
                         new Vector2(-17f, 1.3f),
                         InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors,
                         true,
-                        pCutsceneStartedDel: (InGameCutsceneLoaderComponent ingame_cutscene_loader) =>
+                        on_started: (InGameCutsceneLoaderComponent ingame_cutscene_loader) =>
                         {
                             // Set only here, so fail texts on death are limited to levels where
                             // the cutscene started.
                             event_seen_ = true;
                         },
-                        pCutsceneFinishedDel: (InGameCutsceneLoaderComponent ingame_cutscene_loader) =>
+                        on_finished: (InGameCutsceneLoaderComponent ingame_cutscene_loader) =>
                         {
                             // Get doors
                             KeyMakerMatrixPassPublicData keymaker_public = (KeyMakerMatrixPassPublicData)Matrix.sSinglton.pPublicDataBase.GetItem("KeyMakerMatrixPass");
@@ -166,7 +166,7 @@ namespace Priterix.SollaDor
                             // NotifyUnloadingLevel finds nothing left to release.
                             ProfileDataComponent.sSingleton.SetLevelBusyState(pHandle.pGUID, false);
                         },
-                        pSceneReplacedDel: ReplacementCallback
+                        on_replaced: ReplacementCallback
                         ),
                     InGameCutsceneLoaderComponent.StartMode.WaitForPlayer,
                     () => { return Matrix.sSinglton.FindTileContainerByDynamicGUID(cutscene_room_dynamic_guid); },

@@ -81,7 +81,7 @@ namespace Priterix.SollaDor
             GameObject goblin = masher_goblin_.AcquireInstance(false);
             EnemyBase enemy_base = goblin.GetComponent<EnemyBase>();
             // Only the masher is made a champion; the archers are spawned unchanged.
-            Smith.EnemySpawnAreaComponent.MakeEnemyChampion(enemy_base);
+            LevelGeneration.Smith.EnemySpawnAreaComponent.MakeEnemyChampion(enemy_base);
             // Parented under the masher position so that the replacement's Start counts it among
             // its enemies.
             goblin.transform.SetParent(replacement_object.pMasherPosition);

@@ -120,12 +120,12 @@ namespace Priterix.SollaDor
 							player_wait_sequence_,
 							sequence_,
 							replacemet_prefab_,
-							inLoaderRange: 6.8f,
-							inWorldPosition: new Vector2(13.73f, -2.55f),
-							inAction: InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors,
-							inEnableUnhand: true,
-							inCheckGame: null,
-							inOnCutSceneFinishedCallback: ingame_cutscene_loader =>
+							player_trigger_radius: 6.8f,
+							player_trigger_offset: new Vector2(13.73f, -2.55f),
+							doors_action: InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors,
+							reveal_room: true,
+							on_started: null,
+							on_finished: ingame_cutscene_loader =>
 							{
 								KeyMakerMatrixPassPublicData keyMakerMatrixPassPublicData = (KeyMakerMatrixPassPublicData)Matrix.sSinglton.pPublicDataBase.GetItem("KeyMakerMatrixPass");
 								doors_ = keyMakerMatrixPassPublicData.GetDoors(room_id_);
@@ -133,11 +133,11 @@ namespace Priterix.SollaDor
 								state_ = RefugeesCartDefenseEventStateEnum.Saving;
 								ProfileDataComponent.sSingleton.SetLevelBusyState(pHandle.pGUID, false);
 							},
-							inOnCutSceneReplacedCallback: ReplacementCallback),
+							on_replaced: ReplacementCallback),
 						InGameCutsceneLoaderComponent.StartMode.WaitForPlayer,
-						inFindTileContainerCallback:
+						tile_container_finder:
 							() => { return Matrix.sSinglton.FindTileContainerByDynamicGUID(cutscene_room_dynamic_guid); },
-						inTargetTag: cutscene_spawning_tag_);
+						spawning_tag: cutscene_spawning_tag_);
 					level_design_parameters.OnMatrixStructureCreated += ( MatrixStructure structure ) =>
 						{
 							room_id_ = structure.TileContainerDynamicGUIDToTileContainerID( cutscene_room_dynamic_guid );

@@ -87,7 +87,7 @@ namespace Priterix.SollaDor
 		public override void NotifyUnloadingLevel(SceneExitModeEnum exit_mode)
 		{
 			Unload();
-			MusicManagerComponent.sSingleton.SetParameterValue(MusicChorusEnum.Boss, "ToEnd", 1f);
+			MusicManagerComponent.sSingleton.SetParameterValue((int)MusicManagerComponent.MusicChannel.Event, "ToEnd", 1f);
 		}
 
 		public override void NotifyPlayerDied()

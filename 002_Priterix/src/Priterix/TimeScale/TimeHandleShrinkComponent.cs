@@ -9,7 +9,7 @@ namespace Priterix.TimeScale
         [SerializeField]
         float duration_;
         [SerializeField]
-        TimeType duration_time_type_ = TimeType.Individual;
+        TimeType duration_time_type_ = TimeType.Game;
         [SerializeField]
         AnimationCurve[] curve_;
         float start_time_;

@@ -10,7 +10,7 @@ namespace Priterix.Tutorial
         {
             if (InputFoundationComponent.sSingleton.GetCharacterPack(0).GetButton(CharacterControlButton.PrimaryAttack).pJustPressed)
             {
-                PushEvent((int)PopupMenuFSM.Events.ConfirmPressed, this);
+                PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, this);
             }
         }
     }

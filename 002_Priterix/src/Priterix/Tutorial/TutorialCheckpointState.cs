@@ -62,7 +62,7 @@ namespace Priterix.Tutorial
                 }
                 tutorial_manager_.InitializePlayerPosition(spawn_pos_.position);
                 tutorial_manager_.InitializeCameraPosition();
-                Priterix.King.MusicManagerComponent.sSingleton.StartMusic((int)FMODTrackEnum.Ambient, ambient_event_.GetEventPath());
+                Priterix.King.MusicManagerComponent.sSingleton.StartMusic(Priterix.LevelGeneration.Music.MusicMatrixPassDataLoader.kAmbientEmitterIndex, ambient_event_.GetEventPath());
                 on_enter_.InvokeEvent(null, this);
             }
         }

@@ -111,7 +111,7 @@ namespace Priterix.Tutorial
                 var enemies_ = GetComponentsInChildren<EnemyBase>();
                 for (int iii = 0; iii < enemies_.Length; ++iii)
                 {
-                    enemies_[iii].pHFSM.PushEvent((int)EnemyHFSM.Events.KillEnemy, this, null);
+                    enemies_[iii].pHFSM.PushEvent(EnemyHFSMEventId.ENTER_DEAD_STATE, this, null);
                 }
                 StartCoroutine(WaiToFadeOut());
             }

@@ -50,7 +50,7 @@ namespace Priterix.Tutorial
                 hfsm_.InitializeHFSM();
             else
             {
-                DataMementoBase.ToObject(hfst_memento_, hfsm_);
+                DataMementoBase.ToObject(hfst_memento_, hfsm_, true);
             }
             SpawnRelic();
         }
@@ -91,7 +91,7 @@ namespace Priterix.Tutorial
         public void CheckpointReached()
         {
             pHFSM.PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.CHECKPOINT_REACHED, this);
-            hfst_memento_ = DataMementoBase.FromObject(hfsm_);
+            hfst_memento_ = DataMementoBase.FromObject(hfsm_, true, true);
         }
         public void InitializePlayerPosition(Vector2 position)
         {

@@ -34,7 +34,7 @@ namespace Priterix.Tutorial
         /// </summary>
         private void RelicUsed_PlayerCallback(UsableDivineRelicBase relic)
         {
-            PushEvent((int)HFSMEvent.Exit, this);
+            PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, this);
             NarrationVoiceManagerComponent.sSingleton.PlayNarrationVoice(divine_relic_use_narration_.GetEventPath());
         }
 

@@ -15,7 +15,7 @@ namespace Priterix.Tutorial
         {
             if (InputFoundationComponent.sSingleton.GetCharacterPack(0).GetButton(CharacterControlButton.Roll).pJustPressed)
             {
-                PushEvent((int)HFSMEvent.Exit, this);
+                PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, this);
             }
         }
     }

@@ -38,7 +38,7 @@ namespace Priterix.Tutorial
         /// <param name="new_rune">The new rune in the slot.</param>
         private void RuneChanged_PlayerCallback(RuneSlotEnum slot, RuneComponentBase prev_rune, RuneComponentBase new_rune)
         {
-            PushEvent((int)HFSMEvent.Exit, this);
+            PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, this);
             PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.CheckRune, this);
             NarrationVoiceManagerComponent.sSingleton.PlayNarrationVoice(rune_narration_.GetEventPath());
         }

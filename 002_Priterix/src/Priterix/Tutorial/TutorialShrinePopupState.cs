@@ -56,7 +56,7 @@ namespace Priterix.Tutorial
         /// </summary>
         private void ShrineAdded_PlayerCallback(ShrineEffect effect)
         {
-            PushEvent((int)HFSMEvent.Exit, this);
+            PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, this);
             PushEvent((int)TutorialHFSMProjectSettings_EventsEnum.CheckMartyre, this);
             NarrationVoiceManagerComponent.sSingleton.PlayNarrationVoice(shrine_gain_narration_.GetEventPath());
         }
@@ -66,7 +66,7 @@ namespace Priterix.Tutorial
         /// </summary>
         private void OnInventoryItemStateChanged(InventoryComponent inventory, InventoryItemStateChangeEnum change, InventoryItemHandle item)
         {
-            if (change == InventoryItemStateChangeEnum.Add && item.pGUID == LootStaticDataContainer.sSingleton.pSoulInventoryAsset.pGUID)
+            if (change == InventoryItemStateChangeEnum.Added && item.pGUID == LootStaticDataContainer.sSingleton.pSoulInventoryAsset.pGUID)
             {
                 NarrationVoiceManagerComponent.sSingleton.PlayNarrationVoice(soul_gain_narration_.GetEventPath());
             }

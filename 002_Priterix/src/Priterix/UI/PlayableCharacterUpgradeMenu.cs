@@ -9,6 +9,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Valrarel;
 using Valrarel.Data;
 using Valrarel.Handle;
 using Valrarel.Utilities;

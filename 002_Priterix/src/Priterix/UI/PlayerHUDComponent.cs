@@ -109,7 +109,7 @@ namespace Priterix.UI{
             for(int idt = 0; idt < sts.Count; ++idt){
                 var st = sts[idt];
                 st.pStat.UnregisterOnInvalidateCallBack(Stat_OnInvalidate);//just a fail-safe
-                st.pStat.RegisterOnInvalidateCallback(Stat_OnInvalidate);
+                st.pStat.RegisterOnInvalidateCallback(Stat_OnInvalidate, false);
                 is_stat_debug_text_valid_ = false;
             }
         }

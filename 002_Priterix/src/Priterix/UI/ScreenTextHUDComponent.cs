@@ -51,28 +51,28 @@ namespace Priterix.UI
 			queued_sprites_ = new List<Sprite>(kCapacity);
 			queued_durations_ = new List<float>(kCapacity);
 
-			SetState(FadeStateEnum.NONE);
+			SetState(FadeStateEnum.Out);
 		}
 
 		void SetState(FadeStateEnum state)
 		{
 			switch (state)
 			{
-				case FadeStateEnum.SHOW:
+				case FadeStateEnum.In:
 					SetOpacity(1);
 
 					target_duration_ = current_show_duration_;
 
 					break;
 
-				case FadeStateEnum.NONE:
+				case FadeStateEnum.Out:
 					SetOpacity(0);
 
 					enabled = false;
 
 					break;
 
-				case FadeStateEnum.IN:
+				case FadeStateEnum.FadeIn:
 					SetOpacity(0);
 
 					target_duration_ = MecanimUtility.GetCurveDuration(fade_in_curve_);
@@ -81,7 +81,7 @@ namespace Priterix.UI
 
 					break;
 
-				case FadeStateEnum.OUT:
+				case FadeStateEnum.FadeOut:
 					SetOpacity(1);
 
 					target_duration_ = MecanimUtility.GetCurveDuration(fade_out_curve_);
@@ -121,11 +121,11 @@ namespace Priterix.UI
 				queued_descriptions_.RemoveAt(0);
 				queued_sprites_.RemoveAt(0);
 				queued_durations_.RemoveAt(0);
-				SetState(FadeStateEnum.IN);
+				SetState(FadeStateEnum.FadeIn);
 			}
 			else
 			{
-				SetState(FadeStateEnum.NONE);
+				SetState(FadeStateEnum.Out);
 			}
 		}
 
@@ -137,13 +137,13 @@ namespace Priterix.UI
 			
 			switch (fade_state_)
 			{
-				case FadeStateEnum.IN:
+				case FadeStateEnum.FadeIn:
 					current_show_duration_ = 0;
 
 					break;
 
-				case FadeStateEnum.SHOW:
-					SetState(FadeStateEnum.OUT);
+				case FadeStateEnum.In:
+					SetState(FadeStateEnum.FadeOut);
 					break;
 
 				default:
@@ -159,7 +159,7 @@ namespace Priterix.UI
 			queued_sprites_.Add(sprite);
 			queued_durations_.Add(duration);
 
-			if (fade_state_ == FadeStateEnum.NONE)
+			if (fade_state_ == FadeStateEnum.Out)
 				CheckQueue();
 		}
 
@@ -190,10 +190,10 @@ namespace Priterix.UI
 
 			switch (fade_state_)
 			{
-				case FadeStateEnum.IN:
+				case FadeStateEnum.FadeIn:
 					if (elapsed_time_ >= target_duration_)
 					{
-						SetState(FadeStateEnum.SHOW);
+						SetState(FadeStateEnum.In);
 					}
 					else
 					{
@@ -202,7 +202,7 @@ namespace Priterix.UI
 
 					break;
 
-				case FadeStateEnum.OUT:
+				case FadeStateEnum.FadeOut:
 					if (elapsed_time_ >= target_duration_)
 					{
 						CheckQueue();
@@ -214,10 +214,10 @@ namespace Priterix.UI
 
 					break;
 
-				case FadeStateEnum.SHOW:
+				case FadeStateEnum.In:
 					if (elapsed_time_ >= target_duration_)
 					{
-						SetState(FadeStateEnum.OUT);
+						SetState(FadeStateEnum.FadeOut);
 					}
 
 					break;

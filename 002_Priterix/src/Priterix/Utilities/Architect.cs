@@ -61,10 +61,11 @@ namespace Priterix.Utilities
 		public static float DistancePositionToLocation( float distance ) => distance / 2f;
 
 		public static Vector2 LocationToPosition( float x, float y ) => new Vector2( x * 2f, y * 2f );
-		public static Vector2 LocationToPosition( Vector2 location ) => location * 2f;
+		public static Vector2 LocationToPosition( this Vector2 location ) => location * 2f;
 
-		public static Vector2 PositionToLocation( Vector2 position ) => new Vector2( Mathf.Round( position.x / 2f ), Mathf.Round( position.y / 2f ) );
-		public static Rect LocationToPosition( Rect area )
+		public static Vector2 PositionToLocation( this Vector2 position ) => new Vector2( Mathf.Round( position.x / 2f ), Mathf.Round( position.y / 2f ) );
+		public static Vector2 PositionToLocation( this Vector3 position ) => PositionToLocation( (Vector2)position );
+		public static Rect LocationToPosition( this Rect area )
 		{
 			float x = ( area.x - 0.5f ) * 2f;
 			float y = ( area.y - 0.5f ) * 2f;
@@ -74,7 +75,7 @@ namespace Priterix.Utilities
 
 			return new Rect( x, y, width, height );
 		}
-		public static Rect PositionToLocation(Rect area )
+		public static Rect PositionToLocation(this Rect area )
 		{
 			float x = Mathf.Round( area.x / 2f );
 			float y = Mathf.Round( area.y / 2f );
@@ -170,7 +171,7 @@ namespace Priterix.Utilities
 
 		//Runtime Arrange
 		//Arrange - Layout
-		public static List<Tile> GetTilesAroundPosition(Vector2 position, float radius, Predicate<Tile> predicate)
+		public static List<Tile> GetTilesAroundPosition(Vector2 position, float radius, Predicate<Tile> predicate = null)
 		{
 			Vector2 tile_location = PositionToLocation( position );
 			int max_tile_distance = Mathf.CeilToInt( DistancePositionToLocation( radius ) );
@@ -232,7 +233,7 @@ namespace Priterix.Utilities
 		}
 
 
-		public static RoomGeneratorAsset GetTileContainerGenerator( List<RoomGeneratorAsset> tile_container_generators, string guid )
+		public static RoomGeneratorAsset GetTileContainerGenerator( this List<RoomGeneratorAsset> tile_container_generators, string guid )
 		{
 			for ( int i = 0; i < tile_container_generators.Count; i++ )
 			{
@@ -258,7 +259,7 @@ namespace Priterix.Utilities
 				new_tile_container_action( structure.GetTileContainerGeneratorCapsule( new_room_id ), structure.GetTileContainerDataCollection( new_room_id ) );
 			};
 		}
-		public static string AddItemTileContainerToLevel(LevelDesignParameters level_design_parameters, LayoutChoosePriority layout_priority, InventoryItemHandle inventory_item, RoomPlacementOptionParameters[] placement_options, TileContainerLoadedDelegate tile_container_loaded_callback, string owner_text, Action<GameObject> spawned_callback)
+		public static string AddItemTileContainerToLevel(LevelDesignParameters level_design_parameters, LayoutChoosePriority layout_priority, InventoryItemHandle inventory_item, RoomPlacementOptionParameters[] placement_options, TileContainerLoadedDelegate tile_container_loaded_callback, string owner_text, Action<GameObject> spawned_callback = null)
 		{
 			RoomGeneratorAsset item_tile_container_generator = CargoComponent.sSingleton.pItemTileContainerGeneratorAsset;
 			
@@ -268,7 +269,7 @@ namespace Priterix.Utilities
 
 			return room_dynamic_guid;
 		}
-		public static void AddItemTileContainerToLevel(LevelDesignParameters level_design_parameters, LayoutChoosePriority priority, InventoryItemHandle inventory_item, TileContainerLoadedDelegate tile_container_loaded_callback, string owner_text, Action<GameObject> spawned_callback)
+		public static void AddItemTileContainerToLevel(LevelDesignParameters level_design_parameters, LayoutChoosePriority priority, InventoryItemHandle inventory_item, TileContainerLoadedDelegate tile_container_loaded_callback, string owner_text, Action<GameObject> spawned_callback = null)
 		{
 			RoomPlacementOptionParameters[] placement_options = new RoomPlacementOptionParameters[]
 			{
@@ -276,31 +277,31 @@ namespace Priterix.Utilities
 				(
 					-1, 
 					new RangeValue( 0.3f, 1f ), 
-					overlap_outer_walls: true
+					is_additive: true
 				),
 				new RoomPlacementOptionParameters
 				(
 					0, 
 					new RangeValue( 0.3f, 1f ), 
-					overlap_outer_walls: true
+					is_additive: true
 				),
 				new RoomPlacementOptionParameters
 				(
 					1,
 					new RangeValue( 0.3f, 1f ), 
-					overlap_outer_walls: true
+					is_additive: true
 				),
 				new RoomPlacementOptionParameters
 				(
 					2,
 					new RangeValue( 0.3f, 1f ), 
-					overlap_outer_walls: true
+					is_additive: true
 				),
 				new RoomPlacementOptionParameters
 				(
 					3,
 					new RangeValue( 0.3f, 1f ), 
-					overlap_outer_walls: true
+					is_additive: true
 				)
 			};
 
@@ -554,7 +555,7 @@ namespace Priterix.Utilities
 				} );
 			};
 		}
-		public static void PutPrefabInRandomTag(LevelDesignParameters level_design_parameters, LayoutChoosePriority layout_priority, TagPointAsset tag_asset, IInstantiator instantiator, Action<LayoutPointNode> post_selection_callback, Action<GameObject> spawned_callback)
+		public static void PutPrefabInRandomTag(LevelDesignParameters level_design_parameters, LayoutChoosePriority layout_priority, TagPointAsset tag_asset, IInstantiator instantiator, Action<LayoutPointNode> post_selection_callback = null, Action<GameObject> spawned_callback = null)
 		{
 			level_design_parameters.OnMatrixPassDataCollectionGenerated += (data_collection) =>
 			{
@@ -589,7 +590,7 @@ namespace Priterix.Utilities
 				} );
 			};
 		}
-		public static void PutPrefabInRoom(LevelDesignParameters level_design_parameters, string room_dynamic_guid, LayoutChoosePriority layout_priority, TagPointAsset tag_asset, IInstantiator instantiator, Action<LayoutPointNode> post_selection_callback, Action<GameObject> spawned_callback)
+		public static void PutPrefabInRoom(LevelDesignParameters level_design_parameters, string room_dynamic_guid, LayoutChoosePriority layout_priority, TagPointAsset tag_asset, IInstantiator instantiator, Action<LayoutPointNode> post_selection_callback = null, Action<GameObject> spawned_callback = null)
 		{
 			level_design_parameters.OnMatrixPassDataCollectionGenerated += (data_collection) =>
 			{

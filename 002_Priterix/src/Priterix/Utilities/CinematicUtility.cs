@@ -31,7 +31,7 @@ namespace Priterix.Utilities
             {
                 HermesMessage get_music_message = new HermesMessage(
                                                            "MusicManager",
-                                                           MusicManagerComponent.Message.GetCurrentMusic,
+                                                           ConstValues.Messaging.MusicManager.kStop,
                                                            0
                                                            );
 
@@ -47,7 +47,7 @@ namespace Priterix.Utilities
             else
             {
                 HermesMessage start_music_message = new HermesMessage("MusicManager",
-                                                MusicManagerComponent.Message.SetMusic,
+                                                ConstValues.Messaging.MusicManager.kPlayMusic,
                                                 0,
                                                 music_event_path,
                                                 false);
@@ -88,8 +88,8 @@ namespace Priterix.Utilities
             return sequence;
         }
 
-        static public SequenceComponent StartSequence(SequenceAsset sequence_asset, bool add_current_players, List<EntityEnum> additional_entities
-                                                      , SequenceFinishedDelegate on_finished)
+        static public SequenceComponent StartSequence(SequenceAsset sequence_asset, bool add_current_players = false, List<EntityEnum> additional_entities = null
+                                                      , SequenceFinishedDelegate on_finished = null)
         {
             GameManagerComponent manager = GameManagerComponent.sSingleton;
 

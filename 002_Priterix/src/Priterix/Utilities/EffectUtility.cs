@@ -7,9 +7,9 @@ namespace Priterix.Utilities
 {
     static public class EffectUtility
     {
-        static public EffectAdapterDelegate CommonEffectAdapter(DamageEffectDynamicData damage_dynamic_data
-                                                                , PushEffectDynamicData push_dynamic_data
-                                                                , HaltEffectDynamicData halt_dynamic_data)
+        static public EffectAdapterDelegate CommonEffectAdapter(DamageEffectDynamicData damage_dynamic_data = null
+                                                                , PushEffectDynamicData push_dynamic_data = null
+                                                                , HaltEffectDynamicData halt_dynamic_data = null)
         {
             return (EffectAssetBase effect_asset, EffectReceiver effect_reciever) =>
             {
@@ -94,8 +94,8 @@ namespace Priterix.Utilities
             };
         }
 
-        static public EffectAdapterDelegate CommonEffectAdapter(IDamageOwner damage_owner, DamageDoneDelegate on_damage_done
-                                                                , IStat damage_stat, Vector2 direction, float push_speed, IStat halt_duration_stat)
+        static public EffectAdapterDelegate CommonEffectAdapter(IDamageOwner damage_owner, DamageDoneDelegate on_damage_done = null
+                                                                , IStat damage_stat = null, Vector2 direction = default(Vector2), float push_speed = 0f, IStat halt_duration_stat = null)
         {
             return CommonEffectAdapter(new DamageEffectDynamicData(damage_owner, damage_stat, on_damage_done, direction, false, 0f)
                                    , new PushEffectDynamicData(direction, push_speed)

@@ -79,7 +79,7 @@ namespace Priterix.Utilities
 
         void Awake()
         {
-            if (initialize_mode_ == ActivationModeEnum.Awake)
+            if (initialize_mode_ == ActivationModeEnum.AtAwake)
             {
                 Initialize(StartMode.WaitForPlayer);
             }
@@ -87,7 +87,7 @@ namespace Priterix.Utilities
 
         void Start()
         {
-            if (initialize_mode_ == ActivationModeEnum.Start)
+            if (initialize_mode_ == ActivationModeEnum.AtStart)
             {
                 Initialize(StartMode.WaitForPlayer);
             }
@@ -140,7 +140,7 @@ namespace Priterix.Utilities
                 var room = Architect.GetRoomByParent(this);
 
                 if (data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.CloseAndLockDoors ||
-                    data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.Close)
+                    data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors)
                 {
                     if (room != null)
                     {
@@ -179,7 +179,7 @@ namespace Priterix.Utilities
             var room = Architect.GetRoomByParent(this);
 
             if (data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.CloseAndLockDoors ||
-                data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.Close)
+                data_.pDoorsAction == InGameCutsceneLoaderData.TileContainerDoorAction.CloseDoors)
             {
                 if (room != null)
                 {

@@ -75,8 +75,8 @@ namespace Priterix.Utilities {
 
         public static InGameCutsceneLoaderData CreateData(SequenceAsset player_wait_sequence_asset, SequenceAsset main_sequence_asset, PrefabHandle replacement_object_prefab_handle,
             float player_trigger_radius, Vector2 player_trigger_offset, TileContainerDoorAction doors_action, bool reveal_room,
-            InGameCutsceneStartedDelegate on_started, InGameCutsceneFinishedDelegate on_finished, 
-            InGameCutsceneReplacedDelegate on_replaced) {
+            InGameCutsceneStartedDelegate on_started = null, InGameCutsceneFinishedDelegate on_finished = null, 
+            InGameCutsceneReplacedDelegate on_replaced = null) {
             InGameCutsceneLoaderData loader_data = ScriptableObject.CreateInstance<InGameCutsceneLoaderData>();
             loader_data.Initialize(player_wait_sequence_asset, main_sequence_asset, replacement_object_prefab_handle, 
             player_trigger_radius, player_trigger_offset, doors_action, reveal_room, on_started, on_finished, on_replaced);

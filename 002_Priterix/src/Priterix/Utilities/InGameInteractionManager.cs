@@ -72,7 +72,7 @@ namespace Priterix.Utilities {
                 if (active_interactable_.needs_soul) {
                     if (InventoryComponent.sSingleton.GetItemCount(
                         LootStaticDataContainer.sSingleton.GetSoulInventoryAsset()) > 0) {
-                        player_.pHFSM.PushEvent((int)BlackBoard.PlayerBlackboardEvent.CutSceneInteraction, this, active_interactable_, interaction_owner);
+                        player_.pHFSM.PushEvent((int)PlayerBase.Behaviours.CutSceneInteraction, this, active_interactable_, interaction_owner);
                         if (OnSoulReuiredInteractionSuccess != null) {
                             OnSoulReuiredInteractionSuccess();
                         }

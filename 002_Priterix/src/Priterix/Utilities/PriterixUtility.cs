@@ -49,7 +49,7 @@ namespace Priterix.Utilities
 			{
 				var ui = UIStaticDataContainer.sSingleton.pIconUIPrefabHandle.AcquireInstance();
 				var icon_ui = ui.GetComponent<WorldSpaceIconUIComponent>();
-				icon_ui.InitializeUI(image_sprite);
+				icon_ui.InitializeUI(image_sprite, string.Empty);
 
 				WorldSpaceCanvas.sSingleton.AddItem(controller, icon_ui.transform);
 			}
@@ -184,7 +184,7 @@ namespace Priterix.Utilities
         public static Transform CreateSpriteObjectWithDynamicRenderOrder(string name, Sprite sprite, RenderOrderEnum render_order, bool update_dynamic_render_order, Vector2 dynamic_render_order_offset, Color color, Transform parent_transform, Vector2 local_position, Quaternion rotation, bool set_local_rotation, bool flip_x, bool flip_y, Material material = null, bool use_discovery_texture = false)
         {
             var cargo = Priterix.Castle.CargoComponent.sSingleton;
-            var game_object = cargo.pSpriteObjectPrefabHandle.AcquireInstance(name);
+            var game_object = cargo.pSpriteObjectPrefabHandle.AcquireInstance(name, false);
             var component = game_object.GetComponent<SpriteObjectComponent>();
             component.InitializeWithDynamicRenderOrder(sprite, render_order, update_dynamic_render_order, dynamic_render_order_offset, color, parent_transform, local_position, rotation, set_local_rotation, flip_x, flip_y, material, use_discovery_texture);
 
@@ -195,7 +195,7 @@ namespace Priterix.Utilities
 
         {
             var cargo = Priterix.Castle.CargoComponent.sSingleton;
-            var game_object = cargo.pSpriteObjectPrefabHandle.AcquireInstance(name);
+            var game_object = cargo.pSpriteObjectPrefabHandle.AcquireInstance(name, false);
             var component = game_object.GetComponent<SpriteObjectComponent>();
             component.InitializeWithStaticRenderOrder(sprite, sorting_layer_name, render_order, color, parent_transform, local_position, rotation, set_local_rotation, flip_x, flip_y, material, use_discovery_texture);
 
@@ -266,7 +266,7 @@ namespace Priterix.Utilities
                 MinimapComponent.sSingleton.RemoveGizmo(gizmo);
         }
 
-        public static void Throw(PrefabHandle throw_effect_prefab, Transform target_transform, Vector2 start_point, Vector2 normalized_direction, float length_multiplier, float height, ThrowEffectDelegate end_callback = null)
+        public static void Throw(PrefabHandle throw_effect_prefab, Transform target_transform, Vector2 start_point, Vector2 normalized_direction, float length_multiplier = 1f, float height = 1f, ThrowEffectDelegate end_callback = null)
         {
             var instance = throw_effect_prefab.AcquireInstance();
 

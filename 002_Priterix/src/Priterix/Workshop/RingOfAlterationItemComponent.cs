@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Valrarel.Handle;
 using FMOD;
 using Priterix;
-using DG.Tweening;
 using Valrarel.Data;
 using Priterix.Stat;
 using Priterix.Effect;
@@ -34,8 +33,8 @@ namespace Priterix.Workshop
 			this.bonusTime = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey(itemLevel_, this.itemRow*1000 + 1);
 			this.hgFactorModifierValue = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey(itemLevel_, this.itemRow*1000 + 2);
 
-			hgFactorModifier = new StatModifier (StatModifierType.FACTOR, hgFactorModifierValue);
-			dmgModifier = new StatModifier (StatModifierType.FACTOR, dmgModifierValue);
+			hgFactorModifier = new StatModifier (StatModifierType.Multiplying, hgFactorModifierValue);
+			dmgModifier = new StatModifier (StatModifierType.Multiplying, dmgModifierValue);
 
 			mPlayer.pStatsComponent.FindStat(StatEnum.HG_HealFactor).pModification.AddModifier (hgFactorModifier);
 
@@ -54,12 +53,12 @@ namespace Priterix.Workshop
 				bonusIsActive = true;
 			}
 
-			lastHealthGlobeTime = Priterix.Time.pLevel.pTime;
+			lastHealthGlobeTime = Time.pLevel.pTime;
 		}
 
 		public void Update()
 		{
-			if (bonusIsActive && (Priterix.Time.pLevel.pTime - lastHealthGlobeTime) > bonusTime)
+			if (bonusIsActive && (Time.pLevel.pTime - lastHealthGlobeTime) > bonusTime)
 			{
 				StatStaticDataContainer.sSingleton.GetPlayerStats (mPlayer.pPlayerDescription.pPlayerCharacterEnum).GetStat (StatEnum.BaseDamage).pModification.RemoveModifier (dmgModifier);
 			

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Valrarel.Handle;
 using FMOD;
 using Priterix;
-using DG.Tweening;
 using Priterix.Enemy;
 using Priterix.Effect;
 using Priterix.Utilities;
@@ -34,7 +33,7 @@ namespace Priterix.Workshop
 		protected override void EffectStart (EnemyBase enemy)
 		{
 			if (UnityEngine.Random.Range(0f,1f) < stun_chance_)
-				enemy.pMainEffectReceiver.ApplyEffectPackage (m_effectPackage, EffectUtility.CommonEffectAdapter (this, statOverride_: this.stun_time_stat_));
+				enemy.pMainEffectReceiver.ApplyEffectPackage (m_effectPackage, EffectUtility.CommonEffectAdapter (this, halt_duration_stat: this.stun_time_stat_));
 		}
 
 		protected override void EffectStep (EnemyBase enemy)

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Valrarel.Handle;
 using FMOD;
 using Priterix;
-using DG.Tweening;
 using Valrarel.Data;
 using Priterix.Stat;
 using Priterix.Effect;
@@ -30,9 +29,9 @@ namespace Priterix.Workshop
 			this.damageReductionModifierValue = LootStaticDataContainer.sSingleton.item_CSV_asset.GetItemByKey (itemLevel_, this.itemRow*1000 + 1);
 
 
-			hpregenModifier = new StatModifier (StatModifierType.ADD, hpregenModifierValue);
-			globeDropRateModifier	= new StatModifier (StatModifierType.FACTOR, 0);
-			damageReductionModifier = new StatModifier (StatModifierType.ADD, damageReductionModifierValue);
+			hpregenModifier = new StatModifier (StatModifierType.Additive, hpregenModifierValue);
+			globeDropRateModifier	= new StatModifier (StatModifierType.Multiplying, 0);
+			damageReductionModifier = new StatModifier (StatModifierType.Additive, damageReductionModifierValue);
 			
 			mPlayer.pStatsComponent.FindStat (StatEnum.HealthRegeneration).pModification.AddModifier (hpregenModifier);
 			mPlayer.pStatsComponent.FindStat (StatEnum.PhysicalDamageReduction).pModification.AddModifier (damageReductionModifier);

@@ -65,7 +65,7 @@ namespace Priterix.AI.Pathfinding {
       MatrixStructure structure = matrix.pStructure;
       LevelDesignParameters design = matrix.pLevelDesignParameters;
 
-      int carving_distance = (design.pMode == LevelDesignMode.Procedural) ? design.pProceduralParameters.pCarveEffect.carve_effect_depth_ : 0;
+      int carving_distance = (design.pMode == LevelDesignModeEnum.Procedural) ? design.pProceduralParameters.pCarveEffect.carve_effect_depth_ : 0;
       KeyMakerMatrixPassPublicData keymaker = (KeyMakerMatrixPassPublicData)matrix.pPublicDataBase.GetItem("KeyMakerMatrixPass");
 
       for (int i = 0; i < pRooms.Count; i++) {

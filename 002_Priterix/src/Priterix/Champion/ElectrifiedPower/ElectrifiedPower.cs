@@ -59,7 +59,7 @@ namespace Priterix.Champion.ElectrifiedPower
                 null,
                 PowerDamageStat,
                 direction,
-                resist: null
+                halt_duration_stat: null
                     ),
                 direction, UnityEngine.Random.Range(0.8f, 1.5f));
             }

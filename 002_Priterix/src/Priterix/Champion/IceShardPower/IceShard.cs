@@ -54,7 +54,7 @@ namespace Priterix.Champion.IceShardPower {
 
 		public void Trigger_OnEnter_EventHandler(object sender, object parameter)
 		{
-			(parameter as Collider2D).GetComponent<Priterix.Player.PlayerBase>().pMainEffectReceiver.ApplyEffectPackage(m_effectPackage, EffectUtility.CommonEffectAdapter(this, halt_stat_:halt_stat_));
+			(parameter as Collider2D).GetComponent<Priterix.Player.PlayerBase>().pMainEffectReceiver.ApplyEffectPackage(m_effectPackage, EffectUtility.CommonEffectAdapter(this, halt_duration_stat:halt_stat_));
 		}
 
 		public void SetHaltStat(StatAssetBase stat)

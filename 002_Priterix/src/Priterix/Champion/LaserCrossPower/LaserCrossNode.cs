@@ -1,6 +1,7 @@
 using UnityEngine;
 using Priterix.Weapon;
 using Priterix.Effect;
+using Priterix.Utilities;
 using Priterix.MaterialsAndShaders;
 using Priterix.AI;
 using FMOD = Valrarel.FMOD;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Valrarel;
 using Valrarel.Utilities;
 using UnityEngine;

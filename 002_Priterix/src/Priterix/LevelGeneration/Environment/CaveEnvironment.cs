@@ -247,7 +247,7 @@ namespace Priterix.LevelGeneration.Environment
         {
             CargoComponent cargo = CargoComponent.sSingleton;
 
-            GameObject sprite_object_prefab_instance = cargo.pSpriteObjectPrefabHandle.AcquireInstance("Filler", false);
+            GameObject sprite_object_prefab_instance = cargo.pSpriteObjectPrefabHandle.AcquireInstance("Filler");
             SpriteObjectComponent sprite_object_component = sprite_object_prefab_instance.GetComponent<SpriteObjectComponent>();
             sprite_object_component.InitializeWithDynamicRenderOrder(
                 GetRandomFillerSprite(), RenderOrderEnum.DEFAULT_Object3D, false,

@@ -65,7 +65,7 @@ namespace Priterix.LevelGeneration.Environment
         private void LoadTile(Matrix matrix, TileTypeEnum tile_type, int i, int j, EnvironmentBase tile_set)
         {
             Tile tile = matrix.pTileMap.FindTile(i, j);
-            GameObject tile_object = EnvironmentMatrixPassStaticDataContainer.sSingleton.pTilePrefabHandle.AcquireInstance(tile.ToString(), false);
+            GameObject tile_object = EnvironmentMatrixPassStaticDataContainer.sSingleton.pTilePrefabHandle.AcquireInstance(tile.ToString());
             GameObject room_game_object = Architect.GetRoomGameObject(tile);
             tile_object.transform.SetParent(room_game_object.transform);
             tile_object.transform.position = Architect.LocationToPosition(new Vector2(i, j));

@@ -1144,6 +1144,14 @@ namespace Priterix.LevelGeneration.Environment
             }
         }
 
+        private static void GetDiagonalWallProperties(Vector4 wall, out Vector2 min, out Vector2 max, out Vector2 direction, out float size)
+        {
+            min = Architect.LocationToPosition(new Vector2(wall.x, wall.y));
+            max = Architect.LocationToPosition(new Vector2(wall.z, wall.w));
+            direction = new Vector2(Mathf.Sign(wall.z - wall.x), Mathf.Sign(wall.w - wall.y));
+            size = Vector2.Distance(min, max);
+        }
+
         public static Vector2 GetDiagonalWallDistanceDirection(bool is_front, Vector2 wall_direction)
         {
             Vector2 distance_direction;
@@ -1307,7 +1315,7 @@ namespace Priterix.LevelGeneration.Environment
         {
             if (tile.pSetSprite)
             {
-                var room = tile.pTileContainer;
+                var room = tile.GetRoom();
                 var container_data = room.pDataCollection.GetData<EnvironmentMatrixPassTileContainerData>();
                 if (container_data != null)
                 {

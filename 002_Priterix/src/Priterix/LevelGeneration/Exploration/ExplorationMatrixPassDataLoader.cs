@@ -131,7 +131,7 @@ namespace Priterix.LevelGeneration.Exploration
                         }
                         else
                         {
-                            room = tile.pTileContainer;
+                            room = tile.GetRoom();
                             can_be_revealed = room_based_reveal_ ? Tank.sSingleton.IsTileContainerOpenForPlayers(room.pTileContainerID) : true;
                         }
 
@@ -270,7 +270,7 @@ namespace Priterix.LevelGeneration.Exploration
                     RoomComponent room;
                     if (tile != null)
                     {
-                        room = tile.pTileContainer;
+                        room = tile.GetRoom();
                     }
                     else
                     {

@@ -9,7 +9,7 @@ namespace Priterix.LevelGeneration.Fog
         [SerializeField]
         private float destination_x_;
         [SerializeField]
-        private Valrarel.ActivationModeEnum activation_mode_ = Valrarel.ActivationModeEnum.kManual;
+        private Valrarel.ActivationModeEnum activation_mode_ = Valrarel.ActivationModeEnum.Manual;
         [SerializeField]
         private float source_x_;
         [SerializeField]
@@ -45,7 +45,7 @@ namespace Priterix.LevelGeneration.Fog
         void Awake()
         {
             transform_ = transform;
-            if(activation_mode_ == Valrarel.ActivationModeEnum.kInAwake)
+            if(activation_mode_ == Valrarel.ActivationModeEnum.AtAwake)
             { 
                 sprite_renderer_ = GetComponent<SpriteRenderer>();
             }
@@ -53,7 +53,7 @@ namespace Priterix.LevelGeneration.Fog
 
         void Start()
         {
-            if (activation_mode_ == Valrarel.ActivationModeEnum.kInStart)
+            if (activation_mode_ == Valrarel.ActivationModeEnum.AtStart)
             {
                 sprite_renderer_ = GetComponent<SpriteRenderer>();
             }

@@ -7,6 +7,7 @@ using Valrarel.Handle;
 using Valrarel.Utilities;
 using Priterix.Castle;
 using Priterix.LevelGeneration.Environment;
+using Priterix.Utilities;
 
 namespace Priterix.LevelGeneration.Geometry
 {
@@ -61,7 +62,7 @@ namespace Priterix.LevelGeneration.Geometry
 
                     if(wall_series_start_detected)
                     {
-                        last_container = tile.pTileContainer;
+                        last_container = tile.GetRoom();
                         if(parents.ContainsKey(last_container.pTileContainerID))
                         {
                             geometry_parent = parents[last_container.pTileContainerID];
@@ -91,7 +92,7 @@ namespace Priterix.LevelGeneration.Geometry
 
         static bool CheckWallSeriesEndCondition(Tile tile, RoomComponent last_container)
         {
-            return tile.CheckTilePhysicEnum(TilePhysicEnum.Ground, true) || tile.pTileContainer != last_container
+            return tile.CheckTilePhysicEnum(TilePhysicEnum.Ground, true) || tile.GetRoom() != last_container
                 || !tile.pRequiresGeometryPass;
         }
 

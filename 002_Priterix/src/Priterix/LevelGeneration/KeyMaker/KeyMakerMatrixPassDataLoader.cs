@@ -85,8 +85,8 @@ namespace Priterix.LevelGeneration.KeyMaker
                     bool is_horizontal = false;
                     switch (door.pDirection)
                     {
-                        case DirectionEnum.Top:
-                        case DirectionEnum.Bottom:
+                        case DirectionEnum.Up:
+                        case DirectionEnum.Down:
                             {
                                 is_horizontal = true;
                                 break;

@@ -51,7 +51,7 @@ namespace Priterix.LevelGeneration.Link
 
         public MinimapGizmoComponent CreateGizmo(string gizmo_name)
         {
-            GameObject game_object = gizmo_prefab_.AcquireInstance(gizmo_name, false);
+            GameObject game_object = gizmo_prefab_.AcquireInstance(gizmo_name);
             
             MinimapGizmoComponent gizmo_component = game_object.GetComponent<MinimapGizmoComponent>();
             return gizmo_component;

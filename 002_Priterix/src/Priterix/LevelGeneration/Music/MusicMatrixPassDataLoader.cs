@@ -23,22 +23,22 @@ namespace Priterix.LevelGeneration.Music {
         protected override void LoadingData(TileContainersProxyCollection tile_containers_proxy_collection, List<MatrixPassDataBase> required_datas) {
             string music_path = music_.GetEventPath();
             if (!string.IsNullOrEmpty(music_path)) {
-                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { MusicActionEnum.CreateEmitter, kMusicEmitterIndex, music_path, false }));
+                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { ConstValues.Messaging.MusicManager.kPlayMusic, kMusicEmitterIndex, music_path, false }));
             }
 
             string ambient_path = ambient_.GetEventPath();
             if (!string.IsNullOrEmpty(ambient_path)) {
-                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { MusicActionEnum.CreateEmitter, kAmbientEmitterIndex, ambient_path, false }));
+                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { ConstValues.Messaging.MusicManager.kPlayMusic, kAmbientEmitterIndex, ambient_path, false }));
             }
         }
 
         protected override void UnloadingData(SceneExitModeEnum exit_mode) {
             if (!string.IsNullOrEmpty(music_.GetEventPath())) {
-                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { MusicActionEnum.DestroyEmitter, kMusicEmitterIndex }));
+                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { ConstValues.Messaging.MusicManager.kStop, kMusicEmitterIndex }));
             }
 
             if (!string.IsNullOrEmpty(ambient_.GetEventPath())) {
-                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { MusicActionEnum.DestroyEmitter, kAmbientEmitterIndex }));
+                Valrarel.Messaging.Hermes.sSingleton.DeliverMessage(new Valrarel.Messaging.HermesMessage("MusicManager", new object[] { ConstValues.Messaging.MusicManager.kStop, kAmbientEmitterIndex }));
             }
         }
 

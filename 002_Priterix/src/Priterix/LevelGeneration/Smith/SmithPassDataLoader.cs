@@ -105,7 +105,7 @@ namespace Priterix.LevelGeneration.Smith
 
             if (prespawned_patterns_[0].pDifficulty == EnemyPatternDifficulty.Easy)
             {
-                last_difficulty_type = EnemyPatternDifficulty.Host;
+                last_difficulty_type = EnemyPatternDifficulty.Hard;
             }
             else
             {
@@ -130,7 +130,7 @@ namespace Priterix.LevelGeneration.Smith
             {
                 if (ambush_patterns_[0].pDifficulty == EnemyPatternDifficulty.Easy)
                 {
-                    last_difficulty_type = EnemyPatternDifficulty.Host;
+                    last_difficulty_type = EnemyPatternDifficulty.Hard;
                 }
                 else
                 {

@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 
 using Valrarel;
 using Valrarel.Utilities;
+using Priterix.Utilities;
 
 using SequenceStartParameter = Priterix.Narrative.SequenceStartParameter;
 

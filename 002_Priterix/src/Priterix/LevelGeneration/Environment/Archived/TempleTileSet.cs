@@ -76,7 +76,7 @@ namespace Priterix.LevelGeneration.Environment.Archived
 
             TileTypeEnum tile_type_enum = tile.GetTileTypeEnum();
 
-            if (tile_type_enum == global::Priterix.LevelGeneration.TileTypeEnum.Wall)
+            if (tile_type_enum == global::Priterix.LevelGeneration.Environment.TileTypeEnum.Wall)
             {
                 HandleWallEdges(tile_component, Matrix.sSinglton, x, y);
                 HandleWallShadow(cargo, tile_component, map, x, y, new Vector2(0, -1));
@@ -85,7 +85,7 @@ namespace Priterix.LevelGeneration.Environment.Archived
 
                 HandleWallTile(tile_component);
             }
-            else if (tile_type_enum == global::Priterix.LevelGeneration.TileTypeEnum.Roof)
+            else if (tile_type_enum == global::Priterix.LevelGeneration.Environment.TileTypeEnum.Roof)
             {
                 HandleRoofTopEdges(tile_component, Matrix.sSinglton, x, y);
                 HandleRoofSidesEdges(cargo, tile_component, Matrix.sSinglton, x, y);
@@ -94,7 +94,7 @@ namespace Priterix.LevelGeneration.Environment.Archived
 
                 HandleRoofTile(tile_component);
             }
-            else if (tile_type_enum == global::Priterix.LevelGeneration.TileTypeEnum.Ground)
+            else if (tile_type_enum == global::Priterix.LevelGeneration.Environment.TileTypeEnum.Ground)
             {
                 HandleGroundTile(tile_component);
             }

@@ -55,7 +55,7 @@ namespace Priterix.Character.Player.Daughter01.Rain_Of_Arrow
                 var eff_rec = overlap.GetComponentInChildren<EffectReceiver>();
                 if (eff_rec != null)
                 {
-                    var dmg_eff = damage.CreateEffect(player_, player_.pStatsComponent.FindStat(Stat.StatEnum.SecondaryAttackDamage).GetValue() / 2.0f);
+                    var dmg_eff = damage.CreateEffect(player_, player_.pStatsComponent.FindStat(Stat.StatEnum.SecondaryAttackDamage).GetValue() / 2.0f, null, Vector2.zero, 0f);
                     eff_rec.ApplyEffect(dmg_eff);
                 }
             }
