@@ -51,7 +51,7 @@ public class BatAttackEndState : State
 		}
 		else
 		{
-			PushEvent(EVENT.NotifyBatAttackEndDone);
+			PushEvent((int)Valrarel.EventCode.ECode46);
 		}
 	}
 

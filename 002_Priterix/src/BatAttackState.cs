@@ -26,7 +26,7 @@ public class BatAttackState : EnemyAttackMeleeState
 		// The as-cast yields null unless the owning enemy is a Bat.
 		if (Time.pEnemy.pTime - pEnteringTime >= (pEnemy as Bat).pAttackDuration)
 		{
-			PushEvent(EVENT.NotifyBatAttackDone);
+			PushEvent((int)Valrarel.EventCode.ECode46);
 		}
 
 		base.Update();

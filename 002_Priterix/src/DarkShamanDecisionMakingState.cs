@@ -1,4 +1,5 @@
 using Valrarel;
+using Valrarel.Constant;
 using Valrarel.Handle;
 using Valrarel.Utilities;
 using UnityEngine;

@@ -15,13 +15,13 @@ public class GameManager_ReturnHomeState : ZenraRen.State
 			GameManager_EventsEnum gm_event = (GameManager_EventsEnum)event_code;
 			switch(gm_event)
 			{
-				case GameManager_EventsEnum.PLAYER_DIED:
+				case GameManager_EventsEnum.SCENE_FAIL:
 				{
 					GameFlowInterface.Push_SessionEndRequested(GameRunFinishReasonEnum.Lose,
 						SessionEndMessages.GetPlayerDiedMessage(), false);
 				}break;
 				
-				case GameManager_EventsEnum.EXIT_TO_HOME_REQUESTED:
+				case GameManager_EventsEnum.MAIN_MENU:
 				{
 					GameFlowInterface.Push_SessionEndRequested(GameRunFinishReasonEnum.Lose,
 						SessionEndMessages.GetReturningHomeMessage(), false);

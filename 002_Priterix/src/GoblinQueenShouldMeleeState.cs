@@ -34,7 +34,7 @@ internal class GoblinQueenShouldMeleeState : State
         }
         else
         {
-            PushEvent(-1, null);
+            PushEvent(ZenraRen.ConstValues.kNoEvent_EventCode, null);
             
         }
     }

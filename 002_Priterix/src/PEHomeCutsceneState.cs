@@ -56,7 +56,7 @@ public class PEHomeCutsceneState : HFSMProceduralEventStateBase
 
       CinematicUtility.StartSequenceAtHome(cutscene_, entities, (sequence) =>
         {
-          PushEvent(EventCodeEnum.NextState, null);
+          PushEvent(Priterix.SollaDor.EventCodeEnum.NextState, null);
           GameFlowInterface.Scenes.Home.RequestDayPass(DayPassSequenceStateEnum.Morning);
 
           ProfileDataComponent.sSingleton.SetHomeBusyState(pProceduralEvent.pHandle.pGUID, false);

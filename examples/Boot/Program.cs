@@ -62,6 +62,10 @@ namespace Priterix.Boot
 				{
 					scene.Build();
 				}
+				else if (loaded.name == BootScene.kHomeScene)
+				{
+					scene.BuildHome();
+				}
 			};
 			SceneManager.LoadScene(kBootScene);
 

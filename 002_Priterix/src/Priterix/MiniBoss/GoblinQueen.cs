@@ -15,6 +15,22 @@ namespace Priterix.MiniBoss
 {
     public class GoblinQueen : MiniBossBase
     {
+        #region Event Codes
+        /// <summary>
+        /// The queen's own HFSM events (GoblinQueenHFSM and its states); HALT keeps the project's halt code.
+        /// </summary>
+        public enum EventCode
+        {
+            HALT = 132,
+            SHOULD_CHARGE = 160,
+            SHOULD_NOT_CHARGE = 161,
+            SHOULD_NOT_CHARGE_IN_MINIMUM = 162,
+            CHARGE = 163,
+            TO_MINIMAL = 164,
+            GO_TO_CHOOSE_BEHAVIOR = 165,
+        }
+        #endregion
+
         [SerializeField] private bool is_this_mini_boss_;
 
         private int next_attack_number_;
