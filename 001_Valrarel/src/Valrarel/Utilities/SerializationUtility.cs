@@ -1,6 +1,7 @@
 /*
  * Serialization helpers: a surrogate selector that lets binary formatters write and read the
- * engine's value types (vectors, quaternions, colors, rects), which aren't serializable themselves.
+ * engine's value types (vectors, quaternions, colors, rects), which aren't serializable themselves,
+ * and types (System.Type), which the .NET runtime doesn't serialize, by their assembly-qualified name.
  */
 using System;
 using System.Runtime.Serialization;
@@ -34,12 +35,49 @@ namespace Valrarel.Utilities
 			selector.AddSurrogate(typeof(Rect), context, new FloatsSurrogate(
 				(o) => { Rect r = (Rect)o; return new float[] { r.x, r.y, r.width, r.height }; },
 				(f) => new Rect(f[0], f[1], f[2], f[3]), 4));
+			selector.AddSurrogate(typeof(Type).GetType(), context, new TypeSurrogate());
 
 			return selector;
 		}
 		#endregion
 
 		#region Surrogate
+		// A type is written as a reference by name, which reads back as the type itself.
+		private class TypeSurrogate : ISerializationSurrogate
+		{
+			public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+			{
+				info.SetType(typeof(TypeReference));
+				info.AddValue("name", ((Type)obj).AssemblyQualifiedName);
+			}
+
+			public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
+			{
+				return Type.GetType(info.GetString("name"));
+			}
+		}
+
+		[Serializable]
+		private class TypeReference : ISerializable, IObjectReference
+		{
+			private readonly string name_;
+
+			private TypeReference(SerializationInfo info, StreamingContext context)
+			{
+				name_ = info.GetString("name");
+			}
+
+			public void GetObjectData(SerializationInfo info, StreamingContext context)
+			{
+				info.AddValue("name", name_);
+			}
+
+			public object GetRealObject(StreamingContext context)
+			{
+				return Type.GetType(name_);
+			}
+		}
+
 		/// <summary>
 		/// Writes a value as its float components ("f0", "f1", ...) and builds it back from them
 		/// </summary>

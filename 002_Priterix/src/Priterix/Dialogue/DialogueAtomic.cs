@@ -42,6 +42,30 @@ namespace Priterix.Dialogue
             timer_ = 0.0f;
         }
 
+        // Typewriter: every kDelayBetweenCharacters one more character of text_ is shown through
+        // the box; once the whole text is shown the atomic is ended.
+        public void Update(DialogueBoxComponent box)
+        {
+            if (pIsEnded)
+            {
+                return;
+            }
+
+            timer_ += Time.pGame.pDeltaTime;
+            while (timer_ >= kDelayBetweenCharacters && current_dialoge_atomic_character_count_ < text_.Length)
+            {
+                timer_ -= kDelayBetweenCharacters;
+                current_dialoge_atomic_character_count_++;
+            }
+
+            box.SetText(text_, current_dialoge_atomic_character_count_);
+
+            if (current_dialoge_atomic_character_count_ >= text_.Length)
+            {
+                pIsEnded = true;
+            }
+        }
+
         public void Exit(DialogueComponent dialogue_component)
         {
             if (on_exit_ != null)

@@ -18,7 +18,7 @@ namespace Priterix.Save {
             string full_path = GetFullPath(file_name);
             try {
                 using(FileStream file_stream = new FileStream(full_path, append ? kFileAppendMode : kFileCreateMode)) {
-                    BinaryFormatter binary_formatter = new BinaryFormatter();
+                    BinaryFormatter binary_formatter = new BinaryFormatter() { SurrogateSelector = SerializationUtility.CreateUnitySurrogateSelector() };
                     binary_formatter.Serialize(file_stream, data);
                 }
                 StringBuilder string_builder = new StringBuilder();
@@ -41,7 +41,7 @@ namespace Priterix.Save {
         }
 
         public static bool LoadData<T>(FileStream file, out T data) where T : class {
-            BinaryFormatter binary_formatter = new BinaryFormatter();
+            BinaryFormatter binary_formatter = new BinaryFormatter() { SurrogateSelector = SerializationUtility.CreateUnitySurrogateSelector() };
             data = (T) binary_formatter.Deserialize(file);
             StringBuilder string_builder = new StringBuilder();
             string_builder.Append("Data loaded from '");
