@@ -10,14 +10,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Priterix.Boot
 {
 	public static class Program
 	{
-		public const string kBootScene = "Boot";
-
 		public static int Main(string[] args)
 		{
 			int frames = 600;
@@ -55,19 +52,7 @@ namespace Priterix.Boot
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
 			BootScene scene = new BootScene();
-			SceneManager.sceneLoaded += (Scene loaded, LoadSceneMode mode) =>
-			{
-				Console.WriteLine("[scene] loaded '" + loaded.name + "'");
-				if (loaded.name == kBootScene)
-				{
-					scene.Build();
-				}
-				else if (loaded.name == BootScene.kHomeScene)
-				{
-					scene.BuildHome();
-				}
-			};
-			SceneManager.LoadScene(kBootScene);
+			scene.Start();
 
 			List<KeyCode> held = new List<KeyCode>();
 			for (int frame = 0; frame < frames && !Application.quitRequested; ++frame)

@@ -38,7 +38,7 @@ namespace Priterix.Tests
 			target.pObject = new GameObject("Target");
 			target.pObject.AddComponent<CircleCollider2D>().radius = 0.5f;
 			target.pReceiver = target.pObject.AddComponent<EffectReceiver>();
-			Engine.Fill(target.pReceiver, "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage, EffectEnum.Push, EffectEnum.ModifyStat, EffectEnum.Halt, EffectEnum.Slow, EffectEnum.Poison });
+			Engine.Fill(target.pReceiver, "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage, EffectEnum.Push, EffectEnum.ModifyStat, EffectEnum.Halt, EffectEnum.Slow, EffectEnum.Poison, EffectEnum.Status });
 			target.pStats = target.pObject.AddComponent<StatComponent>();
 			target.pStats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(max_health)));
 			foreach ((StatEnum stat, float value) in stats)
@@ -84,6 +84,40 @@ namespace Priterix.Tests
 			Assert.Equal(new List<bool> { false }, deaths);
 			Assert.False(arrow.gameObject.activeSelf);
 			Assert.True(arrow.transform.position.x < 3f);
+		}
+
+		[Fact]
+		public void ThrownBombHitsOnlyItsLayersOnTheWayAndLands()
+		{
+			Engine.NewScene();
+			Target enemy = MakeTarget(20f);
+			enemy.pObject.layer = LayerMask.NameToLayer("EnemyHitable");
+			enemy.pObject.transform.position = new Vector3(2f, 0f, 0f);
+			Engine.Fill(enemy.pHealth, "m_delayBetweenPhysicalDamages", 1f);
+			Target friend = MakeTarget(20f);
+			friend.pObject.layer = LayerMask.NameToLayer("PlayerHitable");
+			friend.pObject.transform.position = new Vector3(1f, 0f, 0f);
+
+			ThrowableUserData user_data = new ThrowableUserData();
+			Engine.Fill(user_data, "movement_curve_", AnimationCurve.Constant(0f, 1f, 0f));
+			Engine.Fill(user_data, "speed_", 4f);
+			Engine.Fill(user_data, "sensible_layers_", new List<CombatLayer> { CombatLayer.Enemy });
+			user_data.Initialize();
+			Throwable bomb = new GameObject("Bomb").AddComponent<Throwable>();
+			bomb.OnCreated_EventHandler(null, null);
+			int landed = 0;
+			bomb.AddOnLandEvent(() => landed++);
+			DamageEffectAsset asset = DamageEffectAsset.CreateEffectAsset(0f, -1f, DamageTypesEnum.Physical, 0, false, false, false, DamageRangeEnum.Range);
+			bomb.Initialize(user_data, new EffectAssetPackage(new List<EffectAssetBase> { asset }),
+				EffectUtility.CommonEffectAdapter(new GameObject("Goblin").AddComponent<Attacker>(), null, StatNodeReference.CreateConstMode(10f)));
+			bomb.Throw(Vector2.zero, Vector2.right, 4f);
+			Engine.Frames(90);
+
+			Assert.InRange(enemy.pHealth.pPoint, 8f, 12f);
+			Assert.Equal(20f, friend.pHealth.pPoint);
+			Assert.Equal(1, landed);
+			Assert.Equal(new Vector3(4f, 0f, 0f), bomb.transform.position);
+			Assert.False(bomb.enabled);
 		}
 
 		[Fact]
@@ -161,6 +195,22 @@ namespace Priterix.Tests
 		}
 
 		[Fact]
+		public void RegenerationHealsOverTimeUpToTheMaximum()
+		{
+			Engine.NewScene();
+			Target target = MakeTarget(10f, (StatEnum.HealthRegeneration, 2f));
+			float healed = 0f;
+			target.pHealth.OnHealed += (health, amount) => healed += amount;
+			target.pHealth.ChangePointByAmount(-5f);
+
+			Engine.Frames(10, 0.1f);
+			Assert.Equal(7f, target.pHealth.pPoint, 3);
+			Engine.Frames(30, 0.1f);
+			Assert.Equal(10f, target.pHealth.pPoint);
+			Assert.Equal(5f, healed, 3);
+		}
+
+		[Fact]
 		public void ShieldTakesTheDamageItCanCancelUntilItBreaks()
 		{
 			Engine.NewScene();
@@ -224,6 +274,25 @@ namespace Priterix.Tests
 			Engine.Frames(5, 0.1f);
 			Assert.True(weapon.enabled);
 			Assert.False(halt.enabled);
+		}
+
+		[Fact]
+		public void StatusSymbolStaysUntilTheLastExtendingEffectEnds()
+		{
+			Engine.NewScene();
+			Target target = MakeTarget(10f);
+			StatusEffectSymbolManager symbols = target.pObject.AddComponent<StatusEffectSymbolManager>();
+			// The engine's loader gives the serialized event an empty target list.
+			Engine.Fill(symbols, "on_state_changed_", new Valrarel.Events.ValrarelEvent { pTargets = new List<Valrarel.Events.ValrarelEventTarget>() });
+			target.pObject.AddComponent<StatusEffectHandlerComponent>().InitializeOnCreated(target.pReceiver, symbols);
+
+			target.pReceiver.ApplyEffect(new StatusEffect(0.5f, StatusEffectSymbolEnum.JohnHeavensGrace, false, StatusEffectAddMode.ExtendTime));
+			Engine.Frames(3, 0.1f);
+			target.pReceiver.ApplyEffect(new StatusEffect(0.5f, StatusEffectSymbolEnum.JohnHeavensGrace, false, StatusEffectAddMode.ExtendTime));
+			Engine.Frames(4, 0.1f);
+			Assert.True(symbols.CheckSymbol(StatusEffectSymbolEnum.JohnHeavensGrace));
+			Engine.Frames(3, 0.1f);
+			Assert.False(symbols.CheckSymbol(StatusEffectSymbolEnum.JohnHeavensGrace));
 		}
 
 		[Fact]

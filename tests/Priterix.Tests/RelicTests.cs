@@ -2,10 +2,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using Valrarel.Data;
+using Valrarel.Handle;
 using Valrarel.Pool;
 using Plugins.Physics;
 using Priterix.DivineRelic;
 using Priterix.Inventory;
+using Priterix.Player;
+using Priterix.Rune;
+using Priterix.Shrines;
 using Xunit;
 
 namespace Priterix.Tests
@@ -36,19 +40,26 @@ namespace Priterix.Tests
 			return item;
 		}
 
-		// A relic as its prefab holds it: its item's guid, its transform, visual, shadow and pick-up trigger.
+		// A relic as the pool hands it out from its prefab: its item's guid, its transform, visual, shadow and pick-up trigger.
 		static T MakeRelic<T>(DivineRelicInventoryItemHandle item) where T : DivineRelicBase
 		{
-			GameObject go = new GameObject(typeof(T).Name);
-			go.AddComponent<PooledObjectComponent>();
-			go.AddComponent<TriggerComponent>();
-			T relic = go.AddComponent<T>();
+			GameObject prefab = new GameObject(typeof(T).Name);
+			prefab.SetActive(false);
+			prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<TriggerComponent>();
+			T relic = prefab.AddComponent<T>();
+			GameObject visual = new GameObject("Visual"), shadow = new GameObject("Shadow");
+			visual.transform.SetParent(prefab.transform);
+			shadow.transform.SetParent(prefab.transform);
 			Engine.Fill(relic, "guid_", item.pGUID);
-			Engine.Fill(relic, "m_transform", go.transform);
-			Engine.Fill(relic, "m_visual", new GameObject("Visual"));
-			Engine.Fill(relic, "m_shadow", new GameObject("Shadow"));
-			relic.OnCreated_EventHandler(null, null);
-			return relic;
+			Engine.Fill(relic, "m_transform", prefab.transform);
+			Engine.Fill(relic, "m_visual", visual);
+			Engine.Fill(relic, "m_shadow", shadow);
+			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
+			handle.Initialize(prefab, true);
+			T instance = ObjectPool.sSingleton.AcquireInstance(handle).GetComponent<T>();
+			instance.OnCreated_EventHandler(null, null);
+			return instance;
 		}
 
 		static DivineRelicContainerComponent MakePlayer()
@@ -102,6 +113,8 @@ namespace Priterix.Tests
 			container.AddUsableDivineRelic(relic);
 			int uses = 0;
 			container.AddOnUsableDevineRelicActivatedCallback(r => ++uses);
+			Assert.Equal(0f, relic.pRelativeCooldownPassed);
+			Engine.Frames(25, 0.1f);
 
 			container.Use();
 			Assert.True(relic.pIsUsing);
@@ -139,6 +152,103 @@ namespace Priterix.Tests
 			Assert.Equal(new Vector3(3f, 4f, 0f), first.transform.position);
 			Assert.Equal(second_item.pGUID, container.GetDivineRelicGUID(0));
 			Assert.Equal(1, container.pRelicCount);
+		}
+
+		// A shrine's effect as the controller sees it: it tells when it is taken off.
+		class CountedShrineEffect : ShrineEffect
+		{
+			public int pDestroyed;
+
+			public CountedShrineEffect(PlayerBase player, ShrineTypeEnum type) : base(player, null, type)
+			{
+			}
+
+			protected override void CreateEffect()
+			{
+			}
+
+			public override void DestroyEffect()
+			{
+				++pDestroyed;
+			}
+		}
+
+		[Fact]
+		public void ShrineControllerKeepsOneEffectAndLosesItWhenThePlayerDies()
+		{
+			Engine.NewScene();
+			PlayerBase player = new GameObject("Player").AddComponent<Mark>();
+			GameObject body = new GameObject("Shrine effects");
+			body.SetActive(false);
+			body.transform.SetParent(player.transform);
+			ShrineEffectController controller = body.AddComponent<ShrineEffectController>();
+			Animator animator = body.AddComponent<Animator>();
+			Engine.Fill(controller, "animator_", animator);
+			Engine.Fill(controller, "shrine_aniamtions_", new List<ShrineAnimationPair> { new ShrineAnimationPair { pPair1 = ShrineTypeEnum.ArmorUp, pPair2 = "Armor Glow" } });
+			body.SetActive(true);
+			int removed = 0;
+			controller.on_remove_ += effect => ++removed;
+
+			CountedShrineEffect armor = new CountedShrineEffect(player, ShrineTypeEnum.ArmorUp);
+			controller.AddEffect(armor);
+			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Armor Glow"));
+
+			CountedShrineEffect pulse = new CountedShrineEffect(player, ShrineTypeEnum.ExplosionPulse);
+			controller.AddEffect(pulse);
+			Assert.Equal(1, armor.pDestroyed);
+			Assert.Equal(1, removed);
+
+			player.RaiseOnDeathMethods(true);
+			Assert.Equal(1, pulse.pDestroyed);
+			Assert.Equal(2, removed);
+			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+		}
+
+		static RuneComponentBase MakeRune(RuneTypeEnum type, RuneSlotEnum slot)
+		{
+			GameObject go = new GameObject(type.ToString());
+			RuneComponentBase rune = go.AddComponent<RuneComponentBase>();
+			Engine.Fill(rune, "rune_type_", type);
+			Engine.Fill(rune, "slot_", slot);
+			GameObject visual = new GameObject("Visual");
+			visual.transform.SetParent(go.transform);
+			Engine.Fill(rune, "visual_", visual);
+			return rune;
+		}
+
+		[Fact]
+		public void RuneTakesItsSlotAndDropsTheRuneThatHeldIt()
+		{
+			Engine.NewScene();
+			PlayerBase player = new GameObject("Player").AddComponent<Mark>();
+			player.transform.position = new Vector3(5f, 1f, 0f);
+			RuneManagerComponent runes = player.gameObject.AddComponent<RuneManagerComponent>();
+			Engine.Fill(runes, "runes_", new List<RuneComponentBase>());
+			runes.runes_parent_ = player.transform;
+			runes.Initialize(player);
+			List<string> changes = new List<string>();
+			player.OnRuneChanged += (slot, before, after) => changes.Add(slot + ":" + (before == null ? "-" : before.name) + ">" + (after == null ? "-" : after.name));
+			RuneTypeEnum[] types = (RuneTypeEnum[])System.Enum.GetValues(typeof(RuneTypeEnum));
+			RuneComponentBase first = MakeRune(types[0], RuneSlotEnum.RuneSlot1);
+			RuneComponentBase second = MakeRune(types[1], RuneSlotEnum.RuneSlot1);
+
+			runes.AddRune(first);
+			Assert.True(first.pIsAdded);
+			Assert.Same(first, runes.GetRune(RuneSlotEnum.RuneSlot1));
+			Assert.False(runes.CheckSlot(RuneSlotEnum.RuneSlot0));
+
+			runes.AddRune(second);
+			Assert.False(first.pIsAdded);
+			Assert.Null(first.transform.parent);
+			Assert.Equal(new Vector3(5f, 1f, 0f), first.transform.position);
+			Assert.Same(second, runes.GetRune(RuneSlotEnum.RuneSlot1));
+			Assert.False(runes.HasRune(types[0]));
+			Assert.Equal(new[] { "RuneSlot1:->" + first.name, "RuneSlot1:" + first.name + ">-", "RuneSlot1:->" + second.name }, changes);
+
+			// The player going back to the pool leaves every rune behind.
+			runes.OnRelease_EventHandler(null, null);
+			Assert.False(runes.CheckSlot(RuneSlotEnum.RuneSlot1));
+			Assert.False(second.pIsAdded);
 		}
 	}
 }

@@ -88,9 +88,10 @@ namespace Priterix
                 ISeekable seekable = (ISeekable)damageEffect.GetOwner();
                 for (int i = 0; i < agros_.Count; i++)
                 {
-                    if ((object)agros_[i] == (object)seekable)
+                    if ((object)agros_[i].pPair1 == (object)seekable)
                     {
                         agros_[i].pPair2 += kAgroStep;
+                        return;
                     }
                 }
                 agros_.Add(new Pair<ISeekable, float>(seekable, kAgroStep));

@@ -81,7 +81,7 @@ namespace Priterix
             DamageEffect damage_effect = effect as DamageEffect;
             if (Time.GetTimeData(time_type).pTime - m_latestDamageTime >= m_delayBetweenDamages) {
                 m_latestDamageTime = Time.GetTimeData(time_type).pTime;
-                float mod_damage = damage_effect.GetDamageValue();
+                float mod_damage = -damage_effect.GetDamageValue();
                 if (damage_effect.GetIsCritical()) {
                     mod_damage = Mathf.CeilToInt(damage_effect.GetCriticalFactor() * mod_damage);
                 }

@@ -176,11 +176,22 @@ namespace UnityEngine
 		// A new script object gets what the engine's serializer gives it: no serialized string, array, list or plain class is null.
 		internal static void FillSerializedDefaults(Object target)
 		{
+			FillSerializedDefaults(target, 0);
+		}
+
+		// Plain serializable classes made here get their own serialized fields filled the same way.
+		private static void FillSerializedDefaults(object target, int depth)
+		{
 			foreach (FieldInfo field in GetCopiedFields(target.GetType(), false))
 			{
 				if (field.DeclaringType.Assembly != sEngineAssembly && field.GetValue(target) == null)
 				{
-					field.SetValue(target, DefaultSerializedValue(field.FieldType, 0));
+					object value = DefaultSerializedValue(field.FieldType, depth);
+					field.SetValue(target, value);
+					if (value != null && !(value is string) && !(value is System.Collections.IList) && depth < MaxDepth)
+					{
+						FillSerializedDefaults(value, depth + 1);
+					}
 				}
 			}
 		}

@@ -76,7 +76,7 @@ namespace Priterix.Loot
 
                 for (int i = 0; i < this.drop_paramters_chance_.Count; i++)
                 {
-                    if (UnityEngine.Random.value * luck_value < this.drop_paramters_chance_[i].pPair2.GetValue())
+                    if (UnityEngine.Random.value / luck_value < this.drop_paramters_chance_[i].pPair2.GetValue())
                     {
                         LootDropParameterAsset loot_paramters = this.drop_paramters_chance_[i].pPair1;
                         LootTypeEnum loot_type;

@@ -34,6 +34,7 @@ namespace Priterix.Narrative {
 
     public void AddSlottedPack(MentalTextEventPackage pack) {
       slotted_packages_.AddPackage(pack);
+      slotted_packages_.RefreshWeights();
       while(slotted_packages_.pNeededSlots > slot_capacity_) {
         slotted_packages_.RemovePackAtStart();
         slotted_packages_.RefreshWeights();

@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using UnityEngine.UI;
+using CinemaDirector;
+using Priterix.CameraManager;
+using Priterix.Director;
+using Priterix.Narrative;
+using Priterix.UI;
+using Priterix.Video;
+using Priterix.Subtitle;
+using Priterix.ThirdParties.CinemaDirector;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	public class NarrativeTests
+	{
+		static MentalTextData Line(EntityEnum character, string text, int weight)
+		{
+			MentalTextData line = new MentalTextData();
+			Engine.Fill(line, "character_", character);
+			Engine.Fill(line, "text_", text);
+			Engine.Fill(line, "init_weight_", weight);
+			return line;
+		}
+
+		static MentalTextEventPackage Pack(params MentalTextData[] lines)
+		{
+			MentalTextEventPackage pack = ScriptableObject.CreateInstance<MentalTextEventPackage>();
+			Engine.Fill(pack, "content_datas_", lines);
+			Engine.Fill(pack, "children_", new List<MentalTextEventPackage>());
+			return pack;
+		}
+
+		// The managers' mental text part as the boot scene holds it: the narration entry point and the mental text manager
+		// with its default packs and one slot for the packs the story hands it.
+		static MentalTextManagerComponent MakeMentalText(params MentalTextEventPackage[] default_packs)
+		{
+			GameObject managers = new GameObject("Managers");
+			managers.SetActive(false);
+			managers.AddComponent<NarrationManagerComponent>();
+			MentalTextManagerComponent manager = managers.AddComponent<MentalTextManagerComponent>();
+			Engine.Fill(manager, "default_packs_", new List<MentalTextEventPackage>(default_packs));
+			Engine.Fill(manager, "slotted_packages_", new ActiveMentalTextPackageContainer());
+			managers.SetActive(true);
+			return manager;
+		}
+
+		[Fact]
+		public void MentalTextComesFromThePacksOfTheAskingCharacter()
+		{
+			Engine.NewScene();
+			MentalTextManagerComponent manager = MakeMentalText(
+				Pack(Line(EntityEnum.Mother, "The roof leaks again.", 1), Line(EntityEnum.Father, "Where is my sword?", 1)));
+			Engine.Frames(1);
+
+			Assert.Equal("The roof leaks again.", manager.GetTextData(EntityEnum.Mother).pText);
+			Assert.Equal("Where is my sword?", manager.GetTextData(EntityEnum.Father).pText);
+			Assert.Null(manager.GetTextData(EntityEnum.Uncle));
+		}
+
+		[Fact]
+		public void SlottedPackPushesOutTheOldestWhenTheSlotsAreFull()
+		{
+			Engine.NewScene();
+			MentalTextManagerComponent manager = MakeMentalText();
+			manager.AddSlottedPack(Pack(Line(EntityEnum.Son01, "I saw a wolf.", 1)));
+			Assert.Equal("I saw a wolf.", manager.GetTextData(EntityEnum.Son01).pText);
+
+			manager.AddSlottedPack(Pack(Line(EntityEnum.Uncle, "Drink with me.", 1)));
+			Assert.Null(manager.GetTextData(EntityEnum.Son01));
+			Assert.Equal("Drink with me.", manager.GetTextData(EntityEnum.Uncle).pText);
+		}
+
+		[Fact]
+		public void MentalTextWeightsPickAmongTheCharactersLines()
+		{
+			Engine.NewScene();
+			MentalTextManagerComponent manager = MakeMentalText(
+				Pack(Line(EntityEnum.Mother, "Rare", 1), Line(EntityEnum.Mother, "Common", 99)));
+			int common = 0;
+			for (int i = 0; i < 200; ++i)
+			{
+				if (manager.GetTextData(EntityEnum.Mother).pText == "Common")
+				{
+					++common;
+				}
+			}
+			Assert.InRange(common, 180, 200);
+		}
+
+		// A cutscene with one actor track group whose actor is a subtitle handle, and a subtitle line on its track at one second.
+		static Cutscene MakeSubtitledCutscene(SubtitleHandle narrator, string line)
+		{
+			Cutscene cutscene = new GameObject("Cutscene").AddComponent<Cutscene>();
+			cutscene.Duration = 3f;
+			GameObject group = new GameObject("Narrator group");
+			group.transform.SetParent(cutscene.transform);
+			group.AddComponent<ActorTrackGroup>().Actor = narrator.transform;
+			GameObject track = new GameObject("Subtitles");
+			track.transform.SetParent(group.transform);
+			track.AddComponent<ActorItemTrack>();
+			GameObject item = new GameObject("Line");
+			item.transform.SetParent(track.transform);
+			SetSubtitleCinemaDirectorActorEvent set_text = item.AddComponent<SetSubtitleCinemaDirectorActorEvent>();
+			set_text.Firetime = 1f;
+			Engine.Fill(set_text, "value_", line);
+			return cutscene;
+		}
+
+		[Fact]
+		public void CutsceneSubtitleLineShowsOnScreenInTimeAndGoesWhenScrubbedBack()
+		{
+			Engine.NewScene();
+			GameObject ui = new GameObject("Subtitles UI");
+			SubtitleManagerComponent subtitles = ui.AddComponent<SubtitleManagerComponent>();
+			Text text = new GameObject("Text").AddComponent<Text>();
+			Engine.Fill(subtitles, "handle_stack_", ui.AddComponent<SubtitleHandleStack>());
+			Engine.Fill(subtitles, "text_", text);
+			SubtitleHandle narrator = new GameObject("Narrator").AddComponent<SubtitleHandle>();
+			narrator.pText = "";
+			narrator.Push();
+			Cutscene cutscene = MakeSubtitledCutscene(narrator, "The gates were never closed.");
+
+			cutscene.Play();
+			Engine.Frames(5, 0.1f);
+			Assert.Equal(" ", text.text);
+			Engine.Frames(10, 0.1f);
+			Assert.Equal("The gates were never closed.", text.text);
+
+			cutscene.RunningTime = 0.5f;
+			Engine.Frames(1);
+			Assert.Equal(" ", text.text);
+
+			narrator.Pop();
+			Engine.Frames(1);
+			Assert.Equal(" ", text.text);
+		}
+
+		static T Child<T>(Transform parent, string name) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent);
+			return go.AddComponent<T>();
+		}
+
+		static DirectorHandle MakeDirectorHandle(Transform parent, string name, bool players_hud, bool pause_allowed)
+		{
+			UIParameters ui = new UIParameters();
+			Engine.Fill(ui, "players_hud", players_hud);
+			Engine.Fill(ui, "loots_hud", players_hud);
+			Engine.Fill(ui, "ui_manager_enabled_", true);
+			DirectorHandle handle = Child<DirectorHandle>(parent, name);
+			Engine.Fill(handle, "ui_", ui);
+			Engine.Fill(handle, "is_pause_alowed_", pause_allowed);
+			return handle;
+		}
+
+		[Fact]
+		public void DirectorHandleSetsTheHUDAndPauseWhileItIsOnTop()
+		{
+			Engine.NewScene();
+			GameObject managers = new GameObject("Managers");
+			managers.SetActive(false);
+			UIParliament parliament = managers.AddComponent<UIParliament>();
+			PlayerHUDComponent player_hud = Child<PlayerHUDComponent>(managers.transform, "Player HUD");
+			LootsHUDComponent loot_hud = Child<Canvas>(managers.transform, "Loot HUD").gameObject.AddComponent<LootsHUDComponent>();
+			WorldSpaceCanvas world_canvas = Child<Canvas>(managers.transform, "World canvas").gameObject.AddComponent<WorldSpaceCanvas>();
+			PauseMenuComponent pause = Child<Canvas>(managers.transform, "Pause").gameObject.AddComponent<PauseMenuComponent>();
+			Engine.Fill(parliament, "players_hud_", new[] { player_hud });
+			Engine.Fill(parliament, "loot_hud_", loot_hud);
+			Engine.Fill(parliament, "world_space_canvas_", world_canvas);
+			Engine.Fill(parliament, "pause_menu_", pause);
+			Child<UIManager>(managers.transform, "UI manager");
+			CameraManagerComponent camera = Child<CameraManagerComponent>(managers.transform, "Camera manager");
+			Engine.Fill(camera, "main_camera_eye_", Child<Camera>(camera.transform, "Eye"));
+			RenderOutputManager render_output = Child<RenderOutputManager>(managers.transform, "Render output");
+			Engine.Fill(render_output, "camera_manager_", camera);
+			Engine.Fill(render_output, "video_player_manager_", Child<VideoPlayerManager>(managers.transform, "Video"));
+			DirectorComponent director = Child<DirectorComponent>(managers.transform, "Director");
+			DirectorHandleStack stack = director.gameObject.AddComponent<DirectorHandleStack>();
+			Engine.Fill(stack, "default_handle_", MakeDirectorHandle(director.transform, "Playing", true, true));
+			Engine.Fill(director, "handle_stack_", stack);
+			Engine.Fill(director, "mouse_cursor_", Child<MouseCursor>(managers.transform, "Cursor"));
+			Engine.Fill(director, "render_output_", render_output);
+			managers.SetActive(true);
+			Engine.Frames(2);
+			Assert.True(player_hud.gameObject.activeSelf);
+			Assert.True(loot_hud.GetState());
+			Assert.True(pause.pIsPauseAllowed);
+
+			DirectorHandle cutscene = MakeDirectorHandle(director.transform, "Cutscene", false, false);
+			cutscene.Push();
+			Engine.Frames(1);
+			Assert.False(player_hud.gameObject.activeSelf);
+			Assert.False(loot_hud.GetState());
+			Assert.False(pause.pIsPauseAllowed);
+
+			cutscene.Pop();
+			Engine.Frames(1);
+			Assert.True(player_hud.gameObject.activeSelf);
+			Assert.True(pause.pIsPauseAllowed);
+		}
+	}
+}

@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using Priterix.Player;
+using Priterix.Stat;
+using UnityEngine;
+using Valrarel.Data;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	public class StatsTests
+	{
+		const string kTable = "0, 10, 20\n1, 1.5, 2.5\n2, 3, 4\n";
+
+		// An asset as the engine loads it: its serialized fields are in place before OnEnable hooks its callbacks.
+		static T Load<T>(T template) where T : ScriptableObject
+		{
+			return Object.Instantiate(template);
+		}
+
+		static SerializableStatAsset Stored(float default_value)
+		{
+			return Load(Engine.Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(default_value)));
+		}
+
+		static StatNodeReference Recursive(StatAssetBase stat)
+		{
+			return StatNodeReference.CreateRecursiveMode(stat);
+		}
+
+		static EquationPart Part(float multiplier, StatNodeReference node)
+		{
+			return Engine.Fill(Engine.Fill(new EquationPart(), "multiplier_", multiplier), "stat_node_", node);
+		}
+
+		[Fact]
+		public void GainedXPLevelsThePlayerUpThroughTheStatContainer()
+		{
+			Engine.NewScene();
+			SerializableStatAsset xp = Stored(0f);
+			PlayerLevelStat level = Load(Engine.Fill(Engine.Fill(ScriptableObject.CreateInstance<PlayerLevelStat>(), "xp_stat_", xp),
+				"level_xp_thresholds_", new List<float> { 10f, 30f, 60f }));
+			PlayerStatCollection collection = Engine.Fill(new PlayerStatCollection(), "player_enum_", PlayerCharacterEnum.SON_01);
+			Engine.Fill(collection, "stats_", new List<PlayerStatPair>
+			{
+				new PlayerStatPair { pPair1 = StatEnum.XP, pPair2 = xp },
+				new PlayerStatPair { pPair1 = StatEnum.Level, pPair2 = level },
+			});
+			GameObject managers = new GameObject("Stats");
+			managers.SetActive(false);
+			Engine.Fill(managers.AddComponent<StatStaticDataContainer>(), "players_stats_", new List<PlayerStatCollection> { collection });
+			managers.SetActive(true);
+
+			// As PlayerBase finds its level and listens for level-ups.
+			PlayerLevelStat found = StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.SON_01, StatEnum.Level) as PlayerLevelStat;
+			List<float> levels = new List<float>();
+			found.RegisterOnInvalidateCallback(stat => levels.Add(stat.GetValue()));
+			Assert.Equal(1f, found.GetValue());
+
+			xp.AddValue(12f);
+			Assert.Equal(new List<float> { 2f }, levels);
+			Assert.Equal(10f, found.GetConsumedXPForCurrentLevel());
+			Assert.Equal(20f, found.GetCurrentXPGap());
+
+			xp.AddValue(100f);
+			Assert.Equal(4f, found.GetValue());
+			Assert.Equal(1f, found.GetCurrentXPGap());
+
+			xp.ResetValue();
+			Assert.Equal(1f, found.GetValue());
+			Assert.Null(StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level));
+		}
+
+		[Fact]
+		public void EquationSumsItsPartsAndFollowsTheStatsItReads()
+		{
+			Engine.NewScene();
+			SerializableStatAsset strength = Stored(5f);
+			StatEquationAsset damage = Load(Engine.Fill(ScriptableObject.CreateInstance<StatEquationAsset>(), "parts_", new List<EquationPart>
+			{
+				Part(2f, Recursive(strength)),
+				Part(1f, StatNodeReference.CreateConstMode(3f)),
+			}));
+			int invalidated = 0;
+			damage.RegisterOnInvalidateCallback(stat => invalidated++, false);
+			Assert.Equal(13f, damage.GetValue());
+
+			strength.SetValue(10f);
+			Assert.Equal(1, invalidated);
+			Assert.Equal(23f, damage.GetValue());
+
+			damage.pModification.AddModifier(new StatModifier(StatModifierType.Multiplying, 2f));
+			Assert.Equal(2, invalidated);
+			Assert.Equal(46f, damage.GetValue());
+		}
+
+		[Fact]
+		public void IndexedNodeReadsTheTableRowThatTheLevelPicks()
+		{
+			Engine.NewScene();
+			CSVAsset table = Engine.Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", new TextAsset(kTable));
+			SerializableStatAsset level = Stored(1f);
+			StatNodeReference per_level = StatNodeReference.CreateIndexedMode(table, 20, level, 1);
+			Assert.Equal(2.5f, per_level.GetValue());
+
+			level.SetValue(2f);
+			Assert.Equal(4f, per_level.GetValue());
+
+			Assert.Throws<System.Exception>(() => new StatNodeReference().GetValue());
+		}
+
+		[Fact]
+		public void StatComponentRoutesModifiersByStatAndHealthFollowsItsMaximum()
+		{
+			Engine.NewScene();
+			GameObject owner = new GameObject("Enemy");
+			owner.SetActive(false);
+			StatComponent stats = owner.AddComponent<StatComponent>();
+			stats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(20f)));
+			stats.AddStat(StatEnum.MoveSpeed, new StatComponentEntry(StatNodeReference.CreateConstMode(4f)));
+			HealthComponent health = owner.AddComponent<HealthComponent>();
+			owner.SetActive(true);
+			health.Initialize_OnCreated(health, stats, new List<Priterix.Effect.EffectReceiver>(), null);
+			health.ChangePointByAmount(-5f);
+
+			StatEnumModifier boost = new StatEnumModifier(StatEnum.HealthMaximum, new StatModifier(StatModifierType.Additive, 10f));
+			stats.AddModifier(boost);
+			stats.AddModifier(new StatEnumModifier(StatEnum.MoveSpeed, new StatModifier(StatModifierType.Multiplying, 0.5f)));
+			Assert.Equal(30, health.GetMaxHealthValue());
+			Assert.Equal(25f, health.pPoint);
+			Assert.Equal(2f, stats.FindStat(StatEnum.MoveSpeed).GetValue());
+
+			stats.RemoveModifier(boost);
+			Assert.Equal(20, health.GetMaxHealthValue());
+			stats.RemoveAllStatsModifiers();
+			Assert.Equal(4f, stats.FindStat(StatEnum.MoveSpeed).GetValue());
+		}
+	}
+}
