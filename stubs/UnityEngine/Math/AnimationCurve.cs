@@ -7,8 +7,6 @@ namespace UnityEngine
 	public enum WrapMode
 	{
 		Default = 0,
-		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -69,44 +67,9 @@ namespace UnityEngine
 
 		public int length { get { return keys_.Count; } }
 
-		public WrapMode preWrapMode { get { return pre_wrap_mode_; } set { pre_wrap_mode_ = value; } }
-		public WrapMode postWrapMode { get { return post_wrap_mode_; } set { post_wrap_mode_ = value; } }
-
 		private void SortKeys()
 		{
 			keys_.Sort((a, b) => a.time.CompareTo(b.time));
-		}
-
-		public int AddKey(float time, float value)
-		{
-			return AddKey(new Keyframe(time, value));
-		}
-
-		// A key at a time that already holds one is refused (-1), as the engine does.
-		public int AddKey(Keyframe key)
-		{
-			for (int i = 0; i < keys_.Count; i++)
-			{
-				if (keys_[i].time == key.time)
-				{
-					return -1;
-				}
-			}
-			keys_.Add(key);
-			SortKeys();
-			return keys_.IndexOf(key);
-		}
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			keys_.RemoveAt(index);
-			int result = AddKey(key);
-			return result;
-		}
-
-		public void RemoveKey(int index)
-		{
-			keys_.RemoveAt(index);
 		}
 
 		public float Evaluate(float time)
@@ -198,15 +161,6 @@ namespace UnityEngine
 			}
 			float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			if (timeStart == timeEnd)
-			{
-				return new AnimationCurve(new Keyframe(timeStart, valueStart));
-			}
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 
 		public bool Equals(AnimationCurve other)

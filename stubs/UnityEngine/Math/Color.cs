@@ -28,32 +28,6 @@ namespace UnityEngine
 			a = 1f;
 		}
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return r;
-					case 1: return g;
-					case 2: return b;
-					case 3: return a;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: r = value; break;
-					case 1: g = value; break;
-					case 2: b = value; break;
-					case 3: a = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-		}
-
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
@@ -63,83 +37,12 @@ namespace UnityEngine
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-
-		public float maxColorComponent { get { return Math.Max(Math.Max(r, g), b); } }
 
 		public static Color Lerp(Color a, Color b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
 
 		public static Color LerpUnclamped(Color a, Color b, float t)
 		{
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V)
-		{
-			float max = rgbColor.maxColorComponent;
-			float min = Math.Min(Math.Min(rgbColor.r, rgbColor.g), rgbColor.b);
-			float delta = max - min;
-			V = max;
-			S = max > 0f ? delta / max : 0f;
-			if (delta <= 0f)
-			{
-				H = 0f;
-				return;
-			}
-			float hue;
-			if (max == rgbColor.r)
-			{
-				hue = (rgbColor.g - rgbColor.b) / delta;
-			}
-			else if (max == rgbColor.g)
-			{
-				hue = 2f + (rgbColor.b - rgbColor.r) / delta;
-			}
-			else
-			{
-				hue = 4f + (rgbColor.r - rgbColor.g) / delta;
-			}
-			hue /= 6f;
-			if (hue < 0f)
-			{
-				hue += 1f;
-			}
-			H = hue;
-		}
-
-		public static Color HSVToRGB(float H, float S, float V) { return HSVToRGB(H, S, V, true); }
-
-		public static Color HSVToRGB(float H, float S, float V, bool hdr)
-		{
-			Color result = new Color(V, V, V, 1f);
-			if (S != 0f)
-			{
-				float h = (H - (float)Math.Floor(H)) * 6f;
-				int sector = (int)Math.Floor(h);
-				float f = h - sector;
-				float p = V * (1f - S);
-				float q = V * (1f - S * f);
-				float t = V * (1f - S * (1f - f));
-				switch (sector)
-				{
-					case 0: result = new Color(V, t, p); break;
-					case 1: result = new Color(q, V, p); break;
-					case 2: result = new Color(p, V, t); break;
-					case 3: result = new Color(p, q, V); break;
-					case 4: result = new Color(t, p, V); break;
-					default: result = new Color(V, p, q); break;
-				}
-			}
-			if (!hdr)
-			{
-				result.r = Mathf.Clamp01(result.r);
-				result.g = Mathf.Clamp01(result.g);
-				result.b = Mathf.Clamp01(result.b);
-			}
-			return result;
 		}
 
 		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
@@ -181,12 +84,6 @@ namespace UnityEngine
 			this.g = g;
 			this.b = b;
 			this.a = a;
-		}
-
-		public static Color32 Lerp(Color32 a, Color32 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color32((byte)(a.r + (b.r - a.r) * t), (byte)(a.g + (b.g - a.g) * t), (byte)(a.b + (b.b - a.b) * t), (byte)(a.a + (b.a - a.a) * t));
 		}
 
 		private static byte ToByte(float value) { return (byte)Math.Round(Mathf.Clamp01(value) * 255f); }

@@ -31,12 +31,6 @@ namespace UnityEngine
 			return names;
 		}
 
-		public int value
-		{
-			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 
 		public static implicit operator LayerMask(int intVal)
@@ -46,15 +40,6 @@ namespace UnityEngine
 			return mask;
 		}
 
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer >= sLayerNames.Length)
-			{
-				return string.Empty;
-			}
-			return sLayerNames[layer];
-		}
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName))
@@ -62,24 +47,6 @@ namespace UnityEngine
 				return -1;
 			}
 			return Array.IndexOf(sLayerNames, layerName);
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			if (layerNames == null)
-			{
-				throw new ArgumentNullException("layerNames");
-			}
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer != -1)
-				{
-					mask |= 1 << layer;
-				}
-			}
-			return mask;
 		}
 
 		public override string ToString() { return m_Mask.ToString(); }

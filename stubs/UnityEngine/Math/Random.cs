@@ -35,12 +35,6 @@ namespace UnityEngine
 			sState = CreateState(seed);
 		}
 
-		public static State state
-		{
-			get { return sState; }
-			set { sState = value; }
-		}
-
 		private static uint NextUInt()
 		{
 			uint t = sState.s0 ^ (sState.s0 << 11);
@@ -89,37 +83,5 @@ namespace UnityEngine
 				return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
 			}
 		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f);
-				float angle = value * Mathf.PI * 2f;
-				float ring = Mathf.Sqrt(Math.Max(0f, 1f - z * z));
-				return new Vector3(Mathf.Cos(angle) * ring, Mathf.Sin(angle) * ring, z);
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get { return onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0); }
-		}
-
-		// Uniformly distributed rotation (Shoemake's method).
-		public static Quaternion rotationUniform
-		{
-			get
-			{
-				float u1 = value;
-				float u2 = value * Mathf.PI * 2f;
-				float u3 = value * Mathf.PI * 2f;
-				float a = Mathf.Sqrt(1f - u1);
-				float b = Mathf.Sqrt(u1);
-				return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
-			}
-		}
-
-		public static Quaternion rotation { get { return rotationUniform; } }
 	}
 }

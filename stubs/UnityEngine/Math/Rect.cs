@@ -36,8 +36,6 @@ namespace UnityEngine
 			m_Height = source.m_Height;
 		}
 
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
 		{
 			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
@@ -166,21 +164,6 @@ namespace UnityEngine
 			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
 
-		public bool Overlaps(Rect other, bool allowInverse)
-		{
-			return allowInverse ? OrderMinMax(this).Overlaps(OrderMinMax(other)) : Overlaps(other);
-		}
-
-		public static Vector2 NormalizedToPoint(Rect rectangle, Vector2 normalizedRectCoordinates)
-		{
-			return new Vector2(Mathf.Lerp(rectangle.x, rectangle.xMax, normalizedRectCoordinates.x), Mathf.Lerp(rectangle.y, rectangle.yMax, normalizedRectCoordinates.y));
-		}
-
-		public static Vector2 PointToNormalized(Rect rectangle, Vector2 point)
-		{
-			return new Vector2(Mathf.InverseLerp(rectangle.x, rectangle.xMax, point.x), Mathf.InverseLerp(rectangle.y, rectangle.yMax, point.y));
-		}
-
 		public static bool operator ==(Rect lhs, Rect rhs) { return lhs.Equals(rhs); }
 		public static bool operator !=(Rect lhs, Rect rhs) { return !lhs.Equals(rhs); }
 
@@ -222,87 +205,6 @@ namespace UnityEngine
 			m_Center = min + m_Extents;
 		}
 
-		public void Encapsulate(Vector3 point)
-		{
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 a_min = min, a_max = max, b_min = bounds.min, b_max = bounds.max;
-			return a_min.x <= b_max.x && a_max.x >= b_min.x && a_min.y <= b_max.y && a_max.y >= b_min.y && a_min.z <= b_max.z && a_max.z >= b_min.z;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 a_min = min, a_max = max;
-			return point.x >= a_min.x && point.x <= a_max.x && point.y >= a_min.y && point.y <= a_max.y && point.z >= a_min.z && point.z <= a_max.z;
-		}
-
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			return Vector3.Min(Vector3.Max(point, min), max);
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
-		// Slab test; distance is where the ray enters the box (0 when it starts inside).
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float t_min = float.NegativeInfinity;
-			float t_max = float.PositiveInfinity;
-			Vector3 a_min = min, a_max = max, origin = ray.origin, direction = ray.direction;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(direction[i]) < 1e-8f)
-				{
-					if (origin[i] < a_min[i] || origin[i] > a_max[i])
-					{
-						distance = 0f;
-						return false;
-					}
-					continue;
-				}
-				float t1 = (a_min[i] - origin[i]) / direction[i];
-				float t2 = (a_max[i] - origin[i]) / direction[i];
-				t_min = Math.Max(t_min, Math.Min(t1, t2));
-				t_max = Math.Min(t_max, Math.Max(t1, t2));
-			}
-			if (t_max < 0f || t_min > t_max)
-			{
-				distance = 0f;
-				return false;
-			}
-			distance = Math.Max(0f, t_min);
-			return true;
-		}
-
 		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
 		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
@@ -330,8 +232,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
 		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 
 		public override string ToString()
 		{

@@ -36,6 +36,10 @@ namespace Priterix.Morta
         {
             game_state_manager_component_ = GameManagerComponent.sSingleton;
             game_state_manager_component_.OnPauseStateChanged += game_state_manager_component__OnPauseStateChanged;
+            foreach (MortaPlaceComponent morta_place in all_morta_places_)
+            {
+                AddClickableInPlace(morta_place, () => GameFlowInterface.Scenes.Home.GoToMorta(King.ProfileDataComponent.sSingleton.pLastSelectedChar, morta_place.pMortaPlaceEnum));
+            }
         }
 
         void game_state_manager_component__OnPauseStateChanged(bool is_paused)

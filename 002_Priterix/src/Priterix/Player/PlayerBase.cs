@@ -22,6 +22,7 @@ using Priterix.Player.Input;
 using Priterix.Rune;
 using Priterix.Shrines;
 using Priterix.Stat;
+using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.Weapon;
 
@@ -444,6 +445,8 @@ namespace Priterix.Player
 
 			this.pRuneManager.Initialize(this);
 			this.pDivineRelicContainer.InitializeOnCreated(this.pTransform);
+			// The HUD listens for the abilities the input controller announces as it starts.
+			UIParliament.sSingleton.InitializePlayerHUD(this);
 			this.pPlayerInputsController.Initialize(this);
 
 			// The AI input (cutscenes) hands control back to the normal input while its HFSM is idle.
@@ -493,6 +496,7 @@ namespace Priterix.Player
 			}
 
 			this.pDivineRelicContainer.PreRelease();
+			UIParliament.sSingleton.FinalizePlayerHUD(this);
 			this.pStatsComponent.RemoveAllStatsModifiers();
 
 			ObjectPool.sSingleton.ReleaseInstance(this.gameObject, false);

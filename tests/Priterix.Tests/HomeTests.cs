@@ -1,0 +1,208 @@
+using System.Collections.Generic;
+using System.IO;
+using Priterix.Boot;
+using Priterix.Castle;
+using Priterix.GameManager;
+using Priterix.Home;
+using Priterix.King;
+using Priterix.Morta;
+using Priterix.Player;
+using Priterix.Stat;
+using Priterix.UI;
+using Priterix.Workshop;
+using Valrarel.Data;
+using UnityEngine;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	// Job 3: the home, reached through the splash and the start screen as the start program builds it.
+	public class HomeTests
+	{
+		// Starts the game from its first scene and presses a key on the start screen: the home's morning.
+		static BootScene StartAtMorning()
+		{
+			Engine.NewScene();
+			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
+			BootScene scene = new BootScene();
+			scene.Start();
+			for (int frame = 0; frame < 400; ++frame)
+			{
+				Input.SetKey(KeyCode.Mouse0, frame == 250);
+				EngineLoop.StepFrame();
+			}
+			Input.SetKey(KeyCode.Mouse0, false);
+			return scene;
+		}
+
+		// Drops everything of an earlier start, the objects kept across scene loads too.
+		static void Quit(BootScene scene)
+		{
+			scene.Stop();
+			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
+			{
+				if (game_object.transform.parent == null)
+				{
+					Object.Destroy(game_object);
+				}
+			}
+			Engine.NewScene();
+			foreach (TimeType type in global::Time.pTypes)
+			{
+				global::Time.GetTimeData(type).pTimeScale = 1f;
+			}
+		}
+
+		static string States()
+		{
+			return GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		[Fact]
+		public void ChoosingAPlaceAtMorningShowsTheCharacterSelectMenu()
+		{
+			BootScene scene = StartAtMorning();
+			try
+			{
+				Assert.Contains("Morning", States());
+
+				// As a den portal does when selected.
+				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
+				Engine.Frames(5);
+
+				Assert.Contains("Character select menu visible", States());
+				Assert.True(CharacterSelectMenu.sSingleton.GetComponent<Canvas>().enabled);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		[Fact]
+		public void UpgradeTabStagesNoMorePointsThanTheCharacterHasAndPlayConfirmsThem()
+		{
+			BootScene scene = StartAtMorning();
+			try
+			{
+				// One upgrade node for the father, three ranks open from level 1.
+				SerializableStatAsset rank = Engine.Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f));
+				PlayableCharacterUpgradeData data = ScriptableObject.CreateInstance<PlayableCharacterUpgradeData>();
+				Engine.Fill(data, "character_enum_", PlayerCharacterEnum.FATHER);
+				Engine.Fill(data, "playerUpgrade_list_", new List<PlayableCharacterUpgradeData.PlayerUpgradeDataCollection>
+				{
+					new PlayableCharacterUpgradeData.PlayerUpgradeDataCollection { unlock_lvls_ = new[] { 1, 1, 1 }, stat = rank },
+				});
+				Engine.Fill(new GameObject("Cargo").AddComponent<CargoComponent>(), "playable_character_upgrades_", new List<PlayableCharacterUpgradeData> { data });
+				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
+				GameObject node = new GameObject("Node");
+				node.transform.SetParent(upgrades.transform);
+				PlayableCharacterUpgradeButton button = BootScene.FillAssets(node.AddComponent<PlayableCharacterUpgradeButton>());
+				upgrades.buttons = new List<PlayableCharacterUpgradeButton> { button };
+				SerializableStatAsset points = (SerializableStatAsset)StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.AbilityPoints);
+				points.AddValue(2f);
+
+				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
+				CharacterSelectMenu.sSingleton.UpgradeTab_ButtonPushed(null, null);
+				button.AddButtonClicked();
+				button.AddButtonClicked();
+				button.AddButtonClicked();
+
+				Assert.Equal(2, upgrades.pSpendCandidate);
+				Assert.Equal(0, upgrades.pAvailablePoints);
+
+				CharacterSelectMenu.sSingleton.PlayButtonPushed(null, null);
+
+				Assert.Equal(0f, points.GetValue());
+				Assert.Equal(2f, rank.GetValue());
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		[Fact]
+		public void SchematicGoesInTheChosenSlotAndNotInBoth()
+		{
+			BootScene scene = StartAtMorning();
+			try
+			{
+				SchematicInventoryItemAsset ring = ScriptableObject.CreateInstance<SchematicInventoryItemAsset>();
+				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
+				List<CharacterEquipmentSlotComponent> slots = CharacterEquipmentSlotsManager.sSingleton.pSlots;
+
+				CharacterEquipmentSlotsManager.sSingleton.StartJoysticSelection(ring);
+				slots[1].Selected();
+				CharacterEquipmentSlotsManager.sSingleton.StartJoysticSelection(ring);
+				slots[0].Selected();
+
+				CharacterEquipementData equipment = ProfileDataComponent.sSingleton.GetCharacterEquipment(CharacterSelectMenu.sSingleton.pSelectedCharacterEnum);
+				Assert.Same(ring, equipment.ItemSlot2);
+				Assert.Null(equipment.ItemSlot1);
+				Assert.Same(ring, slots[1].pSchematic);
+				Assert.Null(slots[0].pSchematic);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// A home event that ends the day: the home's cutscene, then the day pass sequence from the morning's event;
+		// when the sequence finishes the home is back at its morning.
+		[Fact]
+		public void DayPassFromAHomeEventEndsInTheMorning()
+		{
+			BootScene scene = StartAtMorning();
+			try
+			{
+				GameFlowInterface.Scenes.Home.RequestHomeCutscene();
+				GameFlowInterface.Scenes.Home.RequestDayPass(DayPassSequenceStateEnum.Morning);
+				Engine.Frames(2);
+				string day_pass = States();
+				Engine.Frames(120);
+
+				Assert.Contains("Day pass", day_pass);
+				Assert.Contains("Morning", States());
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// The workshop's upgrade of a schematic takes its level's parts (table columns 10-12 for level 0, 13-15 for
+		// level 1, by the schematic's row), is refused with nothing taken when the parts are short, and stops at level 3.
+		[Fact]
+		public void SchematicUpgradeTakesItsLevelsPartsUpToLevelThree()
+		{
+			Engine.NewScene();
+			BootScene scene = new BootScene();
+			scene.Build();
+			try
+			{
+				Priterix.Loot.LootStaticDataContainer loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
+				loot.item_CSV_asset = Engine.Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", new TextAsset("0, 10, 11, 12, 13, 14, 15\n1, 2, 1, 0, 1, 1, 0\n"));
+				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
+				inventory.AddItem(loot.pCommonPartInventoryAsset, 3);
+				inventory.AddItem(loot.pRarePartInventoryAsset, 1);
+				SchematicInventoryItemAsset ring = Engine.Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", 1);
+
+				Assert.True(ProfileDataComponent.sSingleton.PurchaseUpgradeItem(ring));
+				Assert.False(ProfileDataComponent.sSingleton.PurchaseUpgradeItem(ring));
+
+				Assert.Equal(1, ring.pItemLevel);
+				Assert.Equal(1, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
+				Assert.Equal(0, inventory.GetItemCount(loot.pRarePartInventoryAsset));
+				ring.pItemLevel = 3;
+				Assert.False(ProfileDataComponent.sSingleton.PurchaseUpgradeItem(ring));
+				Assert.Equal(3, ring.pItemLevel);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+	}
+}

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.IO;
+using Priterix.Boot;
+using Priterix.GameManager;
+using Priterix.LevelGeneration;
+using Priterix.Morta;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	// Job 4: the map of Morta at home: choosing a place starts its level.
+	public class MortaTests
+	{
+		static BootScene StartAtMorning()
+		{
+			Engine.NewScene();
+			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
+			BootScene scene = new BootScene();
+			scene.Start();
+			for (int frame = 0; frame < 400; ++frame)
+			{
+				Input.SetKey(KeyCode.Mouse0, frame == 250);
+				EngineLoop.StepFrame();
+			}
+			return scene;
+		}
+
+		static void Quit(BootScene scene)
+		{
+			scene.Stop();
+			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
+			{
+				if (game_object.transform.parent == null)
+				{
+					Object.Destroy(game_object);
+				}
+			}
+			Engine.NewScene();
+			foreach (TimeType type in global::Time.pTypes)
+			{
+				global::Time.GetTimeData(type).pTimeScale = 1f;
+			}
+		}
+
+		// Steps frames; gives the game manager's states in the order entered.
+		static List<string> Run(int frames)
+		{
+			List<string> states = new List<string>();
+			for (int frame = 0; frame < frames; ++frame)
+			{
+				EngineLoop.StepFrame();
+				foreach (string state in GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames().Split('|'))
+				{
+					if (state.Trim().Length > 0 && !states.Contains(state.Trim()))
+					{
+						states.Add(state.Trim());
+					}
+				}
+			}
+			return states;
+		}
+
+		[Fact]
+		public void ChoosingAPlaceOnTheMapStartsItsFirstLevel()
+		{
+			BootScene scene = StartAtMorning();
+			try
+			{
+				string morning = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
+				Object.FindObjectOfType<MortaPlaceComponent>().Selected();
+				List<string> states = Run(30);
+
+				Assert.Contains("Morning", morning);
+				// The Morta menu state passes on at once: it sets the started package and asks for its level.
+				Assert.Contains("Level loading", states);
+				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
+				Assert.Equal(MortaPlacesEnum.Cave, GameManagerComponent.sSingleton.pActiveScenePackage.pActivePlace.pPlace);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// The game keeps its package of places; each start plays a copy, whose place goes from level to level
+		// until its last, and a place not in the package leaves the active place as it was.
+		[Fact]
+		public void StartedCopyOfThePackageStepsThroughItsPlaceLevels()
+		{
+			List<SceneData> scenes = new List<SceneData>
+			{
+				new SceneData(new Valrarel.Scene() { pSceneName = "Cave 01" }, null),
+				new SceneData(new Valrarel.Scene() { pSceneName = "Cave 02" }, null),
+			};
+			ScenePackage package = ScenePackage.CreateScenePackage(new List<MortaPlaceLevels>
+			{
+				new MortaPlaceLevels(MortaPlacesEnum.Tutorial, new List<SceneData> { scenes[0] }),
+				new MortaPlaceLevels(MortaPlacesEnum.Cave, scenes),
+			});
+
+			ScenePackage started = ScenePackage.CreateScenePackage(package);
+			started.SetActivePlace(MortaPlacesEnum.Cave);
+			Assert.True(started.TryGotoNextLevel());
+			Assert.Equal("Cave 02", started.pActivePlace.pActiveLevelScene.pScene.pSceneName);
+			Assert.False(started.TryGotoNextLevel());
+			started.SetActivePlace(MortaPlacesEnum.WindTemple);
+
+			Assert.Equal(MortaPlacesEnum.Cave, started.pActivePlace.pPlace);
+			Assert.Equal(1, started.pActivePlace.pActiveLevelIndex);
+			Assert.Equal(0, package.pActivePlaceIndex);
+		}
+	}
+}
