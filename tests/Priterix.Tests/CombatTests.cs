@@ -282,8 +282,6 @@ namespace Priterix.Tests
 			Engine.NewScene();
 			Target target = MakeTarget(10f);
 			StatusEffectSymbolManager symbols = target.pObject.AddComponent<StatusEffectSymbolManager>();
-			// The engine's loader gives the serialized event an empty target list.
-			Engine.Fill(symbols, "on_state_changed_", new Valrarel.Events.ValrarelEvent { pTargets = new List<Valrarel.Events.ValrarelEventTarget>() });
 			target.pObject.AddComponent<StatusEffectHandlerComponent>().InitializeOnCreated(target.pReceiver, symbols);
 
 			target.pReceiver.ApplyEffect(new StatusEffect(0.5f, StatusEffectSymbolEnum.JohnHeavensGrace, false, StatusEffectAddMode.ExtendTime));

@@ -10,6 +10,12 @@ namespace Priterix.Tests
 {
 	public static class Engine
 	{
+		// The game's save folder for this test run alone.
+		static Engine()
+		{
+			System.Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "priterix-tests-" + System.Environment.ProcessId));
+		}
+
 		// Starts a fresh scene: everything not kept across loads is dropped.
 		public static void NewScene(string name = "Test")
 		{

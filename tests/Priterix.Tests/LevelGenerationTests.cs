@@ -30,12 +30,6 @@ namespace Priterix.Tests
 			return directory;
 		}
 
-		// The game's executable turns the binary formatter on; the test host has it off by default.
-		static void AllowBinaryFormatter()
-		{
-			System.AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
-		}
-
 		static LevelTraceLogReader Reader(string file)
 		{
 			GameObject holder = new GameObject("Trace reader");
@@ -51,7 +45,6 @@ namespace Priterix.Tests
 		public void LevelTraceRecordedWhileTheLevelIsSetUpIsReadBackStepByStep()
 		{
 			Engine.NewScene();
-			AllowBinaryFormatter();
 			string directory = TempDirectory();
 			GameObject managers = new GameObject("Managers");
 			managers.AddComponent<Hermes>();

@@ -29,7 +29,6 @@ namespace Priterix.Tests
 		{
 			MentalTextEventPackage pack = ScriptableObject.CreateInstance<MentalTextEventPackage>();
 			Engine.Fill(pack, "content_datas_", lines);
-			Engine.Fill(pack, "children_", new List<MentalTextEventPackage>());
 			return pack;
 		}
 
@@ -42,7 +41,6 @@ namespace Priterix.Tests
 			managers.AddComponent<NarrationManagerComponent>();
 			MentalTextManagerComponent manager = managers.AddComponent<MentalTextManagerComponent>();
 			Engine.Fill(manager, "default_packs_", new List<MentalTextEventPackage>(default_packs));
-			Engine.Fill(manager, "slotted_packages_", new ActiveMentalTextPackageContainer());
 			managers.SetActive(true);
 			return manager;
 		}

@@ -119,7 +119,6 @@ namespace Priterix.Tests
 			GameManagerComponent game = managers.AddComponent<GameManagerComponent>();
 			game.enabled = false;
 			Engine.Fill(game, "mode_", GameModeEnum.GameMode);
-			Engine.Fill(game, "players_description_", new List<PlayerDescription>());
 			Engine.Fill(managers.AddComponent<InputFoundationComponent>(), "ui_package_", null);
 			Engine.Fill(managers.AddComponent<UIParliament>(), "players_hud_", new[] { PlayerHUD() });
 			SerializableStatAsset xp = Stat(0f);

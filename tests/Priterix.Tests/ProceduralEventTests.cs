@@ -18,7 +18,6 @@ namespace Priterix.Tests
 			managers.AddComponent<ObjectPool>();
 			managers.AddComponent<NarrationManagerComponent>();
 			SollaDorComponent solla_dor = managers.AddComponent<SollaDorComponent>();
-			Engine.Fill(solla_dor, "active_procedural_narratives_", new List<ProceduralEventBase>());
 			return solla_dor;
 		}
 

@@ -27,7 +27,6 @@ namespace Priterix.Tests
 			collection.transform.SetParent(managers.transform);
 			IdentifiableAssetCollectionComponent assets = collection.AddComponent<IdentifiableAssetCollectionComponent>();
 			Engine.Fill(assets, "assets_", new List<IdentifiableAsset>(items));
-			Engine.Fill(assets, "child_collections_", new List<IdentifiableAssetCollectionComponent>());
 			Engine.Fill(managers.AddComponent<IdentifiableAssetCollectionManagerComponent>(), "initialize_mode_", ActivationModeEnum.AtAwake);
 			managers.SetActive(true);
 			return inventory;
@@ -223,7 +222,6 @@ namespace Priterix.Tests
 			PlayerBase player = new GameObject("Player").AddComponent<Mark>();
 			player.transform.position = new Vector3(5f, 1f, 0f);
 			RuneManagerComponent runes = player.gameObject.AddComponent<RuneManagerComponent>();
-			Engine.Fill(runes, "runes_", new List<RuneComponentBase>());
 			runes.runes_parent_ = player.transform;
 			runes.Initialize(player);
 			List<string> changes = new List<string>();

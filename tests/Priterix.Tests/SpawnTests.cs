@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
-using Valrarel.Events;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Valrarel.Spawn;
@@ -11,23 +9,10 @@ namespace Priterix.Tests
 {
 	public class SpawnTests
 	{
-		// The engine's loader gives each serialized event an empty target list.
-		static T Events<T>(T target)
-		{
-			foreach (FieldInfo field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-			{
-				if (field.FieldType == typeof(ValrarelEvent) && (field.GetValue(target) as ValrarelEvent)?.pTargets == null)
-				{
-					field.SetValue(target, new ValrarelEvent() { pTargets = new List<ValrarelEventTarget>() });
-				}
-			}
-			return target;
-		}
-
 		static PrefabHandle Enemy()
 		{
 			GameObject prefab = new GameObject("Enemy");
-			Events(prefab.AddComponent<PooledObjectComponent>());
+			prefab.AddComponent<PooledObjectComponent>();
 			prefab.SetActive(false);
 			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
 			handle.Initialize(prefab, true);
@@ -41,7 +26,7 @@ namespace Priterix.Tests
 			point.position = new Vector3(4f, 2f, 0f);
 			point.localScale = Vector3.zero;
 			Engine.Fill(points, "m_spawnpoints", new Transform[] { point });
-			PooledObjectSpawnerComponent spawner = Events(host.AddComponent<PooledObjectSpawnerComponent>());
+			PooledObjectSpawnerComponent spawner = host.AddComponent<PooledObjectSpawnerComponent>();
 			Engine.Fill(spawner, "spawn_point_manager_", points);
 			Engine.Fill(spawner, "spawned_objects_parent_transform_", host.transform);
 			Engine.Fill(spawner, "spawn_check_delay_", 0.1f);
@@ -57,7 +42,7 @@ namespace Priterix.Tests
 		{
 			GameObject host = new GameObject("Waves");
 			host.SetActive(false);
-			WaveBasedSpawnManagerComponent manager = Events(host.AddComponent<WaveBasedSpawnManagerComponent>());
+			WaveBasedSpawnManagerComponent manager = host.AddComponent<WaveBasedSpawnManagerComponent>();
 			Engine.Fill(manager, "spawner_components_", new List<PooledObjectSpawnerComponent>(spawners));
 			host.SetActive(true);
 			return manager;

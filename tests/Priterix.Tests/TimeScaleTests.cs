@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Priterix.TimeScale;
 using UnityEngine;
 using Valrarel.Events;
@@ -15,7 +14,7 @@ namespace Priterix.Tests
 			GameObject managers = new GameObject("Managers");
 			GameObject time_scale = new GameObject("Time scale");
 			time_scale.transform.SetParent(managers.transform);
-			TimeScaleHandle default_handle = Engine.Fill(Events(time_scale.AddComponent<TimeScaleHandle>()), "time_datas_", new TimeHandleData[0]);
+			TimeScaleHandle default_handle = time_scale.AddComponent<TimeScaleHandle>();
 			List<TimeHandleData> stopped = new List<TimeHandleData>();
 			foreach (TimeType type in global::Time.pTypes)
 			{
@@ -32,23 +31,9 @@ namespace Priterix.Tests
 			return manager;
 		}
 
-		// The engine's loader gives each serialized event an empty target list; the stand-in leaves it null.
-		static T Events<T>(T target)
-		{
-			foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-			{
-				ValrarelEvent value = field.GetValue(target) as ValrarelEvent;
-				if (value != null && value.pTargets == null)
-				{
-					value.pTargets = new List<ValrarelEventTarget>();
-				}
-			}
-			return target;
-		}
-
 		static TimeScaleHandle Handle(string name, bool absolute, params TimeHandleData[] datas)
 		{
-			TimeScaleHandle handle = Events(new GameObject(name).AddComponent<TimeScaleHandle>());
+			TimeScaleHandle handle = new GameObject(name).AddComponent<TimeScaleHandle>();
 			Engine.Fill(handle, "time_datas_", datas);
 			return Engine.Fill(handle, "absolute_", absolute);
 		}
