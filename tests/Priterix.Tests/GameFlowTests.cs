@@ -163,5 +163,32 @@ namespace Priterix.Tests
 				Quit(scene);
 			}
 		}
+
+		[Fact]
+		public void PauseKeyAgainHidesThePauseMenuAndRestartsTheGameClock()
+		{
+			Engine.NewScene();
+			NewSaveFolder();
+			BootScene scene = new BootScene();
+			scene.Start();
+
+			try
+			{
+				Run(430, new Dictionary<int, KeyCode> { { 250, KeyCode.Mouse0 }, { 420, KeyCode.P } });
+				Assert.Contains("Pause menu visible", Object.FindObjectOfType<GameManagerHFSM>().pHFSM.GetActiveStateNames());
+				Assert.Equal(0f, global::Time.pGame.pTimeScale);
+
+				Run(80, new Dictionary<int, KeyCode> { { 70, KeyCode.P } });
+				string active = Object.FindObjectOfType<GameManagerHFSM>().pHFSM.GetActiveStateNames();
+
+				Assert.Contains("No menu", active);
+				Assert.DoesNotContain("Pause menu visible", active);
+				Assert.Equal(1f, global::Time.pGame.pTimeScale);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
 	}
 }

@@ -1,7 +1,7 @@
 /*
  * Named input cooldowns: a cooldown runs until its end time on its own clock, so one button press
  * isn't taken twice (e.g. the press that closes a menu by the menu under it). The UI cooldowns run
- * on the game clock; pause and cancel share the "UICancel" cooldown.
+ * on unscaled time, as the pause stops the game clock; pause and cancel share the "UICancel" cooldown.
  */
 using System.Collections.Generic;
 
@@ -87,7 +87,7 @@ namespace Priterix.InputHandling
 
 		private static void StartUICooldown(string name)
 		{
-			StartCooldown(name, Time.pGame.pTime + kUIButtonCooldownDuration, () => { return Time.pGame.pTime; });
+			StartCooldown(name, Time.unscaledTime2 + kUIButtonCooldownDuration, () => { return Time.unscaledTime2; });
 		}
 		#endregion
 	}
