@@ -1,5 +1,4 @@
 // Test helpers: does the engine's part for the tests, as the start program does it.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,19 +30,10 @@ namespace Priterix.Tests
 			}
 		}
 
-		// Sets a serialized field the way the engine's loader fills it from a scene or an asset.
+		// Sets a serialized field the way the engine's loader fills it from a scene or an asset, as the start program does.
 		public static T Fill<T>(T target, string field_name, object value)
 		{
-			for (System.Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(field_name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-				{
-					field.SetValue(target, value);
-					return target;
-				}
-			}
-			throw new System.MissingFieldException(target.GetType().Name, field_name);
+			return Priterix.Boot.BootScene.Fill(target, field_name, value);
 		}
 	}
 }
