@@ -70,13 +70,15 @@ namespace Priterix.Tests
 			{
 				string morning = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
 				Object.FindObjectOfType<MortaPlaceComponent>().Selected();
-				List<string> states = Run(30);
+				List<string> states = Run(120);
 
 				Assert.Contains("Morning", morning);
-				// The Morta menu state passes on at once: it sets the started package and asks for its level.
-				Assert.Contains("Level loading", states);
+				// The Morta menu state passes on at once: it sets the started package and asks for its level, whose
+				// scene sets up the level and places the run's player.
 				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
 				Assert.Equal(MortaPlacesEnum.Cave, GameManagerComponent.sSingleton.pActiveScenePackage.pActivePlace.pPlace);
+				Assert.Contains("Playing state", states);
+				Assert.Single(GameManagerComponent.sSingleton.GetPlayers());
 			}
 			finally
 			{

@@ -40,75 +40,6 @@ namespace Priterix.Tests
 			return focus;
 		}
 
-		// The cousin's prefab as the character's prefab holds it: its parts, stats, input controller and ability
-		// packages (all unlocked), under an inactive holder so that it gets no messages until the game creates it.
-		static GameObject CousinPrefab()
-		{
-			GameObject holder = new GameObject("Cousin (prefab)");
-			holder.SetActive(false);
-			GameObject root = new GameObject("Cousin");
-			root.transform.SetParent(holder.transform);
-			GameObject body = new GameObject("Body");
-			body.transform.SetParent(root.transform, false);
-			Animator animator = body.AddComponent<Animator>();
-			body.AddComponent<AnimationEventToHFSMComponent>();
-			root.AddComponent<CircleCollider2D>().radius = 0.5f;
-			root.AddComponent<Rigidbody2D>();
-			StatComponent stats = root.AddComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed,
-				StatEnum.PrimaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.EnergyPointMax, StatEnum.EnergyRegenSpeedFactor, StatEnum.EnergyUseSpeedFactor })
-			{
-				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 50f : 4f)));
-			}
-			Engine.Fill(root.AddComponent<CousinHFSM>(), "initialize_mode_", Valrarel.ActivationModeEnum.Manual);
-			root.AddComponent<HealthComponent>();
-			root.AddComponent<MovementComponent>();
-			root.AddComponent<PushComponent>();
-			root.AddComponent<StatModifierEffectHandlerComponent>();
-			root.AddComponent<RuneManagerComponent>();
-			root.AddComponent<DivineRelicContainerComponent>();
-			StaminaComponent stamina = root.AddComponent<StaminaComponent>();
-			Engine.Fill(stamina, "maxEnergyStat", Stat(4f));
-			Engine.Fill(stamina, "m_regenSpeedStat", Stat(0f));
-			EffectReceiver receiver = Engine.Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
-			FaceDirectionComponent face = Engine.Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
-			Engine.Fill(Engine.Fill(body.AddComponent<DirectionalAnimationComponent>(), "animator_", animator), "face_direction_", face);
-			AbilityDataPackage[] abilities = new AbilityDataPackage[(int)PlayerAbilityTypeEnum.Max];
-			for (int i = 0; i < abilities.Length; ++i)
-			{
-				abilities[i] = new AbilityDataPackage { ability_type_ = (PlayerAbilityTypeEnum)i, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
-					cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
-					hfsm_start_event_ = Priterix_EventsEnum.RollAttack, hfsm_finish_event_ = Priterix_EventsEnum.ANIMATION_END };
-			}
-			PlayerInputControllerManager input = root.AddComponent<PlayerInputControllerManager>();
-			Engine.Fill(input, "ability_data_packages_", abilities);
-			Engine.Fill(input, "active_input_controller_", root.AddComponent<NormalPlayerInputControllerComponent>());
-			Cousin cousin = root.AddComponent<Cousin>();
-			Engine.Fill(cousin, "effect_receivers_", new List<EffectReceiver> { receiver });
-			Engine.Fill(cousin, "main_effect_receiver_", receiver);
-			Engine.Fill(cousin, "rune_data_container_", ScriptableObject.CreateInstance<RuneDataContainer>());
-			cousin.mFaceFourDirectionComponent = face;
-			cousin.mPlayerGroundCursorArrow = face;
-			cousin.m_primaryAttackMeleeWeapon = new GameObject("Weapon").AddComponent<CircleWeaponComponent>();
-			cousin.m_primaryAttackMeleeWeapon.transform.SetParent(root.transform);
-			return root;
-		}
-
-		// The player HUD as the UI's prefab holds it: its bars and texts, and one ability slot a type.
-		static PlayerHUDComponent PlayerHUD()
-		{
-			PlayerHUDComponent hud = BootScene.FillAssets(new GameObject("Player HUD").AddComponent<PlayerHUDComponent>());
-			AbilityHudComponent[] slots = new AbilityHudComponent[(int)PlayerAbilityTypeEnum.Max];
-			for (int i = 0; i < slots.Length; ++i)
-			{
-				GameObject slot = new GameObject("Ability " + i);
-				slot.SetActive(false);
-				slot.transform.SetParent(hud.transform);
-				slots[i] = BootScene.FillAssets(slot.AddComponent<AbilityHudComponent>());
-			}
-			return Engine.Fill(hud, "ability_huds_", slots);
-		}
-
 		[Fact]
 		public void StartedPlayerMovesAttacksOnInputAndLosesHealthToDamage()
 		{
@@ -120,7 +51,7 @@ namespace Priterix.Tests
 			game.enabled = false;
 			Engine.Fill(game, "mode_", GameModeEnum.GameMode);
 			Engine.Fill(managers.AddComponent<InputFoundationComponent>(), "ui_package_", null);
-			Engine.Fill(managers.AddComponent<UIParliament>(), "players_hud_", new[] { PlayerHUD() });
+			Engine.Fill(managers.AddComponent<UIParliament>(), "players_hud_", new[] { BootScene.PlayerHUD(managers.transform) });
 			SerializableStatAsset xp = Stat(0f);
 			PlayerStatCollection cousin_stats = Engine.Fill(new PlayerStatCollection(), "player_enum_", PlayerCharacterEnum.COUSIN);
 			Engine.Fill(cousin_stats, "stats_", new List<PlayerStatPair>
@@ -130,8 +61,7 @@ namespace Priterix.Tests
 			});
 			Engine.Fill(managers.AddComponent<StatStaticDataContainer>(), "players_stats_", new List<PlayerStatCollection> { cousin_stats });
 			PrefabHandle[] prefabs = new PrefabHandle[6];
-			prefabs[(int)PlayerCharacterEnum.COUSIN] = ScriptableObject.CreateInstance<PrefabHandle>();
-			prefabs[(int)PlayerCharacterEnum.COUSIN].Initialize(CousinPrefab(), false);
+			prefabs[(int)PlayerCharacterEnum.COUSIN] = BootScene.CharacterPrefab<Cousin, CousinHFSM>(managers.transform, new RuneData[0]);
 			Engine.Fill(managers.AddComponent<CargoComponent>(), "player_prefab_handles_", prefabs);
 			managers.SetActive(true);
 

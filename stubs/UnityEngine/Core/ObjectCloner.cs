@@ -396,9 +396,9 @@ namespace UnityEngine
 				return Activator.CreateInstance(declared_type);
 			}
 			if (depth < MaxDepth && declared_type.IsClass && !typeof(Object).IsAssignableFrom(declared_type) && declared_type.Assembly != sEngineAssembly
-				&& IsSerializableType(declared_type, false) && declared_type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				&& !declared_type.IsAbstract && IsSerializableType(declared_type, false))
 			{
-				return Activator.CreateInstance(declared_type, true);
+				return CreateSerializedInstance(declared_type);
 			}
 			return null;
 		}

@@ -1,0 +1,63 @@
+// The scenes and prefabs of the game's levels, built in code the way the engine's loader builds them from the scene and
+// prefab files.
+using UnityEngine;
+using Valrarel.Events;
+using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.Players;
+using Priterix.Utilities;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		// A level's scene: the scene setuper that, when the game asks, puts the level's prefab in and starts setting it up.
+		public void BuildLevel()
+		{
+			GameObject level = new GameObject("Level");
+			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
+			LevelSceneSetuperComponent level_setuper = level.AddComponent<LevelSceneSetuperComponent>();
+			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(level_setuper, "StartSetupingLevel_EventHandler"));
+			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(level_setuper, "ExitLevel_EventHandler"));
+		}
+
+		// A level's prefab: the level designer with its floor's data and its players pass, and one room laid out in it
+		// (a predesigned level): ground tiles inside a ring of walls, the players' start point at its middle.
+		public GameObject LevelPrefab(Transform parent, string name)
+		{
+			GameObject level = Prefab(parent, name + " level");
+			LevelDesigner designer = level.AddComponent<LevelDesigner>();
+			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", LevelDesignModeEnum.Predesigned));
+			FillAssets(designer);
+			const int kSize = 7;
+			GameObject room = new GameObject("Room");
+			room.transform.SetParent(level.transform);
+			room.AddComponent<RoomComponent>();
+			for (int x = 0; x < kSize; ++x)
+			{
+				for (int y = 0; y < kSize; ++y)
+				{
+					Tile tile = new GameObject("Tile " + x + "," + y).AddComponent<Tile>();
+					tile.transform.SetParent(room.transform);
+					tile.pLocalLocation = new Vector2(x, y);
+					bool wall = x == 0 || y == 0 || x == kSize - 1 || y == kSize - 1;
+					Fill(Fill(tile, "tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground), "initial_tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground);
+				}
+			}
+			GameObject players = new GameObject("Players pass");
+			players.transform.SetParent(level.transform);
+			Transform start = new GameObject("Players start").transform;
+			start.SetParent(room.transform);
+			start.localPosition = Architect.LocationToPosition(kSize / 2, kSize / 2);
+			Fill(Fill(players.AddComponent<PlayersMatrixPassDataGenerator>(), "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
+			players.AddComponent<PlayersMatrixPassDataLoader>();
+			return level;
+		}
+
+		private LevelAsset LevelAsset(GameObject level)
+		{
+			LevelAsset asset = ScriptableObject.CreateInstance<LevelAsset>();
+			asset.Initialize(level, false);
+			return asset;
+		}
+	}
+}
