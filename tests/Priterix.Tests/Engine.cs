@@ -1,6 +1,8 @@
 // Test helpers: does the engine's part for the tests, as the start program does it.
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Priterix.Boot;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +29,40 @@ namespace Priterix.Tests
 			for (int i = 0; i < count; ++i)
 			{
 				EngineLoop.StepFrame(delta_time);
+			}
+		}
+
+		// The game started from the start program's first scene with no save, past the splash and the start screen
+		// (a key) into the home's morning.
+		public static BootScene StartAtMorning()
+		{
+			NewScene();
+			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
+			BootScene scene = new BootScene();
+			scene.Start();
+			for (int frame = 0; frame < 400; ++frame)
+			{
+				Input.SetKey(KeyCode.Mouse0, frame == 250);
+				EngineLoop.StepFrame();
+			}
+			return scene;
+		}
+
+		// Drops everything of an earlier start, the objects kept across scene loads too.
+		public static void Quit(BootScene scene)
+		{
+			scene.Stop();
+			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
+			{
+				if (game_object.transform.parent == null)
+				{
+					Object.Destroy(game_object);
+				}
+			}
+			NewScene();
+			foreach (TimeType type in global::Time.pTypes)
+			{
+				global::Time.GetTimeData(type).pTimeScale = 1f;
 			}
 		}
 

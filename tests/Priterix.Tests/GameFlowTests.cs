@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using Priterix.Boot;
 using Priterix.GameManager;
+using Priterix.Effect;
 using Priterix.King;
+using Priterix.Morta;
 using Priterix.Player;
 using UnityEngine;
 using Xunit;
@@ -18,24 +20,6 @@ namespace Priterix.Tests
 			string file = Path.Combine(Application.persistentDataPath, "save.sav");
 			File.Delete(file);
 			return Application.persistentDataPath;
-		}
-
-		// Drops everything of an earlier start, the objects kept across scene loads too.
-		static void Quit(BootScene scene)
-		{
-			scene.Stop();
-			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
-			{
-				if (game_object.transform.parent == null)
-				{
-					Object.Destroy(game_object);
-				}
-			}
-			Engine.NewScene();
-			foreach (TimeType type in global::Time.pTypes)
-			{
-				global::Time.GetTimeData(type).pTimeScale = 1f;
-			}
 		}
 
 		// Steps frames, pressing each key on its frame; gives the game manager's states in the order entered.
@@ -87,7 +71,33 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
+			}
+		}
+
+		// A run ends when its player dies: the session end window shows over the level, and its home button (the
+		// accept key) takes the game home, where the day passes.
+		[Fact]
+		public void RunEndsWhenThePlayerDiesAndTheSessionEndWindowGoesHome()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				Object.FindObjectOfType<MortaPlaceComponent>().Selected();
+				List<string> run = Run(60, new Dictionary<int, KeyCode>());
+				PlayerBase player = GameManagerComponent.sSingleton.GetPlayers()[0];
+				player.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 100f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
+				List<string> ended = Run(120, new Dictionary<int, KeyCode>());
+				List<string> home = Run(60, new Dictionary<int, KeyCode> { { 10, KeyCode.E } });
+
+				Assert.Contains("Playing state", run);
+				Assert.Contains("Session end", ended);
+				Assert.Contains("Day pass", home);
+				Assert.Empty(GameManagerComponent.sSingleton.GetPlayers());
+			}
+			finally
+			{
+				Engine.Quit(scene);
 			}
 		}
 
@@ -108,7 +118,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
@@ -127,7 +137,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(first);
+				Engine.Quit(first);
 			}
 
 			BootScene second = new BootScene();
@@ -140,7 +150,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(second);
+				Engine.Quit(second);
 			}
 		}
 
@@ -160,7 +170,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
@@ -187,7 +197,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 	}

@@ -19,40 +19,6 @@ namespace Priterix.Tests
 	// Job 3: the home, reached through the splash and the start screen as the start program builds it.
 	public class HomeTests
 	{
-		// Starts the game from its first scene and presses a key on the start screen: the home's morning.
-		static BootScene StartAtMorning()
-		{
-			Engine.NewScene();
-			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
-			BootScene scene = new BootScene();
-			scene.Start();
-			for (int frame = 0; frame < 400; ++frame)
-			{
-				Input.SetKey(KeyCode.Mouse0, frame == 250);
-				EngineLoop.StepFrame();
-			}
-			Input.SetKey(KeyCode.Mouse0, false);
-			return scene;
-		}
-
-		// Drops everything of an earlier start, the objects kept across scene loads too.
-		static void Quit(BootScene scene)
-		{
-			scene.Stop();
-			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
-			{
-				if (game_object.transform.parent == null)
-				{
-					Object.Destroy(game_object);
-				}
-			}
-			Engine.NewScene();
-			foreach (TimeType type in global::Time.pTypes)
-			{
-				global::Time.GetTimeData(type).pTimeScale = 1f;
-			}
-		}
-
 		static string States()
 		{
 			return GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
@@ -61,7 +27,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void ChoosingAPlaceAtMorningShowsTheCharacterSelectMenu()
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				Assert.Contains("Morning", States());
@@ -75,14 +41,14 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
 		[Fact]
 		public void UpgradeTabStagesNoMorePointsThanTheCharacterHasAndPlayConfirmsThem()
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				// One upgrade node for the father, three ranks open from level 1.
@@ -118,14 +84,14 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
 		[Fact]
 		public void SchematicGoesInTheChosenSlotAndNotInBoth()
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				SchematicInventoryItemAsset ring = ScriptableObject.CreateInstance<SchematicInventoryItemAsset>();
@@ -145,7 +111,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
@@ -154,7 +120,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void DayPassFromAHomeEventEndsInTheMorning()
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				GameFlowInterface.Scenes.Home.RequestHomeCutscene();
@@ -168,7 +134,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
@@ -201,7 +167,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 	}

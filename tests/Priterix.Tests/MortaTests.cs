@@ -13,37 +13,6 @@ namespace Priterix.Tests
 	// Job 4: the map of Morta at home: choosing a place starts its level.
 	public class MortaTests
 	{
-		static BootScene StartAtMorning()
-		{
-			Engine.NewScene();
-			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
-			BootScene scene = new BootScene();
-			scene.Start();
-			for (int frame = 0; frame < 400; ++frame)
-			{
-				Input.SetKey(KeyCode.Mouse0, frame == 250);
-				EngineLoop.StepFrame();
-			}
-			return scene;
-		}
-
-		static void Quit(BootScene scene)
-		{
-			scene.Stop();
-			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
-			{
-				if (game_object.transform.parent == null)
-				{
-					Object.Destroy(game_object);
-				}
-			}
-			Engine.NewScene();
-			foreach (TimeType type in global::Time.pTypes)
-			{
-				global::Time.GetTimeData(type).pTimeScale = 1f;
-			}
-		}
-
 		// Steps frames; gives the game manager's states in the order entered.
 		static List<string> Run(int frames)
 		{
@@ -65,7 +34,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void ChoosingAPlaceOnTheMapStartsItsFirstLevel()
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				string morning = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
@@ -82,7 +51,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 

@@ -1,21 +1,10 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Valrarel.Data;
-using Valrarel.Handle;
-using Priterix.Animation;
 using Priterix.Boot;
-using Priterix.Castle;
-using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.GameManager;
-using Priterix.InputHandling;
 using Priterix.Player;
-using Priterix.Player.Input;
-using Priterix.Rune;
 using Priterix.Stat;
-using Priterix.UI;
-using Priterix.Utilities;
-using Priterix.Weapon;
 using Xunit;
 
 namespace Priterix.Tests
@@ -40,54 +29,37 @@ namespace Priterix.Tests
 			return focus;
 		}
 
+		// The run's player as the game starts it: choosing a place of Morta at home loads its level, whose players pass
+		// places the selected character (the father) at the level's start point.
 		[Fact]
 		public void StartedPlayerMovesAttacksOnInputAndLosesHealthToDamage()
 		{
-			Engine.NewScene();
-			GameObject managers = new GameObject("Managers");
-			managers.SetActive(false);
-			// The game manager holds the run's players; its game flow is not run here.
-			GameManagerComponent game = managers.AddComponent<GameManagerComponent>();
-			game.enabled = false;
-			Engine.Fill(game, "mode_", GameModeEnum.GameMode);
-			Engine.Fill(managers.AddComponent<InputFoundationComponent>(), "ui_package_", null);
-			Engine.Fill(managers.AddComponent<UIParliament>(), "players_hud_", new[] { BootScene.PlayerHUD(managers.transform) });
-			SerializableStatAsset xp = Stat(0f);
-			PlayerStatCollection cousin_stats = Engine.Fill(new PlayerStatCollection(), "player_enum_", PlayerCharacterEnum.COUSIN);
-			Engine.Fill(cousin_stats, "stats_", new List<PlayerStatPair>
-			{
-				new PlayerStatPair { pPair1 = StatEnum.XP, pPair2 = xp },
-				new PlayerStatPair { pPair1 = StatEnum.Level, pPair2 = Engine.Fill(Engine.Fill(ScriptableObject.CreateInstance<PlayerLevelStat>(), "xp_stat_", xp), "level_xp_thresholds_", new List<float> { 10f }) },
-			});
-			Engine.Fill(managers.AddComponent<StatStaticDataContainer>(), "players_stats_", new List<PlayerStatCollection> { cousin_stats });
-			PrefabHandle[] prefabs = new PrefabHandle[6];
-			prefabs[(int)PlayerCharacterEnum.COUSIN] = BootScene.CharacterPrefab<Cousin, CousinHFSM>(managers.transform, new RuneData[0]);
-			Engine.Fill(managers.AddComponent<CargoComponent>(), "player_prefab_handles_", prefabs);
-			managers.SetActive(true);
-
-			// As a level's players pass places the run's players at their start points.
-			GameManagerComponent.sSingleton.SetSelectedCharacter(PlayerCharacterEnum.COUSIN);
-			Architect.LoadPlayersAt(new List<Vector2> { Vector2.zero }, true);
-			PlayerBase player = GameManagerComponent.sSingleton.GetPlayers()[0];
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
+				Object.FindObjectOfType<Priterix.Morta.MortaPlaceComponent>().Selected();
+				Engine.Frames(60);
+				PlayerBase player = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Vector3 start = player.transform.position;
+
 				Input.SetKey(KeyCode.RightArrow, true);
 				Engine.Frames(20);
 				Assert.Contains("Move", player.pHFSM.pHFSM.GetActiveStateNames());
-				Assert.True(player.transform.position.x > 0.5f);
+				Assert.True(player.transform.position.x > start.x + 0.5f);
 				Input.SetKey(KeyCode.RightArrow, false);
 				Input.SetKey(KeyCode.Mouse0, true);
 				Engine.Frames(2);
-				Assert.Contains("PrimaryAttack01", player.pHFSM.pHFSM.GetActiveStateNames());
+				Assert.Contains("PrimaryAttack", player.pHFSM.pHFSM.GetActiveStateNames());
+
+				player.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 10f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
+				Assert.Equal(40f, player.pHealth.pPoint);
 			}
 			finally
 			{
 				Input.SetKey(KeyCode.RightArrow, false);
 				Input.SetKey(KeyCode.Mouse0, false);
+				Engine.Quit(scene);
 			}
-
-			player.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 10f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
-			Assert.Equal(40f, player.pHealth.pPoint);
 		}
 
 		[Fact]
