@@ -24,8 +24,10 @@ namespace Priterix.Tests
 			return GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
 		}
 
+		// The character select menu opens on the last selected character; the accept key on it highlights the play
+		// button, and on that starts the run in the chosen place once the menu has slid out.
 		[Fact]
-		public void ChoosingAPlaceAtMorningShowsTheCharacterSelectMenu()
+		public void ChoosingAPlaceAtMorningShowsTheCharacterSelectMenuWhosePlayButtonStartsTheRun()
 		{
 			BootScene scene = Engine.StartAtMorning();
 			try
@@ -38,6 +40,15 @@ namespace Priterix.Tests
 
 				Assert.Contains("Character select menu visible", States());
 				Assert.True(CharacterSelectMenu.sSingleton.GetComponent<Canvas>().enabled);
+
+				foreach (bool down in new[] { true, false, true, false })
+				{
+					Input.SetKey(KeyCode.E, down);
+					Engine.Frames(down ? 1 : 40);
+				}
+
+				Assert.Contains("Playing state", States());
+				Assert.Equal(PlayerCharacterEnum.FATHER, GameManagerComponent.sSingleton.GetPlayers()[0].pPlayerDescription.pPlayerCharacterEnum);
 			}
 			finally
 			{
