@@ -2,7 +2,10 @@
 // prefab files.
 using UnityEngine;
 using Valrarel.Events;
+using Priterix.AI.Pathfinding;
 using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.KeyMaker;
+using Priterix.LevelGeneration.PathFinding;
 using Priterix.LevelGeneration.Players;
 using Priterix.Utilities;
 
@@ -21,7 +24,10 @@ namespace Priterix.Boot
 		}
 
 		// A level's prefab: the level designer with its floor's data and its players pass, and one room laid out in it
-		// (a predesigned level): ground tiles inside a ring of walls, the players' start point at its middle.
+		// (a predesigned level): ground tiles inside a ring of walls, the players' start point at its middle. Each wall
+		// tile holds the box physic that the geometry pass gives walls (on the high obstacle layer). The level's
+		// pathfinding: the key maker pass (this room has no doors to place), the A* object and the Tank that grids each
+		// room against the obstacle layers, and the Tank pass that has it do so on the level's first update.
 		public GameObject LevelPrefab(Transform parent, string name)
 		{
 			GameObject level = Prefab(parent, name + " level");
@@ -41,6 +47,13 @@ namespace Priterix.Boot
 					tile.pLocalLocation = new Vector2(x, y);
 					bool wall = x == 0 || y == 0 || x == kSize - 1 || y == kSize - 1;
 					Fill(Fill(tile, "tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground), "initial_tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground);
+					if (wall)
+					{
+						GameObject physic = new GameObject("Box physic");
+						physic.layer = LayerMask.NameToLayer("ObstacleHigh");
+						physic.transform.SetParent(tile.transform, false);
+						Fill(physic.AddComponent<BoxPhysicComponent>(), "collider_", physic.AddComponent<BoxCollider2D>()).InitializeBoxCollider(Vector2.one * 2f, Vector2.zero);
+					}
 				}
 			}
 			GameObject players = new GameObject("Players pass");
@@ -50,6 +63,15 @@ namespace Priterix.Boot
 			start.localPosition = Architect.LocationToPosition(kSize / 2, kSize / 2);
 			Fill(Fill(players.AddComponent<PlayersMatrixPassDataGenerator>(), "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
 			players.AddComponent<PlayersMatrixPassDataLoader>();
+			GameObject key_maker = new GameObject("KeyMaker pass");
+			key_maker.transform.SetParent(level.transform);
+			FillAssets(key_maker.AddComponent<KeyMakerMatrixPassDataGenerator>());
+			key_maker.AddComponent<KeyMakerMatrixPassDataLoader>();
+			GameObject pathfinding = new GameObject("Pathfinding");
+			pathfinding.transform.SetParent(level.transform);
+			pathfinding.AddComponent<AstarPath>();
+			Fill(pathfinding.AddComponent<Tank>(), "obstacle_mask_", (LayerMask)(1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
+			pathfinding.AddComponent<TankMatrixPassDataLoader>();
 			return level;
 		}
 

@@ -1,9 +1,18 @@
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
+using Pathfinding;
 using Priterix.AI;
+using Priterix.AI.Pathfinding;
+using Priterix.Boot;
+using Priterix.GameManager;
+using Priterix.LevelGeneration;
+using Priterix.Morta;
 using Xunit;
 
 namespace Priterix.Tests
 {
+	// Job 22: pathfinding: the Tank grids the level's rooms, enemies' seekers find their way, the seek manager picks targets.
 	public class PathfindingTests
 	{
 		class Target : ISeekable
@@ -32,6 +41,141 @@ namespace Priterix.Tests
 			Engine.NewScene();
 			new GameObject("Seek manager").AddComponent<SeekManagerComponent>();
 			return SeekManagerComponent.sSingleton;
+		}
+
+		// From the start program's run to the Cave's level: the level's prefab gets the given change once the game's
+		// first scene is built, then home at its morning, and the Cave chosen on the map.
+		static BootScene StartLevel(System.Action<Transform> change_room)
+		{
+			Engine.NewScene();
+			File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
+			BootScene scene = new BootScene();
+			scene.Start();
+			EngineLoop.StepFrame();
+			ScenePackage places = ScenePackage.CreateScenePackage(GameManagerComponent.sSingleton.pScenePackage);
+			places.SetActivePlace(MortaPlacesEnum.Cave);
+			change_room(places.pActivePlace.pActiveLevelScene.pSceneAdditionalPrefab.GetPrefab().transform.Find("Room"));
+			for (int frame = 1; frame < 400; ++frame)
+			{
+				Input.SetKey(KeyCode.Mouse0, frame == 250);
+				EngineLoop.StepFrame();
+			}
+			Object.FindObjectOfType<MortaPlaceComponent>().Selected();
+			Engine.Frames(120);
+			return scene;
+		}
+
+		static void Quit(BootScene scene)
+		{
+			scene.Stop();
+			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
+			{
+				if (game_object.transform.parent == null)
+				{
+					Object.Destroy(game_object);
+				}
+			}
+			Engine.NewScene();
+			foreach (TimeType type in global::Time.pTypes)
+			{
+				global::Time.GetTimeData(type).pTimeScale = 1f;
+			}
+		}
+
+		// A rock on the low obstacle layer at a tile of the room.
+		static void Rock(Transform room, int x, int y)
+		{
+			GameObject rock = new GameObject("Rock");
+			rock.layer = LayerMask.NameToLayer("ObstacleLow");
+			rock.transform.SetParent(room);
+			rock.transform.localPosition = new Vector3(x * 2f, y * 2f, 0f);
+			rock.AddComponent<CircleCollider2D>().radius = 1f;
+		}
+
+		// An enemy's pathfinding parts: its seeker, the Tank's agent and the wrapper that keeps its path.
+		static TankPathfinderWrapper Enemy(Vector3 position)
+		{
+			GameObject enemy = new GameObject("Enemy");
+			enemy.transform.position = position;
+			enemy.AddComponent<Seeker>();
+			return Engine.Fill(enemy.AddComponent<TankPathfinderWrapper>(), "pathfinder_", enemy.AddComponent<TankPathfinderAgent>());
+		}
+
+		// The level's grid has each room: its walls and the rock in it are blocked; an enemy's path to a target behind
+		// the rock goes around it and ends at the target.
+		[Fact]
+		public void EnemyPathGoesAroundARockInTheLevelRoom()
+		{
+			BootScene scene = StartLevel(room => Rock(room, 3, 4));
+			try
+			{
+				RoomComponent room = Object.FindObjectOfType<RoomComponent>();
+				Vector3 rock = room.transform.TransformPoint(new Vector3(6f, 8f, 0f));
+				Vector3 start = room.transform.TransformPoint(new Vector3(4f, 8f, 0f));
+				Transform target = new GameObject("Target").transform;
+				target.position = room.transform.TransformPoint(new Vector3(8f, 8f, 0f));
+				TankPathfinderWrapper enemy = Enemy(start);
+				Vector2 waypoint;
+				enemy.GetNextWaypoint(start, TankPathfinderWrapper.default_dist_tolerance_, target, null, out waypoint);
+				for (int frame = 0; frame < 10 && !enemy.pHasPath; ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+
+				Assert.True(Tank.sSingleton.pIsLoaded);
+				Assert.Equal(14 * 14, Tank.sSingleton.pGraphs[room].nodes.Length);
+				Assert.False(Tank.sSingleton.IsWalkable(room, rock));
+				Assert.False(Tank.sSingleton.IsWalkable(room, room.transform.TransformPoint(Vector3.zero)));
+				Assert.True(Tank.sSingleton.IsWalkable(room, start));
+				Assert.True(enemy.pHasPath);
+				List<Vector3> path = enemy.pWaypoints;
+				Assert.True(Vector2.Distance(path[path.Count - 1], target.position) < 1f);
+				float detour = 0f;
+				foreach (Vector3 point in path)
+				{
+					Assert.True(Vector2.Distance(point, rock) > 1f, "waypoint " + point + " in the rock at " + rock);
+					detour = Mathf.Max(detour, Mathf.Abs(point.y - rock.y));
+				}
+				Assert.True(detour > 1f);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// Leaving the level unloads the Tank pass: the grids are gone, an answer still on its way is not handed to the
+		// enemy, and a new request is refused, so the enemy holds its position.
+		[Fact]
+		public void LeavingTheLevelDropsItsGridsAndThePathsOnTheWay()
+		{
+			BootScene scene = StartLevel(room => { });
+			try
+			{
+				RoomComponent room = Object.FindObjectOfType<RoomComponent>();
+				Vector3 start = room.transform.TransformPoint(new Vector3(4f, 8f, 0f));
+				Transform target = new GameObject("Target").transform;
+				target.position = room.transform.TransformPoint(new Vector3(8f, 4f, 0f));
+				TankPathfinderWrapper enemy = Enemy(start);
+				Vector2 waypoint;
+				enemy.GetNextWaypoint(start, TankPathfinderWrapper.default_dist_tolerance_, target, null, out waypoint);
+				GameFlowInterface.Scenes.GoToHome();
+				Engine.Frames(2);
+
+				Assert.False(Tank.sSingleton.pIsLoaded);
+				Assert.Empty(Tank.sSingleton.pGraphs);
+				Assert.Empty(AstarPath.active.graphs);
+				Assert.Equal(TankPathSearchResult.Pending, enemy.pCurrentSearchResult);
+				Assert.Null(enemy.pWaypoints);
+
+				Assert.False(enemy.GetNextWaypoint(start, TankPathfinderWrapper.default_dist_tolerance_, enemy.transform, null, out waypoint));
+				Assert.Equal(TankPathSearchResult.Failed, enemy.pCurrentSearchResult);
+				Assert.Equal((Vector2)start, waypoint);
+			}
+			finally
+			{
+				Quit(scene);
+			}
 		}
 
 		[Fact]
