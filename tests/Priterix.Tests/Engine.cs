@@ -56,7 +56,7 @@ namespace Priterix.Tests
 			{
 				if (game_object.transform.parent == null)
 				{
-					Object.Destroy(game_object);
+					Object.DestroyImmediate(game_object);
 				}
 			}
 			NewScene();

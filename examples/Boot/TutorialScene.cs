@@ -1,0 +1,193 @@
+// The tutorial's place of Morta: its level's scene and prefab, built in code the way the engine's loader builds them
+// from the scene and prefab files.
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.FMOD;
+using Valrarel.Handle;
+using Valrarel.Pool;
+using Valrarel.Tools;
+using Plugins.Physics;
+using Priterix.CameraManager;
+using Priterix.DivineRelic;
+using Priterix.LevelGeneration;
+using Priterix.Morta;
+using Priterix.Narrative;
+using Priterix.ThirdParties.CinemaDirector;
+using Priterix.Tutorial;
+using Priterix.UI;
+using Priterix.Utilities;
+using CinemaDirector;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		public const string kTutorialScene = "Tutorial";
+
+		#region Place
+		// The tutorial's place and its one level, whose scene is set up like every level's scene.
+		private MortaPlaceLevels TutorialPlace(Transform managers)
+		{
+			return new MortaPlaceLevels(MortaPlacesEnum.Tutorial, new List<SceneData> { new SceneData(new Valrarel.Scene() { pSceneName = kTutorialScene }, LevelAsset(TutorialLevelPrefab(managers))) });
+		}
+		#endregion
+
+		#region Level
+		// The tutorial level's prefab: the level's room, in which the intro cutscene brings the father to the start
+		// checkpoint, the move sign just past it, the relic that the tutorial spawns, the path blocks that it removes one
+		// by one, the popup window, and the tutorial manager with its HFSM that runs it all.
+		public GameObject TutorialLevelPrefab(Transform parent)
+		{
+			GameObject level = LevelPrefab(parent, kTutorialScene);
+			Transform room = level.GetComponentInChildren<RoomComponent>(true).transform;
+
+			GameObject tutorial = new GameObject("Tutorial");
+			tutorial.transform.SetParent(level.transform);
+			TutorialHFSM hfsm = Fill(tutorial.AddComponent<TutorialHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			TutorialManager manager = tutorial.AddComponent<TutorialManager>();
+			Fill(manager, "hfsm_", hfsm);
+			Fill(hfsm, "tutorial_manager_", manager);
+
+			// The level's camera follows the father; the checkpoints jump it to him.
+			GameObject camera = new GameObject("Level camera");
+			camera.transform.SetParent(level.transform);
+			Fill(manager, "camera_manager_", Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>()));
+
+			// The relic, loaded when the tutorial starts.
+			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 5);
+			Fill(relic_loader, "initialize_mode_", ActivationModeEnum.Manual);
+			Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { TutorialRelic(parent) });
+			Fill(manager, "relic_prefab_loader_", relic_loader);
+
+			// With no checkpoint reached yet, the intro cutscene plays and leaves the father on the start checkpoint.
+			InGameCutsceneLoaderComponent intro = Place<InGameCutsceneLoaderComponent>(room, "Intro cutscene", 3, 3);
+			Fill(intro, "initialize_mode_", ActivationModeEnum.Manual);
+			CircleCollider2D intro_collider = intro.gameObject.AddComponent<CircleCollider2D>();
+			intro_collider.isTrigger = true;
+			intro_collider.enabled = false;
+			Fill(intro, "collider_", intro_collider);
+			InGameCutsceneLoaderData intro_data = ScriptableObject.CreateInstance<InGameCutsceneLoaderData>();
+			Fill(intro_data, "sequence_asset_", IntroSequence(parent, Architect.LocationToPosition(-1, 0)));
+			Fill(intro_data, "doors_action_", InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing);
+			Fill(intro, "data_", intro_data);
+			Fill(hfsm, "no_checkpoint_cutscene_", intro);
+			GameObject entities = new GameObject("Entities");
+			entities.transform.SetParent(level.transform);
+			entities.AddComponent<EntityContainerComponent>();
+			GameObject father = new GameObject("Father entity");
+			father.transform.SetParent(entities.transform);
+			Fill(father.AddComponent<EntityComponent>(), "entity_enum_", EntityEnum.Father);
+
+			// The checkpoints: each one's trigger, passed once, and the point where the father starts again from it.
+			TriggerComponent start = Checkpoint(room, "Start checkpoint", 2, 3);
+			Fill(hfsm, "start_checkpoint_spawn_pos_", Place<Transform>(room, "Start checkpoint spawn", 4, 3));
+			Fill(hfsm, "start_checkpoint_objects_to_disable_", new List<GameObject> { intro.gameObject });
+			Fill(hfsm, "start_checkpoint_components_to_disable_", new List<Behaviour> { start });
+			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 5, 1);
+			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 5, 2));
+			Fill(hfsm, "block_pass_checkpoint_components_to_disable_", new List<Behaviour> { block_pass });
+			Fill(hfsm, "ambient_fmod_event_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.SFX.Ambient));
+
+			// The move sign, where the start checkpoint puts the father.
+			TriggerComponent move_sign = Trigger(room, "Move sign", 4, 3);
+			TutorialSignComponent sign = Fill(move_sign.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP);
+			Get<ValrarelEvent>(move_sign, "on_enter_").AddTarget(new ValrarelEventTarget(sign, "PushEventToTutorialHFSM"));
+			Fill(hfsm, "move_tutorial_keyboard_text_", "Move with the arrow keys");
+			Fill(hfsm, "move_tutorial_joystick_text_", "Move with the left stick");
+
+			// The paths' blocks, removed one by one as the tutorial goes on.
+			List<Animator> blocks = new List<Animator>();
+			for (int i = 0; i < 7; ++i)
+			{
+				blocks.Add(Place<Animator>(room, "Path block " + (i + 1), 6, i));
+			}
+			Fill(hfsm, "block_path_animators_", blocks);
+
+			// The popup window that shows each step's text.
+			GameObject popup = new GameObject("Tutorial popup", typeof(Canvas));
+			popup.transform.SetParent(level.transform);
+			TutorialPopupWindowComponent window = FillAssets(popup.AddComponent<TutorialPopupWindowComponent>());
+			Fill(Fill(Get<UIElement>(window, "resume_button_"), "controller_", window), "navigations_", new List<UINavigationData>());
+			Get<Canvas>(window, "canvas_").enabled = false;
+			return level;
+		}
+
+		// A component on its own object at a tile of the room.
+		private static T Place<T>(Transform room, string name, int x, int y) where T : Component
+		{
+			GameObject place = new GameObject(name);
+			place.transform.SetParent(room);
+			place.transform.localPosition = Architect.LocationToPosition(x, y);
+			return typeof(T) == typeof(Transform) ? place.GetComponent<T>() : place.AddComponent<T>();
+		}
+
+		// A tile-sized trigger zone, passed once.
+		private static TriggerComponent Trigger(Transform room, string name, int x, int y)
+		{
+			BoxCollider2D zone = Place<BoxCollider2D>(room, name, x, y);
+			zone.isTrigger = true;
+			zone.size = new Vector2(2f, 2f);
+			return Fill(zone.gameObject.AddComponent<TriggerComponent>(), "disable_on_enter_", true);
+		}
+
+		private static TriggerComponent Checkpoint(Transform room, string name, int x, int y)
+		{
+			TriggerComponent trigger = Trigger(room, name, x, y);
+			TutorialCheckpointComponent checkpoint = trigger.gameObject.AddComponent<TutorialCheckpointComponent>();
+			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(checkpoint, "OnEnter_EventHandler"));
+			return trigger;
+		}
+		#endregion
+
+		#region Prefabs
+		// The intro cutscene's sequence prefab: it plays for a while with the father's entity, then gives the father back
+		// at its finish position.
+		private SequenceAsset IntroSequence(Transform parent, Vector2 finish)
+		{
+			GameObject prefab = Prefab(parent, "Tutorial intro sequence");
+			prefab.AddComponent<PooledObjectComponent>();
+			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
+			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
+			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
+			prefab.AddComponent<Cutscene>().Duration = 2f;
+			Transform start_position = new GameObject("Start").transform;
+			start_position.SetParent(prefab.transform);
+			Transform finish_position = new GameObject("Finish").transform;
+			finish_position.SetParent(prefab.transform);
+			finish_position.localPosition = finish;
+			InGameCutsceneDataComponent data = prefab.AddComponent<InGameCutsceneDataComponent>();
+			Fill(data, "start_positions_", new[] { start_position });
+			Fill(data, "finish_positions_", new[] { finish_position });
+			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
+			asset.name = prefab.name;
+			asset.Initialize(prefab, true);
+			return asset;
+		}
+
+		// The tutorial's relic, as the pool hands it out: its visual, shadow and pick-up trigger.
+		private PrefabHandle TutorialRelic(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Tutorial relic");
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			TriggerComponent trigger = prefab.AddComponent<TriggerComponent>();
+			SummonCompanionDivineRelic relic = prefab.AddComponent<SummonCompanionDivineRelic>();
+			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(relic, "OnCreated_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(relic, "DivineRelicBase_OnAcquired_EventHandler"));
+			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(relic, "TriggerComponent_OnEnter"));
+			GameObject visual = new GameObject("Visual"), shadow = new GameObject("Shadow");
+			visual.transform.SetParent(prefab.transform);
+			shadow.transform.SetParent(prefab.transform);
+			Fill(relic, "m_transform", prefab.transform);
+			Fill(relic, "m_visual", visual);
+			Fill(relic, "m_shadow", shadow);
+			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
+			handle.Initialize(prefab, true);
+			return handle;
+		}
+		#endregion
+	}
+}
