@@ -2,10 +2,11 @@
 // (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
 // input named on the command line or standard input, and prints what the game does.
 //
-//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin]
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
 // --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
+// --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,7 @@ namespace Priterix.Boot
 		public static int Main(string[] args)
 		{
 			int frames = 600;
+			bool story = false;
 			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
 			Dictionary<int, List<KeyCode>> keys = new Dictionary<int, List<KeyCode>>();
 			for (int i = 0; i < args.Length; ++i)
@@ -32,6 +34,9 @@ namespace Priterix.Boot
 						break;
 					case "--key":
 						AddKey(keys, args[++i].Replace(':', ' '));
+						break;
+					case "--story":
+						story = true;
 						break;
 					case "--stdin":
 						for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
@@ -51,7 +56,7 @@ namespace Priterix.Boot
 			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
-			BootScene scene = new BootScene();
+			BootScene scene = new BootScene(story);
 			scene.Start();
 
 			List<KeyCode> held = new List<KeyCode>();

@@ -42,6 +42,7 @@ namespace Priterix.Boot
 		public GameObject TutorialLevelPrefab(Transform parent)
 		{
 			GameObject level = LevelPrefab(parent, kTutorialScene);
+			Fill(level.GetComponent<LevelDesigner>().pLevelDesignParameters.pFloorData, "place_", MortaPlacesEnum.Tutorial);
 			Transform room = level.GetComponentInChildren<RoomComponent>(true).transform;
 
 			GameObject tutorial = new GameObject("Tutorial");

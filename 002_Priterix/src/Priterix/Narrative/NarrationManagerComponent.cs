@@ -6,6 +6,7 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
+using Valrarel.Data;
 using Priterix.Home;
 using Priterix.King;
 using Priterix.LevelGeneration;
@@ -25,9 +26,13 @@ namespace Priterix.Narrative
 			get { return ProceduralEventStaticDataContainer.sSingleton; }
 		}
 
+		// The game's save holds the active events with the narration manager: a load fills SollaDor's list in place, so
+		// the setter has nothing to do.
+		[MementoField]
 		private SollaDorComponent pActiveSupporter
 		{
 			get { return SollaDorComponent.sSingleton; }
+			set { }
 		}
 
 		#endregion

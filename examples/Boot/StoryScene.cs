@@ -1,0 +1,81 @@
+// The main story as the game's first scene holds it: SollaDor, which keeps the active procedural events, and the
+// procedural events' data, whose collection lists the dormant events' handles, the main story's among them; built in
+// code the way the engine's loader builds them from the scene and prefab files.
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.Pool;
+using Priterix.Narrative;
+using Priterix.SollaDor;
+using Priterix.ThirdParties.CinemaDirector;
+using CinemaDirector;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		// The main story's handle keeps its identity from one start to the next, so that the saved story finds it again.
+		public const string kMainStoryGUID = "main-story";
+
+		#region Procedural events
+		// SollaDor and the procedural events' data, on an object of the managers, with the collection of the dormant
+		// events' handles that they wake up from.
+		public void BuildProceduralEvents(Transform managers, params ProceduralEventHandleAsset[] events)
+		{
+			GameObject procedural_events = new GameObject("SollaDor");
+			procedural_events.transform.SetParent(managers);
+			procedural_events.AddComponent<SollaDorComponent>();
+			IdentifiableAssetCollectionComponent collection = procedural_events.AddComponent<IdentifiableAssetCollectionComponent>();
+			Fill(collection, "assets_", new List<IdentifiableAsset>(events));
+			Fill(procedural_events.AddComponent<ProceduralEventStaticDataContainer>(), "procedural_narratives_handle_collection_", collection);
+		}
+		#endregion
+
+		#region Prefabs
+		// The main story's prefab: the procedural event that runs the story's HFSM, its data, and the sequences of the
+		// story's nodes. It wakes up when the home enters its initial state, unless a story of its own is already
+		// active.
+		public ProceduralEventHandleAsset MainStory(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Main story");
+			MainStoryHFSM hfsm = Fill(prefab.AddComponent<MainStoryHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "Fall_of_Morta_intro_sequence_", "Fall_of_Morta_intro_john_leaving_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_", "Cave_wind_portal_active_idle_", "Den_Opening_den_opening_sequence_" })
+			{
+				Fill(hfsm, sequence, BlankSequence(parent, sequence.Trim('_')));
+			}
+			MainStoryData data = prefab.AddComponent<MainStoryData>();
+			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
+			Fill(story, "event_name_", "Main story");
+			Fill(story, "hfsm_", hfsm);
+			Fill(story, "active_event_supporter_components_", new List<MonoBehaviour> { data });
+			ActivationCondition condition = new ActivationCondition();
+			Fill(condition, "check_time_", ActivationCheckTime.EnteringHomeInitialState);
+			Fill(condition, "check_parallel_count_", true);
+			Fill(condition, "max_parallel_count_", 0);
+			Fill(story, "activation_condition_", condition);
+			ProceduralEventHandleAsset handle = ScriptableObject.CreateInstance<ProceduralEventHandleAsset>();
+			handle.name = prefab.name;
+			Fill(handle, "guid_", kMainStoryGUID);
+			handle.Initialize(prefab, false);
+			return handle;
+		}
+
+		// A short blank cutscene, where the story's art would play.
+		private SequenceAsset BlankSequence(Transform parent, string name)
+		{
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<PooledObjectComponent>();
+			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
+			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
+			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
+			prefab.AddComponent<Cutscene>().Duration = 1f;
+			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
+			asset.name = prefab.name;
+			asset.Initialize(prefab, true);
+			return asset;
+		}
+		#endregion
+	}
+}
