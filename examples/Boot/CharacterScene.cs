@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using Valrarel.Data;
+using Valrarel.Events;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Priterix.Animation;
@@ -16,6 +17,7 @@ using Priterix.Rune;
 using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Utilities;
+using Priterix.VFX;
 using ZenraRen;
 
 namespace Priterix.Boot
@@ -26,19 +28,93 @@ namespace Priterix.Boot
 		private PrefabHandle[] CharacterPrefabs(Transform parent)
 		{
 			PrefabHandle[] players = new PrefabHandle[kCharacters.Length];
-			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, new[] { Rune(RuneTypeEnum.JohnShieldUsesStaminaButIgnoreAllDamage, "energy_use"),
+			// The father's rune table; SON_01's HFSM is built of his states, which read it too.
+			RuneData[] john_runes = new[] { Rune(RuneTypeEnum.JohnShieldUsesStaminaButIgnoreAllDamage, "energy_use"),
 				Rune(RuneTypeEnum.JohnShieldBlockingStunsTarget, "stun_duration"), Rune(RuneTypeEnum.JohnPrimaryAttackLessDmgStaminaDrain, "drain_amount"),
 				Rune(RuneTypeEnum.JohnPrimaryAttackDividedByNoEnemies, "bonus_value"), Rune(RuneTypeEnum.JohnPrimaryAttackMagicalAttacks, "bonus_multiplier_value", "magic_use"),
 				Rune(RuneTypeEnum.JohnPrimaryAttackBonusNoOfEnemiesHit, "base_value", "bonus_value"), Rune(RuneTypeEnum.JohnShieldDashFireTrail, "duration"),
 				Rune(RuneTypeEnum.JohnShieldSlamFire, "duration"), Rune(RuneTypeEnum.JohnSwordFallStun, "stun_duration"), Rune(RuneTypeEnum.JohnPrimaryAttackBleed),
-				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) }, typeof(StatusEffectSymbolManager), typeof(StatusEffectHandlerComponent));
-			players[(int)PlayerCharacterEnum.COUSIN] = CharacterPrefab<Cousin, CousinHFSM>(parent, new RuneData[0]);
+				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) };
+			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, FormAbilities, typeof(StatusEffectSymbolManager), typeof(StatusEffectHandlerComponent));
+			players[(int)PlayerCharacterEnum.SON_01] = CharacterPrefab<Mark, Son01HFSM>(parent, john_runes, null);
+			players[(int)PlayerCharacterEnum.SON_02] = CharacterPrefab<Kevin, Son02HFSM>(parent, new[] { Rune(RuneTypeEnum.KevinExecuteMaxFrenzy),
+				Rune(RuneTypeEnum.KevinExecuteVampirism, "heal_factor"), Rune(RuneTypeEnum.KevinFONMoreDmgLessRange, "RangeFator"), Rune(RuneTypeEnum.KevinFONPeneteration),
+				Rune(RuneTypeEnum.KevinFONPushback), Rune(RuneTypeEnum.KevinFONThrowExplosiveDaggers), Rune(RuneTypeEnum.KevinFrenzyStackCriticalChance, "AttSpdFactor", "CritFactor"),
+				Rune(RuneTypeEnum.KevinFrenzyStackDamage, "AttSpdFactor", "DmgFactor"), Rune(RuneTypeEnum.KevinMaxFrenzyHPRegen), Rune(RuneTypeEnum.KevinMaxFrenzyManaRegen),
+				Rune(RuneTypeEnum.KevinMaxFrenzyMultiDirectionChance), Rune(RuneTypeEnum.KevinSDPoison), Rune(RuneTypeEnum.KevinSDStun, "stun_time"), Rune(RuneTypeEnum.KevinVanishAOE),
+				Rune(RuneTypeEnum.kevinSDChanceAttackMore) }, delegate (Kevin kevin)
+				{
+					FormAbilities(kevin);
+					// His frenzy: the weapon trail's colours from no stack to the most stacks.
+					GameObject frenzy = new GameObject("Frenzy");
+					frenzy.transform.SetParent(kevin.transform);
+					kevin.frenzyComponent = Fill(Fill(FillAssets(frenzy.AddComponent<KevinFrenzyComponent>()), "maxStackCount", 5), "trail_colors_", new[] { Color.white, Color.red });
+					kevin.frenzyComponent.attackSpeedFactor = 0.1f;
+					Stats(kevin, 0f, StatEnum.CritChance, StatEnum.KevinPoisonStrikeDamageMultiplier, StatEnum.KevinConcenterationDodgeBonus, StatEnum.KevinConcenterationTimeBonus,
+						StatEnum.KevinExecuteDamage, StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesDamage, StatEnum.KevinFanOfKnivesEnergyUse,
+						StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinShadowDanceDamage, StatEnum.KevinShadowDanceTargetNumber, StatEnum.KevinSoulSacrificeStunTime,
+						StatEnum.KevinVanishCooldownTime, StatEnum.KevinVanishMovementSpeedBonus, StatEnum.KevinVanishTime);
+					Stats(kevin, 1f, StatEnum.KevinFrenzyBonusUpgrade);
+					Stats(kevin, 4f, StatEnum.KevinFrenzyDurationUpgrade);
+				});
+			players[(int)PlayerCharacterEnum.DAUGHTER_01] = CharacterPrefab<Linda, Daughter01HFSM>(parent, new RuneData[0], delegate (Linda linda)
+				{
+					Focus(linda);
+					Fill(linda, "m_pAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(linda, "Primary attack weapon"));
+					Fill(linda, "m_sAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(linda, "Secondary attack weapon"));
+					Fill(linda, "lindaStats", new[] { LindaStat(LindaStatsEnum.AttackMoveSpeed, 0.5f), LindaStat(LindaStatsEnum.PrimaryAttFocusGain, 1f),
+						LindaStat(LindaStatsEnum.PrimaryAttFocusUse, 1f), LindaStat(LindaStatsEnum.SecondaryAttFocusGain, 1f), LindaStat(LindaStatsEnum.SteadyAimDamageGain, 0.1f),
+						LindaStat(LindaStatsEnum.CullTheWeak, 0f), LindaStat(LindaStatsEnum.SoulSacrificeFocusFill, 1f), LindaStat(LindaStatsEnum.ROAFocusUse, 1f),
+						LindaStat(LindaStatsEnum.TrapDuration, 1f) });
+					Fill(linda, "focusStatModifiers", new FocusModifierSet[0]);
+					Passives(linda, PlayableCharacterUpgradeEnum.Linda_SteadyAim, PlayableCharacterUpgradeEnum.Linda_CullTheWeak);
+					// The prefab's pool events: she listens for rune changes while acquired and sets up her steady aim on her first update.
+					PooledObjectComponent pooled = linda.GetComponent<PooledObjectComponent>();
+					pooled.pOnFirstUpdate.AddTarget(new ValrarelEventTarget(linda, "FirstUpdate"));
+					Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(linda, "RegisterEvents"));
+					pooled.pOnReleasing.AddTarget(new ValrarelEventTarget(linda, "UnRegisterEvents"));
+				});
+			players[(int)PlayerCharacterEnum.DAUGHTER_02] = CharacterPrefab<Lucy, LucyHFSM>(parent, new RuneData[0], delegate (Lucy lucy)
+				{
+					Focus(lucy);
+					FormAbilities(lucy);
+					Fill(lucy, "m_pAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(lucy, "Primary attack weapon"));
+					// Her fire ray stays off until her fire ray state turns it on.
+					GameObject fire_ray = new GameObject("Fire ray");
+					fire_ray.transform.SetParent(lucy.transform);
+					fire_ray.SetActive(false);
+					Fill(lucy, "m_fireRay", FillAssets(fire_ray.AddComponent<FireRay>()));
+					List<LucySpeceficStatSet> stats = new List<LucySpeceficStatSet>();
+					foreach (LucyStatsEnum stat in new[] { LucyStatsEnum.PrimaryAttFocusGain, LucyStatsEnum.SecondaryAttFocusGain, LucyStatsEnum.ArcaneBlastDamage,
+						LucyStatsEnum.ArcaneBlastFocusUse, LucyStatsEnum.FireRayDamage, LucyStatsEnum.FireRayFocusUse, LucyStatsEnum.SoulSacrificeHealAmount,
+						LucyStatsEnum.TornadoManaUse, LucyStatsEnum.ProtectiveWardDamageConsumption, LucyStatsEnum.DecoyHP, LucyStatsEnum.DecoyManaUse })
+					{
+						stats.Add(new LucySpeceficStatSet { EnumValue = stat, StatValue = StatNodeReference.CreateConstMode(1f) });
+					}
+					Fill(lucy, "lucyStats", stats.ToArray());
+					// In her rage she hits harder, and the second modifier's value is the share of her maximum health she gains.
+					Fill(lucy, "focusStatModifiers", new[] { new FocusModifierSet { stat = StatEnum.PrimaryAttackDamage, modifier = new StatModifier(StatModifierType.Additive, 2f) },
+						new FocusModifierSet { stat = StatEnum.HealthMaximum, modifier = new StatModifier(StatModifierType.Additive, 0.5f) } });
+					Fill(lucy, "protectiveWardDuration", StatNodeReference.CreateConstMode(5f));
+					Passives(lucy, PlayableCharacterUpgradeEnum.Lucy_RageUse, PlayableCharacterUpgradeEnum.Lucy_ProtectiveWard);
+					// Her rage starts and ends with an animation, and trails follow her while it lasts.
+					EndingClip(lucy.transform.Find("Body").GetComponent<Animator>(), "FocusStart");
+					EndingClip(lucy.transform.Find("Body").GetComponent<Animator>(), "FocusEnd");
+					GameObject trail = new GameObject("Rage trail");
+					trail.transform.SetParent(lucy.transform);
+					trail.SetActive(false);
+					TrailingShadowComponent shadow = FillAssets(Fill(trail.AddComponent<TrailingShadowComponent>(), "facing_compontn_", lucy.GetComponent<FaceDirectionComponent>()));
+					Fill(Fill(shadow, "alpha_curve_", AnimationCurve.Linear(0f, 1f, 1f, 0f)), "flicker_distribution_", new RangeValue(0f, 1f));
+					Fill(Fill(shadow, "flicker_amount_", new RangeValue(0f, 0.5f)), "jazz_interval_", new RangeValue(0.1f, 0.2f));
+					Fill(lucy.GetComponent<LucyHFSM>(), "RageForm_lucyRageTrailEffects", new[] { shadow });
+				});
+			players[(int)PlayerCharacterEnum.COUSIN] = CharacterPrefab<Cousin, CousinHFSM>(parent, new RuneData[0], null);
 			return players;
 		}
 
 		// A character's prefab: its body and parts, stats, input controller and ability packages (all unlocked), and the
-		// parts of its own that the character reads.
-		public static PrefabHandle CharacterPrefab<TPlayer, THFSM>(Transform parent, RuneData[] runes, params Type[] parts) where TPlayer : PlayerBase where THFSM : HFSMComponent
+		// parts of its own that the character reads (extras adds those that need more than a blank component).
+		public static PrefabHandle CharacterPrefab<TPlayer, THFSM>(Transform parent, RuneData[] runes, Action<TPlayer> extras, params Type[] parts) where TPlayer : PlayerBase where THFSM : HFSMComponent
 		{
 			GameObject holder = new GameObject(typeof(TPlayer).Name + " (prefab)");
 			holder.transform.SetParent(parent);
@@ -50,12 +126,8 @@ namespace Priterix.Boot
 			Animator animator = body.AddComponent<Animator>();
 			body.AddComponent<AnimationEventToHFSMComponent>();
 			// The character's death animation tells its HFSM when it ends.
-			AnimationClip die = new AnimationClip() { name = "Die" };
-			die.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
-			die.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
-			AnimatorOverrideController clips = new AnimatorOverrideController();
-			clips["Die"] = die;
-			animator.runtimeAnimatorController = clips;
+			animator.runtimeAnimatorController = new AnimatorOverrideController();
+			EndingClip(animator, "Die");
 			root.AddComponent<PooledObjectComponent>();
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.AddComponent<Rigidbody2D>();
@@ -65,7 +137,7 @@ namespace Priterix.Boot
 			{
 				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 50f : 4f)));
 			}
-			Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			FillAssets(Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual));
 			root.AddComponent<HealthComponent>();
 			root.AddComponent<MovementComponent>();
 			root.AddComponent<PushComponent>();
@@ -82,9 +154,7 @@ namespace Priterix.Boot
 			AbilityDataPackage[] abilities = new AbilityDataPackage[(int)PlayerAbilityTypeEnum.Max];
 			for (int i = 0; i < abilities.Length; ++i)
 			{
-				abilities[i] = new AbilityDataPackage { ability_type_ = (PlayerAbilityTypeEnum)i, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
-					cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
-					hfsm_start_event_ = Priterix_EventsEnum.RollAttack, hfsm_finish_event_ = Priterix_EventsEnum.ANIMATION_END };
+				abilities[i] = Ability((PlayerAbilityTypeEnum)i);
 			}
 			PlayerInputControllerManager input = root.AddComponent<PlayerInputControllerManager>();
 			Fill(input, "ability_data_packages_", abilities);
@@ -106,10 +176,85 @@ namespace Priterix.Boot
 			Fill(player, "rune_data_container_", Fill(ScriptableObject.CreateInstance<RuneDataContainer>(), "runes_", new List<RuneData>(runes)));
 			player.mFaceFourDirectionComponent = face;
 			player.mPlayerGroundCursorArrow = face;
+			if (extras != null)
+			{
+				extras(player);
+			}
 			FillAssets(player);
 			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
 			handle.Initialize(root, false);
 			return handle;
+		}
+
+		// An ability package, unlocked, that the input controller starts in the character's HFSM.
+		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type)
+		{
+			return new AbilityDataPackage { ability_type_ = type, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
+				cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
+				hfsm_start_event_ = Priterix_EventsEnum.RollAttack, hfsm_finish_event_ = Priterix_EventsEnum.ANIMATION_END };
+		}
+
+		// The sixth ability package, which the character's special form (the father's shield, Kevin's vanish, Lucy's rage)
+		// puts in the secondary slot, as it puts the fifth in another.
+		private static void FormAbilities(PlayerBase player)
+		{
+			PlayerInputControllerManager input = player.GetComponent<PlayerInputControllerManager>();
+			List<AbilityDataPackage> abilities = new List<AbilityDataPackage>(Get<AbilityDataPackage[]>(input, "ability_data_packages_"));
+			abilities.Add(Ability(PlayerAbilityTypeEnum.Secondary));
+			Fill(input, "ability_data_packages_", abilities.ToArray());
+		}
+
+		// A clip of the character's animation that tells its HFSM when it ends, a second after it starts.
+		private static void EndingClip(Animator animator, string name)
+		{
+			AnimationClip clip = new AnimationClip() { name = name };
+			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
+			clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
+			((AnimatorOverrideController)animator.runtimeAnimatorController)[name] = clip;
+		}
+
+		// The focus that a focus-based character (Linda, Lucy) fills by hitting and that drains while it runs.
+		private static void Focus(PlayerBase player)
+		{
+			FocusComponent focus = player.gameObject.AddComponent<FocusComponent>();
+			Fill(focus, "maxEnergyStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(10f)));
+			Fill(focus, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f)));
+			focus.depletionRatio = StatNodeReference.CreateConstMode(5f);
+		}
+
+		// A weapon on a child of the character, whose animation events go to the character's HFSM.
+		private static T AnimatedWeapon<T>(PlayerBase player, string name) where T : Component
+		{
+			GameObject weapon = new GameObject(name);
+			weapon.transform.SetParent(player.transform);
+			weapon.AddComponent<AnimationEventToHFSMComponent>();
+			return FillAssets(weapon.AddComponent<T>());
+		}
+
+		private static LindaSpeceficStatSet LindaStat(LindaStatsEnum stat, float value)
+		{
+			return new LindaSpeceficStatSet { EnumValue = stat, StatValue = StatNodeReference.CreateConstMode(value) };
+		}
+
+		// The character's upgrade-tree nodes that its code asks about, each at rank 1.
+		private static void Passives(PlayerBase player, params PlayableCharacterUpgradeEnum[] upgrades)
+		{
+			List<PlayerPassiveAbilities.PassiveAbility> passives = new List<PlayerPassiveAbilities.PassiveAbility>();
+			foreach (PlayableCharacterUpgradeEnum upgrade in upgrades)
+			{
+				passives.Add(new PlayerPassiveAbilities.PassiveAbility { upgrade_enum_ = upgrade,
+					statUpgradeAsset = Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(1f)) });
+			}
+			Fill(Get<PlayerPassiveAbilities>(player, "passive_abilities_"), "passive_abilities_", passives);
+		}
+
+		// Stats of the character's own, each a constant.
+		private static void Stats(PlayerBase player, float value, params StatEnum[] stats)
+		{
+			foreach (StatEnum stat in stats)
+			{
+				player.GetComponent<StatComponent>().AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(value)));
+			}
 		}
 
 		// A rune's data as the character's rune table holds it: the parameters that the character's states read, blank.

@@ -3,6 +3,8 @@ using Valrarel.Data;
 using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.GameManager;
+using Priterix.King;
+using Priterix.Morta;
 using Priterix.Player;
 using Priterix.Stat;
 using Xunit;
@@ -60,6 +62,144 @@ namespace Priterix.Tests
 				Input.SetKey(KeyCode.Mouse0, false);
 				Engine.Quit(scene);
 			}
+		}
+
+		// A run as the game starts it for the character chosen at home (what the character select menu's play button
+		// calls): the Cave's level places the character at its start. Gives what the game logged meanwhile.
+		static string InRun(PlayerCharacterEnum character, System.Action<PlayerBase> play)
+		{
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			System.IO.TextWriter console = System.Console.Out;
+			System.Console.SetOut(log);
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				GameFlowInterface.Scenes.Home.GoToMorta(character, MortaPlacesEnum.Cave);
+				Engine.Frames(60);
+				play(GameManagerComponent.sSingleton.GetPlayers()[0]);
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.RightArrow, false);
+				Input.SetKey(KeyCode.Mouse0, false);
+				Engine.Quit(scene);
+				System.Console.SetOut(console);
+			}
+			return log.ToString();
+		}
+
+		static string States(PlayerBase player)
+		{
+			return player.pHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// Each other character starts in the run with its own class and HFSM, walks on the arrow keys and starts its
+		// primary attack on Mouse0, and nothing fails on the way.
+		[Theory]
+		[InlineData(PlayerCharacterEnum.SON_02, typeof(Kevin), "PAttack01")]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_01, typeof(Linda), "PrimaryAttackStart")]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_02, typeof(Lucy), "PrimaryAttack")]
+		[InlineData(PlayerCharacterEnum.COUSIN, typeof(Cousin), "PrimaryAttack")]
+		public void EachCharacterStartsInTheRunMovesAndAttacksOnInput(PlayerCharacterEnum character, System.Type type, string attack)
+		{
+			string log = InRun(character, player =>
+			{
+				Assert.IsType(type, player);
+				Vector3 start = player.transform.position;
+				Input.SetKey(KeyCode.RightArrow, true);
+				Engine.Frames(20);
+				Assert.True(player.transform.position.x > start.x + 0.5f, States(player));
+				Input.SetKey(KeyCode.RightArrow, false);
+				Engine.Frames(10);
+				Input.SetKey(KeyCode.Mouse0, true);
+				Engine.Frames(2);
+				Assert.Contains(attack, States(player));
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Kevin's frenzy: each hit adds a stack up to the most, each stack speeding his attacks, and the stacks fade
+		// once he stops hitting for the frenzy's duration.
+		[Fact]
+		public void KevinsFrenzyStacksUpToItsMostAndFadesWhenHeStopsHitting()
+		{
+			string log = InRun(PlayerCharacterEnum.SON_02, player =>
+			{
+				KevinFrenzyComponent frenzy = ((Kevin)player).frenzyComponent;
+				frenzy.AddFrenzyEffect();
+				frenzy.AddFrenzyEffect();
+				Assert.Equal(1.2f, frenzy.GetCurrentAttackSpeedFrenzyBonus(), 3);
+				Assert.False(frenzy.CheckIsInMaxStack());
+				for (int hit = 0; hit < 4; ++hit)
+				{
+					frenzy.AddFrenzyEffect();
+				}
+				Assert.Equal(1.5f, frenzy.GetCurrentAttackSpeedFrenzyBonus(), 3);
+				Assert.True(frenzy.CheckIsInMaxStack());
+
+				Engine.Frames(300);
+				Assert.Equal(1f, frenzy.GetCurrentAttackSpeedFrenzyBonus());
+				Assert.False(frenzy.CheckIsInMaxStack());
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Lucy's rage: her hits fill her focus; full focus starts her rage, which makes her hit harder and heals her,
+		// and when the focus has drained the rage ends, taking back the damage bonus and the health it gave.
+		[Fact]
+		public void LucysRageStartsOnFullFocusAndEndsWhenItDrains()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_02, player =>
+			{
+				Lucy lucy = (Lucy)player;
+				float damage = lucy.GetPrimaryAttackDamageStat().GetValue();
+				lucy.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 10f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
+				for (int hit = 0; hit < 10; ++hit)
+				{
+					lucy.OnPrimaryAttackHit();
+				}
+				Engine.Frames(2);
+				Assert.True(lucy.isInFocus());
+				Assert.Contains("RageStart", States(lucy));
+				Assert.Equal(damage + 2f, lucy.GetPrimaryAttackDamageStat().GetValue());
+
+				Engine.Frames(60);
+				Assert.Contains("RageForm", States(lucy));
+				Assert.True(lucy.pHealth.pPoint > 40f);
+
+				Engine.Frames(180);
+				Assert.False(lucy.isInFocus());
+				Assert.Contains("NormalForm", States(lucy));
+				Assert.Equal(damage, lucy.GetPrimaryAttackDamageStat().GetValue());
+				Assert.Equal(40f, lucy.pHealth.pPoint);
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Linda's steady aim: each hit adds to her primary attack's damage, for up to six hits, and moving loses it.
+		[Fact]
+		public void LindasSteadyAimGrowsHerDamageForSixHitsUntilSheMoves()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_01, player =>
+			{
+				Linda linda = (Linda)player;
+				float start = linda.GetPrimaryAttackDamageStat().GetValue();
+				float last = start;
+				for (int hit = 0; hit < 6; ++hit)
+				{
+					linda.ProgressSteadyAim();
+					Assert.True(linda.GetPrimaryAttackDamageStat().GetValue() > last);
+					last = linda.GetPrimaryAttackDamageStat().GetValue();
+				}
+				linda.ProgressSteadyAim();
+				Assert.Equal(last, linda.GetPrimaryAttackDamageStat().GetValue());
+
+				Input.SetKey(KeyCode.RightArrow, true);
+				Engine.Frames(5);
+				Assert.Contains("Move", States(linda));
+				Assert.Equal(start, linda.GetPrimaryAttackDamageStat().GetValue());
+			});
+			Assert.False(log.Contains("Exception"), log);
 		}
 
 		[Fact]
