@@ -1,5 +1,5 @@
 /*
- * Runs the branch attack with the base melee state's behaviour unchanged.
+ * Runs the branch attack with the base melee state's behaviour, with the boss's branch attack weapon.
  */
 using ZenraRen;
 using Priterix.Boss.DeadBois;
@@ -10,4 +10,10 @@ public class DeadBoisBranchAttackState : EnemyAttackMeleeState
 {
 	public DeadBoisBranchAttackState()
 	{ }
+
+	public override void InitializeState()
+	{
+		base.InitializeState();
+		pMeleeWeapon = ((DeadBois)pEnemy).pBranchAttackMeleeWeapon;
+	}
 }

@@ -1,5 +1,5 @@
 /*
- * Main phase of the first slide attack, using EnemyAttackMeleeState unchanged.
+ * Main phase of the first slide attack, using EnemyAttackMeleeState with the boss's slide attack weapon.
  */
 using UnityEngine;
 using Priterix.Enemy;
@@ -8,4 +8,10 @@ using Priterix.Boss.DeadBois;
 public class DeadBoisSlideAttack01State : EnemyAttackMeleeState
 {
 	public DeadBoisSlideAttack01State(){}
+
+	public override void InitializeState()
+	{
+		base.InitializeState();
+		pMeleeWeapon = ((DeadBois)pEnemy).pSlideAttackMeleeWeapon;
+	}
 }

@@ -50,7 +50,7 @@ namespace Priterix.Boot
 					frenzy.transform.SetParent(kevin.transform);
 					kevin.frenzyComponent = Fill(Fill(FillAssets(frenzy.AddComponent<KevinFrenzyComponent>()), "maxStackCount", 5), "trail_colors_", new[] { Color.white, Color.red });
 					kevin.frenzyComponent.attackSpeedFactor = 0.1f;
-					Stats(kevin, 0f, StatEnum.CritChance, StatEnum.KevinPoisonStrikeDamageMultiplier, StatEnum.KevinConcenterationDodgeBonus, StatEnum.KevinConcenterationTimeBonus,
+					Stats(kevin, 0f, StatEnum.KevinPoisonStrikeDamageMultiplier, StatEnum.KevinConcenterationDodgeBonus, StatEnum.KevinConcenterationTimeBonus,
 						StatEnum.KevinExecuteDamage, StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesDamage, StatEnum.KevinFanOfKnivesEnergyUse,
 						StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinShadowDanceDamage, StatEnum.KevinShadowDanceTargetNumber, StatEnum.KevinSoulSacrificeStunTime,
 						StatEnum.KevinVanishCooldownTime, StatEnum.KevinVanishMovementSpeedBonus, StatEnum.KevinVanishTime);
@@ -132,11 +132,16 @@ namespace Priterix.Boot
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.AddComponent<Rigidbody2D>();
 			StatComponent stats = root.AddComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed,
-				StatEnum.PrimaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.EnergyPointMax, StatEnum.EnergyRegenSpeedFactor, StatEnum.EnergyUseSpeedFactor })
+			foreach (StatEnum stat in new[] { StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed, StatEnum.PrimaryAttackDamage,
+				StatEnum.SecondaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.SecondaryAttackPushSpeed, StatEnum.EnergyPointMax,
+				StatEnum.EnergyRegenSpeedFactor, StatEnum.EnergyUseSpeedFactor, StatEnum.RollStartSpeed, StatEnum.CritDamage })
 			{
-				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 50f : 4f)));
+				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(4f)));
 			}
+			stats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
+			stats.AddStat(StatEnum.CritChance, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			stats.AddStat(StatEnum.PrimaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
+			stats.AddStat(StatEnum.SecondaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			FillAssets(Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual));
 			root.AddComponent<HealthComponent>();
 			root.AddComponent<MovementComponent>();

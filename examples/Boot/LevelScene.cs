@@ -2,6 +2,10 @@
 // prefab files.
 using UnityEngine;
 using Valrarel.Events;
+using Valrarel.Pool;
+using Priterix.AI;
+using Priterix.CameraManager;
+using Priterix.LevelGeneration.CameraManager;
 using Priterix.AI.Pathfinding;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.KeyMaker;
@@ -72,6 +76,16 @@ namespace Priterix.Boot
 			pathfinding.AddComponent<AstarPath>();
 			Fill(pathfinding.AddComponent<Tank>(), "obstacle_mask_", (LayerMask)(1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			pathfinding.AddComponent<TankMatrixPassDataLoader>();
+			// The level's seek manager, and its camera pass: the level camera, with no weather, that shows the players once
+			// they are placed.
+			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
+			GameObject camera = Prefab(parent, name + " camera");
+			camera.AddComponent<PooledObjectComponent>();
+			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
+			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
+			GameObject camera_pass = new GameObject("Camera pass");
+			camera_pass.transform.SetParent(level.transform);
+			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
 			return level;
 		}
 

@@ -6,7 +6,7 @@ namespace Priterix.LevelGeneration
 	/// <summary>
 	/// Used to load boss level data
 	/// </summary>
-	public class BossLevelHandleAsset : PrefabHandle
+	public class BossLevelHandleAsset : LevelAsset
 	{
 		#region Private Variables
 		[SerializeField]

@@ -8,7 +8,7 @@ namespace Priterix.LevelGeneration
 {
 	public class BossSceneSetuperComponent : MonoBehaviour
 	{
-		private void StartSetupingLevel(ScenePackage scene_package)
+		private void StartSetupingLevel(ScenePackage scene_package, SceneSetupDelegate on_scene_setup_done)
         {
 		    BossLevelHandleAsset boss_level_handle_asset = scene_package.pActivePlace.pActiveLevelScene.pSceneAdditionalPrefab as BossLevelHandleAsset;
 		
@@ -17,8 +17,8 @@ namespace Priterix.LevelGeneration
                                                          0,                  // command
                                                          scene_package,      // scene_package 
                                                          false,              // notify_narration_manager
-                                                         null,                // trace_parameters_handle
-                                                         null,                // on_scene_setup_done
+                                                         new LevelTraceHandle(), // trace_parameters_handle
+                                                         on_scene_setup_done, // on_scene_setup_done
                                                     
                                                      };
 
@@ -36,7 +36,7 @@ namespace Priterix.LevelGeneration
         public void StartSetupingLevel_EventHandler(object sender, object parameter)
         {
             object[] parameter_array = (object[])parameter;
-            StartSetupingLevel(parameter_array[0] as ScenePackage);
+            StartSetupingLevel(parameter_array[0] as ScenePackage, parameter_array[2] as SceneSetupDelegate);
         }
 
         public void ExitLevel(SceneExitModeEnum exit_mode)

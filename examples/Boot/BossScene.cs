@@ -1,0 +1,207 @@
+// The Cave's boss level, built in code the way the engine's loader builds it from the scene and prefab files: the boss
+// scene's setuper, the level prefab with its boss loader, the boss's prefab (DeadBois), and the fight's shared prefabs.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.Handle;
+using Valrarel.Pool;
+using Valrarel.Tools;
+using Priterix.AI;
+using Priterix.Animation;
+using Priterix.Boss.DeadBois;
+using Priterix.CameraManager;
+using Priterix.Castle;
+using Priterix.Effect;
+using Priterix.Enemy;
+using Priterix.King;
+using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.CameraManager;
+using Priterix.MaterialsAndShaders;
+using Priterix.RenderOrder;
+using Priterix.Stat;
+using Priterix.UI;
+using Priterix.Utilities;
+using Priterix.VFX;
+using Priterix.Weapon;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		public const string kBossScene = "Cave Boss";
+
+		#region Scene
+		// The boss level's scene: the scene setuper that, when the game asks, puts the level's prefab in and hands the
+		// setup to the boss scene setuper, which has the level designer lay the level out and the boss loader load the boss.
+		public void BuildBossLevel()
+		{
+			GameObject level = new GameObject("Level");
+			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
+			BossSceneSetuperComponent boss_setuper = level.AddComponent<BossSceneSetuperComponent>();
+			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(boss_setuper, "StartSetupingLevel_EventHandler"));
+			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(boss_setuper, "ExitLevel_EventHandler"));
+		}
+		#endregion
+
+		#region Prefabs
+		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level) with the
+		// boss loader, which the pool's acquiring registers and which loads the boss above the players'
+		// start; a boss level handle holds the level and names the boss.
+		private SceneData BossLevel(GameObject managers)
+		{
+			GameObject level = LevelPrefab(managers.transform, kBossScene);
+			Transform boss_point = new GameObject("Boss point").transform;
+			boss_point.SetParent(level.transform.Find("Room"));
+			boss_point.localPosition = Architect.LocationToPosition(3, 5);
+			PooledObjectComponent pooled = level.AddComponent<PooledObjectComponent>();
+			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
+			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
+			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
+			handle.name = kBossScene;
+			handle.Initialize(level, true);
+			Fill(handle, "boss_prefab_", DeadBoisPrefab(managers.transform));
+			return new SceneData(new Valrarel.Scene() { pSceneName = kBossScene }, handle);
+		}
+
+		// The boss's prefab: DeadBois with its body, stats (1000 health: its first phase lasts down to 800), sense, effects,
+		// its branch and slide attacks' weapons and the health bar it shows; the pool starts it when the boss loader
+		// acquires it. Its clips, one a state that its HFSM plays (its attacks' wind-ups, and the common attack that follows
+		// each), tell its HFSM when they end.
+		private PrefabHandle DeadBoisPrefab(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Dead Bois");
+			GameObject body = new GameObject("Body");
+			body.transform.SetParent(root.transform, false);
+			SpriteRenderer visual = body.AddComponent<SpriteRenderer>();
+			visual.sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
+			Animator animator = body.AddComponent<Animator>();
+			animator.runtimeAnimatorController = BossClips(0.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Die");
+			body.AddComponent<AnimationEventToHFSMComponent>();
+			body.AddComponent<ScreenVisibilityComponent>();
+			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
+			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			StatComponent stats = root.AddComponent<StatComponent>();
+			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
+			{
+				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 1000f : stat == StatEnum.HealthRegeneration ? 0f : 2f)));
+			}
+			Fill(root.AddComponent<DeadBoisHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			root.AddComponent<HealthComponent>();
+			root.AddComponent<PushComponent>();
+			EnemySenseComponent sense = root.AddComponent<EnemySenseComponent>();
+			Fill(sense, "in_sense_event_", new EnumInt(Priterix_Event.Common_Enter_Sense));
+			Fill(sense, "not_in_sense_event_", new EnumInt(Priterix_Event.Common_Leave_Sense));
+			Fill(sense, "can_see_player_layer_mask", (LayerMask)(-1));
+			root.AddComponent<MovementComponent>();
+			Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
+			root.AddComponent<StatModifierEffectHandlerComponent>();
+			root.AddComponent<SlowEffectComponent>();
+			root.AddComponent<PoisonEffectComponent>();
+			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
+			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
+			DeadBois boss = root.AddComponent<DeadBois>();
+			Fill(boss, "enemy_character_enum_", EnemyCharacterEnum.DeadBois);
+			Fill(boss, "visual_", visual);
+			Fill(boss, "animator_", animator);
+			Fill(boss, "effect_receivers_", new List<EffectReceiver> { receiver });
+			Fill(boss, "main_effect_receiver_", receiver);
+			Fill(boss, "reach_distance_", new RangeValue(2.5f, 2.5f));
+			Fill(boss, "stand_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(boss, "move_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(boss, "m_moveAwayDuration", new RangeValue(1f, 1f));
+			Fill(boss, "corrupted_corpse_chance_", StatNodeReference.CreateConstMode(0f));
+			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
+			MaterialPropertyBlockSetterComponent material_medium = Fill(body.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { visual });
+			Fill(boss, "material_medium_", Fill(material_medium, "initialization_mode_", ActivationModeEnum.AtAwake));
+			Fill(boss, "behaviour_symbols_", Fill(root.AddComponent<EnemyBehaviourSymbolManager>(), "symbols_", new List<EnemyBehaviourSymbolEnum>()));
+			foreach (string weapon in new[] { "m_branchAttackMeleeWeapon", "m_slideAttackMeleeWeapon" })
+			{
+				GameObject weapon_object = new GameObject(weapon.Substring(2));
+				weapon_object.transform.SetParent(root.transform, false);
+				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
+			}
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss, "Initialize_EventHandler"));
+			return PooledHandle(root);
+		}
+
+		// The boss's health bar: a canvas whose image fills with the boss's health.
+		private PrefabHandle HealthBarPrefab(Transform parent)
+		{
+			GameObject bar = Prefab(parent, "Boss health bar");
+			bar.AddComponent<Canvas>();
+			bar.AddComponent<PooledObjectComponent>();
+			FillAssets(bar.AddComponent<HealthBar>());
+			return PooledHandle(bar);
+		}
+
+		// What the boot scene's managers hold for fights in a level: the blink that flashes a hit enemy, the damage
+		// text over it on the world space canvas, the corpse's material and the sprite object that an enemy's corpse is,
+		// and the camera handle that a fade clones from the active one.
+		private void FightData(GameObject managers)
+		{
+			GameObject blinker = Prefab(managers.transform, "Enemy blinker");
+			blinker.AddComponent<PooledObjectComponent>();
+			Animator animator = blinker.AddComponent<Animator>();
+			AnimationClip blink = new AnimationClip() { name = "Blink" };
+			blink.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.2f, 1f));
+			blink.AddEvent(new AnimationEvent() { time = 0.2f, functionName = "BlinkAnimationEnded" });
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Blink"] = blink;
+			animator.runtimeAnimatorController = clips;
+			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
+			FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));
+
+			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
+			canvas.transform.SetParent(managers.transform);
+			FillAssets(canvas.AddComponent<WorldSpaceCanvas>());
+			GameObject text = Prefab(managers.transform, "Notification text");
+			PooledObjectComponent text_pooled = text.AddComponent<PooledObjectComponent>();
+			text.AddComponent<Text>();
+			NotificationText notification = text.AddComponent<NotificationText>();
+			text_pooled.pOnCreated.AddTarget(new ValrarelEventTarget(notification, "OnCreated_EventHandler"));
+			Get<ValrarelEvent>(text_pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(notification, "OnAcquired_EventHandler"));
+			FillAssets(Fill(managers.AddComponent<UIStaticDataContainer>(), "notification_text_", PooledHandle(text)));
+
+			FillAssets(managers.AddComponent<MaterialStaticDataContainer>());
+			GameObject sprite_object = Prefab(managers.transform, "Sprite object");
+			sprite_object.AddComponent<PooledObjectComponent>();
+			sprite_object.AddComponent<SpriteRenderer>();
+			sprite_object.AddComponent<SpriteRendererDynamicOrderSetter>();
+			sprite_object.AddComponent<SpriteRendererStaticOrderSetter>();
+			sprite_object.AddComponent<SpriteObjectComponent>();
+			GameObject camera_handle = Prefab(managers.transform, "Camera handle");
+			camera_handle.AddComponent<PooledObjectComponent>();
+			Fill(FillAssets(camera_handle.AddComponent<CameraHandle>()), "weather_asset_", null);
+			CargoComponent cargo = managers.GetComponent<CargoComponent>();
+			Fill(Fill(cargo, "sprite_object_prefab_handle_", PooledHandle(sprite_object)), "enemy_corpse_sprites_", new List<EnemyEnumSpritePair>());
+			Fill(cargo, "camera_handle_prefab_", PooledHandle(camera_handle));
+		}
+
+		// Clips that each last the given time and, at their end, tell the HFSM that their animation has ended.
+		private static AnimatorOverrideController BossClips(float length, params string[] names)
+		{
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			foreach (string name in names)
+			{
+				AnimationClip clip = new AnimationClip() { name = name };
+				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, length, 1f));
+				clip.AddEvent(new AnimationEvent() { time = length, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
+				clips[name] = clip;
+			}
+			return clips;
+		}
+
+		public static PrefabHandle PooledHandle(GameObject prefab)
+		{
+			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
+			handle.name = prefab.name;
+			handle.Initialize(prefab, true);
+			return handle;
+		}
+		#endregion
+	}
+}
