@@ -125,9 +125,13 @@ namespace Priterix.Boot
 			body.transform.SetParent(root.transform, false);
 			Animator animator = body.AddComponent<Animator>();
 			body.AddComponent<AnimationEventToHFSMComponent>();
-			// The character's death animation tells its HFSM when it ends.
+			// The character's death, roll and attack animations tell its HFSM when they end; an attack's swing enables its
+			// weapon on the way.
 			animator.runtimeAnimatorController = new AnimatorOverrideController();
-			EndingClip(animator, "Die");
+			foreach (string clip in new[] { "Die", "Evade", "EvadeSheathed", "PrimaryAttack", "PrimaryAttack01", "PrimaryAttack02", "SecondaryAttack" })
+			{
+				EndingClip(animator, clip);
+			}
 			root.AddComponent<PooledObjectComponent>();
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.AddComponent<Rigidbody2D>();
@@ -209,11 +213,17 @@ namespace Priterix.Boot
 			Fill(input, "ability_data_packages_", abilities.ToArray());
 		}
 
-		// A clip of the character's animation that tells its HFSM when it ends, a second after it starts.
+		// A clip of the character's animation that tells its HFSM when it ends, a second after it starts; an attack's clip
+		// enables the melee weapon for the middle of its swing.
 		private static void EndingClip(Animator animator, string name)
 		{
 			AnimationClip clip = new AnimationClip() { name = name };
 			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
+			if (name.Contains("Attack"))
+			{
+				clip.AddEvent(new AnimationEvent() { time = 0.2f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
+				clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
+			}
 			clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
 			((AnimatorOverrideController)animator.runtimeAnimatorController)[name] = clip;
 		}
