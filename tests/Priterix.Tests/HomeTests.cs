@@ -24,36 +24,52 @@ namespace Priterix.Tests
 			return GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
 		}
 
-		// The character select menu opens on the last selected character; the accept key on it highlights the play
-		// button, and on that starts the run in the chosen place once the menu has slid out.
+		// With the Cave open (the story opens it), the home goes by the keys alone from the morning to the Cave's level:
+		// the accept key on the fireplace takes the family down to the den, the right arrow highlights the Cave's portal,
+		// whose accept opens the character select menu on the last selected character; accept there highlights the
+		// play button, and accept on it starts the run once the menu has slid out.
 		[Fact]
-		public void ChoosingAPlaceAtMorningShowsTheCharacterSelectMenuWhosePlayButtonStartsTheRun()
+		public void DenPortalOfAnOpenPlaceLeadsWithTheKeysThroughTheCharacterSelectIntoItsLevel()
 		{
-			BootScene scene = Engine.StartAtMorning();
+			BootScene first = Engine.StartAtMorning();
+			ProfileDataComponent.sSingleton.UnlockPlace(MortaPlacesEnum.Cave);
+			GameManagerComponent.sSingleton.Save();
+			Engine.Quit(first);
+			BootScene scene = new BootScene();
+			scene.Start();
 			try
 			{
+				Engine.Frames(250);
+				Press(KeyCode.Mouse0);
+				Engine.Frames(60);
 				Assert.Contains("Morning", States());
 
-				// As a den portal does when selected.
-				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
-				Engine.Frames(5);
-
+				Press(KeyCode.E);
+				Assert.Equal(ManorPartEnum.Den, ManorComponent.sSingleton.pActiveWard);
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
 				Assert.Contains("Character select menu visible", States());
 				Assert.True(CharacterSelectMenu.sSingleton.GetComponent<Canvas>().enabled);
-
-				foreach (bool down in new[] { true, false, true, false })
-				{
-					Input.SetKey(KeyCode.E, down);
-					Engine.Frames(down ? 1 : 40);
-				}
+				Press(KeyCode.E);
+				Press(KeyCode.E);
 
 				Assert.Contains("Playing state", States());
+				Assert.Equal(BootScene.kCaveScene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 				Assert.Equal(PlayerCharacterEnum.FATHER, GameManagerComponent.sSingleton.GetPlayers()[0].pPlayerDescription.pPlayerCharacterEnum);
 			}
 			finally
 			{
 				Engine.Quit(scene);
 			}
+		}
+
+		// Presses a key for a frame, then lets the game go on for a second and a half.
+		static void Press(KeyCode key)
+		{
+			Input.SetKey(key, true);
+			Engine.Frames(1);
+			Input.SetKey(key, false);
+			Engine.Frames(90);
 		}
 
 		[Fact]
