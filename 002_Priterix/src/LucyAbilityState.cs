@@ -35,7 +35,7 @@ public class LucyAbilityState : ZenraRen.State, ICooldownAbility, IEnergyAbility
     protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)
     {
         pPlayer.pAnimation.Play(PlayerAnimationStates.Lucy.Decoy, FaceDirectionMode.None);
-        pPlayer.pPlayerInputsController.GetAbilityDataPackage((int)PlayerAbilityEnum.Lucy_Ability).ResetStartTime();
+        pPlayer.pPlayerInputsController.GetAbilityDataPackage((int)PlayerAbilityEnum.Lucy_Ability.GetAbilityEnum()).ResetStartTime();
     }
 
     protected override void Update()

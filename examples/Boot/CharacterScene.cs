@@ -5,9 +5,11 @@ using UnityEngine;
 using Valrarel;
 using Valrarel.Data;
 using Valrarel.Events;
+using Valrarel.FMOD;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Priterix.Animation;
+using Priterix.Character.Daughter01.AbilitySlowArea;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Player;
@@ -35,7 +37,30 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.JohnPrimaryAttackBonusNoOfEnemiesHit, "base_value", "bonus_value"), Rune(RuneTypeEnum.JohnShieldDashFireTrail, "duration"),
 				Rune(RuneTypeEnum.JohnShieldSlamFire, "duration"), Rune(RuneTypeEnum.JohnSwordFallStun, "stun_duration"), Rune(RuneTypeEnum.JohnPrimaryAttackBleed),
 				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) };
-			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, FormAbilities, typeof(StatusEffectSymbolManager), typeof(StatusEffectHandlerComponent));
+			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, delegate (Father father)
+				{
+					FormAbilities(father);
+					// His roll and his swings end on the notification his states wait for; a swing that ends goes through its
+					// transition (played in the direction he faces) back to standing.
+					Roll(father, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END);
+					Animator animator = father.transform.Find("Body").GetComponent<Animator>();
+					foreach (string clip in new[] { "PrimaryAttack01", "PrimaryAttack02" })
+					{
+						EndingClip(animator, clip, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END);
+						foreach (AnimationDirectionEnum direction in new[] { AnimationDirectionEnum.Up, AnimationDirectionEnum.Side, AnimationDirectionEnum.Down })
+						{
+							EndingClip(animator, clip + "-Transition" + DirectionalAnimationComponent.kDirectionSeparator + direction, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END);
+						}
+					}
+					// His sword wave strikes midway and ends in the swords' fall; his shield holds while the ability is held
+					// and he has energy.
+					EndingClip(animator, "SwordWave", Priterix_NotificationsEnum.ANIMATION_NOTIFY_END, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					EndingClip(animator, "SwordFallEnd");
+					Fill(father, "fallingSwordHandle", EffectPrefab<FallingSword>(father, "Falling sword"));
+					AbilityFinish(father, PlayerAbilityTypeEnum.Ability, 43);
+					Stats(father, 0f, StatEnum.JohnSwordWaveEnergyUse, StatEnum.JohnSwordWaveRange, StatEnum.JohnSwordWaveRadius, StatEnum.JohnShieldHitEnergyUse,
+						StatEnum.PhysicalDamageReduction, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach);
+				}, typeof(StatusEffectSymbolManager), typeof(StatusEffectHandlerComponent));
 			players[(int)PlayerCharacterEnum.SON_01] = CharacterPrefab<Mark, Son01HFSM>(parent, john_runes, null);
 			players[(int)PlayerCharacterEnum.SON_02] = CharacterPrefab<Kevin, Son02HFSM>(parent, new[] { Rune(RuneTypeEnum.KevinExecuteMaxFrenzy),
 				Rune(RuneTypeEnum.KevinExecuteVampirism, "heal_factor"), Rune(RuneTypeEnum.KevinFONMoreDmgLessRange, "RangeFator"), Rune(RuneTypeEnum.KevinFONPeneteration),
@@ -45,6 +70,13 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.kevinSDChanceAttackMore) }, delegate (Kevin kevin)
 				{
 					FormAbilities(kevin);
+					Roll(kevin, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
+					// His swing, his fan of knives thrown midway, and his vanish, which leaves its effect where he stood.
+					Animator animator = kevin.transform.Find("Body").GetComponent<Animator>();
+					EndingClip(animator, "NewPrimaryAttack");
+					EndingClip(animator, "FanOfKnives", null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					EndingClip(animator, "Vanish");
+					kevin.vanishEffectHandle = EffectPrefab<KevinVanishEffectComponent>(kevin, "Vanish effect");
 					// His frenzy: the weapon trail's colours from no stack to the most stacks.
 					GameObject frenzy = new GameObject("Frenzy");
 					frenzy.transform.SetParent(kevin.transform);
@@ -60,8 +92,36 @@ namespace Priterix.Boot
 			players[(int)PlayerCharacterEnum.DAUGHTER_01] = CharacterPrefab<Linda, Daughter01HFSM>(parent, new RuneData[0], delegate (Linda linda)
 				{
 					Focus(linda);
-					Fill(linda, "m_pAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(linda, "Primary attack weapon"));
-					Fill(linda, "m_sAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(linda, "Secondary attack weapon"));
+					Roll(linda, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
+					// Her bow, whose own animation (played in the eight directions that it faces) looses the arrow and tells her
+					// HFSM when each shot and pause is over, while her body draws, holds and lowers it.
+					RangeWeaponComponent bow = RangeWeapon(linda, "Primary attack weapon");
+					Fill(linda, "m_pAttackRangeWeapon", bow);
+					Fill(linda, "m_sAttackRangeWeapon", RangeWeapon(linda, "Secondary attack weapon"));
+					Animator bow_animator = bow.gameObject.AddComponent<Animator>();
+					bow_animator.runtimeAnimatorController = new AnimatorOverrideController();
+					FaceDirectionComponent bow_face = Fill(bow.gameObject.AddComponent<FaceDirectionComponent>(), "body_", bow.transform);
+					Daughter01HFSM hfsm = linda.GetComponent<Daughter01HFSM>();
+					Fill(hfsm, "primary_weapon_face_direction_component_", bow_face);
+					Fill(hfsm, "primary_weapon_animator_", Fill(Fill(bow.gameObject.AddComponent<DirectionalAnimationComponent>(), "animator_", bow_animator), "face_direction_", bow_face));
+					foreach (AnimationDirectionEnum direction in Enum.GetValues(typeof(AnimationDirectionEnum)))
+					{
+						string suffix = DirectionalAnimationComponent.kDirectionSeparator + direction;
+						EndingClip(bow_animator, PlayerAnimationStates.Linda.PWeaponShoot + suffix, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+						EndingClip(bow_animator, PlayerAnimationStates.Linda.PWeaponPause + suffix, (int)Priterix_EventsEnum.RANGE_READY, null);
+					}
+					Animator animator = linda.transform.Find("Body").GetComponent<Animator>();
+					EndingClip(animator, PlayerAnimationStates.Linda.PAttStandStart);
+					EndingClip(animator, PlayerAnimationStates.Linda.PAttStandHold);
+					EndingClip(animator, PlayerAnimationStates.Linda.PAttStandPause, (int)Priterix_EventsEnum.RANGE_READY, null);
+					EndingClip(animator, PlayerAnimationStates.Linda.PAttStandEnd);
+					// Her explosive arrow is loosed midway through its animation, and her slowing area (her ability) is set at its
+					// start.
+					EndingClip(animator, PlayerAnimationStates.Linda.ExplosiveArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					EndingClip(animator, PlayerAnimationStates.Linda.Trap, 131, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					Fill(hfsm, "SecondaryAttack_remaining_explosive_arrow_cooldown_stat_", Cooldown());
+					Fill(hfsm, "ability_coolDown", StatNodeReference.CreateConstMode(0f));
+					Fill(linda, "defaultAbilitySlowAreaPrefabHandleAsset", EffectPrefab<LindaAbilitySlowAreaComponent>(linda, "Slow area"));
 					Fill(linda, "lindaStats", new[] { LindaStat(LindaStatsEnum.AttackMoveSpeed, 0.5f), LindaStat(LindaStatsEnum.PrimaryAttFocusGain, 1f),
 						LindaStat(LindaStatsEnum.PrimaryAttFocusUse, 1f), LindaStat(LindaStatsEnum.SecondaryAttFocusGain, 1f), LindaStat(LindaStatsEnum.SteadyAimDamageGain, 0.1f),
 						LindaStat(LindaStatsEnum.CullTheWeak, 0f), LindaStat(LindaStatsEnum.SoulSacrificeFocusFill, 1f), LindaStat(LindaStatsEnum.ROAFocusUse, 1f),
@@ -78,7 +138,28 @@ namespace Priterix.Boot
 				{
 					Focus(lucy);
 					FormAbilities(lucy);
-					Fill(lucy, "m_pAttackRangeWeapon", AnimatedWeapon<RangeWeaponComponent>(lucy, "Primary attack weapon"));
+					Roll(lucy, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
+					// Her roll leaves a fading shadow of her behind.
+					LucyHFSM hfsm = lucy.GetComponent<LucyHFSM>();
+					Fill(hfsm, "Roll_leftDecoy", EffectPrefab<LucyBlinkLeftEffect>(lucy, "Blink shadow"));
+					// Her shot leaves from her weapon's point midway through her attack, whose end pops her back to Stand Move;
+					// her tornado is cast midway through its animation, and her decoy (her ability) is set at its start.
+					Animator animator = lucy.transform.Find("Body").GetComponent<Animator>();
+					EndingClip(animator, "PrimaryAttack", (int)Priterix_BaseEventCodeEnum.STATE_POP, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					EndingClip(animator, "Tornado", (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					EndingClip(animator, PlayerAnimationStates.Lucy.Decoy, 131, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					Fill(hfsm, "SecondaryAttack_remaining_tornado_cooldown_stat_", Cooldown());
+					Fill(hfsm, "ability_coolDown", StatNodeReference.CreateConstMode(0f));
+					Fill(hfsm, "SecondaryAttack_tornadoHandle", EffectPrefab<Tornado>(lucy, "Tornado", delegate (Tornado tornado)
+						{
+							Fill(tornado, "duration", StatNodeReference.CreateConstMode(0f));
+							tornado.gameObject.AddComponent<Rigidbody2D>();
+							RandomMovementComponent movement = tornado.gameObject.AddComponent<RandomMovementComponent>();
+							Fill(Fill(movement, "movementRadius_", StatNodeReference.CreateConstMode(0f)), "movementSpeed_", StatNodeReference.CreateConstMode(0f));
+							Fill(tornado, "movement_", movement);
+						}));
+					Fill(lucy, "DecoyHandle", EffectPrefab<LucyDecoy>(lucy, "Decoy"));
+					Fill(lucy, "m_pAttackRangeWeapon", RangeWeapon(lucy, "Primary attack weapon"));
 					// Her fire ray stays off until her fire ray state turns it on.
 					GameObject fire_ray = new GameObject("Fire ray");
 					fire_ray.transform.SetParent(lucy.transform);
@@ -87,7 +168,7 @@ namespace Priterix.Boot
 					List<LucySpeceficStatSet> stats = new List<LucySpeceficStatSet>();
 					foreach (LucyStatsEnum stat in new[] { LucyStatsEnum.PrimaryAttFocusGain, LucyStatsEnum.SecondaryAttFocusGain, LucyStatsEnum.ArcaneBlastDamage,
 						LucyStatsEnum.ArcaneBlastFocusUse, LucyStatsEnum.FireRayDamage, LucyStatsEnum.FireRayFocusUse, LucyStatsEnum.SoulSacrificeHealAmount,
-						LucyStatsEnum.TornadoManaUse, LucyStatsEnum.ProtectiveWardDamageConsumption, LucyStatsEnum.DecoyHP, LucyStatsEnum.DecoyManaUse })
+						LucyStatsEnum.TornadoManaUse, LucyStatsEnum.ProtectiveWardDamageConsumption, LucyStatsEnum.DecoyHP, LucyStatsEnum.DecoyManaUse, LucyStatsEnum.TrapDuration })
 					{
 						stats.Add(new LucySpeceficStatSet { EnumValue = stat, StatValue = StatNodeReference.CreateConstMode(1f) });
 					}
@@ -125,6 +206,12 @@ namespace Priterix.Boot
 			body.transform.SetParent(root.transform, false);
 			Animator animator = body.AddComponent<Animator>();
 			body.AddComponent<AnimationEventToHFSMComponent>();
+			// The character's sounds, on the two channels of its body's sound emitter.
+			GameObject sound = new GameObject("Sound");
+			sound.transform.SetParent(body.transform);
+			sound.AddComponent<FMODUnity.StudioEventEmitter>();
+			sound.AddComponent<FMODUnity.StudioEventEmitter>();
+			Fill(body.AddComponent<PlayerFMODEventHandler>(), "sound_emitter_", sound.AddComponent<ValrarelSoundEmitter>());
 			// The character's death, roll and attack animations tell its HFSM when they end; an attack's swing enables its
 			// weapon on the way.
 			animator.runtimeAnimatorController = new AnimatorOverrideController();
@@ -195,12 +282,23 @@ namespace Priterix.Boot
 			return handle;
 		}
 
-		// An ability package, unlocked, that the input controller starts in the character's HFSM.
+		// The event that starts each ability type in the players' HFSMs (their edges out of Stand Move): primary attack,
+		// secondary attack, ability, soul sacrifice, roll.
+		private static readonly int[] kAbilityStartEvents = { (int)Priterix_EventsEnum.RollAttack, 92, 42, 143, (int)PlayerHFSMEventEnums.Roll };
+
+		// An ability package, unlocked, that the input controller starts in the character's HFSM; letting go of its input
+		// tells the HFSM nothing unless the character's HFSM waits for that (AbilityFinish).
 		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type)
 		{
 			return new AbilityDataPackage { ability_type_ = type, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
 				cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
-				hfsm_start_event_ = Priterix_EventsEnum.RollAttack, hfsm_finish_event_ = Priterix_EventsEnum.ANIMATION_END };
+				hfsm_start_event_ = (Priterix_EventsEnum)kAbilityStartEvents[(int)type] };
+		}
+
+		// The event that letting go of an ability's input pushes into the character's HFSM.
+		private static void AbilityFinish(PlayerBase player, PlayerAbilityTypeEnum type, int finish_event)
+		{
+			Get<AbilityDataPackage[]>(player.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[(int)type].hfsm_finish_event_ = (Priterix_EventsEnum)finish_event;
 		}
 
 		// The sixth ability package, which the character's special form (the father's shield, Kevin's vanish, Lucy's rage)
@@ -213,18 +311,36 @@ namespace Priterix.Boot
 			Fill(input, "ability_data_packages_", abilities.ToArray());
 		}
 
-		// A clip of the character's animation that tells its HFSM when it ends, a second after it starts; an attack's clip
-		// enables the melee weapon for the middle of its swing.
-		private static void EndingClip(Animator animator, string name)
+		// A clip of the character's animation that tells its HFSM when it ends, a second after it starts, by the event that
+		// ends the state or by the notification that the state playing it waits for; an attack's swing enables the melee
+		// weapon for its middle.
+		private static void EndingClip(Animator animator, string name, Priterix_NotificationsEnum? end_notification = null, params Priterix_NotificationsEnum[] midway)
+		{
+			EndingClip(animator, name, (int)Priterix_EventsEnum.ANIMATION_END, end_notification, midway);
+		}
+
+		// The same, ending with the event end_event of the character's HFSM.
+		private static void EndingClip(Animator animator, string name, int end_event, Priterix_NotificationsEnum? end_notification, params Priterix_NotificationsEnum[] midway)
 		{
 			AnimationClip clip = new AnimationClip() { name = name };
 			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
-			if (name.Contains("Attack"))
+			if (name.Contains("Attack") && !name.Contains(DirectionalAnimationComponent.kDirectionSeparator))
 			{
 				clip.AddEvent(new AnimationEvent() { time = 0.2f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
 				clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
 			}
-			clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
+			foreach (Priterix_NotificationsEnum notification in midway)
+			{
+				clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "PushNotification", intParameter = (int)notification });
+			}
+			if (end_notification.HasValue)
+			{
+				clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushNotification", intParameter = (int)end_notification.Value });
+			}
+			else
+			{
+				clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "PushEvent", intParameter = end_event });
+			}
 			((AnimatorOverrideController)animator.runtimeAnimatorController)[name] = clip;
 		}
 
@@ -237,13 +353,45 @@ namespace Priterix.Boot
 			focus.depletionRatio = StatNodeReference.CreateConstMode(5f);
 		}
 
-		// A weapon on a child of the character, whose animation events go to the character's HFSM.
-		private static T AnimatedWeapon<T>(PlayerBase player, string name) where T : Component
+		// The character's roll: the curve its roll state moves it along, and the end of its evade animations, which its roll
+		// state hears as a notification.
+		private static void Roll(PlayerBase player, Priterix_NotificationsEnum end_notification)
+		{
+			Fill(player.GetComponent<HFSMComponent>(), "Roll_move_curve_", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "Evade", end_notification);
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "EvadeSheathed", end_notification);
+		}
+
+		// A pooled prefab that the character spawns, blank but for the part that the character's code reads; it waits
+		// beside the character's prefab.
+		private static PrefabHandle EffectPrefab<T>(PlayerBase player, string name, Action<T> setup = null) where T : Component
+		{
+			GameObject prefab = new GameObject(name, typeof(PooledObjectComponent));
+			prefab.transform.SetParent(player.transform.parent);
+			T part = prefab.AddComponent<T>();
+			if (setup != null)
+			{
+				setup(part);
+			}
+			FillAssets(part);
+			return PooledHandle(prefab);
+		}
+
+		// A range weapon on a child of the character, whose animation events go to the character's HFSM; its shots leave
+		// from its own position, and its sprite shows while it aims.
+		private static RangeWeaponComponent RangeWeapon(PlayerBase player, string name)
 		{
 			GameObject weapon = new GameObject(name);
 			weapon.transform.SetParent(player.transform);
 			weapon.AddComponent<AnimationEventToHFSMComponent>();
-			return FillAssets(weapon.AddComponent<T>());
+			weapon.AddComponent<SpriteRenderer>();
+			return FillAssets(Fill(weapon.AddComponent<RangeWeaponComponent>(), "m_points", new List<Transform> { weapon.transform }));
+		}
+
+		// The time left before an ability can be used again, which has no wait.
+		private static RemainingCooldownStatAsset Cooldown()
+		{
+			return Fill(ScriptableObject.CreateInstance<RemainingCooldownStatAsset>(), "cooldown_duration_", StatNodeReference.CreateConstMode(0f));
 		}
 
 		private static LindaSpeceficStatSet LindaStat(LindaStatsEnum stat, float value)

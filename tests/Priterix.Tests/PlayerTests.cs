@@ -93,14 +93,25 @@ namespace Priterix.Tests
 			return player.pHFSM.pHFSM.GetActiveStateNames();
 		}
 
-		// Each other character starts in the run with its own class and HFSM, walks on the arrow keys and starts its
-		// primary attack on Mouse0, and nothing fails on the way.
+		// The character stands in its HFSM's Stand Move part, its sword drawn or sheathed.
+		const string kStanding = @"Stand ?Move ?Parent\| Stand(Sheathed)?\| ";
+
+		static void Press(KeyCode key)
+		{
+			Input.SetKey(key, true);
+			Engine.Frames(2);
+			Input.SetKey(key, false);
+		}
+
+		// Each character starts in the run with its own class and HFSM, walks on the arrow keys, and its primary attack on
+		// Mouse0 and its roll on S (the cousin has none) run to their ends back to standing, with nothing failing on the way.
 		[Theory]
-		[InlineData(PlayerCharacterEnum.SON_02, typeof(Kevin), "PAttack01")]
-		[InlineData(PlayerCharacterEnum.DAUGHTER_01, typeof(Linda), "PrimaryAttackStart")]
-		[InlineData(PlayerCharacterEnum.DAUGHTER_02, typeof(Lucy), "PrimaryAttack")]
-		[InlineData(PlayerCharacterEnum.COUSIN, typeof(Cousin), "PrimaryAttack")]
-		public void EachCharacterStartsInTheRunMovesAndAttacksOnInput(PlayerCharacterEnum character, System.Type type, string attack)
+		[InlineData(PlayerCharacterEnum.FATHER, typeof(Father), "PrimaryAttack", "Roll")]
+		[InlineData(PlayerCharacterEnum.SON_02, typeof(Kevin), "PAttack01", "Roll")]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_01, typeof(Linda), "PrimaryAttackStart", "Roll")]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_02, typeof(Lucy), "PrimaryAttack", "Roll")]
+		[InlineData(PlayerCharacterEnum.COUSIN, typeof(Cousin), "PrimaryAttack", null)]
+		public void EachCharacterStartsInTheRunMovesAttacksAndRollsOnInput(PlayerCharacterEnum character, System.Type type, string attack, string roll)
 		{
 			string log = InRun(character, player =>
 			{
@@ -111,9 +122,42 @@ namespace Priterix.Tests
 				Assert.True(player.transform.position.x > start.x + 0.5f, States(player));
 				Input.SetKey(KeyCode.RightArrow, false);
 				Engine.Frames(10);
-				Input.SetKey(KeyCode.Mouse0, true);
-				Engine.Frames(2);
+				Press(KeyCode.Mouse0);
 				Assert.Contains(attack, States(player));
+				Engine.Frames(180);
+				Assert.Matches(kStanding, States(player));
+				if (roll != null)
+				{
+					Vector3 before = player.transform.position;
+					Press(KeyCode.S);
+					Assert.Contains(roll, States(player));
+					Engine.Frames(120);
+					Assert.Matches(kStanding, States(player));
+					Assert.True(Vector3.Distance(player.transform.position, before) > 1f, player.transform.position.ToString());
+				}
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Lucy's tornado and her decoy each restart the cooldown of their own slot of her abilities on the HUD, and end
+		// back in standing.
+		[Fact]
+		public void LucysTornadoAndDecoyRestartTheCooldownsOfTheirOwnSlots()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_02, player =>
+			{
+				Priterix.Player.Input.PlayerInputControllerManager input = player.pPlayerInputsController;
+				Press(KeyCode.Mouse1);
+				Assert.Contains("SecondaryAttack", States(player));
+				Assert.True(input.GetActiveAbilityPackage(PlayerAbilityTypeEnum.Secondary).GetCooldownClamped() < 1f);
+				Engine.Frames(120);
+				Assert.Matches(kStanding, States(player));
+
+				Press(KeyCode.A);
+				Assert.Contains("Ability", States(player));
+				Assert.True(input.GetActiveAbilityPackage(PlayerAbilityTypeEnum.Ability).GetCooldownClamped() < 1f);
+				Engine.Frames(120);
+				Assert.Matches(kStanding, States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}

@@ -351,7 +351,7 @@ public class LucyArcaneBlastState : ZenraRen.State , ICooldownAbility
 			this.pPlayer.GetComponent<Priterix.FocusComponent>().UseFocus (this.pPlayer.getLucySpecificStat(Priterix.Player.LucyStatsEnum.ArcaneBlastFocusUse).GetValue());
 
 			this.remaining_arcaneBlast_cooldown_stat_.StartCooldown();
-			this.pPlayer.pPlayerInputsController.GetAbilityDataPackage((int)Priterix.Player.PlayerAbilityEnum.Lucy_ArcaneBlast).ResetStartTime();
+			this.pPlayer.pPlayerInputsController.GetAbilityDataPackage((int)Priterix.Player.PlayerAbilityEnumExtensions.GetAbilityEnum(Priterix.Player.PlayerAbilityEnum.Lucy_ArcaneBlast)).ResetStartTime();
 
 			this.pWeapon.InstantDamage(this.pPlayer.GetEffectAdapter(null, null, Vector2.zero, this.pPlayer.getLucySpecificStat(Priterix.Player.LucyStatsEnum.ArcaneBlastDamage), null, this.pPlayer.GetSecondaryAttackPushSpeed()));
 		}
@@ -439,7 +439,7 @@ public class LucyTornadoAttack : ZenraRen.State , ICooldownAbility , IEnergyAbil
 		this.m_player.AbilityUsed(Priterix.Player.PlayerAbilityEnum.Lucy_Secondary);
 
 		this.remaining_tornado_cooldown_stat_.StartCooldown();
-		this.m_player.pPlayerInputsController.GetAbilityDataPackage((int)Priterix.Player.PlayerAbilityEnum.Lucy_Secondary).ResetStartTime();
+		this.m_player.pPlayerInputsController.GetAbilityDataPackage((int)Priterix.Player.PlayerAbilityEnumExtensions.GetAbilityEnum(Priterix.Player.PlayerAbilityEnum.Lucy_Secondary)).ResetStartTime();
 		UseEnergy();
 	}
 	
