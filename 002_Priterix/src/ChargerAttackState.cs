@@ -4,6 +4,12 @@ public class ChargerAttackState : EnemyAttackMeleeState
 
     #region work.
 
+    public override void InitializeState()
+    {
+        base.InitializeState();
+        this.pMeleeWeapon = (this.pEnemy as Priterix.Enemy.Charger).pAttackMeleeWeapon;
+    }
+
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
         base.Enter(event_code, sender, event_parameters);

@@ -1,13 +1,27 @@
 // The scenes and prefabs of the game's levels, built in code the way the engine's loader builds them from the scene and
 // prefab files.
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
+using Valrarel;
+using Valrarel.Data;
 using Valrarel.Events;
+using Valrarel.Handle;
 using Valrarel.Pool;
+using Valrarel.Spawn;
 using Priterix.AI;
+using Priterix.Animation;
+using Priterix.Castle;
+using Priterix.Effect;
+using Priterix.Enemy;
+using Priterix.Stat;
+using Priterix.UI;
+using Priterix.Weapon;
 using Priterix.CameraManager;
 using Priterix.LevelGeneration.CameraManager;
 using Priterix.AI.Pathfinding;
 using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.LevelGeneration.PathFinding;
 using Priterix.LevelGeneration.Players;
@@ -86,8 +100,145 @@ namespace Priterix.Boot
 			GameObject camera_pass = new GameObject("Camera pass");
 			camera_pass.transform.SetParent(level.transform);
 			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
+			if (name == kCaveScene)
+			{
+				CaveWayOut(level, parent);
+			}
 			return level;
 		}
+
+		#region Cave
+		// The Cave's first level's way out: the layout pass, the
+		// finish door's point in the room, tagged as the cargo's finish door points are, and the finish door that the key
+		// maker pass puts there, locked.
+		private void CaveWayOut(GameObject level, Transform parent)
+		{
+			GameObject layout = new GameObject("Copenhagen pass");
+			layout.transform.SetParent(level.transform);
+			layout.AddComponent<CopenhagenMatrixPassDataGenerator>();
+			layout.AddComponent<CopenhagenMatrixPassDataLoader>();
+			GameObject point = new GameObject("Finish door point");
+			point.transform.SetParent(level.transform.Find("Room"));
+			point.transform.localPosition = Architect.LocationToPosition(3, 5);
+			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", parent.GetComponent<CargoComponent>().pFinishDoorSpawningTag);
+			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
+		}
+
+		// What the boot scene's managers hold for a level's run: the list pool that the layout pass takes its lists from,
+		// the interaction icon that a player's interaction manager shows over the interactible it is at, and the camera
+		// manager's eyes, which stand ten units before the level's plane so that the level's renderers are seen.
+		private void BootDataForLevels(Transform managers)
+		{
+			managers.gameObject.AddComponent<ListPoolComponent>();
+			GameObject icon = Prefab(managers, "Interaction icon");
+			icon.AddComponent<PooledObjectComponent>();
+			icon.AddComponent<Animator>();
+			icon.AddComponent<WorldSpaceIconUIComponent>();
+			new GameObject("Text").AddComponent<Text>().transform.SetParent(icon.transform);
+			Fill(managers.GetComponent<UIStaticDataContainer>(), "icon_ui_prefab_handle_", PooledHandle(icon));
+			CameraManagerComponent camera_manager = managers.GetComponentInChildren<CameraManagerComponent>(true);
+			foreach (string eye in new[] { "main_camera_eye_", "occlusion_camera_eye_" })
+			{
+				Get<Camera>(camera_manager, eye).transform.localPosition = new Vector3(0f, 0f, -10f);
+			}
+		}
+
+		// The finish door: its lock (locked by the key maker pass) tells the door when it is locked and unlocked; its
+		// interactible, which the player's interaction manager uses when the player is at it, asks the door to finish the
+		// level. It holds the waves of chargers that guard it, two spawned below it after a second; when all of them are
+		// dead, the door is unlocked.
+		private PrefabHandle FinishDoorPrefab(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Finish door");
+			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			FinishDoorComponent door = root.AddComponent<FinishDoorComponent>();
+			LockComponent door_lock = root.AddComponent<LockComponent>();
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(door, "OnAcquired_EventHandler"));
+			Get<ValrarelEvent>(door_lock, "m_onLocked").AddTarget(new ValrarelEventTarget(door, "OnLocked_EventHandler"));
+			Get<ValrarelEvent>(door_lock, "on_unlocked_").AddTarget(new ValrarelEventTarget(door, "OnUnlocked_EventHandler"));
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(root.transform, false);
+			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
+			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(door, "OnInteraction_EventHandler"));
+			Fill(door, "ingame_interactible_compnent_", interactible);
+
+			GameObject guards = new GameObject("Guards");
+			guards.transform.SetParent(root.transform, false);
+			List<Transform> points = new List<Transform>();
+			foreach (Vector2 offset in new[] { new Vector2(-4f, -4f), new Vector2(4f, -4f) })
+			{
+				Transform spawn_point = new GameObject("Spawn point").transform;
+				spawn_point.SetParent(guards.transform, false);
+				spawn_point.localPosition = offset;
+				spawn_point.localScale = Vector3.zero;
+				points.Add(spawn_point);
+			}
+			SpawnpointsManagerComponent spawn_points = Fill(Fill(guards.AddComponent<SpawnpointsManagerComponent>(), "m_spawnpoints", points.ToArray()), "m_inOrder", true);
+			PooledObjectSpawnerComponent spawner = guards.AddComponent<PooledObjectSpawnerComponent>();
+			Fill(Fill(spawner, "spawn_point_manager_", spawn_points), "spawned_objects_parent_transform_", guards.transform);
+			Fill(spawner, "spawn_check_delay_", 0.1f);
+			PrefabHandle charger = ChargerPrefab(parent);
+			WaveBasedSpawnManagerComponent waves = Fill(guards.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent> { spawner });
+			waves.pWavesData = WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }) });
+			Get<ValrarelEvent>(waves, "on_waves_finished_").AddTarget(new ValrarelEventTarget(door, "OnUnlocked_EventHandler"));
+			return PooledHandle(root);
+		}
+
+		// A charger's prefab: its body with the clips its HFSM plays (each tells the HFSM when it ends), stats (50 health),
+		// sense, effects and melee weapon; the pool starts it when the spawner acquires it.
+		private PrefabHandle ChargerPrefab(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Charger");
+			GameObject body = new GameObject("Body");
+			body.transform.SetParent(root.transform, false);
+			SpriteRenderer visual = body.AddComponent<SpriteRenderer>();
+			visual.sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			Animator animator = body.AddComponent<Animator>();
+			animator.runtimeAnimatorController = BossClips(0.5f, "AttackStart", "Attack", "Hit", "Die");
+			body.AddComponent<AnimationEventToHFSMComponent>();
+			body.AddComponent<ScreenVisibilityComponent>();
+			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
+			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			StatComponent stats = root.AddComponent<StatComponent>();
+			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
+			{
+				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 50f : stat == StatEnum.HealthRegeneration ? 0f : 1f)));
+			}
+			Fill(root.AddComponent<ChargerHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			root.AddComponent<HealthComponent>();
+			root.AddComponent<PushComponent>();
+			EnemySenseComponent sense = root.AddComponent<EnemySenseComponent>();
+			Fill(sense, "in_sense_event_", new EnumInt(Priterix_Event.Common_Enter_Sense));
+			Fill(sense, "not_in_sense_event_", new EnumInt(Priterix_Event.Common_Leave_Sense));
+			Fill(sense, "can_see_player_layer_mask", (LayerMask)(-1));
+			root.AddComponent<MovementComponent>();
+			Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
+			root.AddComponent<StatModifierEffectHandlerComponent>();
+			root.AddComponent<SlowEffectComponent>();
+			root.AddComponent<PoisonEffectComponent>();
+			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
+			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
+			Charger charger = root.AddComponent<Charger>();
+			Fill(charger, "enemy_character_enum_", EnemyCharacterEnum.Charger);
+			Fill(charger, "visual_", visual);
+			Fill(charger, "animator_", animator);
+			Fill(charger, "effect_receivers_", new List<EffectReceiver> { receiver });
+			Fill(charger, "main_effect_receiver_", receiver);
+			Fill(charger, "reach_distance_", new RangeValue(1f, 1f));
+			Fill(charger, "stand_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(charger, "move_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(charger, "corrupted_corpse_chance_", StatNodeReference.CreateConstMode(0f));
+			MaterialPropertyBlockSetterComponent material_medium = Fill(body.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { visual });
+			Fill(charger, "material_medium_", Fill(material_medium, "initialization_mode_", ActivationModeEnum.AtAwake));
+			Fill(charger, "behaviour_symbols_", Fill(root.AddComponent<EnemyBehaviourSymbolManager>(), "symbols_", new List<EnemyBehaviourSymbolEnum>()));
+			GameObject weapon = new GameObject("Attack melee weapon");
+			weapon.transform.SetParent(root.transform, false);
+			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(charger, "Initialize_EventHandler"));
+			return PooledHandle(root);
+		}
+		#endregion
 
 		private LevelAsset LevelAsset(GameObject level)
 		{

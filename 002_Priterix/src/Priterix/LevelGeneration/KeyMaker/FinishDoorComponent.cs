@@ -25,6 +25,7 @@ namespace Priterix.LevelGeneration.KeyMaker
 
         public void OnLocked_EventHandler(object sender, object parameter)
         {
+            m_isDoorLocked = true;
         }
 
         public void OnUnlocked_EventHandler(object sender, object parameter)

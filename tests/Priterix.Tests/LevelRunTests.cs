@@ -1,0 +1,101 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Priterix.Boot;
+using Priterix.Effect;
+using Priterix.Enemy;
+using Priterix.GameManager;
+using Priterix.LevelGeneration.KeyMaker;
+using Priterix.Morta;
+using Priterix.Player;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	// Jobs 1, 5, 8, 20: a level's run from its start to its exit: the Cave's first level, its finish door's guards, the
+	// door that they keep locked, and the way on to the Cave's boss.
+	public class LevelRunTests
+	{
+		static DamageEffect Hit(IDamageOwner owner, float damage)
+		{
+			return new DamageEffect(owner, DamageTypesEnum.Physical, damage, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1);
+		}
+
+		// Steps frames, the given key held at the tenth.
+		static void Run(int frames, KeyCode key)
+		{
+			for (int frame = 0; frame < frames; ++frame)
+			{
+				Input.SetKey(key, frame == 10);
+				EngineLoop.StepFrame();
+			}
+		}
+
+		// From the start program's run into the Cave's first level, with the father.
+		static BootScene StartCave()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+			Engine.Frames(120);
+			return scene;
+		}
+
+		[Fact]
+		public void CaveLevelsGuardsComeTheirDeathsOpenTheFinishDoorAndItLeadsToTheBoss()
+		{
+			BootScene scene = StartCave();
+			try
+			{
+				string level = SceneManager.GetActiveScene().name;
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				Charger[] chargers = Object.FindObjectsOfType<Charger>();
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				foreach (Charger charger in chargers)
+				{
+					charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
+				}
+				Engine.Frames(120);
+				Charger[] alive = Object.FindObjectsOfType<Charger>();
+				father.transform.position = door.transform.position;
+				Run(300, KeyCode.E);
+
+				Assert.Equal(BootScene.kCaveScene, level);
+				Assert.NotNull(door);
+				Assert.Equal(2, chargers.Length);
+				Assert.Empty(alive);
+				Assert.Equal(BootScene.kBossScene, SceneManager.GetActiveScene().name);
+				Assert.Contains("Playing state", GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames());
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// The key maker pass locks the finish door when it puts it in: while one of its guards lives, the father at the
+		// door asks it in vain to finish the level.
+		[Fact]
+		public void FinishDoorStaysLockedWhileAGuardLives()
+		{
+			BootScene scene = StartCave();
+			try
+			{
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Charger[] chargers = Object.FindObjectsOfType<Charger>();
+				chargers[0].pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
+				Engine.Frames(120);
+				int alive = Object.FindObjectsOfType<Charger>().Length;
+				father.transform.position = door.transform.position;
+				Run(300, KeyCode.E);
+
+				Assert.Equal(2, chargers.Length);
+				Assert.Equal(1, alive);
+				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+	}
+}
