@@ -25,7 +25,11 @@ using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.LevelGeneration.PathFinding;
 using Priterix.LevelGeneration.Players;
+using Priterix.Loot;
+using Priterix.Sound;
 using Priterix.Utilities;
+using Priterix.VFX.Throw;
+using Plugins.Physics;
 
 namespace Priterix.Boot
 {
@@ -236,7 +240,51 @@ namespace Priterix.Boot
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(charger, "Initialize_EventHandler"));
+			// Its loot: every charger drops a health globe when it dies.
+			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
+			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });
 			return PooledHandle(root);
+		}
+		#endregion
+
+		#region Loot
+		// What the loot data hands out for a level's drops: the health globe, which heals a quarter of the health of the
+		// player who walks onto it once it has landed, and the arc it is thrown along, whose clip lands it after half a
+		// second.
+		public LootStaticDataContainer LootData(LootStaticDataContainer loot)
+		{
+			GameObject globe = Prefab(loot.transform, "Health globe");
+			globe.AddComponent<PooledObjectComponent>();
+			CircleCollider2D trigger = globe.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			trigger.enabled = false;
+			HealthGlobeComponent health_globe = Fill(Fill(globe.AddComponent<HealthGlobeComponent>(), "collider_", trigger), "heal_factor_", 0.25f);
+			Fill(health_globe, "animator_", globe.AddComponent<Animator>());
+			Fill(health_globe, "fmod_event_handler_", Fill(globe.AddComponent<GenericFMODEventHandler>(), "sound_emitter_", Emitters(globe, "Sound", 1)));
+			Get<ValrarelEvent>(globe.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(health_globe, "OnTriggerEnter_EventHandler"));
+			Fill(loot, "health_globe_prefab_handle_", PooledHandle(globe));
+
+			GameObject arc = Prefab(loot.transform, "Health globe throw");
+			arc.AddComponent<PooledObjectComponent>();
+			ThrowEffect effect = arc.AddComponent<ThrowEffect>();
+			Animator animator = arc.AddComponent<Animator>();
+			AnimationClip clip = new AnimationClip() { name = "Throw" };
+			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+			clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "AnimationEnd" });
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Throw"] = clip;
+			animator.runtimeAnimatorController = clips;
+			AnimatorTimeApplierComponent time = arc.AddComponent<AnimatorTimeApplierComponent>();
+			time.animator_ = animator;
+			foreach (string point in new[] { "point_1_", "point_2_", "target_parent_" })
+			{
+				GameObject child = new GameObject(point.Trim('_'));
+				child.transform.SetParent(arc.transform, false);
+				Fill(effect, point, child.transform);
+			}
+			Fill(Fill(effect, "animator_", animator), "animator_time_applier_", time);
+			Fill(effect, "states_", new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) });
+			return Fill(loot, "health_globe_throw_handle_", PooledHandle(arc));
 		}
 		#endregion
 
