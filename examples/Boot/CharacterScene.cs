@@ -201,6 +201,8 @@ namespace Priterix.Boot
 			holder.transform.SetParent(parent);
 			holder.SetActive(false);
 			GameObject root = new GameObject(typeof(TPlayer).Name);
+			// The characters stand on the layer that enemies' weapons hurt.
+			root.layer = LayerMask.NameToLayer("PlayerHitable");
 			root.transform.SetParent(holder.transform);
 			GameObject body = new GameObject("Body");
 			body.transform.SetParent(root.transform, false);
@@ -230,6 +232,7 @@ namespace Priterix.Boot
 				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(4f)));
 			}
 			stats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
+			stats.AddStat(StatEnum.XPGain, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.CritChance, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.PrimaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.SecondaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));

@@ -1,6 +1,7 @@
 // The scenes and prefabs of the game's levels, built in code the way the engine's loader builds them from the scene and
 // prefab files.
 using System.Collections.Generic;
+using Pathfinding;
 using UnityEngine;
 using UnityEngine.UI;
 using Valrarel;
@@ -223,8 +224,13 @@ namespace Priterix.Boot
 			root.AddComponent<PoisonEffectComponent>();
 			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
 			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
+			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path.
+			root.AddComponent<Seeker>();
+			Fill(root.AddComponent<TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<TankPathfinderAgent>());
 			Charger charger = root.AddComponent<Charger>();
 			Fill(charger, "enemy_character_enum_", EnemyCharacterEnum.Charger);
+			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
+			Get<ValrarelEvent>(pooled, "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
 			Fill(charger, "visual_", visual);
 			Fill(charger, "animator_", animator);
 			Fill(charger, "effect_receivers_", new List<EffectReceiver> { receiver });
