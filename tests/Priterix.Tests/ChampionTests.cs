@@ -18,15 +18,6 @@ namespace Priterix.Tests
 	// Job 8: champions: an enemy that a spawn area makes a champion, with its modifier, its look and its power.
 	public class ChampionTests
 	{
-		// From the start program's run into the Cave's first level, with the father.
-		static BootScene StartCave()
-		{
-			BootScene scene = Engine.StartAtMorning();
-			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-			Engine.Frames(120);
-			return scene;
-		}
-
 		// A room's enemy spawn area, with one spot at the given position, as the level's rooms hold them.
 		static EnemySpawnAreaComponent SpawnArea(Vector2 position)
 		{
@@ -47,7 +38,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SpawnAreasChampionGetsItsModifierAndLookAndItsPoisonPoolHurtsTheFather()
 		{
-			BootScene scene = StartCave();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
@@ -79,7 +70,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void DeadChampionGoesBackToThePoolPlain()
 		{
-			BootScene scene = StartCave();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
@@ -111,7 +102,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void UnchampionableEnemyPassesItsTurnToTheAreasNextEnemy()
 		{
-			BootScene scene = StartCave();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				GameObject holder = new GameObject("Unchampionable (prefab)");

@@ -48,6 +48,15 @@ namespace Priterix.Tests
 			return scene;
 		}
 
+		// From the start program's run into the Cave's first level, with the father, as the play button sends him there.
+		public static BootScene StartInCave()
+		{
+			BootScene scene = StartAtMorning();
+			Priterix.GameManager.GameFlowInterface.Scenes.Home.GoToMorta(Priterix.Player.PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
+			Frames(120);
+			return scene;
+		}
+
 		// Drops everything of an earlier start, the objects kept across scene loads too.
 		public static void Quit(BootScene scene)
 		{

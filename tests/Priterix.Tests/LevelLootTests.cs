@@ -22,11 +22,9 @@ namespace Priterix.Tests
 		[Fact]
 		public void KilledGuardsDropHealthGlobesThatHealTheFatherWhoWalksOntoThem()
 		{
-			BootScene scene = Engine.StartAtMorning();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
-				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-				Engine.Frames(120);
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Charger[] chargers = Object.FindObjectsOfType<Charger>();
 				father.pMainEffectReceiver.ApplyEffect(Hit(chargers[0], 20f));
@@ -57,11 +55,9 @@ namespace Priterix.Tests
 		[Fact]
 		public void HealthGlobeInTheAirIsNotDrunk()
 		{
-			BootScene scene = Engine.StartAtMorning();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
-				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-				Engine.Frames(120);
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Charger charger = Object.FindObjectOfType<Charger>();
 				father.pMainEffectReceiver.ApplyEffect(Hit(charger, 20f));

@@ -30,19 +30,10 @@ namespace Priterix.Tests
 			}
 		}
 
-		// From the start program's run into the Cave's first level, with the father.
-		static BootScene StartCave()
-		{
-			BootScene scene = Engine.StartAtMorning();
-			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-			Engine.Frames(120);
-			return scene;
-		}
-
 		[Fact]
 		public void CaveLevelsGuardsComeTheirDeathsOpenTheFinishDoorAndItLeadsToTheBoss()
 		{
-			BootScene scene = StartCave();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				string level = SceneManager.GetActiveScene().name;
@@ -76,7 +67,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void FinishDoorStaysLockedWhileAGuardLives()
 		{
-			BootScene scene = StartCave();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();

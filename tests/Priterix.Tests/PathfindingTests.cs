@@ -65,23 +65,6 @@ namespace Priterix.Tests
 			return scene;
 		}
 
-		static void Quit(BootScene scene)
-		{
-			scene.Stop();
-			foreach (GameObject game_object in Object.FindObjectsOfType<GameObject>())
-			{
-				if (game_object.transform.parent == null)
-				{
-					Object.Destroy(game_object);
-				}
-			}
-			Engine.NewScene();
-			foreach (TimeType type in global::Time.pTypes)
-			{
-				global::Time.GetTimeData(type).pTimeScale = 1f;
-			}
-		}
-
 		// A rock on the low obstacle layer at a tile of the room.
 		static void Rock(Transform room, int x, int y)
 		{
@@ -140,7 +123,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
@@ -174,7 +157,7 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(scene);
+				Engine.Quit(scene);
 			}
 		}
 
