@@ -165,6 +165,50 @@ namespace Priterix.Tests
 			}
 		}
 
+		// A schematic found in a run (put in the inventory as its pickup does) shows the equipment cabinet in the home that
+		// the run goes back to: at the morning the right arrow highlights the cabinet and accept opens the workshop menu on
+		// the schematic, a click on the purchase button upgrades it with the parts (the table's row 1: two common parts and
+		// a rare one), and the cancel key saves and closes the menu.
+		[Fact]
+		public void EquipmentsCabinetOpensTheWorkshopWithTheKeysAndCancelClosesIt()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				Priterix.Loot.LootStaticDataContainer loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
+				loot.item_CSV_asset = Engine.Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", new TextAsset("0, 10, 11, 12, 13, 14, 15\n1, 2, 1, 0, 1, 1, 0\n"));
+				SchematicInventoryItemAsset ring = Engine.Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", 1);
+				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
+				inventory.AddItem(ring, 1);
+				inventory.AddItem(loot.pCommonPartInventoryAsset, 2);
+				inventory.AddItem(loot.pRarePartInventoryAsset, 1);
+				GameFlowInterface.Scenes.GoToHome();
+				Engine.Frames(60);
+				Press(KeyCode.E);
+				Engine.Frames(240);
+				Assert.Contains("Morning", States());
+
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
+				Assert.Contains("Equipments menu visible", States());
+				Assert.True(WorkshopMenuManager.sSingleton.GetComponent<Canvas>().enabled);
+				Assert.Same(WorkshopMenuManager.sSingleton, UIManager.sSingleton.pActiveMenu);
+				GameObject purchase = BootScene.Get<RectTransform>(WorkshopMenuManager.sSingleton, "purchase_button_").gameObject;
+				UnityEngine.EventSystems.ExecuteEvents.Execute(purchase, new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+				Assert.Equal(1, ring.pItemLevel);
+				Assert.Equal(0, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
+
+				Press(KeyCode.X);
+				Assert.Contains("No menu", States());
+				Assert.False(WorkshopMenuManager.sSingleton.GetComponent<Canvas>().enabled);
+				Assert.Same(HomeLoiteringManager.sSingleton, UIManager.sSingleton.pActiveMenu);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// The workshop's upgrade of a schematic takes its level's parts (table columns 10-12 for level 0, 13-15 for
 		// level 1, by the schematic's row), is refused with nothing taken when the parts are short, and stops at level 3.
 		[Fact]
