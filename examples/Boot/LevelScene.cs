@@ -41,7 +41,8 @@ namespace Priterix.Boot
 		{
 			GameObject level = new GameObject("Level");
 			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
-			LevelSceneSetuperComponent level_setuper = level.AddComponent<LevelSceneSetuperComponent>();
+			// The level's making is told to the narration manager, for the dormant events that a level wakes.
+			LevelSceneSetuperComponent level_setuper = Fill(level.AddComponent<LevelSceneSetuperComponent>(), "notify_narration_manager_", true);
 			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(level_setuper, "StartSetupingLevel_EventHandler"));
 			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(level_setuper, "ExitLevel_EventHandler"));
 		}
