@@ -10,9 +10,11 @@ using Valrarel.Events;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Valrarel.Spawn;
+using Valrarel.Tools;
 using Priterix.AI;
 using Priterix.Animation;
 using Priterix.Castle;
+using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.Stat;
@@ -128,6 +130,41 @@ namespace Priterix.Boot
 			point.transform.localPosition = Architect.LocationToPosition(3, 5);
 			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", parent.GetComponent<CargoComponent>().pFinishDoorSpawningTag);
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
+			CaveRelic(level, parent);
+		}
+
+		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts. The relic's item is the
+		// handle that the pool clones it from, in an asset collection of the managers, so that the inventory holds it
+		// once the father picks it up.
+		private void CaveRelic(GameObject level, Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Cave relic");
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			TriggerComponent trigger = prefab.AddComponent<TriggerComponent>();
+			SummonCompanionDivineRelic relic = prefab.AddComponent<SummonCompanionDivineRelic>();
+			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(relic, "OnCreated_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(relic, "DivineRelicBase_OnAcquired_EventHandler"));
+			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(relic, "TriggerComponent_OnEnter"));
+			GameObject visual = new GameObject("Visual"), shadow = new GameObject("Shadow");
+			visual.transform.SetParent(prefab.transform);
+			shadow.transform.SetParent(prefab.transform);
+			Fill(Fill(Fill(relic, "m_transform", prefab.transform), "m_visual", visual), "m_shadow", shadow);
+			Fill(Fill(Fill(relic, "show_text_default_", false), "use_duration_", 1f), "cooldown_", 3f);
+			DivineRelicInventoryItemHandle item = ScriptableObject.CreateInstance<DivineRelicInventoryItemHandle>();
+			item.name = prefab.name;
+			item.UpdateGUID();
+			item.Initialize(prefab, true);
+
+			GameObject items = new GameObject("Cave relic items");
+			items.transform.SetParent(parent);
+			Fill(items.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { item });
+
+			GameObject loader = new GameObject("Relic");
+			loader.transform.SetParent(level.transform.Find("Room"));
+			loader.transform.localPosition = Architect.LocationToPosition(5, 2);
+			PrefabLoaderComponent relic_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { item }), "load_points_", new List<Transform>());
 		}
 
 		// What the boot scene's managers hold for a level's run: the list pool that the layout pass takes its lists from,

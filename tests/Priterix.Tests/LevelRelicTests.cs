@@ -1,0 +1,89 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Priterix.Boot;
+using Priterix.Effect;
+using Priterix.Enemy;
+using Priterix.DivineRelic;
+using Priterix.GameManager;
+using Priterix.LevelGeneration.KeyMaker;
+using Priterix.Inventory;
+using Priterix.Player;
+using Xunit;
+
+namespace Priterix.Tests
+{
+	// Job 10: a divine relic in a level's run: the Cave's first level's relic, picked up by the father and used with its
+	// key.
+	public class LevelRelicTests
+	{
+		[Fact]
+		public void FatherPicksUpTheCaveRelicAndUsesItWithItsKey()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				SummonCompanionDivineRelic relic = Object.FindObjectOfType<SummonCompanionDivineRelic>();
+				father.transform.position = relic.transform.position;
+				Engine.Frames(10);
+				bool picked_up = relic.transform.parent == father.transform;
+				int held = father.pDivineRelicContainer.pRelicCount;
+				Input.SetKey(KeyCode.G, true);
+				Engine.Frames(1);
+				Input.SetKey(KeyCode.G, false);
+				bool using_relic = relic.pIsUsing;
+				Engine.Frames(90);
+
+				Assert.True(picked_up);
+				Assert.Equal(1, held);
+				Assert.Equal(relic.pGUID, father.pDivineRelicContainer.GetDivineRelicGUID(0));
+				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount((InventoryItemHandle)Valrarel.Data.IdentifiableAssetCollectionManagerComponent.sSingleton.GetAsset(relic.pGUID)));
+				Assert.True(using_relic);
+				Assert.False(relic.pIsUsing);
+				Assert.InRange(relic.pRelativeCooldownPassed, 0.01f, 0.99f);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+			// The father is kept across the run's levels, and the relic he holds goes with him: past the finish door, in the
+		// boss's level, it is still his and its key still uses it.
+		[Fact]
+		public void RelicHeldGoesWithTheFatherIntoTheNextLevel()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				SummonCompanionDivineRelic relic = Object.FindObjectOfType<SummonCompanionDivineRelic>();
+				father.transform.position = relic.transform.position;
+				Engine.Frames(10);
+				foreach (Charger charger in Object.FindObjectsOfType<Charger>())
+				{
+					charger.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 100f, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
+				}
+				Engine.Frames(120);
+				father.transform.position = Object.FindObjectOfType<FinishDoorComponent>().transform.position;
+				for (int frame = 0; frame < 300; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 10);
+					Engine.Frames(1);
+				}
+				Input.SetKey(KeyCode.G, true);
+				Engine.Frames(1);
+				Input.SetKey(KeyCode.G, false);
+
+				Assert.Equal(BootScene.kBossScene, SceneManager.GetActiveScene().name);
+				Assert.True(relic != null);
+				Assert.Same(father.transform, relic.transform.parent);
+				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
+				Assert.True(relic.pIsUsing);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+	}
+}
