@@ -8,6 +8,7 @@ using Valrarel.Events;
 using Valrarel.FMOD;
 using Valrarel.Handle;
 using Valrarel.Pool;
+using Valrarel.Spawn;
 using Valrarel.Tools;
 using Plugins.Physics;
 using Priterix.CameraManager;
@@ -107,6 +108,34 @@ namespace Priterix.Boot
 			}
 			Fill(hfsm, "block_path_animators_", blocks);
 
+			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
+			// masher (a charger's body) comes and the two waves, empty here, run; then the screen fades out and the finish
+			// cutscene ends the level.
+			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 8, 6);
+			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
+			InGameCutsceneLoaderComponent first_loader = TutorialEndCutscene(end.transform, "End cutscene");
+			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Architect.LocationToPosition(8, 6)));
+			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 8, 6);
+			Get<ValrarelEvent>(end_zone, "on_enter_").AddTarget(new ValrarelEventTarget(first_loader, "Initialize_JumpToMainSequence"));
+			Fill(end, "first_loader_", first_loader);
+			Fill(end, "finish_loader_", TutorialEndCutscene(end.transform, "Finish cutscene"));
+			Fill(end, "finish_sequence_", IntroSequence(parent, Architect.LocationToPosition(8, 6)));
+			Fill(end, "dark_claw_pos_", new Transform[0]);
+			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 8, 5));
+			Fill(end, "masher_", ChargerPrefab(parent));
+			foreach (string part in new[] { "animals_", "block_" })
+			{
+				Fill(end, part, Place<Transform>(end.transform, part.TrimEnd('_'), 0, 0));
+			}
+			foreach (string waves in new[] { "", "second_" })
+			{
+				WaveBasedSpawnManagerComponent manager_waves = Fill(new GameObject(waves + "waves").AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent>());
+				manager_waves.transform.SetParent(end.transform);
+				Get<ValrarelEvent>(manager_waves, "on_waves_finished_").AddTarget(new ValrarelEventTarget(end, waves == "" ? "OnWavesFinished_EventHandler" : "OnSecondWavesFinished_EventHandler"));
+				Fill(end, waves + "wave_manager_", manager_waves);
+				Fill(end, waves + "wave_data_", WavesDataAsset.CreateData(new List<WaveData>()));
+			}
+
 			// The popup window that shows each step's text.
 			GameObject popup = new GameObject("Tutorial popup", typeof(Canvas));
 			popup.transform.SetParent(level.transform);
@@ -140,6 +169,17 @@ namespace Priterix.Boot
 			TutorialCheckpointComponent checkpoint = trigger.gameObject.AddComponent<TutorialCheckpointComponent>();
 			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(checkpoint, "OnEnter_EventHandler"));
 			return trigger;
+		}
+
+		// A cutscene loader that the tutorial's end starts itself, with its own data.
+		private static InGameCutsceneLoaderComponent TutorialEndCutscene(Transform parent, string name)
+		{
+			InGameCutsceneLoaderComponent loader = Place<InGameCutsceneLoaderComponent>(parent, name, 0, 0);
+			Fill(loader, "initialize_mode_", ActivationModeEnum.Manual);
+			InGameCutsceneLoaderData data = ScriptableObject.CreateInstance<InGameCutsceneLoaderData>();
+			Fill(data, "doors_action_", InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing);
+			Fill(loader, "data_", data);
+			return loader;
 		}
 		#endregion
 

@@ -85,12 +85,12 @@ namespace Priterix.Tests
 			BootScene scene = Start(true);
 			try
 			{
-				Run(700, 250);
+				Run(850, 250);
 				Assert.False(ProfileDataComponent.sSingleton.IsPlaceUnlocked(MortaPlacesEnum.Cave));
 
-				// The tutorial's end, as its end scene loader finishes the level with no session end window.
-				GameFlowInterface.Scenes.Playing.LevelFinished(string.Empty, true);
-				Run(600);
+				// The father reaches the tutorial's end, whose finish cutscene ends the level with no session end window.
+				GameManagerComponent.sSingleton.GetPlayers(true)[0].transform.position = System.Array.Find(Object.FindObjectsOfType<Transform>(), zone => zone.name == "Tutorial end zone").position;
+				Run(1000);
 
 				Assert.Contains("Cave", StoryStates());
 				Assert.True(ProfileDataComponent.sSingleton.IsPlaceUnlocked(MortaPlacesEnum.Cave));

@@ -102,5 +102,29 @@ namespace Priterix.Tests
 				Quit(scene);
 			}
 		}
+
+		// The father walking into the tutorial's end plays its cutscene and fight, after which the finish cutscene ends the
+		// level with no session end window: the game goes home and the tutorial's HFSM unloads.
+		[Fact]
+		public void FatherReachingTheTutorialsEndFinishesTheLevel()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				GoToTutorial();
+				Engine.Frames(150);
+				TutorialManager manager = TutorialManager.sSingleton;
+
+				Father().transform.position = System.Array.Find(Object.FindObjectsOfType<Transform>(), zone => zone.name == "Tutorial end zone").position;
+				Engine.Frames(400);
+
+				Assert.Contains("Unloading", manager.pHFSM.pHFSM.GetActiveStateNames());
+				Assert.Equal(BootScene.kHomeScene, SceneManager.GetActiveScene().name);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
 	}
 }

@@ -59,13 +59,10 @@ namespace Priterix.Tutorial
         {
             hfst_memento_ = null;
         }
-        void OnEnable()
+        // A save cleared with no tutorial loaded (a new game from the home) drops the last checkpoint too.
+        static TutorialManager()
         {
             GameManagerComponent.OnClearingSave += ClearSaveCallback;
-        }
-        public void OnDisable()
-        {
-            GameManagerComponent.OnClearingSave -= ClearSaveCallback;
         }
 
         void Matrix_OnUnloading()
