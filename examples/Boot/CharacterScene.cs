@@ -16,6 +16,7 @@ using Priterix.Player;
 using Priterix.Player.AI;
 using Priterix.Player.Input;
 using Priterix.Rune;
+using Priterix.Shrines;
 using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Utilities;
@@ -244,6 +245,15 @@ namespace Priterix.Boot
 			root.AddComponent<RuneManagerComponent>();
 			root.AddComponent<DivineRelicContainerComponent>();
 			root.AddComponent<InGameInteractionManager>();
+			// The shrine effects the character holds, on a child of its own whose animator plays the glow of the shrine in use.
+			GameObject shrine_effects = new GameObject("Shrine effects");
+			shrine_effects.transform.SetParent(root.transform, false);
+			List<ShrineAnimationPair> glows = new List<ShrineAnimationPair>();
+			foreach (ShrineTypeEnum shrine_type in Enum.GetValues(typeof(ShrineTypeEnum)))
+			{
+				glows.Add(new ShrineAnimationPair { pPair1 = shrine_type, pPair2 = shrine_type + " glow" });
+			}
+			Fill(Fill(shrine_effects.AddComponent<ShrineEffectController>(), "animator_", shrine_effects.AddComponent<Animator>()), "shrine_aniamtions_", glows);
 			StaminaComponent stamina = root.AddComponent<StaminaComponent>();
 			Fill(stamina, "maxEnergyStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(4f)));
 			Fill(stamina, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f)));

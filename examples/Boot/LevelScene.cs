@@ -29,6 +29,7 @@ using Priterix.LevelGeneration.KeyMaker;
 using Priterix.LevelGeneration.PathFinding;
 using Priterix.LevelGeneration.Players;
 using Priterix.Loot;
+using Priterix.Shrines;
 using Priterix.Sound;
 using Priterix.Utilities;
 using Priterix.VFX.Throw;
@@ -131,6 +132,7 @@ namespace Priterix.Boot
 			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", parent.GetComponent<CargoComponent>().pFinishDoorSpawningTag);
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
 			CaveRelic(level, parent);
+			CaveShrine(level, parent);
 		}
 
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts. The relic's item is the
@@ -165,6 +167,48 @@ namespace Priterix.Boot
 			loader.transform.localPosition = Architect.LocationToPosition(5, 2);
 			PrefabLoaderComponent relic_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
 			Fill(Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { item }), "load_points_", new List<Transform>());
+		}
+
+		// The Cave's shrine of swiftness: a prefab loader in the room puts it in when the level starts. The pool tells the
+		// shrine when it is created and acquired (which turns its interactible on); the player who uses its interactible
+		// moves faster for ten seconds of the level's clock, the shrine's name shows on the screen and its icon on his HUD.
+		private void CaveShrine(GameObject level, Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Cave shrine");
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<Animator>();
+			StatUpShrine shrine = prefab.AddComponent<StatUpShrine>();
+			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(shrine, "OnCreated_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(shrine, "OnAquired"));
+			Fill(shrine, "fmod_event_handler_", Fill(prefab.AddComponent<GenericFMODEventHandler>(), "sound_emitter_", Emitters(prefab, "Sound", 1)));
+			Fill(Fill(shrine, "shrine_Name", "Shrine of Swiftness"), "shrine_type_", ShrineTypeEnum.MovementSpeedUp);
+			Fill(shrine, "icon_", Sprite.Create(new Texture2D(16, 16), new Rect(0f, 0f, 16f, 16f), new Vector2(0.5f, 0.5f)));
+			StatAndModifierPair speed_up = new StatAndModifierPair { pPair1 = StatEnum.MoveSpeed, pPair2 = new StatModifier(StatModifierType.Additive, 2f) };
+			Fill(Fill(shrine, "statModifiers", new List<StatAndModifierPair> { speed_up }), "duration", StatNodeReference.CreateConstMode(10f));
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(prefab.transform, false);
+			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
+			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
+			interactible.enabled = false;
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(shrine, "OnInteration"));
+
+			GameObject loader = new GameObject("Shrine");
+			loader.transform.SetParent(level.transform.Find("Room"));
+			loader.transform.localPosition = Architect.LocationToPosition(1, 1);
+			PrefabLoaderComponent shrine_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(shrine_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
+		}
+
+		// The screen text HUD of the boot scene's UI, which shows a title (a shrine's name...) fading in and out over half a
+		// second.
+		private void BootScreenText(Transform managers)
+		{
+			GameObject screen_text = new GameObject("Screen text HUD", typeof(Canvas));
+			screen_text.SetActive(false);
+			screen_text.transform.SetParent(managers);
+			ScreenTextHUDComponent hud = FillAssets(screen_text.AddComponent<ScreenTextHUDComponent>());
+			Fill(Fill(hud, "fade_in_curve_", AnimationCurve.Linear(0f, 0f, 0.5f, 1f)), "fade_out_curve_", AnimationCurve.Linear(0f, 1f, 0.5f, 0f));
+			screen_text.SetActive(true);
 		}
 
 		// What the boot scene's managers hold for a level's run: the list pool that the layout pass takes its lists from,

@@ -68,6 +68,8 @@ namespace Priterix.UI{
             player_.pPlayerEnergyComponent.OnParametersChanged += StaminaComponent_OnParametersChanged;
             player_.pPlayerInputsController.OnAbilityChanged += OnAbilityChanged_EventHandler;
             player_.OnRuneChanged += OnRuneChanged_EventHandler;
+            player_.pShrineEffectController.on_add_ += ShrineApplied;
+            player_.pShrineEffectController.on_remove_ += ShrineExpired;
 
             health_slider_.value = Random.value;
 
@@ -143,6 +145,8 @@ namespace Priterix.UI{
                 player_.pHealth.OnParametersChanged -= HealthComponent_OnParametersChanged;
                 player_.pPlayerEnergyComponent.OnParametersChanged -= StaminaComponent_OnParametersChanged;
                 player_.pPlayerInputsController.OnAbilityChanged -= OnAbilityChanged_EventHandler;
+                player_.pShrineEffectController.on_add_ -= ShrineApplied;
+                player_.pShrineEffectController.on_remove_ -= ShrineExpired;
                 player_ = null;
             }
             is_visible_ = false;
