@@ -73,58 +73,16 @@ namespace Priterix.Boot
 		// each), tell its HFSM when they end.
 		private PrefabHandle DeadBoisPrefab(Transform parent)
 		{
-			GameObject root = Prefab(parent, "Dead Bois");
-			GameObject body = new GameObject("Body");
-			body.transform.SetParent(root.transform, false);
-			SpriteRenderer visual = body.AddComponent<SpriteRenderer>();
-			visual.sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
-			Animator animator = body.AddComponent<Animator>();
-			animator.runtimeAnimatorController = BossClips(0.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Die");
-			body.AddComponent<AnimationEventToHFSMComponent>();
-			body.AddComponent<ScreenVisibilityComponent>();
-			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
-			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
-			StatComponent stats = root.AddComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
-			{
-				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 1000f : stat == StatEnum.HealthRegeneration ? 0f : 2f)));
-			}
-			Fill(root.AddComponent<DeadBoisHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
-			root.AddComponent<HealthComponent>();
-			root.AddComponent<PushComponent>();
-			EnemySenseComponent sense = root.AddComponent<EnemySenseComponent>();
-			Fill(sense, "in_sense_event_", new EnumInt(Priterix_Event.Common_Enter_Sense));
-			Fill(sense, "not_in_sense_event_", new EnumInt(Priterix_Event.Common_Leave_Sense));
-			Fill(sense, "can_see_player_layer_mask", (LayerMask)(-1));
-			root.AddComponent<MovementComponent>();
-			Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
-			root.AddComponent<StatModifierEffectHandlerComponent>();
-			root.AddComponent<SlowEffectComponent>();
-			root.AddComponent<PoisonEffectComponent>();
-			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
-			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
-			DeadBois boss = root.AddComponent<DeadBois>();
-			Fill(boss, "enemy_character_enum_", EnemyCharacterEnum.DeadBois);
-			Fill(boss, "visual_", visual);
-			Fill(boss, "animator_", animator);
-			Fill(boss, "effect_receivers_", new List<EffectReceiver> { receiver });
-			Fill(boss, "main_effect_receiver_", receiver);
-			Fill(boss, "reach_distance_", new RangeValue(2.5f, 2.5f));
-			Fill(boss, "stand_duration_range_", new RangeValue(0.5f, 0.5f));
-			Fill(boss, "move_duration_range_", new RangeValue(0.5f, 0.5f));
+			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Die");
+			GameObject root = boss.gameObject;
 			Fill(boss, "m_moveAwayDuration", new RangeValue(1f, 1f));
-			Fill(boss, "corrupted_corpse_chance_", StatNodeReference.CreateConstMode(0f));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
-			MaterialPropertyBlockSetterComponent material_medium = Fill(body.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { visual });
-			Fill(boss, "material_medium_", Fill(material_medium, "initialization_mode_", ActivationModeEnum.AtAwake));
-			Fill(boss, "behaviour_symbols_", Fill(root.AddComponent<EnemyBehaviourSymbolManager>(), "symbols_", new List<EnemyBehaviourSymbolEnum>()));
 			foreach (string weapon in new[] { "m_branchAttackMeleeWeapon", "m_slideAttackMeleeWeapon" })
 			{
 				GameObject weapon_object = new GameObject(weapon.Substring(2));
 				weapon_object.transform.SetParent(root.transform, false);
 				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
 			}
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss, "Initialize_EventHandler"));
 			return PooledHandle(root);
 		}
 

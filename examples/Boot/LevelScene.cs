@@ -33,6 +33,7 @@ using Priterix.Shrines;
 using Priterix.Sound;
 using Priterix.Utilities;
 using Priterix.VFX.Throw;
+using ZenraRen;
 using Plugins.Physics;
 
 namespace Priterix.Boot
@@ -140,18 +141,8 @@ namespace Priterix.Boot
 		// once the father picks it up.
 		private void CaveRelic(GameObject level, Transform parent)
 		{
-			GameObject prefab = Prefab(parent, "Cave relic");
-			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
-			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
-			TriggerComponent trigger = prefab.AddComponent<TriggerComponent>();
-			SummonCompanionDivineRelic relic = prefab.AddComponent<SummonCompanionDivineRelic>();
-			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(relic, "OnCreated_EventHandler"));
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(relic, "DivineRelicBase_OnAcquired_EventHandler"));
-			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(relic, "TriggerComponent_OnEnter"));
-			GameObject visual = new GameObject("Visual"), shadow = new GameObject("Shadow");
-			visual.transform.SetParent(prefab.transform);
-			shadow.transform.SetParent(prefab.transform);
-			Fill(Fill(Fill(relic, "m_transform", prefab.transform), "m_visual", visual), "m_shadow", shadow);
+			SummonCompanionDivineRelic relic = RelicPrefab(parent, "Cave relic");
+			GameObject prefab = relic.gameObject;
 			Fill(Fill(Fill(relic, "show_text_default_", false), "use_duration_", 1f), "cooldown_", 3f);
 			DivineRelicInventoryItemHandle item = ScriptableObject.CreateInstance<DivineRelicInventoryItemHandle>();
 			item.name = prefab.name;
@@ -272,27 +263,28 @@ namespace Priterix.Boot
 			return PooledHandle(root);
 		}
 
-		// A charger's prefab: its body with the clips its HFSM plays (each tells the HFSM when it ends), stats (50 health),
-		// sense, effects and melee weapon; the pool starts it when the spawner acquires it.
-		private PrefabHandle ChargerPrefab(Transform parent)
+		// An enemy's prefab: its body with the clips its HFSM plays (each tells the HFSM when it ends), stats, sense, effects
+		// and effect receiver, and the enemy's component; the pool starts it when it is acquired.
+		private TEnemy EnemyPrefab<TEnemy, THFSM>(Transform parent, string name, EnemyCharacterEnum kind, float health, float stat, float reach, params string[] clips)
+			where TEnemy : EnemyBase where THFSM : HFSMComponent
 		{
-			GameObject root = Prefab(parent, "Charger");
+			GameObject root = Prefab(parent, name);
 			GameObject body = new GameObject("Body");
 			body.transform.SetParent(root.transform, false);
 			SpriteRenderer visual = body.AddComponent<SpriteRenderer>();
 			visual.sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
 			Animator animator = body.AddComponent<Animator>();
-			animator.runtimeAnimatorController = BossClips(0.5f, "AttackStart", "Attack", "Hit", "Die");
+			animator.runtimeAnimatorController = BossClips(0.5f, clips);
 			body.AddComponent<AnimationEventToHFSMComponent>();
 			body.AddComponent<ScreenVisibilityComponent>();
 			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
 			StatComponent stats = root.AddComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
+			foreach (StatEnum stat_enum in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
 			{
-				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HealthMaximum ? 50f : stat == StatEnum.HealthRegeneration ? 0f : 1f)));
+				stats.AddStat(stat_enum, new StatComponentEntry(StatNodeReference.CreateConstMode(stat_enum == StatEnum.HealthMaximum ? health : stat_enum == StatEnum.HealthRegeneration ? 0f : stat)));
 			}
-			Fill(root.AddComponent<ChargerHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
 			root.AddComponent<HealthComponent>();
 			root.AddComponent<PushComponent>();
 			EnemySenseComponent sense = root.AddComponent<EnemySenseComponent>();
@@ -306,28 +298,36 @@ namespace Priterix.Boot
 			root.AddComponent<PoisonEffectComponent>();
 			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
 			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
+			TEnemy enemy = root.AddComponent<TEnemy>();
+			Fill(enemy, "enemy_character_enum_", kind);
+			Fill(enemy, "visual_", visual);
+			Fill(enemy, "animator_", animator);
+			Fill(enemy, "effect_receivers_", new List<EffectReceiver> { receiver });
+			Fill(enemy, "main_effect_receiver_", receiver);
+			Fill(enemy, "reach_distance_", new RangeValue(reach, reach));
+			Fill(enemy, "stand_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(enemy, "move_duration_range_", new RangeValue(0.5f, 0.5f));
+			Fill(enemy, "corrupted_corpse_chance_", StatNodeReference.CreateConstMode(0f));
+			MaterialPropertyBlockSetterComponent material_medium = Fill(body.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { visual });
+			Fill(enemy, "material_medium_", Fill(material_medium, "initialization_mode_", ActivationModeEnum.AtAwake));
+			Fill(enemy, "behaviour_symbols_", Fill(root.AddComponent<EnemyBehaviourSymbolManager>(), "symbols_", new List<EnemyBehaviourSymbolEnum>()));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(enemy, "Initialize_EventHandler"));
+			return enemy;
+		}
+
+		// A charger's prefab (50 health), with its pathfinding parts, melee weapon and loot.
+		private PrefabHandle ChargerPrefab(Transform parent)
+		{
+			Charger charger = EnemyPrefab<Charger, ChargerHFSM>(parent, "Charger", EnemyCharacterEnum.Charger, 50f, 1f, 1f, "AttackStart", "Attack", "Hit", "Die");
+			GameObject root = charger.gameObject;
 			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path.
 			root.AddComponent<Seeker>();
 			Fill(root.AddComponent<TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<TankPathfinderAgent>());
-			Charger charger = root.AddComponent<Charger>();
-			Fill(charger, "enemy_character_enum_", EnemyCharacterEnum.Charger);
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
-			Get<ValrarelEvent>(pooled, "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
-			Fill(charger, "visual_", visual);
-			Fill(charger, "animator_", animator);
-			Fill(charger, "effect_receivers_", new List<EffectReceiver> { receiver });
-			Fill(charger, "main_effect_receiver_", receiver);
-			Fill(charger, "reach_distance_", new RangeValue(1f, 1f));
-			Fill(charger, "stand_duration_range_", new RangeValue(0.5f, 0.5f));
-			Fill(charger, "move_duration_range_", new RangeValue(0.5f, 0.5f));
-			Fill(charger, "corrupted_corpse_chance_", StatNodeReference.CreateConstMode(0f));
-			MaterialPropertyBlockSetterComponent material_medium = Fill(body.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { visual });
-			Fill(charger, "material_medium_", Fill(material_medium, "initialization_mode_", ActivationModeEnum.AtAwake));
-			Fill(charger, "behaviour_symbols_", Fill(root.AddComponent<EnemyBehaviourSymbolManager>(), "symbols_", new List<EnemyBehaviourSymbolEnum>()));
+			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(charger, "Initialize_EventHandler"));
 			// Its loot: every charger drops a health globe when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });

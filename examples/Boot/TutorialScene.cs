@@ -208,10 +208,18 @@ namespace Priterix.Boot
 			return asset;
 		}
 
-		// The tutorial's relic, as the pool hands it out: its visual, shadow and pick-up trigger.
+		// The tutorial's relic.
 		private PrefabHandle TutorialRelic(Transform parent)
 		{
-			GameObject prefab = Prefab(parent, "Tutorial relic");
+			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
+			handle.Initialize(RelicPrefab(parent, "Tutorial relic").gameObject, true);
+			return handle;
+		}
+
+		// A summon-companion relic's prefab, as the pool hands it out: its visual, shadow and pick-up trigger.
+		private SummonCompanionDivineRelic RelicPrefab(Transform parent, string name)
+		{
+			GameObject prefab = Prefab(parent, name);
 			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
 			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
 			TriggerComponent trigger = prefab.AddComponent<TriggerComponent>();
@@ -222,12 +230,8 @@ namespace Priterix.Boot
 			GameObject visual = new GameObject("Visual"), shadow = new GameObject("Shadow");
 			visual.transform.SetParent(prefab.transform);
 			shadow.transform.SetParent(prefab.transform);
-			Fill(relic, "m_transform", prefab.transform);
-			Fill(relic, "m_visual", visual);
-			Fill(relic, "m_shadow", shadow);
-			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
-			handle.Initialize(prefab, true);
-			return handle;
+			Fill(Fill(Fill(relic, "m_transform", prefab.transform), "m_visual", visual), "m_shadow", shadow);
+			return relic;
 		}
 		#endregion
 	}
