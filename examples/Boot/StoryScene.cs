@@ -5,12 +5,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using Valrarel.Data;
-using Valrarel.Events;
-using Valrarel.Pool;
 using Priterix.Narrative;
 using Priterix.SollaDor;
-using Priterix.ThirdParties.CinemaDirector;
-using CinemaDirector;
 
 namespace Priterix.Boot
 {
@@ -43,7 +39,7 @@ namespace Priterix.Boot
 			MainStoryHFSM hfsm = Fill(prefab.AddComponent<MainStoryHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
 			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "Fall_of_Morta_intro_sequence_", "Fall_of_Morta_intro_john_leaving_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_", "Cave_wind_portal_active_idle_", "Den_Opening_den_opening_sequence_" })
 			{
-				Fill(hfsm, sequence, BlankSequence(parent, sequence.Trim('_')));
+				Fill(hfsm, sequence, BlankSequence(sequence.Trim('_')));
 			}
 			MainStoryData data = prefab.AddComponent<MainStoryData>();
 			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
@@ -63,17 +59,11 @@ namespace Priterix.Boot
 		}
 
 		// A short blank cutscene, where the story's art would play.
-		private SequenceAsset BlankSequence(Transform parent, string name)
+		private static SequenceAsset BlankSequence(string name)
 		{
-			GameObject prefab = Prefab(parent, name);
-			prefab.AddComponent<PooledObjectComponent>();
-			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
-			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
-			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
-			prefab.AddComponent<Cutscene>().Duration = 1f;
 			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
-			asset.name = prefab.name;
-			asset.Initialize(prefab, true);
+			asset.name = name;
+			BlankPrefab(asset);
 			return asset;
 		}
 		#endregion
