@@ -105,7 +105,8 @@ namespace Priterix.Boot
 			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
 			GameObject camera = Prefab(parent, name + " camera");
 			camera.AddComponent<PooledObjectComponent>();
-			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
+			LevelCameraManager level_camera = FillAssets(camera.AddComponent<LevelCameraManager>());
+			PlayersHUDShown(Get<Priterix.Director.DirectorHandle>(level_camera, "director_handle_"));
 			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
 			GameObject camera_pass = new GameObject("Camera pass");
 			camera_pass.transform.SetParent(level.transform);

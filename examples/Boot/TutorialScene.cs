@@ -56,7 +56,8 @@ namespace Priterix.Boot
 			// The level's camera follows the father; the checkpoints jump it to him.
 			GameObject camera = new GameObject("Level camera");
 			camera.transform.SetParent(level.transform);
-			Fill(manager, "camera_manager_", Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>()));
+			LevelCameraManager level_camera = Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>());
+			Fill(manager, "camera_manager_", Fill(level_camera, "director_handle_", PlayersHUDShown(camera.AddComponent<Priterix.Director.DirectorHandle>())));
 
 			// The relic, loaded when the tutorial starts.
 			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 5);
@@ -139,9 +140,9 @@ namespace Priterix.Boot
 			// The popup window that shows each step's text.
 			GameObject popup = new GameObject("Tutorial popup", typeof(Canvas));
 			popup.transform.SetParent(level.transform);
-			TutorialPopupWindowComponent window = FillAssets(popup.AddComponent<TutorialPopupWindowComponent>());
+			TutorialPopupWindowComponent window = FillAssets(Fill(popup.AddComponent<TutorialPopupWindowComponent>(), "canvas_", popup.GetComponent<Canvas>()));
 			Fill(Fill(Get<UIElement>(window, "resume_button_"), "controller_", window), "navigations_", new List<UINavigationData>());
-			Get<Canvas>(window, "canvas_").enabled = false;
+			popup.GetComponent<Canvas>().enabled = false;
 			return level;
 		}
 

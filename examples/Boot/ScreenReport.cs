@@ -1,0 +1,122 @@
+// What the screen shows, read as the engine would draw it: the texts and bars (sliders, filled images) of the visible
+// canvases' active objects, the menus' highlighted item, and where the shown camera looks. Each is printed on the frame
+// where it changes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Priterix.CameraManager;
+using Priterix.UI;
+using Priterix.Utilities;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		#region Screen
+		// What each shown canvas, text, bar and highlight showed at the last frame: its canvas, its label and its value.
+		private Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> shown_ = new Dictionary<UnityEngine.Object, (Canvas, string, string)>();
+		private Vector3? shown_camera_position_;
+
+		private void ReportScreen(int frame)
+		{
+			Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> now = new Dictionary<UnityEngine.Object, (Canvas, string, string)>();
+			foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
+			{
+				if (canvas.isActiveAndEnabled && canvas.isRootCanvas)
+				{
+					// A bare canvas object is named after its owner's field: the owner's name tells it.
+					string label = (canvas.GetComponents<Component>().Length <= 2 && canvas.transform.parent != null ? canvas.transform.parent.name + "/" : "") + canvas.name;
+					now[canvas] = (canvas, label, "shown");
+					ReadScreen(canvas, canvas.transform, label + "/", now);
+				}
+			}
+			foreach (KeyValuePair<UnityEngine.Object, (Canvas canvas, string label, string value)> last in shown_)
+			{
+				// What is no longer shown: a whole canvas at once, or a part of a canvas that stays.
+				if (!now.ContainsKey(last.Key) && last.Value.value.Length > 0 && (last.Key == last.Value.canvas || now.ContainsKey(last.Value.canvas)))
+				{
+					Console.WriteLine("[screen] frame " + frame + " " + last.Value.label + ": hidden");
+				}
+			}
+			foreach (KeyValuePair<UnityEngine.Object, (Canvas canvas, string label, string value)> shown in now)
+			{
+				(Canvas canvas, string label, string value) last;
+				if (shown_.TryGetValue(shown.Key, out last) ? last.value != shown.Value.value : shown.Value.value.Length > 0)
+				{
+					Console.WriteLine("[screen] frame " + frame + " " + shown.Value.label + ": " + (shown.Value.value.Length > 0 ? shown.Value.value : "\"\""));
+				}
+			}
+			shown_ = now;
+
+			CameraManagerComponent camera = CameraManagerComponent.sSingleton;
+			if (camera != null && camera.pMainCameraEye != null && camera.pMainCameraEye.isActiveAndEnabled)
+			{
+				Vector3 position = camera.GetCurrentTransformPosition();
+				if (shown_camera_position_ == null || Vector2.Distance(position, shown_camera_position_.Value) > Architect.DistanceLocationToPosition(1f))
+				{
+					shown_camera_position_ = position;
+					Console.WriteLine("[camera] frame " + frame + " at (" + Number(position.x) + ", " + Number(position.y) + ")");
+				}
+			}
+		}
+
+		// The shown values under a canvas's object, in the hierarchy's order, each named by its path below the canvas; an
+		// inactive object or a disabled canvas hides what lies under it.
+		private void ReadScreen(Canvas canvas, Transform part, string prefix, Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> now)
+		{
+			foreach (Component component in part.GetComponents<Component>())
+			{
+				string value = null;
+				Text text = component as Text;
+				Slider slider = component as Slider;
+				Image image = component as Image;
+				UIElement element = component as UIElement;
+				if (text != null && text.enabled)
+				{
+					value = "\"" + text.text.Replace("\r", "").Replace("\n", " / ") + "\"";
+					value = value == "\"\"" ? string.Empty : value;
+				}
+				else if (slider != null && slider.enabled)
+				{
+					value = Number(slider.normalizedValue);
+				}
+				else if (image != null && image.enabled && image.type == Image.Type.Filled)
+				{
+					value = Number(image.fillAmount);
+				}
+				else if (element != null && UIManager.sSingleton != null && UIManager.sSingleton.pHighlightedElement == element)
+				{
+					value = "highlighted";
+				}
+				if (value != null)
+				{
+					now[component] = (canvas, prefix.TrimEnd('/'), value);
+				}
+			}
+			for (int i = 0; i < part.childCount; ++i)
+			{
+				Transform child = part.GetChild(i);
+				Canvas nested = child.GetComponent<Canvas>();
+				if (child.gameObject.activeSelf && (nested == null || nested.enabled))
+				{
+					ReadScreen(canvas, child, prefix + child.name + "/", now);
+				}
+			}
+		}
+
+		// A level's director handle, that shows the players' HUD while the level's camera is there.
+		public static Priterix.Director.DirectorHandle PlayersHUDShown(Priterix.Director.DirectorHandle handle)
+		{
+			Fill(Get<Priterix.Director.UIParameters>(handle, "ui_"), "players_hud", true);
+			return handle;
+		}
+
+		private static string Number(float value)
+		{
+			return value.ToString("0.###", CultureInfo.InvariantCulture);
+		}
+		#endregion
+	}
+}
