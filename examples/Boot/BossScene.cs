@@ -92,7 +92,7 @@ namespace Priterix.Boot
 			GameObject bar = Prefab(parent, "Boss health bar");
 			bar.AddComponent<Canvas>();
 			bar.AddComponent<PooledObjectComponent>();
-			FillAssets(bar.AddComponent<HealthBar>());
+			Get<Image>(FillAssets(bar.AddComponent<HealthBar>()), "HPImage").type = Image.Type.Filled;
 			return PooledHandle(bar);
 		}
 

@@ -15,7 +15,8 @@ namespace Priterix.Boot
 	public partial class BootScene
 	{
 		#region Screen
-		// What each shown canvas, text, bar and highlight showed at the last frame: its canvas, its label and its value.
+		// What each canvas, text, bar and highlight showed at the last frame: its canvas, its label and its value, blank when
+		// nothing shows (a canvas shows when something on it does).
 		private Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> shown_ = new Dictionary<UnityEngine.Object, (Canvas, string, string)>();
 		private Vector3? shown_camera_position_;
 
@@ -28,14 +29,14 @@ namespace Priterix.Boot
 				{
 					// A bare canvas object is named after its owner's field: the owner's name tells it.
 					string label = (canvas.GetComponents<Component>().Length <= 2 && canvas.transform.parent != null ? canvas.transform.parent.name + "/" : "") + canvas.name;
-					now[canvas] = (canvas, label, "shown");
-					ReadScreen(canvas, canvas.transform, label + "/", now);
+					now[canvas] = (canvas, label, string.Empty);
+					now[canvas] = (canvas, label, ReadScreen(canvas, canvas.transform, label + "/", now) ? "shown" : string.Empty);
 				}
 			}
 			foreach (KeyValuePair<UnityEngine.Object, (Canvas canvas, string label, string value)> last in shown_)
 			{
-				// What is no longer shown: a whole canvas at once, or a part of a canvas that stays.
-				if (!now.ContainsKey(last.Key) && last.Value.value.Length > 0 && (last.Key == last.Value.canvas || now.ContainsKey(last.Value.canvas)))
+				// What is no longer there: a whole canvas at once, or a part of a canvas that stays.
+				if (!now.ContainsKey(last.Key) && last.Value.value.Length > 0 && (last.Key is Canvas || Shown(now, last.Value.canvas)))
 				{
 					Console.WriteLine("[screen] frame " + frame + " " + last.Value.label + ": hidden");
 				}
@@ -43,9 +44,10 @@ namespace Priterix.Boot
 			foreach (KeyValuePair<UnityEngine.Object, (Canvas canvas, string label, string value)> shown in now)
 			{
 				(Canvas canvas, string label, string value) last;
-				if (shown_.TryGetValue(shown.Key, out last) ? last.value != shown.Value.value : shown.Value.value.Length > 0)
+				string value = shown.Value.value;
+				if ((shown.Key is Canvas || Shown(now, shown.Value.canvas)) && value != (shown_.TryGetValue(shown.Key, out last) ? last.value : string.Empty))
 				{
-					Console.WriteLine("[screen] frame " + frame + " " + shown.Value.label + ": " + (shown.Value.value.Length > 0 ? shown.Value.value : "\"\""));
+					Console.WriteLine("[screen] frame " + frame + " " + shown.Value.label + ": " + (value.Length > 0 ? value : shown.Key is Canvas ? "hidden" : "\"\""));
 				}
 			}
 			shown_ = now;
@@ -64,8 +66,9 @@ namespace Priterix.Boot
 
 		// The shown values under a canvas's object, in the hierarchy's order, each named by its path below the canvas; an
 		// inactive object or a disabled canvas hides what lies under it.
-		private void ReadScreen(Canvas canvas, Transform part, string prefix, Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> now)
+		private static bool ReadScreen(Canvas canvas, Transform part, string prefix, Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> now)
 		{
+			bool shows = false;
 			foreach (Component component in part.GetComponents<Component>())
 			{
 				string value = null;
@@ -93,6 +96,7 @@ namespace Priterix.Boot
 				if (value != null)
 				{
 					now[component] = (canvas, prefix.TrimEnd('/'), value);
+					shows |= value.Length > 0;
 				}
 			}
 			for (int i = 0; i < part.childCount; ++i)
@@ -101,9 +105,16 @@ namespace Priterix.Boot
 				Canvas nested = child.GetComponent<Canvas>();
 				if (child.gameObject.activeSelf && (nested == null || nested.enabled))
 				{
-					ReadScreen(canvas, child, prefix + child.name + "/", now);
+					shows |= ReadScreen(canvas, child, prefix + child.name + "/", now);
 				}
 			}
+			return shows;
+		}
+
+		private static bool Shown(Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> now, Canvas canvas)
+		{
+			(Canvas canvas, string label, string value) entry;
+			return now.TryGetValue(canvas, out entry) && entry.value.Length > 0;
 		}
 
 		// A level's director handle, that shows the players' HUD while the level's camera is there.
