@@ -101,7 +101,7 @@ namespace Priterix.Boot
 			Fill(pathfinding.AddComponent<Tank>(), "obstacle_mask_", (LayerMask)(1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			pathfinding.AddComponent<TankMatrixPassDataLoader>();
 			// The level's seek manager, and its camera pass: the level camera, with no weather, that shows the players once
-			// they are placed.
+			// they are placed, and their HUD.
 			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
 			GameObject camera = Prefab(parent, name + " camera");
 			camera.AddComponent<PooledObjectComponent>();

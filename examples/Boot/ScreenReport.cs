@@ -29,6 +29,7 @@ namespace Priterix.Boot
 				{
 					// A bare canvas object is named after its owner's field: the owner's name tells it.
 					string label = (canvas.GetComponents<Component>().Length <= 2 && canvas.transform.parent != null ? canvas.transform.parent.name + "/" : "") + canvas.name;
+					// The canvas comes first, before what lies on it; it shows when something on it does.
 					now[canvas] = (canvas, label, string.Empty);
 					now[canvas] = (canvas, label, ReadScreen(canvas, canvas.transform, label + "/", now) ? "shown" : string.Empty);
 				}
