@@ -136,22 +136,12 @@ namespace Priterix.Boot
 			CaveShrine(level, parent);
 		}
 
-		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts. The relic's item is the
-		// handle that the pool clones it from, in an asset collection of the managers, so that the inventory holds it
-		// once the father picks it up.
+		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts, from its item.
 		private void CaveRelic(GameObject level, Transform parent)
 		{
 			SummonCompanionDivineRelic relic = RelicPrefab(parent, "Cave relic");
-			GameObject prefab = relic.gameObject;
 			Fill(Fill(Fill(relic, "show_text_default_", false), "use_duration_", 1f), "cooldown_", 3f);
-			DivineRelicInventoryItemHandle item = ScriptableObject.CreateInstance<DivineRelicInventoryItemHandle>();
-			item.name = prefab.name;
-			item.UpdateGUID();
-			item.Initialize(prefab, true);
-
-			GameObject items = new GameObject("Cave relic items");
-			items.transform.SetParent(parent);
-			Fill(items.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { item });
+			DivineRelicInventoryItemHandle item = RelicItem(parent, relic);
 
 			GameObject loader = new GameObject("Relic");
 			loader.transform.SetParent(level.transform.Find("Room"));

@@ -59,13 +59,13 @@ namespace Priterix.Boot
 			Fill(manager, "camera_manager_", Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>()));
 
 			// The relic, loaded when the tutorial starts.
-			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 5);
+			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 4);
 			Fill(relic_loader, "initialize_mode_", ActivationModeEnum.Manual);
 			Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { TutorialRelic(parent) });
 			Fill(manager, "relic_prefab_loader_", relic_loader);
 
 			// With no checkpoint reached yet, the intro cutscene plays and leaves the father on the start checkpoint.
-			InGameCutsceneLoaderComponent intro = Place<InGameCutsceneLoaderComponent>(room, "Intro cutscene", 3, 3);
+			InGameCutsceneLoaderComponent intro = Place<InGameCutsceneLoaderComponent>(room, "Intro cutscene", 2, 1);
 			Fill(intro, "initialize_mode_", ActivationModeEnum.Manual);
 			CircleCollider2D intro_collider = intro.gameObject.AddComponent<CircleCollider2D>();
 			intro_collider.isTrigger = true;
@@ -84,44 +84,46 @@ namespace Priterix.Boot
 			Fill(father.AddComponent<EntityComponent>(), "entity_enum_", EntityEnum.Father);
 
 			// The checkpoints: each one's trigger, passed once, and the point where the father starts again from it.
-			TriggerComponent start = Checkpoint(room, "Start checkpoint", 2, 3);
-			Fill(hfsm, "start_checkpoint_spawn_pos_", Place<Transform>(room, "Start checkpoint spawn", 4, 3));
+			TriggerComponent start = Checkpoint(room, "Start checkpoint", 1, 1);
+			Fill(hfsm, "start_checkpoint_spawn_pos_", Place<Transform>(room, "Start checkpoint spawn", 2, 1));
 			Fill(hfsm, "start_checkpoint_objects_to_disable_", new List<GameObject> { intro.gameObject });
 			Fill(hfsm, "start_checkpoint_components_to_disable_", new List<Behaviour> { start });
-			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 5, 1);
-			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 5, 2));
+			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 4, 1);
+			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 5, 1));
 			Fill(hfsm, "block_pass_checkpoint_components_to_disable_", new List<Behaviour> { block_pass });
 			Fill(hfsm, "ambient_fmod_event_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.SFX.Ambient));
 
 			// The move sign, where the start checkpoint puts the father.
-			TriggerComponent move_sign = Trigger(room, "Move sign", 4, 3);
+			TriggerComponent move_sign = Trigger(room, "Move sign", 2, 1);
 			TutorialSignComponent sign = Fill(move_sign.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP);
 			Get<ValrarelEvent>(move_sign, "on_enter_").AddTarget(new ValrarelEventTarget(sign, "PushEventToTutorialHFSM"));
 			Fill(hfsm, "move_tutorial_keyboard_text_", "Move with the arrow keys");
 			Fill(hfsm, "move_tutorial_joystick_text_", "Move with the left stick");
 
-			// The paths' blocks, removed one by one as the tutorial goes on.
+			// The tutorial's path goes right along the room's bottom row, up its right column past the relic and left along
+			// its top row to the end; the paths' blocks lie along it, removed one by one as the tutorial goes on.
 			List<Animator> blocks = new List<Animator>();
-			for (int i = 0; i < 7; ++i)
+			Vector2[] path = { new Vector2(3, 1), new Vector2(5, 1), new Vector2(5, 2), new Vector2(5, 3), new Vector2(5, 5), new Vector2(4, 5), new Vector2(3, 5) };
+			for (int i = 0; i < path.Length; ++i)
 			{
-				blocks.Add(Place<Animator>(room, "Path block " + (i + 1), 6, i));
+				blocks.Add(Place<Animator>(room, "Path block " + (i + 1), (int)path[i].x, (int)path[i].y));
 			}
 			Fill(hfsm, "block_path_animators_", blocks);
 
 			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
 			// masher (a charger's body) comes and the two waves, empty here, run; then the screen fades out and the finish
 			// cutscene ends the level.
-			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 8, 6);
+			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 2, 5);
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
 			InGameCutsceneLoaderComponent first_loader = TutorialEndCutscene(end.transform, "End cutscene");
-			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Architect.LocationToPosition(8, 6)));
-			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 8, 6);
+			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Vector2.zero));
+			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 2, 5);
 			Get<ValrarelEvent>(end_zone, "on_enter_").AddTarget(new ValrarelEventTarget(first_loader, "Initialize_JumpToMainSequence"));
 			Fill(end, "first_loader_", first_loader);
 			Fill(end, "finish_loader_", TutorialEndCutscene(end.transform, "Finish cutscene"));
-			Fill(end, "finish_sequence_", IntroSequence(parent, Architect.LocationToPosition(8, 6)));
+			Fill(end, "finish_sequence_", IntroSequence(parent, Vector2.zero));
 			Fill(end, "dark_claw_pos_", new Transform[0]);
-			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 8, 5));
+			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 2, 4));
 			Fill(end, "masher_", ChargerPrefab(parent));
 			foreach (string part in new[] { "animals_", "block_" })
 			{
@@ -209,11 +211,23 @@ namespace Priterix.Boot
 		}
 
 		// The tutorial's relic.
-		private PrefabHandle TutorialRelic(Transform parent)
+		private DivineRelicInventoryItemHandle TutorialRelic(Transform parent)
 		{
-			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
-			handle.Initialize(RelicPrefab(parent, "Tutorial relic").gameObject, true);
-			return handle;
+			return RelicItem(parent, RelicPrefab(parent, "Tutorial relic"));
+		}
+
+		// A relic's item: the handle that the pool clones the relic from, in an asset collection of the managers, so that
+		// the inventory holds it once a player picks the relic up.
+		private DivineRelicInventoryItemHandle RelicItem(Transform parent, DivineRelicBase relic)
+		{
+			DivineRelicInventoryItemHandle item = ScriptableObject.CreateInstance<DivineRelicInventoryItemHandle>();
+			item.name = relic.gameObject.name;
+			item.UpdateGUID();
+			item.Initialize(relic.gameObject, true);
+			GameObject items = new GameObject(item.name + " items");
+			items.transform.SetParent(parent);
+			Fill(items.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { item });
+			return item;
 		}
 
 		// A summon-companion relic's prefab, as the pool hands it out: its visual, shadow and pick-up trigger.

@@ -38,6 +38,7 @@ namespace Assets.SollaDor.MainStory
 
 					ManorComponent.sSingleton.ForceJumpToDen(true, true);
 					PriterixUtility.SetFirstTutorialWatched();
+					GameFlowInterface.Scenes.Home.RequestDayPass(DayPassSequenceStateEnum.Morning);
 				});
 			}
 		}
