@@ -174,6 +174,29 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The start screen's cutscene holds a director handle that forbids pausing (no floor is loaded yet): the pause key
+		// there skips the screen into the morning, with no pause menu.
+		[Fact]
+		public void PauseKeyOnTheStartScreenOpensNoPauseMenu()
+		{
+			Engine.NewScene();
+			NewSaveFolder();
+			BootScene scene = new BootScene();
+			scene.Start();
+
+			try
+			{
+				List<string> states = Run(300, new Dictionary<int, KeyCode> { { 220, KeyCode.P } });
+
+				Assert.DoesNotContain("Pause menu visible", states);
+				Assert.Contains("Morning", states);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		[Fact]
 		public void PauseKeyAgainHidesThePauseMenuAndRestartsTheGameClock()
 		{

@@ -1,9 +1,12 @@
 using System.IO;
 using Priterix.Boot;
 using Priterix.GameManager;
+using Priterix.Inventory;
 using Priterix.King;
 using Priterix.Morta;
+using Priterix.Player;
 using Priterix.SollaDor;
+using Priterix.Tutorial;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -42,6 +45,17 @@ namespace Priterix.Tests
 				Input.SetKey(KeyCode.Mouse0, frame == key_frame);
 				EngineLoop.StepFrame();
 			}
+		}
+
+		// Holds a key down for the given frames, then lets it go.
+		static void Hold(KeyCode key, int frames)
+		{
+			for (int frame = 0; frame < frames; ++frame)
+			{
+				Input.SetKey(key, true);
+				EngineLoop.StepFrame();
+			}
+			Input.SetKey(key, false);
 		}
 
 		static string GameStates()
@@ -98,6 +112,56 @@ namespace Priterix.Tests
 			finally
 			{
 				Quit(scene);
+			}
+		}
+
+		// A new game by the keys alone: the father walks the tutorial's path past its checkpoint and relic into its end. At home the den's
+		// opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is in
+		// the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
+		[Fact]
+		public void NewGameByTheKeysGoesThroughTheTutorialAndTheDenOpeningIntoTheSavedMorning()
+		{
+			BootScene scene = Start(true);
+			try
+			{
+				Run(700, 250);
+				Assert.Contains("Playing state", GameStates());
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers(true)[0];
+
+				Hold(KeyCode.RightArrow, 100);
+				Assert.Contains("Block Pass Checkpoint", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
+				Hold(KeyCode.UpArrow, 100);
+				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
+				string relic = father.pDivineRelicContainer.GetDivineRelicGUID(0);
+				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount((InventoryItemHandle)Valrarel.Data.IdentifiableAssetCollectionManagerComponent.sSingleton.GetAsset(relic)));
+				Hold(KeyCode.LeftArrow, 100);
+				Run(700);
+
+				Assert.Contains("Morning", GameStates());
+				Assert.Contains("Cave", StoryStates());
+				Assert.True(ProfileDataComponent.sSingleton.IsPlaceUnlocked(MortaPlacesEnum.Cave));
+				Hold(KeyCode.RightArrow, 1);
+				Run(90);
+				Hold(KeyCode.E, 1);
+				Run(90);
+				Assert.Contains("Character select menu visible", GameStates());
+			}
+			finally
+			{
+				Quit(scene);
+			}
+
+			BootScene second = Start(false);
+			try
+			{
+				Run(10);
+
+				Assert.True(ProfileDataComponent.sSingleton.IsPlaceUnlocked(MortaPlacesEnum.Cave));
+				Assert.Contains("Cave", StoryStates());
+			}
+			finally
+			{
+				Quit(second);
 			}
 		}
 
