@@ -145,15 +145,9 @@ namespace Priterix.Tests
 				Hold(KeyCode.E, 1);
 				Run(90);
 				Assert.Contains("Character select menu visible", GameStates());
-			}
-			finally
-			{
 				Quit(scene);
-			}
 
-			BootScene second = Start(false);
-			try
-			{
+				scene = Start(false);
 				Run(10);
 
 				Assert.True(ProfileDataComponent.sSingleton.IsPlaceUnlocked(MortaPlacesEnum.Cave));
@@ -161,7 +155,9 @@ namespace Priterix.Tests
 			}
 			finally
 			{
-				Quit(second);
+				// As a new game does, clearing the save drops the tutorial's last checkpoint too.
+				GameManagerComponent.sSingleton.ClearSaveDataGame(true, SaveClearMode.Delete);
+				Quit(scene);
 			}
 		}
 
