@@ -106,13 +106,16 @@ namespace Priterix.Boot
 			GameObject camera = Prefab(parent, name + " camera");
 			camera.AddComponent<PooledObjectComponent>();
 			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
-			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
+			// Its handle, with no weather, is on its own object, where the camera looks for it once it is activated.
+			UnityEngine.Object.DestroyImmediate(Get<CameraHandle>(level_camera, "camera_handle_").gameObject);
+			FollowPlayers(Fill(level_camera, "camera_handle_", camera.AddComponent<CameraHandle>()));
 			GameObject camera_pass = new GameObject("Camera pass");
 			camera_pass.transform.SetParent(level.transform);
 			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
 			if (name == kCaveScene)
 			{
 				CaveWayOut(level, parent);
+				LevelMusic(level, FMODEvents.Musics.Cave.Cave_Music, FMODEvents.Musics.Cave.Cave_Ambient);
 			}
 			return level;
 		}

@@ -37,10 +37,13 @@ namespace Priterix.Boot
 		{
 			GameObject prefab = Prefab(parent, "Main story");
 			MainStoryHFSM hfsm = Fill(prefab.AddComponent<MainStoryHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
-			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "Fall_of_Morta_intro_sequence_", "Fall_of_Morta_intro_john_leaving_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_", "Cave_wind_portal_active_idle_", "Den_Opening_den_opening_sequence_" })
+			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_", "Cave_wind_portal_active_idle_" })
 			{
 				Fill(hfsm, sequence, BlankSequence(sequence.Trim('_')));
 			}
+			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
+			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, "(The father leaving: placeholder)"));
+			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, "(The den opening: placeholder)"));
 			MainStoryData data = prefab.AddComponent<MainStoryData>();
 			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
 			Fill(story, "event_name_", "Main story");

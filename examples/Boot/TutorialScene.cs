@@ -57,6 +57,7 @@ namespace Priterix.Boot
 			GameObject camera = new GameObject("Level camera");
 			camera.transform.SetParent(level.transform);
 			Fill(manager, "camera_manager_", Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>()));
+			FollowPlayers(camera.GetComponent<LevelCameraManager>());
 
 			// The relic, loaded when the tutorial starts.
 			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 5);

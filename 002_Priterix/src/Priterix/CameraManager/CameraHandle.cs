@@ -1,4 +1,5 @@
 // A camera shot: the position, size, overlay, shake, colour grading, weather and vignette the camera manager renders while this handle is on top of its stack.
+using Valrarel.Events;
 using Valrarel.Handle;
 using UnityEngine;
 using Priterix.Utilities;
@@ -71,6 +72,12 @@ namespace Priterix.CameraManager
 
 		[SerializeField]
 		private bool is_lighting_enabled_ = true;
+
+		[SerializeField][ValrarelEvent(typeof(CameraHandle), "sender")]
+		private ValrarelEvent on_activated_;
+
+		[SerializeField][ValrarelEvent(typeof(CameraHandle), "sender")]
+		private ValrarelEvent on_deactivated_;
 
 		private Transform transform_;
 
@@ -238,6 +245,7 @@ namespace Priterix.CameraManager
 			{
 				OnActivated(this);
 			}
+			on_activated_.InvokeEvent(this, this);
 		}
 
 		public override void Deactivated()
@@ -246,6 +254,7 @@ namespace Priterix.CameraManager
 			{
 				OnDeactivated(this);
 			}
+			on_deactivated_.InvokeEvent(this, this);
 		}
 
 		public override void Used()
