@@ -3,6 +3,7 @@
 // hooks and shake, built in code the way the engine's loader builds them from the scene and prefab files.
 using UnityEngine;
 using UnityEngine.UI;
+using Valrarel;
 using Valrarel.Events;
 using Valrarel.FMOD;
 using Valrarel.Pool;
@@ -40,8 +41,9 @@ namespace Priterix.Boot
 			Fill(Get<FMODEvent>(family, "normal_mood_den_music_"), "path_", FMODEvents.Musics.Den.Den_Music);
 		}
 
-		// The camera manager's shake moves the eyes that show the picture: they are its children.
-		private static void CameraShake(CameraManagerComponent camera_manager)
+		// The camera manager's eyes: children of its shake, which moves them, and each telling the manager when it is about
+		// to render (the main eye also when its picture is drawn), which updates the camera from its active handle.
+		private static void CameraEyes(CameraManagerComponent camera_manager)
 		{
 			Transform shake = Get<CameraShakeComponent>(camera_manager, "camera_shake_component_").transform;
 			foreach (string eye in new[] { "main_camera_eye_", "occlusion_camera_eye_" })
@@ -49,7 +51,13 @@ namespace Priterix.Boot
 				Transform eye_transform = Get<Camera>(camera_manager, eye).transform;
 				eye_transform.SetParent(shake, false);
 				eye_transform.localPosition = Vector3.zero;
+				string receiver = eye == "main_camera_eye_" ? "main_eye_precull_event_receiver_" : "occlusion_eye_precull_event_receiver_";
+				UnityEngine.Object.DestroyImmediate(Get<CameraPrecullEventReceiver>(camera_manager, receiver).gameObject);
+				Fill(camera_manager, receiver, Fill(eye_transform.gameObject.AddComponent<CameraPrecullEventReceiver>(), "event_receiver_", camera_manager));
 			}
+			UnityEngine.Object.DestroyImmediate(Get<CameraRenderImageEventReceiver>(camera_manager, "main_eye_render_image_event_receiver_").gameObject);
+			CameraRenderImageEventReceiver render_image = camera_manager.pMainCameraEye.gameObject.AddComponent<CameraRenderImageEventReceiver>();
+			Fill(camera_manager, "main_eye_render_image_event_receiver_", Fill(render_image, "event_receiver_", camera_manager));
 		}
 		#endregion
 

@@ -1,4 +1,7 @@
 using UnityEngine;
+using Priterix.Boot;
+using Priterix.GameManager;
+using Priterix.Player;
 using Priterix.CameraManager;
 using Priterix.RenderOrder;
 using Xunit;
@@ -60,21 +63,39 @@ namespace Priterix.Tests
 			Assert.Equal(1, manager.pHandleStack.pStackCount);
 		}
 
+		// In the Cave, the level camera follows the father where he walks, and a hit's shake moves the eyes that show the
+		// picture, which then settle back.
 		[Fact]
-		public void TimedShakeMovesTheCameraThenSettlesBack()
+		public void LevelCameraFollowsTheFatherAndAHitShakesItsEyes()
 		{
-			Engine.NewScene();
-			CameraShakeComponent shake = new GameObject("Eye").AddComponent<CameraShakeComponent>();
-			Engine.Frames(1);
-			Vector3 rest = shake.transform.localPosition;
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				CameraManagerComponent camera = CameraManagerComponent.sSingleton;
+				Input.SetKey(KeyCode.RightArrow, true);
+				Engine.Frames(30);
+				Input.SetKey(KeyCode.RightArrow, false);
+				Engine.Frames(90);
+				Vector2 followed = father.pCameraFollowPointTransform.position;
+				Assert.True(followed.x > 11f);
+				Assert.InRange(((Vector2)camera.transform.position - followed).magnitude, 0f, 0.1f);
 
-			shake.Shake(CameraShakeTypeEnum.Random, 0.5f, 0.5f);
-			Engine.Frames(3, 0.05f);
-			Assert.NotEqual(rest, shake.transform.localPosition);
-			Assert.Equal(rest.z, shake.transform.localPosition.z);
-
-			Engine.Frames(20, 0.05f);
-			Assert.Equal(rest, shake.transform.localPosition);
+				// What the father's sword calls on a hit (its reach on the charger is the combat values' part).
+				Transform eye = camera.pMainCameraEye.transform;
+				Vector3 rest = eye.position;
+				CameraShakeComponent.sSingleton.AttackShake(CameraShakeTypeEnum.Perlin, 0.2f, 0.06f, 2f);
+				Engine.Frames(3);
+				Assert.NotEqual(rest, eye.position);
+				Assert.Equal(rest.z, eye.position.z);
+				Engine.Frames(60);
+				Assert.Equal((Vector2)camera.transform.position, (Vector2)eye.position);
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.RightArrow, false);
+				Engine.Quit(scene);
+			}
 		}
 
 		[Fact]

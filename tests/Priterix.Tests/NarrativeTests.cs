@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
 using UnityEngine.UI;
-using CinemaDirector;
 using Priterix.CameraManager;
 using Priterix.Director;
 using Priterix.Narrative;
 using Priterix.UI;
 using Priterix.Video;
 using Priterix.Subtitle;
-using Priterix.ThirdParties.CinemaDirector;
 using Xunit;
 
 namespace Priterix.Tests
@@ -88,52 +86,40 @@ namespace Priterix.Tests
 			Assert.InRange(common, 180, 200);
 		}
 
-		// A cutscene with one actor track group whose actor is a subtitle handle, and a subtitle line on its track at one second.
-		static Cutscene MakeSubtitledCutscene(SubtitleHandle narrator, string line)
-		{
-			Cutscene cutscene = new GameObject("Cutscene").AddComponent<Cutscene>();
-			cutscene.Duration = 3f;
-			GameObject group = new GameObject("Narrator group");
-			group.transform.SetParent(cutscene.transform);
-			group.AddComponent<ActorTrackGroup>().Actor = narrator.transform;
-			GameObject track = new GameObject("Subtitles");
-			track.transform.SetParent(group.transform);
-			track.AddComponent<ActorItemTrack>();
-			GameObject item = new GameObject("Line");
-			item.transform.SetParent(track.transform);
-			SetSubtitleCinemaDirectorActorEvent set_text = item.AddComponent<SetSubtitleCinemaDirectorActorEvent>();
-			set_text.Firetime = 1f;
-			Engine.Fill(set_text, "value_", line);
-			return cutscene;
-		}
-
+		// A new game with the story, past the start screen's key into its intro: the intro's narrator shows its two lines a
+		// second apart, the father leaving his line after them, and the subtitles clear when the sequences are over.
 		[Fact]
-		public void CutsceneSubtitleLineShowsOnScreenInTimeAndGoesWhenScrubbedBack()
+		public void StoryIntroShowsItsSubtitleLinesInTime()
 		{
 			Engine.NewScene();
-			GameObject ui = new GameObject("Subtitles UI");
-			SubtitleManagerComponent subtitles = ui.AddComponent<SubtitleManagerComponent>();
-			Text text = new GameObject("Text").AddComponent<Text>();
-			Engine.Fill(subtitles, "handle_stack_", ui.AddComponent<SubtitleHandleStack>());
-			Engine.Fill(subtitles, "text_", text);
-			SubtitleHandle narrator = new GameObject("Narrator").AddComponent<SubtitleHandle>();
-			narrator.pText = "";
-			narrator.Push();
-			Cutscene cutscene = MakeSubtitledCutscene(narrator, "The gates were never closed.");
-
-			cutscene.Play();
-			Engine.Frames(5, 0.1f);
-			Assert.Equal(" ", text.text);
-			Engine.Frames(10, 0.1f);
-			Assert.Equal("The gates were never closed.", text.text);
-
-			cutscene.RunningTime = 0.5f;
-			Engine.Frames(1);
-			Assert.Equal(" ", text.text);
-
-			narrator.Pop();
-			Engine.Frames(1);
-			Assert.Equal(" ", text.text);
+			System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
+			Priterix.Boot.BootScene scene = new Priterix.Boot.BootScene(true);
+			scene.Start();
+			try
+			{
+				List<string> lines = new List<string>();
+				List<int> frames = new List<int>();
+				for (int frame = 0; frame < 500; ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame == 250);
+					EngineLoop.StepFrame();
+					string text = Priterix.Boot.BootScene.Get<Text>(SubtitleManagerComponent.sSingleton, "text_").text;
+					if (text.Trim().Length > 0 && (lines.Count == 0 || lines[lines.Count - 1] != text))
+					{
+						lines.Add(text);
+						frames.Add(frame);
+					}
+				}
+				Assert.Equal(new[] { "(Intro, first line: placeholder)", "(Intro, second line: placeholder)", "(The father leaving: placeholder)" }, lines);
+				Assert.InRange(frames[1] - frames[0], 59, 61);
+				Assert.Equal(" ", Priterix.Boot.BootScene.Get<Text>(SubtitleManagerComponent.sSingleton, "text_").text);
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.Mouse0, false);
+				Priterix.SollaDor.SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
 		}
 
 		static T Child<T>(Transform parent, string name) where T : Component

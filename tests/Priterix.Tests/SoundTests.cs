@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Valrarel.FMOD;
 using Valrarel.Messaging;
+using Priterix.Boot;
 using Priterix.GameManager;
 using Priterix.King;
 using Xunit;
@@ -26,31 +27,41 @@ namespace Priterix.Tests
 			return emitter.GetComponents<FMODUnity.StudioEventEmitter>()[index];
 		}
 
+		// The home's morning plays the home's music; the Cave's level asks the music manager (through Hermes) for its music
+		// and ambience; back home, the next morning plays the home's music again.
 		[Fact]
-		public void MusicManagerPlaysAndStopsTheLevelMusicAskedThroughHermes()
+		public void MusicChangesFromTheHomeToTheCaveAndBack()
 		{
-			Engine.NewScene();
-			GameObject managers = new GameObject("Managers");
-			managers.AddComponent<Hermes>();
-			// The game manager is only there for its clearing event: its own start is another job's.
-			managers.AddComponent<GameManagerComponent>().enabled = false;
-			ValrarelSoundEmitter emitter = MakeEmitter("Music", 4);
-			Engine.Fill(managers.AddComponent<MusicManagerComponent>(), "sound_emitter_", emitter);
-			Engine.Frames(1);
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				ValrarelSoundEmitter music = BootScene.Get<ValrarelSoundEmitter>(MusicManagerComponent.sSingleton, "sound_emitter_");
+				Assert.True(Channel(music, 0).IsPlaying());
+				Assert.Equal(FMODEvents.Musics.Home.Sad_Mood, Channel(music, 0).Event);
 
-			// What MusicMatrixPassDataLoader sends when a level starts.
-			Hermes.sSingleton.DeliverMessage(new HermesMessage(ConstValues.Messaging.MusicManager.kName,
-				new object[] { ConstValues.Messaging.MusicManager.kPlayMusic, (int)MusicManagerComponent.MusicChannel.Level, "event:/Music/Forest", false }));
-			Engine.Frames(2);
-			Assert.True(Channel(emitter, 0).IsPlaying());
-			Assert.Equal("event:/Music/Forest", Channel(emitter, 0).Event);
-			Assert.False(Channel(emitter, 1).IsPlaying());
+				GameFlowInterface.Scenes.Home.GoToMorta(Priterix.Player.PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				Assert.Equal(FMODEvents.Musics.Cave.Cave_Music, Channel(music, 0).Event);
+				Assert.True(Channel(music, 0).IsPlaying());
+				Assert.Equal(FMODEvents.Musics.Cave.Cave_Ambient, Channel(music, 1).Event);
+				Assert.True(Channel(music, 1).IsPlaying());
 
-			HermesMessage stop = new HermesMessage(ConstValues.Messaging.MusicManager.kName,
-				new object[] { ConstValues.Messaging.MusicManager.kStop, (int)MusicManagerComponent.MusicChannel.Level });
-			Hermes.sSingleton.DeliverMessage(stop);
-			Assert.False(Channel(emitter, 0).IsPlaying());
-			Assert.Equal("event:/Music/Forest", stop.pResult);
+				// The run ends in the session end window, whose home button (the accept key) goes home.
+				GameFlowInterface.Scenes.GoToHome();
+				Engine.Frames(60);
+				Input.SetKey(KeyCode.E, true);
+				Engine.Frames(2);
+				Input.SetKey(KeyCode.E, false);
+				Engine.Frames(300);
+				Assert.Equal(FMODEvents.Musics.Home.Sad_Mood, Channel(music, 0).Event);
+				Assert.True(Channel(music, 0).IsPlaying());
+				Assert.False(Channel(music, 1).IsPlaying());
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.E, false);
+				Engine.Quit(scene);
+			}
 		}
 
 		[Fact]
