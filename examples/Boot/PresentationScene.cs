@@ -1,18 +1,24 @@
 // What the game's scenes and prefabs hold for its presentation: the subtitles and the narration voice of the boot
 // scene's managers, the story's sequences with their lines, the home's and levels' music, and the level camera's
 // hooks and shake, built in code the way the engine's loader builds them from the scene and prefab files.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Valrarel;
+using Valrarel.Data;
 using Valrarel.Events;
 using Valrarel.FMOD;
 using Valrarel.Pool;
 using Priterix.CameraManager;
+using Priterix.Dialogue;
+using Priterix.Family;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Music;
 using Priterix.Narrative;
 using Priterix.Sound;
 using Priterix.Subtitle;
+using Priterix.UI;
+using ZenraRen;
 using Priterix.ThirdParties.CinemaDirector;
 using CinemaDirector;
 
@@ -32,17 +38,104 @@ namespace Priterix.Boot
 			SubtitleManagerComponent manager = Fill(subtitles.AddComponent<SubtitleManagerComponent>(), "text_", text);
 			Fill(manager, "handle_stack_", subtitles.AddComponent<SubtitleHandleStack>());
 			Fill(managers.gameObject.AddComponent<NarrationVoiceManagerComponent>(), "sound_emiter_", Emitters(managers.gameObject, "Narration", 1));
+			BootDialogues(managers);
 		}
 
-		// The home's music, by mood: the morning plays the sad mood's.
-		private static void HomeMusic(Family.FamilyStaticDataContainer family)
+		// What the family's data holds: the home's music by mood (the morning plays the sad mood's), the mental bubble
+		// that a click on a member of the family raises, and the idles that the morning starts for the family at home
+		// (the story brings them home): the mother's.
+		private void HomeFamily(Family.FamilyStaticDataContainer family)
 		{
 			Fill(Get<FMODEvent>(family, "sad_mood_home_music_"), "path_", FMODEvents.Musics.Home.Sad_Mood);
 			Fill(Get<FMODEvent>(family, "normal_mood_den_music_"), "path_", FMODEvents.Musics.Den.Den_Music);
+			GameObject bubble = Prefab(family.transform, "Mental bubble");
+			bubble.AddComponent<PooledObjectComponent>();
+			bubble.AddComponent<Text>();
+			bubble.AddComponent<MentalBubbleTextComponent>();
+			Fill(family, "mental_text_prefab_", PooledHandle(bubble));
+			Fill(Get<IdentifiableAssetCollectionComponent>(family, "emotion_supported_idle_collection_"), "assets_", new List<IdentifiableAsset> { FamilyIdle(family.transform, EntityEnum.Mother) });
+		}
+
+		// A member of the family's idle at home, in the normal mood, in the house: a sequence that takes her for half a
+		// minute.
+		private HomeIdleSequenceAsset FamilyIdle(Transform parent, EntityEnum entity)
+		{
+			GameObject prefab = Prefab(parent, entity + " idle");
+			prefab.AddComponent<PooledObjectComponent>();
+			SequenceComponent sequence = Fill(prefab.AddComponent<SequenceComponent>(), "entities_enum_", new List<EntityEnum> { entity });
+			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
+			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
+			prefab.AddComponent<Cutscene>().Duration = 30f;
+			Fill(Fill(prefab.AddComponent<HomeIdleSequenceComponent>(), "mood_", AnimationMoodEnum.Normal), "floor_", HomeIdleFloorEnum.House);
+			GameObject group = new GameObject(entity + " group");
+			group.transform.SetParent(prefab.transform);
+			Fill(director, "actor_groups_", new List<CinemaDirectorActorEntityEnumPair> { new CinemaDirectorActorEntityEnumPair(group.AddComponent<ActorTrackGroup>(), entity) });
+			HomeIdleSequenceAsset asset = ScriptableObject.CreateInstance<HomeIdleSequenceAsset>();
+			asset.name = prefab.name;
+			asset.UpdateGUID();
+			asset.Initialize(prefab, true);
+			return asset;
+		}
+
+		// The dialogue manager and the prefabs it takes its dialogues from: a dialogue takes a box for each of its
+		// characters, and a box's HFSM opens it, types its character's lines and closes it. The box's looping clip tells
+		// it, each time it loops, that its opening or closing animation is over. The mental texts' lines, and the
+		// clickable area that the world space canvas shows over a member of the family while a sequence takes her.
+		private void BootDialogues(Transform managers)
+		{
+			GameObject box = Prefab(managers, "Dialogue box");
+			box.AddComponent<PooledObjectComponent>();
+			Fill(box.AddComponent<DialogueBoxHFSM>(), "initialize_mode_", ActivationModeEnum.AtAwake);
+			Text text = new GameObject("Text", typeof(RectTransform)).AddComponent<Text>();
+			text.transform.SetParent(box.transform);
+			Fill(box.AddComponent<DialogueBoxComponent>(), "text_", text);
+			AnimationClip clip = new AnimationClip() { name = "Box", wrapMode = WrapMode.Loop };
+			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.25f, 1f));
+			clip.AddEvent(new AnimationEvent() { time = 0.25f, functionName = "OpeningFinished" });
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Box"] = clip;
+			Animator animator = box.AddComponent<Animator>();
+			animator.runtimeAnimatorController = clips;
+			animator.Play("Box");
+			GameObject dialogue = Prefab(managers, "Dialogue");
+			dialogue.AddComponent<PooledObjectComponent>();
+			Fill(dialogue.AddComponent<DialogueComponent>(), "dialogue_box_prefab_handle_", PooledHandle(box));
+			Fill(managers.gameObject.AddComponent<DialogueManager>(), "dialogue_prefab_handle_", PooledHandle(dialogue));
+
+			MentalTextData line = Fill(Fill(Fill(new MentalTextData(), "character_", EntityEnum.Mother), "text_", "(The mother's thought: placeholder)"), "init_weight_", 1);
+			MentalTextEventPackage pack = Fill(ScriptableObject.CreateInstance<MentalTextEventPackage>(), "content_datas_", new[] { line });
+			Fill(managers.GetComponent<MentalTextManagerComponent>(), "default_packs_", new List<MentalTextEventPackage> { pack });
+			GameObject area = Prefab(managers, "Clickable area");
+			area.AddComponent<RectTransform>();
+			area.AddComponent<PooledObjectComponent>();
+			Fill(area.AddComponent<WorldSpaceClickableAreaUIComponent>(), "image_", area.AddComponent<Image>());
+			Fill(managers.GetComponent<UIStaticDataContainer>(), "clickable_area_ui_prefab_handle_", PooledHandle(area));
+		}
+
+		// A member of the family at home, with her emotion, the dialogue box's place over her, her idle dialogue and the
+		// mental bubble that a click on her raises. When a sequence takes her (her idle), she says her dialogue and the click is
+		// offered; when it lets her go, the click is gone.
+		private static void FamilyMember(GameObject member, EntityEnum entity)
+		{
+			member.SetActive(false);
+			member.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+			member.AddComponent<EntityEmotionComponent>();
+			MentalBubbleRaiserComponent raiser = Fill(Fill(member.AddComponent<MentalBubbleRaiserComponent>(), "entity_", entity), "bubble_duration_", 3f);
+			Fill(member.AddComponent<DialogueBoxDisplayerComponent>(), "offset_", new Vector2(0f, 2f));
+			DialogueAsset dialogue = ScriptableObject.CreateInstance<DialogueAsset>();
+			DialogueAtomic atomic = Fill(new DialogueAtomic(), "text_", "(The mother's idle line: placeholder)");
+			Fill(Fill(dialogue, "characters_", new List<string> { entity.ToString() }), "atomics_", new List<DialogueAtomic> { atomic });
+			IdleDialoguesComponent idle = Fill(member.AddComponent<IdleDialoguesComponent>(), "dialogues_", new List<DialogueProbabilityPair> { new DialogueProbabilityPair(dialogue, 1f) });
+			EntityComponent entity_component = member.GetComponent<EntityComponent>();
+			Get<ValrarelEvent>(entity_component, "on_became_busy_").AddTarget(new ValrarelEventTarget(raiser, "OnBecameBusy_EventHandler"));
+			Get<ValrarelEvent>(entity_component, "on_became_busy_").AddTarget(new ValrarelEventTarget(idle, "ShowAnIdleDialogue"));
+			Get<ValrarelEvent>(entity_component, "on_became_free_").AddTarget(new ValrarelEventTarget(raiser, "OnBecameFree_EventHandler"));
+			member.SetActive(true);
 		}
 
 		// The camera manager's eyes: children of its shake, which moves them, and each telling the manager when it is about
-		// to render (the main eye also when its picture is drawn), which updates the camera from its active handle.
+		// to render (the main eye also when its picture is drawn), which updates the camera from its active handle. The main
+		// eye is the scene's main camera.
 		private static void CameraEyes(CameraManagerComponent camera_manager)
 		{
 			Transform shake = Get<CameraShakeComponent>(camera_manager, "camera_shake_component_").transform;
@@ -55,6 +148,7 @@ namespace Priterix.Boot
 				UnityEngine.Object.DestroyImmediate(Get<CameraPrecullEventReceiver>(camera_manager, receiver).gameObject);
 				Fill(camera_manager, receiver, Fill(eye_transform.gameObject.AddComponent<CameraPrecullEventReceiver>(), "event_receiver_", camera_manager));
 			}
+			camera_manager.pMainCameraEye.gameObject.tag = "MainCamera";
 			UnityEngine.Object.DestroyImmediate(Get<CameraRenderImageEventReceiver>(camera_manager, "main_eye_render_image_event_receiver_").gameObject);
 			CameraRenderImageEventReceiver render_image = camera_manager.pMainCameraEye.gameObject.AddComponent<CameraRenderImageEventReceiver>();
 			Fill(camera_manager, "main_eye_render_image_event_receiver_", Fill(render_image, "event_receiver_", camera_manager));

@@ -122,6 +122,49 @@ namespace Priterix.Tests
 			}
 		}
 
+		// A new game with the story, through the tutorial (the father reaches its end) back home, where the story has
+		// brought the family: the morning's idle takes the mother, who says her idle dialogue, typed in its box that then
+		// closes, and is offered to a click, which raises her mental bubble with a line of the mental text packs.
+		[Fact]
+		public void MothersIdleAtHomeShowsHerDialogueAndAClickRaisesHerMentalText()
+		{
+			Engine.NewScene();
+			System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
+			Priterix.Boot.BootScene scene = new Priterix.Boot.BootScene(true);
+			scene.Start();
+			try
+			{
+				for (int frame = 0; frame < 850; ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame == 250);
+					EngineLoop.StepFrame();
+				}
+				Priterix.GameManager.GameManagerComponent.sSingleton.GetPlayers(true)[0].transform.position = System.Array.Find(Object.FindObjectsOfType<Transform>(), zone => zone.name == "Tutorial end zone").position;
+				EntityComponent mother = null;
+				for (int frame = 0; frame < 1200 && (mother == null || !mother.pIsBusy); ++frame)
+				{
+					EngineLoop.StepFrame();
+					mother = EntityContainerComponent.sSingleton != null ? EntityContainerComponent.sSingleton.GetEntity(EntityEnum.Mother) : null;
+				}
+				Assert.True(mother.pIsBusy);
+				Priterix.Dialogue.DialogueBoxComponent box = Object.FindObjectOfType<Priterix.Dialogue.DialogueBoxComponent>();
+				Engine.Frames(120);
+				Assert.Equal("[000000FF](The mother's idle line: placeholder)[-][00000000][-]", Priterix.Boot.BootScene.Get<Text>(box, "text_").text);
+				Assert.True(box.pClosed);
+
+				WorldSpaceClickableAreaUIComponent area = System.Array.Find(Object.FindObjectsOfType<WorldSpaceClickableAreaUIComponent>(), clickable => clickable.name.StartsWith("Clickable area"));
+				area.MouseClickEventHandler();
+				MentalBubbleTextComponent bubble = Object.FindObjectOfType<MentalBubbleTextComponent>();
+				Assert.Equal("(The mother's thought: placeholder)", bubble.GetComponent<Text>().text);
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.Mouse0, false);
+				Priterix.SollaDor.SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+
 		static T Child<T>(Transform parent, string name) where T : Component
 		{
 			GameObject go = new GameObject(name);

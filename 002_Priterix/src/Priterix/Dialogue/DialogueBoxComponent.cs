@@ -1,10 +1,14 @@
 using ZenraRen;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Priterix.Dialogue
 {
     public class DialogueBoxComponent : MonoBehaviour
     {
+        [SerializeField]
+        private Text text_;
+
         private HFSMComponent hfsm_;
         private Animator animator_;
 
@@ -41,6 +45,7 @@ namespace Priterix.Dialogue
         {
             string count_text = "[000000FF]" + text.Substring(0, count) + "[-]";
             string not_count_text = "[00000000]" + text.Substring(count, text.Length - count) + "[-]";
+            text_.text = count_text + not_count_text;
         }
 
         public void StartOpeningAnimation()

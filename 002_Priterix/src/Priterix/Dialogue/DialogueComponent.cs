@@ -9,6 +9,9 @@ namespace Priterix.Dialogue
 {
     public class DialogueComponent : MonoBehaviour
     {
+        [SerializeField]
+        private Valrarel.Handle.PrefabHandle dialogue_box_prefab_handle_;
+
         private UI.UIParliament hud_component_;
         private Camera game_camera_;
         private List<Pair<DialogueBoxDisplayerComponent, DialogueBoxComponent>> dialogue_boxs_;
@@ -45,7 +48,7 @@ namespace Priterix.Dialogue
                     dialogue_boxs_ = new List<Pair<DialogueBoxDisplayerComponent, DialogueBoxComponent>>(count);
                     for (int i = 0; i < count; i++)
                     {
-                        GameObject dialogue_box_object = null;
+                        GameObject dialogue_box_object = dialogue_box_prefab_handle_.AcquireInstance();
                         dialogue_box_object.transform.parent = trans;
                         dialogue_box_object.transform.localPosition = Vector3.zero;
                         dialogue_box_object.transform.localScale = Vector3.one;

@@ -10,9 +10,12 @@ namespace Priterix.Dialogue
         [SerializeField]
         public static DialogueManager sDialogueManager;
 
+        [SerializeField]
+        private PrefabHandle dialogue_prefab_handle_;
+
         public DialogueComponent StartDialogue(DialogueAsset dialogue, List<GameObject> characters, Action on_dialogue_release = null)
         {
-            GameObject dialogue_object = null;
+            GameObject dialogue_object = dialogue_prefab_handle_.AcquireInstance();
             dialogue_object.transform.parent = gameObject.transform;
             dialogue_object.transform.localScale = Vector3.one;
             dialogue_object.transform.localPosition = Vector3.zero;
