@@ -179,9 +179,9 @@ namespace Priterix.Boot
 
 		#region Story
 		// A story sequence's prefab: a cutscene whose narrator group pushes its subtitle handle while it plays and sets
-		// each line at its time, one after the other. The story's words aren't in the repository: the lines are
-		// placeholders.
-		private SequenceAsset StorySequence(Transform parent, string name, float duration, params string[] lines)
+		// each line at its time, one after the other, and whose father group takes the father's entity and shows or hides
+		// him midway. The story's words aren't in the repository: the lines are placeholders.
+		private SequenceAsset StorySequence(Transform parent, string name, float duration, bool father_shown, params string[] lines)
 		{
 			GameObject prefab = Prefab(parent, name);
 			prefab.AddComponent<PooledObjectComponent>();
@@ -208,6 +208,17 @@ namespace Priterix.Boot
 				SetSubtitleCinemaDirectorActorEvent set_text = Fill(line.AddComponent<SetSubtitleCinemaDirectorActorEvent>(), "value_", lines[i]);
 				set_text.Firetime = duration * i / lines.Length;
 			}
+			GameObject father = new GameObject("Father group");
+			father.transform.SetParent(prefab.transform);
+			Fill(sequence, "entities_enum_", new List<EntityEnum> { EntityEnum.Father });
+			Fill(director, "actor_groups_", new List<CinemaDirectorActorEntityEnumPair> { new CinemaDirectorActorEntityEnumPair(father.AddComponent<ActorTrackGroup>(), EntityEnum.Father) });
+			GameObject father_track = new GameObject("Father");
+			father_track.transform.SetParent(father.transform);
+			father_track.AddComponent<ActorItemTrack>();
+			GameObject visibility = new GameObject(father_shown ? "Shown" : "Hidden");
+			visibility.transform.SetParent(father_track.transform);
+			EntityVisibilityState state = Fill(Fill(new EntityVisibilityState(), "visibility_", father_shown), "shadow_visibility_", father_shown);
+			Fill(visibility.AddComponent<SetEntityVisibilityCinemaActorEvent>(), "visibility_state_", state).Firetime = duration / 2f;
 			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
 			asset.name = prefab.name;
 			asset.Initialize(prefab, true);

@@ -41,9 +41,9 @@ namespace Priterix.Boot
 			{
 				Fill(hfsm, sequence, BlankSequence(sequence.Trim('_')));
 			}
-			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
-			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, "(The father leaving: placeholder)"));
-			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, "(The den opening: placeholder)"));
+			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, true, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
+			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, false, "(The father leaving: placeholder)"));
+			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, true, "(The den opening: placeholder)"));
 			MainStoryData data = prefab.AddComponent<MainStoryData>();
 			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
 			Fill(story, "event_name_", "Main story");
