@@ -60,21 +60,12 @@ namespace Priterix.Boot
 		// minute.
 		private HomeIdleSequenceAsset FamilyIdle(Transform parent, EntityEnum entity)
 		{
-			GameObject prefab = Prefab(parent, entity + " idle");
-			prefab.AddComponent<PooledObjectComponent>();
-			SequenceComponent sequence = Fill(prefab.AddComponent<SequenceComponent>(), "entities_enum_", new List<EntityEnum> { entity });
-			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
-			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
-			prefab.AddComponent<Cutscene>().Duration = 30f;
+			GameObject prefab = SequencePrefab(parent, entity + " idle", 30f);
 			Fill(Fill(prefab.AddComponent<HomeIdleSequenceComponent>(), "mood_", AnimationMoodEnum.Normal), "floor_", HomeIdleFloorEnum.House);
-			GameObject group = new GameObject(entity + " group");
-			group.transform.SetParent(prefab.transform);
-			Fill(director, "actor_groups_", new List<CinemaDirectorActorEntityEnumPair> { new CinemaDirectorActorEntityEnumPair(group.AddComponent<ActorTrackGroup>(), entity) });
+			EntityGroup(prefab, entity);
 			HomeIdleSequenceAsset asset = ScriptableObject.CreateInstance<HomeIdleSequenceAsset>();
-			asset.name = prefab.name;
 			asset.UpdateGUID();
-			asset.Initialize(prefab, true);
-			return asset;
+			return SequenceOf(asset, prefab);
 		}
 
 		// The dialogue manager and the prefabs it takes its dialogues from: a dialogue takes a box for each of its
@@ -183,46 +174,66 @@ namespace Priterix.Boot
 		// him midway. The story's words aren't in the repository: the lines are placeholders.
 		private SequenceAsset StorySequence(Transform parent, string name, float duration, bool father_shown, params string[] lines)
 		{
-			GameObject prefab = Prefab(parent, name);
-			prefab.AddComponent<PooledObjectComponent>();
-			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
-			CinemaDirectorSequenceComponent director = prefab.AddComponent<CinemaDirectorSequenceComponent>();
-			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(director, "StartSequence"));
-			prefab.AddComponent<Cutscene>().Duration = duration;
+			GameObject prefab = SequencePrefab(parent, name, duration);
 			GameObject narrator = new GameObject("Narrator");
 			narrator.transform.SetParent(prefab.transform);
 			narrator.AddComponent<SubtitleHandle>();
 			GameObject group = new GameObject("Narrator group");
 			group.transform.SetParent(prefab.transform);
 			group.AddComponent<ActorTrackGroup>().Actor = narrator.transform;
-			GameObject track = new GameObject("Subtitles");
-			track.transform.SetParent(group.transform);
-			track.AddComponent<ActorItemTrack>();
-			GameObject shown = new GameObject("Shown");
-			shown.transform.SetParent(track.transform);
-			shown.AddComponent<SetControlHandleCinemaActorAction>().Duration = duration;
+			Transform track = Track(group);
+			Item<SetControlHandleCinemaActorAction>(track, "Shown").Duration = duration;
 			for (int i = 0; i < lines.Length; ++i)
 			{
-				GameObject line = new GameObject("Line " + (i + 1));
-				line.transform.SetParent(track.transform);
-				SetSubtitleCinemaDirectorActorEvent set_text = Fill(line.AddComponent<SetSubtitleCinemaDirectorActorEvent>(), "value_", lines[i]);
-				set_text.Firetime = duration * i / lines.Length;
+				Fill(Item<SetSubtitleCinemaDirectorActorEvent>(track, "Line " + (i + 1)), "value_", lines[i]).Firetime = duration * i / lines.Length;
 			}
-			GameObject father = new GameObject("Father group");
-			father.transform.SetParent(prefab.transform);
-			Fill(sequence, "entities_enum_", new List<EntityEnum> { EntityEnum.Father });
-			Fill(director, "actor_groups_", new List<CinemaDirectorActorEntityEnumPair> { new CinemaDirectorActorEntityEnumPair(father.AddComponent<ActorTrackGroup>(), EntityEnum.Father) });
-			GameObject father_track = new GameObject("Father");
-			father_track.transform.SetParent(father.transform);
-			father_track.AddComponent<ActorItemTrack>();
-			GameObject visibility = new GameObject(father_shown ? "Shown" : "Hidden");
-			visibility.transform.SetParent(father_track.transform);
 			EntityVisibilityState state = Fill(Fill(new EntityVisibilityState(), "visibility_", father_shown), "shadow_visibility_", father_shown);
-			Fill(visibility.AddComponent<SetEntityVisibilityCinemaActorEvent>(), "visibility_state_", state).Firetime = duration / 2f;
-			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
+			Fill(Item<SetEntityVisibilityCinemaActorEvent>(Track(EntityGroup(prefab, EntityEnum.Father).gameObject), father_shown ? "Shown" : "Hidden"), "visibility_state_", state).Firetime = duration / 2f;
+			return SequenceOf(ScriptableObject.CreateInstance<SequenceAsset>(), prefab);
+		}
+
+		// A sequence's prefab, pooled: its start plays its cutscene, of the given length.
+		private GameObject SequencePrefab(Transform parent, string name, float duration)
+		{
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<PooledObjectComponent>();
+			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
+			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(prefab.AddComponent<CinemaDirectorSequenceComponent>(), "StartSequence"));
+			prefab.AddComponent<Cutscene>().Duration = duration;
+			return prefab;
+		}
+
+		private static T SequenceOf<T>(T asset, GameObject prefab) where T : SequenceAsset
+		{
 			asset.name = prefab.name;
 			asset.Initialize(prefab, true);
 			return asset;
+		}
+
+		// The sequence takes the entity, whose actor group it points at the entity when it starts.
+		private static ActorTrackGroup EntityGroup(GameObject prefab, EntityEnum entity)
+		{
+			GameObject group = new GameObject(entity + " group");
+			group.transform.SetParent(prefab.transform);
+			ActorTrackGroup actor_group = group.AddComponent<ActorTrackGroup>();
+			Fill(prefab.GetComponent<SequenceComponent>(), "entities_enum_", new List<EntityEnum> { entity });
+			Fill(prefab.GetComponent<CinemaDirectorSequenceComponent>(), "actor_groups_", new List<CinemaDirectorActorEntityEnumPair> { new CinemaDirectorActorEntityEnumPair(actor_group, entity) });
+			return actor_group;
+		}
+
+		// An actor track of a group, and an item on it.
+		private static Transform Track(GameObject group)
+		{
+			GameObject track = new GameObject("Track");
+			track.transform.SetParent(group.transform);
+			return track.AddComponent<ActorItemTrack>().transform;
+		}
+
+		private static T Item<T>(Transform track, string name) where T : TimelineItem
+		{
+			GameObject item = new GameObject(name);
+			item.transform.SetParent(track);
+			return item.AddComponent<T>();
 		}
 		#endregion
 	}
