@@ -47,12 +47,13 @@ namespace Priterix.Boot
 		#endregion
 
 		#region Prefabs
-		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level) with the
+		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level, with the boss music) with the
 		// boss loader, which the pool's acquiring registers and which loads the boss above the players'
 		// start; a boss level handle holds the level and names the boss.
 		private SceneData BossLevel(GameObject managers)
 		{
 			GameObject level = LevelPrefab(managers.transform, kBossScene);
+			LevelMusic(level, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient);
 			Transform boss_point = new GameObject("Boss point").transform;
 			boss_point.SetParent(level.transform.Find("Room"));
 			boss_point.localPosition = Architect.LocationToPosition(3, 5);
