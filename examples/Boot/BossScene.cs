@@ -47,8 +47,8 @@ namespace Priterix.Boot
 		#endregion
 
 		#region Prefabs
-		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level, with the boss music) with the
-		// boss loader, which the pool's acquiring registers and which loads the boss above the players'
+		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level, with the boss
+		// music) with the boss loader, which the pool's acquiring registers and which loads the boss above the players'
 		// start; a boss level handle holds the level and names the boss.
 		private SceneData BossLevel(GameObject managers)
 		{
