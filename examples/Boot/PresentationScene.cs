@@ -1,6 +1,7 @@
-// What the game's scenes and prefabs hold for its presentation: the subtitles and the narration voice of the boot
-// scene's managers, the story's sequences with their lines, the home's and levels' music, and the level camera's
-// hooks and shake, built in code the way the engine's loader builds them from the scene and prefab files.
+// What the game's scenes and prefabs hold for its presentation: the subtitles, narration voice, dialogues and mental
+// texts of the boot scene's managers, the family's idles and the mother at home, the story's sequences with their
+// lines, the home's and levels' music, and the camera's eyes and the level camera's hooks, built in code the way the
+// engine's loader builds them from the scene and prefab files.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +19,6 @@ using Priterix.Narrative;
 using Priterix.Sound;
 using Priterix.Subtitle;
 using Priterix.UI;
-using ZenraRen;
 using Priterix.ThirdParties.CinemaDirector;
 using CinemaDirector;
 
@@ -27,8 +27,8 @@ namespace Priterix.Boot
 	public partial class BootScene
 	{
 		#region Boot scene
-		// The subtitles' canvas, whose text shows the line of the subtitle handle on top of its stack, and the narration
-		// voice, which plays the narration lines one after the other on its emitter.
+		// The subtitles' canvas, whose text shows the line of the subtitle handle on top of its stack, the narration voice,
+		// which plays the narration lines one after the other on its emitter, and the dialogues.
 		private void BootNarration(Transform managers)
 		{
 			GameObject subtitles = new GameObject("Subtitles", typeof(Canvas));
@@ -44,7 +44,7 @@ namespace Priterix.Boot
 		// What the family's data holds: the home's music by mood (the morning plays the sad mood's), the mental bubble
 		// that a click on a member of the family raises, and the idles that the morning starts for the family at home
 		// (the story brings them home): the mother's.
-		private void HomeFamily(Family.FamilyStaticDataContainer family)
+		private void HomeFamily(FamilyStaticDataContainer family)
 		{
 			Fill(Get<FMODEvent>(family, "sad_mood_home_music_"), "path_", FMODEvents.Musics.Home.Sad_Mood);
 			Fill(Get<FMODEvent>(family, "normal_mood_den_music_"), "path_", FMODEvents.Musics.Den.Den_Music);
@@ -104,8 +104,8 @@ namespace Priterix.Boot
 		}
 
 		// A member of the family at home, with her emotion, the dialogue box's place over her, her idle dialogue and the
-		// mental bubble that a click on her raises. When a sequence takes her (her idle), she says her dialogue and the click is
-		// offered; when it lets her go, the click is gone.
+		// mental bubble that a click on her raises. When a sequence takes her (her idle), she says her dialogue and the
+		// click is offered; when it lets her go, the click is gone. Her line is a placeholder.
 		private static void FamilyMember(GameObject member, EntityEnum entity)
 		{
 			member.SetActive(false);
@@ -114,7 +114,7 @@ namespace Priterix.Boot
 			MentalBubbleRaiserComponent raiser = Fill(Fill(member.AddComponent<MentalBubbleRaiserComponent>(), "entity_", entity), "bubble_duration_", 3f);
 			Fill(member.AddComponent<DialogueBoxDisplayerComponent>(), "offset_", new Vector2(0f, 2f));
 			DialogueAsset dialogue = ScriptableObject.CreateInstance<DialogueAsset>();
-			DialogueAtomic atomic = Fill(new DialogueAtomic(), "text_", "(The mother's idle line: placeholder)");
+			DialogueAtomic atomic = Fill(new DialogueAtomic(), "text_", "(" + entity + "'s idle line: placeholder)");
 			Fill(Fill(dialogue, "characters_", new List<string> { entity.ToString() }), "atomics_", new List<DialogueAtomic> { atomic });
 			IdleDialoguesComponent idle = Fill(member.AddComponent<IdleDialoguesComponent>(), "dialogues_", new List<DialogueProbabilityPair> { new DialogueProbabilityPair(dialogue, 1f) });
 			EntityComponent entity_component = member.GetComponent<EntityComponent>();

@@ -149,7 +149,7 @@ namespace Priterix.Tests
 				Assert.True(mother.pIsBusy);
 				Priterix.Dialogue.DialogueBoxComponent box = Object.FindObjectOfType<Priterix.Dialogue.DialogueBoxComponent>();
 				Engine.Frames(120);
-				Assert.Equal("[000000FF](The mother's idle line: placeholder)[-][00000000][-]", Priterix.Boot.BootScene.Get<Text>(box, "text_").text);
+				Assert.Equal("[000000FF](Mother's idle line: placeholder)[-][00000000][-]", Priterix.Boot.BootScene.Get<Text>(box, "text_").text);
 				Assert.True(box.pClosed);
 
 				WorldSpaceClickableAreaUIComponent area = System.Array.Find(Object.FindObjectsOfType<WorldSpaceClickableAreaUIComponent>(), clickable => clickable.name.StartsWith("Clickable area"));
