@@ -86,23 +86,36 @@ namespace Priterix.Tests
 			Assert.InRange(common, 180, 200);
 		}
 
-		// A new game with the story, past the start screen's key into its intro: the intro's narrator shows its two lines a
-		// second apart, the father leaving his line after them, and the subtitles clear when the sequences are over.
-		[Fact]
-		public void StoryIntroShowsItsSubtitleLinesInTime()
+		// The start program's first scene with the main story and no save: a new game.
+		static Priterix.Boot.BootScene NewGameWithStory()
 		{
 			Engine.NewScene();
 			System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
 			Priterix.Boot.BootScene scene = new Priterix.Boot.BootScene(true);
 			scene.Start();
+			return scene;
+		}
+
+		// One frame of the run, whose frame 250 passes the start screen with a key.
+		static void StepPastTheStartScreen(int frame)
+		{
+			Input.SetKey(KeyCode.Mouse0, frame == 250);
+			EngineLoop.StepFrame();
+		}
+
+		// A new game with the story, past the start screen's key into its intro: the intro's narrator shows its two lines a
+		// second apart, the father leaving his line after them, and the subtitles clear when the sequences are over.
+		[Fact]
+		public void StoryIntroShowsItsSubtitleLinesInTime()
+		{
+			Priterix.Boot.BootScene scene = NewGameWithStory();
 			try
 			{
 				List<string> lines = new List<string>();
 				List<int> frames = new List<int>();
 				for (int frame = 0; frame < 500; ++frame)
 				{
-					Input.SetKey(KeyCode.Mouse0, frame == 250);
-					EngineLoop.StepFrame();
+					StepPastTheStartScreen(frame);
 					string text = Priterix.Boot.BootScene.Get<Text>(SubtitleManagerComponent.sSingleton, "text_").text;
 					if (text.Trim().Length > 0 && (lines.Count == 0 || lines[lines.Count - 1] != text))
 					{
@@ -128,16 +141,12 @@ namespace Priterix.Tests
 		[Fact]
 		public void MothersIdleAtHomeShowsHerDialogueAndAClickRaisesHerMentalText()
 		{
-			Engine.NewScene();
-			System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
-			Priterix.Boot.BootScene scene = new Priterix.Boot.BootScene(true);
-			scene.Start();
+			Priterix.Boot.BootScene scene = NewGameWithStory();
 			try
 			{
 				for (int frame = 0; frame < 850; ++frame)
 				{
-					Input.SetKey(KeyCode.Mouse0, frame == 250);
-					EngineLoop.StepFrame();
+					StepPastTheStartScreen(frame);
 				}
 				Priterix.GameManager.GameManagerComponent.sSingleton.GetPlayers(true)[0].transform.position = System.Array.Find(Object.FindObjectsOfType<Transform>(), zone => zone.name == "Tutorial end zone").position;
 				EntityComponent mother = null;
