@@ -107,13 +107,16 @@ namespace Priterix.Boot
 			camera.AddComponent<PooledObjectComponent>();
 			LevelCameraManager level_camera = FillAssets(camera.AddComponent<LevelCameraManager>());
 			PlayersHUDShown(Get<Priterix.Director.DirectorHandle>(level_camera, "director_handle_"));
-			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
+			// Its handle, with no weather, is on its own object, where the camera looks for it once it is activated.
+			UnityEngine.Object.DestroyImmediate(Get<CameraHandle>(level_camera, "camera_handle_").gameObject);
+			FollowPlayers(Fill(level_camera, "camera_handle_", camera.AddComponent<CameraHandle>()));
 			GameObject camera_pass = new GameObject("Camera pass");
 			camera_pass.transform.SetParent(level.transform);
 			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
 			if (name == kCaveScene)
 			{
 				CaveWayOut(level, parent);
+				LevelMusic(level, FMODEvents.Musics.Cave.Cave_Music, FMODEvents.Musics.Cave.Cave_Ambient);
 			}
 			return level;
 		}

@@ -58,6 +58,7 @@ namespace Priterix.Boot
 			camera.transform.SetParent(level.transform);
 			LevelCameraManager level_camera = Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>());
 			Fill(manager, "camera_manager_", Fill(level_camera, "director_handle_", PlayersHUDShown(camera.AddComponent<Priterix.Director.DirectorHandle>())));
+			FollowPlayers(level_camera);
 
 			// The relic, loaded when the tutorial starts.
 			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 4);
