@@ -41,7 +41,7 @@ namespace Priterix.Boot
 	public partial class BootScene
 	{
 		// A level's scene: the scene setuper that, when the game asks, puts the level's prefab in and starts setting it up.
-		public void BuildLevel()
+		public void BuildLevel(bool traced = false)
 		{
 			GameObject level = new GameObject("Level");
 			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
@@ -49,19 +49,63 @@ namespace Priterix.Boot
 			LevelSceneSetuperComponent level_setuper = Fill(level.AddComponent<LevelSceneSetuperComponent>(), "notify_narration_manager_", true);
 			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(level_setuper, "StartSetupingLevel_EventHandler"));
 			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(level_setuper, "ExitLevel_EventHandler"));
+			// A procedural level's generation takes a step each time its setuper hands out a step token, every fiftieth of a
+			// second.
+			Fill(level_setuper, "delay_", 0.02f);
+			if (traced && pTraceDirectory != null)
+			{
+				LevelTrace(level_setuper);
+			}
 		}
 
-		// A level's prefab: the level designer with its floor's data and its players pass, and one room laid out in it
-		// (a predesigned level): ground tiles inside a ring of walls, the players' start point at its middle. Each wall
-		// tile holds the box physic that the geometry pass gives walls (on the high obstacle layer). The level's
-		// pathfinding: the key maker pass (this room has no doors to place), the A* object and the Tank that grids each
-		// room against the obstacle layers, and the Tank pass that has it do so on the level's first update.
+		// A level's prefab: the level designer with its floor's data and its players pass, and its rooms: the Cave's are
+		// made by the game's procedural generation (CaveGeneration), the others' one room is laid out in it (a predesigned
+		// level): ground tiles inside a ring of walls, the players' start point at its middle. Each wall tile holds the
+		// box physic that the geometry pass gives walls (on the high obstacle layer). The level's pathfinding: the key maker
+		// pass (which puts the doors between rooms), the A* object and the Tank that grids each room against the obstacle
+		// layers, and the Tank pass that has it do so on the level's first update.
 		public GameObject LevelPrefab(Transform parent, string name)
 		{
 			GameObject level = Prefab(parent, name + " level");
 			LevelDesigner designer = level.AddComponent<LevelDesigner>();
-			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", LevelDesignModeEnum.Predesigned));
+			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", name == kCaveScene ? LevelDesignModeEnum.Procedural : LevelDesignModeEnum.Predesigned));
 			FillAssets(designer);
+			GameObject players = new GameObject("Players pass");
+			players.transform.SetParent(level.transform);
+			PlayersMatrixPassDataGenerator players_generator = players.AddComponent<PlayersMatrixPassDataGenerator>();
+			players.AddComponent<PlayersMatrixPassDataLoader>();
+			if (name != kCaveScene)
+			{
+				PredesignedRoom(level, players_generator);
+			}
+			GameObject key_maker = new GameObject("KeyMaker pass");
+			key_maker.transform.SetParent(level.transform);
+			FillAssets(key_maker.AddComponent<KeyMakerMatrixPassDataGenerator>());
+			key_maker.AddComponent<KeyMakerMatrixPassDataLoader>();
+			GameObject pathfinding = new GameObject("Pathfinding");
+			pathfinding.transform.SetParent(level.transform);
+			pathfinding.AddComponent<AstarPath>();
+			Fill(pathfinding.AddComponent<Tank>(), "obstacle_mask_", (LayerMask)(1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
+			pathfinding.AddComponent<TankMatrixPassDataLoader>();
+			// The level's seek manager, and its camera pass: the level camera, with no weather, that shows the players once
+			// they are placed.
+			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
+			GameObject camera = Prefab(parent, name + " camera");
+			camera.AddComponent<PooledObjectComponent>();
+			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
+			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
+			GameObject camera_pass = new GameObject("Camera pass");
+			camera_pass.transform.SetParent(level.transform);
+			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
+			if (name == kCaveScene)
+			{
+				CaveGeneration(level, parent, players_generator);
+			}
+			return level;
+		}
+
+		private static void PredesignedRoom(GameObject level, PlayersMatrixPassDataGenerator players)
+		{
 			const int kSize = 7;
 			GameObject room = new GameObject("Room");
 			room.transform.SetParent(level.transform);
@@ -84,62 +128,35 @@ namespace Priterix.Boot
 					}
 				}
 			}
-			GameObject players = new GameObject("Players pass");
-			players.transform.SetParent(level.transform);
 			Transform start = new GameObject("Players start").transform;
 			start.SetParent(room.transform);
 			start.localPosition = Architect.LocationToPosition(kSize / 2, kSize / 2);
-			Fill(Fill(players.AddComponent<PlayersMatrixPassDataGenerator>(), "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
-			players.AddComponent<PlayersMatrixPassDataLoader>();
-			GameObject key_maker = new GameObject("KeyMaker pass");
-			key_maker.transform.SetParent(level.transform);
-			FillAssets(key_maker.AddComponent<KeyMakerMatrixPassDataGenerator>());
-			key_maker.AddComponent<KeyMakerMatrixPassDataLoader>();
-			GameObject pathfinding = new GameObject("Pathfinding");
-			pathfinding.transform.SetParent(level.transform);
-			pathfinding.AddComponent<AstarPath>();
-			Fill(pathfinding.AddComponent<Tank>(), "obstacle_mask_", (LayerMask)(1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
-			pathfinding.AddComponent<TankMatrixPassDataLoader>();
-			// The level's seek manager, and its camera pass: the level camera, with no weather, that shows the players once
-			// they are placed.
-			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
-			GameObject camera = Prefab(parent, name + " camera");
-			camera.AddComponent<PooledObjectComponent>();
-			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
-			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
-			GameObject camera_pass = new GameObject("Camera pass");
-			camera_pass.transform.SetParent(level.transform);
-			Fill(camera_pass.AddComponent<CameraMatrixPassDataLoader>(), "camera_prefab_handle_", PooledHandle(camera));
-			if (name == kCaveScene)
-			{
-				CaveWayOut(level, parent);
-			}
-			return level;
+			Fill(Fill(players, "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
 		}
 
 		#region Cave
-		// The Cave's first level's way out: the layout pass, the
-		// finish door's point in the room, tagged as the cargo's finish door points are, and the finish door that the key
-		// maker pass puts there, locked.
-		private void CaveWayOut(GameObject level, Transform parent)
+		// The Cave's first level's way out: the layout pass, the finish door's point in the exit room's chunk, tagged as
+		// the cargo's finish door points are, and the finish door that the key maker pass puts there, locked; the start
+		// room's chunk holds the relic and the shrine.
+		private void CaveWayOut(GameObject level, Transform parent, Transform exit, Transform start)
 		{
 			GameObject layout = new GameObject("Copenhagen pass");
 			layout.transform.SetParent(level.transform);
 			layout.AddComponent<CopenhagenMatrixPassDataGenerator>();
 			layout.AddComponent<CopenhagenMatrixPassDataLoader>();
 			GameObject point = new GameObject("Finish door point");
-			point.transform.SetParent(level.transform.Find("Room"));
-			point.transform.localPosition = Architect.LocationToPosition(3, 5);
+			point.transform.SetParent(exit);
+			point.transform.localPosition = Architect.LocationToPosition(4, 6);
 			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", parent.GetComponent<CargoComponent>().pFinishDoorSpawningTag);
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
-			CaveRelic(level, parent);
-			CaveShrine(level, parent);
+			CaveRelic(start, parent);
+			CaveShrine(start, parent);
 		}
 
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts. The relic's item is the
 		// handle that the pool clones it from, in an asset collection of the managers, so that the inventory holds it
 		// once the father picks it up.
-		private void CaveRelic(GameObject level, Transform parent)
+		private void CaveRelic(Transform room, Transform parent)
 		{
 			SummonCompanionDivineRelic relic = RelicPrefab(parent, "Cave relic");
 			GameObject prefab = relic.gameObject;
@@ -154,8 +171,8 @@ namespace Priterix.Boot
 			Fill(items.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { item });
 
 			GameObject loader = new GameObject("Relic");
-			loader.transform.SetParent(level.transform.Find("Room"));
-			loader.transform.localPosition = Architect.LocationToPosition(5, 2);
+			loader.transform.SetParent(room);
+			loader.transform.localPosition = Architect.LocationToPosition(6, 2);
 			PrefabLoaderComponent relic_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
 			Fill(Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { item }), "load_points_", new List<Transform>());
 		}
@@ -163,7 +180,7 @@ namespace Priterix.Boot
 		// The Cave's shrine of swiftness: a prefab loader in the room puts it in when the level starts. The pool tells the
 		// shrine when it is created and acquired (which turns its interactible on); the player who uses its interactible
 		// moves faster for ten seconds of the level's clock, the shrine's name shows on the screen and its icon on his HUD.
-		private void CaveShrine(GameObject level, Transform parent)
+		private void CaveShrine(Transform room, Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Cave shrine");
 			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
@@ -184,8 +201,8 @@ namespace Priterix.Boot
 			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(shrine, "OnInteration"));
 
 			GameObject loader = new GameObject("Shrine");
-			loader.transform.SetParent(level.transform.Find("Room"));
-			loader.transform.localPosition = Architect.LocationToPosition(1, 1);
+			loader.transform.SetParent(room);
+			loader.transform.localPosition = Architect.LocationToPosition(2, 2);
 			PrefabLoaderComponent shrine_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
 			Fill(Fill(shrine_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
 		}
@@ -320,9 +337,11 @@ namespace Priterix.Boot
 		{
 			Charger charger = EnemyPrefab<Charger, ChargerHFSM>(parent, "Charger", EnemyCharacterEnum.Charger, 50f, 1f, 1f, "AttackStart", "Attack", "Hit", "Die");
 			GameObject root = charger.gameObject;
-			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path.
+			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path, which its sense follows
+			// while it can't see its target.
 			root.AddComponent<Seeker>();
-			Fill(root.AddComponent<TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<TankPathfinderAgent>());
+			TankPathfinderWrapper pathfinder = Fill(root.AddComponent<TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<TankPathfinderAgent>());
+			Fill(Fill(root.GetComponent<EnemySenseComponent>(), "use_pathfinder_", true), "pathfinder_", pathfinder);
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
 			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
 			GameObject weapon = new GameObject("Attack melee weapon");

@@ -2,11 +2,13 @@
 // (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
 // input named on the command line or standard input, and prints what the game does.
 //
-//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story]
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
 // --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
 // --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
+// --trace DIR : the Cave's level scene records its level trace into a folder of DIR.
+// --read-trace FILE : the boot scene reads a recorded level trace (matrix.log) back, printing each step.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +22,8 @@ namespace Priterix.Boot
 		{
 			int frames = 600;
 			bool story = false;
+			string trace_directory = null;
+			string trace_log = null;
 			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
 			Dictionary<int, List<KeyCode>> keys = new Dictionary<int, List<KeyCode>>();
 			for (int i = 0; i < args.Length; ++i)
@@ -37,6 +41,12 @@ namespace Priterix.Boot
 						break;
 					case "--story":
 						story = true;
+						break;
+					case "--trace":
+						trace_directory = Path.GetFullPath(args[++i]);
+						break;
+					case "--read-trace":
+						trace_log = Path.GetFullPath(args[++i]);
 						break;
 					case "--stdin":
 						for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
@@ -56,7 +66,7 @@ namespace Priterix.Boot
 			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
-			BootScene scene = new BootScene(story);
+			BootScene scene = new BootScene(story) { pTraceDirectory = trace_directory, pTraceLog = trace_log };
 			scene.Start();
 
 			List<KeyCode> held = new List<KeyCode>();

@@ -57,6 +57,15 @@ namespace Priterix.Tests
 			return scene;
 		}
 
+		// Puts the player at a place of the level and cuts the level's camera to him there, so that what is around him is
+		// on the screen.
+		public static void Teleport(Transform player, Vector3 position)
+		{
+			player.position = position;
+			Object.FindObjectOfType<Priterix.LevelGeneration.LevelCameraManager>().JumpToTarget();
+			Priterix.CameraManager.CameraManagerComponent.sSingleton.ForceUpdate(true);
+		}
+
 		// Drops everything of an earlier start, the objects kept across scene loads too.
 		public static void Quit(BootScene scene)
 		{

@@ -3,6 +3,7 @@ using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.GameManager;
+using Priterix.LevelGeneration.KeyMaker;
 using Priterix.Loot;
 using Priterix.Morta;
 using Priterix.Player;
@@ -26,7 +27,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Charger[] chargers = Object.FindObjectsOfType<Charger>();
+				Charger[] chargers = Object.FindObjectOfType<FinishDoorComponent>().GetComponentsInChildren<Charger>();
 				father.pMainEffectReceiver.ApplyEffect(Hit(chargers[0], 20f));
 				foreach (Charger charger in chargers)
 				{

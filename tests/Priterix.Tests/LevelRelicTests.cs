@@ -59,12 +59,14 @@ namespace Priterix.Tests
 				SummonCompanionDivineRelic relic = Object.FindObjectOfType<SummonCompanionDivineRelic>();
 				father.transform.position = relic.transform.position;
 				Engine.Frames(10);
-				foreach (Charger charger in Object.FindObjectsOfType<Charger>())
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				Engine.Teleport(father.transform, door.transform.position);
+				Engine.Frames(60);
+				foreach (Charger charger in door.GetComponentsInChildren<Charger>())
 				{
 					charger.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 100f, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
 				}
 				Engine.Frames(120);
-				father.transform.position = Object.FindObjectOfType<FinishDoorComponent>().transform.position;
 				for (int frame = 0; frame < 300; ++frame)
 				{
 					Input.SetKey(KeyCode.E, frame == 10);

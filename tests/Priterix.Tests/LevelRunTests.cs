@@ -38,15 +38,16 @@ namespace Priterix.Tests
 			{
 				string level = SceneManager.GetActiveScene().name;
 				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
-				Charger[] chargers = Object.FindObjectsOfType<Charger>();
+				Charger[] chargers = door.GetComponentsInChildren<Charger>();
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Engine.Teleport(father.transform, door.transform.position);
+				Engine.Frames(60);
 				foreach (Charger charger in chargers)
 				{
 					charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
 				}
 				Engine.Frames(120);
-				Charger[] alive = Object.FindObjectsOfType<Charger>();
-				father.transform.position = door.transform.position;
+				Charger[] alive = door.GetComponentsInChildren<Charger>();
 				Run(300, KeyCode.E);
 
 				Assert.Equal(BootScene.kCaveScene, level);
@@ -72,11 +73,12 @@ namespace Priterix.Tests
 			{
 				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Charger[] chargers = Object.FindObjectsOfType<Charger>();
+				Charger[] chargers = door.GetComponentsInChildren<Charger>();
+				Engine.Teleport(father.transform, door.transform.position);
+				Engine.Frames(60);
 				chargers[0].pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
 				Engine.Frames(120);
-				int alive = Object.FindObjectsOfType<Charger>().Length;
-				father.transform.position = door.transform.position;
+				int alive = door.GetComponentsInChildren<Charger>().Length;
 				Run(300, KeyCode.E);
 
 				Assert.Equal(2, chargers.Length);

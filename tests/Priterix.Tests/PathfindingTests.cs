@@ -43,38 +43,6 @@ namespace Priterix.Tests
 			return SeekManagerComponent.sSingleton;
 		}
 
-		// From the start program's run to the Cave's level: the level's prefab gets the given change once the game's
-		// first scene is built, then home at its morning, and the Cave chosen on the map.
-		static BootScene StartLevel(System.Action<Transform> change_room)
-		{
-			Engine.NewScene();
-			File.Delete(System.IO.Path.Combine(Application.persistentDataPath, "save.sav"));
-			BootScene scene = new BootScene();
-			scene.Start();
-			EngineLoop.StepFrame();
-			ScenePackage places = ScenePackage.CreateScenePackage(GameManagerComponent.sSingleton.pScenePackage);
-			places.SetActivePlace(MortaPlacesEnum.Cave);
-			change_room(places.pActivePlace.pActiveLevelScene.pSceneAdditionalPrefab.GetPrefab().transform.Find("Room"));
-			for (int frame = 1; frame < 400; ++frame)
-			{
-				Input.SetKey(KeyCode.Mouse0, frame == 250);
-				EngineLoop.StepFrame();
-			}
-			Object.FindObjectOfType<MortaPlaceComponent>().Selected();
-			Engine.Frames(120);
-			return scene;
-		}
-
-		// A rock on the low obstacle layer at a tile of the room.
-		static void Rock(Transform room, int x, int y)
-		{
-			GameObject rock = new GameObject("Rock");
-			rock.layer = LayerMask.NameToLayer("ObstacleLow");
-			rock.transform.SetParent(room);
-			rock.transform.localPosition = new Vector3(x * 2f, y * 2f, 0f);
-			rock.AddComponent<CircleCollider2D>().radius = 1f;
-		}
-
 		// An enemy's pathfinding parts: its seeker, the Tank's agent and the wrapper that keeps its path.
 		static TankPathfinderWrapper Enemy(Vector3 position)
 		{
@@ -84,19 +52,20 @@ namespace Priterix.Tests
 			return Engine.Fill(enemy.AddComponent<TankPathfinderWrapper>(), "pathfinder_", enemy.AddComponent<TankPathfinderAgent>());
 		}
 
-		// The level's grid has each room: its walls and the rock in it are blocked; an enemy's path to a target behind
-		// the rock goes around it and ends at the target.
+		// The level's grid has each room: its walls and the rock in a hall of the Cave are blocked; an enemy's path to a
+		// target behind the rock goes around it and ends at the target.
 		[Fact]
 		public void EnemyPathGoesAroundARockInTheLevelRoom()
 		{
-			BootScene scene = StartLevel(room => Rock(room, 3, 4));
+			BootScene scene = Engine.StartInCave();
 			try
 			{
-				RoomComponent room = Object.FindObjectOfType<RoomComponent>();
-				Vector3 rock = room.transform.TransformPoint(new Vector3(6f, 8f, 0f));
-				Vector3 start = room.transform.TransformPoint(new Vector3(4f, 8f, 0f));
+				Transform rock_object = System.Array.Find(Object.FindObjectsOfType<BoxCollider2D>(), box => box.name == "Rock").transform;
+				RoomComponent room = rock_object.GetComponentInParent<RoomComponent>();
+				Vector3 rock = rock_object.position;
+				Vector3 start = rock + new Vector3(-4f, 0f, 0f);
 				Transform target = new GameObject("Target").transform;
-				target.position = room.transform.TransformPoint(new Vector3(8f, 8f, 0f));
+				target.position = rock + new Vector3(4f, 0f, 0f);
 				TankPathfinderWrapper enemy = Enemy(start);
 				Vector2 waypoint;
 				enemy.GetNextWaypoint(start, TankPathfinderWrapper.default_dist_tolerance_, target, null, out waypoint);
@@ -106,7 +75,7 @@ namespace Priterix.Tests
 				}
 
 				Assert.True(Tank.sSingleton.pIsLoaded);
-				Assert.Equal(14 * 14, Tank.sSingleton.pGraphs[room].nodes.Length);
+				Assert.Equal(18 * 18, Tank.sSingleton.pGraphs[room].nodes.Length);
 				Assert.False(Tank.sSingleton.IsWalkable(room, rock));
 				Assert.False(Tank.sSingleton.IsWalkable(room, room.transform.TransformPoint(Vector3.zero)));
 				Assert.True(Tank.sSingleton.IsWalkable(room, start));
@@ -132,7 +101,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void LeavingTheLevelDropsItsGridsAndThePathsOnTheWay()
 		{
-			BootScene scene = StartLevel(room => { });
+			BootScene scene = Engine.StartInCave();
 			try
 			{
 				RoomComponent room = Object.FindObjectOfType<RoomComponent>();
