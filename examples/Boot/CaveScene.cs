@@ -204,7 +204,7 @@ namespace Priterix.Boot
 		}
 
 		// The Smith pass: each spawn area of the level's rooms gets an easy pattern of two of the chargers that may be
-		// champions, one in four of them a champion.
+		// champions, each of them a champion by even chances.
 		private void CaveSmith(GameObject level, Transform parent)
 		{
 			GameObject smith = new GameObject("Smith pass");
@@ -217,7 +217,7 @@ namespace Priterix.Boot
 			Fill(Fill(pair, "spawning_object_handle_", pChampionCharger), "count_range_", new RangeValue(2f, 2f));
 			Fill(Fill(chargers, "difficulty_", EnemyPatternDifficulty.Easy), "spawning_objects_", new List<PrefabHandleCountRangePair> { pair });
 			SmithPassDataLoader loader = Fill(smith.AddComponent<SmithPassDataLoader>(), "difficulty_chances_", new List<SmithDificultyFloatPair> { easy });
-			Fill(Fill(loader, "patterns_", new[] { chargers }), "champion_chance_", 0.25f);
+			Fill(Fill(loader, "patterns_", new[] { chargers }), "champion_chance_", 0.5f);
 		}
 		#endregion
 	}

@@ -240,8 +240,8 @@ namespace Priterix.Boot
 
 		// The finish door: its lock (locked by the key maker pass) tells the door when it is locked and unlocked; its
 		// interactible, which the player's interaction manager uses when the player is at it, asks the door to finish the
-		// level. It holds the waves of chargers that guard it, two spawned below it after a second; when all of them are
-		// dead, the door is unlocked.
+		// level. It holds the waves of chargers that guard it, two spawned below it a second after it is put in; when all of
+		// them are dead, the door is unlocked.
 		private PrefabHandle FinishDoorPrefab(Transform parent)
 		{
 			GameObject root = Prefab(parent, "Finish door");
@@ -277,6 +277,8 @@ namespace Priterix.Boot
 			WaveBasedSpawnManagerComponent waves = Fill(guards.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent> { spawner });
 			waves.pWavesData = WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }) });
 			Get<ValrarelEvent>(waves, "on_waves_finished_").AddTarget(new ValrarelEventTarget(door, "OnUnlocked_EventHandler"));
+			// Each time the pool hands the door out (each visit of the level), its waves start again.
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(waves, "RestartCurrentWaves"), "version_", 1), "target_parameter_indices_", new List<int>()));
 			return PooledHandle(root);
 		}
 
@@ -338,10 +340,11 @@ namespace Priterix.Boot
 			Charger charger = EnemyPrefab<Charger, ChargerHFSM>(parent, "Charger", EnemyCharacterEnum.Charger, 50f, 1f, 1f, "AttackStart", "Attack", "Hit", "Die");
 			GameObject root = charger.gameObject;
 			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path, which its sense follows
-			// while it can't see its target.
+			// while it can't see its target: it looks for the players' hitable layer past the obstacles.
 			root.AddComponent<Seeker>();
 			TankPathfinderWrapper pathfinder = Fill(root.AddComponent<TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<TankPathfinderAgent>());
-			Fill(Fill(root.GetComponent<EnemySenseComponent>(), "use_pathfinder_", true), "pathfinder_", pathfinder);
+			EnemySenseComponent sense = Fill(Fill(root.GetComponent<EnemySenseComponent>(), "use_pathfinder_", true), "pathfinder_", pathfinder);
+			Fill(sense, "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
 			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
 			GameObject weapon = new GameObject("Attack melee weapon");

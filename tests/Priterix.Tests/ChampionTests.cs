@@ -121,5 +121,34 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// In the Cave's level, the Smith pass fills the spawn area of each of its halls with its pattern's two chargers,
+		// which are champions by even chances.
+		[Fact]
+		public void SmithPassFillsTheHallsSpawnAreasWithChargersAmongWhichChampions()
+		{
+			Random.InitState(7);
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				EnemySpawnAreaComponent[] areas = Object.FindObjectsOfType<EnemySpawnAreaComponent>();
+				List<EnemyBase> enemies = new List<EnemyBase>();
+				foreach (EnemySpawnAreaComponent area in areas)
+				{
+					Assert.Contains("Cave hall", Priterix.Utilities.Architect.GetRoomByParent(area).name);
+					Assert.Equal(2, area.pEnemies.Count);
+					enemies.AddRange(area.pEnemies);
+				}
+
+				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.Count - 2, areas.Length);
+				Assert.All(enemies, enemy => Assert.IsType<Charger>(enemy));
+				Assert.Contains(enemies, enemy => enemy.pIsChampion);
+				Assert.Contains(enemies, enemy => !enemy.pIsChampion);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }

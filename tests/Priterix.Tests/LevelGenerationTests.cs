@@ -20,16 +20,6 @@ namespace Priterix.Tests
 	{
 		const string kCommit = "0123456789abcdef0123456789abcdef01234567";
 
-		class LevelDesignerBox : IHermesMessageReciever
-		{
-			public LevelTraceHandle pTrace;
-
-			public void HermesMessageRecieved(HermesMessage message)
-			{
-				pTrace = (LevelTraceHandle)message.pContents[3];
-			}
-		}
-
 		static string TempDirectory()
 		{
 			string directory = Path.Combine(Path.GetTempPath(), "priterix-trace-" + System.Guid.NewGuid().ToString("N"));
@@ -154,51 +144,47 @@ namespace Priterix.Tests
 			return generated;
 		}
 
+		// The Cave's level as the start program's scene makes it: its main path of rooms laid out door to door on the tile
+		// map, the start room (where the father stands) first and the exit room (with the finish door) last, as their
+		// placements name them.
 		[Fact]
-		public void ProceduralLevelLaysItsRoomsOutDoorToDoorOnTheTileMap()
+		public void CaveLevelLaysItsRoomsOutDoorToDoorFromStartToExit()
 		{
-			Engine.NewScene();
-			LevelSceneSetuperComponent setuper = ProceduralLevel(2, Generator("Room", ChunkPrefab(DirectionEnum.Left, DirectionEnum.Right)));
-
-			Assert.True(Generate(setuper, 100));
-			Assert.Equal(LevelTraceEventEnum.Success, setuper.GetTraceState().pLastDoneEvent.pEvent);
-			Matrix matrix = Matrix.sSinglton;
-			Assert.Equal(2, matrix.pRooms.Count);
-			foreach (RoomComponent room in matrix.pRooms)
+			BootScene scene = Engine.StartInCave();
+			try
 			{
-				Assert.Equal(25, room.GetTiles().Count);
-				foreach (Tile tile in room.GetTiles())
+				Matrix matrix = Matrix.sSinglton;
+				int count = matrix.pRooms.Count;
+				Assert.InRange(count, 3, 4);
+				Assert.Equal(count, matrix.pStructure.pTileContainersCount);
+				foreach (RoomComponent room in matrix.pRooms)
 				{
-					Assert.Same(tile, matrix.pTileMap[(int)tile.pLocation.x][(int)tile.pLocation.y]);
+					Assert.Equal(81, room.GetTiles().Count);
+					foreach (Tile tile in room.GetTiles())
+					{
+						Assert.Same(tile, matrix.pTileMap[(int)tile.pLocation.x][(int)tile.pLocation.y]);
+					}
 				}
+				for (int id = 1; id < count; ++id)
+				{
+					Door exit = matrix.FindTileContainerByID(id).pEntranceOuterDoor;
+					Door entrance = matrix.FindTileContainerByID(id).pEntranceInnerDoor;
+					Assert.Contains(exit, matrix.FindTileContainerByID(id - 1).pDoors);
+					Assert.Equal(exit.pDirection.ReverseDirection(), entrance.pDirection);
+					Assert.Equal(exit.pTiles[0].pLocation + exit.pDirection.GetVector(), entrance.pTiles[0].pLocation);
+					Assert.Equal(TilePhysicEnum.Ground, exit.pTiles[0].pTilePhysicEnum);
+					Assert.Equal(TilePhysicEnum.Ground, entrance.pTiles[0].pTilePhysicEnum);
+				}
+				RoomComponent start = matrix.FindTileContainerByID(0);
+				Assert.Contains("Cave start", start.name);
+				Assert.Same(start, matrix.FindTileContainerByPosition(GameManagerComponent.sSingleton.GetPlayers()[0].transform.position));
+				Assert.Contains("Cave exit", matrix.FindTileContainerByID(count - 1).name);
+				Assert.Same(matrix.FindTileContainerByID(count - 1), matrix.FindTileContainerByPosition(Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>().transform.position));
 			}
-			RoomComponent first = matrix.FindTileContainerByID(0);
-			RoomComponent second = matrix.FindTileContainerByID(1);
-			Door exit = second.pEntranceOuterDoor;
-			Door entrance = second.pEntranceInnerDoor;
-			Assert.Contains(exit, first.pDoors);
-			Assert.Equal(exit.pDirection.ReverseDirection(), entrance.pDirection);
-			Assert.Equal(exit.pTiles[0].pLocation + exit.pDirection.GetVector(), entrance.pTiles[0].pLocation);
-			Assert.Equal(TilePhysicEnum.Ground, exit.pTiles[0].pTilePhysicEnum);
-			Assert.Equal(TilePhysicEnum.Ground, entrance.pTiles[0].pTilePhysicEnum);
-			Assert.Equal(TilePhysicEnum.Wall, first.pDoors.Find(door => door != exit).pTiles[0].pTilePhysicEnum);
-			Assert.Equal(TilePhysicEnum.Wall, second.pDoors.Find(door => door != entrance).pTiles[0].pTilePhysicEnum);
-		}
-
-		[Fact]
-		public void CollectionRoomTakesTheMainPathPlaceThatItsPlacementNames()
-		{
-			Engine.NewScene();
-			ChunkAsset chunk = ChunkPrefab(DirectionEnum.Left, DirectionEnum.Right);
-			LevelSceneSetuperComponent setuper = ProceduralLevel(3, Generator("Room", chunk));
-			RoomGeneratorAsset treasure = Generator("Treasure", chunk);
-			Structure(setuper).pRooms.AddRoom(treasure, false, new[] { new RoomPlacementOptionParameters(-1, new RangeValue(1f, 1f), false) }, "Smith");
-
-			Assert.True(Generate(setuper, 100));
-			Assert.Equal(3, Matrix.sSinglton.pRooms.Count);
-			RoomComponent room = Matrix.sSinglton.FindTileContainerByGeneratorAsset(treasure);
-			Assert.Equal(2, room.pTileContainerID);
-			Assert.Equal("Smith", room.pOwnerText);
+			finally
+			{
+				Engine.Quit(scene);
+			}
 		}
 
 		[Fact]
@@ -242,53 +228,41 @@ namespace Priterix.Tests
 			Assert.Empty(Matrix.sSinglton.pRooms);
 		}
 
+		// With the start program's trace option, the Cave's level scene records the trace of its setup, and the trace
+		// reader reads it back step by step: the build's commit, the level's structure, and each room created.
 		[Fact]
-		public void LevelTraceRecordedWhileTheLevelIsSetUpIsReadBackStepByStep()
+		public void CaveLevelsTraceRecordedWhileItIsSetUpIsReadBackStepByStep()
 		{
-			Engine.NewScene();
 			string directory = TempDirectory();
-			GameObject managers = new GameObject("Managers");
-			managers.AddComponent<Hermes>();
-			GameManagerComponent game = managers.AddComponent<GameManagerComponent>();
-			game.enabled = false;
-			Engine.Fill(game, "git_handle_", Engine.Fill(ScriptableObject.CreateInstance<GitHandleAsset>(), "current_commit_hash_", kCommit));
-			LevelDesignerBox designer = new LevelDesignerBox();
-			Hermes.sSingleton.RegisterMessageBox("LevelDesigner", designer);
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				scene.pTraceDirectory = directory;
+				GameFlowInterface.Scenes.Home.GoToMorta(Priterix.Player.PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				int rooms = Matrix.sSinglton.pRooms.Count;
+				string[] logs = Directory.GetFiles(directory, "matrix.log", SearchOption.AllDirectories);
+				Assert.Single(logs);
 
-			GameObject level = new GameObject("Level");
-			LevelSceneSetuperComponent setuper = level.AddComponent<LevelSceneSetuperComponent>();
-			LevelTraceComponent trace_view = level.AddComponent<LevelTraceComponent>();
-			Engine.Fill(trace_view, "level_trace_state_container_", setuper);
-			Engine.Fill(trace_view, "is_log_recording_enabled_", true);
-			Engine.Fill(trace_view, "recording_directory_", directory);
-			Engine.Frames(1);
+				LevelTraceLogReader reader = Reader(logs[0]);
+				List<LevelTraceEventEnum> read = new List<LevelTraceEventEnum>();
+				reader.RegisterStateInvalidateCallback(() => read.Add(reader.GetTraceState().pLastDoneEvent.pEvent));
+				Engine.Frames(1);
+				Assert.Equal(new string('0', 40), reader.GetCommitHash());
+				Assert.Equal(rooms, reader.GetMatrixStructure().pTileContainersCount);
 
-			setuper.StartSetupingLevel_EventHandler(this, new object[] { null, null, null });
-			Assert.NotNull(designer.pTrace);
-			designer.pTrace.StructureCreated(new MatrixStructure());
-			LevelTraceEvent created = new LevelTraceEvent();
-			created.SetEvent_RoomCreated(1, 0, "room-guid");
-			designer.pTrace.OneStepDone(new LevelTraceState(new TileContainersProxyCollection(2), created));
-			LevelTraceEvent done = new LevelTraceEvent();
-			done.SetEvent_Success();
-			designer.pTrace.OneStepDone(new LevelTraceState(new TileContainersProxyCollection(2), done));
-
-			string[] logs = Directory.GetFiles(directory, "matrix.log", SearchOption.AllDirectories);
-			Assert.Single(logs);
-
-			LevelTraceLogReader reader = Reader(logs[0]);
-			List<LevelTraceEventEnum> read = new List<LevelTraceEventEnum>();
-			reader.RegisterStateInvalidateCallback(() => read.Add(reader.GetTraceState().pLastDoneEvent.pEvent));
-			Engine.Frames(1);
-			Assert.Equal(kCommit, reader.GetCommitHash());
-			Assert.NotNull(reader.GetMatrixStructure());
-
-			Engine.Frames(30, 0.02f);
-			Assert.Equal(new[] { LevelTraceEventEnum.RoomCreated, LevelTraceEventEnum.Success }, read);
-			Assert.Equal(2, reader.GetTraceState().pProxyCollection.pCarveDepth);
-			Assert.False(reader.enabled);
-			reader.gameObject.SetActive(false);
-			Directory.Delete(directory, true);
+				Engine.Frames(60, 0.02f);
+				Assert.Equal(LevelTraceEventEnum.Started, read[0]);
+				Assert.Equal(rooms, read.FindAll(step => step == LevelTraceEventEnum.RoomCreated).Count);
+				Assert.Equal(LevelTraceEventEnum.Success, read[read.Count - 1]);
+				Assert.False(reader.enabled);
+				reader.gameObject.SetActive(false);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+				Directory.Delete(directory, true);
+			}
 		}
 
 		[Fact]

@@ -4,6 +4,7 @@ using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.GameManager;
+using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.Morta;
 using Priterix.Player;
@@ -83,6 +84,45 @@ namespace Priterix.Tests
 
 				Assert.Equal(2, chargers.Length);
 				Assert.Equal(1, alive);
+				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		static string Layout()
+		{
+			return string.Join(",", System.Array.ConvertAll(Object.FindObjectsOfType<RoomComponent>(), room => room.name + room.transform.position));
+		}
+
+		// A second visit of the Cave: the father dies in the first, the session end's home button takes him home, and the
+		// Cave again makes a level of its own layout, where the finish door (the pool's same door) is locked again and
+		// its guards come again.
+		[Fact]
+		public void SecondVisitMakesANewLevelWhoseDoorIsLockedAndGuardedAgain()
+		{
+			Random.InitState(3);
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				FinishDoorComponent first_door = Object.FindObjectOfType<FinishDoorComponent>();
+				string first_layout = Layout();
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				father.pMainEffectReceiver.ApplyEffect(Hit(null, 1000f));
+				Engine.Frames(120);
+				Run(600, KeyCode.E);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Engine.Teleport(father.transform, door.transform.position);
+				Run(300, KeyCode.E);
+
+				Assert.Same(first_door, door);
+				Assert.NotEqual(first_layout, Layout());
+				Assert.Equal(2, door.GetComponentsInChildren<Charger>().Length);
 				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
 			}
 			finally

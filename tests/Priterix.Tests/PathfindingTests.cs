@@ -96,6 +96,42 @@ namespace Priterix.Tests
 			}
 		}
 
+		// A charger of a hall that can't see the father behind the hall's rock follows the Tank's path to him: it nears
+		// him, and never goes into the rock.
+		[Fact]
+		public void ChargerOutOfSightFollowsThePathToTheFatherAroundTheHallsRock()
+		{
+			Random.InitState(5);
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				Transform rock = System.Array.Find(Object.FindObjectsOfType<BoxCollider2D>(), box => box.name == "Rock").transform;
+				Priterix.Enemy.Charger charger = rock.GetComponentInParent<RoomComponent>().GetComponentInChildren<Priterix.Enemy.Charger>();
+				Priterix.Player.PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				charger.transform.position = rock.position + new Vector3(-4f, 0f, 0f);
+				Engine.Teleport(father.transform, rock.position + new Vector3(4f, 0f, 0f));
+				bool followed_path = false;
+				bool seen = false;
+				float nearest = float.MaxValue;
+				for (int frame = 0; frame < 180; ++frame)
+				{
+					EngineLoop.StepFrame();
+					followed_path |= charger.GetComponent<TankPathfinderWrapper>().pHasPath;
+					seen |= charger.pEnemySenseComponent.CanSeeTarget();
+					nearest = Mathf.Min(nearest, Vector2.Distance(charger.transform.position, father.transform.position));
+					Assert.True(Vector2.Distance(charger.transform.position, rock.position) > 1f, "the charger in the rock at " + charger.transform.position);
+				}
+
+				Assert.False(seen);
+				Assert.True(followed_path);
+				Assert.True(nearest < 7f, "nearest " + nearest);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// Leaving the level unloads the Tank pass: the grids are gone, an answer still on its way is not handed to the
 		// enemy, and a new request is refused, so the enemy holds its position.
 		[Fact]
