@@ -41,7 +41,7 @@ namespace Priterix.Boot
 		}
 
 		// The boot scene's level trace reader, which reads the log back a step each tenth of a second; each step read is
-		// printed.
+		// printed, with the area of each room created.
 		private void LevelTraceReader(Transform managers)
 		{
 			GameObject holder = new GameObject("Level trace reader");
@@ -52,7 +52,7 @@ namespace Priterix.Boot
 			reader.RegisterStateInvalidateCallback(() =>
 			{
 				LevelTraceEvent step = reader.GetTraceState().pLastDoneEvent;
-				System.Console.WriteLine("[trace] step " + step.pEvent + (step.pEvent == LevelTraceEventEnum.RoomCreated ? " room " + step.pTileContainerID : string.Empty));
+				System.Console.WriteLine("[trace] step " + step.pEvent + (step.pEvent == LevelTraceEventEnum.RoomCreated ? " room " + step.pTileContainerID + " at " + reader.GetTraceState().pProxyCollection.GetTileContainerProxy(step.pTileContainerID).pArea : string.Empty));
 			});
 			holder.SetActive(true);
 		}
