@@ -350,6 +350,16 @@ namespace Priterix.Boot
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
+			// Its health, damage and move speed are those of the enemies' stat table's charger row (the table's second).
+			foreach (StatTypePair stat in root.GetComponent<StatComponent>().pStats)
+			{
+				StatAssetBase table_stat = stat.pStatEnum == StatEnum.HealthMaximum ? ScriptableObject.CreateInstance<EnemyHealthStat>() : stat.pStatEnum == StatEnum.Damage ? ScriptableObject.CreateInstance<EnemyDamageStat>() : stat.pStatEnum == StatEnum.MoveSpeed ? (StatAssetBase)ScriptableObject.CreateInstance<EnemyMoveSpeedStat>() : null;
+				if (table_stat != null)
+				{
+					((IEntityStat)table_stat).SetRow(2);
+					stat.pStat = new StatComponentEntry(StatNodeReference.CreateRecursiveMode(table_stat));
+				}
+			}
 			// Its loot: every charger drops a health globe when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });

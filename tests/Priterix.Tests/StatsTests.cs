@@ -134,5 +134,28 @@ namespace Priterix.Tests
 			stats.RemoveAllStatsModifiers();
 			Assert.Equal(4f, stats.FindStat(StatEnum.MoveSpeed).GetValue());
 		}
+
+		// The enemies' stat table ships with the game as a data file; the Cave's chargers take their health, damage and
+		// move speed from its charger row.
+		[Fact]
+		public void CaveChargersTakeTheirStatsFromTheEnemiesStatTable()
+		{
+			Priterix.Boot.BootScene scene = Engine.StartInCave();
+			try
+			{
+				CSVAsset table = StatStaticDataContainer.sSingleton.pEnemiesStatCSV;
+				StatComponent guard = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>().GetComponentInChildren<Priterix.Enemy.Charger>().pStatsComponent;
+
+				Assert.Equal(50f, table.GetItemByAddress('E', 2));
+				Assert.All(new[] { StatEnum.HealthMaximum, StatEnum.Damage, StatEnum.MoveSpeed }, stat => Assert.Equal(NodeMode.Recursive, guard.FindStat(stat).pStatNodeReference.pNodeMode));
+				Assert.Equal(table.GetItemByAddress('E', 2), guard.FindStat(StatEnum.HealthMaximum).GetValue());
+				Assert.Equal(table.GetItemByAddress('C', 2), guard.FindStat(StatEnum.Damage).GetValue());
+				Assert.Equal(table.GetItemByAddress('D', 2), guard.FindStat(StatEnum.MoveSpeed).GetValue());
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
