@@ -60,7 +60,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Charger charger = Object.FindObjectOfType<Charger>();
+				Charger charger = Object.FindObjectOfType<FinishDoorComponent>().GetComponentInChildren<Charger>();
 				father.pMainEffectReceiver.ApplyEffect(Hit(charger, 20f));
 				charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
 				HealthGlobeComponent globe = Object.FindObjectOfType<HealthGlobeComponent>();
