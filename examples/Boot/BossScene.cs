@@ -83,6 +83,7 @@ namespace Priterix.Boot
 				weapon_object.transform.SetParent(root.transform, false);
 				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
 			}
+			Arm(root, CombatLayer.Player, 1.5f);
 			return PooledHandle(root);
 		}
 
@@ -115,7 +116,7 @@ namespace Priterix.Boot
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);
-			FillAssets(canvas.AddComponent<WorldSpaceCanvas>());
+			Fill(managers.GetComponent<UIParliament>(), "world_space_canvas_", FillAssets(canvas.AddComponent<WorldSpaceCanvas>()));
 			GameObject text = Prefab(managers.transform, "Notification text");
 			PooledObjectComponent text_pooled = text.AddComponent<PooledObjectComponent>();
 			text.AddComponent<Text>();

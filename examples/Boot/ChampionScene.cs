@@ -126,9 +126,9 @@ namespace Priterix.Boot
 			PrefabHandle handle = ChargerPrefab(parent);
 			GameObject root = handle.GetNormalPrefab();
 			StatComponent stats = root.GetComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.DeathXPReward, StatEnum.HitCancelResist, StatEnum.PushbackResist, StatEnum.HaltDurationModifier, StatEnum.PoisonDurationMultiplier })
+			foreach (StatEnum stat in new[] { StatEnum.HitCancelResist, StatEnum.PushbackResist, StatEnum.HaltDurationModifier, StatEnum.PoisonDurationMultiplier })
 			{
-				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.DeathXPReward ? 10f : stat == StatEnum.HitCancelResist || stat == StatEnum.PushbackResist ? 0f : 1f)));
+				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == StatEnum.HitCancelResist || stat == StatEnum.PushbackResist ? 0f : 1f)));
 			}
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance>());
 			GameObject flame = Prefab(parent, "Champion flame");

@@ -59,8 +59,15 @@ namespace Priterix.Boot
 					EndingClip(animator, "SwordFallEnd");
 					Fill(father, "fallingSwordHandle", EffectPrefab<FallingSword>(father, "Falling sword"));
 					AbilityFinish(father, PlayerAbilityTypeEnum.Ability, 43);
-					Stats(father, 0f, StatEnum.JohnSwordWaveEnergyUse, StatEnum.JohnSwordWaveRange, StatEnum.JohnSwordWaveRadius, StatEnum.JohnShieldHitEnergyUse,
-						StatEnum.PhysicalDamageReduction, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach);
+					// What his sword, shield and soul sacrifice cost, deal and last; one swing in ten may bring heaven's grace,
+					// a status that his main effect receiver takes.
+					Stats(father, 0f, StatEnum.PhysicalDamageReduction, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach, StatEnum.PrimaryAttackBleedDamage);
+					Stats(father, 0.1f, StatEnum.JohnHeavensGraceChance);
+					Stats(father, 1f, StatEnum.JohnSwordWaveEnergyUse, StatEnum.JohnShieldHitEnergyUse, StatEnum.JohnShieldSlamEnergyUse, StatEnum.JohnShieldDashCooldown,
+						StatEnum.JohnShieldSlamStunDuration, StatEnum.JohnShieldDashStunDuration, StatEnum.JohnSoulSacrificeFillAmount, StatEnum.JohnSwordWaveRadius);
+					Stats(father, 4f, StatEnum.JohnSwordWaveDamage, StatEnum.JohnSwordWaveRange, StatEnum.JohnShieldSlamDamage, StatEnum.JohnShieldDashDamage,
+						StatEnum.JohnShieldSlamPushback, StatEnum.JohnShieldDashPushback, StatEnum.JohnShieldDashDistance);
+					Get<List<EffectEnum>>(father.GetComponent<EffectReceiver>(), "applicable_effect_types_").Add(EffectEnum.Status);
 				}, typeof(StatusEffectSymbolManager), typeof(StatusEffectHandlerComponent));
 			players[(int)PlayerCharacterEnum.SON_01] = CharacterPrefab<Mark, Son01HFSM>(parent, john_runes, null);
 			players[(int)PlayerCharacterEnum.SON_02] = CharacterPrefab<Kevin, Son02HFSM>(parent, new[] { Rune(RuneTypeEnum.KevinExecuteMaxFrenzy),
@@ -84,9 +91,11 @@ namespace Priterix.Boot
 					kevin.frenzyComponent = Fill(Fill(FillAssets(frenzy.AddComponent<KevinFrenzyComponent>()), "maxStackCount", 5), "trail_colors_", new[] { Color.white, Color.red });
 					kevin.frenzyComponent.attackSpeedFactor = 0.1f;
 					Stats(kevin, 0f, StatEnum.KevinPoisonStrikeDamageMultiplier, StatEnum.KevinConcenterationDodgeBonus, StatEnum.KevinConcenterationTimeBonus,
-						StatEnum.KevinExecuteDamage, StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesDamage, StatEnum.KevinFanOfKnivesEnergyUse,
-						StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinShadowDanceDamage, StatEnum.KevinShadowDanceTargetNumber, StatEnum.KevinSoulSacrificeStunTime,
-						StatEnum.KevinVanishCooldownTime, StatEnum.KevinVanishMovementSpeedBonus, StatEnum.KevinVanishTime);
+						StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinVanishMovementSpeedBonus, StatEnum.HealthRegeneration);
+					// What his knives, execute, shadow dance and vanish deal, cost and last.
+					Stats(kevin, 1f, StatEnum.KevinFanOfKnivesEnergyUse, StatEnum.KevinShadowDanceTargetNumber, StatEnum.KevinSoulSacrificeStunTime,
+						StatEnum.KevinVanishCooldownTime, StatEnum.KevinVanishTime);
+					Stats(kevin, 4f, StatEnum.KevinExecuteDamage, StatEnum.KevinFanOfKnivesDamage, StatEnum.KevinShadowDanceDamage);
 					Stats(kevin, 1f, StatEnum.KevinFrenzyBonusUpgrade);
 					Stats(kevin, 4f, StatEnum.KevinFrenzyDurationUpgrade);
 				});
@@ -256,8 +265,7 @@ namespace Priterix.Boot
 			Fill(Fill(shrine_effects.AddComponent<ShrineEffectController>(), "animator_", shrine_effects.AddComponent<Animator>()), "shrine_aniamtions_", glows);
 			StaminaComponent stamina = root.AddComponent<StaminaComponent>();
 			Fill(stamina, "maxEnergyStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(4f)));
-			Fill(stamina, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f)));
-			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
+			Fill(stamina, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(1f)));
 			FaceDirectionComponent face = Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
 			Fill(Fill(body.AddComponent<DirectionalAnimationComponent>(), "animator_", animator), "face_direction_", face);
 			AbilityDataPackage[] abilities = new AbilityDataPackage[(int)PlayerAbilityTypeEnum.Max];
@@ -269,6 +277,9 @@ namespace Priterix.Boot
 			Fill(input, "ability_data_packages_", abilities);
 			NormalPlayerInputControllerComponent normal_input = root.AddComponent<NormalPlayerInputControllerComponent>();
 			Fill(input, "active_input_controller_", normal_input);
+			root.AddComponent<SlowEffectComponent>();
+			root.AddComponent<PoisonEffectComponent>();
+			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Player), normal_input);
 			foreach (Type part in parts)
 			{
 				FillAssets(root.AddComponent(part));
@@ -290,6 +301,7 @@ namespace Priterix.Boot
 				extras(player);
 			}
 			FillAssets(player);
+			Arm(root, CombatLayer.Enemy, 1.5f);
 			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
 			handle.Initialize(root, false);
 			return handle;

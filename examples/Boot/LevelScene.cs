@@ -14,6 +14,7 @@ using Valrarel.Tools;
 using Priterix.AI;
 using Priterix.Animation;
 using Priterix.Castle;
+using Priterix.Director;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Enemy;
@@ -105,7 +106,8 @@ namespace Priterix.Boot
 			new GameObject("Seek manager").AddComponent<SeekManagerComponent>().transform.SetParent(level.transform);
 			GameObject camera = Prefab(parent, name + " camera");
 			camera.AddComponent<PooledObjectComponent>();
-			LevelCameraManager level_camera = Fill(FillAssets(camera.AddComponent<LevelCameraManager>()), "director_handle_", null);
+			LevelCameraManager level_camera = FillAssets(camera.AddComponent<LevelCameraManager>());
+			LevelDirector(Get<DirectorHandle>(level_camera, "director_handle_"));
 			Fill(Get<CameraHandle>(level_camera, "camera_handle_"), "weather_asset_", null);
 			GameObject camera_pass = new GameObject("Camera pass");
 			camera_pass.transform.SetParent(level.transform);
@@ -279,6 +281,9 @@ namespace Priterix.Boot
 			body.AddComponent<ScreenVisibilityComponent>();
 			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			// The enemy stands on the layer that the players' weapons hurt, with its body's collider.
+			root.layer = LayerMask.NameToLayer("EnemyHitable");
+			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			StatComponent stats = root.AddComponent<StatComponent>();
 			foreach (StatEnum stat_enum in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
 			{
@@ -296,7 +301,7 @@ namespace Priterix.Boot
 			root.AddComponent<StatModifierEffectHandlerComponent>();
 			root.AddComponent<SlowEffectComponent>();
 			root.AddComponent<PoisonEffectComponent>();
-			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
+			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Enemy));
 			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
 			TEnemy enemy = root.AddComponent<TEnemy>();
 			Fill(enemy, "enemy_character_enum_", kind);
@@ -328,6 +333,10 @@ namespace Priterix.Boot
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
+			// Its attack lasts half a second, its weapon hurting the players within a unit; its death gives 10 experience.
+			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
+			Arm(root, CombatLayer.Player, 1f);
+			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
 			// Its loot: every charger drops a health globe when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });

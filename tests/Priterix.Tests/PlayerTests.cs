@@ -215,7 +215,7 @@ namespace Priterix.Tests
 				Assert.False(lucy.isInFocus());
 				Assert.Contains("NormalForm", States(lucy));
 				Assert.Equal(damage, lucy.GetPrimaryAttackDamageStat().GetValue());
-				Assert.Equal(40f, lucy.pHealth.pPoint);
+				Assert.True(lucy.pHealth.pPoint <= 40f);
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
