@@ -70,10 +70,10 @@ namespace Priterix.Boot
 		// The boss's prefab: DeadBois with its body, stats (1000 health: its first phase lasts down to 800), sense, effects,
 		// its branch and slide attacks' weapons and the health bar it shows; the pool starts it when the boss loader
 		// acquires it. Its clips, one a state that its HFSM plays (its attacks' wind-ups, and the common attack that follows
-		// each), tell its HFSM when they end.
+		// each, and its second phase's dig and root attack), tell its HFSM when they end.
 		private PrefabHandle DeadBoisPrefab(Transform parent)
 		{
-			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Die");
+			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Dig", "RootAttack", "Die");
 			GameObject root = boss.gameObject;
 			Fill(boss, "m_moveAwayDuration", new RangeValue(1f, 1f));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
@@ -83,7 +83,15 @@ namespace Priterix.Boot
 				weapon_object.transform.SetParent(root.transform, false);
 				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
 			}
-			Arm(root, CombatLayer.Player, 1.5f);
+			Arm(root, CombatLayer.Player, 3f);
+			// Its second phase's root attack: a root bursts out under the player for a second.
+			GameObject attacker_root = Prefab(parent, "Attacker root");
+			attacker_root.AddComponent<PooledObjectComponent>();
+			attacker_root.AddComponent<Animator>();
+			AttackerRoot root_component = Fill(attacker_root.AddComponent<AttackerRoot>(), "life_duration_", 1f);
+			Fill(root_component, "m_meleeWeapon", attacker_root.AddComponent<CircleWeaponComponent>());
+			Arm(attacker_root, CombatLayer.Player, 1f);
+			Fill(boss, "m_attackRootSpawningPrefab", PooledHandle(attacker_root));
 			return PooledHandle(root);
 		}
 
@@ -140,7 +148,8 @@ namespace Priterix.Boot
 			Fill(cargo, "camera_handle_prefab_", PooledHandle(camera_handle));
 		}
 
-		// Clips that each last the given time and, at their end, tell the HFSM that their animation has ended.
+		// Clips that each last the given time and, at their end, tell the HFSM that their animation has ended; an attack
+		// enables its melee weapon from a fifth of its length to four fifths.
 		private static AnimatorOverrideController BossClips(float length, params string[] names)
 		{
 			AnimatorOverrideController clips = new AnimatorOverrideController();
@@ -148,6 +157,11 @@ namespace Priterix.Boot
 			{
 				AnimationClip clip = new AnimationClip() { name = name };
 				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, length, 1f));
+				if (name == "Attack")
+				{
+					clip.AddEvent(new AnimationEvent() { time = length * 0.2f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
+					clip.AddEvent(new AnimationEvent() { time = length * 0.8f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
+				}
 				clip.AddEvent(new AnimationEvent() { time = length, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
 				clips[name] = clip;
 			}

@@ -235,13 +235,13 @@ namespace Priterix.Boot
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.AddComponent<Rigidbody2D>();
 			StatComponent stats = root.AddComponent<StatComponent>();
-			foreach (StatEnum stat in new[] { StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed, StatEnum.PrimaryAttackDamage,
-				StatEnum.SecondaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.SecondaryAttackPushSpeed, StatEnum.EnergyPointMax,
+			foreach (StatEnum stat in new[] { StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed, StatEnum.SecondaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.SecondaryAttackPushSpeed, StatEnum.EnergyPointMax,
 				StatEnum.EnergyRegenSpeedFactor, StatEnum.EnergyUseSpeedFactor, StatEnum.RollStartSpeed, StatEnum.CritDamage })
 			{
 				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(4f)));
 			}
 			stats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
+			stats.AddStat(StatEnum.PrimaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
 			stats.AddStat(StatEnum.XPGain, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.CritChance, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.PrimaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
@@ -301,7 +301,7 @@ namespace Priterix.Boot
 				extras(player);
 			}
 			FillAssets(player);
-			Arm(root, CombatLayer.Enemy, 1.5f);
+			Arm(root, CombatLayer.Enemy, 2.5f);
 			PrefabHandle handle = ScriptableObject.CreateInstance<PrefabHandle>();
 			handle.Initialize(root, false);
 			return handle;
