@@ -84,6 +84,10 @@ namespace Priterix.Boot
 				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
 			}
 			Arm(root, CombatLayer.Player, 3f);
+			// Its common attack enables the attack's weapon from a tenth of a second to four tenths.
+			AnimationClip attack = ((AnimatorOverrideController)boss.transform.Find("Body").GetComponent<Animator>().runtimeAnimatorController)["Attack"];
+			attack.AddEvent(new AnimationEvent() { time = 0.1f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
+			attack.AddEvent(new AnimationEvent() { time = 0.4f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
 			// Its second phase's root attack: a root bursts out under the player for a second.
 			GameObject attacker_root = Prefab(parent, "Attacker root");
 			attacker_root.AddComponent<PooledObjectComponent>();
@@ -148,8 +152,7 @@ namespace Priterix.Boot
 			Fill(cargo, "camera_handle_prefab_", PooledHandle(camera_handle));
 		}
 
-		// Clips that each last the given time and, at their end, tell the HFSM that their animation has ended; an attack
-		// enables its melee weapon from a fifth of its length to four fifths.
+		// Clips that each last the given time and, at their end, tell the HFSM that their animation has ended.
 		private static AnimatorOverrideController BossClips(float length, params string[] names)
 		{
 			AnimatorOverrideController clips = new AnimatorOverrideController();
@@ -157,11 +160,6 @@ namespace Priterix.Boot
 			{
 				AnimationClip clip = new AnimationClip() { name = name };
 				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, length, 1f));
-				if (name == "Attack")
-				{
-					clip.AddEvent(new AnimationEvent() { time = length * 0.2f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
-					clip.AddEvent(new AnimationEvent() { time = length * 0.8f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
-				}
 				clip.AddEvent(new AnimationEvent() { time = length, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
 				clips[name] = clip;
 			}

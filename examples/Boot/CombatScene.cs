@@ -37,7 +37,7 @@ namespace Priterix.Boot
 				Fill(Fill(Fill(weapon, "m_count", 1), "m_startSpeed", 12f), "m_distance", new RangeValue(8f, 8f));
 				Fill(Fill(weapon, "m_sensibleLayers", new List<CombatLayer> { target }), "m_shootable", ShotPrefab(root.transform.parent));
 				Fill(Fill(weapon, "m_effectPackage", Damage(DamageRangeEnum.Range)), "NoRuneEffectPackage", Damage(DamageRangeEnum.Range));
-				if (Get<List<Transform>>(weapon, "m_points") == null)
+				if (Get<List<Transform>>(weapon, "m_points") == null || Get<List<Transform>>(weapon, "m_points").Count == 0)
 				{
 					Fill(weapon, "m_points", new List<Transform> { weapon.transform });
 				}
