@@ -76,6 +76,7 @@ namespace Priterix.Boot
 			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Dig", "RootAttack", "Die");
 			GameObject root = boss.gameObject;
 			Fill(boss, "m_moveAwayDuration", new RangeValue(1f, 1f));
+			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(100f)));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
 			foreach (string weapon in new[] { "m_branchAttackMeleeWeapon", "m_slideAttackMeleeWeapon" })
 			{

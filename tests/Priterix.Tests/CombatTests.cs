@@ -1,8 +1,13 @@
 using System.Collections.Generic;
+using Priterix.Boot;
 using Priterix.Effect;
+using Priterix.GameManager;
+using Priterix.Player;
 using Priterix.Stat;
+using Priterix.UI;
 using Priterix.Utilities;
 using UnityEngine;
+using UnityEngine.UI;
 using Valrarel.Data;
 using Valrarel.Handle;
 using Valrarel.Pool;
@@ -54,6 +59,40 @@ namespace Priterix.Tests
 		static DamageEffect Damage(DamageTypesEnum type, float value, float duration = 0f, float step = -1f, bool shield_cancels = false, float ignore = 0f, int owner_id = -1)
 		{
 			return new DamageEffect(null, type, value, null, Vector2.right, duration, step, false, 1f, 0, shield_cancels, false, DamageRangeEnum.Melee, ignore, owner_id);
+		}
+
+		// Job 7 from the start: in the Cave the guards come at the father and hurt him (his HUD's health bar follows); his
+		// sword (the primary attack key) kills them, their globes heal him and their deaths' experience takes him to level 2.
+		[Fact]
+		public void FatherKillsTheGuardsWhoHurtHimAndTheirDeathsHealAndLevelHimUp()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Slider health_bar = BootScene.Get<Slider>(BootScene.Get<PlayerHUDComponent[]>(UIParliament.sSingleton, "players_hud_")[0], "health_slider_");
+				Engine.Frames(200);
+				float hurt = father.pHealth.pPoint;
+				float bar = health_bar.value;
+				for (int swing = 0; swing < 5; ++swing)
+				{
+					Input.SetKey(KeyCode.Mouse0, true);
+					Engine.Frames(1);
+					Input.SetKey(KeyCode.Mouse0, false);
+					Engine.Frames(80);
+				}
+
+				Assert.True(hurt < 50f);
+				Assert.Equal(hurt / 50f, bar, 3);
+				Assert.Empty(Object.FindObjectsOfType<Priterix.Enemy.Charger>());
+				Assert.True(father.pHealth.pPoint > hurt);
+				Assert.Equal(20f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.XP).GetValue());
+				Assert.Equal(2f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level).GetValue());
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
 		}
 
 		[Fact]

@@ -32,42 +32,37 @@ namespace Priterix.Tests
 			return Engine.Fill(Engine.Fill(new EquationPart(), "multiplier_", multiplier), "stat_node_", node);
 		}
 
+		// The start program's player stats: each character's level follows its experience through the thresholds 10, 30,
+		// 60 and 100, as PlayerBase finds the level stat and listens for level-ups.
 		[Fact]
 		public void GainedXPLevelsThePlayerUpThroughTheStatContainer()
 		{
-			Engine.NewScene();
-			SerializableStatAsset xp = Stored(0f);
-			PlayerLevelStat level = Load(Engine.Fill(Engine.Fill(ScriptableObject.CreateInstance<PlayerLevelStat>(), "xp_stat_", xp),
-				"level_xp_thresholds_", new List<float> { 10f, 30f, 60f }));
-			PlayerStatCollection collection = Engine.Fill(new PlayerStatCollection(), "player_enum_", PlayerCharacterEnum.SON_01);
-			Engine.Fill(collection, "stats_", new List<PlayerStatPair>
+			Priterix.Boot.BootScene scene = Engine.StartAtMorning();
+			try
 			{
-				new PlayerStatPair { pPair1 = StatEnum.XP, pPair2 = xp },
-				new PlayerStatPair { pPair1 = StatEnum.Level, pPair2 = level },
-			});
-			GameObject managers = new GameObject("Stats");
-			managers.SetActive(false);
-			Engine.Fill(managers.AddComponent<StatStaticDataContainer>(), "players_stats_", new List<PlayerStatCollection> { collection });
-			managers.SetActive(true);
+				SerializableStatAsset xp = (SerializableStatAsset)StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.SON_02, StatEnum.XP);
+				PlayerLevelStat found = StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.SON_02, StatEnum.Level) as PlayerLevelStat;
+				List<float> levels = new List<float>();
+				found.RegisterOnInvalidateCallback(stat => levels.Add(stat.GetValue()));
+				Assert.Equal(1f, found.GetValue());
 
-			// As PlayerBase finds its level and listens for level-ups.
-			PlayerLevelStat found = StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.SON_01, StatEnum.Level) as PlayerLevelStat;
-			List<float> levels = new List<float>();
-			found.RegisterOnInvalidateCallback(stat => levels.Add(stat.GetValue()));
-			Assert.Equal(1f, found.GetValue());
+				xp.AddValue(12f);
+				Assert.Equal(new List<float> { 2f }, levels);
+				Assert.Equal(10f, found.GetConsumedXPForCurrentLevel());
+				Assert.Equal(20f, found.GetCurrentXPGap());
 
-			xp.AddValue(12f);
-			Assert.Equal(new List<float> { 2f }, levels);
-			Assert.Equal(10f, found.GetConsumedXPForCurrentLevel());
-			Assert.Equal(20f, found.GetCurrentXPGap());
+				xp.AddValue(100f);
+				Assert.Equal(5f, found.GetValue());
+				Assert.Equal(1f, found.GetCurrentXPGap());
 
-			xp.AddValue(100f);
-			Assert.Equal(4f, found.GetValue());
-			Assert.Equal(1f, found.GetCurrentXPGap());
-
-			xp.ResetValue();
-			Assert.Equal(1f, found.GetValue());
-			Assert.Null(StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level));
+				xp.ResetValue();
+				Assert.Equal(1f, found.GetValue());
+				Assert.Equal(1f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level).GetValue());
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
 		}
 
 		[Fact]
