@@ -23,14 +23,14 @@ namespace Priterix.Tests
 			return new DamageEffect(owner, DamageTypesEnum.Physical, damage, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1);
 		}
 
-		// Steps frames, the given key held at the tenth; gives the states entered by the boss's HFSM (once there is a
-		// boss) and the game manager's.
-		static List<string> Run(int frames, KeyCode key = KeyCode.None)
+		// Steps frames, the given key held at the tenth (and every so many frames); gives the states entered by the boss's
+		// HFSM (once there is a boss) and the game manager's.
+		static List<string> Run(int frames, KeyCode key = KeyCode.None, int every = 0)
 		{
 			List<string> states = new List<string>();
 			for (int frame = 0; frame < frames; ++frame)
 			{
-				Input.SetKey(key, frame == 10);
+				Input.SetKey(key, frame == 10 || every > 0 && frame % every == 0);
 				EngineLoop.StepFrame();
 				DeadBois boss = Object.FindObjectOfType<DeadBois>();
 				string active = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames() + "|" + (boss != null ? boss.pHFSM.pHFSM.GetActiveStateNames() : "");
@@ -63,40 +63,37 @@ namespace Priterix.Tests
 			return scene;
 		}
 
+		// The father swings his sword at the boss (the primary attack key) while it fights him through its first phase
+		// (pull out, branch attacks) and its second (backing away, digging in for its root attack, coming back): its death
+		// ends the run, won, and the session end window's home button takes the game home.
 		[Fact]
-		public void BossComesOutFightsTakesHitsAndItsDeathEndsTheRun()
+		public void FatherFightsTheBossThroughItsPhasesToItsDeathWhichEndsTheRun()
 		{
 			BootScene scene = StartBossLevel();
 			try
 			{
-				List<string> fight = Run(600);
+				List<string> fight = Run(60);
 				string level = SceneManager.GetActiveScene().name;
-				DeadBois boss = Object.FindObjectOfType<DeadBois>();
-				PlayerBase player = GameManagerComponent.sSingleton.GetPlayers()[0];
-				boss.pMainEffectReceiver.ApplyEffect(Hit(player, 100f));
-				Engine.Frames(30);
-				float hit = boss.pHealthComponent.GetHealthRatio();
-				boss.pMainEffectReceiver.ApplyEffect(Hit(player, 900f));
-				List<string> end = Run(120);
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				fight.AddRange(Run(3800, KeyCode.Mouse0, 40));
 				string kills = BootScene.Get<Text>(SessionEndWindow.sSingleton, "enemy_kill_value_text").text;
+				float health = father.pHealth.pPoint;
 				List<string> home = Run(60, KeyCode.E);
 
-				// The boss level is played; its boss stands, pulls out, comes at the player and attacks.
 				Assert.Equal(BootScene.kBossScene, level);
-				Assert.Contains("Playing state", fight);
-				Assert.Contains("First Time Out of Reach", fight);
 				Assert.Contains("Pull Out", fight);
-				Assert.Contains("In Reach", fight);
 				Assert.Contains("Branch Attack State", fight);
-				Assert.Equal(0.9f, hit, 3);
-				Assert.Contains("Die", end);
-				Assert.Contains("Dead", end);
-				// The boss's death finishes the level; the Cave has no level after it, so the run is won.
-				Assert.Contains("Session end", end);
+				Assert.Contains("Phase 2 Behavior", fight);
+				Assert.Contains("Move Away From Player", fight);
+				Assert.Contains("Root Attack State", fight);
+				Assert.Contains("After All Roots Destroyed", fight);
+				Assert.Contains("Dead", fight);
+				Assert.InRange(health, 1f, 49f);
+				// The Cave has no level after its boss, so the run is won.
+				Assert.Contains("Session end", fight);
 				Assert.Equal(GameRunFinishReasonEnum.Win, BootScene.Get<GameRunFinishReasonEnum>(SessionEndWindow.sSingleton, "run_finish_reason_"));
 				Assert.Equal(ConstValues.SessionEndMessages.GetNotImplementedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
 				Assert.Equal("1", kills);
-				// The window's home button takes the game home from the boss's level.
 				Assert.Contains("Day pass", home);
 			}
 			finally
