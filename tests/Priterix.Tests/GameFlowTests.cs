@@ -200,5 +200,34 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// In a level the pause key opens the pause menu and stops the game's clocks: the guards' animations and strikes
+		// halt and the father takes no hit. The return-home button below its resume button gives up the run.
+		[Fact]
+		public void PauseInALevelStopsTheFightAndTheReturnHomeButtonGivesUpTheRun()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				Engine.Frames(150);
+				List<string> paused = Run(10, new Dictionary<int, KeyCode> { { 0, KeyCode.P } });
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				float health = father.pHealth.pPoint;
+				Animator guard = Object.FindObjectOfType<Priterix.Enemy.Charger>().pAnimator;
+				Run(200, new Dictionary<int, KeyCode>());
+				float health_paused = father.pHealth.pPoint;
+				List<string> given_up = Run(130, new Dictionary<int, KeyCode> { { 0, KeyCode.DownArrow }, { 60, KeyCode.E } });
+
+				Assert.Contains("Pause menu visible", paused);
+				Assert.Equal(0f, guard.speed);
+				Assert.Equal(health, health_paused);
+				Assert.Contains("Session end", given_up);
+				Assert.Equal(GameRunFinishReasonEnum.Lose, BootScene.Get<GameRunFinishReasonEnum>(Priterix.UI.SessionEndWindow.sSingleton, "run_finish_reason_"));
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }

@@ -190,6 +190,25 @@ namespace Priterix.Tests
 
 		// Lucy's rage: her hits fill her focus; full focus starts her rage, which makes her hit harder and heals her,
 		// and when the focus has drained the rage ends, taking back the damage bonus and the health it gave.
+		// Kevin's fan of knives (the secondary attack key) throws knives all around him that hurt the Cave's guards.
+		[Fact]
+		public void KevinsKnivesHitTheGuardsAroundHim()
+		{
+			string log = InRun(PlayerCharacterEnum.SON_02, player =>
+			{
+				Engine.Frames(100);
+				Press(KeyCode.Mouse1);
+				Engine.Frames(60);
+				Priterix.Enemy.Charger[] chargers = Object.FindObjectsOfType<Priterix.Enemy.Charger>();
+				Assert.Equal(2, chargers.Length);
+				foreach (Priterix.Enemy.Charger charger in chargers)
+				{
+					Assert.True(charger.pHealthComponent.pPoint < 50f);
+				}
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
 		[Fact]
 		public void LucysRageStartsOnFullFocusAndEndsWhenItDrains()
 		{
