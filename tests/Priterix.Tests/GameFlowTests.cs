@@ -201,8 +201,9 @@ namespace Priterix.Tests
 			}
 		}
 
-		// In a level the pause key opens the pause menu and stops the game's clocks: the guards' animations and strikes
-		// halt and the father takes no hit. The return-home button below its resume button gives up the run.
+		// A level's camera shows the players' HUD and lets the pause key open the pause menu, which stops the game's
+		// clocks: the guards' animations and strikes halt and the father takes no hit. The return-home button below its
+		// resume button gives up the run.
 		[Fact]
 		public void PauseInALevelStopsTheFightAndTheReturnHomeButtonGivesUpTheRun()
 		{
@@ -210,6 +211,7 @@ namespace Priterix.Tests
 			try
 			{
 				Engine.Frames(150);
+				bool hud = Priterix.UI.UIParliament.sSingleton.pPlayersHUDState;
 				List<string> paused = Run(10, new Dictionary<int, KeyCode> { { 0, KeyCode.P } });
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				float health = father.pHealth.pPoint;
@@ -218,6 +220,7 @@ namespace Priterix.Tests
 				float health_paused = father.pHealth.pPoint;
 				List<string> given_up = Run(130, new Dictionary<int, KeyCode> { { 0, KeyCode.DownArrow }, { 60, KeyCode.E } });
 
+				Assert.True(hud);
 				Assert.Contains("Pause menu visible", paused);
 				Assert.Equal(0f, guard.speed);
 				Assert.Equal(health, health_paused);
