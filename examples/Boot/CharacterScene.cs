@@ -107,7 +107,13 @@ namespace Priterix.Boot
 					// HFSM when each shot and pause is over, while her body draws, holds and lowers it.
 					RangeWeaponComponent bow = RangeWeapon(linda, "Primary attack weapon");
 					Fill(linda, "m_pAttackRangeWeapon", bow);
-					Fill(linda, "m_sAttackRangeWeapon", RangeWeapon(linda, "Secondary attack weapon"));
+					// Her explosive arrow is shot into the sky (the blast where it falls is art that isn't here).
+					PrefabHandle sky_arrow = EffectPrefab<ShootableFromSky>(linda, "Sky arrow", delegate (ShootableFromSky arrow)
+						{
+							Get<ValrarelEvent>(arrow.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(arrow, "OnCreatedInitialize"));
+						});
+					Fill(sky_arrow.GetNormalPrefab().GetComponent<ShootableFromSky>(), "defaultGroundHitEffect", null);
+					Fill(linda, "m_sAttackRangeWeapon", Fill(Fill(RangeWeapon(linda, "Secondary attack weapon"), "m_count", 1), "m_shootable", sky_arrow));
 					Animator bow_animator = bow.gameObject.AddComponent<Animator>();
 					bow_animator.runtimeAnimatorController = new AnimatorOverrideController();
 					FaceDirectionComponent bow_face = Fill(bow.gameObject.AddComponent<FaceDirectionComponent>(), "body_", bow.transform);

@@ -34,6 +34,11 @@ namespace Priterix.Boot
 			}
 			foreach (RangeWeaponComponent weapon in root.GetComponentsInChildren<RangeWeaponComponent>(true))
 			{
+				if (Get<int>(weapon, "m_count") > 0)
+				{
+					// A weapon whose shot the character sets itself (Linda's sky arrow).
+					continue;
+				}
 				Fill(Fill(Fill(weapon, "m_count", 1), "m_startSpeed", 12f), "m_distance", new RangeValue(8f, 8f));
 				Fill(Fill(weapon, "m_sensibleLayers", new List<CombatLayer> { target }), "m_shootable", ShotPrefab(root.transform.parent));
 				Fill(Fill(weapon, "m_effectPackage", Damage(DamageRangeEnum.Range)), "NoRuneEffectPackage", Damage(DamageRangeEnum.Range));
