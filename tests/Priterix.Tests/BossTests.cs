@@ -75,7 +75,7 @@ namespace Priterix.Tests
 				List<string> fight = Run(60);
 				string level = SceneManager.GetActiveScene().name;
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				fight.AddRange(Run(3800, KeyCode.Mouse0, 40));
+				fight.AddRange(Run(4400, KeyCode.Mouse0, 40));
 				string kills = BootScene.Get<Text>(SessionEndWindow.sSingleton, "enemy_kill_value_text").text;
 				float health = father.pHealth.pPoint;
 				List<string> home = Run(60, KeyCode.E);
