@@ -71,12 +71,13 @@ namespace Priterix.Boot
 		// The boss's prefab: DeadBois with its body, stats (1000 health: its first phase lasts down to 800), sense, effects,
 		// its branch and slide attacks' weapons and the health bar it shows; the pool starts it when the boss loader
 		// acquires it. Its clips, one a state that its HFSM plays (its attacks' wind-ups, and the common attack that follows
-		// each), tell its HFSM when they end.
+		// each, and its second phase's dig and root attack), tell its HFSM when they end.
 		private PrefabHandle DeadBoisPrefab(Transform parent)
 		{
-			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Die");
+			DeadBois boss = EnemyPrefab<DeadBois, DeadBoisHFSM>(parent, "Dead Bois", EnemyCharacterEnum.DeadBois, 1000f, 2f, 2.5f, "PullOut", "BranchAttackStart", "SlideAttack01Start", "SlideAttack02Start", "Attack", "Dig", "RootAttack", "Die");
 			GameObject root = boss.gameObject;
 			Fill(boss, "m_moveAwayDuration", new RangeValue(1f, 1f));
+			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(100f)));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
 			foreach (string weapon in new[] { "m_branchAttackMeleeWeapon", "m_slideAttackMeleeWeapon" })
 			{
@@ -84,6 +85,19 @@ namespace Priterix.Boot
 				weapon_object.transform.SetParent(root.transform, false);
 				Fill(boss, weapon, weapon_object.AddComponent<CircleWeaponComponent>());
 			}
+			Arm(root, CombatLayer.Player, 3f);
+			// Its common attack enables the attack's weapon from a tenth of a second to four tenths.
+			AnimationClip attack = ((AnimatorOverrideController)boss.transform.Find("Body").GetComponent<Animator>().runtimeAnimatorController)["Attack"];
+			attack.AddEvent(new AnimationEvent() { time = 0.1f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
+			attack.AddEvent(new AnimationEvent() { time = 0.4f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
+			// Its second phase's root attack: a root bursts out under the player for a second.
+			GameObject attacker_root = Prefab(parent, "Attacker root");
+			attacker_root.AddComponent<PooledObjectComponent>();
+			attacker_root.AddComponent<Animator>();
+			AttackerRoot root_component = Fill(attacker_root.AddComponent<AttackerRoot>(), "life_duration_", 1f);
+			Fill(root_component, "m_meleeWeapon", attacker_root.AddComponent<CircleWeaponComponent>());
+			Arm(attacker_root, CombatLayer.Player, 1f);
+			Fill(boss, "m_attackRootSpawningPrefab", PooledHandle(attacker_root));
 			return PooledHandle(root);
 		}
 
@@ -116,7 +130,7 @@ namespace Priterix.Boot
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);
-			FillAssets(canvas.AddComponent<WorldSpaceCanvas>());
+			Fill(managers.GetComponent<UIParliament>(), "world_space_canvas_", FillAssets(canvas.AddComponent<WorldSpaceCanvas>()));
 			GameObject text = Prefab(managers.transform, "Notification text");
 			PooledObjectComponent text_pooled = text.AddComponent<PooledObjectComponent>();
 			text.AddComponent<Text>();

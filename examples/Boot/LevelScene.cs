@@ -14,6 +14,7 @@ using Valrarel.Tools;
 using Priterix.AI;
 using Priterix.Animation;
 using Priterix.Castle;
+using Priterix.Director;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Enemy;
@@ -93,7 +94,7 @@ namespace Priterix.Boot
 			GameObject camera = Prefab(parent, name + " camera");
 			camera.AddComponent<PooledObjectComponent>();
 			LevelCameraManager level_camera = FillAssets(camera.AddComponent<LevelCameraManager>());
-			PlayersHUDShown(Get<Priterix.Director.DirectorHandle>(level_camera, "director_handle_"));
+			LevelDirector(Get<Priterix.Director.DirectorHandle>(level_camera, "director_handle_"));
 			// Its handle, with no weather, is on its own object, where the camera looks for it once it is activated.
 			UnityEngine.Object.DestroyImmediate(Get<CameraHandle>(level_camera, "camera_handle_").gameObject);
 			FollowPlayers(Fill(level_camera, "camera_handle_", camera.AddComponent<CameraHandle>()));
@@ -292,6 +293,9 @@ namespace Priterix.Boot
 			body.AddComponent<ScreenVisibilityComponent>();
 			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			// The enemy stands on the layer that the players' weapons hurt, with its body's collider.
+			root.layer = LayerMask.NameToLayer("EnemyHitable");
+			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			StatComponent stats = root.AddComponent<StatComponent>();
 			foreach (StatEnum stat_enum in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
 			{
@@ -309,7 +313,7 @@ namespace Priterix.Boot
 			root.AddComponent<StatModifierEffectHandlerComponent>();
 			root.AddComponent<SlowEffectComponent>();
 			root.AddComponent<PoisonEffectComponent>();
-			EffectReceiver receiver = Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage });
+			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Enemy));
 			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
 			TEnemy enemy = root.AddComponent<TEnemy>();
 			Fill(enemy, "enemy_character_enum_", kind);
@@ -354,6 +358,10 @@ namespace Priterix.Boot
 					stat.pStat = new StatComponentEntry(StatNodeReference.CreateRecursiveMode(table_stat));
 				}
 			}
+			// Its attack lasts half a second, its weapon hurting the players within a unit; its death gives 10 experience.
+			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
+			Arm(root, CombatLayer.Player, 1f);
+			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
 			// Its loot: every charger drops a health globe when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });
