@@ -134,6 +134,7 @@ namespace Priterix.Boot
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
 			CaveRelic(level, parent);
 			CaveShrine(level, parent);
+			CaveChest(level, parent);
 		}
 
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts. The relic's item is the
@@ -328,9 +329,11 @@ namespace Priterix.Boot
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
-			// Its loot: every charger drops a health globe when it dies.
+			// Its loot: every charger drops a health globe and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
-			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });
+			List<LootDropParametersChance> drops = ResourceDrops(false, 1f);
+			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
+			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
 			return PooledHandle(root);
 		}
 		#endregion

@@ -56,15 +56,20 @@ namespace Priterix.Boot
 			layout.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
 			layout.constraintCount = 4;
 			Fill(Fill(menu, "items_parent_", layout), "schematic_parent_", grid.transform);
-			Fill(menu, "schematic_button_prefab_", SchematicButton(menu_object.transform));
+			// The purchase button lies below the grid and the exit button beside it; the arrow keys go from a schematic down to
+			// the purchase button and from there to the exit button, accept chooses either.
 			GameObject purchase = new GameObject("Purchase button", typeof(RectTransform));
 			purchase.transform.SetParent(menu_object.transform);
+			purchase.transform.position = new Vector3(0f, -3f, 0f);
 			SimpleButtonUIController purchase_button = MenuButton(purchase, menu, "Purchase");
 			purchase.AddComponent<Button>().onClick.AddListener(purchase_button.Selected);
 			Fill(menu, "purchase_button_", purchase.transform);
 			GameObject exit = new GameObject("Exit button", typeof(RectTransform));
 			exit.transform.SetParent(menu_object.transform);
+			exit.transform.position = new Vector3(3f, -3f, 0f);
 			Fill(menu, "exit_button_", MenuButton(exit, menu, "ExitButton_EventHandler").GetUIElement());
+			Link(purchase_button.GetUIElement(), Get<UIElement>(menu, "exit_button_"));
+			Fill(menu, "schematic_button_prefab_", SchematicButton(menu_object.transform, purchase_button.GetUIElement()));
 			FillAssets(menu);
 			menu_object.SetActive(true);
 		}
@@ -80,15 +85,15 @@ namespace Priterix.Boot
 		}
 
 		// The schematic button prefab: the schematic's thumbnail, the overlay shown while the button is highlighted, and
-		// its element of the workshop's menu. The menu makes one a schematic and destroys those it no longer needs.
-		private PrefabHandle SchematicButton(Transform parent)
+		// its element of the workshop's menu, whose down arrow goes to the purchase button. The menu makes one a schematic and destroys those it no longer needs.
+		private PrefabHandle SchematicButton(Transform parent, UIElement purchase)
 		{
 			GameObject holder = new GameObject("Schematic button (prefab)");
 			holder.transform.SetParent(parent);
 			holder.SetActive(false);
 			GameObject prefab = new GameObject("Schematic button", typeof(RectTransform));
 			prefab.transform.SetParent(holder.transform);
-			UIElement element = Fill(prefab.AddComponent<UIElement>(), "navigations_", new List<UINavigationData>());
+			UIElement element = Fill(prefab.AddComponent<UIElement>(), "navigations_", new List<UINavigationData> { new UINavigationData { target_ = purchase } });
 			WorkshopSchematicButton button = Fill(prefab.AddComponent<WorkshopSchematicButton>(), "ui_element_", element);
 			Fill(button, "image_", prefab.AddComponent<Image>());
 			GameObject overlay = new GameObject("Hover overlay", typeof(RectTransform));

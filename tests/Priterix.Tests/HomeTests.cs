@@ -31,19 +31,9 @@ namespace Priterix.Tests
 		[Fact]
 		public void DenPortalOfAnOpenPlaceLeadsWithTheKeysThroughTheCharacterSelectIntoItsLevel()
 		{
-			BootScene first = Engine.StartAtMorning();
-			ProfileDataComponent.sSingleton.UnlockPlace(MortaPlacesEnum.Cave);
-			GameManagerComponent.sSingleton.Save();
-			Engine.Quit(first);
-			BootScene scene = new BootScene();
-			scene.Start();
+			BootScene scene = StartWithTheCaveOpen();
 			try
 			{
-				Engine.Frames(250);
-				Press(KeyCode.Mouse0);
-				Engine.Frames(60);
-				Assert.Contains("Morning", States());
-
 				Press(KeyCode.E);
 				Assert.Equal(ManorPartEnum.Den, ManorComponent.sSingleton.pActiveWard);
 				Press(KeyCode.RightArrow);
@@ -63,6 +53,98 @@ namespace Priterix.Tests
 			}
 		}
 
+		// A saved profile with the Cave open (the story opens it), started again into the home's morning.
+		static BootScene StartWithTheCaveOpen()
+		{
+			BootScene first = Engine.StartAtMorning();
+			ProfileDataComponent.sSingleton.UnlockPlace(MortaPlacesEnum.Cave);
+			GameManagerComponent.sSingleton.Save();
+			Engine.Quit(first);
+			return Restart();
+		}
+
+		// The game started again on the saved profile, into the home's morning.
+		static BootScene Restart()
+		{
+			BootScene scene = new BootScene();
+			scene.Start();
+			Engine.Frames(250);
+			Press(KeyCode.Mouse0);
+			Engine.Frames(60);
+			Assert.Contains("Morning", States());
+			return scene;
+		}
+
+		// In the den, the Cave's portal opens the character select menu on the father; the right arrow highlights each
+		// playable character in turn (Mark isn't offered) and accept shows him; accept on the one shown highlights the play
+		// button, whose accept starts the Cave's level with him.
+		[Fact]
+		public void EachPlayableCharacterIsChosenWithTheArrowsAndTheLastPlaysTheCave()
+		{
+			BootScene scene = StartWithTheCaveOpen();
+			try
+			{
+				Press(KeyCode.E);
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
+				List<PlayerCharacterEnum> chosen = new List<PlayerCharacterEnum>();
+				for (int i = 0; i < 4; ++i)
+				{
+					Press(KeyCode.RightArrow);
+					Press(KeyCode.E);
+					chosen.Add(CharacterSelectMenu.sSingleton.pSelectedCharacterEnum);
+				}
+				Press(KeyCode.E);
+				Press(KeyCode.E);
+
+				Assert.Equal(new[] { PlayerCharacterEnum.SON_02, PlayerCharacterEnum.DAUGHTER_01, PlayerCharacterEnum.DAUGHTER_02, PlayerCharacterEnum.COUSIN }, chosen);
+				Assert.Contains("Playing state", States());
+				Assert.IsType<Cousin>(GameManagerComponent.sSingleton.GetPlayers()[0]);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// What a profile holds survives a restart: the schematic Kevin wears in his first slot, the inventory's parts and
+		// souls, and the schematic's level.
+		[Fact]
+		public void EquipmentAndInventorySurviveARestart()
+		{
+			BootScene first = Engine.StartAtMorning();
+			Priterix.Loot.LootStaticDataContainer loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
+			SchematicInventoryItemAsset ring = loot.pSchematicInventoryItemAsset[1];
+			Priterix.Inventory.InventoryComponent.sSingleton.AddItem(ring, 1);
+			Priterix.Inventory.InventoryComponent.sSingleton.AddItem(loot.pCommonPartInventoryAsset, 3);
+			Priterix.Inventory.InventoryComponent.sSingleton.AddItem(loot.pSoulInventoryAsset, 2);
+			ring.pItemLevel = 1;
+			GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
+			CharacterSelectMenu.sSingleton.pSelectedCharacterEnum = PlayerCharacterEnum.SON_02;
+			CharacterEquipmentSlotsManager.sSingleton.StartJoysticSelection(ring);
+			CharacterEquipmentSlotsManager.sSingleton.pSlots[0].Selected();
+			GameManagerComponent.sSingleton.Save();
+			Engine.Quit(first);
+			BootScene scene = Restart();
+			try
+			{
+				loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
+				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
+				CharacterEquipementData kevin = ProfileDataComponent.sSingleton.GetCharacterEquipment(PlayerCharacterEnum.SON_02);
+
+				Assert.Same(loot.pSchematicInventoryItemAsset[1], kevin.ItemSlot1);
+				Assert.Null(ProfileDataComponent.sSingleton.GetCharacterEquipment(PlayerCharacterEnum.FATHER).ItemSlot1);
+				Assert.Equal(1, loot.pSchematicInventoryItemAsset[1].pItemLevel);
+				Assert.Equal(1, inventory.GetItemCount(loot.pSchematicInventoryItemAsset[1]));
+				Assert.Equal(3, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
+				Assert.Equal(2, inventory.GetItemCount(loot.pSoulInventoryAsset));
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// Presses a key for a frame, then lets the game go on for a second and a half.
 		static void Press(KeyCode key)
 		{
@@ -72,42 +154,40 @@ namespace Priterix.Tests
 			Engine.Frames(90);
 		}
 
+		// The tab keys switch the menu's tabs (R goes back: description, inventory, upgrade). With two points won, the down
+		// arrow goes to the father's first upgrade node, the increase key (I) stages a point there but not a second, which
+		// level 1 doesn't open; accept goes to the play button, whose accept confirms the staged point and starts the run.
 		[Fact]
-		public void UpgradeTabStagesNoMorePointsThanTheCharacterHasAndPlayConfirmsThem()
+		public void TabKeysSwitchTabsAndTheUpgradeTabStagesPointsThatPlayConfirms()
 		{
-			BootScene scene = Engine.StartAtMorning();
+			BootScene scene = StartWithTheCaveOpen();
 			try
 			{
-				// One upgrade node for the father, three ranks open from level 1.
-				SerializableStatAsset rank = Engine.Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f));
-				PlayableCharacterUpgradeData data = ScriptableObject.CreateInstance<PlayableCharacterUpgradeData>();
-				Engine.Fill(data, "character_enum_", PlayerCharacterEnum.FATHER);
-				Engine.Fill(data, "playerUpgrade_list_", new List<PlayableCharacterUpgradeData.PlayerUpgradeDataCollection>
-				{
-					new PlayableCharacterUpgradeData.PlayerUpgradeDataCollection { unlock_lvls_ = new[] { 1, 1, 1 }, stat = rank },
-				});
-				Engine.Fill(new GameObject("Cargo").AddComponent<CargoComponent>(), "playable_character_upgrades_", new List<PlayableCharacterUpgradeData> { data });
-				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
-				GameObject node = new GameObject("Node");
-				node.transform.SetParent(upgrades.transform);
-				PlayableCharacterUpgradeButton button = BootScene.FillAssets(node.AddComponent<PlayableCharacterUpgradeButton>());
-				upgrades.buttons = new List<PlayableCharacterUpgradeButton> { button };
 				SerializableStatAsset points = (SerializableStatAsset)StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.AbilityPoints);
 				points.AddValue(2f);
+				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
+				GameObject description = BootScene.Get<GameObject>(CharacterSelectMenu.sSingleton, "description_tab_parent_");
+				Press(KeyCode.E);
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
+				Press(KeyCode.R);
+				bool description_shown = description.activeSelf;
+				Press(KeyCode.R);
+				bool description_hidden = !description.activeSelf;
+				Press(KeyCode.R);
+				Assert.True(upgrades.gameObject.activeSelf);
+				Press(KeyCode.DownArrow);
+				Press(KeyCode.I);
+				Press(KeyCode.I);
+				int staged = upgrades.pSpendCandidate;
+				Press(KeyCode.E);
+				Press(KeyCode.E);
 
-				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
-				CharacterSelectMenu.sSingleton.UpgradeTab_ButtonPushed(null, null);
-				button.AddButtonClicked();
-				button.AddButtonClicked();
-				button.AddButtonClicked();
-
-				Assert.Equal(2, upgrades.pSpendCandidate);
-				Assert.Equal(0, upgrades.pAvailablePoints);
-
-				CharacterSelectMenu.sSingleton.PlayButtonPushed(null, null);
-
-				Assert.Equal(0f, points.GetValue());
-				Assert.Equal(2f, rank.GetValue());
+				Assert.True(description_shown && description_hidden);
+				Assert.Equal(1, staged);
+				Assert.Equal(1f, points.GetValue());
+				Assert.Equal(1f, upgrades.buttons[0].pData.stat.GetValue());
+				Assert.Contains("Playing state", States());
 			}
 			finally
 			{
@@ -167,8 +247,8 @@ namespace Priterix.Tests
 
 		// A schematic found in a run (put in the inventory as its pickup does) shows the equipment cabinet in the home that
 		// the run goes back to: at the morning the right arrow highlights the cabinet and accept opens the workshop menu on
-		// the schematic, a click on the purchase button upgrades it with the parts (the table's row 1: two common parts and
-		// a rare one), and the cancel key saves and closes the menu.
+		// the schematic, the down arrow goes to the purchase button whose accept upgrades it with the parts (the item table's
+		// row 1: two common parts and a rare one), and the cancel key saves and closes the menu.
 		[Fact]
 		public void EquipmentsCabinetOpensTheWorkshopWithTheKeysAndCancelClosesIt()
 		{
@@ -176,8 +256,7 @@ namespace Priterix.Tests
 			try
 			{
 				Priterix.Loot.LootStaticDataContainer loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
-				loot.item_CSV_asset = Engine.Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", new TextAsset("0, 10, 11, 12, 13, 14, 15\n1, 2, 1, 0, 1, 1, 0\n"));
-				SchematicInventoryItemAsset ring = Engine.Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", 1);
+				SchematicInventoryItemAsset ring = loot.pSchematicInventoryItemAsset[0];
 				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
 				inventory.AddItem(ring, 1);
 				inventory.AddItem(loot.pCommonPartInventoryAsset, 2);
@@ -193,8 +272,8 @@ namespace Priterix.Tests
 				Assert.Contains("Equipments menu visible", States());
 				Assert.True(WorkshopMenuManager.sSingleton.GetComponent<Canvas>().enabled);
 				Assert.Same(WorkshopMenuManager.sSingleton, UIManager.sSingleton.pActiveMenu);
-				GameObject purchase = BootScene.Get<RectTransform>(WorkshopMenuManager.sSingleton, "purchase_button_").gameObject;
-				UnityEngine.EventSystems.ExecuteEvents.Execute(purchase, new UnityEngine.EventSystems.PointerEventData(null), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+				Press(KeyCode.DownArrow);
+				Press(KeyCode.E);
 				Assert.Equal(1, ring.pItemLevel);
 				Assert.Equal(0, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
 
@@ -209,8 +288,8 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The workshop's upgrade of a schematic takes its level's parts (table columns 10-12 for level 0, 13-15 for
-		// level 1, by the schematic's row), is refused with nothing taken when the parts are short, and stops at level 3.
+		// The workshop's upgrade of a schematic takes its level's parts (the item table's columns 10-12 for level 0, 13-15
+		// for level 1, by the schematic's row), is refused with nothing taken when the parts are short, and stops at level 3.
 		[Fact]
 		public void SchematicUpgradeTakesItsLevelsPartsUpToLevelThree()
 		{
@@ -220,11 +299,10 @@ namespace Priterix.Tests
 			try
 			{
 				Priterix.Loot.LootStaticDataContainer loot = Priterix.Loot.LootStaticDataContainer.sSingleton;
-				loot.item_CSV_asset = Engine.Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", new TextAsset("0, 10, 11, 12, 13, 14, 15\n1, 2, 1, 0, 1, 1, 0\n"));
 				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
 				inventory.AddItem(loot.pCommonPartInventoryAsset, 3);
 				inventory.AddItem(loot.pRarePartInventoryAsset, 1);
-				SchematicInventoryItemAsset ring = Engine.Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", 1);
+				SchematicInventoryItemAsset ring = loot.pSchematicInventoryItemAsset[0];
 
 				Assert.True(ProfileDataComponent.sSingleton.PurchaseUpgradeItem(ring));
 				Assert.False(ProfileDataComponent.sSingleton.PurchaseUpgradeItem(ring));

@@ -3,9 +3,12 @@ using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.GameManager;
+using Priterix.Inventory;
 using Priterix.Loot;
+using Priterix.Objects;
 using Priterix.Morta;
 using Priterix.Player;
+using Priterix.Utilities;
 using Xunit;
 
 namespace Priterix.Tests
@@ -74,6 +77,89 @@ namespace Priterix.Tests
 				Assert.Equal(hurt, health_in_the_air);
 				Assert.False(globe.gameObject.activeSelf);
 				Assert.True(father.pHealth.pPoint > hurt);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// The father walks to each dropped item and takes it with the interaction key (E, once, at frame 10).
+		static void TakeItems(PlayerBase father)
+		{
+			foreach (LootInventoryItemComponent item in Object.FindObjectsOfType<LootInventoryItemComponent>())
+			{
+				father.transform.position = item.transform.position;
+				for (int frame = 0; frame < 30; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 10);
+					Engine.Frames(1);
+				}
+			}
+		}
+
+		static int InventoryCount()
+		{
+			int count = 0;
+			foreach (InventoryItemHandle item in InventoryComponent.sSingleton.GetItemsOfType<InventoryItemHandle>())
+			{
+				count += InventoryComponent.sSingleton.GetItemCount(item);
+			}
+			return count;
+		}
+
+		// Each killed guard drops a resource (a soul, a part or a schematic) beside its globe; once landed, the father takes
+		// both into the inventory.
+		[Fact]
+		public void KilledGuardsDropResourcesThatTheFatherTakesIntoTheInventory()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				foreach (Charger charger in Object.FindObjectsOfType<Charger>())
+				{
+					charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
+				}
+				Engine.Frames(60);
+				int dropped = Object.FindObjectsOfType<LootInventoryItemComponent>().Length;
+				TakeItems(father);
+
+				Assert.Equal(2, dropped);
+				Assert.Equal(2, InventoryCount());
+				Assert.Empty(Object.FindObjectsOfType<LootInventoryItemComponent>());
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// The Cave's chest opens once with the interaction key and drops three resources (runes among what it may drop); a
+		// second press gives nothing more.
+		[Fact]
+		public void CaveChestOpensOnceAndDropsItsResources()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				ChestComponent chest = Object.FindObjectOfType<ChestComponent>();
+				int[] found = new int[2];
+				for (int press = 0; press < 2; ++press)
+				{
+					father.transform.position = chest.transform.position;
+					for (int frame = 0; frame < 60; ++frame)
+					{
+						Input.SetKey(KeyCode.E, frame == 10);
+						Engine.Frames(1);
+					}
+					// The second press may take one of the dropped items instead.
+					found[press] = Object.FindObjectsOfType<LootInventoryItemComponent>().Length + Object.FindObjectsOfType<Priterix.Rune.RuneComponentBase>().Length + InventoryCount();
+				}
+
+				Assert.Equal(new[] { 3, 3 }, found);
+				Assert.False(chest.GetComponentInChildren<InGameInteractibleComponent>().enabled);
 			}
 			finally
 			{

@@ -39,30 +39,6 @@ namespace Priterix.Tests
 			return handle;
 		}
 
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform);
-			return child;
-		}
-
-		// The throw arc that carries a dropped item: its clip moves the item and ends with the AnimationEnd event.
-		static PrefabHandle ThrowArc()
-		{
-			GameObject arc = new GameObject("Throw");
-			ThrowEffect effect = arc.AddComponent<ThrowEffect>();
-			Animator animator = arc.AddComponent<Animator>();
-			AnimatorTimeApplierComponent time = arc.AddComponent<AnimatorTimeApplierComponent>();
-			time.animator_ = animator;
-			Engine.Fill(effect, "point_1_", Child(arc, "Start").transform);
-			Engine.Fill(effect, "point_2_", Child(arc, "End").transform);
-			Engine.Fill(effect, "target_parent_", Child(arc, "Carrier").transform);
-			Engine.Fill(effect, "animator_", animator);
-			Engine.Fill(effect, "animator_time_applier_", time);
-			Engine.Fill(effect, "states_", new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 2f) });
-			return Pooled<PrefabHandle>(arc);
-		}
-
 		static LootDropperComponent Dropper(GameObject owner, params (LootTypeEnum, float)[] chances)
 		{
 			List<LootTypeDropProbabilityPair> pairs = new List<LootTypeDropProbabilityPair>();
@@ -73,47 +49,6 @@ namespace Priterix.Tests
 			LootDropParameterAsset parameters = Engine.Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", pairs);
 			LootDropParametersChance drop = new LootDropParametersChance { pPair1 = parameters, pPair2 = StatNodeReference.CreateConstMode(chances.Length > 0 ? 1f : 0f) };
 			return Engine.Fill(owner.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { drop });
-		}
-
-		[Fact]
-		public void DroppedPartIsThrownLandsAndGoesIntoTheInventoryWhenPicked()
-		{
-			Engine.NewScene();
-			new GameObject("Pool").AddComponent<ObjectPool>();
-			GameObject part_prefab = new GameObject("Common part");
-			Engine.Fill(part_prefab.AddComponent<LootInventoryItemComponent>(), "in_game_interactible_", Child(part_prefab, "Interactible"));
-			Engine.Fill(part_prefab.GetComponent<LootInventoryItemComponent>(), "trigger_", part_prefab.AddComponent<CircleCollider2D>());
-			InventoryItemHandle part = Pooled<InventoryItemHandle>(part_prefab, "common-part");
-
-			GameObject managers = new GameObject("Managers");
-			managers.SetActive(false);
-			Engine.Fill(managers.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { part });
-			managers.AddComponent<IdentifiableAssetCollectionManagerComponent>();
-			InventoryComponent inventory = managers.AddComponent<InventoryComponent>();
-			LootStaticDataContainer loot = managers.AddComponent<LootStaticDataContainer>();
-			Engine.Fill(loot, "common_part_inventory_asset", part);
-			Engine.Fill(loot, "common_part_throw_handle_", ThrowArc());
-			managers.SetActive(true);
-
-			GameObject enemy = new GameObject("Enemy");
-			LootDropperComponent dropper = Dropper(enemy, (LootTypeEnum.CommonPart, 1f));
-			List<LootTypeEnum> dropped = new List<LootTypeEnum>();
-			dropper.OnItemDropped += (type, sender) => dropped.Add(type);
-			dropper.Drop(new GameObject("Player").AddComponent<Collector>(), Vector2.right);
-			Assert.Equal(new List<LootTypeEnum> { LootTypeEnum.CommonPart }, dropped);
-
-			LootInventoryItemComponent item = Object.FindObjectOfType<LootInventoryItemComponent>();
-			Collider2D trigger = item.GetComponent<Collider2D>();
-			Assert.False(trigger.enabled);
-			Engine.Frames(5);
-			Object.FindObjectOfType<ThrowEffect>().AnimationEnd();
-			Assert.True(trigger.enabled);
-
-			ValrarelEvent on_interact = new ValrarelEvent();
-			on_interact.AddTarget(new ValrarelEventTarget(item, "OnInteract_EventHandler"));
-			on_interact.InvokeEvent(item, item);
-			Assert.Equal(1, inventory.GetItemCount(part));
-			Assert.False(item.gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -150,36 +85,6 @@ namespace Priterix.Tests
 				dropper.Drop(player, Vector2.zero);
 			}
 			Assert.Equal(20, dropped);
-		}
-
-		[Fact]
-		public void ChestOpensOnceAndItsMissedDropIsReported()
-		{
-			Engine.NewScene();
-			GameObject chest_object = new GameObject("Chest");
-			Animator animator = chest_object.AddComponent<Animator>();
-			LootDropperComponent dropper = Dropper(chest_object);
-			int failed = 0;
-			dropper.OnDropChanceFailed += sender => failed++;
-			ChestComponent chest = chest_object.AddComponent<ChestComponent>();
-			GameObject interactible = Child(chest_object, "Interactible");
-			interactible.AddComponent<CircleCollider2D>();
-			InGameInteractibleComponent interaction = interactible.AddComponent<InGameInteractibleComponent>();
-			Engine.Fill(chest, "interactible_component_", interaction);
-			Engine.Fill(chest, "m_lootContainerComponent", dropper);
-			chest.OnCreated_EventHandler(null, null);
-			chest.OnAcquired_EventHandler(null, null);
-			Assert.True(interaction.enabled);
-
-			chest.Open_EventHandler(interaction, new GameObject("Player").AddComponent<Collector>());
-			Assert.False(interaction.enabled);
-			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Open"));
-			animator.Play("Idle");
-			chest.Open_EventHandler(interaction, null);
-			Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
-
-			chest.DropLoot();
-			Assert.Equal(1, failed);
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@
  * character and saves them; the character select menu shows them in its two slots).
  */
 using Priterix.Player;
+using Valrarel.Data;
 
 namespace Priterix.Workshop
 {
@@ -11,10 +12,13 @@ namespace Priterix.Workshop
 	{
 		#region Fields
 
+		[MementoField]
 		public PlayerCharacterEnum character;
 
+		[MementoField]
 		public SchematicInventoryItemAsset ItemSlot1;
 
+		[MementoField]
 		public SchematicInventoryItemAsset ItemSlot2;
 
 		#endregion

@@ -1,0 +1,158 @@
+// The home's character select menu and the characters' upgrade trees, built in code the way the engine's loader builds
+// them from the home scene's file and the cargo's data assets.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Priterix.Castle;
+using Priterix.King;
+using Priterix.Player;
+using Priterix.Stat;
+using Priterix.UI;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		#region Character select
+		// The characters that can start a run, in the menu's order. Mark (SON_01) isn't offered: his HFSM is built of the
+		// father's states, which take a Father.
+		private static readonly PlayerCharacterEnum[] kPlayableCharacters = { PlayerCharacterEnum.FATHER, PlayerCharacterEnum.SON_02, PlayerCharacterEnum.DAUGHTER_01, PlayerCharacterEnum.DAUGHTER_02, PlayerCharacterEnum.COUSIN };
+		private static readonly string[] kPlayableNames = { "John", "Kevin", "Linda", "Lucy", "Cousin" };
+
+		// The character select menu, shown over the home before going to a place of Morta: a button a playable character in a
+		// row (the left and right arrows go from one to the next), the tabs (T and R switch them), the upgrade tab's nodes
+		// below the row, and the two equipment slots that each take a schematic of the workshop. It opens on its upgrade tab,
+		// the first of its tab keys' round.
+		private void BuildCharacterSelect(Transform parent)
+		{
+			GameObject character_select = new GameObject("Character select menu", typeof(Canvas));
+			character_select.transform.SetParent(parent);
+			character_select.SetActive(false);
+			CharacterSelectMenu menu = character_select.AddComponent<CharacterSelectMenu>();
+			List<CharacterSelectButton> buttons = new List<CharacterSelectButton>();
+			for (int i = 0; i < kPlayableCharacters.Length; ++i)
+			{
+				GameObject character = new GameObject(kPlayableNames[i], typeof(RectTransform));
+				character.transform.SetParent(character_select.transform);
+				CharacterSelectButton button = FillAssets(Fill(Fill(character.AddComponent<CharacterSelectButton>(), "player_character_enum_", kPlayableCharacters[i]), "nameString", kPlayableNames[i]));
+				Get<Image>(button, "icon").sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
+				ButtonUIController look = FillAssets(Fill(character.AddComponent<ButtonUIController>(), "target_ui_controller_", button));
+				character.transform.position = new Vector3(i * 2f, 4f, 0f);
+				Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", look), "navigations_", new List<UINavigationData>());
+				if (i > 0)
+				{
+					Link(Get<UIElement>(buttons[i - 1], "ui_element_"), Get<UIElement>(button, "ui_element_"));
+				}
+				buttons.Add(button);
+			}
+			Fill(menu, "buttons_", buttons);
+			Fill(menu, "closest_to_tabs_character_", buttons[0]);
+			string[] handlers = { "InventoryTab_ButtonPushed", "UpgradeTab_ButtonPushed", "DescriptionTab_ButtonPushed", "PlayButtonPushed" };
+			string[] tabs = { "inventory_tab_button_", "upgrade_tab_button_", "description_tab_button_", "play_button_" };
+			for (int i = 0; i < tabs.Length; ++i)
+			{
+				// Each tab's look wraps the button whose selection shows its tab; the play button's starts the run.
+				GameObject button = new GameObject(tabs[i].Trim('_'), typeof(RectTransform));
+				button.transform.SetParent(character_select.transform);
+				ButtonUIController look = FillAssets(button.AddComponent<ButtonUIController>());
+				UIElement element = Fill(Fill(button.AddComponent<UIElement>(), "controller_", look), "navigations_", new List<UINavigationData>());
+				SimpleButtonUIController target = Fill(Fill(button.AddComponent<SimpleButtonUIController>(), "ui_element_", element), "menu_component_", menu);
+				Get<ValrarelEvent>(target, "on_selected_").AddTarget(new ValrarelEventTarget(menu, handlers[i]));
+				Fill(menu, tabs[i], Fill(look, "target_ui_controller_", target));
+			}
+			// The menu's animation: when it has slid out, it goes on to the place chosen.
+			Animator animator = character_select.AddComponent<Animator>();
+			AnimationClip exiting = new AnimationClip() { name = "Exiting" };
+			exiting.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+			exiting.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "CloseAnimation_EndEventHandler" });
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Exiting"] = exiting;
+			animator.runtimeAnimatorController = clips;
+			FillAssets(Fill(menu, "animator_", animator));
+			UpgradeNodes(Get<PlayableCharacterUpgradeMenu>(menu, "upgrade_tab_manager_"), Get<UIElement>(buttons[0], "ui_element_"));
+			List<CharacterEquipmentSlotComponent> slots = new List<CharacterEquipmentSlotComponent>();
+			for (int i = 0; i < 2; ++i)
+			{
+				GameObject slot = new GameObject("Slot " + (i + 1));
+				slot.transform.SetParent(character_select.transform);
+				CharacterEquipmentSlotComponent slot_component = FillAssets(slot.AddComponent<CharacterEquipmentSlotComponent>());
+				Fill(Get<UIElement>(slot_component, "ui_element_"), "controller_", slot_component);
+				slots.Add(slot_component);
+			}
+			Fill(character_select.AddComponent<CharacterEquipmentSlotsManager>(), "slots_", slots);
+			character_select.SetActive(true);
+		}
+
+		// The upgrade tab's two nodes, side by side below the first character's button (the down arrow goes to them); the
+		// increase and decrease keys (I, D) stage points on the highlighted node, accept goes to the play button.
+		private void UpgradeNodes(PlayableCharacterUpgradeMenu upgrades, UIElement character)
+		{
+			upgrades.buttons = new List<PlayableCharacterUpgradeButton>();
+			for (int i = 0; i < 2; ++i)
+			{
+				GameObject node = new GameObject("Node " + i, typeof(RectTransform));
+				node.transform.SetParent(upgrades.transform);
+				PlayableCharacterUpgradeButton button = FillAssets(node.AddComponent<PlayableCharacterUpgradeButton>());
+				node.transform.position = new Vector3(i * 2f, 2f, 0f);
+				UIElement element = Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", button), "navigations_", new List<UINavigationData>());
+				Link(i == 0 ? character : upgrades.buttons[0].GetUIElement(), element);
+				upgrades.buttons.Add(button);
+			}
+		}
+
+		// Links two elements of a menu both ways; the arrow keys go from one to the other in the direction it lies.
+		private static void Link(UIElement from, UIElement to)
+		{
+			from.navigations_.Add(new UINavigationData { target_ = to });
+			to.navigations_.Add(new UINavigationData { target_ = from });
+		}
+
+		// The cargo's upgrade trees: two nodes a character whose upgrades the profile keeps (the cousin's tree has none), each
+		// a rank open at levels 1, 2 and 3, the second open once the first has a rank. The ranks and the points to spend are
+		// the profile's stats, so that they are saved; a character has a point to spend a level past the first.
+		private void BuildUpgrades(GameObject managers)
+		{
+			ProfileDataComponent profile = managers.GetComponent<ProfileDataComponent>();
+			string[][] stats = { new[] { "JohnAbilityPoints", "JohnHPUpgradeLevel", "JohnThornDamageUpgradeLevel" },
+				new[] { "KevinAbilityPoints", "KevinFrenzyUpgradeLevel", "KevinFanOfKnivesUpgradeLevel" },
+				new[] { "LindaAbilityPoints", "LindaHarmonicSlamUpgradeLevel", "LindaExplosiveArrowUpgradeLevel" },
+				new[] { "LucyAbilityPoints", "LucyRayOfFireUpgradeLevel", "LucyFireWardUpgradeLevel" } };
+			PlayableCharacterUpgradeEnum[][] upgrades = { new[] { PlayableCharacterUpgradeEnum.John_HP, PlayableCharacterUpgradeEnum.John_ShieldThorn },
+				new[] { PlayableCharacterUpgradeEnum.Kevin_Frenzy, PlayableCharacterUpgradeEnum.Kevin_FanOfKnives },
+				new[] { PlayableCharacterUpgradeEnum.Linda_HarmonicSlam, PlayableCharacterUpgradeEnum.Linda_ExplosiveArrow },
+				new[] { PlayableCharacterUpgradeEnum.Lucy_FireRay, PlayableCharacterUpgradeEnum.Lucy_ProtectiveWard } };
+			List<PlayableCharacterUpgradeData> trees = new List<PlayableCharacterUpgradeData>();
+			for (int c = 0; c < stats.Length; ++c)
+			{
+				PlayerStatCollection player = managers.GetComponent<StatStaticDataContainer>().GetPlayerStats(kPlayableCharacters[c]);
+				StatEquationAsset points_by_level = Fill(ScriptableObject.CreateInstance<StatEquationAsset>(), "parts_", new List<EquationPart>
+				{
+					Fill(Fill(new EquationPart(), "multiplier_", 1f), "stat_node_", StatNodeReference.CreateRecursiveMode(player.GetStat(StatEnum.Level))),
+					Fill(Fill(new EquationPart(), "multiplier_", -1f), "stat_node_", StatNodeReference.CreateConstMode(1f)),
+				});
+				SerializableStatAsset points = Fill(Get<SerializableStatAsset>(profile, stats[c][0]), "default_value_", StatNodeReference.CreateRecursiveMode(points_by_level));
+				Get<List<PlayerStatPair>>(player, "stats_").Find(pair => pair.pPair1 == StatEnum.AbilityPoints).pPair2 = points;
+				List<PlayableCharacterUpgradeData.PlayerUpgradeDataCollection> nodes = new List<PlayableCharacterUpgradeData.PlayerUpgradeDataCollection>();
+				for (int n = 0; n < 2; ++n)
+				{
+					nodes.Add(new PlayableCharacterUpgradeData.PlayerUpgradeDataCollection
+					{
+						unlock_lvls_ = new[] { 1, 2, 3 },
+						upgrade_tree_node_number_ = n,
+						stat = Get<SerializableStatAsset>(profile, stats[c][n + 1]),
+						dependancy_stat_ = n == 0 ? null : nodes[0].stat,
+						upgrade_enum_ = upgrades[c][n],
+						description = upgrades[c][n].ToString(),
+					});
+				}
+				trees.Add(Fill(Fill(ScriptableObject.CreateInstance<PlayableCharacterUpgradeData>(), "character_enum_", kPlayableCharacters[c]), "playerUpgrade_list_", nodes));
+			}
+			trees.Add(Fill(Fill(ScriptableObject.CreateInstance<PlayableCharacterUpgradeData>(), "character_enum_", PlayerCharacterEnum.COUSIN), "playerUpgrade_list_", new List<PlayableCharacterUpgradeData.PlayerUpgradeDataCollection>()));
+			Fill(managers.GetComponent<CargoComponent>(), "playable_character_upgrades_", trees);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,169 @@
+// The inventory's items (souls, parts, schematics), the runes, the resources that kills and chests drop and the Cave's
+// chest, built in code the way the engine's loader builds them from the game's data assets and prefab files.
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.Handle;
+using Valrarel.Pool;
+using Valrarel.Tools;
+using Plugins.Physics;
+using Priterix.Inventory;
+using Priterix.LevelGeneration;
+using Priterix.Loot;
+using Priterix.Objects;
+using Priterix.Player;
+using Priterix.Rune;
+using Priterix.Utilities;
+using Priterix.Workshop;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		#region Items
+		// Each item asset's GUID, as its asset file keeps it: the save names the inventory's items by it.
+		public const string kSoulGUID = "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c01";
+		public const string kCommonPartGUID = "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c02";
+		public const string kRarePartGUID = "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c03";
+		public const string kEpicPartGUID = "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c04";
+		public static readonly string[] kSchematicGUIDs = { "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c11", "5d0f7a3e-52c1-4a4e-9c1e-1f6e0b2a7c12" };
+
+		// What the loot data hands out besides the health globe: the soul and the parts, two schematics whose upgrade costs are
+		// the item table's rows 1 and 2 (002_Priterix/data/items.csv), each an item lying where it was dropped until a player
+		// takes it with the interaction key, and a rune for the father and one for Kevin, which a player takes by walking over
+		// it. All are thrown along the health globe's arc. The items are listed in an asset collection of the managers, so
+		// that a saved inventory finds them again.
+		private LootStaticDataContainer ItemData(LootStaticDataContainer loot)
+		{
+			Transform parent = loot.transform;
+			PrefabHandle arc = Get<PrefabHandle>(loot, "health_globe_throw_handle_");
+			List<IdentifiableAsset> items = new List<IdentifiableAsset>();
+			string[] handles = { "soul_inventory_asset_", "common_part_inventory_asset", "rare_part_inventory_asset", "epic_part_inventory_asset" };
+			string[] names = { "Soul", "Common part", "Rare part", "Epic part" };
+			string[] guids = { kSoulGUID, kCommonPartGUID, kRarePartGUID, kEpicPartGUID };
+			for (int i = 0; i < handles.Length; ++i)
+			{
+				items.Add(Item(parent, Get<InventoryItemHandle>(loot, handles[i]), names[i], guids[i]));
+			}
+			List<SchematicInventoryItemAsset> schematics = new List<SchematicInventoryItemAsset>();
+			string[] schematic_names = { "Ring of Regeneration", "Ring of Alteration" };
+			for (int i = 0; i < schematic_names.Length; ++i)
+			{
+				SchematicInventoryItemAsset schematic = FillAssets(Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", i + 1));
+				Fill(schematic, "description_", "A schematic of the workshop.");
+				schematics.Add(Item(parent, schematic, schematic_names[i], kSchematicGUIDs[i]));
+			}
+			items.AddRange(schematics);
+			Fill(loot, "schematic_inventory_prefab_handle_", schematics);
+			loot.item_CSV_asset = Fill(ScriptableObject.CreateInstance<CSVAsset>(), "csv_file_asset_", DataFile("items.csv"));
+			foreach (string throw_handle in new[] { "soul_throw_handle_", "schematic_throw_handle_", "common_part_throw_handle_", "rare_part_throw_handle_", "rune_throw_handle_" })
+			{
+				Fill(loot, throw_handle, arc);
+			}
+			Fill(loot, "rune_handles_", new List<RunePrefabHandleAsset> { RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnPrimaryAttackPushback),
+				RuneHandle(parent, PlayerCharacterEnum.SON_02, RuneTypeEnum.KevinFONPushback) });
+			GameObject collection = new GameObject("Item assets");
+			collection.transform.SetParent(parent);
+			Fill(collection.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", items);
+			return loot;
+		}
+
+		// An item asset with its name, GUID and prefab: the item lying in a level, whose interactible (on once it has landed)
+		// puts it in the inventory and gives it back to the pool.
+		private T Item<T>(Transform parent, T handle, string name, string guid) where T : InventoryItemHandle
+		{
+			handle.name = name;
+			Fill(Fill(handle, "display_name_", name), "guid_", guid);
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<PooledObjectComponent>();
+			LootInventoryItemComponent item = prefab.AddComponent<LootInventoryItemComponent>();
+			Fill(Fill(item, "sprite_renderer_", prefab.AddComponent<SpriteRenderer>()), "animators_", new List<Animator>());
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(prefab.transform, false);
+			CircleCollider2D trigger = interactible_object.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			Get<ValrarelEvent>(interactible_object.AddComponent<InGameInteractibleComponent>(), "on_interact_").AddTarget(new ValrarelEventTarget(item, "OnInteract_EventHandler"));
+			Fill(Fill(Fill(item, "in_game_interactible_", interactible_object), "trigger_", trigger), "objects_to_disable_", new GameObject[0]);
+			handle.Initialize(prefab, true);
+			return handle;
+		}
+
+		// A rune of a character, open from the start: the rune lying in the level, slotted into the rune manager of the player
+		// who walks over it.
+		private RunePrefabHandleAsset RuneHandle(Transform parent, PlayerCharacterEnum character, RuneTypeEnum type)
+		{
+			GameObject prefab = Prefab(parent, type.ToString());
+			prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			RuneComponentBase rune = prefab.AddComponent<RuneComponentBase>();
+			Get<ValrarelEvent>(prefab.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(rune, "TriggerComponent_OnEnter"));
+			RunePrefabHandleAsset handle = ScriptableObject.CreateInstance<RunePrefabHandleAsset>();
+			handle.name = prefab.name;
+			handle.character_ = character;
+			handle.rune_type_ = type;
+			handle.name_ = type.ToString();
+			handle.rune_stat_requirement = StatNodeReference.CreateConstMode(1f);
+			handle.Initialize(prefab, true);
+			return handle;
+		}
+
+		// What a dropper hands out: each of the given chances drops one resource, picked by the weights of souls (4), common
+		// parts (3), rare parts (2), schematics (1) and, where runes are given, runes (1).
+		private static List<LootDropParametersChance> ResourceDrops(bool runes, params float[] chances)
+		{
+			List<LootTypeDropProbabilityPair> weights = new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.Soul, StatNodeReference.CreateConstMode(4f)),
+				new LootTypeDropProbabilityPair(LootTypeEnum.CommonPart, StatNodeReference.CreateConstMode(3f)), new LootTypeDropProbabilityPair(LootTypeEnum.RarePart, StatNodeReference.CreateConstMode(2f)),
+				new LootTypeDropProbabilityPair(LootTypeEnum.PassiveItem, StatNodeReference.CreateConstMode(1f)) };
+			if (runes)
+			{
+				weights.Add(new LootTypeDropProbabilityPair(LootTypeEnum.Rune, StatNodeReference.CreateConstMode(1f)));
+			}
+			LootDropParameterAsset resources = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", weights);
+			resources.name = runes ? "Chest resources" : "Resources";
+			List<LootDropParametersChance> drops = new List<LootDropParametersChance>();
+			foreach (float chance in chances)
+			{
+				drops.Add(new LootDropParametersChance { pPair1 = resources, pPair2 = StatNodeReference.CreateConstMode(chance) });
+			}
+			return drops;
+		}
+
+		// The Cave's chest: a prefab loader in the room puts it in when the level starts. A player at it opens it with the
+		// interaction key, once: its clip opens it and drops three resources, runes among them.
+		private void CaveChest(GameObject level, Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Cave chest");
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<SpriteRenderer>();
+			Animator animator = prefab.AddComponent<Animator>();
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			foreach (string state in new[] { "Idle", "Open" })
+			{
+				AnimationClip clip = new AnimationClip() { name = state };
+				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+				clips[state] = clip;
+			}
+			clips["Open"].AddEvent(new AnimationEvent() { time = 0.5f, functionName = "DropLoot" });
+			animator.runtimeAnimatorController = clips;
+			ChestComponent chest = prefab.AddComponent<ChestComponent>();
+			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(chest, "OnCreated_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(chest, "OnAcquired_EventHandler"));
+			LootDropperComponent dropper = Fill(prefab.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", ResourceDrops(true, 1f, 1f, 1f));
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(prefab.transform, false);
+			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
+			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(chest, "Open_EventHandler"));
+			Fill(Fill(chest, "interactible_component_", interactible), "m_lootContainerComponent", dropper);
+
+			GameObject loader = new GameObject("Chest");
+			loader.transform.SetParent(level.transform.Find("Room"));
+			loader.transform.localPosition = Architect.LocationToPosition(1, 4);
+			PrefabLoaderComponent chest_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(chest_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
+		}
+		#endregion
+	}
+}
