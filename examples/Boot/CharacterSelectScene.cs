@@ -95,7 +95,7 @@ namespace Priterix.Boot
 			{
 				GameObject node = new GameObject("Node " + i, typeof(RectTransform));
 				node.transform.SetParent(upgrades.transform);
-				PlayableCharacterUpgradeButton button = FillAssets(node.AddComponent<PlayableCharacterUpgradeButton>());
+				PlayableCharacterUpgradeButton button = FillAssets(Fill(node.AddComponent<PlayableCharacterUpgradeButton>(), "sound_emitter_", Emitters(node, "Sound", 1)));
 				node.transform.position = new Vector3(i * 2f, 2f, 0f);
 				UIElement element = Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", button), "navigations_", new List<UINavigationData>());
 				Link(i == 0 ? character : upgrades.buttons[0].GetUIElement(), element);

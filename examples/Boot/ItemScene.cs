@@ -32,8 +32,8 @@ namespace Priterix.Boot
 
 		// What the loot data hands out besides the health globe: the soul and the parts, two schematics whose upgrade costs are
 		// the item table's rows 1 and 2 (002_Priterix/data/items.csv), each an item lying where it was dropped until a player
-		// takes it with the interaction key, and a rune for the father and one for Kevin, which a player takes by walking over
-		// it. All are thrown along the health globe's arc. The items are listed in an asset collection of the managers, so
+		// takes it with the interaction key, and a rune for each character that has runes (the father, Kevin and Linda), which a
+		// player takes by walking over it. All are thrown along the health globe's arc. The items are listed in an asset collection of the managers, so
 		// that a saved inventory finds them again.
 		private LootStaticDataContainer ItemData(LootStaticDataContainer loot)
 		{
@@ -63,7 +63,7 @@ namespace Priterix.Boot
 				Fill(loot, throw_handle, arc);
 			}
 			Fill(loot, "rune_handles_", new List<RunePrefabHandleAsset> { RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnPrimaryAttackPushback),
-				RuneHandle(parent, PlayerCharacterEnum.SON_02, RuneTypeEnum.KevinFONPushback) });
+				RuneHandle(parent, PlayerCharacterEnum.SON_02, RuneTypeEnum.KevinFONPushback), RuneHandle(parent, PlayerCharacterEnum.DAUGHTER_01, RuneTypeEnum.LindaPrimaryAttackPushBack) });
 			GameObject collection = new GameObject("Item assets");
 			collection.transform.SetParent(parent);
 			Fill(collection.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", items);
@@ -109,29 +109,20 @@ namespace Priterix.Boot
 			return handle;
 		}
 
-		// What a dropper hands out: each of the given chances drops one resource, picked by the weights of souls (4), common
-		// parts (3), rare parts (2), schematics (1) and, where runes are given, runes (1).
-		private static List<LootDropParametersChance> ResourceDrops(bool runes, params float[] chances)
+		// What a dropper hands out: one resource at the given chance, picked by the weights of souls (4), common parts (3),
+		// rare parts (2) and schematics (1).
+		private static List<LootDropParametersChance> ResourceDrops(float chance)
 		{
-			List<LootTypeDropProbabilityPair> weights = new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.Soul, StatNodeReference.CreateConstMode(4f)),
-				new LootTypeDropProbabilityPair(LootTypeEnum.CommonPart, StatNodeReference.CreateConstMode(3f)), new LootTypeDropProbabilityPair(LootTypeEnum.RarePart, StatNodeReference.CreateConstMode(2f)),
-				new LootTypeDropProbabilityPair(LootTypeEnum.PassiveItem, StatNodeReference.CreateConstMode(1f)) };
-			if (runes)
-			{
-				weights.Add(new LootTypeDropProbabilityPair(LootTypeEnum.Rune, StatNodeReference.CreateConstMode(1f)));
-			}
-			LootDropParameterAsset resources = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", weights);
-			resources.name = runes ? "Chest resources" : "Resources";
-			List<LootDropParametersChance> drops = new List<LootDropParametersChance>();
-			foreach (float chance in chances)
-			{
-				drops.Add(new LootDropParametersChance { pPair1 = resources, pPair2 = StatNodeReference.CreateConstMode(chance) });
-			}
-			return drops;
+			LootDropParameterAsset resources = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> {
+				new LootTypeDropProbabilityPair(LootTypeEnum.Soul, StatNodeReference.CreateConstMode(4f)), new LootTypeDropProbabilityPair(LootTypeEnum.CommonPart, StatNodeReference.CreateConstMode(3f)),
+				new LootTypeDropProbabilityPair(LootTypeEnum.RarePart, StatNodeReference.CreateConstMode(2f)), new LootTypeDropProbabilityPair(LootTypeEnum.PassiveItem, StatNodeReference.CreateConstMode(1f)) });
+			resources.name = "Resources";
+			return new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = resources, pPair2 = StatNodeReference.CreateConstMode(chance) } };
 		}
 
-		// The Cave's chest: a prefab loader in the room puts it in when the level starts. A player at it opens it with the
-		// interaction key, once: its clip opens it and drops three resources, runes among them.
+		// The Cave's chest: a prefab loader in the room puts it in, beside the players' start, when the level starts. A player
+		// at it opens it with the interaction key, once: its clip opens it and drops a schematic, two common parts, a rare part
+		// and a rune.
 		private void CaveChest(GameObject level, Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Cave chest");
@@ -150,7 +141,13 @@ namespace Priterix.Boot
 			ChestComponent chest = prefab.AddComponent<ChestComponent>();
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(chest, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(chest, "OnAcquired_EventHandler"));
-			LootDropperComponent dropper = Fill(prefab.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", ResourceDrops(true, 1f, 1f, 1f));
+			List<LootDropParametersChance> drops = new List<LootDropParametersChance>();
+			foreach (LootTypeEnum type in new[] { LootTypeEnum.PassiveItem, LootTypeEnum.CommonPart, LootTypeEnum.CommonPart, LootTypeEnum.RarePart, LootTypeEnum.Rune })
+			{
+				LootDropParameterAsset drop = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(type, StatNodeReference.CreateConstMode(1f)) });
+				drops.Add(new LootDropParametersChance { pPair1 = drop, pPair2 = StatNodeReference.CreateConstMode(1f) });
+			}
+			LootDropperComponent dropper = Fill(prefab.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
 			GameObject interactible_object = new GameObject("Interactible");
 			interactible_object.transform.SetParent(prefab.transform, false);
 			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
@@ -160,7 +157,7 @@ namespace Priterix.Boot
 
 			GameObject loader = new GameObject("Chest");
 			loader.transform.SetParent(level.transform.Find("Room"));
-			loader.transform.localPosition = Architect.LocationToPosition(1, 4);
+			loader.transform.localPosition = Architect.LocationToPosition(2, 3);
 			PrefabLoaderComponent chest_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
 			Fill(Fill(chest_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
 		}

@@ -331,7 +331,7 @@ namespace Priterix.Boot
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
 			// Its loot: every charger drops a health globe and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
-			List<LootDropParametersChance> drops = ResourceDrops(false, 1f);
+			List<LootDropParametersChance> drops = ResourceDrops(1f);
 			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
 			return PooledHandle(root);

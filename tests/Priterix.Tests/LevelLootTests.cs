@@ -135,8 +135,8 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The Cave's chest opens once with the interaction key and drops three resources (runes among what it may drop); a
-		// second press gives nothing more.
+		// The Cave's chest opens once with the interaction key and drops its five things (a schematic, two common parts, a rare
+		// part and a rune); a second press gives nothing more.
 		[Fact]
 		public void CaveChestOpensOnceAndDropsItsResources()
 		{
@@ -158,7 +158,7 @@ namespace Priterix.Tests
 					found[press] = Object.FindObjectsOfType<LootInventoryItemComponent>().Length + Object.FindObjectsOfType<Priterix.Rune.RuneComponentBase>().Length + InventoryCount();
 				}
 
-				Assert.Equal(new[] { 3, 3 }, found);
+				Assert.Equal(new[] { 5, 5 }, found);
 				Assert.False(chest.GetComponentInChildren<InGameInteractibleComponent>().enabled);
 			}
 			finally
