@@ -201,7 +201,7 @@ namespace Priterix.Tests
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				SchematicInventoryItemAsset ring = ScriptableObject.CreateInstance<SchematicInventoryItemAsset>();
+				SchematicInventoryItemAsset ring = Priterix.Loot.LootStaticDataContainer.sSingleton.pSchematicInventoryItemAsset[0];
 				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
 				List<CharacterEquipmentSlotComponent> slots = CharacterEquipmentSlotsManager.sSingleton.pSlots;
 
