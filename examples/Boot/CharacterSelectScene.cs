@@ -72,6 +72,7 @@ namespace Priterix.Boot
 			clips["Exiting"] = exiting;
 			animator.runtimeAnimatorController = clips;
 			FillAssets(Fill(menu, "animator_", animator));
+			InventoryTab(Get<CharacterSelectInventoryTab>(menu, "inventory_tab_manager_"), buttons, Get<ButtonUIController>(menu, "play_button_").GetComponent<UIElement>());
 			UpgradeNodes(Get<PlayableCharacterUpgradeMenu>(menu, "upgrade_tab_manager_"), Get<UIElement>(buttons[0], "ui_element_"));
 			List<CharacterEquipmentSlotComponent> slots = new List<CharacterEquipmentSlotComponent>();
 			for (int i = 0; i < 2; ++i)
@@ -101,6 +102,26 @@ namespace Priterix.Boot
 				Link(i == 0 ? character : upgrades.buttons[0].GetUIElement(), element);
 				upgrades.buttons.Add(button);
 			}
+		}
+
+		// The inventory tab: a grid of four columns whose slots (made from the slot prefab, one a schematic of a level above 0)
+		// lie right of the first two characters and above the play button, the arrow keys going between them.
+		private void InventoryTab(CharacterSelectInventoryTab tab, List<CharacterSelectButton> buttons, UIElement play)
+		{
+			Get<GridLayoutGroup>(tab, "items_parent_").constraintCount = 4;
+			Fill(Fill(tab, "edge_character_1_", buttons[0].GetUIElement()), "edge_character_2_", buttons[1].GetUIElement());
+			Fill(tab, "play_button_", play);
+			GameObject holder = new GameObject("Equipment slot (prefab)");
+			holder.transform.SetParent(tab.transform);
+			holder.SetActive(false);
+			GameObject prefab = new GameObject("Equipment slot", typeof(RectTransform));
+			prefab.transform.SetParent(holder.transform);
+			CharacterSelectEquipableComponent slot = FillAssets(prefab.AddComponent<CharacterSelectEquipableComponent>());
+			Fill(Fill(Get<UIElement>(slot, "ui_element_"), "controller_", slot), "navigations_", new List<UINavigationData>());
+			Valrarel.Handle.PrefabHandle handle = ScriptableObject.CreateInstance<Valrarel.Handle.PrefabHandle>();
+			handle.name = prefab.name;
+			handle.Initialize(prefab, false);
+			Fill(tab, "equipment_slot_prefab_", handle);
 		}
 
 		// Links two elements of a menu both ways; the arrow keys go from one to the other in the direction it lies.

@@ -108,7 +108,7 @@ namespace Priterix.Tests
 		}
 
 		// What a profile holds survives a restart: the schematic Kevin wears in his first slot, the inventory's parts and
-		// souls, and the schematic's level.
+		// souls, and the schematic's level, which puts it in the character select menu's inventory tab (T).
 		[Fact]
 		public void EquipmentAndInventorySurviveARestart()
 		{
@@ -138,6 +138,9 @@ namespace Priterix.Tests
 				Assert.Equal(1, inventory.GetItemCount(loot.pSchematicInventoryItemAsset[1]));
 				Assert.Equal(3, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
 				Assert.Equal(2, inventory.GetItemCount(loot.pSoulInventoryAsset));
+				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
+				Press(KeyCode.T);
+				Assert.Same(loot.pSchematicInventoryItemAsset[1], BootScene.Get<CharacterSelectInventoryTab>(CharacterSelectMenu.sSingleton, "inventory_tab_manager_").pFirstItem.pSchematic);
 			}
 			finally
 			{
