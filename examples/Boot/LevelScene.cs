@@ -156,6 +156,7 @@ namespace Priterix.Boot
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
 			CaveRelic(start, parent);
 			CaveShrine(start, parent);
+			CaveChest(start, parent);
 		}
 
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts, from its item.
@@ -362,9 +363,11 @@ namespace Priterix.Boot
 			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
 			Arm(root, CombatLayer.Player, 1f);
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
-			// Its loot: every charger drops a health globe when it dies.
+			// Its loot: every charger drops a health globe and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
-			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) } });
+			List<LootDropParametersChance> drops = ResourceDrops(1f);
+			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
+			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
 			return PooledHandle(root);
 		}
 		#endregion
