@@ -118,7 +118,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				foreach (Charger charger in Object.FindObjectsOfType<Charger>())
+				foreach (Charger charger in Object.FindObjectOfType<FinishDoorComponent>().GetComponentsInChildren<Charger>())
 				{
 					charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
 				}
