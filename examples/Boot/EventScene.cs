@@ -1,12 +1,29 @@
-// The in-run procedural events that the game's first scene holds dormant beside the main story: the unchaining slaves
-// event, which wakes when a level is made and runs its HFSM in the level; built in code the way the engine's loader
-// builds its prefab from the prefab file.
+// The in-run procedural events that the game's first scene holds dormant beside the main story, each with the data its
+// own code reads (activation's chapter, level labels, chances, the rooms it adds to a level, its sequences and
+// replacements); built in code the way the engine's loader builds their prefabs from the prefab files. The rooms the
+// events add are blank rooms, laid out of the chapter's chunks by the level's procedural generation.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Valrarel;
+using Valrarel.Animation;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.Handle;
+using Valrarel.Pool;
+using Valrarel.Spawn;
+using Priterix.Home;
+using Priterix.InRunMinorEvents;
+using Priterix.Inventory;
 using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.Copenhagen;
+using Priterix.Loot;
 using Priterix.Morta;
+using Priterix.Narrative;
 using Priterix.SollaDor;
+using Priterix.Sollador;
+using Priterix.Utilities;
+using Plugins.Physics;
 
 namespace Priterix.Boot
 {
@@ -14,6 +31,9 @@ namespace Priterix.Boot
 	{
 		// The unchaining slaves' handle keeps its identity from one start to the next, so that its save record finds it.
 		public const string kUnchainingSlavesGUID = "unchaining-slaves";
+		public const string kHomeEventGUID = "home-procedural-narrative";
+		// The home event's one sequence: its save record, made when the event has played it, keeps it from playing again.
+		public const string kHomeEventSequenceGUID = "home-event-visitor";
 
 		#region Procedural events
 		// The dormant events' handles of SollaDor's collection: the main story's with the story, and the in-run events'.
@@ -25,34 +45,358 @@ namespace Priterix.Boot
 				events.Add(MainStory(managers));
 			}
 			events.Add(UnchainingSlaves(managers));
+			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize"));
+			events.Add(HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(managers, "Refugees cart defense", "Initialize"));
+			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize"));
+			events.Add(CampRaid(managers));
+			events.Add(Balagoo(managers));
+			events.Add(MysticBook(managers));
+			events.Add(LoreRoom(managers));
+			events.Add(ItemPlacer(managers));
+			events.Add(GamblerEvent(managers));
+			events.Add(ShrineEvent(managers));
+			events.Add(WaveBasedChallenge(managers));
+			events.Add(EventHandle(Event<HitStreakChallengeProceduralEventComponent>(managers, "Hit streak challenge").gameObject, "Hit streak challenge"));
+			events.Add(EventHandle(Event<HitAvoidingChallengeProceduralEventComponent>(managers, "Hit avoiding challenge").gameObject, "Hit avoiding challenge"));
+			events.Add(MiniBossChallenge(managers));
+			events.Add(HomeEvent(managers));
+			events.Add(Puzzle<LadyAndTigerProceduralEvent>(managers, "Lady and tiger", "lady_and_tiger_prefabe_handle_", PuzzlePrefab<LadyAndTiger>(managers, "Lady and tiger")));
+			events.Add(Puzzle<SequencePuzzleProceduralEvent>(managers, "Sequence puzzle", "sequence_puzzle_prefabe_handle_", PuzzlePrefab<SequencePuzzle>(managers, "Sequence puzzle")));
 			return events.ToArray();
+		}
+
+		// The cargo's in-game cutscene loader, which the events' level cutscenes place at their room's cutscene tag: it
+		// waits for the player to come within its trigger, then plays the event's sequences.
+		public PrefabHandle InGameCutsceneLoaderPrefab(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "In-game cutscene loader");
+			prefab.AddComponent<PooledObjectComponent>();
+			CircleCollider2D trigger = prefab.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			Fill(Fill(prefab.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
+			return PooledHandle(prefab);
 		}
 		#endregion
 
 		#region Prefabs
-		// The unchaining slaves' prefab: the procedural event that runs the UnchainingSlavesHFSM. It wakes when a level's
-		// matrix is made, one at a time and only while its save record doesn't exist; its cutscene's room goes in the
-		// Cave's levels labelled for narrative events; the level's unloading before its fight is won fails it.
+		// The unchaining slaves' prefab: the procedural event that runs the UnchainingSlavesHFSM. It wakes when a Cave
+		// level labelled for narrative events, with a spare room, is made, one at a time and only while its save record
+		// doesn't exist; its cutscene's room goes in that level, where its replacement (the chained slaves, a ghost and
+		// two spear soldiers) waits; the slaves freed, the event is done. The level's unloading before that fails it.
 		public ProceduralEventHandleAsset UnchainingSlaves(Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Unchaining slaves");
 			UnchainingSlavesHFSM hfsm = Fill(prefab.AddComponent<UnchainingSlavesHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
 			Fill(hfsm, "Cutscene_required_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
 			Fill(hfsm, "Cutscene_supported_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
-			HFSMProceduralEvent slaves = prefab.AddComponent<HFSMProceduralEvent>();
-			Fill(slaves, "event_name_", "Unchaining slaves");
-			Fill(slaves, "hfsm_", hfsm);
-			Fill(slaves, "active_event_supporter_components_", new List<MonoBehaviour>());
+			Fill(hfsm, "Cutscene_cutscene_room_placement_", new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), true));
+			Fill(hfsm, "Cutscene_replacement_prefab_", SlavesReplacement(parent));
+			UnchainingSlavesData data = Fill(prefab.AddComponent<UnchainingSlavesData>(), "cutscene_state_id_", 20);
+			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", ChargerPrefab(parent));
+			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(new ValrarelEventTarget(data, "CloseDoors"));
+			HFSMProceduralEvent slaves = HFSMEventOf(prefab, hfsm, data, "Unchaining slaves", "Initialize");
+			ActivationCondition condition = Get<ActivationCondition>(slaves, "activation_condition_");
+			Fill(Fill(condition, "check_data_not_exists_", true), "check_level_not_busy_", true);
+			return EventHandle(prefab, kUnchainingSlavesGUID);
+		}
+
+		// The chained slaves: their animator plays their unchaining, whose end tells the replacement (through the
+		// animation's event) to give its reward and end the quest; the old slave's interactible unchains them once the
+		// fight's enemies under the spear points and the ghost's point are dead.
+		private PrefabHandle SlavesReplacement(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Unchaining slaves replacement");
+			prefab.AddComponent<PooledObjectComponent>();
+			UnchainingSlavesReplacement replacement = FillAssets(prefab.AddComponent<UnchainingSlavesReplacement>());
+			Animator slaves = Get<Animator>(replacement, "slaves_");
+			AnimationClip clip = new AnimationClip() { name = "Slaves-Unchain" };
+			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
+			clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "InvokeEvent", intParameter = 0 });
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Slaves-Unchain"] = clip;
+			slaves.runtimeAnimatorController = clips;
+			ValrarelEvent unchained = new ValrarelEvent();
+			unchained.AddTarget(new ValrarelEventTarget(replacement, "Animation_SlavesUnchained"));
+			Fill(slaves.gameObject.AddComponent<AnimationEventToValrarelEventComponent>(), "events_", new List<ValrarelEvent> { unchained });
+			InGameInteractibleComponent interactible = Get<InGameInteractibleComponent>(replacement, "interactible_component_");
+			interactible.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(replacement, "OnInteract_EventHandler"));
+			List<Transform> spears = new List<Transform>();
+			foreach (Vector2 offset in new[] { new Vector2(-4f, 0f), new Vector2(4f, 0f) })
+			{
+				Transform spear = new GameObject("Spear position").transform;
+				spear.SetParent(prefab.transform, false);
+				spear.localPosition = offset;
+				spears.Add(spear);
+			}
+			Fill(replacement, "spear_positions_", spears.ToArray());
+			return PooledHandle(prefab);
+		}
+
+		// An event run by its HFSM with its data (the HFSM's supporter): the HFSM's rooms and other assets are blank ones,
+		// the levels it puts things in are the Cave's narrative levels. It wakes when a Cave level labelled for narrative
+		// events, with a spare room, is made and no other of its kind runs.
+		private ProceduralEventHandleAsset HFSMEvent<THFSM, TData>(Transform parent, string name, string initialize)
+			where THFSM : ZenraRen.HFSMComponent where TData : MonoBehaviour
+		{
+			GameObject prefab = Prefab(parent, name);
+			THFSM hfsm = Fill(prefab.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			EventData(hfsm, parent, name);
+			TData data = EventData(prefab.AddComponent<TData>(), parent, name);
+			HFSMEventOf(prefab, hfsm, data, name, initialize);
+			return EventHandle(prefab, name);
+		}
+
+		// The procedural event that runs an HFSM, told by SollaDor and telling its data in turn, and whose creation and
+		// loading initialize its data. Its activation condition is that of the Cave's narrative events.
+		private HFSMProceduralEvent HFSMEventOf(GameObject prefab, ZenraRen.HFSMComponent hfsm, MonoBehaviour data, string name, string initialize)
+		{
+			HFSMProceduralEvent procedural_event = prefab.AddComponent<HFSMProceduralEvent>();
+			Fill(Fill(procedural_event, "event_name_", name), "hfsm_", hfsm);
+			Fill(procedural_event, "active_event_supporter_components_", new List<MonoBehaviour> { data });
+			foreach (string created in new[] { "after_created_", "after_loaded_" })
+			{
+				Get<ValrarelEvent>(procedural_event, created).AddTarget(new ValrarelEventTarget(data, initialize));
+			}
 			ActivationCondition condition = new ActivationCondition();
-			Fill(condition, "check_time_", ActivationCheckTime.CreatingMatrix);
-			Fill(condition, "check_parallel_count_", true);
-			Fill(condition, "max_parallel_count_", 0);
-			Fill(condition, "check_data_not_exists_", true);
-			Fill(condition, "required_level_labels_", new List<LevelLabelEnum>());
-			Fill(slaves, "activation_condition_", condition);
+			Fill(Fill(condition, "check_time_", ActivationCheckTime.CreatingMatrix), "check_parallel_count_", true);
+			Fill(condition, "required_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
+			Fill(Fill(condition, "check_additional_rooms_count_", true), "required_additional_rooms_count_", 1);
+			Fill(Fill(condition, "check_chapter_", true), "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
+			Fill(procedural_event, "activation_condition_", condition);
+			return procedural_event;
+		}
+
+		// The refugees' camp raid: its quest room, with its archer goblins, in a Cave level labelled for narrative
+		// events.
+		private ProceduralEventHandleAsset CampRaid(Transform parent)
+		{
+			RefugeesCampRaidProceduralEvent raid = Event<RefugeesCampRaidProceduralEvent>(parent, "Refugees camp raid");
+			Fill(raid, "archer_goblin_", ChargerPrefab(parent));
+			return EventHandle(raid.gameObject, "Refugees camp raid");
+		}
+
+		// Balagoo: its footprints' and its nest's rooms, in the Cave's narrative levels.
+		private ProceduralEventHandleAsset Balagoo(Transform parent)
+		{
+			BalagooProceduralEvent balagoo = Event<BalagooProceduralEvent>(parent, "Balagoo");
+			Fill(Fill(balagoo, "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave }), "quest_branch_room_count_", 1);
+			return EventHandle(balagoo.gameObject, "Balagoo");
+		}
+
+		// The mystic book, its cipher an item of its own.
+		private ProceduralEventHandleAsset MysticBook(Transform parent)
+		{
+			MysticBookProceduralEvent book = Event<MysticBookProceduralEvent>(parent, "Mystic book");
+			Fill(book, "cipher_spawn_level_counter_target_range_", new RangeValue(1f, 2f));
+			Fill(book, "cipher_inventory_item_", EventItem(parent, "Cipher"));
+			return EventHandle(book.gameObject, "Mystic book");
+		}
+
+		// The lore room, added to a level labelled for narrative events.
+		private ProceduralEventHandleAsset LoreRoom(Transform parent)
+		{
+			LoreRoomProceduralEvent lore = Event<LoreRoomProceduralEvent>(parent, "Lore room");
+			Fill(lore, "activation_level_label_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
+			return EventHandle(lore.gameObject, "Lore room");
+		}
+
+		// The item placer: one item, put in a room of its own in a Cave level labelled for gameplay events, while the
+		// inventory doesn't hold it.
+		private ProceduralEventHandleAsset ItemPlacer(Transform parent)
+		{
+			ItemPlacerProceduralEvent placer = Event<ItemPlacerProceduralEvent>(parent, "Item placer");
+			ItemProceduralNarrativeData item = EventData(new ItemProceduralNarrativeData(), parent, "Placed item");
+			Fill(Fill(item, "data_name_", "Old map"), "item_asset_", EventItem(parent, "Old map"));
+			Fill(Fill(item, "active_chance_", StatNodeReference.CreateConstMode(1f)), "room_placement_range_", new RangeValue(0.3f, 0.7f));
+			Fill(item, "activation_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.GamePlayEvent });
+			Fill(item, "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
+			Fill(Fill(item, "on_gather_text_", "You found"), "end_screen_report_text_", "Found an old map");
+			Fill(placer, "datas_", new List<ItemProceduralNarrativeData> { item });
+			return EventHandle(placer.gameObject, "Item placer");
+		}
+
+		// The gambler event: a gambler in a room of his own, in a level labelled for gameplay events. He asks for one to
+		// three of the Cave relics' items and drops a health globe for them.
+		private ProceduralEventHandleAsset GamblerEvent(Transform parent)
+		{
+			GamblerProceduralEvent gambler_event = Event<GamblerProceduralEvent>(parent, "Gambler");
+			GameObject prefab = Prefab(parent, "Gambler");
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			Gambler gambler = FillAssets(prefab.AddComponent<Gambler>());
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(gambler, "OnAcquired"));
+			InGameInteractibleComponent interactible = Get<InGameInteractibleComponent>(gambler, "interactible_");
+			interactible.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(gambler, "OnInteraction"));
+			LootDropParameterAsset globe = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
+			Fill(Get<LootDropperComponent>(gambler, "lootDropper_"), "drop_paramters_chance_", new List<LootDropParametersChance> { new LootDropParametersChance { pPair1 = globe, pPair2 = StatNodeReference.CreateConstMode(1f) } });
+			Fill(gambler, "requirements", new[] { new RequirementSet { item = EventItem(parent, "Gambler's coin"), minReq = 1, maxReq = 4 } });
+			Fill(gambler_event, "gamblers_", new List<PrefabHandleProbabilityPair> { new PrefabHandleProbabilityPair { pPair1 = PooledHandle(prefab), pPair2 = 1f } });
+			Fill(gambler_event, "roome_placement_range", new RangeValue(0.3f, 0.7f));
+			return EventHandle(gambler_event.gameObject, "Gambler");
+		}
+
+		// The shrine event: a shrine at a shrine point of a level labelled for gameplay events.
+		private ProceduralEventHandleAsset ShrineEvent(Transform parent)
+		{
+			ShrineProceduralEvent shrine = Event<ShrineProceduralEvent>(parent, "Shrine event");
+			Fill(Fill(shrine, "shrines_", new[] { ShrinePrefab(parent) }), "spawn_count_", new RangeValue(1f, 1f));
+			return EventHandle(shrine.gameObject, "Shrine event");
+		}
+
+		// The wave-based challenge: the challenge room, whose waves (two chargers, then three) come once the player is
+		// in it, in a level labelled for it.
+		private ProceduralEventHandleAsset WaveBasedChallenge(Transform parent)
+		{
+			WaveBasedChallengeProceduralEvent challenge = Event<WaveBasedChallengeProceduralEvent>(parent, "Wave based challenge");
+			PrefabHandle charger = ChargerPrefab(parent);
+			WavesDataAsset waves = WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }), new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 3, 3, 3) }) });
+			Fill(challenge, "waves_", new List<MortaPlaceWaveDataAssetPair> { new MortaPlaceWaveDataAssetPair { pPair1 = MortaPlacesEnum.Cave, pPair2 = waves } });
+			Fill(challenge, "activation_level_label_", LevelLabelEnum.WaveBasedChallenge);
+			ChallengeRoom(challenge.pTileContainerGeneratorAsset);
+			return EventHandle(challenge.gameObject, "Wave based challenge");
+		}
+
+		// The mini-boss challenge: the challenge room, whose mini-boss (a charger of 150 health) comes after its cutscene,
+		// in a level labelled for it.
+		private ProceduralEventHandleAsset MiniBossChallenge(Transform parent)
+		{
+			MiniBossChallengeProceduralEvent challenge = Event<MiniBossChallengeProceduralEvent>(parent, "Mini boss challenge");
+			ChallengeMiniBossSelectData boss = EventData(new ChallengeMiniBossSelectData(), parent, "Mini boss");
+			Fill(Fill(boss, "boss_name_", "Charger"), "boss_", ChargerPrefab(parent));
+			Fill(challenge, "mini_boss_", new List<ChallengeMiniBossSelectData> { boss });
+			Fill(challenge, "activation_level_label_", LevelLabelEnum.MinibossChallenge);
+			ChallengeRoom(challenge.pTileContainerGeneratorAsset);
+			return EventHandle(challenge.gameObject, "Mini boss challenge");
+		}
+
+		// A challenge's room holds the challenge: its start trigger, its waves' spawner, its cutscene loader, the mini-boss's
+		// point and the reward's door and chest.
+		private void ChallengeRoom(RoomGeneratorAsset room)
+		{
+			ChallengeRoomComponent challenge = FillAssets(room.GetPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().AddComponent<ChallengeRoomComponent>());
+			GameObject trigger = Get<GameObject>(challenge, "trigger_");
+			trigger.AddComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(trigger.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(challenge, "StartChallenge_EventHandler"));
+		}
+
+		// The home's procedural narrative: it wakes before the home is loaded, while the home isn't busy, and plays its
+		// one home sequence (a visitor at the door, a blank cutscene) when the day turns to night at the home, once.
+		private ProceduralEventHandleAsset HomeEvent(Transform parent)
+		{
+			HomeProceduralNarrativeComponent home = Event<HomeProceduralNarrativeComponent>(parent, "Home event");
+			SequenceAsset sequence = BlankSequence("Visitor at the door");
+			Fill(sequence, "guid_", kHomeEventSequenceGUID);
+			HomeEventData data = Fill(Fill(new HomeEventData(), "data_name_", "Visitor"), "active_chance_", StatNodeReference.CreateConstMode(1f));
+			Fill(Fill(data, "state_", DayPassSequenceStateEnum.DayToNight), "sequence_asset_", sequence);
+			Fill(Fill(home, "datas_", new List<HomeEventData> { data }), "non_conditional_active_chance_", StatNodeReference.CreateConstMode(1f));
+			return EventHandle(home.gameObject, kHomeEventGUID);
+		}
+
+		// A minor event (lady and tiger, sequence puzzle): its prefab put in a room of its own in a level labelled for
+		// gameplay events.
+		private ProceduralEventHandleAsset Puzzle<T>(Transform parent, string name, string prefab_field, PrefabHandle prefab) where T : ProceduralEventBase
+		{
+			T puzzle = Event<T>(parent, name);
+			Fill(Fill(puzzle, prefab_field, prefab), "activation_level_label_", LevelLabelEnum.GamePlayEvent);
+			return EventHandle(puzzle.gameObject, name);
+		}
+
+		// The puzzle's prefab: its table with four keys, each stepped on by the player through its trigger.
+		private PrefabHandle PuzzlePrefab<T>(Transform parent, string name) where T : MonoBehaviour
+		{
+			GameObject prefab = Prefab(parent, name + " table");
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			T puzzle = FillAssets(prefab.AddComponent<T>());
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(puzzle, "OnAcquired"));
+			Fill(puzzle, "rewardPosition", prefab.transform);
+			System.Type key_type = typeof(T) == typeof(SequencePuzzle) ? typeof(SequencePuzzleKey) : typeof(LadyAndTigerKey);
+			System.Collections.IList keys = (System.Collections.IList)System.Activator.CreateInstance(typeof(List<>).MakeGenericType(key_type));
+			for (int i = 0; i < 4; ++i)
+			{
+				GameObject key_object = new GameObject("Key " + (i + 1));
+				key_object.transform.SetParent(prefab.transform, false);
+				key_object.transform.localPosition = new Vector2(2f * i - 3f, -2f);
+				key_object.AddComponent<CircleCollider2D>().isTrigger = true;
+				MonoBehaviour key = (MonoBehaviour)FillAssets(key_object.AddComponent(key_type));
+				Fill(key, "trigger_", key_object.AddComponent<TriggerComponent>());
+				Get<ValrarelEvent>(key_object.GetComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(key, "OnKeyPressed"));
+				keys.Add(key);
+			}
+			Fill(puzzle, "keys", keys);
+			return PooledHandle(prefab);
+		}
+
+		// An event's prefab with its component, whose rooms, sequences and other assets are blank ones, whose chance is
+		// sure and whose levels are labelled for gameplay events (a field the component doesn't read stays as it is).
+		private T Event<T>(Transform parent, string name) where T : ProceduralEventBase
+		{
+			GameObject prefab = Prefab(parent, name);
+			T procedural_event = EventData(prefab.AddComponent<T>(), parent, name);
+			foreach (string chance in new[] { "active_chance_", "spawn_chance_", "total_active_chance_" })
+			{
+				if (typeof(T).GetField(chance, BindingFlags.Instance | BindingFlags.NonPublic) != null)
+				{
+					Fill(procedural_event, chance, StatNodeReference.CreateConstMode(1f));
+				}
+			}
+			if (typeof(T).GetField("spawn_level_label_", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+			{
+				Fill(procedural_event, "spawn_level_label_", new List<LevelLabelEnum> { LevelLabelEnum.GamePlayEvent });
+			}
+			return procedural_event;
+		}
+
+		// What an event's data references: each room it adds to a level is a blank room of its own, each tag point, item
+		// and other asset a blank one (sequences are blank cutscenes).
+		private T EventData<T>(T target, Transform parent, string name)
+		{
+			for (System.Type type = target.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (field.FieldType == typeof(RoomGeneratorAsset) && field.GetValue(target) == null)
+					{
+						field.SetValue(target, EventRoom(parent, name + " " + field.Name.Trim('_')));
+					}
+				}
+			}
+			return FillAssets(target);
+		}
+
+		// A room that an event adds to a procedural level: its generator lays it out of the chapter's chunks, and its room
+		// prefab is blank.
+		private RoomGeneratorAsset EventRoom(Transform parent, string name)
+		{
+			GameObject generator = Prefab(parent, name);
+			generator.AddComponent<RoomGenerator>();
+			RoomStructureGenerator structure = generator.AddComponent<RoomStructureGenerator>();
+			GameObject room = Prefab(parent, name + " room");
+			room.AddComponent<RoomComponent>();
+			PrefabHandle room_handle = ScriptableObject.CreateInstance<PrefabHandle>();
+			room_handle.Initialize(room, false);
+			structure.pTileContainerPrefabHandleAsset = room_handle;
+			return RoomGeneratorAsset.CreateAsset(generator, name);
+		}
+
+		// An item that an event puts in a level or asks for.
+		private InventoryItemHandle EventItem(Transform parent, string name)
+		{
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<PooledObjectComponent>();
+			InventoryItemHandle item = ScriptableObject.CreateInstance<InventoryItemHandle>();
+			item.name = name;
+			item.UpdateGUID();
+			item.Initialize(prefab, true);
+			return item;
+		}
+
+		// An event's handle: its prefab, named and with an identity that stays from one start to the next.
+		private static ProceduralEventHandleAsset EventHandle(GameObject prefab, string guid)
+		{
 			ProceduralEventHandleAsset handle = ScriptableObject.CreateInstance<ProceduralEventHandleAsset>();
 			handle.name = prefab.name;
-			Fill(handle, "guid_", kUnchainingSlavesGUID);
+			Fill(handle, "guid_", guid);
 			handle.Initialize(prefab, false);
 			return handle;
 		}

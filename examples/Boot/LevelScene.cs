@@ -45,8 +45,10 @@ namespace Priterix.Boot
 		{
 			GameObject level = new GameObject("Level");
 			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
-			// The level's making is told to the narration manager, for the dormant events that a level wakes.
-			LevelSceneSetuperComponent level_setuper = Fill(level.AddComponent<LevelSceneSetuperComponent>(), "notify_narration_manager_", true);
+			// The making of a run's level is told to the narration manager, for the dormant events that a level wakes; the
+			// tutorial's isn't.
+			bool run_level = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != kTutorialScene;
+			LevelSceneSetuperComponent level_setuper = Fill(level.AddComponent<LevelSceneSetuperComponent>(), "notify_narration_manager_", run_level);
 			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(level_setuper, "StartSetupingLevel_EventHandler"));
 			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(level_setuper, "ExitLevel_EventHandler"));
 		}
@@ -165,6 +167,15 @@ namespace Priterix.Boot
 		// moves faster for ten seconds of the level's clock, the shrine's name shows on the screen and its icon on his HUD.
 		private void CaveShrine(GameObject level, Transform parent)
 		{
+			GameObject loader = new GameObject("Shrine");
+			loader.transform.SetParent(level.transform.Find("Room"));
+			loader.transform.localPosition = Architect.LocationToPosition(1, 1);
+			PrefabLoaderComponent shrine_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(shrine_loader, "prefabs_handle_", new List<IdentifiableAsset> { ShrinePrefab(parent) }), "load_points_", new List<Transform>());
+		}
+
+		private PrefabHandle ShrinePrefab(Transform parent)
+		{
 			GameObject prefab = Prefab(parent, "Cave shrine");
 			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
 			prefab.AddComponent<Animator>();
@@ -182,12 +193,7 @@ namespace Priterix.Boot
 			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
 			interactible.enabled = false;
 			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(shrine, "OnInteration"));
-
-			GameObject loader = new GameObject("Shrine");
-			loader.transform.SetParent(level.transform.Find("Room"));
-			loader.transform.localPosition = Architect.LocationToPosition(1, 1);
-			PrefabLoaderComponent shrine_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
-			Fill(Fill(shrine_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
+			return PooledHandle(prefab);
 		}
 
 		// The screen text HUD of the boot scene's UI, which shows a title (a shrine's name...) fading in and out over half a

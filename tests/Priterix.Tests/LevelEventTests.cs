@@ -3,7 +3,6 @@ using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.GameManager;
 using Priterix.King;
-using Priterix.LevelGeneration;
 using Priterix.Player;
 using Priterix.SollaDor;
 using UnityEngine.SceneManagement;
@@ -11,13 +10,13 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 11: an in-run procedural event that the game's data holds dormant, woken by SollaDor when the Cave's level is
-	// made, run in the level by its HFSM and ended by the game's rules.
+	// Job 11: the procedural events that the game's data holds dormant, woken by SollaDor when a run meets their
+	// conditions, and run by their own code to their end.
 	public class LevelEventTests
 	{
-		static HFSMProceduralEvent ActiveSlaves()
+		static ProceduralEventBase Active(string guid)
 		{
-			return (HFSMProceduralEvent)SollaDorComponent.sSingleton.GetActiveNarrative(BootScene.kUnchainingSlavesGUID);
+			return SollaDorComponent.sSingleton.GetActiveNarrative(guid);
 		}
 
 		// The father takes a blow beyond his health.
@@ -27,28 +26,47 @@ namespace Priterix.Tests
 			father.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 100f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
 		}
 
-		// The event sleeps through the home, wakes with the Cave's level and waits at its cutscene; the father's death
-		// ends the run, and the level's unloading (before the slaves were freed) fails the event: it leaves SollaDor with
-		// no save record, so that a later level may wake it again.
+		// A run of the Cave that ends in the father's death, and the session end's home button (E) back home, where the
+		// day passes into the next morning.
+		static void RunAndGoHome()
+		{
+			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
+			Engine.Frames(120);
+			Die();
+			Engine.Frames(120);
+			for (int frame = 0; frame < 400; ++frame)
+			{
+				Input.SetKey(KeyCode.E, frame == 10);
+				EngineLoop.StepFrame();
+			}
+		}
+
+		static string States()
+		{
+			return GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// The home event wakes before the home is loaded and keeps the home busy; leaving home for a run unloads it. Back
+		// home, it wakes again and plays its sequence when the day turns to night, then frees the home, leaves SollaDor
+		// with its sequence's save record and asks for the morning; the record keeps it from waking at the next return.
 		[Fact]
-		public void LevelWakesTheEventAndItsUnloadingBeforeTheFightFailsIt()
+		public void HomeEventPlaysItsSequenceAtNightfallAfterARunAndOnlyOnce()
 		{
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				HFSMProceduralEvent at_home = ActiveSlaves();
-				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
-				Engine.Frames(120);
-				HFSMProceduralEvent slaves = ActiveSlaves();
-				string state = slaves.pHFSM.pHFSM.GetActiveStateNames();
-				Die();
-				Engine.Frames(120);
+				bool at_morning = Active(BootScene.kHomeEventGUID) != null && ProfileDataComponent.sSingleton.pIsHomeBusy;
+				RunAndGoHome();
+				string after_run = States();
+				bool busy_after = ProfileDataComponent.sSingleton.pIsHomeBusy;
+				RunAndGoHome();
 
-				Assert.Null(at_home);
-				Assert.NotNull(slaves);
-				Assert.Contains("Cutscene", state);
-				Assert.Null(ActiveSlaves());
-				Assert.Null(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kUnchainingSlavesGUID));
+				Assert.True(at_morning);
+				Assert.Contains("Morning", after_run);
+				Assert.False(busy_after);
+				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kHomeEventSequenceGUID));
+				Assert.Contains("Morning", States());
+				Assert.Null(Active(BootScene.kHomeEventGUID));
 			}
 			finally
 			{
@@ -57,38 +75,16 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The slaves freed (the cutscene, then the fight, each goes on to the next state as it ends), the event is done:
-		// it leaves SollaDor with its save record, and the next run's level, whose making finds the record, doesn't wake
-		// it again.
+		// Unchaining slaves needs a Cave level labelled for narrative events with a spare room: the start program's
+		// predesigned Cave level has neither, so the event stays dormant there.
 		[Fact]
-		public void DoneEventsSaveRecordKeepsItDormantInTheNextRunsLevel()
+		public void SlavesStayDormantInACaveLevelWithoutANarrativeLabel()
 		{
-			BootScene scene = Engine.StartAtMorning();
+			BootScene scene = Engine.StartInCave();
 			try
 			{
-				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
-				Engine.Frames(120);
-				ActiveSlaves().GotoNextState();
-				Engine.Frames(1);
-				ActiveSlaves().GotoNextState();
-				Engine.Frames(1);
-				HFSMProceduralEvent done = ActiveSlaves();
-				Die();
-				Engine.Frames(120);
-				for (int frame = 0; frame < 400; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 10);
-					EngineLoop.StepFrame();
-				}
-				string between_runs = SceneManager.GetActiveScene().name;
-				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
-				Engine.Frames(120);
-
-				Assert.Null(done);
-				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kUnchainingSlavesGUID));
-				Assert.Equal(BootScene.kHomeScene, between_runs);
 				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
-				Assert.Null(ActiveSlaves());
+				Assert.Null(Active(BootScene.kUnchainingSlavesGUID));
 			}
 			finally
 			{
