@@ -45,9 +45,9 @@ namespace Priterix.Boot
 				events.Add(MainStory(managers));
 			}
 			events.Add(UnchainingSlaves(managers));
-			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize"));
-			events.Add(HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(managers, "Refugees cart defense", "Initialize"));
-			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize"));
+			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20));
+			events.Add(HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(managers, "Refugees cart defense", "Initialize", "Cutscene_on_cutscene_finished_", "CloseDoors", "cutscene_state_id_", 20));
+			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize", "Miniboss_on_cutscene_finished_", "MiniBossFight", "miniboss_cutscene_state_id_", 23));
 			events.Add(CampRaid(managers));
 			events.Add(Balagoo(managers));
 			events.Add(MysticBook(managers));
@@ -93,7 +93,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "Cutscene_replacement_prefab_", SlavesReplacement(parent));
 			UnchainingSlavesData data = Fill(prefab.AddComponent<UnchainingSlavesData>(), "cutscene_state_id_", 20);
 			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", ChargerPrefab(parent));
-			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(new ValrarelEventTarget(data, "CloseDoors"));
+			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(EventTarget(data, "CloseDoors", typeof(InGameCutsceneLoaderComponent)));
 			HFSMProceduralEvent slaves = HFSMEventOf(prefab, hfsm, data, "Unchaining slaves", "Initialize");
 			ActivationCondition condition = Get<ActivationCondition>(slaves, "activation_condition_");
 			Fill(Fill(condition, "check_data_not_exists_", true), "check_level_not_busy_", true);
@@ -136,13 +136,19 @@ namespace Priterix.Boot
 		// An event run by its HFSM with its data (the HFSM's supporter): the HFSM's rooms and other assets are blank ones,
 		// the levels it puts things in are the Cave's narrative levels. It wakes when a Cave level labelled for narrative
 		// events, with a spare room, is made and no other of its kind runs.
-		private ProceduralEventHandleAsset HFSMEvent<THFSM, TData>(Transform parent, string name, string initialize)
+		// The data knows the HFSM's states it hooks to by their ids, and takes the end of the event's level cutscene.
+		private ProceduralEventHandleAsset HFSMEvent<THFSM, TData>(Transform parent, string name, string initialize, string cutscene_finished, string cutscene_finished_target, params object[] state_ids)
 			where THFSM : ZenraRen.HFSMComponent where TData : MonoBehaviour
 		{
 			GameObject prefab = Prefab(parent, name);
 			THFSM hfsm = Fill(prefab.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
 			EventData(hfsm, parent, name);
 			TData data = EventData(prefab.AddComponent<TData>(), parent, name);
+			for (int i = 0; i < state_ids.Length; i += 2)
+			{
+				Fill(data, (string)state_ids[i], state_ids[i + 1]);
+			}
+			Get<ValrarelEvent>(hfsm, cutscene_finished).AddTarget(EventTarget(data, cutscene_finished_target, typeof(InGameCutsceneLoaderComponent)));
 			HFSMEventOf(prefab, hfsm, data, name, initialize);
 			return EventHandle(prefab, name);
 		}
@@ -156,7 +162,7 @@ namespace Priterix.Boot
 			Fill(procedural_event, "active_event_supporter_components_", new List<MonoBehaviour> { data });
 			foreach (string created in new[] { "after_created_", "after_loaded_" })
 			{
-				Get<ValrarelEvent>(procedural_event, created).AddTarget(new ValrarelEventTarget(data, initialize));
+				Get<ValrarelEvent>(procedural_event, created).AddTarget(EventTarget(data, initialize, typeof(HFSMProceduralEvent)));
 			}
 			ActivationCondition condition = new ActivationCondition();
 			Fill(Fill(condition, "check_time_", ActivationCheckTime.CreatingMatrix), "check_parallel_count_", true);
@@ -389,6 +395,20 @@ namespace Priterix.Boot
 			item.UpdateGUID();
 			item.Initialize(prefab, true);
 			return item;
+		}
+
+		// A target of an event that declares its parameters, set as the editor sets it: the method's parameters are taken
+		// from the event's, unless the method is of the older kind that takes a sender and a parameter.
+		private static ValrarelEventTarget EventTarget(Behaviour behaviour, string method_name, params System.Type[] event_parameters)
+		{
+			ValrarelEventTarget target = new ValrarelEventTarget(behaviour, method_name);
+			MethodInfo method = behaviour.GetType().GetMethod(method_name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			ParameterInfo[] parameters = method.GetParameters();
+			if (parameters.Length != 2 || parameters[0].ParameterType != typeof(object) || parameters[1].ParameterType != typeof(object))
+			{
+				target.SetTarget(event_parameters, behaviour, method);
+			}
+			return target;
 		}
 
 		// An event's handle: its prefab, named and with an identity that stays from one start to the next.

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.GameManager;
 using Priterix.King;
+using Priterix.LevelGeneration;
+using Priterix.Morta;
 using Priterix.Player;
 using Priterix.SollaDor;
 using UnityEngine.SceneManagement;
@@ -67,6 +70,48 @@ namespace Priterix.Tests
 				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kHomeEventSequenceGUID));
 				Assert.Contains("Morning", States());
 				Assert.Null(Active(BootScene.kHomeEventGUID));
+			}
+			finally
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+
+		// A procedural level's design parameters as a floor's level holds them: its place, labels and spare rooms.
+		static LevelDesignParameters Level(MortaPlacesEnum place, LevelLabelEnum label, int spare_rooms)
+		{
+			LevelDesignParameters parameters = Engine.Fill(new LevelDesignParameters(), "mode_", LevelDesignModeEnum.Procedural);
+			Engine.Fill(Engine.Fill(parameters, "labels_", new List<LevelLabelEnum> { label }), "procedural_parameters_", new ProceduralLevelDesignParameters());
+			parameters.pFloorData = Engine.Fill(ScriptableObject.CreateInstance<FloorDataAsset>(), "place_", place);
+			parameters.pProceduralParameters.pSupportedAdditionalRoomCount = spare_rooms;
+			return parameters;
+		}
+
+		// Whether the making of such a level wakes the slaves, as the narration manager tells the dormant events.
+		static bool WakesSlaves(LevelDesignParameters parameters)
+		{
+			ProceduralEventStaticDataContainer.sSingleton.DormantNotifyCreatingMatrix(parameters, null, null);
+			bool woken = Active(BootScene.kUnchainingSlavesGUID) != null;
+			SollaDorComponent.sSingleton.ClearActiveNarratives();
+			return woken;
+		}
+
+		// The slaves' activation, from the start program's data: a Cave level labelled for narrative events with a spare
+		// room wakes them; another place, another label or no spare room doesn't, nor does a save record of theirs.
+		[Fact]
+		public void SlavesWakeOnlyInACaveNarrativeLevelWithASpareRoomWhileUnrecorded()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Assert.True(WakesSlaves(Level(MortaPlacesEnum.Cave, LevelLabelEnum.NarrativeEvent, 1)));
+				Assert.False(WakesSlaves(Level(MortaPlacesEnum.Tutorial, LevelLabelEnum.NarrativeEvent, 1)));
+				Assert.False(WakesSlaves(Level(MortaPlacesEnum.Cave, LevelLabelEnum.GamePlayEvent, 1)));
+				Assert.False(WakesSlaves(Level(MortaPlacesEnum.Cave, LevelLabelEnum.NarrativeEvent, 0)));
+				Priterix.Utilities.ProceduralNarrativeUtility.CreateProceduralNarrativeSaveRecord(BootScene.kUnchainingSlavesGUID);
+				Assert.False(WakesSlaves(Level(MortaPlacesEnum.Cave, LevelLabelEnum.NarrativeEvent, 1)));
 			}
 			finally
 			{
