@@ -71,6 +71,8 @@ namespace Priterix.Tests
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Slider health_bar = BootScene.Get<Slider>(BootScene.Get<PlayerHUDComponent[]>(UIParliament.sSingleton, "players_hud_")[0], "health_slider_");
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(father.transform, door.transform.position + new Vector3(-2f, -4f, 0f));
 				Engine.Frames(200);
 				float hurt = father.pHealth.pPoint;
 				float bar = health_bar.value;
@@ -84,7 +86,7 @@ namespace Priterix.Tests
 
 				Assert.True(hurt < 50f);
 				Assert.Equal(hurt / 50f, bar, 3);
-				Assert.Empty(Object.FindObjectsOfType<Priterix.Enemy.Charger>());
+				Assert.Empty(door.GetComponentsInChildren<Priterix.Enemy.Charger>());
 				Assert.True(father.pHealth.pPoint > hurt);
 				Assert.Equal(20f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.XP).GetValue());
 				Assert.Equal(2f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level).GetValue());

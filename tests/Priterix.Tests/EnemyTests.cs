@@ -36,7 +36,9 @@ namespace Priterix.Tests
 			BootScene scene = Engine.StartInCave();
 			try
 			{
-				Charger charger = Object.FindObjectOfType<Charger>();
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Charger charger = door.GetComponentInChildren<Charger>();
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, charger.transform.position + new Vector3(-2f, 0f, 0f));
 				float far = Vector3.Distance(charger.transform.position, GameManagerComponent.sSingleton.GetPlayers()[0].transform.position);
 				List<string> states = new List<string>();
 				int attack_frames = 0;

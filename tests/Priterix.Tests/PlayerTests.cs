@@ -196,10 +196,12 @@ namespace Priterix.Tests
 		{
 			string log = InRun(PlayerCharacterEnum.SON_02, player =>
 			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
 				Engine.Frames(100);
 				Press(KeyCode.Mouse1);
 				Engine.Frames(60);
-				Priterix.Enemy.Charger[] chargers = Object.FindObjectsOfType<Priterix.Enemy.Charger>();
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
 				Assert.Equal(2, chargers.Length);
 				foreach (Priterix.Enemy.Charger charger in chargers)
 				{
