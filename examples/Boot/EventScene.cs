@@ -89,8 +89,12 @@ namespace Priterix.Boot
 			UnchainingSlavesHFSM hfsm = Fill(prefab.AddComponent<UnchainingSlavesHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
 			Fill(hfsm, "Cutscene_required_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
 			Fill(hfsm, "Cutscene_supported_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
-			Fill(hfsm, "Cutscene_cutscene_room_placement_", new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), true));
+			Fill(hfsm, "Cutscene_cutscene_room_placement_", new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), false));
 			Fill(hfsm, "Cutscene_replacement_prefab_", SlavesReplacement(parent));
+			Fill(hfsm, "Cutscene_sequence_", BlankSequence("Unchaining slaves"));
+			TagPointAsset cutscene_tag = ScriptableObject.CreateInstance<TagPointAsset>();
+			Fill(hfsm, "Cutscene_cutscene_spawning_tag_", cutscene_tag);
+			Fill(hfsm, "Cutscene_in_level_cutscene_room_", CaveEventRoom(parent, "Unchaining slaves", cutscene_tag));
 			UnchainingSlavesData data = Fill(prefab.AddComponent<UnchainingSlavesData>(), "cutscene_state_id_", 20);
 			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", ChargerPrefab(parent));
 			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(EventTarget(data, "CloseDoors", typeof(InGameCutsceneLoaderComponent)));
@@ -383,6 +387,18 @@ namespace Priterix.Boot
 			room_handle.Initialize(room, false);
 			structure.pTileContainerPrefabHandleAsset = room_handle;
 			return RoomGeneratorAsset.CreateAsset(generator, name);
+		}
+
+		// A room that an event adds to a Cave level, laid out of a Cave chunk whose middle is a layout point of the
+		// event's tag.
+		private RoomGeneratorAsset CaveEventRoom(Transform parent, string name, TagPointAsset tag)
+		{
+			Chunk chunk = CaveChunk(parent, name);
+			GameObject point = new GameObject(name + " point");
+			point.transform.SetParent(chunk.transform);
+			point.transform.localPosition = Architect.LocationToPosition(4, 4);
+			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", tag);
+			return CaveRoom(parent, name, CaveChunkAsset(chunk));
 		}
 
 		// An item that an event puts in a level or asks for.
