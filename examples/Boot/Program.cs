@@ -2,13 +2,14 @@
 // (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
 // input named on the command line or standard input, and prints what the game does.
 //
-//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE]
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
 // --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
 // --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
 // --trace DIR : the Cave's level scene records its level trace into a folder of DIR.
 // --read-trace FILE : the boot scene reads a recorded level trace (matrix.log) back, printing each step.
+// --seed N    : seeds the engine's Random (as Random.InitState), so a procedural level comes out the same each run.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +48,9 @@ namespace Priterix.Boot
 						break;
 					case "--read-trace":
 						trace_log = Path.GetFullPath(args[++i]);
+						break;
+					case "--seed":
+						UnityEngine.Random.InitState(int.Parse(args[++i]));
 						break;
 					case "--stdin":
 						for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
