@@ -203,8 +203,8 @@ namespace Priterix.Boot
 			return PooledHandle(root);
 		}
 
-		// The Smith pass: each spawn area of the level's rooms gets an easy pattern of two of the chargers that may be
-		// champions, each of them a champion by even chances.
+		// The Smith pass: each spawn area of the level's rooms gets an easy pattern of a spitter worm and two of the chargers
+		// that may be champions, each of them a champion by even chances (the spitter's chance passes to a charger).
 		private void CaveSmith(GameObject level, Transform parent)
 		{
 			GameObject smith = new GameObject("Smith pass");
@@ -215,7 +215,9 @@ namespace Priterix.Boot
 			chargers.name = "Cave chargers";
 			PrefabHandleCountRangePair pair = new PrefabHandleCountRangePair();
 			Fill(Fill(pair, "spawning_object_handle_", pChampionCharger), "count_range_", new RangeValue(2f, 2f));
-			Fill(Fill(chargers, "difficulty_", EnemyPatternDifficulty.Easy), "spawning_objects_", new List<PrefabHandleCountRangePair> { pair });
+			PrefabHandleCountRangePair spitter = new PrefabHandleCountRangePair();
+			Fill(Fill(spitter, "spawning_object_handle_", SpitterWormPrefab(parent)), "count_range_", new RangeValue(1f, 1f));
+			Fill(Fill(chargers, "difficulty_", EnemyPatternDifficulty.Easy), "spawning_objects_", new List<PrefabHandleCountRangePair> { spitter, pair });
 			SmithPassDataLoader loader = Fill(smith.AddComponent<SmithPassDataLoader>(), "difficulty_chances_", new List<SmithDificultyFloatPair> { easy });
 			Fill(Fill(loader, "patterns_", new[] { chargers }), "champion_chance_", 0.5f);
 		}

@@ -356,15 +356,7 @@ namespace Priterix.Boot
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
 			// Its health, damage and move speed are those of the enemies' stat table's charger row (the table's second).
-			foreach (StatTypePair stat in root.GetComponent<StatComponent>().pStats)
-			{
-				StatAssetBase table_stat = stat.pStatEnum == StatEnum.HealthMaximum ? ScriptableObject.CreateInstance<EnemyHealthStat>() : stat.pStatEnum == StatEnum.Damage ? ScriptableObject.CreateInstance<EnemyDamageStat>() : stat.pStatEnum == StatEnum.MoveSpeed ? (StatAssetBase)ScriptableObject.CreateInstance<EnemyMoveSpeedStat>() : null;
-				if (table_stat != null)
-				{
-					((IEntityStat)table_stat).SetRow(2);
-					stat.pStat = new StatComponentEntry(StatNodeReference.CreateRecursiveMode(table_stat));
-				}
-			}
+			EnemyTableStats(root.GetComponent<StatComponent>(), 2);
 			// Its attack lasts half a second, its weapon hurting the players within a unit; its death gives 10 experience.
 			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
 			Arm(root, CombatLayer.Player, 1f);

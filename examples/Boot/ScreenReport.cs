@@ -63,6 +63,26 @@ namespace Priterix.Boot
 					Console.WriteLine("[camera] frame " + frame + " at (" + Number(position.x) + ", " + Number(position.y) + ")");
 				}
 			}
+			ReportEnemies(frame);
+		}
+
+		// Where each enemy of a level stands, printed when it has moved by more than a tile, and whether it sees its target.
+		private Dictionary<Priterix.Enemy.EnemyBase, Vector3> shown_enemy_positions_ = new Dictionary<Priterix.Enemy.EnemyBase, Vector3>();
+
+		private void ReportEnemies(int frame)
+		{
+			foreach (Priterix.Enemy.EnemyBase enemy in UnityEngine.Object.FindObjectsOfType<Priterix.Enemy.EnemyBase>())
+			{
+				Vector3 position = enemy.transform.position;
+				Vector3 last;
+				if (!shown_enemy_positions_.TryGetValue(enemy, out last) || Vector2.Distance(position, last) > Architect.DistanceLocationToPosition(1f))
+				{
+					shown_enemy_positions_[enemy] = position;
+					Priterix.EnemySenseComponent sense = enemy.GetComponent<Priterix.EnemySenseComponent>();
+					string sight = sense == null || sense.pSelectedTarget == null ? string.Empty : sense.CanSeeTarget() ? ", sees its target" : ", out of sight of its target";
+					Console.WriteLine("[enemy] frame " + frame + " " + enemy.name + " at (" + Number(position.x) + ", " + Number(position.y) + ")" + sight);
+				}
+			}
 		}
 
 		// The shown values under a canvas's object, in the hierarchy's order, each named by its path below the canvas; an
