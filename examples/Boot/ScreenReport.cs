@@ -66,20 +66,21 @@ namespace Priterix.Boot
 			ReportEnemies(frame);
 		}
 
-		// Where each enemy of a level stands, printed when it has moved by more than a tile, and whether it sees its target.
-		private Dictionary<Priterix.Enemy.EnemyBase, Vector3> shown_enemy_positions_ = new Dictionary<Priterix.Enemy.EnemyBase, Vector3>();
+		// Where each enemy of a level stands, whether it sees its target, and if not, whether it has a path from the Tank's
+		// pathfinder; printed when it has moved by more than a tile or its sight changes.
+		private Dictionary<Priterix.Enemy.EnemyBase, (Vector3 position, string sight)> shown_enemies_ = new Dictionary<Priterix.Enemy.EnemyBase, (Vector3, string)>();
 
 		private void ReportEnemies(int frame)
 		{
 			foreach (Priterix.Enemy.EnemyBase enemy in UnityEngine.Object.FindObjectsOfType<Priterix.Enemy.EnemyBase>())
 			{
 				Vector3 position = enemy.transform.position;
-				Vector3 last;
-				if (!shown_enemy_positions_.TryGetValue(enemy, out last) || Vector2.Distance(position, last) > Architect.DistanceLocationToPosition(1f))
+				Priterix.EnemySenseComponent sense = enemy.GetComponent<Priterix.EnemySenseComponent>();
+				string sight = sense == null || sense.pSelectedTarget == null ? string.Empty : sense.CanSeeTarget() ? ", sees its target" : ", out of sight of its target" + (enemy.pPathfinder != null && enemy.pPathfinder.pHasPath ? ", on its path" : string.Empty);
+				(Vector3 position, string sight) last;
+				if (!shown_enemies_.TryGetValue(enemy, out last) || last.sight != sight || Vector2.Distance(position, last.position) > Architect.DistanceLocationToPosition(1f))
 				{
-					shown_enemy_positions_[enemy] = position;
-					Priterix.EnemySenseComponent sense = enemy.GetComponent<Priterix.EnemySenseComponent>();
-					string sight = sense == null || sense.pSelectedTarget == null ? string.Empty : sense.CanSeeTarget() ? ", sees its target" : ", out of sight of its target";
+					shown_enemies_[enemy] = (position, sight);
 					Console.WriteLine("[enemy] frame " + frame + " " + enemy.name + " at (" + Number(position.x) + ", " + Number(position.y) + ")" + sight);
 				}
 			}

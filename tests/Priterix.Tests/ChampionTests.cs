@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Valrarel.Data;
 using Valrarel.Handle;
@@ -122,10 +123,10 @@ namespace Priterix.Tests
 			}
 		}
 
-		// In the Cave's level, the Smith pass fills the spawn area of each of its halls with its pattern's two chargers,
-		// which are champions by even chances.
+		// In the Cave's level, the Smith pass fills the spawn area of each of its halls with its pattern's spitter worm and
+		// two chargers, which are champions by even chances (the worm never is).
 		[Fact]
-		public void SmithPassFillsTheHallsSpawnAreasWithChargersAmongWhichChampions()
+		public void SmithPassFillsTheHallsSpawnAreasWithASpitterAndChargersAmongWhichChampions()
 		{
 			Random.InitState(7);
 			BootScene scene = Engine.StartInCave();
@@ -136,12 +137,13 @@ namespace Priterix.Tests
 				foreach (EnemySpawnAreaComponent area in areas)
 				{
 					Assert.Contains("Cave hall", Priterix.Utilities.Architect.GetRoomByParent(area).name);
-					Assert.Equal(2, area.pEnemies.Count);
-					enemies.AddRange(area.pEnemies);
+					Assert.Equal(3, area.pEnemies.Count);
+					Assert.Single(area.pEnemies, enemy => enemy is SpitterWorm && !enemy.pIsChampion);
+					enemies.AddRange(area.pEnemies.Where(enemy => enemy is Charger));
 				}
 
 				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.Count - 2, areas.Length);
-				Assert.All(enemies, enemy => Assert.IsType<Charger>(enemy));
+				Assert.Equal(2 * areas.Length, enemies.Count);
 				Assert.Contains(enemies, enemy => enemy.pIsChampion);
 				Assert.Contains(enemies, enemy => !enemy.pIsChampion);
 			}
