@@ -19,6 +19,7 @@ namespace Priterix.Boot
 		// nothing shows (a canvas shows when something on it does).
 		private Dictionary<UnityEngine.Object, (Canvas canvas, string label, string value)> shown_ = new Dictionary<UnityEngine.Object, (Canvas, string, string)>();
 		private Vector3? shown_camera_position_;
+		private string shown_inventory_ = string.Empty;
 
 		private void ReportScreen(int frame)
 		{
@@ -61,6 +62,25 @@ namespace Priterix.Boot
 				{
 					shown_camera_position_ = position;
 					Console.WriteLine("[camera] frame " + frame + " at (" + Number(position.x) + ", " + Number(position.y) + ")");
+				}
+			}
+
+			// The inventory's items and counts, a schematic with its level: no screen shows them all (the loot HUD's count is
+			// written by nothing).
+			Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
+			if (inventory != null)
+			{
+				List<string> items = new List<string>();
+				foreach (Priterix.Inventory.InventoryItemHandle item in inventory.GetItemsOfType<Priterix.Inventory.InventoryItemHandle>())
+				{
+					Priterix.Workshop.SchematicInventoryItemAsset schematic = item as Priterix.Workshop.SchematicInventoryItemAsset;
+					items.Add(item.name + " x" + inventory.GetItemCount(item) + (schematic != null ? " (level " + schematic.pItemLevel + ")" : ""));
+				}
+				string shown = string.Join(", ", items);
+				if (shown != shown_inventory_)
+				{
+					shown_inventory_ = shown;
+					Console.WriteLine("[inventory] frame " + frame + " " + (shown.Length > 0 ? shown : "empty"));
 				}
 			}
 		}
