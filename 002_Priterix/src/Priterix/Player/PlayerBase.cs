@@ -508,6 +508,11 @@ namespace Priterix.Player
 
 		private void OnHit(MonoBehaviour damaged_component, DamageEffect damage_effect, float applied_damage_point)
 		{
+			// Counted in the profile's statistics, by the damage's owner (the session end's damage received).
+			if (ProfileDataComponent.sSingleton != null && damage_effect != null && damage_effect.GetOwner() != null)
+			{
+				ProfileDataComponent.sSingleton.pStats.AvatarReceivedDamage(this.player_description_.pPlayerCharacterEnum, damage_effect.GetOwner().GetOwnerType(), applied_damage_point);
+			}
 			if (this.on_hit_methods_ != null)
 			{
 				this.on_hit_methods_(this);
@@ -541,7 +546,13 @@ namespace Priterix.Player
 
 			if (heal > 0f)
 			{
+				float point = this.pHealth.pPoint;
 				this.pHealth.ChangePointByFactor(heal);
+				// Counted in the profile's statistics (the session end's healed value).
+				if (ProfileDataComponent.sSingleton != null)
+				{
+					ProfileDataComponent.sSingleton.pStats.AvatarHealed(this.player_description_.pPlayerCharacterEnum, this.pHealth.pPoint - point);
+				}
 			}
 			if (energy > 0f && this.pPlayerEnergyComponent != null)
 			{
