@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Priterix.Boot;
 using Priterix.Effect;
 using Priterix.GameManager;
+using Priterix.King;
 using Priterix.Player;
 using Priterix.Stat;
 using Priterix.UI;
@@ -88,6 +89,9 @@ namespace Priterix.Tests
 				Assert.Equal(hurt / 50f, bar, 3);
 				Assert.Empty(door.GetComponentsInChildren<Priterix.Enemy.Charger>());
 				Assert.True(father.pHealth.pPoint > hurt);
+				// The session end's healed and damage values count them.
+				Assert.True(ProfileDataComponent.sSingleton.pStats.pEachAvatarHealed.GetAvatarHealValue(PlayerCharacterEnum.FATHER) > 0f);
+				Assert.True(ProfileDataComponent.sSingleton.pStats.pEachAvatarReceivedDamages.GetAvatarReceivedDamageValue(PlayerCharacterEnum.FATHER, DamageOwnerCategoryEnum.NormalEnemy) > 0f);
 				Assert.Equal(20f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.XP).GetValue());
 				Assert.Equal(2f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level).GetValue());
 			}

@@ -508,10 +508,10 @@ namespace Priterix.Player
 
 		private void OnHit(MonoBehaviour damaged_component, DamageEffect damage_effect, float applied_damage_point)
 		{
-			// Counted in the profile's statistics, by the damage's owner (the session end's damage received).
+			// Counted in the profile's statistics, by the damage's owner; the health's change is negative.
 			if (ProfileDataComponent.sSingleton != null && damage_effect != null && damage_effect.GetOwner() != null)
 			{
-				ProfileDataComponent.sSingleton.pStats.AvatarReceivedDamage(this.player_description_.pPlayerCharacterEnum, damage_effect.GetOwner().GetOwnerType(), applied_damage_point);
+				ProfileDataComponent.sSingleton.pStats.AvatarReceivedDamage(this.player_description_.pPlayerCharacterEnum, damage_effect.GetOwner().GetOwnerType(), -applied_damage_point);
 			}
 			if (this.on_hit_methods_ != null)
 			{
