@@ -2,7 +2,7 @@
 // (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
 // input named on the command line or standard input, and prints what the game does.
 //
-//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N]
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N] [--joystick]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
 // --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
@@ -10,6 +10,7 @@
 // --trace DIR : the Cave's level scene records its level trace into a folder of DIR.
 // --read-trace FILE : the boot scene reads a recorded level trace (matrix.log) back, printing each step.
 // --seed N    : seeds the engine's Random (as Random.InitState), so a procedural level comes out the same each run.
+// --joystick  : the scene's input foundation holds a gamepad's menu layout (joystick mode, the pad's buttons).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +24,7 @@ namespace Priterix.Boot
 		{
 			int frames = 600;
 			bool story = false;
+			bool joystick = false;
 			string trace_directory = null;
 			string trace_log = null;
 			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
@@ -49,6 +51,9 @@ namespace Priterix.Boot
 					case "--read-trace":
 						trace_log = Path.GetFullPath(args[++i]);
 						break;
+					case "--joystick":
+						joystick = true;
+						break;
 					case "--seed":
 						UnityEngine.Random.InitState(int.Parse(args[++i]));
 						break;
@@ -70,7 +75,7 @@ namespace Priterix.Boot
 			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
-			BootScene scene = new BootScene(story) { pTraceDirectory = trace_directory, pTraceLog = trace_log };
+			BootScene scene = new BootScene(story) { pTraceDirectory = trace_directory, pTraceLog = trace_log, pJoystick = joystick };
 			scene.Start();
 
 			List<KeyCode> held = new List<KeyCode>();

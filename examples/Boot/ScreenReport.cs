@@ -118,6 +118,7 @@ namespace Priterix.Boot
 				Slider slider = component as Slider;
 				Image image = component as Image;
 				UIElement element = component as UIElement;
+				CharacterEquipmentSlotComponent slot = component as CharacterEquipmentSlotComponent;
 				if (text != null && text.enabled)
 				{
 					value = "\"" + text.text.Replace("\r", "").Replace("\n", " / ") + "\"";
@@ -134,6 +135,11 @@ namespace Priterix.Boot
 				else if (element != null && UIManager.sSingleton != null && UIManager.sSingleton.pHighlightedElement == element)
 				{
 					value = "highlighted";
+				}
+				else if (slot != null)
+				{
+					// An equipment slot's icon is its schematic's (blank) thumbnail: the schematic's name tells it.
+					value = slot.pSchematic != null ? "\"" + slot.pSchematic.pDisplayName + "\"" : string.Empty;
 				}
 				if (value != null)
 				{

@@ -47,7 +47,14 @@ namespace UnityEngine
 		LeftControl = 306,
 		Mouse0 = 323,
 		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse2 = 325,
+		JoystickButton0 = 330,
+		JoystickButton1 = 331,
+		JoystickButton2 = 332,
+		JoystickButton3 = 333,
+		JoystickButton4 = 334,
+		JoystickButton5 = 335,
+		JoystickButton7 = 337
 	}
 
 	public static class Input
