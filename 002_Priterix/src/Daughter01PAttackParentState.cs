@@ -87,7 +87,7 @@ public class Daughter01PAttackParentState : ZenraRen.State
     {
         if (Time.pPlayer.pTime - m_player.pLatestPrimaryAttackStartTime >= m_player.GetDelayBetweenPrimaryAttacks())
         {
-            PushEvent((int)Priterix_EventsEnum.CAPABILITY_PRIMARY_ATTACK_END, null);
+            PushEvent((int)Priterix_EventsEnum.INTERNAL_PRIMARY_ATTACK_END, null);
         }
     }
 

@@ -38,6 +38,8 @@ public enum Priterix_EventsEnum
 	Player_PlayerCanSprint = 107,
 	// Linda: PAttack Parent -> PrimaryAttackEnd.
 	CAPABILITY_PRIMARY_ATTACK_END = 112,
+	// Linda: the delay between her shots is over: Weapon Pause -> Weapon Shoot (as RANGE_READY).
+	INTERNAL_PRIMARY_ATTACK_END = 83,
 	// Linda: Roll -> Stand Move Parent.
 	INTERNAL_ROLL_END = 142,
 	// Enemy HFSMs (raw codes of the Nohar HFSM and its shield).
