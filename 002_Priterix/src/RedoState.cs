@@ -7,7 +7,7 @@ public class RedoState : State
 {
     protected override void Enter(int event_code, System.Object sender, params System.Object[] event_parameters)
     {
-        PushEvent(event_code, sender, event_parameters[0]);
+        PushEvent(event_code, sender, event_parameters);
     }
 
     protected override void Exit(int event_code, System.Object sender, params System.Object[] event_parameters)
