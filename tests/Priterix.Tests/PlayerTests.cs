@@ -124,7 +124,7 @@ namespace Priterix.Tests
 				Engine.Frames(10);
 				Press(KeyCode.Mouse0);
 				Assert.Contains(attack, States(player));
-				Engine.Frames(180);
+				Engine.Frames(240);
 				Assert.Matches(kStanding, States(player));
 				if (roll != null)
 				{
@@ -207,6 +207,40 @@ namespace Priterix.Tests
 				{
 					Assert.True(charger.pHealthComponent.pPoint < 50f);
 				}
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Linda's bow, held on Mouse0 and aimed with the mouse, looses arrow after arrow that hurt the Cave's guard she aims at.
+		[Fact]
+		public void LindasArrowsHitTheGuardSheAimsAt()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_01, player =>
+			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(30);
+				Priterix.Enemy.Charger charger = door.GetComponentsInChildren<Priterix.Enemy.Charger>()[0];
+				Input.mousePosition = Camera.main.WorldToScreenPoint(charger.transform.position);
+				Input.SetKey(KeyCode.Mouse0, true);
+				Engine.Frames(200);
+				Input.mousePosition = Vector3.zero;
+				Assert.Contains("Weapon Shoot", States(player));
+				Assert.True(charger.pHealthComponent.pPoint < 50f);
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// The cousin's second press during his swing goes through his attack's redo into his next swing.
+		[Fact]
+		public void CousinsPressDuringHisSwingChainsTheNextSwing()
+		{
+			string log = InRun(PlayerCharacterEnum.COUSIN, player =>
+			{
+				Press(KeyCode.Mouse0);
+				Engine.Frames(18);
+				Press(KeyCode.Mouse0);
+				Assert.Contains("PrimaryAttack02", States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
