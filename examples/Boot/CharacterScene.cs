@@ -107,13 +107,25 @@ namespace Priterix.Boot
 					// HFSM when each shot and pause is over, while her body draws, holds and lowers it.
 					RangeWeaponComponent bow = RangeWeapon(linda, "Primary attack weapon");
 					Fill(linda, "m_pAttackRangeWeapon", bow);
-					// Her explosive arrow is shot into the sky (the blast where it falls is art that isn't here).
+					// Her explosive arrow is shot into the sky (its sprite a blank one) and falls, once out of sight, where she aims;
+					// its blast there hurts the enemies within a unit and a half, and the end of the blast's animation lets both go.
 					PrefabHandle sky_arrow = EffectPrefab<ShootableFromSky>(linda, "Sky arrow", delegate (ShootableFromSky arrow)
 						{
 							Get<ValrarelEvent>(arrow.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(arrow, "OnCreatedInitialize"));
+							arrow.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0f, 0f, 8f, 8f), new Vector2(0.5f, 0.5f));
+							Fill(arrow, "defaultGroundHitEffect", EffectPrefab<ShootableSkyAreaDamage>(linda, "Sky arrow blast", delegate (ShootableSkyAreaDamage blast)
+								{
+									Fill(Fill(blast, "Radius", StatNodeReference.CreateConstMode(1.5f)), "m_sensibleLayers", new List<CombatLayer> { CombatLayer.Enemy });
+									Animator blast_animator = blast.gameObject.AddComponent<Animator>();
+									blast_animator.runtimeAnimatorController = new AnimatorOverrideController();
+									AnimationClip hit = new AnimationClip() { name = "Hit" };
+									hit.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+									hit.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "AnimationEvent_ExplosionDone" });
+									((AnimatorOverrideController)blast_animator.runtimeAnimatorController)["Hit"] = hit;
+								}));
 						});
-					Fill(sky_arrow.GetNormalPrefab().GetComponent<ShootableFromSky>(), "defaultGroundHitEffect", null);
-					Fill(linda, "m_sAttackRangeWeapon", Fill(Fill(RangeWeapon(linda, "Secondary attack weapon"), "m_count", 1), "m_shootable", sky_arrow));
+					RangeWeaponComponent sky_bow = Fill(Fill(RangeWeapon(linda, "Secondary attack weapon"), "m_count", 1), "m_shootable", sky_arrow);
+					Fill(linda, "m_sAttackRangeWeapon", Fill(sky_bow, "m_effectPackage", Damage(DamageRangeEnum.Range)));
 					Animator bow_animator = bow.gameObject.AddComponent<Animator>();
 					bow_animator.runtimeAnimatorController = new AnimatorOverrideController();
 					FaceDirectionComponent bow_face = Fill(bow.gameObject.AddComponent<FaceDirectionComponent>(), "body_", bow.transform);

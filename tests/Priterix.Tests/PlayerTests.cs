@@ -211,22 +211,34 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
-		// Linda's bow, held on Mouse0 and aimed with the mouse, looses arrow after arrow that hurt the Cave's guard she aims at.
+		// Linda's bow, held on Mouse0 and aimed with the mouse, looses arrow after arrow that hurt the Cave's guard she aims at;
+		// her sky arrow (Mouse1) falls where the mouse points, and its blast hurts the guard standing there.
 		[Fact]
-		public void LindasArrowsHitTheGuardSheAimsAt()
+		public void LindasArrowsAndSkyArrowHitTheGuardsSheAimsAt()
 		{
 			string log = InRun(PlayerCharacterEnum.DAUGHTER_01, player =>
 			{
 				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
 				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
 				Engine.Frames(30);
-				Priterix.Enemy.Charger charger = door.GetComponentsInChildren<Priterix.Enemy.Charger>()[0];
-				Input.mousePosition = Camera.main.WorldToScreenPoint(charger.transform.position);
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
 				Input.SetKey(KeyCode.Mouse0, true);
-				Engine.Frames(200);
-				Input.mousePosition = Vector3.zero;
+				for (int frame = 0; frame < 200; ++frame)
+				{
+					Input.mousePosition = Camera.main.WorldToScreenPoint(chargers[0].transform.position);
+					Engine.Frames(1);
+				}
 				Assert.Contains("Weapon Shoot", States(player));
-				Assert.True(charger.pHealthComponent.pPoint < 50f);
+				Input.SetKey(KeyCode.Mouse0, false);
+				Assert.True(chargers[0].pHealthComponent.pPoint < 50f);
+
+				Engine.Frames(120);
+				Vector3 target = Priterix.CameraManager.CameraManagerComponent.sSingleton.ScreenToWorldPoint(Input.mousePosition);
+				chargers[1].transform.position = new Vector3(target.x, target.y, 0f);
+				Press(KeyCode.Mouse1);
+				Engine.Frames(150);
+				Input.mousePosition = Vector3.zero;
+				Assert.True(chargers[1].pHealthComponent.pPoint < 50f);
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
