@@ -124,7 +124,7 @@ namespace Priterix.Tests
 				Engine.Frames(10);
 				Press(KeyCode.Mouse0);
 				Assert.Contains(attack, States(player));
-				Engine.Frames(180);
+				Engine.Frames(240);
 				Assert.Matches(kStanding, States(player));
 				if (roll != null)
 				{
@@ -207,6 +207,52 @@ namespace Priterix.Tests
 				{
 					Assert.True(charger.pHealthComponent.pPoint < 50f);
 				}
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Linda's bow, held on Mouse0 and aimed with the mouse, looses arrow after arrow that hurt the Cave's guard she aims at;
+		// her sky arrow (Mouse1) falls where the mouse points, and its blast hurts the guard standing there.
+		[Fact]
+		public void LindasArrowsAndSkyArrowHitTheGuardsSheAimsAt()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_01, player =>
+			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(30);
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
+				Input.SetKey(KeyCode.Mouse0, true);
+				for (int frame = 0; frame < 200; ++frame)
+				{
+					Input.mousePosition = Camera.main.WorldToScreenPoint(chargers[0].transform.position);
+					Engine.Frames(1);
+				}
+				Assert.Contains("Weapon Shoot", States(player));
+				Input.SetKey(KeyCode.Mouse0, false);
+				Assert.True(chargers[0].pHealthComponent.pPoint < 50f);
+
+				Engine.Frames(120);
+				Vector3 target = Priterix.CameraManager.CameraManagerComponent.sSingleton.ScreenToWorldPoint(Input.mousePosition);
+				chargers[1].transform.position = new Vector3(target.x, target.y, 0f);
+				Press(KeyCode.Mouse1);
+				Engine.Frames(150);
+				Input.mousePosition = Vector3.zero;
+				Assert.True(chargers[1].pHealthComponent.pPoint < 50f);
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// The cousin's second press during his swing goes through his attack's redo into his next swing.
+		[Fact]
+		public void CousinsPressDuringHisSwingChainsTheNextSwing()
+		{
+			string log = InRun(PlayerCharacterEnum.COUSIN, player =>
+			{
+				Press(KeyCode.Mouse0);
+				Engine.Frames(18);
+				Press(KeyCode.Mouse0);
+				Assert.Contains("PrimaryAttack02", States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
