@@ -26,6 +26,10 @@ namespace Priterix.Boot
 		#region Cave generation
 		private const int kChunkSize = 9;
 
+		// The labels that the Cave's procedural level carries (its level design parameters' labels, as the level editor
+		// saves them): the in-run events that ask for a label wake only in a level that carries it.
+		private static readonly LevelLabelEnum[] kCaveLevelLabels = { LevelLabelEnum.NarrativeEvent };
+
 		// The folder where the Cave's level scene records its level trace (the start program's --trace), none if null.
 		public string pTraceDirectory { get; set; }
 
@@ -70,6 +74,8 @@ namespace Priterix.Boot
 			ProceduralLevelDesignParameters procedural = parameters.pProceduralParameters;
 			procedural.pDoorsWidthRange = new RangeValue(1f, 1f);
 			procedural.pStructure.pMainPathLengthRange = new RangeValue(3f, 4f);
+			Fill(parameters, "labels_", new List<LevelLabelEnum>(kCaveLevelLabels));
+			procedural.pSupportedAdditionalRoomCount = 1;
 			RoomCollectionAsset rooms = ScriptableObject.CreateInstance<RoomCollectionAsset>();
 			Fill(procedural.pStructure, "rooms_", rooms);
 			rooms.pDefaultTileContainerGenerator = CaveRoom(parent, "Cave hall", CaveHall(parent, "Cave hall", new Vector2(4f, 4f), new Vector2(3f, 1f)), CaveHall(parent, "Cave pillars", new Vector2(3f, 6f), new Vector2(1f, 1f), new Vector2(5f, 2f), new Vector2(1f, 1f)));
@@ -99,6 +105,7 @@ namespace Priterix.Boot
 			Fill(box.AddComponent<BoxPhysicComponent>(), "collider_", box.AddComponent<BoxCollider2D>());
 			Fill(cargo, "box_physic_prefab_handle_", PooledHandle(box));
 			CaveSmith(level, parent);
+			CaveCutscenes(level, parent);
 			CaveWayOut(level, parent, exit.transform, start.transform);
 		}
 

@@ -17,6 +17,7 @@ using Priterix.InRunMinorEvents;
 using Priterix.Inventory;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
+using Priterix.LevelGeneration.Exploration;
 using Priterix.Loot;
 using Priterix.Morta;
 using Priterix.Narrative;
@@ -24,6 +25,8 @@ using Priterix.SollaDor;
 using Priterix.Sollador;
 using Priterix.Utilities;
 using Plugins.Physics;
+using CinemaDirector;
+using Priterix.ThirdParties.CinemaDirector;
 
 namespace Priterix.Boot
 {
@@ -73,8 +76,71 @@ namespace Priterix.Boot
 			prefab.AddComponent<PooledObjectComponent>();
 			CircleCollider2D trigger = prefab.AddComponent<CircleCollider2D>();
 			trigger.isTrigger = true;
-			Fill(Fill(prefab.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
+			InGameCutsceneLoaderComponent loader = Fill(Fill(prefab.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
+			Get<ValrarelEvent>(prefab.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
 			return PooledHandle(prefab);
+		}
+
+		// What the Cave's level holds for the events' in-level cutscenes: the players' entities, which play the cutscenes
+		// while the players are hidden, and the exploration pass, which reveals the cutscene's room and tells of the
+		// rooms' discovery.
+		private void CaveCutscenes(GameObject level, Transform parent)
+		{
+			GameObject entities = new GameObject("Entities");
+			entities.transform.SetParent(level.transform);
+			entities.AddComponent<EntityContainerComponent>();
+			foreach (EntityEnum entity in new[] { EntityEnum.Father, EntityEnum.Son01, EntityEnum.Son02, EntityEnum.Daughter01, EntityEnum.Daughter02, EntityEnum.Cousin })
+			{
+				GameObject entity_object = new GameObject(entity + " entity");
+				entity_object.transform.SetParent(entities.transform);
+				Fill(entity_object.AddComponent<EntityComponent>(), "entity_enum_", entity);
+			}
+			GameObject exploration = new GameObject("Exploration pass");
+			exploration.transform.SetParent(level.transform);
+			Fill(exploration.AddComponent<ExplorationMatrixPassDataLoader>(), "player_discovery_radius_", StatNodeReference.CreateConstMode(6f));
+			Fill(parent.gameObject.AddComponent<ExplorationMatrixPassStaticDataContainer>(), "discovery_update_delay_", 0.2f);
+		}
+
+		// An in-level cutscene's sequence that waits for the players: its conditional loop plays until they have walked
+		// to its start positions, a tile left and right of its middle.
+		private SequenceAsset PlayerWaitSequence(string name)
+		{
+			SequenceAsset asset = BlankSequence(name + " player wait");
+			GameObject prefab = asset.GetPrefab();
+			prefab.GetComponent<Cutscene>().Duration = 2f;
+			Fill(prefab.AddComponent<CinemaDirectorPlayerWaitComponent>(), "start_positions_", SequencePositions(prefab.transform, "Start"));
+			GameObject group = new GameObject("Players");
+			group.transform.SetParent(prefab.transform);
+			group.AddComponent<ActorTrackGroup>().Actor = prefab.transform;
+			GameObject track = new GameObject("Wait");
+			track.transform.SetParent(group.transform);
+			track.AddComponent<ActorItemTrack>();
+			GameObject loop = new GameObject("Conditional loop");
+			loop.transform.SetParent(track.transform);
+			loop.AddComponent<ConditionalLoopCinemaActorAction>().Duration = 1f;
+			return asset;
+		}
+
+		// An in-level cutscene's main sequence (blank): it gives the players back at its finish positions.
+		private SequenceAsset InLevelSequence(string name)
+		{
+			SequenceAsset asset = BlankSequence(name);
+			InGameCutsceneDataComponent data = asset.GetPrefab().AddComponent<InGameCutsceneDataComponent>();
+			Fill(Fill(data, "start_positions_", SequencePositions(data.transform, "Start")), "finish_positions_", SequencePositions(data.transform, "Finish"));
+			return asset;
+		}
+
+		// A sequence's positions for up to four players, in a row across its middle.
+		private static Transform[] SequencePositions(Transform sequence, string name)
+		{
+			Transform[] positions = new Transform[4];
+			for (int i = 0; i < positions.Length; ++i)
+			{
+				positions[i] = new GameObject(name + " " + i).transform;
+				positions[i].SetParent(sequence, false);
+				positions[i].localPosition = new Vector2(i % 2 == 0 ? -1f - i : 1f + i, 0f);
+			}
+			return positions;
 		}
 		#endregion
 
@@ -86,12 +152,12 @@ namespace Priterix.Boot
 		public ProceduralEventHandleAsset UnchainingSlaves(Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Unchaining slaves");
-			UnchainingSlavesHFSM hfsm = Fill(prefab.AddComponent<UnchainingSlavesHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			UnchainingSlavesHFSM hfsm = Fill(Fill(prefab.AddComponent<UnchainingSlavesHFSM>(), "initialize_mode_", ActivationModeEnum.Manual), "Cutscene_verbose_", true);
 			Fill(hfsm, "Cutscene_required_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
 			Fill(hfsm, "Cutscene_supported_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
 			Fill(hfsm, "Cutscene_cutscene_room_placement_", new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), false));
 			Fill(hfsm, "Cutscene_replacement_prefab_", SlavesReplacement(parent));
-			Fill(hfsm, "Cutscene_sequence_", BlankSequence("Unchaining slaves"));
+			Fill(Fill(hfsm, "Cutscene_sequence_", InLevelSequence("Unchaining slaves")), "Cutscene_player_wait_sequence_", PlayerWaitSequence("Unchaining slaves"));
 			TagPointAsset cutscene_tag = ScriptableObject.CreateInstance<TagPointAsset>();
 			Fill(hfsm, "Cutscene_cutscene_spawning_tag_", cutscene_tag);
 			Fill(hfsm, "Cutscene_in_level_cutscene_room_", CaveEventRoom(parent, "Unchaining slaves", cutscene_tag));
@@ -123,10 +189,12 @@ namespace Priterix.Boot
 			unchained.AddTarget(new ValrarelEventTarget(replacement, "Animation_SlavesUnchained"));
 			Fill(slaves.gameObject.AddComponent<AnimationEventToValrarelEventComponent>(), "events_", new List<ValrarelEvent> { unchained });
 			InGameInteractibleComponent interactible = Get<InGameInteractibleComponent>(replacement, "interactible_component_");
-			interactible.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+			CircleCollider2D reach = interactible.gameObject.AddComponent<CircleCollider2D>();
+			reach.isTrigger = true;
+			reach.radius = 1.5f;
 			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(replacement, "OnInteract_EventHandler"));
 			List<Transform> spears = new List<Transform>();
-			foreach (Vector2 offset in new[] { new Vector2(-4f, 0f), new Vector2(4f, 0f) })
+			foreach (Vector2 offset in new[] { new Vector2(4f, -3f), new Vector2(8f, -3f) })
 			{
 				Transform spear = new GameObject("Spear position").transform;
 				spear.SetParent(prefab.transform, false);
@@ -146,6 +214,22 @@ namespace Priterix.Boot
 		{
 			GameObject prefab = Prefab(parent, name);
 			THFSM hfsm = Fill(prefab.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
+			// Its states' rooms go on the main path of the Cave's narrative levels.
+			foreach (FieldInfo field in typeof(THFSM).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (field.FieldType == typeof(RoomPlacementOptionParameters))
+				{
+					field.SetValue(hfsm, new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), false));
+				}
+				else if (field.FieldType == typeof(List<LevelLabelEnum>))
+				{
+					field.SetValue(hfsm, new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
+				}
+				else if (field.FieldType == typeof(List<MortaPlacesEnum>))
+				{
+					field.SetValue(hfsm, new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
+				}
+			}
 			EventData(hfsm, parent, name);
 			TData data = EventData(prefab.AddComponent<TData>(), parent, name);
 			for (int i = 0; i < state_ids.Length; i += 2)
@@ -359,44 +443,40 @@ namespace Priterix.Boot
 
 		// What an event's data references: each room it adds to a level is a blank room of its own, each tag point, item
 		// and other asset a blank one (sequences are blank cutscenes).
+		// The event's one tag point marks the middle of each of its rooms, where its cutscene loaders and replacements go.
 		private T EventData<T>(T target, Transform parent, string name)
 		{
+			TagPointAsset tag = ScriptableObject.CreateInstance<TagPointAsset>();
 			for (System.Type type = target.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (field.FieldType == typeof(RoomGeneratorAsset) && field.GetValue(target) == null)
 					{
-						field.SetValue(target, EventRoom(parent, name + " " + field.Name.Trim('_')));
+						field.SetValue(target, CaveEventRoom(parent, name + " " + field.Name.Trim('_'), tag));
+					}
+					else if (field.FieldType == typeof(TagPointAsset) && field.GetValue(target) == null)
+					{
+						field.SetValue(target, tag);
+					}
+					else if (field.FieldType == typeof(SequenceAsset) && field.GetValue(target) == null)
+					{
+						string sequence = name + " " + field.Name.Trim('_');
+						field.SetValue(target, field.Name.Contains("wait") ? PlayerWaitSequence(sequence) : InLevelSequence(sequence));
 					}
 				}
 			}
 			return FillAssets(target);
 		}
 
-		// A room that an event adds to a procedural level: its generator lays it out of the chapter's chunks, and its room
-		// prefab is blank.
-		private RoomGeneratorAsset EventRoom(Transform parent, string name)
-		{
-			GameObject generator = Prefab(parent, name);
-			generator.AddComponent<RoomGenerator>();
-			RoomStructureGenerator structure = generator.AddComponent<RoomStructureGenerator>();
-			GameObject room = Prefab(parent, name + " room");
-			room.AddComponent<RoomComponent>();
-			PrefabHandle room_handle = ScriptableObject.CreateInstance<PrefabHandle>();
-			room_handle.Initialize(room, false);
-			structure.pTileContainerPrefabHandleAsset = room_handle;
-			return RoomGeneratorAsset.CreateAsset(generator, name);
-		}
-
-		// A room that an event adds to a Cave level, laid out of a Cave chunk whose middle is a layout point of the
-		// event's tag.
+		// A room that an event adds to a Cave level, laid out of a Cave chunk with a layout point of the event's tag left
+		// of its middle (the events' cutscene triggers lie right of their point).
 		private RoomGeneratorAsset CaveEventRoom(Transform parent, string name, TagPointAsset tag)
 		{
 			Chunk chunk = CaveChunk(parent, name);
 			GameObject point = new GameObject(name + " point");
 			point.transform.SetParent(chunk.transform);
-			point.transform.localPosition = Architect.LocationToPosition(4, 4);
+			point.transform.localPosition = Architect.LocationToPosition(2, 5);
 			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", tag);
 			return CaveRoom(parent, name, CaveChunkAsset(chunk));
 		}
