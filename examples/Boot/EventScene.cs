@@ -261,12 +261,13 @@ namespace Priterix.Boot
 			return procedural_event;
 		}
 
-		// The refugees' camp raid: its quest room, with its archer goblins, in a Cave level labelled for narrative
-		// events.
+		// The refugees' camp raid: its quest room, with its archer goblins, in a level labelled for narrative events.
 		private ProceduralEventHandleAsset CampRaid(Transform parent)
 		{
 			RefugeesCampRaidProceduralEvent raid = Event<RefugeesCampRaidProceduralEvent>(parent, "Refugees camp raid");
 			Fill(raid, "archer_goblin_", ChargerPrefab(parent));
+			// Its quest room is a side room, and the Cave's chunks have no side doors: it doesn't wake in the Cave.
+			Fill(raid, "active_chance_", StatNodeReference.CreateConstMode(0f));
 			return EventHandle(raid.gameObject, "Refugees camp raid");
 		}
 
@@ -292,6 +293,8 @@ namespace Priterix.Boot
 		{
 			LoreRoomProceduralEvent lore = Event<LoreRoomProceduralEvent>(parent, "Lore room");
 			Fill(lore, "activation_level_label_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
+			// Its room is a side room, and the Cave's chunks have no side doors: it doesn't wake in the Cave.
+			Fill(lore, "active_chance_", StatNodeReference.CreateConstMode(0f));
 			return EventHandle(lore.gameObject, "Lore room");
 		}
 

@@ -120,16 +120,86 @@ namespace Priterix.Tests
 			}
 		}
 
-		// Unchaining slaves needs a Cave level labelled for narrative events with a spare room: the start program's
-		// predesigned Cave level has neither, so the event stays dormant there.
-		[Fact]
-		public void SlavesStayDormantInACaveLevelWithoutANarrativeLabel()
+		// The slaves' cutscene loader in the level, once a visit of the Cave has given its room to them.
+		static Priterix.Utilities.InGameCutsceneLoaderComponent SlavesLoader()
 		{
-			BootScene scene = Engine.StartInCave();
+			foreach (Priterix.Utilities.InGameCutsceneLoaderComponent loader in Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>())
+			{
+				if (loader.pData != null && loader.pData.pSequenceAsset != null && loader.pData.pSequenceAsset.name == "Unchaining slaves")
+				{
+					return loader;
+				}
+			}
+			return null;
+		}
+
+		static string SlavesStates()
+		{
+			HFSMProceduralEvent slaves = Active(BootScene.kUnchainingSlavesGUID) as HFSMProceduralEvent;
+			return slaves == null ? string.Empty : slaves.pHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// The Cave's level is labelled for narrative events with a spare room: over the visits of the Cave the slaves wake
+		// and take the room. The father walks into their cutscene's trigger, the cutscene plays and their fight begins;
+		// the ghost and the spear soldiers dead, the old slave's interactible (E) unchains them: the event is done, leaves
+		// its save record and unloads, and doesn't wake again.
+		[Fact]
+		public void SlavesPlayTheirCutsceneFightAndDoneInTheCave()
+		{
+			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				Assert.Equal(BootScene.kCaveScene, SceneManager.GetActiveScene().name);
+				Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
+				for (int visit = 0; visit < 10 && loader == null; ++visit)
+				{
+					Random.InitState(visit);
+					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+					Engine.Frames(120);
+					loader = SlavesLoader();
+					if (loader == null)
+					{
+						Die();
+						Engine.Frames(120);
+						for (int frame = 0; frame < 400; ++frame)
+						{
+							Input.SetKey(KeyCode.E, frame == 10);
+							EngineLoop.StepFrame();
+						}
+					}
+				}
+				Assert.NotNull(loader);
+				Assert.Contains("Cutscene", SlavesStates());
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Engine.Teleport(father.transform, loader.transform.position + new Vector3(9f, -2f, 0f));
+				for (int frame = 0; frame < 600 && !SlavesStates().Contains("Fight"); ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("Fight", SlavesStates());
+				UnchainingSlavesReplacement slaves = Object.FindObjectOfType<UnchainingSlavesReplacement>();
+				Priterix.Enemy.EnemyBase[] enemies = slaves.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
+				Assert.Equal(3, enemies.Length);
+				// The father swings his sword (Mouse0) as they come at him, until they are dead.
+				for (int frame = 0; frame < 1800 && System.Array.Exists(enemies, enemy => !enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Dead")); ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
+					EngineLoop.StepFrame();
+				}
+				Input.SetKey(KeyCode.Mouse0, false);
+				Assert.All(enemies, enemy => Assert.Contains("Dead", enemy.pHFSM.pHFSM.GetActiveStateNames()));
+				Engine.Frames(150);
+				Engine.Teleport(father.transform, slaves.transform.position + new Vector3(0f, -6f, 0f));
+				Engine.Frames(5);
+				Engine.Teleport(father.transform, slaves.transform.position);
+				Engine.Frames(5);
+				for (int frame = 0; frame < 120; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 0);
+					EngineLoop.StepFrame();
+				}
+
 				Assert.Null(Active(BootScene.kUnchainingSlavesGUID));
+				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kUnchainingSlavesGUID));
 			}
 			finally
 			{

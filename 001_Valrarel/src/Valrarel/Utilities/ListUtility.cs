@@ -20,7 +20,7 @@ namespace Valrarel.Utilities
 		/// <summary>
 		/// Shuffles the list in place (Fisher-Yates, rolled with UnityEngine.Random)
 		/// </summary>
-		public static void Shuffle<T>(List<T> list)
+		public static void Shuffle<T>(this List<T> list)
 		{
 			for (int i = list.Count - 1; i > 0; i--)
 			{
