@@ -49,7 +49,7 @@ namespace Priterix.Boot
 			}
 			events.Add(UnchainingSlaves(managers));
 			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20));
-			events.Add(HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(managers, "Refugees cart defense", "Initialize", "Cutscene_on_cutscene_finished_", "CloseDoors", "cutscene_state_id_", 20));
+			events.Add(CartDefense(managers));
 			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize", "Miniboss_on_cutscene_finished_", "MiniBossFight", "miniboss_cutscene_state_id_", 23));
 			events.Add(CampRaid(managers));
 			events.Add(Balagoo(managers));
@@ -156,7 +156,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "Cutscene_required_level_labels_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
 			Fill(hfsm, "Cutscene_supported_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave });
 			Fill(hfsm, "Cutscene_cutscene_room_placement_", new RoomPlacementOptionParameters(-1, new RangeValue(0.4f, 0.6f), false));
-			Fill(hfsm, "Cutscene_replacement_prefab_", SlavesReplacement(parent));
+			Fill(hfsm, "Cutscene_replacement_prefab_", Replacement<UnchainingSlavesReplacement>(parent, "Unchaining slaves replacement", "slaves_", "Slaves-Unchain", "Animation_SlavesUnchained", "spear_positions_"));
 			Fill(Fill(hfsm, "Cutscene_sequence_", InLevelSequence("Unchaining slaves")), "Cutscene_player_wait_sequence_", PlayerWaitSequence("Unchaining slaves"));
 			TagPointAsset cutscene_tag = ScriptableObject.CreateInstance<TagPointAsset>();
 			Fill(hfsm, "Cutscene_cutscene_spawning_tag_", cutscene_tag);
@@ -170,38 +170,52 @@ namespace Priterix.Boot
 			return EventHandle(prefab, kUnchainingSlavesGUID);
 		}
 
-		// The chained slaves: their animator plays their unchaining, whose end tells the replacement (through the
-		// animation's event) to give its reward and end the quest; the old slave's interactible unchains them once the
-		// fight's enemies under the spear points and the ghost's point are dead.
-		private PrefabHandle SlavesReplacement(Transform parent)
+		// The refugees' cart defense: its cutscene's replacement (the refugees, their cart and lama) waits in its room with
+		// the goblins that attack it, a champion masher and two archers; the goblins dead, the old man's interactible
+		// stands him up, and his standing gives the reward, a gift among it, and ends the quest.
+		private ProceduralEventHandleAsset CartDefense(Transform parent)
 		{
-			GameObject prefab = Prefab(parent, "Unchaining slaves replacement");
+			ProceduralEventHandleAsset handle = HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(parent, "Refugees cart defense", "Initialize", "Cutscene_on_cutscene_finished_", "CloseDoors", "cutscene_state_id_", 20);
+			GameObject prefab = handle.GetPrefab();
+			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_"));
+			RefugeesCartDefenseData data = prefab.GetComponent<RefugeesCartDefenseData>();
+			Fill(Fill(data, "masher_goblin_", ChampionableCharger(parent)), "archer_goblin_", ChargerPrefab(parent));
+			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
+			return handle;
+		}
+
+		// An event's replacement in its room: the people it saves, whose interactible (once the fight's enemies under
+		// the two fighters' points, right of it, and its own enemy's point are dead) plays their animator's clip, whose
+		// end (through the animation's event) tells the replacement to give its reward and end the quest.
+		private PrefabHandle Replacement<T>(Transform parent, string name, string animator_field, string clip_name, string clip_end, string positions_field) where T : MonoBehaviour
+		{
+			GameObject prefab = Prefab(parent, name);
 			prefab.AddComponent<PooledObjectComponent>();
-			UnchainingSlavesReplacement replacement = FillAssets(prefab.AddComponent<UnchainingSlavesReplacement>());
-			Animator slaves = Get<Animator>(replacement, "slaves_");
-			AnimationClip clip = new AnimationClip() { name = "Slaves-Unchain" };
+			T replacement = FillAssets(prefab.AddComponent<T>());
+			Animator animator = Get<Animator>(replacement, animator_field);
+			AnimationClip clip = new AnimationClip() { name = clip_name };
 			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 1f, 1f));
 			clip.AddEvent(new AnimationEvent() { time = 1f, functionName = "InvokeEvent", intParameter = 0 });
 			AnimatorOverrideController clips = new AnimatorOverrideController();
-			clips["Slaves-Unchain"] = clip;
-			slaves.runtimeAnimatorController = clips;
-			ValrarelEvent unchained = new ValrarelEvent();
-			unchained.AddTarget(new ValrarelEventTarget(replacement, "Animation_SlavesUnchained"));
-			Fill(slaves.gameObject.AddComponent<AnimationEventToValrarelEventComponent>(), "events_", new List<ValrarelEvent> { unchained });
+			clips[clip_name] = clip;
+			animator.runtimeAnimatorController = clips;
+			ValrarelEvent end = new ValrarelEvent();
+			end.AddTarget(new ValrarelEventTarget(replacement, clip_end));
+			Fill(animator.gameObject.AddComponent<AnimationEventToValrarelEventComponent>(), "events_", new List<ValrarelEvent> { end });
 			InGameInteractibleComponent interactible = Get<InGameInteractibleComponent>(replacement, "interactible_component_");
 			CircleCollider2D reach = interactible.gameObject.AddComponent<CircleCollider2D>();
 			reach.isTrigger = true;
 			reach.radius = 1.5f;
 			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(replacement, "OnInteract_EventHandler"));
-			List<Transform> spears = new List<Transform>();
+			List<Transform> positions = new List<Transform>();
 			foreach (Vector2 offset in new[] { new Vector2(4f, -3f), new Vector2(8f, -3f) })
 			{
-				Transform spear = new GameObject("Spear position").transform;
-				spear.SetParent(prefab.transform, false);
-				spear.localPosition = offset;
-				spears.Add(spear);
+				Transform position = new GameObject("Fighter position").transform;
+				position.SetParent(prefab.transform, false);
+				position.localPosition = offset;
+				positions.Add(position);
 			}
-			Fill(replacement, "spear_positions_", spears.ToArray());
+			Fill(replacement, positions_field, positions.ToArray());
 			return PooledHandle(prefab);
 		}
 
