@@ -127,7 +127,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SmithPassFillsTheHallsSpawnAreasWithChargersAmongWhichChampions()
 		{
-			Random.InitState(7);
+			Random.InitState(14);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
@@ -140,7 +140,7 @@ namespace Priterix.Tests
 					enemies.AddRange(area.pEnemies);
 				}
 
-				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.Count - 2, areas.Length);
+				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.FindAll(room => room.name.Contains("Cave hall")).Count, areas.Length);
 				Assert.All(enemies, enemy => Assert.IsType<Charger>(enemy));
 				Assert.Contains(enemies, enemy => enemy.pIsChampion);
 				Assert.Contains(enemies, enemy => !enemy.pIsChampion);

@@ -101,7 +101,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void ChargerOutOfSightFollowsThePathToTheFatherAroundTheHallsRock()
 		{
-			Random.InitState(5);
+			Random.InitState(14);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
