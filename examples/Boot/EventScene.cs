@@ -1,7 +1,7 @@
 // The in-run procedural events that the game's first scene holds dormant beside the main story, each with the data its
 // own code reads (activation's chapter, level labels, chances, the rooms it adds to a level, its sequences and
 // replacements); built in code the way the engine's loader builds their prefabs from the prefab files. The rooms the
-// events add are blank rooms, laid out of the chapter's chunks by the level's procedural generation.
+// events add are blank rooms, laid out of a Cave chunk of their own by the level's procedural generation.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -458,9 +458,10 @@ namespace Priterix.Boot
 			return procedural_event;
 		}
 
-		// What an event's data references: each room it adds to a level is a blank room of its own, each tag point, item
-		// and other asset a blank one (sequences are blank cutscenes).
-		// The event's one tag point marks the middle of each of its rooms, where its cutscene loaders and replacements go.
+		// What an event's data references: each room it adds to a level is a blank room of its own, laid out of a Cave
+		// chunk with a layout point of the event's one tag, where its cutscene loaders and replacements go; its in-level
+		// sequences are blank cutscenes (a player wait sequence where the field says so), each item and other asset a
+		// blank one.
 		private T EventData<T>(T target, Transform parent, string name)
 		{
 			TagPointAsset tag = ScriptableObject.CreateInstance<TagPointAsset>();
