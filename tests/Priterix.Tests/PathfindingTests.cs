@@ -57,6 +57,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void EnemyPathGoesAroundARockInTheLevelRoom()
 		{
+			Random.InitState(14);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
