@@ -128,7 +128,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SmithPassFillsTheHallsSpawnAreasWithASpitterAndChargersAmongWhichChampions()
 		{
-			Random.InitState(7);
+			Random.InitState(14);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
@@ -142,7 +142,7 @@ namespace Priterix.Tests
 					enemies.AddRange(area.pEnemies.Where(enemy => enemy is Charger));
 				}
 
-				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.Count - 2, areas.Length);
+				Assert.Equal(Priterix.LevelGeneration.Matrix.sSinglton.pRooms.FindAll(room => room.name.Contains("Cave hall")).Count, areas.Length);
 				Assert.Equal(2 * areas.Length, enemies.Count);
 				Assert.Contains(enemies, enemy => enemy.pIsChampion);
 				Assert.Contains(enemies, enemy => !enemy.pIsChampion);
