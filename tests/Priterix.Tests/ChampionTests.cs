@@ -128,7 +128,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SmithPassFillsTheHallsSpawnAreasWithASpitterAndChargersAmongWhichChampions()
 		{
-			Random.InitState(14);
+			Random.InitState(17);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
