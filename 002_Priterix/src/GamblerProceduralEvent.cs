@@ -14,6 +14,7 @@ using Valrarel.Utilities;
 using Priterix;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
+using Priterix.LevelGeneration.Exploration;
 using Priterix.Utilities;
 using Priterix.Sound;
 using Priterix.Stat;
@@ -61,6 +62,12 @@ public class GamblerProceduralEvent : ProceduralEventBase
 				string unique_handle_for_tile_container = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(gambler_rooms_, true,
 					new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(-1, roome_placement_range, true) }, GetName());
 				Architect.PutPrefabInRoom(level_design_parameters, unique_handle_for_tile_container, LayoutChoosePriority.High, gambler_spawn_tag_, gambler, null);
+				// The room's discovery, as the exploration pass tells it, lets the gambler pick his first demand.
+				level_design_parameters.OnMatrixGenerated += () =>
+				{
+					RoomComponent room = Matrix.sSinglton.FindTileContainerByDynamicGUID(unique_handle_for_tile_container);
+					ExplorationMatrixPassDataLoader.sSingleton.RegisterOnTileContainerDiscoveryModified(room.pTileContainerID, (x, y, discovery) => { room.GetComponentInChildren<Gambler>().OnDiscoveryChanged(this, true); return true; });
+				};
 				Log("Gambler loaded in unique room by chance");
 			}
 		}

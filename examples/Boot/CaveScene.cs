@@ -100,6 +100,8 @@ namespace Priterix.Boot
 			Fill(cargo, "box_physic_prefab_handle_", PooledHandle(box));
 			CaveSmith(level, parent);
 			CaveWayOut(level, parent, exit.transform, start.transform);
+			GameplayEventLevel(level, parent, rooms);
+			LocalLevelLabels(parameters);
 		}
 
 		// A chunk prefab of the Cave as the level editor saves it: nine tiles a side, walls round the ground, a one-tile

@@ -10,6 +10,7 @@ using Priterix.King;
 using System.Collections.Generic;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
+using Priterix.LevelGeneration.Exploration;
 using Valrarel.FMOD;
 
 namespace Priterix.InRunMinorEvents
@@ -74,6 +75,7 @@ namespace Priterix.InRunMinorEvents
                 doors_ = key_maker_public_data.GetDoors(room_id_);
 
                 RoomComponent insider_room_component = Matrix.sSinglton.FindTileContainerByDynamicGUID(event_room_guid);
+                ExplorationMatrixPassDataLoader.sSingleton.RegisterOnTileContainerDiscoveryModified(room_id_, (x, y, discovery) => { insider_room_component.GetComponentInChildren<LadyAndTiger>().OnDiscoveryChanged(this, true); return true; });
                 var room_music_component = insider_room_component.GetComponentInChildren<RoomMusicComponent>();
                 room_music_component.pMusicFMODEvent.SetDirectMode(room_music_.GetEventPath());
             };
