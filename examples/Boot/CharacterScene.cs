@@ -239,6 +239,7 @@ namespace Priterix.Boot
 			}
 			root.AddComponent<PooledObjectComponent>();
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
+			root.tag = "PlayerTag";
 			root.AddComponent<Rigidbody2D>();
 			StatComponent stats = root.AddComponent<StatComponent>();
 			foreach (StatEnum stat in new[] { StatEnum.MoveSpeed, StatEnum.PrimaryAttackSpeed, StatEnum.SecondaryAttackSpeed, StatEnum.SecondaryAttackDamage, StatEnum.PrimaryAttackPushSpeed, StatEnum.SecondaryAttackPushSpeed, StatEnum.EnergyPointMax,

@@ -102,7 +102,8 @@ namespace Priterix.Boot
 			clips["Opening"] = EventClip("Opening", 1f, "ActivateKeys", "ActivationOver");
 			clips["Lady Trigger"] = EventClip("Lady Trigger", 1f, "OpenReward");
 			clips["Reward"] = EventClip("Reward", 0.5f, "Reward");
-			Fill(table, "patterns_", new[] { ChargerPattern() });
+			Fill(Fill(table, "patterns_", new[] { ChargerPattern() }), "physicColliders_", new Collider2D[0]);
+			Fill(Get<Priterix.Sound.LadyAndTigerFMODEventHandler>(table, "lady_and_tiger_fmod_event_handler_"), "sound_emitter_", Emitters(table.gameObject, "Sound", 1));
 			RewardGlobe(Get<LootDropperComponent>(table, "loot"));
 			System.Collections.IList keys = Get<System.Collections.IList>(table, "keys");
 			if (table is LadyAndTiger)
