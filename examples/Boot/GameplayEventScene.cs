@@ -63,6 +63,7 @@ namespace Priterix.Boot
 			ItemProceduralNarrativeData item = Get<List<ItemProceduralNarrativeData>>(parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true), "datas_")[0];
 			EventRoomChunk(parent, item.pOptionalTileContainer, item.pOptionalTagAsset);
 			Item(parent, item.pItemAsset, "Old map", "old-map");
+			WaveChallengeData(parent);
 			// Each room event wakes at even chances, so that the level's spare rooms go to those that woke.
 			foreach (ProceduralEventBase room_event in new ProceduralEventBase[] { parent.GetComponentInChildren<GamblerProceduralEvent>(true), parent.GetComponentInChildren<SequencePuzzleProceduralEvent>(true), parent.GetComponentInChildren<LadyAndTigerProceduralEvent>(true), parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true) })
 			{
@@ -121,11 +122,46 @@ namespace Priterix.Boot
 			}
 		}
 
+		// The wave-based challenge's room (a room's objects lie from its first tile): a Cave chunk; the player coming within
+		// three units of its middle starts the
+		// challenge (its doors close), whose waves' chargers come at two points above its middle, a wave at a time, the
+		// screen telling each wave; all dead, the challenge is done and the doors open.
+		private void WaveChallengeData(Transform parent)
+		{
+			WaveBasedChallengeProceduralEvent challenge_event = Fill(parent.GetComponentInChildren<WaveBasedChallengeProceduralEvent>(true), "general_verbose_", true);
+			EventRoomChunk(parent, challenge_event.pTileContainerGeneratorAsset, null);
+			ChallengeRoomComponent challenge = challenge_event.pTileContainerGeneratorAsset.GetNormalPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().GetComponent<ChallengeRoomComponent>();
+			GameObject trigger = Get<GameObject>(challenge, "trigger_");
+			trigger.GetComponent<CircleCollider2D>().radius = 3f;
+			trigger.transform.localPosition = Architect.LocationToPosition(4, 4);
+			Fill(Get<InGameCutsceneLoaderComponent>(challenge, "cutscene_loader_"), "initialize_mode_", ActivationModeEnum.Manual);
+			Valrarel.Spawn.WaveBasedSpawnManagerComponent waves = Get<Valrarel.Spawn.WaveBasedSpawnManagerComponent>(challenge, "wave_manager_");
+			waves.transform.localPosition = Architect.LocationToPosition(4, 4);
+			waves.enabled = false;
+			Get<ValrarelEvent>(waves, "on_wave_started_").AddTarget(new ValrarelEventTarget(challenge, "WaveStarted_EventHandler"));
+			Valrarel.Spawn.PooledObjectSpawnerComponent spawner = waves.gameObject.AddComponent<Valrarel.Spawn.PooledObjectSpawnerComponent>();
+			spawner.enabled = false;
+			List<Transform> points = new List<Transform>();
+			foreach (Vector2 offset in new[] { new Vector2(-4f, 4f), new Vector2(4f, 4f) })
+			{
+				Transform point = new GameObject("Spawn point").transform;
+				point.SetParent(waves.transform, false);
+				point.localPosition = offset;
+				points.Add(point);
+			}
+			Valrarel.Spawn.SpawnpointsManagerComponent spawn_points = Fill(waves.gameObject.AddComponent<Valrarel.Spawn.SpawnpointsManagerComponent>(), "m_spawnpoints", points.ToArray());
+			Fill(Fill(Fill(spawner, "spawn_check_delay_", 0.5f), "spawn_point_manager_", spawn_points), "spawned_objects_parent_transform_", waves.transform);
+			Fill(waves, "spawner_components_", new List<Valrarel.Spawn.PooledObjectSpawnerComponent> { spawner });
+		}
+
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag in its middle.
 		private Chunk EventRoomChunk(Transform parent, RoomGeneratorAsset room, TagPointAsset tag)
 		{
-			Chunk chunk = CaveChunk(parent, tag.name);
-			EventPoint(chunk, tag.name + " point", new Vector2(4f, 4f), tag);
+			Chunk chunk = CaveChunk(parent, room.name);
+			if (tag != null)
+			{
+				EventPoint(chunk, tag.name + " point", new Vector2(4f, 4f), tag);
+			}
 			Fill(room.GetNormalPrefab().GetComponent<RoomStructureGenerator>(), "supporting_chunks_", new List<ChapterChunks> { new ChapterChunks(new List<MortaPlacesEnum> { MortaPlacesEnum.Cave }, new List<ChunkAsset> { CaveChunkAsset(chunk) }) });
 			room.AssetCreated();
 			return chunk;
