@@ -8,6 +8,8 @@ using Priterix.InRunMinorEvents;
 using Priterix.LevelGeneration;
 using Priterix.Loot;
 using Priterix.Player;
+using Priterix.Effect;
+using Priterix.Enemy;
 using Priterix.SollaDor;
 using Xunit;
 
@@ -19,12 +21,12 @@ namespace Priterix.Tests
 	{
 		// The start program's game, its engine seeded, from the morning into the Cave's first level labelled for gameplay
 		// events, with the father.
-		static BootScene StartInLabelledCave(int seed)
+		static BootScene StartInLabelledCave(int seed, LevelLabelEnum label = LevelLabelEnum.GamePlayEvent)
 		{
 			Engine.NewScene();
 			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
 			UnityEngine.Random.InitState(seed);
-			BootScene scene = new BootScene() { pLevelLabels = new List<LevelLabelEnum> { LevelLabelEnum.GamePlayEvent } };
+			BootScene scene = new BootScene() { pLevelLabels = new List<LevelLabelEnum> { label } };
 			scene.Start();
 			for (int frame = 0; frame < 400; ++frame)
 			{
@@ -126,6 +128,47 @@ namespace Priterix.Tests
 			finally
 			{
 				Quit(scene);
+			}
+		}
+
+		// The wave-based challenge's room: the father coming to its middle starts the challenge, its first wave's chargers
+		// come; killed, the second wave's come; those killed, the challenge is accomplished. In another run the father's death
+		// in the first wave fails it: the event unloads.
+		[Fact]
+		public void WaveChallengeIsAccomplishedWhenItsWavesAreDeadAndFailsWithTheFathersDeath()
+		{
+			foreach (bool dies in new[] { false, true })
+			{
+				BootScene scene = StartInLabelledCave(1, LevelLabelEnum.WaveBasedChallenge);
+				try
+				{
+					ChallengeRoomComponent challenge = Object.FindObjectOfType<ChallengeRoomComponent>();
+					Walk(BootScene.Get<GameObject>(challenge, "trigger_").transform.position);
+					Engine.Frames(120);
+					List<EnemyBase> first_wave = new List<EnemyBase>(challenge.GetComponentsInChildren<EnemyBase>());
+					Assert.Equal(2, first_wave.Count);
+					if (dies)
+					{
+						GameFlowInterface.Scenes.Playing.PlayerDied();
+						Engine.Frames(10);
+						Assert.Null(SollaDorComponent.sSingleton.GetActiveNarrative("Wave based challenge"));
+						continue;
+					}
+					for (int wave = 0; wave < 2; ++wave)
+					{
+						foreach (EnemyBase enemy in challenge.GetComponentsInChildren<EnemyBase>())
+						{
+							enemy.pMainEffectReceiver.ApplyEffect(new DamageEffect(Father(), DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
+						}
+						Engine.Frames(180);
+					}
+					Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), text => text.text == "Challenge Accomplished");
+					Assert.NotNull(SollaDorComponent.sSingleton.GetActiveNarrative("Wave based challenge"));
+				}
+				finally
+				{
+					Quit(scene);
+				}
 			}
 		}
 	}
