@@ -11,6 +11,8 @@ using Priterix.Player;
 using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.SollaDor;
+using Priterix.Shrines;
+using Priterix.Utilities;
 using Xunit;
 
 namespace Priterix.Tests
@@ -169,6 +171,56 @@ namespace Priterix.Tests
 				{
 					Quit(scene);
 				}
+			}
+		}
+
+		// Lady and Tiger's table opens when its room is discovered; of its three keys, the one stepped on plays out its
+		// outcome and the others are disabled: the chest's key opens the table and drops a health globe.
+		[Fact]
+		public void LadyAndTigerPlaysTheChosenKeysOutcome()
+		{
+			BootScene scene = StartInLabelledCave(2);
+			try
+			{
+				LadyAndTiger table = Object.FindObjectOfType<LadyAndTiger>();
+				Walk(table.transform.position + Vector3.up * 2f);
+				Engine.Frames(120);
+				Assert.True(Plays(table, "Table Idle"));
+				List<LadyAndTigerKey> keys = BootScene.Get<List<LadyAndTigerKey>>(table, "keys");
+				LadyAndTigerKey chest = keys.Find(key => BootScene.Get<LadyAndTiger.LadyAndTigerRewards>(key, "assignedReward") == LadyAndTiger.LadyAndTigerRewards.Chest);
+				int globes = Object.FindObjectsOfType<HealthGlobeComponent>().Length;
+				Walk(chest.transform.position);
+				Walk(table.transform.position + Vector3.up * 2f);
+				Engine.Frames(120);
+
+				Assert.Equal(3, keys.Count);
+				Assert.True(Plays(chest, "Key Lady"));
+				Assert.All(keys.FindAll(key => key != chest), key => Assert.True(Plays(key, "Key Disabling")));
+				Assert.True(Plays(table, "Reward"));
+				Assert.Equal(globes + 1, Object.FindObjectsOfType<HealthGlobeComponent>().Length);
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// The shrine event puts a shrine at one of the halls' shrine points, beside the start room's shrine, and unloads with
+		// the level.
+		[Fact]
+		public void ShrineEventPutsAShrineInAHall()
+		{
+			BootScene scene = StartInLabelledCave(1);
+			try
+			{
+				List<StatUpShrine> shrines = new List<StatUpShrine>(Object.FindObjectsOfType<StatUpShrine>());
+				Assert.Equal(2, shrines.Count);
+				Assert.Contains(shrines, shrine => Architect.GetRoomByParent(shrine) != null && Architect.GetRoomByParent(shrine).name.Contains("Cave hall"));
+				Assert.NotNull(SollaDorComponent.sSingleton.GetActiveNarrative("Shrine event"));
+			}
+			finally
+			{
+				Quit(scene);
 			}
 		}
 	}
