@@ -62,7 +62,7 @@ namespace Priterix.Boot
 			PuzzleData<LadyAndTigerProceduralEvent>(parent, "lady_tiger_room_", "lady_and_tiger_prefabe_handle_");
 			ItemProceduralNarrativeData item = Get<List<ItemProceduralNarrativeData>>(parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true), "datas_")[0];
 			EventRoomChunk(parent, item.pOptionalTileContainer, item.pOptionalTagAsset);
-			Item(parent, item.pItemAsset, "Old map", "old-map");
+			PlacedItem(parent, item.pItemAsset, "Old map");
 			WaveChallengeData(parent);
 			// Each room event wakes at even chances, so that the level's spare rooms go to those that woke.
 			foreach (ProceduralEventBase room_event in new ProceduralEventBase[] { parent.GetComponentInChildren<GamblerProceduralEvent>(true), parent.GetComponentInChildren<SequencePuzzleProceduralEvent>(true), parent.GetComponentInChildren<LadyAndTigerProceduralEvent>(true), parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true) })
@@ -152,6 +152,25 @@ namespace Priterix.Boot
 			Valrarel.Spawn.SpawnpointsManagerComponent spawn_points = Fill(waves.gameObject.AddComponent<Valrarel.Spawn.SpawnpointsManagerComponent>(), "m_spawnpoints", points.ToArray());
 			Fill(Fill(Fill(spawner, "spawn_check_delay_", 0.5f), "spawn_point_manager_", spawn_points), "spawned_objects_parent_transform_", waves.transform);
 			Fill(waves, "spawner_components_", new List<Valrarel.Spawn.PooledObjectSpawnerComponent> { spawner });
+		}
+
+		// An item lying in a level where it was put (not thrown there): a player takes it with the interaction key. Its asset is
+		// listed, so that the inventory finds it by its GUID.
+		private void PlacedItem(Transform parent, InventoryItemHandle handle, string name)
+		{
+			Fill(Fill(handle, "display_name_", name), "guid_", name);
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<Valrarel.Pool.PooledObjectComponent>();
+			InventoryItemComponent item = Fill(prefab.AddComponent<InventoryItemComponent>(), "sprite_renderer_", prefab.AddComponent<SpriteRenderer>());
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(prefab.transform, false);
+			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(interactible_object.AddComponent<InGameInteractibleComponent>(), "on_interact_").AddTarget(new ValrarelEventTarget(item, "OnInteract_EventHandler"));
+			Fill(Fill(item, "in_game_interactible_", interactible_object), "objects_to_disable_", new GameObject[0]);
+			handle.Initialize(prefab, true);
+			GameObject collection = new GameObject(name + " asset");
+			collection.transform.SetParent(parent);
+			Fill(collection.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { handle });
 		}
 
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag in its middle.

@@ -223,5 +223,27 @@ namespace Priterix.Tests
 				Quit(scene);
 			}
 		}
+
+		// The item placer puts its item (an old map) in a room of its own; the father takes it with the interaction key, and
+		// the screen says he found it.
+		[Fact]
+		public void ItemPlacersItemIsFoundInItsRoom()
+		{
+			BootScene scene = StartInLabelledCave(2);
+			try
+			{
+				InventoryItemHandle map = ((Priterix.Sollador.ItemProceduralNarrativeData)BootScene.Get<System.Collections.IList>(SollaDorComponent.sSingleton.GetActiveNarrative("Item placer"), "datas_")[0]).pItemAsset;
+				InventoryItemComponent item = System.Array.Find(Object.FindObjectsOfType<InventoryItemComponent>(), found => found.name.StartsWith("Old map"));
+				Walk(item.transform.position);
+				Press(KeyCode.E);
+
+				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount(map));
+				Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), text => text.text == "You found");
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
 	}
 }
