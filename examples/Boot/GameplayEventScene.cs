@@ -64,6 +64,7 @@ namespace Priterix.Boot
 			EventRoomChunk(parent, item.pOptionalTileContainer, item.pOptionalTagAsset);
 			PlacedItem(parent, item.pItemAsset, "Old map");
 			WaveChallengeData(parent);
+			MiniBossChallengeData(parent);
 			// Each room event wakes at even chances, so that the level's spare rooms go to those that woke.
 			foreach (ProceduralEventBase room_event in new ProceduralEventBase[] { parent.GetComponentInChildren<GamblerProceduralEvent>(true), parent.GetComponentInChildren<SequencePuzzleProceduralEvent>(true), parent.GetComponentInChildren<LadyAndTigerProceduralEvent>(true), parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true) })
 			{
@@ -171,6 +172,21 @@ namespace Priterix.Boot
 			GameObject collection = new GameObject(name + " asset");
 			collection.transform.SetParent(parent);
 			Fill(collection.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", new List<IdentifiableAsset> { handle });
+		}
+
+		// The mini-boss challenge's room: a Cave chunk, its start trigger, cutscene loader and mini-boss's point at its middle.
+		private void MiniBossChallengeData(Transform parent)
+		{
+			MiniBossChallengeProceduralEvent challenge_event = Fill(parent.GetComponentInChildren<MiniBossChallengeProceduralEvent>(true), "general_verbose_", true);
+			EventRoomChunk(parent, challenge_event.pTileContainerGeneratorAsset, null);
+			ChallengeRoomComponent challenge = challenge_event.pTileContainerGeneratorAsset.GetNormalPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().GetComponent<ChallengeRoomComponent>();
+			GameObject trigger = Get<GameObject>(challenge, "trigger_");
+			trigger.GetComponent<CircleCollider2D>().radius = 3f;
+			InGameCutsceneLoaderComponent loader = Fill(Get<InGameCutsceneLoaderComponent>(challenge, "cutscene_loader_"), "initialize_mode_", ActivationModeEnum.Manual);
+			foreach (Transform middle in new[] { trigger.transform, loader.transform, Get<Transform>(challenge, "boss_spawn_position_") })
+			{
+				middle.localPosition = Architect.LocationToPosition(4, 4);
+			}
 		}
 
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag in its middle.
