@@ -17,6 +17,10 @@ using Priterix.LevelGeneration.Exploration;
 using Priterix.LevelGeneration.Smith;
 using Priterix.Loot;
 using Priterix.Morta;
+using Priterix.Narrative;
+using Priterix.Player;
+using Priterix.ThirdParties.CinemaDirector;
+using CinemaDirector;
 using Priterix.SollaDor;
 using Priterix.Sollador;
 using Priterix.Utilities;
@@ -57,6 +61,7 @@ namespace Priterix.Boot
 				EventPoint(hall, "Shrine point", new Vector2(7f, 1f), Get<TagPointAsset>(shrine, "shrine_spawn_tag_"));
 			}
 			Fill(shrine, "general_verbose_", true);
+			LevelEntities(level);
 			GamblerData(parent);
 			PuzzleData<SequencePuzzleProceduralEvent>(parent, "sequence_puzzle_room_", "sequence_puzzle_prefabe_handle_");
 			PuzzleData<LadyAndTigerProceduralEvent>(parent, "lady_tiger_room_", "lady_and_tiger_prefabe_handle_");
@@ -183,9 +188,65 @@ namespace Priterix.Boot
 			GameObject trigger = Get<GameObject>(challenge, "trigger_");
 			trigger.GetComponent<CircleCollider2D>().radius = 3f;
 			InGameCutsceneLoaderComponent loader = Fill(Get<InGameCutsceneLoaderComponent>(challenge, "cutscene_loader_"), "initialize_mode_", ActivationModeEnum.Manual);
+			Fill(loader, "collider_", loader.gameObject.AddComponent<CircleCollider2D>()).GetComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(loader.gameObject.AddComponent<Plugins.Physics.TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
 			foreach (Transform middle in new[] { trigger.transform, loader.transform, Get<Transform>(challenge, "boss_spawn_position_") })
 			{
 				middle.localPosition = Architect.LocationToPosition(4, 4);
+			}
+			ChallengeMiniBossSelectData boss = Get<List<ChallengeMiniBossSelectData>>(challenge_event, "mini_boss_")[0];
+			Fill(Fill(boss, "player_wait_sequence_", MiniBossSequence(parent, "Mini boss wait", true)), "main_sequence_", MiniBossSequence(parent, "Mini boss entrance", false));
+		}
+
+		// The mini-boss's cutscenes, a second each, played where the room's cutscene loader stands: the player-wait sequence
+		// loops while the player's AI walks him to its start point, four units below the middle; the main sequence (the
+		// mini-boss's entrance) takes the players' entities from there and gives the players back at the same point.
+		private SequenceAsset MiniBossSequence(Transform parent, string name, bool wait)
+		{
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<Valrarel.Pool.PooledObjectComponent>();
+			SequenceComponent sequence = prefab.AddComponent<SequenceComponent>();
+			sequence.pOnStarted.AddTarget(new ValrarelEventTarget(prefab.AddComponent<CinemaDirectorSequenceComponent>(), "StartSequence"));
+			prefab.AddComponent<Cutscene>().Duration = 1f;
+			Transform start = new GameObject("Start position").transform;
+			start.SetParent(prefab.transform, false);
+			start.localPosition = new Vector2(0f, -4f);
+			if (wait)
+			{
+				GameObject group = new GameObject("Players");
+				group.transform.SetParent(prefab.transform);
+				group.AddComponent<ActorTrackGroup>().Actor = prefab.transform;
+				GameObject track = new GameObject("Wait");
+				track.transform.SetParent(group.transform);
+				track.AddComponent<ActorItemTrack>();
+				GameObject loop = new GameObject("Conditional loop");
+				loop.transform.SetParent(track.transform);
+				ConditionalLoopCinemaActorAction action = loop.AddComponent<ConditionalLoopCinemaActorAction>();
+				action.Firetime = 0f;
+				action.Duration = 1f;
+				Fill(prefab.AddComponent<CinemaDirectorPlayerWaitComponent>(), "start_positions_", new[] { start });
+			}
+			else
+			{
+				Fill(Fill(prefab.AddComponent<InGameCutsceneDataComponent>(), "start_positions_", new[] { start }), "finish_positions_", new[] { start });
+			}
+			SequenceAsset asset = ScriptableObject.CreateInstance<SequenceAsset>();
+			asset.name = name;
+			asset.Initialize(prefab, true);
+			return asset;
+		}
+
+		// The players' entities in the Cave's level, which an in-level cutscene places.
+		private void LevelEntities(GameObject level)
+		{
+			GameObject entities = new GameObject("Entities");
+			entities.transform.SetParent(level.transform);
+			entities.AddComponent<EntityContainerComponent>();
+			foreach (PlayerCharacterEnum character in kCharacters)
+			{
+				GameObject entity = new GameObject(character + " entity");
+				entity.transform.SetParent(entities.transform);
+				Fill(entity.AddComponent<EntityComponent>(), "entity_enum_", character.GetEntityEnum());
 			}
 		}
 

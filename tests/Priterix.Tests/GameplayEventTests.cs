@@ -245,5 +245,36 @@ namespace Priterix.Tests
 				Quit(scene);
 			}
 		}
+
+		// The mini-boss challenge's room: the father coming near starts its cutscene (his AI walks him to its start, its
+		// entrance plays), after which its mini-boss (a charger) comes at him; killed by his sword, the challenge is
+		// accomplished.
+		[Fact]
+		public void MiniBossComesAfterItsCutsceneAndItsDeathAccomplishesTheChallenge()
+		{
+			BootScene scene = StartInLabelledCave(1, LevelLabelEnum.MinibossChallenge);
+			try
+			{
+				ChallengeRoomComponent challenge = Object.FindObjectOfType<ChallengeRoomComponent>();
+				Transform boss_point = BootScene.Get<Transform>(challenge, "boss_spawn_position_");
+				Walk(boss_point.position + Vector3.down * 5f);
+				Engine.Frames(240);
+				EnemyBase boss = boss_point.GetComponentInChildren<EnemyBase>();
+				Assert.NotNull(boss);
+				for (int swing = 0; swing < 20 && boss.pHealthComponent.pIsAlive; ++swing)
+				{
+					Walk(boss.transform.position + Vector3.left * 1.5f);
+					Press(KeyCode.Mouse0);
+					Engine.Frames(40);
+				}
+				Engine.Frames(60);
+
+				Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), text => text.text == "Challenge Accomplished");
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
 	}
 }
