@@ -1,7 +1,8 @@
 // The in-run gameplay events' level data, as the level editor saves it for the Cave: the rooms they add laid out of Cave
 // chunks with the tag points their placement looks for, the halls' side doors those rooms hang on, the exploration pass
 // that tells a room's discovery, and the events' prefabs (the gambler's price, the puzzles' tables and keys with the clips
-// whose events run them); built in code the way the engine's loader builds them from the scene and prefab files.
+// whose events run them, the placed item, the challenges' rooms, the mini-boss's cutscenes); built in code the way the
+// engine's loader builds them from the scene and prefab files.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,7 +32,7 @@ namespace Priterix.Boot
 	{
 		#region Gameplay events
 		// Local labelling, kept apart until the Cave's levels carry their own labels: the labels named (comma separated) in
-		// the environment variable PRITERIX_LEVEL_LABELS, with four spare rooms, go on the Cave's first level.
+		// the environment variable PRITERIX_LEVEL_LABELS, with three spare rooms, go on the Cave's first level.
 		public List<LevelLabelEnum> pLevelLabels { get; set; } = new List<LevelLabelEnum>(Array.ConvertAll((Environment.GetEnvironmentVariable("PRITERIX_LEVEL_LABELS") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries), label => Enum.Parse<LevelLabelEnum>(label.Trim())));
 
 		private void LocalLevelLabels(LevelDesignParameters parameters)
