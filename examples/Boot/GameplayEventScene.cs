@@ -71,10 +71,11 @@ namespace Priterix.Boot
 			PlacedItem(parent, item.pItemAsset, "Old map");
 			WaveChallengeData(parent);
 			MiniBossChallengeData(parent);
-			// Each room event wakes at even chances, so that the level's spare rooms go to those that woke.
-			foreach (ProceduralEventBase room_event in new ProceduralEventBase[] { parent.GetComponentInChildren<GamblerProceduralEvent>(true), parent.GetComponentInChildren<SequencePuzzleProceduralEvent>(true), parent.GetComponentInChildren<LadyAndTigerProceduralEvent>(true), parent.GetComponentInChildren<ItemPlacerProceduralEvent>(true) })
+			// The gambler and the puzzles wake at even chances in a level labelled for them, so that the level's spare rooms go
+			// to those that woke (the item placer, which wakes in every level, takes one surely).
+			foreach (ProceduralEventBase room_event in new ProceduralEventBase[] { parent.GetComponentInChildren<GamblerProceduralEvent>(true), parent.GetComponentInChildren<SequencePuzzleProceduralEvent>(true), parent.GetComponentInChildren<LadyAndTigerProceduralEvent>(true) })
 			{
-				Fill(room_event, room_event is GamblerProceduralEvent ? "spawn_chance_" : room_event is ItemPlacerProceduralEvent ? "total_active_chance_" : "active_chance_", StatNodeReference.CreateConstMode(0.5f));
+				Fill(room_event, room_event is GamblerProceduralEvent ? "spawn_chance_" : "active_chance_", StatNodeReference.CreateConstMode(0.5f));
 			}
 		}
 

@@ -76,7 +76,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void GamblerRefusesWithoutThePartsHeAsksForAndSellsForThem()
 		{
-			BootScene scene = StartInLabelledCave(1);
+			BootScene scene = StartInLabelledCave(6);
 			try
 			{
 				Gambler gambler = Object.FindObjectOfType<Gambler>();
