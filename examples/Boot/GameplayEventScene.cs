@@ -31,25 +31,24 @@ namespace Priterix.Boot
 	public partial class BootScene
 	{
 		#region Gameplay events
-		// Local labelling, kept apart until the Cave's levels carry their own labels: the labels named (comma separated) in
-		// the environment variable PRITERIX_LEVEL_LABELS, with three spare rooms, go on the Cave's first level.
-		public List<LevelLabelEnum> pLevelLabels { get; set; } = new List<LevelLabelEnum>(Array.ConvertAll((Environment.GetEnvironmentVariable("PRITERIX_LEVEL_LABELS") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries), label => Enum.Parse<LevelLabelEnum>(label.Trim())));
+		// The labels that the start program's --labels option (or a test) gives the Cave's first level in place of its own
+		// (kCaveLevelLabels), with three spare rooms.
+		public List<LevelLabelEnum> pLevelLabels { get; set; } = new List<LevelLabelEnum>();
 
 		private void LocalLevelLabels(LevelDesignParameters parameters)
 		{
-			Fill(parameters, "labels_", pLevelLabels);
-			parameters.pProceduralParameters.pSupportedAdditionalRoomCount = pLevelLabels.Count > 0 ? 3 : 0;
+			if (pLevelLabels.Count > 0)
+			{
+				Fill(parameters, "labels_", pLevelLabels);
+				parameters.pProceduralParameters.pSupportedAdditionalRoomCount = 3;
+			}
 		}
 
-		// The Cave's level as the gameplay events need it: its exploration pass (a room is discovered as the player comes
-		// within six units of its tiles, checked each tenth of a second), its halls' side doors, where an added room hangs,
-		// and a shrine point in each hall; then the events' rooms and prefabs.
+		// The Cave's level as the gameplay events need it (its exploration pass tells of a room's discovery, CaveCutscenes):
+		// its halls' side doors, where an added room hangs, and a shrine point in each hall; then the events' rooms and
+		// prefabs.
 		private void GameplayEventLevel(GameObject level, Transform parent, RoomCollectionAsset rooms)
 		{
-			GameObject exploration = new GameObject("Exploration pass");
-			exploration.transform.SetParent(level.transform);
-			Fill(exploration.AddComponent<ExplorationMatrixPassDataLoader>(), "player_discovery_radius_", StatNodeReference.CreateConstMode(6f));
-			Fill(parent.gameObject.AddComponent<ExplorationMatrixPassStaticDataContainer>(), "discovery_update_delay_", 0.1f);
 			ShrineProceduralEvent shrine = parent.GetComponentInChildren<ShrineProceduralEvent>(true);
 			foreach (ChunkAsset asset in rooms.pDefaultTileContainerGenerator.GetNormalPrefab().GetComponent<RoomStructureGenerator>().GetChapterChunks(MortaPlacesEnum.Cave))
 			{
@@ -62,7 +61,6 @@ namespace Priterix.Boot
 				EventPoint(hall, "Shrine point", new Vector2(7f, 1f), Get<TagPointAsset>(shrine, "shrine_spawn_tag_"));
 			}
 			Fill(shrine, "general_verbose_", true);
-			LevelEntities(level);
 			GamblerData(parent);
 			PuzzleData<SequencePuzzleProceduralEvent>(parent, "sequence_puzzle_room_", "sequence_puzzle_prefabe_handle_");
 			PuzzleData<LadyAndTigerProceduralEvent>(parent, "lady_tiger_room_", "lady_and_tiger_prefabe_handle_");
@@ -236,20 +234,6 @@ namespace Priterix.Boot
 			asset.name = name;
 			asset.Initialize(prefab, true);
 			return asset;
-		}
-
-		// The players' entities in the Cave's level, which an in-level cutscene places.
-		private void LevelEntities(GameObject level)
-		{
-			GameObject entities = new GameObject("Entities");
-			entities.transform.SetParent(level.transform);
-			entities.AddComponent<EntityContainerComponent>();
-			foreach (PlayerCharacterEnum character in kCharacters)
-			{
-				GameObject entity = new GameObject(character + " entity");
-				entity.transform.SetParent(entities.transform);
-				Fill(entity.AddComponent<EntityComponent>(), "entity_enum_", character.GetEntityEnum());
-			}
 		}
 
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag in its middle.

@@ -9,6 +9,7 @@
 // --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
 // --trace DIR : the Cave's level scene records its level trace into a folder of DIR.
 // --read-trace FILE : the boot scene reads a recorded level trace (matrix.log) back, printing each step.
+// --labels L,...: the Cave's first level carries these level labels (LevelLabelEnum names) in place of its own.
 // --seed N    : seeds the engine's Random (as Random.InitState), so a procedural level comes out the same each run.
 // --joystick  : the scene's input foundation holds a gamepad's menu layout (joystick mode, the pad's buttons).
 using System;
@@ -27,6 +28,7 @@ namespace Priterix.Boot
 			bool joystick = false;
 			string trace_directory = null;
 			string trace_log = null;
+			List<Priterix.LevelGeneration.LevelLabelEnum> labels = new List<Priterix.LevelGeneration.LevelLabelEnum>();
 			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
 			Dictionary<int, List<KeyCode>> keys = new Dictionary<int, List<KeyCode>>();
 			for (int i = 0; i < args.Length; ++i)
@@ -53,6 +55,12 @@ namespace Priterix.Boot
 						break;
 					case "--joystick":
 						joystick = true;
+						break;
+					case "--labels":
+						foreach (string label in args[++i].Split(','))
+						{
+							labels.Add(Enum.Parse<Priterix.LevelGeneration.LevelLabelEnum>(label.Trim()));
+						}
 						break;
 					case "--seed":
 						UnityEngine.Random.InitState(int.Parse(args[++i]));
