@@ -80,6 +80,8 @@ namespace Priterix.Boot
 				}
 			}
 
+			// As a built player does, the program runs in its own folder, where the game's default save (default.sav) lies.
+			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
