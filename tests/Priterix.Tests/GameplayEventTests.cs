@@ -103,7 +103,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SequencePuzzleRewardsTheKeysPressedInOrder()
 		{
-			BootScene scene = StartInLabelledCave(5);
+			BootScene scene = StartInLabelledCave(1);
 			try
 			{
 				SequencePuzzle puzzle = Object.FindObjectOfType<SequencePuzzle>();
