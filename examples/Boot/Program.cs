@@ -85,7 +85,7 @@ namespace Priterix.Boot
 			Environment.SetEnvironmentVariable("PRITERIX_DATA_PATH", data_path);
 			Console.WriteLine("[boot] save folder: " + Application.persistentDataPath);
 
-			BootScene scene = new BootScene(story) { pTraceDirectory = trace_directory, pTraceLog = trace_log, pJoystick = joystick };
+			BootScene scene = new BootScene(story) { pTraceDirectory = trace_directory, pTraceLog = trace_log, pJoystick = joystick, pLevelLabels = labels };
 			scene.Start();
 
 			List<KeyCode> held = new List<KeyCode>();
