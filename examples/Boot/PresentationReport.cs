@@ -1,6 +1,6 @@
 // What the player sees and hears beside the canvases, read as the engine would draw and play it: the dialogue boxes'
-// lines, the music manager's channels (what plays), and the camera's shake (how far it moves the eyes that show the
-// picture). Each is printed on the frame where it changes.
+// lines, the mental bubbles' texts, the music manager's channels (what plays), and the camera's shake (how far it moves
+// the eyes that show the picture). Each is printed on the frame where it changes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +18,7 @@ namespace Priterix.Boot
 		private Dictionary<DialogueBoxComponent, string> shown_dialogues_ = new Dictionary<DialogueBoxComponent, string>();
 		private string[] played_music_ = new string[0];
 		private bool shown_shake_;
+		private HashSet<Priterix.Narrative.MentalBubbleTextComponent> shown_bubbles_ = new HashSet<Priterix.Narrative.MentalBubbleTextComponent>();
 
 		private void ReportPresentation(int frame)
 		{
@@ -32,6 +33,14 @@ namespace Priterix.Boot
 				{
 					shown_dialogues_[box] = shown;
 					Console.WriteLine("[dialogue] frame " + frame + " " + box.name + ": " + shown);
+				}
+			}
+
+			foreach (Priterix.Narrative.MentalBubbleTextComponent bubble in UnityEngine.Object.FindObjectsOfType<Priterix.Narrative.MentalBubbleTextComponent>())
+			{
+				if (shown_bubbles_.Add(bubble))
+				{
+					Console.WriteLine("[mental] frame " + frame + " " + bubble.GetComponent<Text>().text);
 				}
 			}
 

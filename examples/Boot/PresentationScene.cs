@@ -5,6 +5,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEditor.Events;
 using Valrarel;
 using Valrarel.Data;
 using Valrarel.Events;
@@ -71,7 +73,8 @@ namespace Priterix.Boot
 		// The dialogue manager and the prefabs it takes its dialogues from: a dialogue takes a box for each of its
 		// characters, and a box's HFSM opens it, types its character's lines and closes it. The box's looping clip tells
 		// it, each time it loops, that its opening or closing animation is over. The mental texts' lines, and the
-		// clickable area that the world space canvas shows over a member of the family while a sequence takes her.
+		// clickable area that the world space canvas shows over a member of the family while a sequence takes her, whose
+		// event trigger tells it of the clicks that the event system sends it.
 		private void BootDialogues(Transform managers)
 		{
 			GameObject box = Prefab(managers, "Dialogue box");
@@ -99,8 +102,19 @@ namespace Priterix.Boot
 			GameObject area = Prefab(managers, "Clickable area");
 			area.AddComponent<RectTransform>();
 			area.AddComponent<PooledObjectComponent>();
-			Fill(area.AddComponent<WorldSpaceClickableAreaUIComponent>(), "image_", area.AddComponent<Image>());
+			WorldSpaceClickableAreaUIComponent clickable = Fill(area.AddComponent<WorldSpaceClickableAreaUIComponent>(), "image_", area.AddComponent<Image>());
+			EventTrigger.Entry click = new EventTrigger.Entry() { eventID = EventTriggerType.PointerClick };
+			UnityEventTools.AddVoidPersistentListener(click.callback, clickable.MouseClickEventHandler);
+			area.AddComponent<EventTrigger>().triggers.Add(click);
 			Fill(managers.GetComponent<UIStaticDataContainer>(), "clickable_area_ui_prefab_handle_", PooledHandle(area));
+			// The event system sends the mouse's clicks to the world space canvas's graphics under the pointer.
+			GameObject canvas = managers.GetComponent<UIParliament>().pWorldSpaceCanvas.gameObject;
+			canvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+			Fill(canvas.AddComponent<WorldSpaceCanvasGraphicRaycaster>(), "canvas_", canvas.GetComponent<Canvas>());
+			GameObject events = new GameObject("Event system");
+			events.transform.SetParent(managers);
+			events.AddComponent<EventSystem>();
+			events.AddComponent<StandaloneInputModule>();
 		}
 
 		// A member of the family at home, with her emotion, the dialogue box's place over her, her idle dialogue and the

@@ -2,10 +2,12 @@
 // (there are no scene files), fills their serialized fields as the engine's loader does, steps frames, gives the
 // input named on the command line or standard input, and prints what the game does.
 //
-//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N] [--joystick]
+//   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--click FRAME:X,Y ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N] [--joystick]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
 // --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
+// --click F:X,Y : moves the mouse to screen pixel (X, Y) at frame F and clicks there (Mouse0 down for frame F). With --stdin,
+//               lines "F click X,Y" do the same.
 // --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
 // --trace DIR : the Cave's level scene records its level trace into a folder of DIR.
 // --read-trace FILE : the boot scene reads a recorded level trace (matrix.log) back, printing each step.
@@ -31,6 +33,7 @@ namespace Priterix.Boot
 			List<Priterix.LevelGeneration.LevelLabelEnum> labels = new List<Priterix.LevelGeneration.LevelLabelEnum>();
 			string data_path = Path.Combine(Directory.GetCurrentDirectory(), "boot-data");
 			Dictionary<int, List<KeyCode>> keys = new Dictionary<int, List<KeyCode>>();
+			Dictionary<int, Vector3> clicks = new Dictionary<int, Vector3>();
 			for (int i = 0; i < args.Length; ++i)
 			{
 				switch (args[i])
@@ -43,6 +46,9 @@ namespace Priterix.Boot
 						break;
 					case "--key":
 						AddKey(keys, args[++i].Replace(':', ' '));
+						break;
+					case "--click":
+						AddClick(keys, clicks, args[++i].Replace(":", " click "));
 						break;
 					case "--story":
 						story = true;
@@ -68,7 +74,11 @@ namespace Priterix.Boot
 					case "--stdin":
 						for (string line = Console.In.ReadLine(); line != null; line = Console.In.ReadLine())
 						{
-							if (line.Trim().Length > 0)
+							if (line.Contains("click"))
+							{
+								AddClick(keys, clicks, line);
+							}
+							else if (line.Trim().Length > 0)
 							{
 								AddKey(keys, line);
 							}
@@ -96,6 +106,12 @@ namespace Priterix.Boot
 					Input.SetKey(key, false);
 				}
 				held.Clear();
+				Vector3 click;
+				if (clicks.TryGetValue(frame, out click))
+				{
+					Input.mousePosition = click;
+					Console.WriteLine("[input] frame " + frame + ": mouse at (" + click.x + ", " + click.y + ")");
+				}
 				List<KeyCode> pressed;
 				if (keys.TryGetValue(frame, out pressed))
 				{
@@ -111,6 +127,15 @@ namespace Priterix.Boot
 			}
 			Console.WriteLine("[boot] stopped after " + UnityEngine.Time.frameCount + " frames");
 			return 0;
+		}
+
+		// "F click X,Y": the mouse moves to (X, Y) and its left button is pressed at frame F.
+		private static void AddClick(Dictionary<int, List<KeyCode>> keys, Dictionary<int, Vector3> clicks, string line)
+		{
+			string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] position = parts[2].Split(',');
+			clicks[int.Parse(parts[0])] = new Vector3(float.Parse(position[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(position[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+			AddKey(keys, parts[0] + " " + KeyCode.Mouse0);
 		}
 
 		private static void AddKey(Dictionary<int, List<KeyCode>> keys, string frame_and_key)

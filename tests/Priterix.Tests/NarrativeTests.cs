@@ -137,7 +137,8 @@ namespace Priterix.Tests
 
 		// A new game with the story, through the tutorial (the father reaches its end) back home, where the story has
 		// brought the family: the morning's idle takes the mother, who says her idle dialogue, typed in its box that then
-		// closes, and is offered to a click, which raises her mental bubble with a line of the mental text packs.
+		// closes, and is offered to a click, which raises her mental bubble with a line of the mental text packs: the mouse
+		// clicks her.
 		[Fact]
 		public void MothersIdleAtHomeShowsHerDialogueAndAClickRaisesHerMentalText()
 		{
@@ -161,8 +162,13 @@ namespace Priterix.Tests
 				Assert.Equal("[000000FF](Mother's idle line: placeholder)[-][00000000][-]", Priterix.Boot.BootScene.Get<Text>(box, "text_").text);
 				Assert.True(box.pClosed);
 
+				// The player clicks her clickable area, a little under its centre; the event system sends the click to it.
 				WorldSpaceClickableAreaUIComponent area = System.Array.Find(Object.FindObjectsOfType<WorldSpaceClickableAreaUIComponent>(), clickable => clickable.name.StartsWith("Clickable area"));
-				area.MouseClickEventHandler();
+				Input.mousePosition = CameraManagerComponent.sSingleton.pMainCameraEye.WorldToScreenPoint(area.transform.position + new Vector3(0f, -0.7f, 0f));
+				Input.SetKey(KeyCode.Mouse0, true);
+				EngineLoop.StepFrame();
+				Input.SetKey(KeyCode.Mouse0, false);
+				EngineLoop.StepFrame();
 				MentalBubbleTextComponent bubble = Object.FindObjectOfType<MentalBubbleTextComponent>();
 				Assert.Equal("(The mother's thought: placeholder)", bubble.GetComponent<Text>().text);
 			}

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UnityEvent/UnityAction (runtime listeners) and UnityEngine.Assertions.
+// Stand-in for the Unity engine's UnityEvent/UnityAction (runtime listeners, and the editor's void persistent listeners) and
+// UnityEngine.Assertions.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +19,7 @@ namespace UnityEngine.Events
 	{
 		private readonly List<Delegate> listeners_ = new List<Delegate>();
 
-		protected void AddDelegate(Delegate listener)
+		internal void AddDelegate(Delegate listener)
 		{
 			if (listener != null)
 			{
@@ -88,9 +89,10 @@ namespace UnityEngine.Events
 			RemoveDelegate(call);
 		}
 
+		// A void listener (the editor's persistent one) is called without the argument.
 		public void Invoke(T0 arg0)
 		{
-			InvokeDelegates(d => ((UnityAction<T0>)d)(arg0));
+			InvokeDelegates(d => { if (d is UnityAction) { ((UnityAction)d)(); } else { ((UnityAction<T0>)d)(arg0); } });
 		}
 	}
 
@@ -129,6 +131,18 @@ namespace UnityEngine.Events
 		public void Invoke(T0 arg0, T1 arg1, T2 arg2)
 		{
 			InvokeDelegates(d => ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2));
+		}
+	}
+}
+
+namespace UnityEditor.Events
+{
+	// The editor's way to hook a method of no argument to an event, as the inspector does: copies of the object remap it.
+	public static class UnityEventTools
+	{
+		public static void AddVoidPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, UnityEngine.Events.UnityAction call)
+		{
+			unityEvent.AddDelegate(call);
 		}
 	}
 }

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's UI event system: event data, raycasters, handler interfaces, event dispatch and a mouse input module.
+// Stand-in for the Unity engine's UI event system: event data, raycasters, handler interfaces, event dispatch, a mouse input module and
+// the event trigger (its pointer click entries).
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -673,6 +675,44 @@ namespace UnityEngine.EventSystems
 				pointer_.eligibleForClick = false;
 				pointer_.pointerPress = null;
 				pointer_.rawPointerPress = null;
+			}
+		}
+	}
+
+	public enum EventTriggerType
+	{
+		PointerEnter = 0,
+		PointerExit = 1,
+		PointerDown = 2,
+		PointerUp = 3,
+		PointerClick = 4
+	}
+
+	// Calls the callbacks of its entries for the pointer clicks that reach its object.
+	public class EventTrigger : MonoBehaviour, IPointerClickHandler
+	{
+		[Serializable]
+		public class TriggerEvent : UnityEvent<BaseEventData>
+		{
+		}
+
+		[Serializable]
+		public class Entry
+		{
+			public EventTriggerType eventID = EventTriggerType.PointerEnter;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+
+		public List<Entry> triggers { get; set; } = new List<Entry>();
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			foreach (Entry entry in triggers)
+			{
+				if (entry.eventID == EventTriggerType.PointerClick)
+				{
+					entry.callback.Invoke(eventData);
+				}
 			}
 		}
 	}
