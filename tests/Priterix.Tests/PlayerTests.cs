@@ -71,6 +71,8 @@ namespace Priterix.Tests
 			System.IO.StringWriter log = new System.IO.StringWriter();
 			System.IO.TextWriter console = System.Console.Out;
 			System.Console.SetOut(log);
+			// A seeded engine: the Cave's procedural layout is the same each run.
+			Random.InitState(7);
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
