@@ -29,6 +29,8 @@ namespace Priterix.Tests
 		[Fact]
 		public void FatherUsesTheCaveShrineAndMovesFasterWhileItsNameAndIconShow()
 		{
+			// A seeded engine: the same layout each run (an event's room beside the start may take the father over).
+			Random.InitState(7);
 			BootScene scene = Engine.StartInCave();
 			try
 			{
