@@ -128,8 +128,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SmithPassFillsTheHallsSpawnAreasWithASpitterAndChargersAmongWhichChampions()
 		{
-			Random.InitState(17);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(17);
 			try
 			{
 				EnemySpawnAreaComponent[] areas = Object.FindObjectsOfType<EnemySpawnAreaComponent>();

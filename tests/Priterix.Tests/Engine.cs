@@ -33,9 +33,11 @@ namespace Priterix.Tests
 		}
 
 		// The game started from the start program's first scene with no save, past the splash and the start screen
-		// (a key) into the home's morning.
-		public static BootScene StartAtMorning()
+		// (a key) into the home's morning. The engine's Random is seeded first, so what the game draws (a procedural
+		// level's layout, its events' rooms) is the same each run, as the start program's --seed makes it.
+		public static BootScene StartAtMorning(int seed = 1)
 		{
+			Random.InitState(seed);
 			NewScene();
 			File.Delete(Path.Combine(Application.persistentDataPath, "save.sav"));
 			BootScene scene = new BootScene();
@@ -49,9 +51,9 @@ namespace Priterix.Tests
 		}
 
 		// From the start program's run into the Cave's first level, with the father, as the play button sends him there.
-		public static BootScene StartInCave()
+		public static BootScene StartInCave(int seed = 1)
 		{
-			BootScene scene = StartAtMorning();
+			BootScene scene = StartAtMorning(seed);
 			Priterix.GameManager.GameFlowInterface.Scenes.Home.GoToMorta(Priterix.Player.PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
 			Frames(120);
 			return scene;

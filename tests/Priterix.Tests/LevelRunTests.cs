@@ -103,8 +103,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void SecondVisitMakesANewLevelWhoseDoorIsLockedAndGuardedAgain()
 		{
-			Random.InitState(3);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(3);
 			try
 			{
 				FinishDoorComponent first_door = Object.FindObjectOfType<FinishDoorComponent>();

@@ -30,8 +30,7 @@ namespace Priterix.Tests
 		public void FatherUsesTheCaveShrineAndMovesFasterWhileItsNameAndIconShow()
 		{
 			// A seeded engine: the same layout each run (an event's room beside the start may take the father over).
-			Random.InitState(7);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(7);
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];

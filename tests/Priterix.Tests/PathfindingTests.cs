@@ -57,8 +57,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void EnemyPathGoesAroundARockInTheLevelRoom()
 		{
-			Random.InitState(14);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(14);
 			try
 			{
 				Transform rock_object = System.Array.Find(Object.FindObjectsOfType<BoxCollider2D>(), box => box.name == "Rock").transform;
@@ -102,8 +101,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void ChargerOutOfSightFollowsThePathToTheFatherAroundTheHallsRock()
 		{
-			Random.InitState(14);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(14);
 			try
 			{
 				Transform rock = System.Array.Find(Object.FindObjectsOfType<BoxCollider2D>(), box => box.name == "Rock").transform;

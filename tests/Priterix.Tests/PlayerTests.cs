@@ -72,8 +72,7 @@ namespace Priterix.Tests
 			System.IO.TextWriter console = System.Console.Out;
 			System.Console.SetOut(log);
 			// A seeded engine: the Cave's procedural layout is the same each run.
-			Random.InitState(7);
-			BootScene scene = Engine.StartAtMorning();
+			BootScene scene = Engine.StartAtMorning(7);
 			try
 			{
 				GameFlowInterface.Scenes.Home.GoToMorta(character, MortaPlacesEnum.Cave);

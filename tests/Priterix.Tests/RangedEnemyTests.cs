@@ -18,8 +18,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void HallsSpitterWormSpitsAtTheFatherAndItsShotHurtsHim()
 		{
-			Random.InitState(7);
-			BootScene scene = Engine.StartInCave();
+			BootScene scene = Engine.StartInCave(7);
 			try
 			{
 				EnemySpawnAreaComponent area = Object.FindObjectOfType<EnemySpawnAreaComponent>();
