@@ -155,19 +155,7 @@ namespace Priterix.Boot
 				rock.transform.localPosition = Architect.LocationToPosition(rocks[i]);
 				rock.AddComponent<BoxCollider2D>().size = rocks[i + 1] * 2f;
 			}
-			GameObject area = new GameObject("Enemy spawn area");
-			area.transform.SetParent(chunk.transform);
-			area.AddComponent<BoxCollider2D>().isTrigger = true;
-			List<SmithSpawnAreaComponent> spots = new List<SmithSpawnAreaComponent>();
-			foreach (Vector2 location in new[] { new Vector2(2f, 2f), new Vector2(6f, 6f) })
-			{
-				SmithSpawnAreaComponent spot = new GameObject("Spot").AddComponent<SmithSpawnAreaComponent>();
-				spot.transform.SetParent(area.transform);
-				spot.transform.localPosition = Architect.LocationToPosition(location);
-				spot.pRadius = 1f;
-				spots.Add(spot);
-			}
-			Fill(area.AddComponent<EnemySpawnAreaComponent>(), "areas_", spots);
+			SpawnArea(chunk, new Vector2(2f, 2f), new Vector2(6f, 6f));
 			return CaveChunkAsset(chunk);
 		}
 

@@ -100,7 +100,7 @@ namespace Priterix.Boot
 		{
 			T puzzle_event = Fill(parent.GetComponentInChildren<T>(true), "general_verbose_", true);
 			RoomGeneratorAsset room = Get<RoomGeneratorAsset>(puzzle_event, room_field);
-			SpawnArea(EventRoomChunk(parent, room, Get<TagPointAsset>(puzzle_event, "events_spawn_tag_")));
+			SpawnArea(EventRoomChunk(parent, room, Get<TagPointAsset>(puzzle_event, "events_spawn_tag_")), new Vector2(2f, 6f), new Vector2(6f, 6f));
 			room.GetNormalPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().AddComponent<RoomMusicComponent>();
 			MonoBehaviour table = (MonoBehaviour)Get<PrefabHandle>(puzzle_event, table_field).GetPrefab().GetComponent(typeof(T) == typeof(SequencePuzzleProceduralEvent) ? typeof(SequencePuzzle) : typeof(LadyAndTiger));
 			AnimatorOverrideController clips = StateClips(table.gameObject, 0.5f, "Table Idle", "Tiger Trigger");
@@ -257,14 +257,14 @@ namespace Priterix.Boot
 			Fill(point.AddComponent<LayoutPoint>(), "spawning_tag_", tag);
 		}
 
-		// An enemy spawn area in a room's chunk, its spots in two corners.
-		private static void SpawnArea(Chunk chunk)
+		// An enemy spawn area in a room's chunk, with a spot of a tile's radius at each location.
+		private static void SpawnArea(Chunk chunk, params Vector2[] locations)
 		{
 			GameObject area = new GameObject("Enemy spawn area");
 			area.transform.SetParent(chunk.transform);
 			area.AddComponent<BoxCollider2D>().isTrigger = true;
 			List<SmithSpawnAreaComponent> spots = new List<SmithSpawnAreaComponent>();
-			foreach (Vector2 location in new[] { new Vector2(2f, 6f), new Vector2(6f, 6f) })
+			foreach (Vector2 location in locations)
 			{
 				SmithSpawnAreaComponent spot = new GameObject("Spot").AddComponent<SmithSpawnAreaComponent>();
 				spot.transform.SetParent(area.transform);
