@@ -119,11 +119,8 @@ namespace Priterix.Boot
 			GameObject blinker = Prefab(managers.transform, "Enemy blinker");
 			blinker.AddComponent<PooledObjectComponent>();
 			Animator animator = blinker.AddComponent<Animator>();
-			AnimationClip blink = new AnimationClip() { name = "Blink" };
-			blink.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.2f, 1f));
-			blink.AddEvent(new AnimationEvent() { time = 0.2f, functionName = "BlinkAnimationEnded" });
 			AnimatorOverrideController clips = new AnimatorOverrideController();
-			clips["Blink"] = blink;
+			clips["Blink"] = EventClip("Blink", 0.2f, "BlinkAnimationEnded");
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
 			FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));

@@ -66,11 +66,8 @@ namespace Priterix.Boot
 			}
 			// The menu's animation: when it has slid out, it goes on to the place chosen.
 			Animator animator = character_select.AddComponent<Animator>();
-			AnimationClip exiting = new AnimationClip() { name = "Exiting" };
-			exiting.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
-			exiting.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "CloseAnimation_EndEventHandler" });
 			AnimatorOverrideController clips = new AnimatorOverrideController();
-			clips["Exiting"] = exiting;
+			clips["Exiting"] = EventClip("Exiting", 0.5f, "CloseAnimation_EndEventHandler");
 			animator.runtimeAnimatorController = clips;
 			FillAssets(Fill(menu, "animator_", animator));
 			InventoryTab(Get<CharacterSelectInventoryTab>(menu, "inventory_tab_manager_"), buttons, Get<ButtonUIController>(menu, "play_button_").GetComponent<UIElement>());

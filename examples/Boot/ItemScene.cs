@@ -130,13 +130,8 @@ namespace Priterix.Boot
 			prefab.AddComponent<SpriteRenderer>();
 			Animator animator = prefab.AddComponent<Animator>();
 			AnimatorOverrideController clips = new AnimatorOverrideController();
-			foreach (string state in new[] { "Idle", "Open" })
-			{
-				AnimationClip clip = new AnimationClip() { name = state };
-				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
-				clips[state] = clip;
-			}
-			clips["Open"].AddEvent(new AnimationEvent() { time = 0.5f, functionName = "DropLoot" });
+			clips["Idle"] = EventClip("Idle", 0.5f);
+			clips["Open"] = EventClip("Open", 0.5f, "DropLoot");
 			animator.runtimeAnimatorController = clips;
 			ChestComponent chest = prefab.AddComponent<ChestComponent>();
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(chest, "OnCreated_EventHandler"));

@@ -391,11 +391,8 @@ namespace Priterix.Boot
 			arc.AddComponent<PooledObjectComponent>();
 			ThrowEffect effect = arc.AddComponent<ThrowEffect>();
 			Animator animator = arc.AddComponent<Animator>();
-			AnimationClip clip = new AnimationClip() { name = "Throw" };
-			clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
-			clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "AnimationEnd" });
 			AnimatorOverrideController clips = new AnimatorOverrideController();
-			clips["Throw"] = clip;
+			clips["Throw"] = EventClip("Throw", 0.5f, "AnimationEnd");
 			animator.runtimeAnimatorController = clips;
 			AnimatorTimeApplierComponent time = arc.AddComponent<AnimatorTimeApplierComponent>();
 			time.animator_ = animator;
