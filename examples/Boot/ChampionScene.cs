@@ -58,7 +58,7 @@ namespace Priterix.Boot
 			champion_charger_ = ChampionableCharger(managers);
 		}
 
-		// The champion modifier's prefab: the stat modifiers that it puts on its enemy, and the champion's loot.
+		// The champion modifier's prefab: the stat modifiers that it puts on its enemy, and the champion's loot (a resource).
 		private PrefabHandle ChampionModifierPrefab(Transform parent)
 		{
 			GameObject root = Prefab(parent, "Champion modifier");
@@ -72,7 +72,7 @@ namespace Priterix.Boot
 			{
 				Fill(modifier, field, new StatModifier(StatModifierType.Multiplying, 1f));
 			}
-			Fill(modifier, "lootDropChampion", new List<LootDropParametersChance>());
+			Fill(modifier, "lootDropChampion", ResourceDrops(1f));
 			return PooledHandle(root);
 		}
 
