@@ -108,6 +108,7 @@ namespace Priterix.Boot
 			CaveCutscenes(level, parent);
 			CaveWayOut(level, parent, exit.transform, start.transform);
 			GameplayEventLevel(level, parent, rooms);
+			KidEscortLevel(parent, start);
 			LocalLevelLabels(parameters);
 		}
 

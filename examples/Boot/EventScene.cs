@@ -50,7 +50,7 @@ namespace Priterix.Boot
 			events.Add(UnchainingSlaves(managers));
 			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20));
 			events.Add(CartDefense(managers));
-			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize", "Miniboss_on_cutscene_finished_", "MiniBossFight", "miniboss_cutscene_state_id_", 23));
+			events.Add(KidEscort(managers));
 			events.Add(CampRaid(managers));
 			events.Add(Balagoo(managers));
 			events.Add(MysticBook(managers));
@@ -182,6 +182,103 @@ namespace Priterix.Boot
 			Fill(Fill(data, "masher_goblin_", ChampionableCharger(parent)), "archer_goblin_", ChargerPrefab(parent));
 			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
 			return handle;
+		}
+
+		// The kid escort (AmirKabirHFSM): after its level cutscene, the kid's escort in a later Cave level, a branch of two
+		// rooms: in the first the kid (the ostollab cutscene's replacement) waits for the player (E) and walks into the
+		// second to his three targets, each of which brings a wave of a charger once he is there; the last wave dead, the
+		// victory cutscene plays where the kid stood. Then the broken cart is put in a later level, and Amir comes to the
+		// home's door at night.
+		private ProceduralEventHandleAsset KidEscort(Transform parent)
+		{
+			ProceduralEventHandleAsset handle = HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(parent, "Kid escort", "Initilize", "Miniboss_on_cutscene_finished_", "MiniBossFight", "miniboss_cutscene_state_id_", 23);
+			AmirKabirHFSM hfsm = Fill(handle.GetPrefab().GetComponent<AmirKabirHFSM>(), "verbose_", true);
+			Fill(hfsm, "Ostollab_is_Broken_ostollab_replacement_", KidPrefab(parent));
+			PrefabHandle charger = ChargerPrefab(parent);
+			for (int target = 1; target <= 3; ++target)
+			{
+				TagPointAsset tag = ScriptableObject.CreateInstance<TagPointAsset>();
+				tag.name = "Kid escort target " + target;
+				Fill(hfsm, "Ostollab_is_Broken_escortee_target_" + target + "_spawn_tag_", tag);
+				Fill(hfsm, "Ostollab_is_Broken_target_" + target + "_position_", KidTarget(parent, "Kid escort target " + target));
+				WavesDataAsset waves = WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 1, 1, 1) }) });
+				Fill(hfsm, "Ostollab_is_Broken_" + new[] { "first", "second", "third" }[target - 1] + "_target_waves_data_", waves);
+			}
+			Fill(hfsm, "Ostollab_is_Broken_escort_room_enemy_patterns_", new Priterix.LevelGeneration.Smith.EnemySpawnPattern[0]);
+			Fill(hfsm, "Ostollab_is_Broken_finish_cutscene_loader_", InGameCutsceneLoaderPrefab(parent));
+			TagPointAsset cart = ScriptableObject.CreateInstance<TagPointAsset>();
+			cart.name = "Broken cart";
+			Fill(Fill(hfsm, "Broken_Cart_in_Level_object_spawning_tag_", cart), "Amir_at_the_Door_play_time_", DayPassSequenceStateEnum.DayToNight);
+			return handle;
+		}
+
+		// The kid's rooms in the Cave's level: the cutscene's room with the cargo's cutscene point in its middle (the kid
+		// waits there), the escort's room with his three targets' points, and the broken cart's point in the start room.
+		private void KidEscortLevel(Transform parent, Chunk start)
+		{
+			AmirKabirHFSM hfsm = parent.GetComponentInChildren<AmirKabirHFSM>(true);
+			EventRoomChunk(parent, Get<RoomGeneratorAsset>(hfsm, "Ostollab_is_Broken_cutscene_room_"), parent.GetComponent<Castle.CargoComponent>().pCutsceneSpawningTag);
+			Chunk escort = EventRoomChunk(parent, Get<RoomGeneratorAsset>(hfsm, "Ostollab_is_Broken_escort_room_"), Get<TagPointAsset>(hfsm, "Ostollab_is_Broken_escortee_target_1_spawn_tag_"));
+			EventPoint(escort, "Kid escort target 2 point", new Vector2(2f, 6f), Get<TagPointAsset>(hfsm, "Ostollab_is_Broken_escortee_target_2_spawn_tag_"));
+			EventPoint(escort, "Kid escort target 3 point", new Vector2(6f, 6f), Get<TagPointAsset>(hfsm, "Ostollab_is_Broken_escortee_target_3_spawn_tag_"));
+			EventPoint(start, "Broken cart point", new Vector2(6f, 4f), Get<TagPointAsset>(hfsm, "Broken_Cart_in_Level_object_spawning_tag_"));
+		}
+
+		// The kid (Amir): an escortee of 30 health on the others' hitable layer, with his stand, move and die clips, who
+		// walks straight at a target he sees past the high obstacles (or by the Tank's paths) and starts his escort when
+		// the player interacts with him (E).
+		private PrefabHandle KidPrefab(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Amir");
+			root.layer = LayerMask.NameToLayer("OtherHitable");
+			root.AddComponent<PooledObjectComponent>();
+			root.AddComponent<Rigidbody2D>();
+			root.AddComponent<CircleCollider2D>().radius = 0.5f;
+			StateClips(root, 0.5f, "Stand", "Move", "Die");
+			Priterix.Stat.StatComponent stats = root.AddComponent<Priterix.Stat.StatComponent>();
+			foreach (Priterix.Stat.StatEnum stat in new[] { Priterix.Stat.StatEnum.HealthMaximum, Priterix.Stat.StatEnum.HealthRegeneration })
+			{
+				stats.AddStat(stat, new StatComponentEntry(StatNodeReference.CreateConstMode(stat == Priterix.Stat.StatEnum.HealthMaximum ? 30f : 0f)));
+			}
+			root.AddComponent<HealthComponent>();
+			MovementComponent movement = root.AddComponent<MovementComponent>();
+			FaceDirectionComponent face = Fill(root.AddComponent<FaceDirectionComponent>(), "body_", root.transform);
+			Priterix.Effect.EffectReceiver receiver = Receiver(root, Clock(root.GetComponent<Animator>(), TimeType.Enemy));
+			root.AddComponent<Pathfinding.Seeker>();
+			Priterix.AI.Pathfinding.TankPathfinderWrapper pathfinder = Fill(root.AddComponent<Priterix.AI.Pathfinding.TankPathfinderWrapper>(), "pathfinder_", root.AddComponent<Priterix.AI.Pathfinding.TankPathfinderAgent>());
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.layer = root.layer;
+			interactible_object.transform.SetParent(root.transform, false);
+			interactible_object.AddComponent<CircleCollider2D>().isTrigger = true;
+			interactible_object.GetComponent<CircleCollider2D>().radius = 1.5f;
+			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
+			Priterix.AI.EscorteeComponent kid = root.AddComponent<Priterix.AI.EscorteeComponent>();
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(kid, "StartEscort"));
+			Fill(Fill(Fill(kid, "hit_transform_", root.transform), "movement_component_", movement), "face_component_", face);
+			Fill(Fill(Fill(kid, "reach_distance_", 1f), "move_speed_", 3f), "can_see_target_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("Default") | 1 << LayerMask.NameToLayer("ObstacleHigh")));
+			Fill(Fill(Fill(kid, "effect_receiver_", receiver), "stat_component_", stats), "interactible_", interactible);
+			Fill(Fill(kid, "pathfinder_", pathfinder), "smooth_modifier_", root.AddComponent<Pathfinding.SimpleSmoothModifier>());
+			Fill(kid, "material_setter_", Fill(root.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { root.AddComponent<SpriteRenderer>() }));
+			return PooledHandle(root);
+		}
+
+		// A target of the kid's escort: the point he walks to (seen through its starter's collider), whose wave manager
+		// spawns its waves' chargers two units above it once he is there.
+		private PrefabHandle KidTarget(Transform parent, string name)
+		{
+			GameObject prefab = Prefab(parent, name);
+			prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			prefab.AddComponent<EscortTestStarter>();
+			Valrarel.Spawn.PooledObjectSpawnerComponent spawner = prefab.AddComponent<Valrarel.Spawn.PooledObjectSpawnerComponent>();
+			spawner.enabled = false;
+			Transform point = new GameObject("Spawn point").transform;
+			point.SetParent(prefab.transform, false);
+			point.localPosition = new Vector2(0f, 2f);
+			Valrarel.Spawn.SpawnpointsManagerComponent spawn_points = Fill(prefab.AddComponent<Valrarel.Spawn.SpawnpointsManagerComponent>(), "m_spawnpoints", new[] { point });
+			Fill(Fill(Fill(spawner, "spawn_check_delay_", 0.5f), "spawn_point_manager_", spawn_points), "spawned_objects_parent_transform_", prefab.transform);
+			Fill(prefab.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<Valrarel.Spawn.PooledObjectSpawnerComponent> { spawner });
+			return PooledHandle(prefab);
 		}
 
 		// An event's replacement in its room: the people it saves, whose interactible (once the fight's enemies under
