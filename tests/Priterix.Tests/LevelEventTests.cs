@@ -123,14 +123,7 @@ namespace Priterix.Tests
 		// The slaves' cutscene loader in the level, once a visit of the Cave has given its room to them.
 		static Priterix.Utilities.InGameCutsceneLoaderComponent SlavesLoader()
 		{
-			foreach (Priterix.Utilities.InGameCutsceneLoaderComponent loader in Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>())
-			{
-				if (loader.pData != null && loader.pData.pSequenceAsset != null && loader.pData.pSequenceAsset.name == "Unchaining slaves")
-				{
-					return loader;
-				}
-			}
-			return null;
+			return Loader("Unchaining slaves");
 		}
 
 		static string SlavesStates()
@@ -206,6 +199,100 @@ namespace Priterix.Tests
 				SollaDorComponent.sSingleton.ClearActiveNarratives();
 				Engine.Quit(scene);
 			}
+		}
+	
+
+		// The kid escort takes the Cave level's room and plays its cutscene, then waits for a later Cave level, where its
+		// escort adds a branch of two rooms: the father walks into the kid's cutscene, starts his escort (E) and keeps by
+		// him; the kid walks to his three targets, each target's wave charger dies, and the victory cutscene leads on to the
+		// broken cart.
+		[Fact]
+		public void KidEscortPlaysItsCutsceneThenTheEscortToItsEnd()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				HFSMProceduralEvent kid = null;
+				PlayerBase father = null;
+				Priterix.Utilities.InGameCutsceneLoaderComponent escort = null;
+				bool cutscene_then_escort = false;
+				for (int visit = 0; visit < 12 && escort == null; ++visit)
+				{
+					Random.InitState(visit);
+					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+					Engine.Frames(120);
+					kid = Active("Kid escort") as HFSMProceduralEvent;
+					father = GameManagerComponent.sSingleton.GetPlayers()[0];
+					Priterix.Utilities.InGameCutsceneLoaderComponent finding = Loader("Kid escort Finding_Amir_in_leve_sequence");
+					if (finding != null)
+					{
+						Engine.Teleport(father.transform, finding.transform.position + new Vector3(0.69f, -6.53f, 0f));
+						Engine.Frames(600);
+						cutscene_then_escort = kid.pHFSM.pHFSM.GetActiveStateNames().Contains("Ostollab is Broken");
+					}
+					escort = cutscene_then_escort ? Loader("Kid escort Ostollab_is_Broken_ostollab_sequence") : null;
+					if (escort == null)
+					{
+						Die();
+						Engine.Frames(120);
+						for (int frame = 0; frame < 400; ++frame)
+						{
+							Input.SetKey(KeyCode.E, frame == 10);
+							EngineLoop.StepFrame();
+						}
+					}
+				}
+				Assert.NotNull(escort);
+				Engine.Teleport(father.transform, escort.transform.position + new Vector3(3f, -2.3f, 0f));
+				for (int frame = 0; frame < 600 && Object.FindObjectOfType<Priterix.AI.EscorteeComponent>() == null; ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+				Engine.Frames(150);
+				Priterix.AI.EscorteeComponent amir = Object.FindObjectOfType<Priterix.AI.EscorteeComponent>();
+				Engine.Teleport(father.transform, amir.transform.position + new Vector3(-1f, 0f, 0f));
+				Input.SetKey(KeyCode.E, true);
+				EngineLoop.StepFrame();
+				Input.SetKey(KeyCode.E, false);
+				// The father keeps by the kid; each charger of the targets' waves falls to a blow beyond its health.
+				int waves = 0;
+				for (int frame = 0; frame < 3000 && !kid.pHFSM.pHFSM.GetActiveStateNames().Contains("Broken Cart"); ++frame)
+				{
+					if (frame % 30 == 0 && amir.gameObject.activeInHierarchy)
+					{
+						Engine.Teleport(father.transform, amir.transform.position + new Vector3(-1f, -1f, 0f));
+					}
+					foreach (Priterix.Enemy.EnemyBase enemy in Object.FindObjectsOfType<Priterix.Enemy.EnemyBase>())
+					{
+						if (enemy.transform.parent != null && enemy.transform.parent.GetComponent<EscortTestStarter>() != null && !enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Die") && !enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Dead"))
+						{
+							++waves;
+							enemy.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
+						}
+					}
+					EngineLoop.StepFrame();
+				}
+
+				Assert.Equal(3, waves);
+				Assert.Contains("Broken Cart in Level", kid.pHFSM.pHFSM.GetActiveStateNames());
+			}
+			finally
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+
+		static Priterix.Utilities.InGameCutsceneLoaderComponent Loader(string sequence)
+		{
+			foreach (Priterix.Utilities.InGameCutsceneLoaderComponent loader in Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>())
+			{
+				if (loader.pData != null && loader.pData.pSequenceAsset != null && loader.pData.pSequenceAsset.name == sequence)
+				{
+					return loader;
+				}
+			}
+			return null;
 		}
 	}
 }
