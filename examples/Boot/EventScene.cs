@@ -48,7 +48,7 @@ namespace Priterix.Boot
 				events.Add(MainStory(managers));
 			}
 			events.Add(UnchainingSlaves(managers));
-			events.Add(HFSMEvent<PetFindingHFSM, PetFindingData>(managers, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20));
+			events.Add(PetFinding(managers));
 			events.Add(CartDefense(managers));
 			events.Add(HFSMEvent<AmirKabirHFSM, Assets.SollaDor.AmirKabirData>(managers, "Kid escort", "Initilize", "Miniboss_on_cutscene_finished_", "MiniBossFight", "miniboss_cutscene_state_id_", 23));
 			events.Add(CampRaid(managers));
@@ -182,6 +182,71 @@ namespace Priterix.Boot
 			Fill(Fill(data, "masher_goblin_", ChampionableCharger(parent)), "archer_goblin_", ChargerPrefab(parent));
 			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
 			return handle;
+		}
+
+		// Pet finding: its cutscene's replacement (the wolf cub's place, where the dark claws that hold the cub and the
+		// waves that come for it fight the players); the waves over, the room's doors open and the saving cutscene's
+		// loader takes the replacement's place, whose end saves the cub and takes the event on to its home cutscene.
+		private ProceduralEventHandleAsset PetFinding(Transform parent)
+		{
+			ProceduralEventHandleAsset handle = HFSMEvent<PetFindingHFSM, PetFindingData>(parent, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20);
+			GameObject prefab = handle.GetPrefab();
+			Fill(Fill(prefab.GetComponent<PetFindingHFSM>(), "verbose_", true), "find_cub_replacement_prefab_", PetFindingReplacement(parent));
+			PetFindingData data = prefab.GetComponent<PetFindingData>();
+			PrefabHandle charger = ChargerPrefab(parent);
+			// The saving cutscene's loader comes where the players fight: its trigger takes them in at once.
+			PrefabHandle saving_loader = InGameCutsceneLoaderPrefab(parent);
+			Fill(saving_loader.GetPrefab().GetComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
+			Fill(Fill(data, "dark_claw_", charger), "saving_cutscene_loader_", saving_loader);
+			// The players wait for the saving a tile below where the first cutscene gave them back.
+			foreach (Transform start in Get<SequenceAsset>(data, "in_game_save_player_wait_sequence_").GetPrefab().GetComponent<CinemaDirectorPlayerWaitComponent>().pStartPositions)
+			{
+				start.localPosition += new Vector3(0f, -2f);
+			}
+			Fill(data, "waves_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }) }));
+			return handle;
+		}
+
+		// The pet finding's replacement: its enemy spawner lies on a child (the waves' end takes the replacement away),
+		// with the dark claws' two points right of the cub's place and its waves' two spawn points above them; each
+		// spawned enemy comes in through the spawning effect.
+		private PrefabHandle PetFindingReplacement(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Pet finding replacement");
+			prefab.AddComponent<PooledObjectComponent>();
+			GameObject enemies = new GameObject("Enemies");
+			enemies.transform.SetParent(prefab.transform, false);
+			PetFindingEnemySpawner spawner = enemies.AddComponent<PetFindingEnemySpawner>();
+			List<Transform> claws = new List<Transform>();
+			List<Transform> points = new List<Transform>();
+			foreach (Vector2 offset in new[] { new Vector2(4f, -3f), new Vector2(8f, -3f) })
+			{
+				Transform claw = new GameObject("Dark claw position").transform;
+				claw.SetParent(enemies.transform, false);
+				claw.localPosition = offset;
+				claws.Add(claw);
+				Transform point = new GameObject("Spawn point").transform;
+				point.SetParent(enemies.transform, false);
+				point.localPosition = offset + new Vector2(0f, 4f);
+				points.Add(point);
+			}
+			SpawnpointsManagerComponent spawn_points = Fill(Fill(enemies.AddComponent<SpawnpointsManagerComponent>(), "m_spawnpoints", points.ToArray()), "m_inOrder", true);
+			PooledObjectSpawnerComponent batch = enemies.AddComponent<PooledObjectSpawnerComponent>();
+			Fill(Fill(Fill(batch, "spawn_check_delay_", 0.5f), "spawn_point_manager_", spawn_points), "spawned_objects_parent_transform_", enemies.transform);
+			Get<ValrarelEvent>(batch, "on_spawn_").AddTarget(new ValrarelEventTarget(spawner, "OnSpawn_EventHandler"));
+			WaveBasedSpawnManagerComponent waves = Fill(enemies.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent> { batch });
+			Get<ValrarelEvent>(waves, "on_waves_finished_").AddTarget(new ValrarelEventTarget(spawner, "OnWavesFinished_EventHandler"));
+			Fill(Fill(spawner, "wave_manager_", waves), "dark_claw_positions_", claws.ToArray());
+			// The spawning effect: its clip lets the spawned enemy in halfway and gives the effect back to the pool at its end.
+			GameObject effect = Prefab(parent, "Spawning effect");
+			effect.AddComponent<PooledObjectComponent>();
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Spawning"] = EventClip("Spawning", 1f, "Spawn", "AnimationEnd");
+			Animator animator = effect.AddComponent<Animator>();
+			animator.runtimeAnimatorController = clips;
+			Fill(Fill(effect.AddComponent<SpawnEffectComponent>(), "animator_", animator), "show_state_name_", "Spawning");
+			Fill(spawner, "spawning_effect_", PooledHandle(effect));
+			return PooledHandle(prefab);
 		}
 
 		// An event's replacement in its room: the people it saves, whose interactible (once the fight's enemies under
