@@ -37,6 +37,8 @@ namespace Priterix.Boot
 		public const string kHomeEventGUID = "home-procedural-narrative";
 		// The home event's one sequence: its save record, made when the event has played it, keeps it from playing again.
 		public const string kHomeEventSequenceGUID = "home-event-visitor";
+		// The tag of the item rooms' item points (the cargo's), where the events put the items they ask for.
+		private TagPointAsset item_room_tag_;
 
 		#region Procedural events
 		// The dormant events' handles of SollaDor's collection: the main story's with the story, and the in-run events'.
@@ -198,6 +200,20 @@ namespace Priterix.Boot
 			PrefabHandle saving_loader = InGameCutsceneLoaderPrefab(parent);
 			Fill(saving_loader.GetPrefab().GetComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
 			Fill(Fill(data, "dark_claw_", charger), "saving_cutscene_loader_", saving_loader);
+			// Its quests' items at home (the cub's medicine plants, its last one, the wood for its nest), each lying in a room
+			// of its own, at the room's item point, in the next level.
+			PetFindingHFSM hfsm = prefab.GetComponent<PetFindingHFSM>();
+			item_room_tag_ = ScriptableObject.CreateInstance<TagPointAsset>();
+			foreach (string quest in new[] { "find_medicine_", "find_last_medicine_", "find_wood_" })
+			{
+				string name = "Pet finding " + quest.Replace('_', ' ').Trim() + " item";
+				InventoryItemHandle item = EventItem(parent, name);
+				PlacedItem(parent, item, name);
+				Fill(Fill(hfsm, quest + "inventory_items_", new[] { item }), quest + "items_found_narration_", new[] { new Valrarel.FMOD.FMODEvent() });
+				Fill(hfsm, quest + "optional_item_tile_container_", CaveEventRoom(parent, name, item_room_tag_));
+			}
+			Fill(hfsm, "find_medicine_item_room_placement_range_", new RangeValue(0.4f, 0.6f));
+			Fill(Fill(hfsm, "find_medicine_item_target_level_range_", new RangeValue(1f, 1f)), "find_last_medicine_item_target_level_range_", new RangeValue(1f, 1f));
 			// The players wait for the saving a tile below where the first cutscene gave them back.
 			foreach (Transform start in Get<SequenceAsset>(data, "in_game_save_player_wait_sequence_").GetPrefab().GetComponent<CinemaDirectorPlayerWaitComponent>().pStartPositions)
 			{
