@@ -35,6 +35,12 @@ namespace Priterix.Tests
 		{
 			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, Priterix.Morta.MortaPlacesEnum.Cave);
 			Engine.Frames(120);
+			GoHome();
+		}
+
+		// The father dies in the level, and the session end's home button (E) takes him home.
+		static void GoHome()
+		{
 			Die();
 			Engine.Frames(120);
 			for (int frame = 0; frame < 400; ++frame)
@@ -200,6 +206,64 @@ namespace Priterix.Tests
 
 				Assert.Null(Active(BootScene.kUnchainingSlavesGUID));
 				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kUnchainingSlavesGUID));
+			}
+			finally
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+	
+
+		static string PetStates()
+		{
+			HFSMProceduralEvent pet = Active("Pet finding") as HFSMProceduralEvent;
+			return pet == null ? string.Empty : pet.pHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// Over the visits of the Cave the pet finding takes the level's spare room. The father walks into its cutscene's
+		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves, whose chargers he
+		// kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
+		// cub"). Back home after his death, the cub's home cutscene plays at nightfall and the medicine quest begins.
+		[Fact]
+		public void PetFindingFightsForTheCubSavesItAndGoesOnAtHome()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
+				for (int visit = 0; visit < 10 && loader == null; ++visit)
+				{
+					Random.InitState(visit);
+					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+					Engine.Frames(120);
+					loader = System.Array.Find(Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>(), found => found.pData != null && found.pData.pSequenceAsset.name == "Pet finding find_cub_sequence");
+					if (loader == null)
+					{
+						GoHome();
+					}
+				}
+				Assert.NotNull(loader);
+				Assert.Contains("Finding cub in level", PetStates());
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Engine.Teleport(father.transform, loader.transform.position + new Vector3(1f, -4f, 0f));
+				for (int frame = 0; frame < 600 && !PetStates().Contains("Fight"); ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("Fight", PetStates());
+				Assert.Equal(2, Object.FindObjectOfType<PetFindingEnemySpawner>().GetComponentsInChildren<Priterix.Enemy.EnemyBase>().Length);
+				for (int frame = 0; frame < 2400 && PetStates().Contains("Fight"); ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
+					EngineLoop.StepFrame();
+				}
+				Input.SetKey(KeyCode.Mouse0, false);
+				Assert.Contains("Cub needs medicine cutscene", PetStates());
+				Assert.Equal("You saved the cub", BootScene.Get<UnityEngine.UI.Text>(Priterix.UI.ScreenTextHUDComponent.sSingleton, "title_text_").text);
+				GoHome();
+				Assert.Contains("Find items to save the cub", PetStates());
+				Assert.Contains("Morning", States());
 			}
 			finally
 			{
