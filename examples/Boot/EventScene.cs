@@ -204,9 +204,12 @@ namespace Priterix.Boot
 			// of its own, at the room's item point, in the next level.
 			PetFindingHFSM hfsm = prefab.GetComponent<PetFindingHFSM>();
 			item_room_tag_ = ScriptableObject.CreateInstance<TagPointAsset>();
-			foreach (string quest in new[] { "find_medicine_", "find_last_medicine_", "find_wood_" })
+			string[] quests = { "find_medicine_", "find_last_medicine_", "find_wood_" };
+			string[] names = { "Medical plant", "Last medical plant", "Wood and nails" };
+			for (int i = 0; i < quests.Length; ++i)
 			{
-				string name = "Pet finding " + quest.Replace('_', ' ').Trim() + " item";
+				string quest = quests[i];
+				string name = names[i];
 				InventoryItemHandle item = EventItem(parent, name);
 				PlacedItem(parent, item, name);
 				Fill(Fill(hfsm, quest + "inventory_items_", new[] { item }), quest + "items_found_narration_", new[] { new Valrarel.FMOD.FMODEvent() });
@@ -214,6 +217,17 @@ namespace Priterix.Boot
 			}
 			Fill(hfsm, "find_medicine_item_room_placement_range_", new RangeValue(0.4f, 0.6f));
 			Fill(Fill(hfsm, "find_medicine_item_target_level_range_", new RangeValue(1f, 1f)), "find_last_medicine_item_target_level_range_", new RangeValue(1f, 1f));
+			// The last plant's room holds the miniboss's cutscene loader in its middle: the miniboss (a charger) comes after
+			// its intro, to the Cave's boss music, and guards the plant until it dies.
+			RoomGeneratorAsset last_room = Get<RoomGeneratorAsset>(hfsm, "find_last_medicine_optional_item_tile_container_");
+			GameObject guard = new GameObject("Miniboss cutscene loader");
+			guard.transform.SetParent(last_room.GetPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().transform, false);
+			guard.transform.localPosition = Architect.LocationToPosition(4, 4);
+			CircleCollider2D guard_trigger = guard.AddComponent<CircleCollider2D>();
+			guard_trigger.isTrigger = true;
+			InGameCutsceneLoaderComponent miniboss_loader = Fill(Fill(Fill(guard.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", guard_trigger), "release_on_unload_", false);
+			Get<ValrarelEvent>(guard.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(miniboss_loader, "PlayerEnteredTrigger_EventHandler"));
+			Fill(Fill(data, "miniboss_", charger), "miniboss_fight_music_", new Valrarel.FMOD.FMODEvent() { pPath = FMODEvents.Musics.Cave.Cave_Boss_Music });
 			// The players wait for the saving a tile below where the first cutscene gave them back.
 			foreach (Transform start in Get<SequenceAsset>(data, "in_game_save_player_wait_sequence_").GetPrefab().GetComponent<CinemaDirectorPlayerWaitComponent>().pStartPositions)
 			{
