@@ -194,6 +194,8 @@ namespace Priterix.Boot
 			ProceduralEventHandleAsset handle = HFSMEvent<PetFindingHFSM, PetFindingData>(parent, "Pet finding", "Initilize", "Finding_cub_in_level_on_cutscene_finished_", "CloseDoors", "finding_pet_cutscene_state_id_", 4, "last_medicine_state_id_", 20);
 			GameObject prefab = handle.GetPrefab();
 			Fill(Fill(prefab.GetComponent<PetFindingHFSM>(), "verbose_", true), "find_cub_replacement_prefab_", PetFindingReplacement(parent));
+			// Its done state leaves its save record, which keeps it from waking again.
+			Fill(Get<ActivationCondition>(prefab.GetComponent<HFSMProceduralEvent>(), "activation_condition_"), "check_data_not_exists_", true);
 			PetFindingData data = prefab.GetComponent<PetFindingData>();
 			PrefabHandle charger = ChargerPrefab(parent);
 			// The saving cutscene's loader comes where the players fight: its trigger takes them in at once.
