@@ -280,8 +280,7 @@ namespace Priterix.Boot
 		{
 			RefugeesCampRaidProceduralEvent raid = Event<RefugeesCampRaidProceduralEvent>(parent, "Refugees camp raid");
 			Fill(raid, "archer_goblin_", ChargerPrefab(parent));
-			// Its quest room is a side room, and the Cave's chunks have no side doors: it doesn't wake in the Cave.
-			Fill(raid, "active_chance_", StatNodeReference.CreateConstMode(0f));
+			CampRaidData(parent, raid);
 			return EventHandle(raid.gameObject, "Refugees camp raid");
 		}
 
@@ -289,7 +288,7 @@ namespace Priterix.Boot
 		private ProceduralEventHandleAsset Balagoo(Transform parent)
 		{
 			BalagooProceduralEvent balagoo = Event<BalagooProceduralEvent>(parent, "Balagoo");
-			Fill(Fill(balagoo, "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave }), "quest_branch_room_count_", 1);
+			Fill(Fill(balagoo, "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave }), "quest_branch_room_count_", 2);
 			return EventHandle(balagoo.gameObject, "Balagoo");
 		}
 
@@ -307,8 +306,7 @@ namespace Priterix.Boot
 		{
 			LoreRoomProceduralEvent lore = Event<LoreRoomProceduralEvent>(parent, "Lore room");
 			Fill(lore, "activation_level_label_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
-			// Its room is a side room, and the Cave's chunks have no side doors: it doesn't wake in the Cave.
-			Fill(lore, "active_chance_", StatNodeReference.CreateConstMode(0f));
+			Fill(lore, "active_chance_", SideRoomChance());
 			return EventHandle(lore.gameObject, "Lore room");
 		}
 

@@ -1,0 +1,71 @@
+// The narrative events that add rooms off a Cave level's main path (the refugees' camp raid and the lore room a side room,
+// Balagoo a branch of two rooms), with the data their own code reads: their rooms, hung on the halls' side doors, the
+// replacements their cutscenes leave (the raided camp, Balagoo's footprints and its nest's egg), as the level editor and
+// the prefab files hold them. They are set for the Cave's first level when the start program's --labels names the
+// narrative events' label (three spare rooms), so that the Cave's own level (one spare room) stays as it is.
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.Handle;
+using Valrarel.Pool;
+using Priterix.AI.Pathfinding;
+using Priterix.Inventory;
+using Priterix.LevelGeneration;
+using Priterix.LevelGeneration.Copenhagen;
+using Priterix.Loot;
+using Priterix.SollaDor;
+using Priterix.Utilities;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		#region Side room events
+		// The chance of the camp raid and the lore room: sure in a Cave level labelled for narrative events by --labels,
+		// nought in the Cave's own level, whose one spare room the main path's events take.
+		private StatNodeReference SideRoomChance()
+		{
+			return StatNodeReference.CreateConstMode(pLevelLabels.Contains(LevelLabelEnum.NarrativeEvent) ? 1f : 0f);
+		}
+
+		// The camp raid's quest room: a Cave chunk with the cutscene's point right of its middle, so that its trigger (left of
+		// the point) lies at the room's left side; its replacement is the raided camp, whose husband lies dead, with the two
+		// archers' positions left of it; the archers dead, the husband's interactible gives the reward (a health globe).
+		private void CampRaidData(Transform parent, RefugeesCampRaidProceduralEvent raid)
+		{
+			Fill(raid, "active_chance_", SideRoomChance());
+			Fill(raid, "quest_room_", SideRoom(parent, "Refugees camp raid quest room", Get<TagPointAsset>(raid, "cutscene_spawning_tag_"), new Vector2(7f, 4f)));
+			GameObject prefab = Prefab(parent, "Refugees camp raid replacement");
+			prefab.AddComponent<PooledObjectComponent>();
+			RefugeesRaidReplacement replacement = FillAssets(prefab.AddComponent<RefugeesRaidReplacement>());
+			StateClips(Get<Animator>(replacement, "husband_").gameObject, 1f, "Husband - Dead");
+			InGameInteractibleComponent interactible = Get<InGameInteractibleComponent>(replacement, "interactible_component_");
+			CircleCollider2D reach = interactible.gameObject.AddComponent<CircleCollider2D>();
+			reach.isTrigger = true;
+			reach.radius = 1.5f;
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(replacement, "OnInteract_EventHandler"));
+			RewardGlobe(Get<LootDropperComponent>(replacement, "loot_dropper_"));
+			List<Transform> positions = new List<Transform>();
+			foreach (Vector2 offset in new[] { new Vector2(-4f, -3f), new Vector2(-8f, -3f) })
+			{
+				Transform position = new GameObject("Archer position").transform;
+				position.SetParent(prefab.transform, false);
+				position.localPosition = offset;
+				positions.Add(position);
+			}
+			Fill(replacement, "archer_positions_", positions.ToArray());
+			Fill(raid, "replacemet_prefab_", PooledHandle(prefab));
+		}
+
+		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag at the given location.
+		private RoomGeneratorAsset SideRoom(Transform parent, string name, TagPointAsset tag, Vector2 location)
+		{
+			Chunk chunk = CaveChunk(parent, name);
+			EventPoint(chunk, name + " point", location, tag);
+			return CaveRoom(parent, name, CaveChunkAsset(chunk));
+		}
+		#endregion
+	}
+}
