@@ -289,6 +289,7 @@ namespace Priterix.Boot
 		{
 			BalagooProceduralEvent balagoo = Event<BalagooProceduralEvent>(parent, "Balagoo");
 			Fill(Fill(balagoo, "valid_chapters_", new List<MortaPlacesEnum> { MortaPlacesEnum.Cave }), "quest_branch_room_count_", 2);
+			BalagooData(parent, balagoo);
 			return EventHandle(balagoo.gameObject, "Balagoo");
 		}
 

@@ -59,6 +59,37 @@ namespace Priterix.Boot
 			Fill(raid, "replacemet_prefab_", PooledHandle(prefab));
 		}
 
+		// Balagoo's branch of two rooms: in the first, its cutscene leaves Balagoo's footprints, a pace apart, from the
+		// cutscene's point to the middle of the second room (the nest), fading in twenty seconds, after which the nest's
+		// door locks; reaching the nest first, its cutscene leaves Balagoo's egg there, which the player takes with the
+		// interaction key.
+		private void BalagooData(Transform parent, BalagooProceduralEvent balagoo)
+		{
+			GameObject prefab = Prefab(parent, "Balagoo footprints");
+			prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<Pathfinding.Seeker>();
+			BalagooFootprintManager footprints = prefab.AddComponent<BalagooFootprintManager>();
+			Fill(Fill(footprints, "time_", 20f), "pace_length_", 2f);
+			Fill(footprints, "jazz_chance_per_room_", new List<float> { 1f });
+			Fill(Fill(footprints, "pathfinder_", prefab.AddComponent<TankHintedPathfinderAgent>()), "smooth_modifier_", prefab.AddComponent<Pathfinding.SimpleSmoothModifier>());
+			GameObject footprint = new GameObject("Footprint");
+			footprint.transform.SetParent(prefab.transform, false);
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			foreach (string state in new[] { "Balagoo Footprint - Normal", "Balagoo Footprint - Vanishing" })
+			{
+				clips[state] = EventClip(state, 0.5f);
+			}
+			footprint.AddComponent<Animator>().runtimeAnimatorController = clips;
+			event_states_[clips] = new List<string> { "Balagoo Footprint - Vanishing" };
+			GameObject sprite = new GameObject("Sprite");
+			sprite.transform.SetParent(footprint.transform, false);
+			Fill(footprints, "footprints_", new List<SpriteRenderer> { sprite.AddComponent<SpriteRenderer>() });
+			Fill(balagoo, "foot_print_replacement_prefab_", PooledHandle(prefab));
+			InventoryItemHandle egg = EventItem(parent, "Balagoo's egg");
+			PlacedItem(parent, egg, "Balagoo's egg");
+			Fill(Fill(balagoo, "egg_inventory_item_", egg), "nest_replacemet_prefab_", egg);
+		}
+
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag at the given location.
 		private RoomGeneratorAsset SideRoom(Transform parent, string name, TagPointAsset tag, Vector2 location)
 		{

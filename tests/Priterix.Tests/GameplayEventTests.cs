@@ -4,6 +4,7 @@ using UnityEngine;
 using Priterix.Boot;
 using Priterix.GameManager;
 using Priterix.Inventory;
+using Priterix.King;
 using Priterix.InRunMinorEvents;
 using Priterix.LevelGeneration;
 using Priterix.Loot;
@@ -270,6 +271,99 @@ namespace Priterix.Tests
 				Engine.Frames(60);
 
 				Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Text>(), text => text.text == "Challenge Accomplished");
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// The room of the Cave level labelled for narrative events that an event added (its owner text names the event).
+		static RoomComponent EventRoom(string owner)
+		{
+			return System.Array.Find(Object.FindObjectsOfType<RoomComponent>(), room => room.name.Contains(owner));
+		}
+
+		// The refugees' camp raid's quest room hangs on a hall; the father coming to its left side starts its cutscene,
+		// which leaves the raided camp and its two archers; they dead, the husband's interactible gives the reward: the
+		// raid is done (its save record) and leaves SollaDor.
+		[Fact]
+		public void CampRaidIsDoneWhenItsArchersAreDeadAndTheHusbandIsTalkedTo()
+		{
+			BootScene scene = StartInLabelledCave(5, LevelLabelEnum.NarrativeEvent);
+			try
+			{
+				Transform loader = EventRoom("RefugeesCampRaid").GetComponentInChildren<InGameCutsceneLoaderComponent>().transform;
+				Walk(loader.position + new Vector3(-12f, 1f));
+				RefugeesRaidReplacement camp = null;
+				for (int frame = 0; frame < 400 && camp == null; ++frame)
+				{
+					EngineLoop.StepFrame();
+					camp = Object.FindObjectOfType<RefugeesRaidReplacement>();
+				}
+				Engine.Frames(10);
+				EnemyBase[] archers = camp.GetComponentsInChildren<EnemyBase>();
+				Assert.Equal(2, archers.Length);
+				foreach (EnemyBase archer in archers)
+				{
+					archer.pMainEffectReceiver.ApplyEffect(new DamageEffect(Father(), DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
+				}
+				Engine.Frames(60);
+				Walk(camp.transform.position + Vector3.left * 6f);
+				Walk(camp.transform.position + Vector3.left);
+				Press(KeyCode.E);
+
+				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName("Refugees camp raid"));
+				Assert.Null(SollaDorComponent.sSingleton.GetActiveNarrative("Refugees camp raid"));
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// Balagoo's branch of two rooms: the father coming into the first starts its cutscene, which leaves Balagoo's
+		// footprints to the second; there the nest's cutscene leaves the egg, whose taking ends the event.
+		[Fact]
+		public void BalagoosEggIsFoundAtTheEndOfItsFootprints()
+		{
+			BootScene scene = StartInLabelledCave(10, LevelLabelEnum.NarrativeEvent);
+			try
+			{
+				InventoryItemHandle egg = BootScene.Get<InventoryItemHandle>(SollaDorComponent.sSingleton.GetActiveNarrative("Balagoo"), "egg_inventory_item_");
+				Transform footprints_loader = EventRoom("Balagoo first").GetComponentInChildren<InGameCutsceneLoaderComponent>().transform;
+				Walk(footprints_loader.position + Vector3.left * 2f);
+				Engine.Frames(300);
+				Assert.NotNull(Object.FindObjectOfType<BalagooFootprintManager>());
+				Transform nest_loader = EventRoom("Balagoo second").GetComponentInChildren<InGameCutsceneLoaderComponent>().transform;
+				Walk(nest_loader.position + Vector3.right * 4f);
+				Engine.Frames(400);
+				Transform egg_item = nest_loader.GetComponentInChildren<InventoryItemComponent>().transform;
+				Walk(egg_item.position + Vector3.right * 5f);
+				Walk(egg_item.position);
+				Press(KeyCode.E);
+
+				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount(egg));
+				Assert.Null(SollaDorComponent.sSingleton.GetActiveNarrative("Balagoo"));
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// The lore room adds its side room to the level labelled for narrative events, and unloads with the level.
+		[Fact]
+		public void LoreRoomAddsItsSideRoomAndUnloadsWithTheLevel()
+		{
+			BootScene scene = StartInLabelledCave(1, LevelLabelEnum.NarrativeEvent);
+			try
+			{
+				Assert.NotNull(EventRoom("[LoreRoom]"));
+				GameFlowInterface.Scenes.Playing.PlayerDied();
+				Engine.Frames(120);
+
+				Assert.Null(SollaDorComponent.sSingleton.GetActiveNarrative("Lore room"));
 			}
 			finally
 			{
