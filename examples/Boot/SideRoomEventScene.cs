@@ -70,7 +70,6 @@ namespace Priterix.Boot
 			prefab.AddComponent<Pathfinding.Seeker>();
 			BalagooFootprintManager footprints = prefab.AddComponent<BalagooFootprintManager>();
 			Fill(Fill(footprints, "time_", 20f), "pace_length_", 2f);
-			Fill(footprints, "jazz_chance_per_room_", new List<float> { 1f });
 			Fill(Fill(footprints, "pathfinder_", prefab.AddComponent<TankHintedPathfinderAgent>()), "smooth_modifier_", prefab.AddComponent<Pathfinding.SimpleSmoothModifier>());
 			GameObject footprint = new GameObject("Footprint");
 			footprint.transform.SetParent(prefab.transform, false);
