@@ -65,8 +65,8 @@ namespace Priterix.Boot
 		// start room (tagged as the players' room, their spawning tag on its middle tile) first, the exit room last, and
 		// halls between them. The level's passes: the key maker's doors between rooms (always open to players, whose
 		// pathfinding connection lets only players through), the environment (tiles with no art of their own) and the
-		// geometry that gives each run of wall tiles its box on the high obstacle layer, and the Smith pass that fills the
-		// halls' spawn areas.
+		// geometry that gives each run of wall tiles its box on the high obstacle layer, the Smith pass that fills the
+		// halls' spawn areas, and the link pass that draws the level's minimap.
 		private void CaveGeneration(GameObject level, Transform parent, PlayersMatrixPassDataGenerator players)
 		{
 			CargoComponent cargo = parent.GetComponent<CargoComponent>();
@@ -106,6 +106,7 @@ namespace Priterix.Boot
 			Fill(cargo, "box_physic_prefab_handle_", PooledHandle(box));
 			CaveSmith(level, parent);
 			CaveCutscenes(level, parent);
+			CaveMinimap(level, parent);
 			CaveWayOut(level, parent, exit.transform, start.transform);
 			GameplayEventLevel(level, parent, rooms);
 			KidEscortLevel(parent, start);
