@@ -254,6 +254,10 @@ namespace Priterix.Tests
 				Input.SetKey(KeyCode.E, true);
 				EngineLoop.StepFrame();
 				Input.SetKey(KeyCode.E, false);
+				// The kid's mark on the Cave level's minimap follows him as he walks.
+				Engine.Frames(10);
+				Priterix.LevelGeneration.Link.MinimapGizmoComponent mark = System.Array.Find(Object.FindObjectsOfType<Priterix.LevelGeneration.Link.MinimapGizmoComponent>(), gizmo => gizmo.name == "Escortee");
+				Assert.Equal((Vector2)amir.transform.position, mark.pRectTransform.anchoredPosition);
 				// The father keeps by the kid; each charger of the targets' waves falls to a blow beyond its health.
 				int waves = 0;
 				for (int frame = 0; frame < 3000 && !kid.pHFSM.pHFSM.GetActiveStateNames().Contains("Broken Cart"); ++frame)
