@@ -111,6 +111,13 @@ namespace Priterix.Boot
 			GameObject prefab = asset.GetPrefab();
 			prefab.GetComponent<Cutscene>().Duration = 2f;
 			Fill(prefab.AddComponent<CinemaDirectorPlayerWaitComponent>(), "start_positions_", SequencePositions(prefab.transform, "Start"));
+			PlayerWaitTrack(prefab);
+			return asset;
+		}
+
+		// A sequence's track that waits for the players: its conditional loop plays until they are at its start positions.
+		private static void PlayerWaitTrack(GameObject prefab)
+		{
 			GameObject group = new GameObject("Players");
 			group.transform.SetParent(prefab.transform);
 			group.AddComponent<ActorTrackGroup>().Actor = prefab.transform;
@@ -120,7 +127,6 @@ namespace Priterix.Boot
 			GameObject loop = new GameObject("Conditional loop");
 			loop.transform.SetParent(track.transform);
 			loop.AddComponent<ConditionalLoopCinemaActorAction>().Duration = 1f;
-			return asset;
 		}
 
 		// An in-level cutscene's main sequence (blank): it gives the players back at its finish positions.

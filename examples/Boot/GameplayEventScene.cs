@@ -213,17 +213,7 @@ namespace Priterix.Boot
 			start.localPosition = new Vector2(0f, -4f);
 			if (wait)
 			{
-				GameObject group = new GameObject("Players");
-				group.transform.SetParent(prefab.transform);
-				group.AddComponent<ActorTrackGroup>().Actor = prefab.transform;
-				GameObject track = new GameObject("Wait");
-				track.transform.SetParent(group.transform);
-				track.AddComponent<ActorItemTrack>();
-				GameObject loop = new GameObject("Conditional loop");
-				loop.transform.SetParent(track.transform);
-				ConditionalLoopCinemaActorAction action = loop.AddComponent<ConditionalLoopCinemaActorAction>();
-				action.Firetime = 0f;
-				action.Duration = 1f;
+				PlayerWaitTrack(prefab);
 				Fill(prefab.AddComponent<CinemaDirectorPlayerWaitComponent>(), "start_positions_", new[] { start });
 			}
 			else
