@@ -127,9 +127,23 @@ namespace Priterix.Tests
 		}
 
 		// The slaves' cutscene loader in the level, once a visit of the Cave has given its room to them.
-		static Priterix.Utilities.InGameCutsceneLoaderComponent SlavesLoader()
+		// Over the visits of the Cave (each on a seeded engine, the father dying and going home after each), until a level
+		// holds the in-level cutscene loader of the given sequence.
+		static Priterix.Utilities.InGameCutsceneLoaderComponent VisitCaveUntil(string sequence)
 		{
-			return Loader("Unchaining slaves");
+			Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
+			for (int visit = 0; visit < 10 && loader == null; ++visit)
+			{
+				Random.InitState(visit);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				loader = Loader(sequence);
+				if (loader == null)
+				{
+					GoHome();
+				}
+			}
+			return loader;
 		}
 
 		static string SlavesStates()
@@ -148,24 +162,7 @@ namespace Priterix.Tests
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
-				for (int visit = 0; visit < 10 && loader == null; ++visit)
-				{
-					Random.InitState(visit);
-					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-					Engine.Frames(120);
-					loader = SlavesLoader();
-					if (loader == null)
-					{
-						Die();
-						Engine.Frames(120);
-						for (int frame = 0; frame < 400; ++frame)
-						{
-							Input.SetKey(KeyCode.E, frame == 10);
-							EngineLoop.StepFrame();
-						}
-					}
-				}
+				Priterix.Utilities.InGameCutsceneLoaderComponent loader = VisitCaveUntil("Unchaining slaves");
 				Assert.NotNull(loader);
 				Assert.Contains("Cutscene", SlavesStates());
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
@@ -239,13 +236,7 @@ namespace Priterix.Tests
 					escort = cutscene_then_escort ? Loader("Kid escort Ostollab_is_Broken_ostollab_sequence") : null;
 					if (escort == null)
 					{
-						Die();
-						Engine.Frames(120);
-						for (int frame = 0; frame < 400; ++frame)
-						{
-							Input.SetKey(KeyCode.E, frame == 10);
-							EngineLoop.StepFrame();
-						}
+						GoHome();
 					}
 				}
 				Assert.NotNull(escort);
@@ -309,18 +300,7 @@ namespace Priterix.Tests
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
-				for (int visit = 0; visit < 10 && loader == null; ++visit)
-				{
-					Random.InitState(visit);
-					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-					Engine.Frames(120);
-					loader = System.Array.Find(Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>(), found => found.pData != null && found.pData.pSequenceAsset.name == "Pet finding find_cub_sequence");
-					if (loader == null)
-					{
-						GoHome();
-					}
-				}
+				Priterix.Utilities.InGameCutsceneLoaderComponent loader = VisitCaveUntil("Pet finding find_cub_sequence");
 				Assert.NotNull(loader);
 				Assert.Contains("Finding cub in level", PetStates());
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
