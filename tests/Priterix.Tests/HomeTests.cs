@@ -157,9 +157,9 @@ namespace Priterix.Tests
 			Engine.Frames(90);
 		}
 
-		// The tab keys switch the menu's tabs (R goes back: description, inventory, upgrade). With two points won, the down
-		// arrow goes to the father's first upgrade node, the increase key (I) stages a point there but not a second, which
-		// level 1 doesn't open; accept goes to the play button, whose accept confirms the staged point and starts the run.
+		// The tab keys switch the menu's tabs (R goes back: description, inventory, upgrade). With the experience of level 2
+		// won (one point), the down arrow goes to the father's first upgrade node, the increase key (I) stages the point
+		// there and no second; accept goes to the play button, whose accept spends the staged point and starts the run.
 		[Fact]
 		public void TabKeysSwitchTabsAndTheUpgradeTabStagesPointsThatPlayConfirms()
 		{
@@ -167,7 +167,7 @@ namespace Priterix.Tests
 			try
 			{
 				SerializableStatAsset points = (SerializableStatAsset)StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.AbilityPoints);
-				points.AddValue(2f);
+				ProfileDataComponent.sSingleton.AddXPDirect(PlayerCharacterEnum.FATHER, 10, 1f);
 				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
 				GameObject description = BootScene.Get<GameObject>(CharacterSelectMenu.sSingleton, "description_tab_parent_");
 				Press(KeyCode.E);
@@ -188,7 +188,7 @@ namespace Priterix.Tests
 
 				Assert.True(description_shown && description_hidden);
 				Assert.Equal(1, staged);
-				Assert.Equal(1f, points.GetValue());
+				Assert.Equal(0f, points.GetValue());
 				Assert.Equal(1f, upgrades.buttons[0].pData.stat.GetValue());
 				Assert.Contains("Playing state", States());
 			}

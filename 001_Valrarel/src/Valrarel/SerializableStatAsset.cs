@@ -34,8 +34,8 @@ namespace Valrarel
             }
             public void AddValue(float modification_value)
             {
-                this.is_altered_ = true;
                 this.altered_value_ = this.GetValue() + modification_value;
+                this.is_altered_ = true;
 
                 this.RaiseOnStatValueInvalidate();
             }
