@@ -108,7 +108,8 @@ namespace Priterix.Tests
 		}
 
 		// What a profile holds survives a restart: the schematic Kevin wears in his first slot, the inventory's parts and
-		// souls, and the schematic's level, which puts it in the character select menu's inventory tab (T).
+		// souls, the schematic's level, which puts it in the character select menu's inventory tab (T), and the father's
+		// experience, which gives his level.
 		[Fact]
 		public void EquipmentAndInventorySurviveARestart()
 		{
@@ -119,6 +120,7 @@ namespace Priterix.Tests
 			Priterix.Inventory.InventoryComponent.sSingleton.AddItem(loot.pCommonPartInventoryAsset, 3);
 			Priterix.Inventory.InventoryComponent.sSingleton.AddItem(loot.pSoulInventoryAsset, 2);
 			ring.pItemLevel = 1;
+			ProfileDataComponent.sSingleton.AddXPDirect(PlayerCharacterEnum.FATHER, 10);
 			GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
 			CharacterSelectMenu.sSingleton.pSelectedCharacterEnum = PlayerCharacterEnum.SON_02;
 			CharacterEquipmentSlotsManager.sSingleton.StartJoysticSelection(ring);
@@ -138,6 +140,7 @@ namespace Priterix.Tests
 				Assert.Equal(1, inventory.GetItemCount(loot.pSchematicInventoryItemAsset[1]));
 				Assert.Equal(3, inventory.GetItemCount(loot.pCommonPartInventoryAsset));
 				Assert.Equal(2, inventory.GetItemCount(loot.pSoulInventoryAsset));
+				Assert.Equal(2f, StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, StatEnum.Level).GetValue());
 				GameFlowInterface.Scenes.Home.ShowCharacterSelectionMenu(MortaPlacesEnum.Cave);
 				Press(KeyCode.T);
 				Assert.Same(loot.pSchematicInventoryItemAsset[1], BootScene.Get<CharacterSelectInventoryTab>(CharacterSelectMenu.sSingleton, "inventory_tab_manager_").pFirstItem.pSchematic);
