@@ -311,13 +311,16 @@ namespace Priterix.Boot
 			item_room_tag_ = ScriptableObject.CreateInstance<TagPointAsset>();
 			string[] quests = { "find_medicine_", "find_last_medicine_", "find_wood_" };
 			string[] names = { "Medical plant", "Last medical plant", "Wood and nails" };
+			// The narration line each plant's finding plays (the wood has none).
+			string[] narrations = { FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Generice_Mushroom,
+				FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Spordic_Fungus, null };
 			for (int i = 0; i < quests.Length; ++i)
 			{
 				string quest = quests[i];
 				string name = names[i];
 				InventoryItemHandle item = EventItem(parent, name);
 				PlacedItem(parent, item, name);
-				Fill(Fill(hfsm, quest + "inventory_items_", new[] { item }), quest + "items_found_narration_", new[] { new Valrarel.FMOD.FMODEvent() });
+				Fill(Fill(hfsm, quest + "inventory_items_", new[] { item }), quest + "items_found_narration_", new[] { new Valrarel.FMOD.FMODEvent() { pPath = narrations[i] } });
 				Fill(hfsm, quest + "optional_item_tile_container_", CaveEventRoom(parent, name, item_room_tag_));
 			}
 			Fill(hfsm, "find_medicine_item_room_placement_range_", new RangeValue(0.4f, 0.6f));

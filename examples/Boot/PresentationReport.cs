@@ -1,6 +1,6 @@
 // What the player sees and hears beside the canvases, read as the engine would draw and play it: the dialogue boxes'
-// lines, the mental bubbles' texts, the music manager's channels (what plays), and the camera's shake (how far it moves
-// the eyes that show the picture). Each is printed on the frame where it changes.
+// lines, the mental bubbles' texts, the music manager's channels (what plays), the narration voice's line, and the
+// camera's shake (how far it moves the eyes that show the picture). Each is printed on the frame where it changes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +18,7 @@ namespace Priterix.Boot
 		private Dictionary<DialogueBoxComponent, string> shown_dialogues_ = new Dictionary<DialogueBoxComponent, string>();
 		private string[] played_music_ = new string[0];
 		private bool shown_shake_;
+		private FMODUnity.StudioEventEmitter played_narration_;
 		private HashSet<Priterix.Narrative.MentalBubbleTextComponent> shown_bubbles_ = new HashSet<Priterix.Narrative.MentalBubbleTextComponent>();
 
 		private void ReportPresentation(int frame)
@@ -56,6 +57,16 @@ namespace Priterix.Boot
 						played_music_[i] = played;
 						Console.WriteLine("[music] frame " + frame + " channel " + i + ": " + (played.Length > 0 ? played : "stopped"));
 					}
+				}
+			}
+
+			FMODUnity.StudioEventEmitter narration = Priterix.Sound.NarrationVoiceManagerComponent.sSingleton != null ? Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_") : null;
+			if (narration != played_narration_)
+			{
+				played_narration_ = narration;
+				if (narration != null)
+				{
+					Console.WriteLine("[narration] frame " + frame + " " + narration.Event);
 				}
 			}
 

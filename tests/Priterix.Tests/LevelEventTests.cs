@@ -131,19 +131,24 @@ namespace Priterix.Tests
 		// holds the in-level cutscene loader of the given sequence.
 		static Priterix.Utilities.InGameCutsceneLoaderComponent VisitCaveUntil(string sequence)
 		{
-			Priterix.Utilities.InGameCutsceneLoaderComponent loader = null;
-			for (int visit = 0; visit < 10 && loader == null; ++visit)
+			return VisitCaveUntil(() => Loader(sequence));
+		}
+
+		static T VisitCaveUntil<T>(System.Func<T> find) where T : class
+		{
+			T found = null;
+			for (int visit = 0; visit < 10 && found == null; ++visit)
 			{
 				Random.InitState(visit);
 				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
 				Engine.Frames(120);
-				loader = Loader(sequence);
-				if (loader == null)
+				found = find();
+				if (found == null)
 				{
 					GoHome();
 				}
 			}
-			return loader;
+			return found;
 		}
 
 		static string SlavesStates()
@@ -293,7 +298,8 @@ namespace Priterix.Tests
 		// Over the visits of the Cave the pet finding takes the level's spare room. The father walks into its cutscene's
 		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves, whose chargers he
 		// kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
-		// cub"). Back home after his death, the cub's home cutscene plays at nightfall and the medicine quest begins.
+		// cub"). Back home after his death, the cub's home cutscene plays at nightfall and the medicine quest begins; in a
+		// later visit the father takes the medicine's plant (E), whose finding plays its narration line.
 		[Fact]
 		public void PetFindingFightsForTheCubSavesItAndGoesOnAtHome()
 		{
@@ -322,6 +328,15 @@ namespace Priterix.Tests
 				GoHome();
 				Assert.Contains("Find items to save the cub", PetStates());
 				Assert.Contains("Morning", States());
+				Priterix.Inventory.InventoryItemComponent plant = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Medical plant")));
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, plant.transform.position);
+				for (int frame = 0; frame < 10; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 5);
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("Last Medicine Item", PetStates());
+				Assert.Equal(FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Generice_Mushroom, BootScene.Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_").Event);
 			}
 			finally
 			{
