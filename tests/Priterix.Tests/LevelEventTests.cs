@@ -126,7 +126,6 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The slaves' cutscene loader in the level, once a visit of the Cave has given its room to them.
 		// Over the visits of the Cave (each on a seeded engine, the father dying and going home after each), until a level
 		// holds the in-level cutscene loader of the given sequence.
 		static Priterix.Utilities.InGameCutsceneLoaderComponent VisitCaveUntil(string sequence)
