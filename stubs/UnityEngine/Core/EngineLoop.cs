@@ -170,6 +170,10 @@ namespace UnityEngine
 		{
 			component.game_object_ = game_object;
 			game_object.components_.Add(component);
+			if (component is Collider2D || component is Rigidbody2D)
+			{
+				Physics2D.Register(component);
+			}
 			if (sDeferWakeDepth > 0)
 			{
 				sDeferredComponents.Add(component);
@@ -361,21 +365,35 @@ namespace UnityEngine
 				for (int i = 0; i < count && i < sGameObjects.Count; i++)
 				{
 					GameObject game_object = sGameObjects[i];
-					if (game_object.is_destroyed_ || (!include_inactive && !game_object.activeInHierarchy) || game_object.is_being_built_)
+					if (game_object.is_destroyed_ || game_object.is_being_built_)
 					{
 						continue;
 					}
-					if (type.IsInstanceOfType(game_object) && !visitor(game_object))
+					// Whether the object is active is asked only once something of it is of the type (a walk up its parents).
+					bool? active = include_inactive ? true : (bool?)null;
+					if (type.IsInstanceOfType(game_object))
 					{
-						return;
+						active = active ?? game_object.activeInHierarchy;
+						if (active.Value && !visitor(game_object))
+						{
+							return;
+						}
 					}
 					List<Component> components = game_object.components_;
 					for (int c = 0; c < components.Count; c++)
 					{
 						Component component = components[c];
-						if (!component.is_destroyed_ && type.IsInstanceOfType(component) && !visitor(component))
+						if (!component.is_destroyed_ && type.IsInstanceOfType(component))
 						{
-							return;
+							active = active ?? game_object.activeInHierarchy;
+							if (!active.Value)
+							{
+								break;
+							}
+							if (!visitor(component))
+							{
+								return;
+							}
 						}
 					}
 				}

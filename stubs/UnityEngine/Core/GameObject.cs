@@ -108,14 +108,14 @@ namespace UnityEngine
 			get
 			{
 				GameObject current = this;
-				while (current != null)
+				while ((object)current != null)
 				{
 					if (!current.active_self_ || current.is_destroyed_ || current.is_being_built_)
 					{
 						return false;
 					}
 					Transform parent = current.transform_.parent_;
-					current = parent == null ? null : parent.game_object_;
+					current = (object)parent == null ? null : parent.game_object_;
 				}
 				return true;
 			}

@@ -147,10 +147,45 @@ namespace UnityEngine
 			return count;
 		}
 
+		// The colliders and bodies attached so far, so that a query needn't walk every object of the scene.
+		private static readonly List<Component> sPhysicsComponents = new List<Component>();
+		private static bool sPhysicsSorted = true;
+
+		internal static void Register(Component component)
+		{
+			sPhysicsComponents.Add(component);
+			sPhysicsSorted = false;
+		}
+
+		// What FindObjectsOfType<T> gives, in its order: the live ones of active GameObjects, by GameObject, then by component.
+		private static List<T> Live<T>() where T : Component
+		{
+			sPhysicsComponents.RemoveAll(c => c.is_destroyed_);
+			if (!sPhysicsSorted)
+			{
+				sPhysicsComponents.Sort((a, b) =>
+				{
+					int order = a.game_object_.GetInstanceID().CompareTo(b.game_object_.GetInstanceID());
+					return order != 0 ? order : a.GetInstanceID().CompareTo(b.GetInstanceID());
+				});
+				sPhysicsSorted = true;
+			}
+			List<T> result = new List<T>();
+			foreach (Component component in sPhysicsComponents)
+			{
+				T live = component as T;
+				if (live != null && !live.game_object_.is_destroyed_ && live.game_object_.activeInHierarchy)
+				{
+					result.Add(live);
+				}
+			}
+			return result;
+		}
+
 		private static List<Collider2D> QueryColliders(int layer_mask)
 		{
 			List<Collider2D> result = new List<Collider2D>();
-			foreach (Collider2D collider in Object.FindObjectsOfType<Collider2D>())
+			foreach (Collider2D collider in Live<Collider2D>())
 			{
 				if (collider.IsLive && (layer_mask & (1 << collider.gameObject.layer)) != 0)
 				{
@@ -200,7 +235,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
+			foreach (Rigidbody2D body in Live<Rigidbody2D>())
 			{
 				if (body != null && body.gameObject.activeInHierarchy)
 				{
@@ -209,7 +244,7 @@ namespace UnityEngine
 			}
 
 			List<Entry> entries = new List<Entry>();
-			foreach (Collider2D collider in Object.FindObjectsOfType<Collider2D>())
+			foreach (Collider2D collider in Live<Collider2D>())
 			{
 				if (collider.IsLive)
 				{
