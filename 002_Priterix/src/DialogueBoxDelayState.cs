@@ -18,6 +18,15 @@ public class DialogueBoxDelayState : State
     protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)
     { }
 
+    protected override void Update()
+    {
+        timer_ += Time.pGame.pDeltaTime;
+        if (timer_ >= delay_time_)
+        {
+            PushEvent(12, this);
+        }
+    }
+
     protected override void LateUpdate()
     { }
 

@@ -118,8 +118,9 @@ namespace Priterix.Boot
 		}
 
 		// A member of the family at home, with her emotion, the dialogue box's place over her, her idle dialogue and the
-		// mental bubble that a click on her raises. When a sequence takes her (her idle), she says her dialogue and the
-		// click is offered; when it lets her go, the click is gone. Her line is a placeholder.
+		// mental bubble that a click on her raises. When a sequence takes her (her idle), she says her dialogue, which stays
+		// up three seconds once typed, and the click is offered; when it lets her go, the click is gone. Her line is a
+		// placeholder.
 		private static void FamilyMember(GameObject member, EntityEnum entity)
 		{
 			member.SetActive(false);
@@ -129,6 +130,7 @@ namespace Priterix.Boot
 			Fill(member.AddComponent<DialogueBoxDisplayerComponent>(), "offset_", new Vector2(0f, 2f));
 			DialogueAsset dialogue = ScriptableObject.CreateInstance<DialogueAsset>();
 			DialogueAtomic atomic = Fill(new DialogueAtomic(), "text_", "(" + entity + "'s idle line: placeholder)");
+			Fill(atomic, "on_exit_", Fill(ScriptableObject.CreateInstance<DelayDialogueEvent>(), "delay_seconds_", 3f));
 			Fill(Fill(dialogue, "characters_", new List<string> { entity.ToString() }), "atomics_", new List<DialogueAtomic> { atomic });
 			IdleDialoguesComponent idle = Fill(member.AddComponent<IdleDialoguesComponent>(), "dialogues_", new List<DialogueProbabilityPair> { new DialogueProbabilityPair(dialogue, 1f) });
 			EntityComponent entity_component = member.GetComponent<EntityComponent>();
