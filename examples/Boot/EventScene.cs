@@ -584,10 +584,11 @@ namespace Priterix.Boot
 		}
 
 		// A challenge's room holds the challenge: its start trigger, its waves' spawner, its cutscene loader, the mini-boss's
-		// point and the reward's door and chest.
+		// point, the reward's door and chest, and the procedural events' fight music that the mini-boss's fight plays.
 		private void ChallengeRoom(RoomGeneratorAsset room)
 		{
 			ChallengeRoomComponent challenge = FillAssets(room.GetPrefab().GetComponent<RoomStructureGenerator>().pTileContainerPrefabHandleAsset.GetPrefab().AddComponent<ChallengeRoomComponent>());
+			Fill(challenge, "fight_music_", new Valrarel.FMOD.FMODEvent() { pPath = FMODEvents.Story.Procedural_Events.General_Fight });
 			GameObject trigger = Get<GameObject>(challenge, "trigger_");
 			trigger.AddComponent<CircleCollider2D>().isTrigger = true;
 			Get<ValrarelEvent>(trigger.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(challenge, "StartChallenge_EventHandler"));
