@@ -25,6 +25,7 @@ using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.VFX;
+using Priterix.VFX.HitEffect;
 using Priterix.Weapon;
 
 namespace Priterix.Boot
@@ -111,9 +112,26 @@ namespace Priterix.Boot
 			return PooledHandle(bar);
 		}
 
-		// What the boot scene's managers hold for fights in a level: the blink that flashes a hit enemy, the damage
-		// text over it on the world space canvas, the corpse's material and the sprite object that an enemy's corpse is,
-		// and the camera handle that a fade clones from the active one.
+		// A spark that a player's blow makes where it hits an enemy (the enemy's hit effect point): turned along the blow and
+		// tinted, it plays its clip (blank art) and goes back to its pool when the clip ends.
+		private PrefabHandle SparkPrefab(Transform parent, string name)
+		{
+			GameObject spark = Prefab(parent, name);
+			spark.AddComponent<PooledObjectComponent>();
+			GameObject visual = new GameObject("Visual");
+			visual.transform.SetParent(spark.transform, false);
+			Animator animator = spark.AddComponent<Animator>();
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Spark"] = EventClip("Spark", 0.2f, "AnimationEnded");
+			animator.runtimeAnimatorController = clips;
+			CriticalSparkComponent component = Fill(Fill(spark.AddComponent<CriticalSparkComponent>(), "visual_transform_", visual.transform), "sprite_renderer_", visual.AddComponent<SpriteRenderer>());
+			Fill(Fill(component, "animator_", animator), "state_names_", new List<string> { "Spark" });
+			return PooledHandle(spark);
+		}
+
+		// What the boot scene's managers hold for fights in a level: the blink that flashes a hit enemy, the sparks of the
+		// blows, the damage text over it on the world space canvas, the corpse's material and the sprite object that an
+		// enemy's corpse is, and the camera handle that a fade clones from the active one.
 		private void FightData(GameObject managers)
 		{
 			GameObject blinker = Prefab(managers.transform, "Enemy blinker");
@@ -123,7 +141,8 @@ namespace Priterix.Boot
 			clips["Blink"] = EventClip("Blink", 0.2f, "BlinkAnimationEnded");
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
-			FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));
+			VFXStaticDataContainer vfx = Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker));
+			FillAssets(Fill(Fill(vfx, "hit_spark_prefab_", SparkPrefab(managers.transform, "Hit spark")), "critical_spark_prefab_", SparkPrefab(managers.transform, "Critical spark")));
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);

@@ -73,6 +73,8 @@ namespace Priterix.Boot
 			LevelDesigner designer = level.AddComponent<LevelDesigner>();
 			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", name == kCaveScene ? LevelDesignModeEnum.Procedural : LevelDesignModeEnum.Predesigned));
 			FillAssets(designer);
+			// The floor's name that the player reads: the session end's place, the minimap's title.
+			Fill(designer.pLevelDesignParameters.pFloorData, "player_friendly_name_", name == kTutorialScene ? "the Tutorial" : "the Cave");
 			GameObject players = new GameObject("Players pass");
 			players.transform.SetParent(level.transform);
 			PlayersMatrixPassDataGenerator players_generator = players.AddComponent<PlayersMatrixPassDataGenerator>();
@@ -321,7 +323,10 @@ namespace Priterix.Boot
 			root.AddComponent<SlowEffectComponent>();
 			root.AddComponent<PoisonEffectComponent>();
 			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Enemy));
-			Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver);
+			// Where a blow's spark shows: the middle of its body.
+			Transform hit_point = new GameObject("Hit VFX").transform;
+			hit_point.SetParent(body.transform, false);
+			Fill(Fill(root.AddComponent<EffectVisualizerComponent>(), "m_effectReceiver", receiver), "m_HitVFXPos", hit_point);
 			TEnemy enemy = root.AddComponent<TEnemy>();
 			Fill(enemy, "enemy_character_enum_", kind);
 			Fill(enemy, "visual_", visual);
