@@ -63,6 +63,33 @@ namespace Priterix.Tests
 			Assert.Equal(1, manager.pHandleStack.pStackCount);
 		}
 
+		// At home, accept on the fireplace takes the family down to the den: the home's camera eases to the house's centre,
+		// the passage's cutscene shows the den, where it stays; accept on the den's door takes it back up to the house.
+		[Fact]
+		public void HomeCameraGoesDownToTheDenAndBackUp()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				Transform eye = CameraManagerComponent.sSingleton.pMainCameraEye.transform;
+				Assert.InRange(eye.position.y, -0.5f, 0.5f);
+				foreach (float floor in new[] { BootScene.kDenCenter.y, 0f })
+				{
+					Input.SetKey(KeyCode.E, true);
+					Engine.Frames(1);
+					Input.SetKey(KeyCode.E, false);
+					Engine.Frames(120);
+					Assert.InRange(eye.position.y, floor - 0.5f, floor + 0.5f);
+				}
+				Assert.Equal(Priterix.Home.ManorPartEnum.House, Priterix.Home.ManorComponent.sSingleton.pActiveWard);
+			}
+			finally
+			{
+				Input.SetKey(KeyCode.E, false);
+				Engine.Quit(scene);
+			}
+		}
+
 		// In the Cave, the level camera follows the father where he walks, and a hit's shake moves the eyes that show the
 		// picture, which then settle back.
 		[Fact]

@@ -63,7 +63,8 @@ namespace Priterix.Tests
 		}
 
 		// Job 7 from the start: in the Cave the guards come at the father and hurt him (his HUD's health bar follows); his
-		// sword (the primary attack key) kills them, their globes heal him and their deaths' experience takes him to level 2.
+		// sword (the primary attack key) sparks on them and kills them, their globes heal him and their deaths' experience
+		// takes him to level 2.
 		[Fact]
 		public void FatherKillsTheGuardsWhoHurtHimAndTheirDeathsHealAndLevelHimUp()
 		{
@@ -77,14 +78,21 @@ namespace Priterix.Tests
 				Engine.Frames(200);
 				float hurt = father.pHealth.pPoint;
 				float bar = health_bar.value;
+				bool sparked = false;
 				for (int swing = 0; swing < 5; ++swing)
 				{
 					Input.SetKey(KeyCode.Mouse0, true);
 					Engine.Frames(1);
 					Input.SetKey(KeyCode.Mouse0, false);
-					Engine.Frames(80);
+					for (int frame = 0; frame < 80; ++frame)
+					{
+						Engine.Frames(1);
+						sparked |= Object.FindObjectsOfType<Priterix.VFX.HitEffect.CriticalSparkComponent>().Length > 0;
+					}
 				}
 
+				// Each blow that hits makes its spark at the guard's hit point.
+				Assert.True(sparked);
 				Assert.True(hurt < 50f);
 				Assert.Equal(hurt / 50f, bar, 3);
 				Assert.Empty(door.GetComponentsInChildren<Priterix.Enemy.Charger>());
