@@ -5,7 +5,7 @@
 //   dotnet run --project examples/Boot [--frames N] [--data DIR] [--key FRAME:KEYCODE ...] [--click FRAME:X,Y ...] [--stdin] [--story] [--trace DIR] [--read-trace FILE] [--seed N] [--joystick]
 //
 // --data DIR  : the folder that Application.persistentDataPath points at (default: ./boot-data).
-// --key F:K   : holds key K (a UnityEngine.KeyCode name) down for frame F. With --stdin, lines "F K" do the same.
+// --key F:K   : holds key K (a name of the stand-in's UnityEngine.KeyCode) down for frame F. With --stdin, lines "F K" do the same.
 // --click F:X,Y : moves the mouse to screen pixel (X, Y) at frame F and clicks there (Mouse0 down for frame F). With --stdin,
 //               lines "F click X,Y" do the same.
 // --story     : the scene holds the main story, which takes a new game from the start screen into the tutorial.
@@ -142,7 +142,12 @@ namespace Priterix.Boot
 		{
 			string[] parts = frame_and_key.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			int frame = int.Parse(parts[0]);
-			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1]);
+			KeyCode key;
+			if (!Enum.TryParse(parts[1], out key) || !Enum.IsDefined(key))
+			{
+				Console.Error.WriteLine("Unknown key name: " + parts[1] + " (the keys are the names of the engine stand-in's UnityEngine.KeyCode)");
+				Environment.Exit(2);
+			}
 			if (!keys.ContainsKey(frame))
 			{
 				keys[frame] = new List<KeyCode>();

@@ -53,11 +53,14 @@ namespace Priterix.Boot
 			Fill(manager, "hfsm_", hfsm);
 			Fill(hfsm, "tutorial_manager_", manager);
 
-			// The level's camera follows the father; the checkpoints jump it to him.
+			// The level's camera follows the father; the checkpoints jump it to him. While it is there, the director shows the
+			// players' HUD and the world space texts (a hit's damage over the enemy).
 			GameObject camera = new GameObject("Level camera");
 			camera.transform.SetParent(level.transform);
 			LevelCameraManager level_camera = Fill(camera.AddComponent<LevelCameraManager>(), "camera_handle_", camera.AddComponent<CameraHandle>());
-			Fill(manager, "camera_manager_", Fill(level_camera, "director_handle_", PlayersHUDShown(camera.AddComponent<Priterix.Director.DirectorHandle>())));
+			Priterix.Director.DirectorHandle director_handle = PlayersHUDShown(camera.AddComponent<Priterix.Director.DirectorHandle>());
+			Fill(Get<Priterix.Director.UIParameters>(director_handle, "ui_"), "world_space_ui_", true);
+			Fill(manager, "camera_manager_", Fill(level_camera, "director_handle_", director_handle));
 			FollowPlayers(level_camera);
 
 			// The relic, loaded when the tutorial starts.
