@@ -375,7 +375,14 @@ namespace Priterix.Boot
 			WaveBasedSpawnManagerComponent waves = Fill(enemies.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent> { batch });
 			Get<ValrarelEvent>(waves, "on_waves_finished_").AddTarget(new ValrarelEventTarget(spawner, "OnWavesFinished_EventHandler"));
 			Fill(Fill(spawner, "wave_manager_", waves), "dark_claw_positions_", claws.ToArray());
-			// The spawning effect: its clip lets the spawned enemy in halfway and gives the effect back to the pool at its end.
+			Fill(spawner, "spawning_effect_", EnemySpawnEffect(parent));
+			return PooledHandle(prefab);
+		}
+
+		// A spawning effect (the spawner's, and the cargo's that the puzzles' ambushes take): its clip lets the spawned enemy
+		// in halfway and gives the effect back to the pool at its end.
+		private PrefabHandle EnemySpawnEffect(Transform parent)
+		{
 			GameObject effect = Prefab(parent, "Spawning effect");
 			effect.AddComponent<PooledObjectComponent>();
 			AnimatorOverrideController clips = new AnimatorOverrideController();
@@ -383,8 +390,7 @@ namespace Priterix.Boot
 			Animator animator = effect.AddComponent<Animator>();
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(effect.AddComponent<SpawnEffectComponent>(), "animator_", animator), "show_state_name_", "Spawning");
-			Fill(spawner, "spawning_effect_", PooledHandle(effect));
-			return PooledHandle(prefab);
+			return PooledHandle(effect);
 		}
 
 		// An event's replacement in its room: the people it saves, whose interactible (once the fight's enemies under
