@@ -117,11 +117,11 @@ namespace Priterix.Boot
 
 		#region Level director
 		// What a level's camera asks of the director while the level is played: the players' and loot HUDs, the world
-		// space texts, the pause (whose menu the UI manager runs).
+		// space texts, the minimap, the pause (whose menu the UI manager runs).
 		private static void LevelDirector(DirectorHandle handle)
 		{
 			UIParameters ui = Fill(Get<UIParameters>(Fill(handle, "is_pause_alowed_", true), "ui_"), "players_hud", true);
-			Fill(Fill(Fill(ui, "loots_hud", true), "world_space_ui_", true), "ui_manager_enabled_", true);
+			Fill(Fill(Fill(Fill(ui, "loots_hud", true), "world_space_ui_", true), "ui_manager_enabled_", true), "minimap_", true);
 		}
 		#endregion
 	}

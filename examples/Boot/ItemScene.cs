@@ -122,7 +122,8 @@ namespace Priterix.Boot
 
 		// The Cave's chest: a prefab loader in the room puts it in, beside the players' start, when the level starts. A player
 		// at it opens it with the interaction key, once: its clip opens it and drops a schematic, two common parts, a rare part
-		// and a rune.
+		// and a rune. Its room's discovery tells it to mark itself on the minimap, which the game does only for a chest that
+		// needs a soul to open, not this one.
 		private void CaveChest(Transform room, Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Cave chest");
@@ -136,6 +137,7 @@ namespace Priterix.Boot
 			ChestComponent chest = prefab.AddComponent<ChestComponent>();
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(chest, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(chest, "OnAcquired_EventHandler"));
+			MinimapIndicator(pooled, chest, "SetMinimapIndicator");
 			List<LootDropParametersChance> drops = new List<LootDropParametersChance>();
 			foreach (LootTypeEnum type in new[] { LootTypeEnum.PassiveItem, LootTypeEnum.CommonPart, LootTypeEnum.CommonPart, LootTypeEnum.RarePart, LootTypeEnum.Rune })
 			{

@@ -176,8 +176,9 @@ namespace Priterix.Boot
 		}
 
 		// The Cave's shrine of swiftness: a prefab loader in the room puts it in when the level starts. The pool tells the
-		// shrine when it is created and acquired (which turns its interactible on); the player who uses its interactible
-		// moves faster for ten seconds of the level's clock, the shrine's name shows on the screen and its icon on his HUD.
+		// shrine when it is created and acquired (which turns its interactible on), and its room's discovery puts its mark on
+		// the minimap; the player who uses its interactible moves faster for ten seconds of the level's clock, the shrine's
+		// name shows on the screen and its icon on his HUD, and its mark goes.
 		private void CaveShrine(Transform room, Transform parent)
 		{
 			GameObject loader = new GameObject("Shrine");
@@ -195,6 +196,7 @@ namespace Priterix.Boot
 			StatUpShrine shrine = prefab.AddComponent<StatUpShrine>();
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(shrine, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(shrine, "OnAquired"));
+			MinimapIndicator(pooled, shrine, "SetMinimapIndicator");
 			Fill(shrine, "fmod_event_handler_", Fill(prefab.AddComponent<GenericFMODEventHandler>(), "sound_emitter_", Emitters(prefab, "Sound", 1)));
 			Fill(Fill(shrine, "shrine_Name", "Shrine of Swiftness"), "shrine_type_", ShrineTypeEnum.MovementSpeedUp);
 			Fill(shrine, "icon_", Sprite.Create(new Texture2D(16, 16), new Rect(0f, 0f, 16f, 16f), new Vector2(0.5f, 0.5f)));
@@ -207,6 +209,15 @@ namespace Priterix.Boot
 			interactible.enabled = false;
 			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(shrine, "OnInteration"));
 			return PooledHandle(prefab);
+		}
+
+		// An object's mark on the minimap: its discovery relay, from the object's first update in the level, tells the
+		// object's handler when its room is discovered.
+		private static void MinimapIndicator(PooledObjectComponent pooled, MonoBehaviour target, string handler)
+		{
+			OnDiscoveryChangedCallBackRelayComponent discovery = pooled.gameObject.AddComponent<OnDiscoveryChangedCallBackRelayComponent>();
+			Get<ValrarelEvent>(pooled, "on_first_update_").AddTarget(new ValrarelEventTarget(discovery, "OnFirstUpdate_EventHandler"));
+			Get<ValrarelEvent>(discovery, "on_discovery_changed_").AddTarget(new ValrarelEventTarget(target, handler));
 		}
 
 		// The screen text HUD of the boot scene's UI, which shows a title (a shrine's name...) fading in and out over half a

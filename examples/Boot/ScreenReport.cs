@@ -1,5 +1,5 @@
 // What the screen shows, read as the engine would draw it: the texts and bars (sliders, filled images) of the visible
-// canvases' active objects, the menus' highlighted item, and where the shown camera looks. Each is printed on the frame
+// canvases' active objects, the menus' highlighted item, the minimap's marks, and where the shown camera looks. Each is printed on the frame
 // where it changes.
 using System;
 using System.Collections.Generic;
@@ -119,6 +119,7 @@ namespace Priterix.Boot
 				Image image = component as Image;
 				UIElement element = component as UIElement;
 				CharacterEquipmentSlotComponent slot = component as CharacterEquipmentSlotComponent;
+				Priterix.LevelGeneration.Link.MinimapGizmoComponent mark = component as Priterix.LevelGeneration.Link.MinimapGizmoComponent;
 				if (text != null && text.enabled)
 				{
 					value = "\"" + text.text.Replace("\r", "").Replace("\n", " / ") + "\"";
@@ -140,6 +141,11 @@ namespace Priterix.Boot
 				{
 					// An equipment slot's icon is its schematic's (blank) thumbnail: the schematic's name tells it.
 					value = slot.pSchematic != null ? "\"" + slot.pSchematic.pDisplayName + "\"" : string.Empty;
+				}
+				else if (mark != null)
+				{
+					// A mark on the minimap (a blank sprite): its name tells it.
+					value = "mark";
 				}
 				if (value != null)
 				{

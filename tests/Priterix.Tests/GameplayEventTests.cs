@@ -206,6 +206,78 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The chargers that an ambush brings into a puzzle's room, through the cargo's spawn effect, once they are in.
+		static List<EnemyBase> AmbushChargers(MonoBehaviour table)
+		{
+			return new List<EnemyBase>(Architect.GetRoomByParent(table).GetComponentInChildren<Priterix.LevelGeneration.Smith.EnemySpawnAreaComponent>().GetComponentsInChildren<EnemyBase>());
+		}
+
+		static void Kill(List<EnemyBase> enemies)
+		{
+			foreach (EnemyBase enemy in enemies)
+			{
+				enemy.pMainEffectReceiver.ApplyEffect(new DamageEffect(Father(), DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
+			}
+			Engine.Frames(60);
+		}
+
+		// A wrong key of the sequence puzzle brings the room's two chargers and disables the other keys, the order starting
+		// again; the chargers dead, the keys are activated again.
+		[Fact]
+		public void SequencePuzzlesWrongKeyBringsChargersWhoseDeathsActivateTheKeysAgain()
+		{
+			BootScene scene = StartInLabelledCave(1);
+			try
+			{
+				SequencePuzzle puzzle = Object.FindObjectOfType<SequencePuzzle>();
+				Walk(puzzle.transform.position + Vector3.up * 2f);
+				Engine.Frames(120);
+				List<SequencePuzzleKey> keys = BootScene.Get<List<SequencePuzzleKey>>(puzzle, "keys");
+				SequencePuzzleKey wrong = keys.Find(key => BootScene.Get<int>(key, "assignedIndex") == 2);
+				Walk(wrong.transform.position);
+				Walk(puzzle.transform.position + Vector3.up * 2f);
+
+				List<EnemyBase> chargers = AmbushChargers(puzzle);
+				Assert.Equal(2, chargers.Count);
+				Assert.Equal(1, puzzle.GetNextIndexToFind());
+				Assert.All(keys.FindAll(key => key != wrong), key => Assert.True(Plays(key, "Key Disabling")));
+				Kill(chargers);
+				Assert.All(keys, key => Assert.True(Plays(key, "Key Idle")));
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
+		// Lady and Tiger's ambush key brings the room's two chargers, which the father's blows kill.
+		[Fact]
+		public void LadyAndTigersAmbushKeyBringsTheRoomsChargers()
+		{
+			BootScene scene = StartInLabelledCave(2);
+			try
+			{
+				LadyAndTiger table = Object.FindObjectOfType<LadyAndTiger>();
+				Walk(table.transform.position + Vector3.up * 2f);
+				Engine.Frames(120);
+				List<LadyAndTigerKey> keys = BootScene.Get<List<LadyAndTigerKey>>(table, "keys");
+				LadyAndTigerKey ambush = keys.Find(key => BootScene.Get<LadyAndTiger.LadyAndTigerRewards>(key, "assignedReward") == LadyAndTiger.LadyAndTigerRewards.Ambush);
+				Walk(ambush.transform.position);
+				Walk(table.transform.position + Vector3.up * 2f);
+				Engine.Frames(30);
+
+				List<EnemyBase> chargers = AmbushChargers(table);
+				Assert.Equal(2, chargers.Count);
+				Assert.True(Plays(ambush, "Key Tiger Enemy"));
+				Kill(chargers);
+				Assert.All(chargers, charger => Assert.False(charger.pIsAlive));
+			}
+			finally
+			{
+				Quit(scene);
+			}
+		}
+
 		// The shrine event puts a shrine at one of the halls' shrine points, beside the start room's shrine, and unloads with
 		// the level.
 		[Fact]

@@ -27,7 +27,7 @@ namespace Priterix.Tests
 		}
 
 		[Fact]
-		public void FatherUsesTheCaveShrineAndMovesFasterWhileItsNameAndIconShow()
+		public void FatherUsesTheCaveShrineAndMovesFasterWhileItsNameAndIconShowAndItsMarkGoes()
 		{
 			// A seeded engine: the same layout each run (an event's room beside the start may take the father over).
 			BootScene scene = Engine.StartInCave(7);
@@ -38,8 +38,12 @@ namespace Priterix.Tests
 				float speed = father.pStatsComponent.FindStat(StatEnum.MoveSpeed).GetValue();
 				int added = 0;
 				father.pShrineEffectController.on_add_ += effect => ++added;
+				// Its room discovered, the shrine has its mark on the minimap, which goes when it is used.
+				Transform gizmos = BootScene.Get<Transform>(Priterix.LevelGeneration.Link.MinimapComponent.sSingleton, "gizmos_parent_");
+				Assert.NotNull(gizmos.Find("Shrine"));
 
 				UseShrine(father, shrine, 40);
+				Assert.Null(gizmos.Find("Shrine"));
 
 				Text title = BootScene.Get<Text>(ScreenTextHUDComponent.sSingleton, "title_text_");
 				Assert.Equal(1, added);
