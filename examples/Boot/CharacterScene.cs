@@ -61,7 +61,7 @@ namespace Priterix.Boot
 					AbilityFinish(father, PlayerAbilityTypeEnum.Ability, 43);
 					// What his sword, shield and soul sacrifice cost, deal and last; one swing in ten may bring heaven's grace,
 					// a status that his main effect receiver takes.
-					Stats(father, 0f, StatEnum.PhysicalDamageReduction, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach, StatEnum.PrimaryAttackBleedDamage);
+					Stats(father, 0f, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach, StatEnum.PrimaryAttackBleedDamage);
 					Stats(father, 0.1f, StatEnum.JohnHeavensGraceChance);
 					Stats(father, 1f, StatEnum.JohnSwordWaveEnergyUse, StatEnum.JohnShieldHitEnergyUse, StatEnum.JohnShieldSlamEnergyUse, StatEnum.JohnShieldDashCooldown,
 						StatEnum.JohnShieldSlamStunDuration, StatEnum.JohnShieldDashStunDuration, StatEnum.JohnSoulSacrificeFillAmount, StatEnum.JohnSwordWaveRadius);
@@ -91,7 +91,7 @@ namespace Priterix.Boot
 					kevin.frenzyComponent = Fill(Fill(FillAssets(frenzy.AddComponent<KevinFrenzyComponent>()), "maxStackCount", 5), "trail_colors_", new[] { Color.white, Color.red });
 					kevin.frenzyComponent.attackSpeedFactor = 0.1f;
 					Stats(kevin, 0f, StatEnum.KevinPoisonStrikeDamageMultiplier, StatEnum.KevinConcenterationDodgeBonus, StatEnum.KevinConcenterationTimeBonus,
-						StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinVanishMovementSpeedBonus, StatEnum.HealthRegeneration);
+						StatEnum.KevinExecuteBleedDamage, StatEnum.KevinFanOfKnivesPushSpeed, StatEnum.KevinVanishMovementSpeedBonus);
 					// What his knives, execute, shadow dance and vanish deal, cost and last.
 					Stats(kevin, 1f, StatEnum.KevinFanOfKnivesEnergyUse, StatEnum.KevinShadowDanceTargetNumber, StatEnum.KevinSoulSacrificeStunTime,
 						StatEnum.KevinVanishCooldownTime, StatEnum.KevinVanishTime);
@@ -218,6 +218,13 @@ namespace Priterix.Boot
 					Fill(lucy.GetComponent<LucyHFSM>(), "RageForm_lucyRageTrailEffects", new[] { shadow });
 				});
 			players[(int)PlayerCharacterEnum.COUSIN] = CharacterPrefab<Cousin, CousinHFSM>(parent, new RuneData[0], null);
+			// Each character's primary attack deals his base damage (the stat data's), which an item such as the Ring of
+			// Alteration raises.
+			foreach (PlayerCharacterEnum character in kCharacters)
+			{
+				StatComponentEntry damage = players[(int)character].GetNormalPrefab().GetComponent<StatComponent>().FindStat(StatEnum.PrimaryAttackDamage);
+				damage.pStatNodeReference.SetRecursiveMode(parent.GetComponent<StatStaticDataContainer>().GetPlayerStat(character, StatEnum.BaseDamage));
+			}
 			return players;
 		}
 
@@ -265,6 +272,11 @@ namespace Priterix.Boot
 			stats.AddStat(StatEnum.CritChance, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.PrimaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.SecondaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
+			// What the worn items change: the health regained each second, the share of physical damage taken off, and the
+			// factor of a health globe's heal.
+			stats.AddStat(StatEnum.HealthRegeneration, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			stats.AddStat(StatEnum.PhysicalDamageReduction, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			stats.AddStat(StatEnum.HG_HealFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			FillAssets(Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual));
 			root.AddComponent<HealthComponent>();
 			root.AddComponent<MovementComponent>();

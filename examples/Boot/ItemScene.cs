@@ -49,10 +49,17 @@ namespace Priterix.Boot
 			}
 			List<SchematicInventoryItemAsset> schematics = new List<SchematicInventoryItemAsset>();
 			string[] schematic_names = { "Ring of Regeneration", "Ring of Alteration" };
+			// The item each schematic gives a character who wears it, reading its values from the same row.
+			GameObject[] rings = { Prefab(parent, "Ring of Regeneration item"), Prefab(parent, "Ring of Alteration item") };
+			Fill(rings[0].AddComponent<RingOfRegenerationItemComponent>(), "healthGlobeMultiplierStat", HealthGlobeDropRate());
+			rings[1].AddComponent<RingOfAlterationItemComponent>();
 			for (int i = 0; i < schematic_names.Length; ++i)
 			{
 				SchematicInventoryItemAsset schematic = FillAssets(Fill(ScriptableObject.CreateInstance<SchematicInventoryItemAsset>(), "item_row_", i + 1));
 				Fill(schematic, "description_", "A schematic of the workshop.");
+				rings[i].AddComponent<PooledObjectComponent>();
+				Fill(rings[i].GetComponent<EquippableItemBase>(), "itemRow", i + 1);
+				Fill(schematic, "item_prefab_handle_", PooledHandle(rings[i]));
 				schematics.Add(Item(parent, schematic, schematic_names[i], kSchematicGUIDs[i]));
 			}
 			items.AddRange(schematics);
@@ -68,6 +75,18 @@ namespace Priterix.Boot
 			collection.transform.SetParent(parent);
 			Fill(collection.AddComponent<IdentifiableAssetCollectionComponent>(), "assets_", items);
 			return loot;
+		}
+
+		// The factor of the health globes' drop chance, which the Ring of Regeneration takes to nothing while it is worn.
+		private SimpleStatAsset health_globe_drop_rate_;
+
+		private SimpleStatAsset HealthGlobeDropRate()
+		{
+			if (health_globe_drop_rate_ == null)
+			{
+				health_globe_drop_rate_ = Fill(ScriptableObject.CreateInstance<SimpleStatAsset>(), "value_", StatNodeReference.CreateConstMode(1f));
+			}
+			return health_globe_drop_rate_;
 		}
 
 		// An item asset with its name, GUID and prefab: the item lying in a level, whose interactible (on once it has landed)

@@ -361,10 +361,10 @@ namespace Priterix.Boot
 			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
 			Arm(root, CombatLayer.Player, 1f);
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
-			// Its loot: every charger drops a health globe and a resource when it dies.
+			// Its loot: every charger drops a health globe (at the globes' drop rate) and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			List<LootDropParametersChance> drops = ResourceDrops(1f);
-			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
+			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateRecursiveMode(HealthGlobeDropRate()) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
 			return PooledHandle(root);
 		}

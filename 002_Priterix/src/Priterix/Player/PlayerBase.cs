@@ -5,7 +5,8 @@
  * starts its HFSM; Initialize_LevelStart readies it for each level. The attacks read their stats
  * here and build their effects through GetEffectAdapter, which adapts an effect asset to this
  * player's damage, push, halt and critical values. Hits and death become HFSM events and reach the
- * methods registered through AddOnHitMethod and AddOnDeathMethod.
+ * methods registered through AddOnHitMethod and AddOnDeathMethod. The schematics the character has
+ * equipped (the character select's two slots) are worn through the run, at their level.
  */
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,7 @@ using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.Weapon;
+using Priterix.Workshop;
 
 namespace Priterix.Player
 {
@@ -186,6 +188,9 @@ namespace Priterix.Player
 
 		private LevelUpVisualizer level_up_visualizer_;
 
+		// The item instances of the equipped schematics, worn from the run's start to its end.
+		private readonly List<EquippableItemBase> equipped_items_ = new List<EquippableItemBase>();
+
 		#endregion </state>
 
 		#region <stats>
@@ -342,8 +347,31 @@ namespace Priterix.Player
 			this.player_description_ = player_description;
 
 			this.Initialize_RunStart();
+			this.EquipItems();
 
 			this.pHFSM.InitializeHFSM();
+		}
+
+		private void EquipItems()
+		{
+			ProfileDataComponent profile = ProfileDataComponent.sSingleton;
+			CharacterEquipementData equipment = profile != null ? profile.GetCharacterEquipment(this.player_description_.pPlayerCharacterEnum) : null;
+			if (equipment == null)
+			{
+				return;
+			}
+
+			foreach (SchematicInventoryItemAsset schematic in new[] { equipment.ItemSlot1, equipment.ItemSlot2 })
+			{
+				if (schematic != null)
+				{
+					// A child of the player, so that it stays with him from level to level.
+					EquippableItemBase item = schematic.AcquireItemInstance(false).GetComponent<EquippableItemBase>();
+					item.transform.SetParent(this.transform, false);
+					item.Equip(this, schematic.pItemLevel);
+					this.equipped_items_.Add(item);
+				}
+			}
 		}
 
 		// The characters add their own parts after calling this.
@@ -496,6 +524,12 @@ namespace Priterix.Player
 			}
 
 			this.pDivineRelicContainer.PreRelease();
+			// Each item takes its effect back and returns to the pool.
+			for (int i = 0; i < this.equipped_items_.Count; i++)
+			{
+				this.equipped_items_[i].UnEquip();
+			}
+			this.equipped_items_.Clear();
 			UIParliament.sSingleton.FinalizePlayerHUD(this);
 			this.pStatsComponent.RemoveAllStatsModifiers();
 
