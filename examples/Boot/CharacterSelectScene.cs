@@ -22,10 +22,10 @@ namespace Priterix.Boot
 		private static readonly PlayerCharacterEnum[] kPlayableCharacters = { PlayerCharacterEnum.FATHER, PlayerCharacterEnum.SON_02, PlayerCharacterEnum.DAUGHTER_01, PlayerCharacterEnum.DAUGHTER_02, PlayerCharacterEnum.COUSIN };
 		private static readonly string[] kPlayableNames = { "John", "Kevin", "Linda", "Lucy", "Cousin" };
 
-		// The character select menu, shown over the home before going to a place of Morta: a button a playable character in a
-		// row (the left and right arrows go from one to the next), the tabs (T and R switch them), the upgrade tab's nodes
-		// below the row, and the two equipment slots that each take a schematic of the workshop. It opens on its upgrade tab,
-		// the first of its tab keys' round.
+		// The character select menu, shown over the home before going to a place of Morta: a button a playable character (its
+		// name and its description tab's text, a placeholder) in a row (the left and right arrows go from one to the next), the
+		// tabs (T and R switch them), the upgrade tab's nodes below the row, and the two equipment slots that each take a
+		// schematic of the workshop. It opens on its upgrade tab, the first of its tab keys' round.
 		private void BuildCharacterSelect(Transform parent)
 		{
 			GameObject character_select = new GameObject("Character select menu", typeof(Canvas));
@@ -38,7 +38,7 @@ namespace Priterix.Boot
 			{
 				GameObject character = new GameObject(kPlayableNames[i], typeof(RectTransform));
 				character.transform.SetParent(character_select.transform);
-				CharacterSelectButton button = FillAssets(Fill(Fill(character.AddComponent<CharacterSelectButton>(), "player_character_enum_", kPlayableCharacters[i]), "nameString", kPlayableNames[i]));
+				CharacterSelectButton button = FillAssets(Fill(Fill(Fill(character.AddComponent<CharacterSelectButton>(), "player_character_enum_", kPlayableCharacters[i]), "nameString", kPlayableNames[i]), "description", "(" + kPlayableNames[i] + "'s description: placeholder)"));
 				Get<Image>(button, "icon").sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
 				ButtonUIController look = FillAssets(Fill(character.AddComponent<ButtonUIController>(), "target_ui_controller_", button));
 				character.transform.position = new Vector3(i * 2f, 4f, 0f);
@@ -70,6 +70,10 @@ namespace Priterix.Boot
 			clips["Exiting"] = EventClip("Exiting", 0.5f, "CloseAnimation_EndEventHandler");
 			animator.runtimeAnimatorController = clips;
 			FillAssets(Fill(menu, "animator_", animator));
+			// The description's text lies on its tab, hidden while the menu opens on the upgrade tab.
+			GameObject description = Get<GameObject>(menu, "description_tab_parent_");
+			Get<Text>(menu, "descriptionText").transform.SetParent(description.transform);
+			description.SetActive(false);
 			InventoryTab(Get<CharacterSelectInventoryTab>(menu, "inventory_tab_manager_"), buttons, Get<ButtonUIController>(menu, "play_button_").GetComponent<UIElement>());
 			UpgradeNodes(Get<PlayableCharacterUpgradeMenu>(menu, "upgrade_tab_manager_"), Get<UIElement>(buttons[0], "ui_element_"));
 			List<CharacterEquipmentSlotComponent> slots = new List<CharacterEquipmentSlotComponent>();
