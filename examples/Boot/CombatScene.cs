@@ -8,6 +8,7 @@ using Valrarel.Events;
 using Valrarel.Pool;
 using Priterix.Director;
 using Priterix.Effect;
+using Priterix.King;
 using Priterix.Player.Input;
 using Priterix.UI;
 using Priterix.Weapon;
@@ -112,6 +113,52 @@ namespace Priterix.Boot
 			resume.navigations_ = new List<UINavigationData> { new UINavigationData { target_ = element, manual_direction_ = true, direction_ = Vector2.down } };
 			Fill(menu, "return_home_button_", home.AddComponent<Button>());
 			home.SetActive(true);
+			// Below it the buttons that show the tutorial menu, reset the save and quit to the desktop; at home, where the
+			// return-home button hides, the down arrow goes from the resume button to the tutorial's.
+			UIElement tutorial = PauseMenuButton(menu, "Tutorial button", "Tutorial_EventHandler");
+			UIElement reset = PauseMenuButton(menu, "Reset save button", "ResetSave_EventHandler");
+			Column(element, tutorial);
+			Column(resume, tutorial);
+			Column(tutorial, reset);
+			Column(reset, PauseMenuButton(menu, "Exit button", "ExitToDesktop_EventHandler"));
+		}
+
+		private static UIElement PauseMenuButton(PauseMenuComponent menu, string name, string handler)
+		{
+			GameObject owner = new GameObject(name, typeof(RectTransform));
+			owner.transform.SetParent(menu.transform);
+			owner.SetActive(false);
+			UIElement element = Fill(owner.AddComponent<UIElement>(), "navigations_", new List<UINavigationData>());
+			SimpleButtonUIController button = Fill(Fill(owner.AddComponent<SimpleButtonUIController>(), "menu_component_", menu), "ui_element_", element);
+			Get<ValrarelEvent>(button, "on_selected_").AddTarget(new ValrarelEventTarget(menu, handler));
+			owner.SetActive(true);
+			return element;
+		}
+
+		// The down arrow goes from the upper element to the lower one, the up arrow back (after those listed before).
+		private static void Column(UIElement upper, UIElement lower)
+		{
+			upper.navigations_.Add(new UINavigationData { target_ = lower, manual_direction_ = true, direction_ = Vector2.down });
+			lower.navigations_.Add(new UINavigationData { target_ = upper, manual_direction_ = true, direction_ = Vector2.up });
+		}
+
+		// The tutorial menu that the pause menu's tutorial button shows: its canvas, its page (the cargo's tutorial pages, one
+		// blank page) and the element that holds the focus while it shows; any key turns the page, and past the last one it
+		// goes back to the pause menu.
+		private static void BuildTutorialMenu(Transform parent)
+		{
+			GameObject window_object = new GameObject("Tutorial menu", typeof(Canvas));
+			window_object.transform.SetParent(parent);
+			window_object.GetComponent<Canvas>().enabled = false;
+			window_object.SetActive(false);
+			TutorialWindowComponent window = window_object.AddComponent<TutorialWindowComponent>();
+			GameObject page = new GameObject("Page", typeof(RectTransform));
+			page.transform.SetParent(window_object.transform);
+			GameObject focus = new GameObject("Resume button", typeof(RectTransform));
+			focus.transform.SetParent(window_object.transform);
+			UIElement element = Fill(Fill(focus.AddComponent<UIElement>(), "navigations_", new List<UINavigationData>()), "controller_", window);
+			Fill(Fill(Fill(window, "canvas_", window_object.GetComponent<Canvas>()), "image_", page.AddComponent<Image>()), "resume_button_", element);
+			window_object.SetActive(true);
 		}
 		#endregion
 
