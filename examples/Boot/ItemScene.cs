@@ -78,8 +78,11 @@ namespace Priterix.Boot
 			Fill(Fill(handle, "display_name_", name), "guid_", guid);
 			GameObject prefab = Prefab(parent, name);
 			prefab.AddComponent<PooledObjectComponent>();
-			LootInventoryItemComponent item = prefab.AddComponent<LootInventoryItemComponent>();
-			Fill(Fill(item, "sprite_renderer_", prefab.AddComponent<SpriteRenderer>()), "animators_", new List<Animator>());
+			// A schematic's is the workshop's pickup, which tells what was found on the screen and in the session's end.
+			SchematicInventoryItemAsset schematic = handle as SchematicInventoryItemAsset;
+			InventoryItemComponent item = schematic != null ? Fill(prefab.AddComponent<SchematicInventoryItemComponent>(), "schematicInventoryAsset", schematic)
+				: Fill(prefab.AddComponent<LootInventoryItemComponent>(), "animators_", new List<Animator>());
+			Fill(item, "sprite_renderer_", prefab.AddComponent<SpriteRenderer>());
 			GameObject interactible_object = new GameObject("Interactible");
 			interactible_object.transform.SetParent(prefab.transform, false);
 			CircleCollider2D trigger = interactible_object.AddComponent<CircleCollider2D>();

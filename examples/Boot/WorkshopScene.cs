@@ -21,7 +21,7 @@ namespace Priterix.Boot
 		{
 			GameObject cabinet_object = home.transform.Find(EntityEnum.EquipmentsCabinet.ToString()).gameObject;
 			cabinet_object.SetActive(false);
-			cabinet_object.transform.position = new Vector3(4f, 0f, 0f);
+			cabinet_object.transform.position = new Vector3(0f, -2f, 0f);
 			cabinet_object.AddComponent<BoxCollider2D>().size = new Vector2(2f, 2f);
 			UIElement element = Fill(cabinet_object.AddComponent<UIElement>(), "navigations_", new List<UINavigationData>());
 			EquipmentsCabinet cabinet = Fill(cabinet_object.AddComponent<EquipmentsCabinet>(), "ui_element_", element);
@@ -30,12 +30,10 @@ namespace Priterix.Boot
 			area.transform.SetParent(cabinet_object.transform);
 			area.SetActive(false);
 			Image image = area.AddComponent<Image>();
-			FillAssets(Fill(area.AddComponent<WorldSpaceClickableAreaUIComponent>(), "image_", image));
+			PointerTrigger(FillAssets(Fill(area.AddComponent<WorldSpaceClickableAreaUIComponent>(), "image_", image)));
 			Fill(Fill(cabinet, "clickable_area_", image), "clickable_area_ref_", cabinet_object.transform);
 			// The cabinet's entity tells it when the family goes down to the den or back up, to hide or show its area.
-			ValrarelEvent manor_changed = new ValrarelEvent();
-			manor_changed.AddTarget(new ValrarelEventTarget(cabinet, "OnManorStateChanged_EventHandler"));
-			Fill(cabinet_object.GetComponent<EntityComponent>(), "on_manor_state_change_", manor_changed);
+			ManorChanged(cabinet_object.GetComponent<EntityComponent>(), cabinet);
 			cabinet_object.SetActive(true);
 			BuildWorkshopMenu(home.transform);
 		}

@@ -688,8 +688,8 @@ namespace UnityEngine.EventSystems
 		PointerClick = 4
 	}
 
-	// Calls the callbacks of its entries for the pointer clicks that reach its object.
-	public class EventTrigger : MonoBehaviour, IPointerClickHandler
+	// Calls the callbacks of its entries for the pointer's clicks, entering and leaving that reach its object.
+	public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler, IPointerExitHandler
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData>
@@ -707,9 +707,24 @@ namespace UnityEngine.EventSystems
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
+			Execute(EventTriggerType.PointerClick, eventData);
+		}
+
+		public virtual void OnPointerEnter(PointerEventData eventData)
+		{
+			Execute(EventTriggerType.PointerEnter, eventData);
+		}
+
+		public virtual void OnPointerExit(PointerEventData eventData)
+		{
+			Execute(EventTriggerType.PointerExit, eventData);
+		}
+
+		private void Execute(EventTriggerType id, BaseEventData eventData)
+		{
 			foreach (Entry entry in triggers)
 			{
-				if (entry.eventID == EventTriggerType.PointerClick)
+				if (entry.eventID == id)
 				{
 					entry.callback.Invoke(eventData);
 				}
