@@ -88,7 +88,7 @@ namespace Priterix.Tests
 		// The father walks to each dropped item and takes it with the interaction key (E, once, at frame 10).
 		static void TakeItems(PlayerBase father)
 		{
-			foreach (LootInventoryItemComponent item in Object.FindObjectsOfType<LootInventoryItemComponent>())
+			foreach (InventoryItemComponent item in Object.FindObjectsOfType<InventoryItemComponent>())
 			{
 				father.transform.position = item.transform.position;
 				for (int frame = 0; frame < 30; ++frame)
@@ -123,12 +123,12 @@ namespace Priterix.Tests
 					charger.pMainEffectReceiver.ApplyEffect(Hit(father, 100f));
 				}
 				Engine.Frames(60);
-				int dropped = Object.FindObjectsOfType<LootInventoryItemComponent>().Length;
+				int dropped = Object.FindObjectsOfType<InventoryItemComponent>().Length;
 				TakeItems(father);
 
 				Assert.Equal(2, dropped);
 				Assert.Equal(2, InventoryCount());
-				Assert.Empty(Object.FindObjectsOfType<LootInventoryItemComponent>());
+				Assert.Empty(Object.FindObjectsOfType<InventoryItemComponent>());
 			}
 			finally
 			{
@@ -156,7 +156,7 @@ namespace Priterix.Tests
 						Engine.Frames(1);
 					}
 					// The second press may take one of the dropped items instead.
-					found[press] = Object.FindObjectsOfType<LootInventoryItemComponent>().Length + Object.FindObjectsOfType<Priterix.Rune.RuneComponentBase>().Length + InventoryCount();
+					found[press] = Object.FindObjectsOfType<InventoryItemComponent>().Length + Object.FindObjectsOfType<Priterix.Rune.RuneComponentBase>().Length + InventoryCount();
 				}
 
 				Assert.Equal(new[] { 5, 5 }, found);
