@@ -69,6 +69,11 @@ namespace Priterix.Boot
 			AnimatorOverrideController clips = new AnimatorOverrideController();
 			clips["Exiting"] = EventClip("Exiting", 0.5f, "CloseAnimation_EndEventHandler");
 			animator.runtimeAnimatorController = clips;
+			// The menu's camera handle, which takes the shown camera's place while the menu shows, lies in the home's world, not
+			// on the menu's screen-space canvas.
+			GameObject camera = new GameObject("Character select camera");
+			camera.transform.SetParent(parent);
+			Fill(menu, "camera_handle_", FillAssets(camera.AddComponent<Priterix.CameraManager.CameraHandle>()));
 			FillAssets(Fill(menu, "animator_", animator));
 			// The description's text lies on its tab, hidden while the menu opens on the upgrade tab.
 			GameObject description = Get<GameObject>(menu, "description_tab_parent_");
