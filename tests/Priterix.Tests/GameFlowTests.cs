@@ -224,6 +224,34 @@ namespace Priterix.Tests
 			}
 		}
 
+		// At home the down arrow goes from the pause menu's resume button to its tutorial button, whose tutorial menu any key
+		// (cancel here) closes back to the pause menu; two down arrows there reach the reset button, which deletes the save.
+		[Fact]
+		public void PauseMenuShowsTheTutorialMenuAndResetsTheSave()
+		{
+			Engine.NewScene();
+			string folder = NewSaveFolder();
+			BootScene scene = new BootScene();
+			scene.Start();
+
+			try
+			{
+				List<string> states = Run(520, new Dictionary<int, KeyCode> { { 250, KeyCode.Mouse0 }, { 420, KeyCode.P }, { 450, KeyCode.DownArrow }, { 480, KeyCode.E }, { 510, KeyCode.X } });
+				string back = Object.FindObjectOfType<GameManagerHFSM>().pHFSM.GetActiveStateNames();
+				bool saved = File.Exists(Path.Combine(folder, "save.sav"));
+				Run(100, new Dictionary<int, KeyCode> { { 10, KeyCode.DownArrow }, { 40, KeyCode.DownArrow }, { 70, KeyCode.E } });
+
+				Assert.Contains("Tutorial menu visible", states);
+				Assert.Contains("Pause menu visible", back);
+				Assert.True(saved);
+				Assert.False(File.Exists(Path.Combine(folder, "save.sav")));
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// A level's camera shows the players' HUD and lets the pause key open the pause menu, which stops the game's
 		// clocks: the guards' animations and strikes halt and the father takes no hit. The return-home button below its
 		// resume button gives up the run.
