@@ -511,6 +511,7 @@ namespace Priterix.Boot
 			LoreRoomProceduralEvent lore = Event<LoreRoomProceduralEvent>(parent, "Lore room");
 			Fill(lore, "activation_level_label_", new List<LevelLabelEnum> { LevelLabelEnum.NarrativeEvent });
 			Fill(lore, "active_chance_", SideRoomChance());
+			LoreRoomData(parent, lore);
 			return EventHandle(lore.gameObject, "Lore room");
 		}
 

@@ -10,12 +10,17 @@ using Valrarel.Data;
 using Valrarel.Events;
 using Valrarel.Handle;
 using Valrarel.Pool;
+using Valrarel.Tools;
+using UnityEngine.UI;
 using Priterix.AI.Pathfinding;
+using Priterix.Castle;
 using Priterix.Inventory;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.Copenhagen;
 using Priterix.Loot;
+using Priterix.Objects;
 using Priterix.SollaDor;
+using Priterix.UI;
 using Priterix.Utilities;
 
 namespace Priterix.Boot
@@ -87,6 +92,56 @@ namespace Priterix.Boot
 			InventoryItemHandle egg = EventItem(parent, "Balagoo's egg");
 			PlacedItem(parent, egg, "Balagoo's egg");
 			Fill(Fill(balagoo, "egg_inventory_item_", egg), "nest_replacemet_prefab_", egg);
+		}
+
+		// The lore room's chunk holds a prefab loader that puts the lore object in its middle when the level starts. The
+		// object's distributor makes its one interactible the lorable one, which shows the lore popup with one of the
+		// cargo's lore texts when a player at it presses the interaction key.
+		private void LoreRoomData(Transform parent, LoreRoomProceduralEvent lore)
+		{
+			GameObject prefab = Prefab(parent, "Lore object");
+			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<SpriteRenderer>();
+			LoreFictionLoreDistributor distributor = prefab.AddComponent<LoreFictionLoreDistributor>();
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(distributor, "OnAquire_EventHandler"));
+			LoreFictionInteractableComponent lorable = prefab.AddComponent<LoreFictionInteractableComponent>();
+			Get<ValrarelEvent>(pooled, "on_releasing_").AddTarget(new ValrarelEventTarget(lorable, "OnRelease"));
+			GameObject interactible_object = new GameObject("Interactible");
+			interactible_object.transform.SetParent(prefab.transform, false);
+			CircleCollider2D reach = interactible_object.AddComponent<CircleCollider2D>();
+			reach.isTrigger = true;
+			reach.radius = 1.5f;
+			InGameInteractibleComponent interactible = interactible_object.AddComponent<InGameInteractibleComponent>();
+			Get<ValrarelEvent>(interactible, "on_interact_").AddTarget(new ValrarelEventTarget(lorable, "OnInteract"));
+			Fill(lorable, "interactible_", interactible);
+			Fill(distributor, "interactables_", new[] { lorable });
+
+			RoomStructureGenerator room = Get<RoomGeneratorAsset>(lore, "lore_tile_container_generator_asset_").GetNormalPrefab().GetComponent<RoomStructureGenerator>();
+			GameObject loader = new GameObject("Lore object");
+			loader.transform.SetParent(Get<List<ChapterChunks>>(room, "supporting_chunks_")[0].pChunks[0].GetPrefab().transform);
+			loader.transform.localPosition = Architect.LocationToPosition(4, 4);
+			PrefabLoaderComponent lore_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(lore_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
+		}
+
+		// The boot scene's lore popup, shown while the game manager is in its lore state: its canvas, header, page text and
+		// page arrows; and the cargo's lore texts, two pages each (placeholders: the game's words aren't in the repository).
+		private void BuildLoreFictionPopup(Transform parent)
+		{
+			GameObject popup = new GameObject("Lore fiction popup", typeof(Canvas));
+			popup.transform.SetParent(parent);
+			popup.GetComponent<Canvas>().enabled = false;
+			LoreFictionPopUp component = popup.AddComponent<LoreFictionPopUp>();
+			FillAssets(Fill(component, "ui_elelmnt_", popup.AddComponent<UIElement>()));
+			List<LoreFictionAsset> texts = new List<LoreFictionAsset>();
+			for (int i = 1; i <= 2; ++i)
+			{
+				LoreFictionAsset text = ScriptableObject.CreateInstance<LoreFictionAsset>();
+				text.header = "(Lore " + i + ": placeholder)";
+				text.text = "(Lore " + i + ", first page: placeholder)$(Lore " + i + ", second page: placeholder)";
+				texts.Add(text);
+			}
+			Fill(parent.GetComponent<CargoComponent>(), "lore_fiction_assets_", texts.ToArray());
 		}
 
 		// A room that an event adds, laid out of a Cave chunk with a layout point of the event's tag at the given location.

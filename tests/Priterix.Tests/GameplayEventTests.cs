@@ -352,14 +352,24 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The lore room adds its side room to the level labelled for narrative events, and unloads with the level.
+		// The lore room adds its side room to the level labelled for narrative events, whose lore object, at the interaction
+		// key, shows the lore popup with one of the cargo's texts (the game paused); cancel closes it. The room unloads with
+		// the level.
 		[Fact]
-		public void LoreRoomAddsItsSideRoomAndUnloadsWithTheLevel()
+		public void LoreRoomShowsItsLoreAndUnloadsWithTheLevel()
 		{
 			BootScene scene = StartInLabelledCave(1, LevelLabelEnum.NarrativeEvent);
 			try
 			{
-				Assert.NotNull(EventRoom("[LoreRoom]"));
+				Walk(EventRoom("[LoreRoom]").GetComponentInChildren<Priterix.Objects.LoreFictionInteractableComponent>().transform.position);
+				Press(KeyCode.E);
+				Assert.Contains("LoreFictionPopupVisible", GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames());
+				Transform popup = Priterix.Objects.LoreFictionPopUp.sSingleton.transform;
+				Assert.StartsWith("(Lore ", popup.Find("content_text").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.True(GameManagerComponent.sSingleton.pIsPaused);
+				Press(KeyCode.X);
+				Assert.False(popup.GetComponent<Canvas>().enabled);
+				Assert.False(GameManagerComponent.sSingleton.pIsPaused);
 				GameFlowInterface.Scenes.Playing.PlayerDied();
 				Engine.Frames(120);
 
