@@ -112,8 +112,8 @@ namespace Priterix.Boot
 		}
 
 		// What the boot scene's managers hold for fights in a level: the blink that flashes a hit enemy, the damage
-		// text over it on the world space canvas, the corpse's material and the sprite object that an enemy's corpse is,
-		// and the camera handle that a fade clones from the active one.
+		// text and the enemies' health bars over them on the world space canvas, the corpse's material and the sprite object
+		// that an enemy's corpse is, and the camera handle that a fade clones from the active one.
 		private void FightData(GameObject managers)
 		{
 			GameObject blinker = Prefab(managers.transform, "Enemy blinker");
@@ -134,7 +134,15 @@ namespace Priterix.Boot
 			NotificationText notification = text.AddComponent<NotificationText>();
 			text_pooled.pOnCreated.AddTarget(new ValrarelEventTarget(notification, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(text_pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(notification, "OnAcquired_EventHandler"));
-			FillAssets(Fill(managers.AddComponent<UIStaticDataContainer>(), "notification_text_", PooledHandle(text)));
+			// An enemy's health bar: its frame, and the bar that its controller scales to the enemy's health.
+			GameObject health = Prefab(managers.transform, "Enemy health bar");
+			health.AddComponent<PooledObjectComponent>();
+			health.AddComponent<Image>();
+			GameObject bar = new GameObject("Bar", typeof(RectTransform));
+			bar.transform.SetParent(health.transform, false);
+			bar.AddComponent<Image>();
+			UIStaticDataContainer ui_data = Fill(managers.AddComponent<UIStaticDataContainer>(), "notification_text_", PooledHandle(text));
+			FillAssets(Fill(ui_data, "enemy_health_handle_", PooledHandle(health)));
 
 			FillAssets(managers.AddComponent<MaterialStaticDataContainer>());
 			GameObject sprite_object = Prefab(managers.transform, "Sprite object");

@@ -339,6 +339,16 @@ namespace Priterix.Boot
 			return enemy;
 		}
 
+		// An enemy's health bar holder, over its body: the controller that places the bar on the world space canvas and
+		// gives it back when the pool takes the enemy back.
+		private static void EnemyHud(GameObject root)
+		{
+			GameObject hud = new GameObject("HUD");
+			hud.transform.SetParent(root.transform, false);
+			hud.transform.localPosition = new Vector3(0f, 0.8f, 0f);
+			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(hud.AddComponent<EnemyHudController>(), "OnRelease_EventHandler"));
+		}
+
 		// A charger's prefab (50 health), with its pathfinding parts, melee weapon and loot.
 		private PrefabHandle ChargerPrefab(Transform parent)
 		{
@@ -352,6 +362,7 @@ namespace Priterix.Boot
 			Fill(sense, "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
 			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
+			EnemyHud(root);
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
 			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();

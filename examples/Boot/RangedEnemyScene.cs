@@ -27,6 +27,7 @@ namespace Priterix.Boot
 			Fill(spitter, "championable_", false);
 			Fill(root.GetComponent<EnemySenseComponent>(), "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(spitter, "EnemyBase_OnReleasing"));
+			EnemyHud(root);
 			AnimationClip attack = ((AnimatorOverrideController)root.transform.Find("Body").GetComponent<Animator>().runtimeAnimatorController)["Attack"];
 			attack.AddEvent(new AnimationEvent() { time = 0.25f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_SHOOT });
 			GameObject weapon = new GameObject("Attack range weapon");

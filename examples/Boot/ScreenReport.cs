@@ -1,6 +1,6 @@
-// What the screen shows, read as the engine would draw it: the texts and bars (sliders, filled images) of the visible
-// canvases' active objects, the menus' highlighted item, and where the shown camera looks. Each is printed on the frame
-// where it changes.
+// What the screen shows, read as the engine would draw it: the texts and bars (sliders, filled or scaled images) of the
+// visible canvases' active objects, the menus' highlighted item, and where the shown camera looks. Each is printed on the
+// frame where it changes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -131,6 +131,11 @@ namespace Priterix.Boot
 				else if (image != null && image.enabled && image.type == Image.Type.Filled)
 				{
 					value = Number(image.fillAmount);
+				}
+				else if (image != null && image.enabled && part.localScale.x != 1f)
+				{
+					// A bar drawn at a share of its width (an enemy's health bar).
+					value = Number(part.localScale.x);
 				}
 				else if (element != null && UIManager.sSingleton != null && UIManager.sSingleton.pHighlightedElement == element)
 				{

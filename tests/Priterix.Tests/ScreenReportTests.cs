@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 17: the start program prints what the screen shows, the HUD's health bar among it.
+	// Job 17: the start program prints what the screen shows, the HUD's and the enemies' health bars among it.
 	public class ScreenReportTests
 	{
 		[Fact]
@@ -37,6 +37,37 @@ namespace Priterix.Tests
 			}
 			Assert.InRange(health, 0.01f, 0.99f);
 			Assert.Contains("[screen] frame 1 Player HUD/health_slider: " + health.ToString("0.###", CultureInfo.InvariantCulture), printed.ToString());
+		}
+
+		// A guard's health bar over it on the world space canvas (its HUD controller's): it falls with each hit and goes at
+		// its death.
+		[Fact]
+		public void TheStartProgramPrintsAGuardsHealthBarFallingWithEachHitAndGoneAtItsDeath()
+		{
+			BootScene scene = Engine.StartInCave();
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			try
+			{
+				scene.Report(0);
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Priterix.Enemy.Charger guard = UnityEngine.Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>().GetComponentInChildren<Priterix.Enemy.Charger>();
+				Console.SetOut(printed);
+				foreach (float damage in new[] { 10f, 20f, 50f })
+				{
+					guard.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, damage, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
+					EngineLoop.StepFrame();
+					scene.Report((int)damage);
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+				Engine.Quit(scene);
+			}
+			Assert.Contains("[screen] frame 10 World space canvas/Enemy health bar(Clone)/Bar: 0.8", printed.ToString());
+			Assert.Contains("[screen] frame 20 World space canvas/Enemy health bar(Clone)/Bar: 0.4", printed.ToString());
+			Assert.Contains("[screen] frame 50 World space canvas/Enemy health bar(Clone)/Bar: hidden", printed.ToString());
 		}
 	}
 }
