@@ -18,6 +18,7 @@ using Priterix.Player.Input;
 using Priterix.Rune;
 using Priterix.Shrines;
 using Priterix.Stat;
+using Priterix.TimeScale;
 using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.VFX;
@@ -282,6 +283,21 @@ namespace Priterix.Boot
 				glows.Add(new ShrineAnimationPair { pPair1 = shrine_type, pPair2 = shrine_type + " glow" });
 			}
 			Fill(Fill(shrine_effects.AddComponent<ShrineEffectController>(), "animator_", shrine_effects.AddComponent<Animator>()), "shrine_aniamtions_", glows);
+			// The level-up visual over the character, hidden until a level rises: its clip (half a second, looping, so that
+			// it plays again at the next level-up) pushes its time handle and hides it. The clip's slow motion, camera shake
+			// and burst at the enemies around (time data for the handle, the Shake and Damage events) are left out: they
+			// change each fight after a level-up (see the README's Status).
+			GameObject level_up = new GameObject("Level up");
+			level_up.transform.SetParent(root.transform, false);
+			level_up.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			AnimatorOverrideController level_up_clips = new AnimatorOverrideController();
+			level_up_clips["Level up"] = EventClip("Level up", 0.5f, "ShrinkTime", "Hide");
+			level_up_clips["Level up"].wrapMode = WrapMode.Loop;
+			Animator level_up_animator = level_up.AddComponent<Animator>();
+			level_up_animator.runtimeAnimatorController = level_up_clips;
+			level_up_animator.Play("Level up");
+			TimeScaleHandle time_handle = Fill(level_up.AddComponent<TimeScaleHandle>(), "time_datas_", new TimeHandleData[0]);
+			Fill(level_up.AddComponent<LevelUpVisualizer>(), "time_handle_", time_handle);
 			StaminaComponent stamina = root.AddComponent<StaminaComponent>();
 			Fill(stamina, "maxEnergyStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(4f)));
 			Fill(stamina, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(1f)));

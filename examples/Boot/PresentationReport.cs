@@ -1,6 +1,7 @@
 // What the player sees and hears beside the canvases, read as the engine would draw and play it: the dialogue boxes'
-// lines, the mental bubbles' texts, the music manager's channels (what plays), the narration voice's line, and the
-// camera's shake (how far it moves the eyes that show the picture). Each is printed on the frame where it changes.
+// lines, the mental bubbles' texts, the music manager's channels (what plays), the narration voice's line, a character's
+// level-up visual, and the camera's shake (how far it moves the eyes that show the picture). Each is printed on the frame
+// where it changes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,7 @@ namespace Priterix.Boot
 		private bool shown_shake_;
 		private FMODUnity.StudioEventEmitter played_narration_;
 		private HashSet<Priterix.Narrative.MentalBubbleTextComponent> shown_bubbles_ = new HashSet<Priterix.Narrative.MentalBubbleTextComponent>();
+		private Dictionary<Priterix.Player.LevelUpVisualizer, bool> shown_level_ups_ = new Dictionary<Priterix.Player.LevelUpVisualizer, bool>();
 
 		private void ReportPresentation(int frame)
 		{
@@ -67,6 +69,22 @@ namespace Priterix.Boot
 				if (narration != null)
 				{
 					Console.WriteLine("[narration] frame " + frame + " " + narration.Event);
+				}
+			}
+
+			// A character's level-up visual, while it shows over him (on his first frame it is the prefab's, which hides at
+			// once).
+			foreach (Priterix.Player.PlayerBase player in UnityEngine.Object.FindObjectsOfType<Priterix.Player.PlayerBase>())
+			{
+				Priterix.Player.LevelUpVisualizer visual = player.GetComponentInChildren<Priterix.Player.LevelUpVisualizer>(true);
+				bool shown;
+				if (visual != null && shown_level_ups_.TryGetValue(visual, out shown) && shown != visual.gameObject.activeSelf)
+				{
+					Console.WriteLine("[level up] frame " + frame + " " + player.name + ": " + (visual.gameObject.activeSelf ? "shown" : "hidden"));
+				}
+				if (visual != null)
+				{
+					shown_level_ups_[visual] = shown_level_ups_.ContainsKey(visual) && visual.gameObject.activeSelf;
 				}
 			}
 

@@ -40,9 +40,9 @@ namespace Priterix.Tests
 		}
 
 		// A guard's health bar over it on the world space canvas (its HUD controller's): it falls with each hit and goes at
-		// its death.
+		// its death, whose experience levels the father up and shows his level-up visual.
 		[Fact]
-		public void TheStartProgramPrintsAGuardsHealthBarFallingWithEachHitAndGoneAtItsDeath()
+		public void TheStartProgramPrintsAGuardsHealthBarFallingWithEachHitAndGoneAtItsDeathThatLevelsTheFatherUp()
 		{
 			BootScene scene = Engine.StartInCave();
 			TextWriter console = Console.Out;
@@ -68,6 +68,7 @@ namespace Priterix.Tests
 			Assert.Contains("[screen] frame 10 World space canvas/Enemy health bar(Clone)/Bar: 0.8", printed.ToString());
 			Assert.Contains("[screen] frame 20 World space canvas/Enemy health bar(Clone)/Bar: 0.4", printed.ToString());
 			Assert.Contains("[screen] frame 50 World space canvas/Enemy health bar(Clone)/Bar: hidden", printed.ToString());
+			Assert.Contains("[level up] frame 50 Father(Clone): shown", printed.ToString());
 		}
 	}
 }
