@@ -12,6 +12,7 @@ using Priterix.UI;
 using Priterix.Workshop;
 using Valrarel.Data;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Priterix.Tests
@@ -161,8 +162,9 @@ namespace Priterix.Tests
 		}
 
 		// The tab keys switch the menu's tabs (R goes back: description, inventory, upgrade). With the experience of level 2
-		// won (one point), the down arrow goes to the father's first upgrade node, the increase key (I) stages the point
-		// there and no second; accept goes to the play button, whose accept spends the staged point and starts the run.
+		// won (one point), the down arrow goes to the father's first upgrade node, which raises its tooltip after its time,
+		// the increase key (I) stages the point there and no second; accept goes to the play button (the tooltip goes),
+		// whose accept spends the staged point and starts the run.
 		[Fact]
 		public void TabKeysSwitchTabsAndTheUpgradeTabStagesPointsThatPlayConfirms()
 		{
@@ -186,11 +188,16 @@ namespace Priterix.Tests
 				Press(KeyCode.I);
 				Press(KeyCode.I);
 				int staged = upgrades.pSpendCandidate;
+				Text tooltip = BootScene.Get<Text>(TooltipComponent.sSingleton, "text_");
+				string raised = tooltip.transform.parent.gameObject.activeSelf ? tooltip.text : null;
 				Press(KeyCode.E);
+				bool lowered = !tooltip.transform.parent.gameObject.activeSelf;
 				Press(KeyCode.E);
 
 				Assert.True(description_shown && description_hidden);
 				Assert.Equal(1, staged);
+				Assert.Equal("John_HP", raised);
+				Assert.True(lowered);
 				Assert.Equal(0f, points.GetValue());
 				Assert.Equal(1f, upgrades.buttons[0].pData.stat.GetValue());
 				Assert.Contains("Playing state", States());
