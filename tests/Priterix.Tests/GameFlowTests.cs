@@ -53,24 +53,30 @@ namespace Priterix.Tests
 			return states;
 		}
 
+		// The game starts from its loading scene, which loads the boot scene.
 		[Fact]
 		public void GamePassesSplashAndStartScreenToHomeAndSavesTheProfile()
 		{
 			Engine.NewScene();
 			string folder = NewSaveFolder();
 			BootScene scene = new BootScene();
+			List<string> loaded = new List<string>();
+			UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> record = (loaded_scene, mode) => loaded.Add(loaded_scene.name);
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += record;
 			scene.Start();
 
 			try
 			{
 				List<string> states = Run(400, new Dictionary<int, KeyCode> { { 250, KeyCode.Mouse0 } });
 
+				Assert.Equal(new[] { BootScene.kLoadingScene, BootScene.kBootScene, BootScene.kHomeScene }, loaded);
 				Assert.Equal(new[] { "Home initial", "Splash", "Start screen", "Morning" },
 					states.FindAll(s => s == "Home initial" || s == "Splash" || s == "Start screen" || s == "Morning"));
 				Assert.True(new FileInfo(Path.Combine(folder, "save.sav")).Length > 41);
 			}
 			finally
 			{
+				UnityEngine.SceneManagement.SceneManager.sceneLoaded -= record;
 				Engine.Quit(scene);
 			}
 		}
