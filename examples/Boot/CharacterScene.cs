@@ -42,8 +42,9 @@ namespace Priterix.Boot
 				{
 					FormAbilities(father);
 					// His roll and his swings end on the notification his states wait for; a swing that ends goes through its
-					// transition (played in the direction he faces) back to standing.
-					Roll(father, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END);
+					// transition (played in the direction he faces) back to standing. From its middle his roll can be cancelled
+					// into an attack or another roll.
+					Roll(father, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END, Priterix_NotificationsEnum.ANIMATION_CANCEL_ENABLE);
 					Animator animator = father.transform.Find("Body").GetComponent<Animator>();
 					foreach (string clip in new[] { "PrimaryAttack01", "PrimaryAttack02" })
 					{
@@ -59,6 +60,13 @@ namespace Priterix.Boot
 					EndingClip(animator, "SwordFallEnd");
 					Fill(father, "fallingSwordHandle", EffectPrefab<FallingSword>(father, "Falling sword"));
 					AbilityFinish(father, PlayerAbilityTypeEnum.Ability, 43);
+					// Behind his shield, his shield slam strikes all around him midway; his shield dash starts midway, with his
+					// shield's weapon on, and slides him along its curve into its end.
+					EndingClip(animator, "ShieldSlam", null, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+					EndingClip(animator, "ShieldDash", 117, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+					EndingClip(animator, "ShieldDashEnd", 117, null);
+					Fill(father.GetComponent<FatherHFSM>(), "ShieldDash_move_curve_", AnimationCurve.Linear(0f, 0f, 0.4f, 1f));
+					Fill(Fill(father, "shield_dash_trails_", new TrailingShadowComponent[0]), "shield_dash_effect_trails_", new TrailingShadowComponent[0]);
 					// What his sword, shield and soul sacrifice cost, deal and last; one swing in ten may bring heaven's grace,
 					// a status that his main effect receiver takes.
 					Stats(father, 0f, StatEnum.PhysicalDamageReduction, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach, StatEnum.PrimaryAttackBleedDamage);
@@ -147,6 +155,8 @@ namespace Priterix.Boot
 					// start.
 					EndingClip(animator, PlayerAnimationStates.Linda.ExplosiveArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
 					EndingClip(animator, PlayerAnimationStates.Linda.Trap, 131, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					// Her soul sacrifice fills her focus midway, on her own notification.
+					EndingClip(animator, "SoulSacrifice", null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
 					Fill(hfsm, "SecondaryAttack_remaining_explosive_arrow_cooldown_stat_", Cooldown());
 					Fill(hfsm, "ability_coolDown", StatNodeReference.CreateConstMode(0f));
 					Fill(linda, "defaultAbilitySlowAreaPrefabHandleAsset", EffectPrefab<LindaAbilitySlowAreaComponent>(linda, "Slow area"));
@@ -249,6 +259,8 @@ namespace Priterix.Boot
 			{
 				EndingClip(animator, clip);
 			}
+			// The soul sacrifice gives its effect (and reveals the secrets on screen) midway and ends back in standing.
+			EndingClip(animator, "SoulSacrifice", null, Priterix_NotificationsEnum.ANIMATION_BEHAVIOR1_START);
 			root.AddComponent<PooledObjectComponent>();
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.tag = "PlayerTag";
@@ -398,12 +410,12 @@ namespace Priterix.Boot
 		}
 
 		// The character's roll: the curve its roll state moves it along, and the end of its evade animations, which its roll
-		// state hears as a notification.
-		private static void Roll(PlayerBase player, Priterix_NotificationsEnum end_notification)
+		// state hears as a notification, with the notifications of their middle.
+		private static void Roll(PlayerBase player, Priterix_NotificationsEnum end_notification, params Priterix_NotificationsEnum[] midway)
 		{
 			Fill(player.GetComponent<HFSMComponent>(), "Roll_move_curve_", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "Evade", end_notification);
-			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "EvadeSheathed", end_notification);
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "Evade", end_notification, midway);
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "EvadeSheathed", end_notification, midway);
 		}
 
 		// A pooled prefab that the character spawns, blank but for the part that the character's code reads; it waits

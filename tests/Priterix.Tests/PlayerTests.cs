@@ -60,6 +60,7 @@ namespace Priterix.Tests
 			{
 				Input.SetKey(KeyCode.RightArrow, false);
 				Input.SetKey(KeyCode.Mouse0, false);
+				Input.SetKey(KeyCode.A, false);
 				Engine.Quit(scene);
 			}
 		}
@@ -83,6 +84,7 @@ namespace Priterix.Tests
 			{
 				Input.SetKey(KeyCode.RightArrow, false);
 				Input.SetKey(KeyCode.Mouse0, false);
+				Input.SetKey(KeyCode.A, false);
 				Engine.Quit(scene);
 				System.Console.SetOut(console);
 			}
@@ -136,6 +138,93 @@ namespace Priterix.Tests
 					Assert.Matches(kStanding, States(player));
 					Assert.True(Vector3.Distance(player.transform.position, before) > 1f, player.transform.position.ToString());
 				}
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// Each character's soul sacrifice (H, with souls in the inventory) spends a soul, gives its effect midway (the
+		// father's energy filled, Kevin's stun of the enemies on screen, Linda's focus, Lucy's heal) and gives the
+		// character back standing.
+		[Theory]
+		[InlineData(PlayerCharacterEnum.FATHER)]
+		[InlineData(PlayerCharacterEnum.SON_02)]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_01)]
+		[InlineData(PlayerCharacterEnum.DAUGHTER_02)]
+		public void EachCharactersSoulSacrificeSpendsASoulGivesItsEffectAndEnds(PlayerCharacterEnum character)
+		{
+			string log = InRun(character, player =>
+			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(10);
+				Priterix.Inventory.InventoryComponent inventory = Priterix.Inventory.InventoryComponent.sSingleton;
+				Priterix.Inventory.InventoryItemHandle soul = Priterix.Loot.LootStaticDataContainer.sSingleton.GetSoulInventoryAsset();
+				inventory.AddItem(soul, 3);
+				player.pPlayerEnergyComponent.ChangePlayerEnergy(-100f);
+				player.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 10f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
+				Press(KeyCode.H);
+				Assert.Contains("SoulSacrifice", States(player));
+				Engine.Frames(30);
+				Assert.Equal(2, inventory.GetItemCount(soul));
+				switch (character)
+				{
+					case PlayerCharacterEnum.FATHER:
+						Assert.Equal(1f, player.pPlayerEnergyComponent.GetEnergyPointToMaxRatio());
+						break;
+					case PlayerCharacterEnum.SON_02:
+						foreach (Priterix.Enemy.Charger charger in door.GetComponentsInChildren<Priterix.Enemy.Charger>())
+						{
+							Assert.True(Priterix.Utilities.PriterixUtility.CheckForEffect(charger.pMainEffectReceiver, EffectEnum.Halt));
+						}
+						break;
+					case PlayerCharacterEnum.DAUGHTER_01:
+						Assert.True(player.GetComponent<FocusComponent>().pCurrentEnergy > 0.5f);
+						break;
+					default:
+						Assert.Equal(50f, player.pHealth.pPoint);
+						break;
+				}
+				Engine.Frames(60);
+				Assert.Matches(kStanding, States(player));
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
+		// The father's roll goes into a swing from its middle; behind his shield (A held) his slam (Mouse1) hurts the Cave's
+		// guards that came at him and his dash (Mouse0) slides him on, each back behind the shield.
+		[Fact]
+		public void FathersRollGoesIntoASwingAndHisShieldSlamAndDashHitAndEnd()
+		{
+			string log = InRun(PlayerCharacterEnum.FATHER, player =>
+			{
+				Press(KeyCode.S);
+				Engine.Frames(35);
+				Press(KeyCode.Mouse0);
+				Assert.Contains("PrimaryAttack", States(player));
+				Engine.Frames(120);
+
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(100);
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
+				float health = chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint;
+				Input.SetKey(KeyCode.A, true);
+				Engine.Frames(2);
+				Press(KeyCode.Mouse1);
+				Assert.Contains("ShieldSlam", States(player));
+				Engine.Frames(60);
+				Assert.Contains("Shield Parent", States(player));
+				Assert.True(chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint < health);
+
+				Vector3 before = player.transform.position;
+				Press(KeyCode.Mouse0);
+				Assert.Contains("ShieldDash", States(player));
+				Engine.Frames(120);
+				Assert.Contains("Shield Parent", States(player));
+				Assert.True(Vector3.Distance(player.transform.position, before) > 1f);
+				Input.SetKey(KeyCode.A, false);
+				Engine.Frames(2);
+				Assert.Matches(kStanding, States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
