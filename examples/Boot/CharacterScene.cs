@@ -40,7 +40,8 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) };
 			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, delegate (Father father)
 				{
-					FormAbilities(father);
+					// Behind his shield, Mouse0 dashes and Mouse1 slams.
+					FormAbilities(father, 3, 92);
 					// His roll and his swings end on the notification his states wait for; a swing that ends goes through its
 					// transition (played in the direction he faces) back to standing. From its middle his roll can be cancelled
 					// into an attack or another roll.
@@ -85,13 +86,17 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.KevinMaxFrenzyMultiDirectionChance), Rune(RuneTypeEnum.KevinSDPoison), Rune(RuneTypeEnum.KevinSDStun, "stun_time"), Rune(RuneTypeEnum.KevinVanishAOE),
 				Rune(RuneTypeEnum.kevinSDChanceAttackMore) }, delegate (Kevin kevin)
 				{
-					FormAbilities(kevin);
+					// Vanished, Mouse0 executes; Mouse1 keeps his fan of knives: his shadow dance's shadows find the enemy as
+					// their target's parent (KevinShadowAttackComponent), which the start program's enemies are not.
+					FormAbilities(kevin, 140, 92);
 					Roll(kevin, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
 					// His swing, his fan of knives thrown midway, and his vanish, which leaves its effect where he stood.
 					Animator animator = kevin.transform.Find("Body").GetComponent<Animator>();
 					EndingClip(animator, "NewPrimaryAttack");
 					EndingClip(animator, "FanOfKnives", null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
 					EndingClip(animator, "Vanish");
+					// His execute strikes midway with its own weapon and ends in his attack.
+					EndingClip(animator, "Execute", null, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
 					kevin.vanishEffectHandle = EffectPrefab<KevinVanishEffectComponent>(kevin, "Vanish effect");
 					// His frenzy: the weapon trail's colours from no stack to the most stacks.
 					GameObject frenzy = new GameObject("Frenzy");
@@ -175,7 +180,9 @@ namespace Priterix.Boot
 			players[(int)PlayerCharacterEnum.DAUGHTER_02] = CharacterPrefab<Lucy, LucyHFSM>(parent, new RuneData[0], delegate (Lucy lucy)
 				{
 					Focus(lucy);
-					FormAbilities(lucy);
+					// In her rage, Mouse0 held casts her fire ray (letting it go ends it) and Mouse1 her arcane blast.
+					FormAbilities(lucy, 135, 137);
+					AbilityFinish(lucy, (PlayerAbilityTypeEnum)4, 136);
 					Roll(lucy, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
 					// Her roll leaves a fading shadow of her behind.
 					LucyHFSM hfsm = lucy.GetComponent<LucyHFSM>();
@@ -202,7 +209,17 @@ namespace Priterix.Boot
 					GameObject fire_ray = new GameObject("Fire ray");
 					fire_ray.transform.SetParent(lucy.transform);
 					fire_ray.SetActive(false);
-					Fill(lucy, "m_fireRay", FillAssets(fire_ray.AddComponent<FireRay>()));
+					FireRay ray = Fill(FillAssets(fire_ray.AddComponent<FireRay>()), "laser_max_length_", 6f);
+					Fill(lucy, "m_fireRay", ray);
+					LineWeapon ray_weapon = Fill(Fill(Get<LineWeapon>(ray, "weapon_"), "sensible_layers_", new List<CombatLayer> { CombatLayer.Enemy }), "radius", 0.5f);
+					Fill(ray_weapon, "effectPackage", Damage(DamageRangeEnum.Range));
+					// Her ray starts, stays while held and ends; her arcane blast strikes all around her midway.
+					foreach (string clip in new[] { "RayStart", "RayStay", "RayEnd" })
+					{
+						EndingClip(animator, clip, clip == "RayStart" ? (int)Priterix_EventsEnum.ANIMATION_COMPLETE : (int)Priterix_EventsEnum.ANIMATION_END, null);
+					}
+					EndingClip(animator, PlayerAnimationStates.Lucy.fireBlast, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					Fill(hfsm, "ArcaneBlast_remaining_arcaneBlast_cooldown_stat_", Cooldown());
 					List<LucySpeceficStatSet> stats = new List<LucySpeceficStatSet>();
 					foreach (LucyStatsEnum stat in new[] { LucyStatsEnum.PrimaryAttFocusGain, LucyStatsEnum.SecondaryAttFocusGain, LucyStatsEnum.ArcaneBlastDamage,
 						LucyStatsEnum.ArcaneBlastFocusUse, LucyStatsEnum.FireRayDamage, LucyStatsEnum.FireRayFocusUse, LucyStatsEnum.SoulSacrificeHealAmount,
@@ -342,13 +359,14 @@ namespace Priterix.Boot
 		// secondary attack, ability, soul sacrifice, roll.
 		private static readonly int[] kAbilityStartEvents = { (int)Priterix_EventsEnum.RollAttack, 92, 42, 143, (int)PlayerHFSMEventEnums.Roll };
 
-		// An ability package, unlocked, that the input controller starts in the character's HFSM; letting go of its input
-		// tells the HFSM nothing unless the character's HFSM waits for that (AbilityFinish).
-		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type)
+		// An ability package, unlocked, that the input controller starts in the character's HFSM (by its type's event,
+		// unless given another); letting go of its input tells the HFSM nothing unless the character's HFSM waits for that
+		// (AbilityFinish).
+		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type, int start_event = -1)
 		{
 			return new AbilityDataPackage { ability_type_ = type, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
 				cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
-				hfsm_start_event_ = (Priterix_EventsEnum)kAbilityStartEvents[(int)type] };
+				hfsm_start_event_ = (Priterix_EventsEnum)(start_event < 0 ? kAbilityStartEvents[(int)type] : start_event) };
 		}
 
 		// The event that letting go of an ability's input pushes into the character's HFSM.
@@ -357,13 +375,15 @@ namespace Priterix.Boot
 			Get<AbilityDataPackage[]>(player.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[(int)type].hfsm_finish_event_ = (Priterix_EventsEnum)finish_event;
 		}
 
-		// The sixth ability package, which the character's special form (the father's shield, Kevin's vanish, Lucy's rage)
-		// puts in the secondary slot, as it puts the fifth in another.
-		private static void FormAbilities(PlayerBase player)
+		// The fifth and sixth ability packages (past the roll's, which its input doesn't start), which the character's
+		// special form (the father's shield, Kevin's vanish, Lucy's rage) puts in the primary and secondary slots: what
+		// their keys start in the character's HFSM while it lasts.
+		private static void FormAbilities(PlayerBase player, int primary_event, int secondary_event)
 		{
 			PlayerInputControllerManager input = player.GetComponent<PlayerInputControllerManager>();
 			List<AbilityDataPackage> abilities = new List<AbilityDataPackage>(Get<AbilityDataPackage[]>(input, "ability_data_packages_"));
-			abilities.Add(Ability(PlayerAbilityTypeEnum.Secondary));
+			abilities[4] = Ability(PlayerAbilityTypeEnum.Primary, primary_event);
+			abilities.Add(Ability(PlayerAbilityTypeEnum.Secondary, secondary_event));
 			Fill(input, "ability_data_packages_", abilities.ToArray());
 		}
 

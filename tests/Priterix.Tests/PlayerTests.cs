@@ -229,6 +229,50 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
+		// Kevin vanished (A) executes on Mouse0, back in his attack; Lucy in her rage casts her arcane blast (Mouse1), which
+		// hurts the guards around her, and her fire ray (Mouse0 held).
+		[Fact]
+		public void KevinVanishedExecutesAndLucyInHerRageCastsHerArcaneBlastAndFireRay()
+		{
+			string log = InRun(PlayerCharacterEnum.SON_02, player =>
+			{
+				Press(KeyCode.A);
+				Engine.Frames(62);
+				Assert.Contains("Vanish", States(player));
+				Press(KeyCode.Mouse0);
+				Assert.Contains("Execute", States(player));
+				Engine.Frames(62);
+				Assert.Matches(kStanding, States(player));
+			});
+			log += InRun(PlayerCharacterEnum.DAUGHTER_02, player =>
+			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(100);
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
+				float health = chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint;
+				for (int hit = 0; hit < 10; ++hit)
+				{
+					((Lucy)player).OnPrimaryAttackHit();
+				}
+				Engine.Frames(62);
+				Press(KeyCode.Mouse1);
+				Assert.Contains("ArcaneBlast", States(player));
+				Engine.Frames(40);
+				Assert.True(chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint < health);
+				Engine.Frames(200);
+				for (int hit = 0; hit < 10; ++hit)
+				{
+					((Lucy)player).OnPrimaryAttackHit();
+				}
+				Engine.Frames(62);
+				Input.SetKey(KeyCode.Mouse0, true);
+				Engine.Frames(2);
+				Assert.Contains("FireRayStart", States(player));
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
 		// Lucy's tornado and her decoy each restart the cooldown of their own slot of her abilities on the HUD, and end
 		// back in standing.
 		[Fact]

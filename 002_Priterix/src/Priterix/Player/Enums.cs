@@ -35,8 +35,10 @@ namespace Priterix.Player {
 		Ability = (int) AbilityEnum.Ability2,
 		SoulSacrifice = (int) AbilityEnum.Ability3,
 		Roll = (int) AbilityEnum.Ability4,
-		// The number of ability types; the first packages (one per type) are announced at start even when locked.
+		// The number of ability types; the first packages (one per type before the roll, whose input starts no package)
+		// are announced at start even when locked: the packages past them are the special forms' (4 and 5), which the form
+		// announces when it starts (FatherAbilityParentState, Kevin, Lucy, Linda).
 		Max,
-		LockCount = Max
+		LockCount = Roll
 	}
 }
