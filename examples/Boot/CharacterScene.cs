@@ -10,6 +10,7 @@ using Valrarel.Handle;
 using Valrarel.Pool;
 using Priterix.Animation;
 using Priterix.Character.Daughter01.AbilitySlowArea;
+using Priterix.Character.Player.Daughter01.Rain_Of_Arrow;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Player;
@@ -162,6 +163,30 @@ namespace Priterix.Boot
 					EndingClip(animator, PlayerAnimationStates.Linda.Trap, 131, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
 					// Her soul sacrifice fills her focus midway, on her own notification.
 					EndingClip(animator, "SoulSacrifice", null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					// In her focus (which drains over ten seconds) Mouse1 rains arrows: her sky arrow, loosed midway, turns out of
+					// sight into a rain of four arrows over where she aims, whose ground effect hurts the enemies within a unit
+					// and a half every quarter of a second until they have fallen.
+					linda.GetComponent<FocusComponent>().depletionRatio = StatNodeReference.CreateConstMode(1f);
+					Get<AbilityDataPackage[]>(linda.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[4] = Ability(PlayerAbilityTypeEnum.Secondary, 128);
+					EndingClip(animator, PlayerAnimationStates.Linda.RainOfArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					Fill(hfsm, "RainOfArrow_remaining_roa_cooldown_stat_", Cooldown());
+					GameObject rain = new GameObject("Rain of arrows");
+					rain.transform.SetParent(linda.transform);
+					RainOfArrow rain_of_arrows = rain.AddComponent<RainOfArrow>();
+					Fill(Fill(Fill(rain_of_arrows, "radius", StatNodeReference.CreateConstMode(1.5f)), "amount", StatNodeReference.CreateConstMode(4f)), "duration", StatNodeReference.CreateConstMode(1f));
+					Fill(Fill(rain_of_arrows, "damageStep", 0.25f), "speed_", 10f);
+					Fill(rain_of_arrows, "m_shootable", EffectPrefab<ArrowRainArrow>(linda, "Rain arrow", delegate (ArrowRainArrow arrow)
+						{
+							Get<ValrarelEvent>(arrow.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(arrow, "OnCreatedInitialize"));
+						}));
+					Fill(rain_of_arrows, "m_AOE", EffectPrefab<RainOfArrowAOE>(linda, "Rain ground effect", delegate (RainOfArrowAOE ground)
+						{
+							Get<ValrarelEvent>(ground.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(ground, "OnCreated"));
+							ground.gameObject.AddComponent<Animator>();
+							ground.gameObject.AddComponent<FMODUnity.StudioEventEmitter>();
+							Fill(ground.gameObject.AddComponent<PlayerFMODEventHandler>(), "sound_emitter_", ground.gameObject.AddComponent<ValrarelSoundEmitter>());
+							Fill(Fill(ground, "m_sensibleLayers", new List<CombatLayer> { CombatLayer.Enemy }), "damage", DamageEffectAsset.CreateEffectAsset(0f, -1f, DamageTypesEnum.Physical, 1, false, false, false, DamageRangeEnum.Range));
+						}));
 					Fill(hfsm, "SecondaryAttack_remaining_explosive_arrow_cooldown_stat_", Cooldown());
 					Fill(hfsm, "ability_coolDown", StatNodeReference.CreateConstMode(0f));
 					Fill(linda, "defaultAbilitySlowAreaPrefabHandleAsset", EffectPrefab<LindaAbilitySlowAreaComponent>(linda, "Slow area"));

@@ -377,6 +377,31 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
+		// Linda in her focus rains arrows (Mouse1) where the mouse points, and their ground effect hurts the guard there.
+		[Fact]
+		public void LindaInHerFocusRainsArrowsThatHurtTheGuardWhereSheAims()
+		{
+			string log = InRun(PlayerCharacterEnum.DAUGHTER_01, player =>
+			{
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(30);
+				Priterix.Enemy.Charger charger = door.GetComponentsInChildren<Priterix.Enemy.Charger>()[0];
+				Input.mousePosition = new Vector3(960f, 700f, 0f);
+				Vector3 target = Priterix.CameraManager.CameraManagerComponent.sSingleton.ScreenToWorldPoint(Input.mousePosition);
+				charger.transform.position = new Vector3(target.x, target.y, 0f);
+				player.GetComponent<FocusComponent>().FillFocus(10f);
+				Engine.Frames(2);
+				Press(KeyCode.Mouse1);
+				Assert.Contains("RainOfArrow", States(player));
+				Engine.Frames(150);
+				Input.mousePosition = Vector3.zero;
+				Assert.True(charger.pHealthComponent.pPoint < 50f);
+				Assert.Matches(kStanding, States(player));
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
 		// The cousin's second press during his swing goes through his attack's redo into his next swing.
 		[Fact]
 		public void CousinsPressDuringHisSwingChainsTheNextSwing()
