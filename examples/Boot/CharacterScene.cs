@@ -10,6 +10,7 @@ using Valrarel.Handle;
 using Valrarel.Pool;
 using Priterix.Animation;
 using Priterix.Character.Daughter01.AbilitySlowArea;
+using Priterix.Character.Player.Daughter01.Rain_Of_Arrow;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Player;
@@ -41,10 +42,12 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) };
 			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, delegate (Father father)
 				{
-					FormAbilities(father);
+					// Behind his shield, Mouse0 dashes and Mouse1 slams.
+					FormAbilities(father, 3, 92);
 					// His roll and his swings end on the notification his states wait for; a swing that ends goes through its
-					// transition (played in the direction he faces) back to standing.
-					Roll(father, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END);
+					// transition (played in the direction he faces) back to standing. From its middle his roll can be cancelled
+					// into an attack or another roll.
+					Roll(father, Priterix_NotificationsEnum.ANIMATION_NOTIFY_END, Priterix_NotificationsEnum.ANIMATION_CANCEL_ENABLE);
 					Animator animator = father.transform.Find("Body").GetComponent<Animator>();
 					foreach (string clip in new[] { "PrimaryAttack01", "PrimaryAttack02" })
 					{
@@ -60,6 +63,13 @@ namespace Priterix.Boot
 					EndingClip(animator, "SwordFallEnd");
 					Fill(father, "fallingSwordHandle", EffectPrefab<FallingSword>(father, "Falling sword"));
 					AbilityFinish(father, PlayerAbilityTypeEnum.Ability, 43);
+					// Behind his shield, his shield slam strikes all around him midway; his shield dash starts midway, with his
+					// shield's weapon on, and slides him along its curve into its end.
+					EndingClip(animator, "ShieldSlam", null, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+					EndingClip(animator, "ShieldDash", 117, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+					EndingClip(animator, "ShieldDashEnd", 117, null);
+					Fill(father.GetComponent<FatherHFSM>(), "ShieldDash_move_curve_", AnimationCurve.Linear(0f, 0f, 0.4f, 1f));
+					Fill(Fill(father, "shield_dash_trails_", new TrailingShadowComponent[0]), "shield_dash_effect_trails_", new TrailingShadowComponent[0]);
 					// What his sword, shield and soul sacrifice cost, deal and last; one swing in ten may bring heaven's grace,
 					// a status that his main effect receiver takes.
 					Stats(father, 0f, StatEnum.JohnShieldThornDmg, StatEnum.JohnShieldManaLeach, StatEnum.PrimaryAttackBleedDamage);
@@ -78,13 +88,17 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.KevinMaxFrenzyMultiDirectionChance), Rune(RuneTypeEnum.KevinSDPoison), Rune(RuneTypeEnum.KevinSDStun, "stun_time"), Rune(RuneTypeEnum.KevinVanishAOE),
 				Rune(RuneTypeEnum.kevinSDChanceAttackMore) }, delegate (Kevin kevin)
 				{
-					FormAbilities(kevin);
+					// Vanished, Mouse0 executes; Mouse1 keeps his fan of knives: his shadow dance's shadows find the enemy as
+					// their target's parent (KevinShadowAttackComponent), which the start program's enemies are not.
+					FormAbilities(kevin, 140, 92);
 					Roll(kevin, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
 					// His swing, his fan of knives thrown midway, and his vanish, which leaves its effect where he stood.
 					Animator animator = kevin.transform.Find("Body").GetComponent<Animator>();
 					EndingClip(animator, "NewPrimaryAttack");
 					EndingClip(animator, "FanOfKnives", null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
 					EndingClip(animator, "Vanish");
+					// His execute strikes midway with its own weapon and ends in his attack.
+					EndingClip(animator, "Execute", null, Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
 					kevin.vanishEffectHandle = EffectPrefab<KevinVanishEffectComponent>(kevin, "Vanish effect");
 					// His frenzy: the weapon trail's colours from no stack to the most stacks.
 					GameObject frenzy = new GameObject("Frenzy");
@@ -148,6 +162,32 @@ namespace Priterix.Boot
 					// start.
 					EndingClip(animator, PlayerAnimationStates.Linda.ExplosiveArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
 					EndingClip(animator, PlayerAnimationStates.Linda.Trap, 131, null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					// Her soul sacrifice fills her focus midway, on her own notification.
+					EndingClip(animator, "SoulSacrifice", null, Priterix_NotificationsEnum.ANIMATION_Ablity_Start);
+					// In her focus (which drains over ten seconds) Mouse1 rains arrows: her sky arrow, loosed midway, turns out of
+					// sight into a rain of four arrows over where she aims, whose ground effect hurts the enemies within a unit
+					// and a half every quarter of a second until they have fallen.
+					linda.GetComponent<FocusComponent>().depletionRatio = StatNodeReference.CreateConstMode(1f);
+					Get<AbilityDataPackage[]>(linda.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[4] = Ability(PlayerAbilityTypeEnum.Secondary, 128);
+					EndingClip(animator, PlayerAnimationStates.Linda.RainOfArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					Fill(hfsm, "RainOfArrow_remaining_roa_cooldown_stat_", Cooldown());
+					GameObject rain = new GameObject("Rain of arrows");
+					rain.transform.SetParent(linda.transform);
+					RainOfArrow rain_of_arrows = rain.AddComponent<RainOfArrow>();
+					Fill(Fill(Fill(rain_of_arrows, "radius", StatNodeReference.CreateConstMode(1.5f)), "amount", StatNodeReference.CreateConstMode(4f)), "duration", StatNodeReference.CreateConstMode(1f));
+					Fill(Fill(rain_of_arrows, "damageStep", 0.25f), "speed_", 10f);
+					Fill(rain_of_arrows, "m_shootable", EffectPrefab<ArrowRainArrow>(linda, "Rain arrow", delegate (ArrowRainArrow arrow)
+						{
+							Get<ValrarelEvent>(arrow.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(arrow, "OnCreatedInitialize"));
+						}));
+					Fill(rain_of_arrows, "m_AOE", EffectPrefab<RainOfArrowAOE>(linda, "Rain ground effect", delegate (RainOfArrowAOE ground)
+						{
+							Get<ValrarelEvent>(ground.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(ground, "OnCreated"));
+							ground.gameObject.AddComponent<Animator>();
+							ground.gameObject.AddComponent<FMODUnity.StudioEventEmitter>();
+							Fill(ground.gameObject.AddComponent<PlayerFMODEventHandler>(), "sound_emitter_", ground.gameObject.AddComponent<ValrarelSoundEmitter>());
+							Fill(Fill(ground, "m_sensibleLayers", new List<CombatLayer> { CombatLayer.Enemy }), "damage", DamageEffectAsset.CreateEffectAsset(0f, -1f, DamageTypesEnum.Physical, 1, false, false, false, DamageRangeEnum.Range));
+						}));
 					Fill(hfsm, "SecondaryAttack_remaining_explosive_arrow_cooldown_stat_", Cooldown());
 					Fill(hfsm, "ability_coolDown", StatNodeReference.CreateConstMode(0f));
 					Fill(linda, "defaultAbilitySlowAreaPrefabHandleAsset", EffectPrefab<LindaAbilitySlowAreaComponent>(linda, "Slow area"));
@@ -166,7 +206,9 @@ namespace Priterix.Boot
 			players[(int)PlayerCharacterEnum.DAUGHTER_02] = CharacterPrefab<Lucy, LucyHFSM>(parent, new RuneData[0], delegate (Lucy lucy)
 				{
 					Focus(lucy);
-					FormAbilities(lucy);
+					// In her rage, Mouse0 held casts her fire ray (letting it go ends it) and Mouse1 her arcane blast.
+					FormAbilities(lucy, 135, 137);
+					AbilityFinish(lucy, (PlayerAbilityTypeEnum)4, 136);
 					Roll(lucy, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
 					// Her roll leaves a fading shadow of her behind.
 					LucyHFSM hfsm = lucy.GetComponent<LucyHFSM>();
@@ -193,7 +235,17 @@ namespace Priterix.Boot
 					GameObject fire_ray = new GameObject("Fire ray");
 					fire_ray.transform.SetParent(lucy.transform);
 					fire_ray.SetActive(false);
-					Fill(lucy, "m_fireRay", FillAssets(fire_ray.AddComponent<FireRay>()));
+					FireRay ray = Fill(FillAssets(fire_ray.AddComponent<FireRay>()), "laser_max_length_", 6f);
+					Fill(lucy, "m_fireRay", ray);
+					LineWeapon ray_weapon = Fill(Fill(Get<LineWeapon>(ray, "weapon_"), "sensible_layers_", new List<CombatLayer> { CombatLayer.Enemy }), "radius", 0.5f);
+					Fill(ray_weapon, "effectPackage", Damage(DamageRangeEnum.Range));
+					// Her ray starts, stays while held and ends; her arcane blast strikes all around her midway.
+					foreach (string clip in new[] { "RayStart", "RayStay", "RayEnd" })
+					{
+						EndingClip(animator, clip, clip == "RayStart" ? (int)Priterix_EventsEnum.ANIMATION_COMPLETE : (int)Priterix_EventsEnum.ANIMATION_END, null);
+					}
+					EndingClip(animator, PlayerAnimationStates.Lucy.fireBlast, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
+					Fill(hfsm, "ArcaneBlast_remaining_arcaneBlast_cooldown_stat_", Cooldown());
 					List<LucySpeceficStatSet> stats = new List<LucySpeceficStatSet>();
 					foreach (LucyStatsEnum stat in new[] { LucyStatsEnum.PrimaryAttFocusGain, LucyStatsEnum.SecondaryAttFocusGain, LucyStatsEnum.ArcaneBlastDamage,
 						LucyStatsEnum.ArcaneBlastFocusUse, LucyStatsEnum.FireRayDamage, LucyStatsEnum.FireRayFocusUse, LucyStatsEnum.SoulSacrificeHealAmount,
@@ -257,6 +309,8 @@ namespace Priterix.Boot
 			{
 				EndingClip(animator, clip);
 			}
+			// The soul sacrifice gives its effect (and reveals the secrets on screen) midway and ends back in standing.
+			EndingClip(animator, "SoulSacrifice", null, Priterix_NotificationsEnum.ANIMATION_BEHAVIOR1_START);
 			root.AddComponent<PooledObjectComponent>();
 			root.AddComponent<CircleCollider2D>().radius = 0.5f;
 			root.tag = "PlayerTag";
@@ -358,13 +412,14 @@ namespace Priterix.Boot
 		// secondary attack, ability, soul sacrifice, roll.
 		private static readonly int[] kAbilityStartEvents = { (int)Priterix_EventsEnum.RollAttack, 92, 42, 143, (int)PlayerHFSMEventEnums.Roll };
 
-		// An ability package, unlocked, that the input controller starts in the character's HFSM; letting go of its input
-		// tells the HFSM nothing unless the character's HFSM waits for that (AbilityFinish).
-		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type)
+		// An ability package, unlocked, that the input controller starts in the character's HFSM (by its type's event,
+		// unless given another); letting go of its input tells the HFSM nothing unless the character's HFSM waits for that
+		// (AbilityFinish).
+		private static AbilityDataPackage Ability(PlayerAbilityTypeEnum type, int start_event = -1)
 		{
 			return new AbilityDataPackage { ability_type_ = type, ability_level_stat_ = StatNodeReference.CreateConstMode(1f),
 				cooldown_duration_ = StatNodeReference.CreateConstMode(1f), energy_cost_ = StatNodeReference.CreateConstMode(0f),
-				hfsm_start_event_ = (Priterix_EventsEnum)kAbilityStartEvents[(int)type] };
+				hfsm_start_event_ = (Priterix_EventsEnum)(start_event < 0 ? kAbilityStartEvents[(int)type] : start_event) };
 		}
 
 		// The event that letting go of an ability's input pushes into the character's HFSM.
@@ -373,13 +428,15 @@ namespace Priterix.Boot
 			Get<AbilityDataPackage[]>(player.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[(int)type].hfsm_finish_event_ = (Priterix_EventsEnum)finish_event;
 		}
 
-		// The sixth ability package, which the character's special form (the father's shield, Kevin's vanish, Lucy's rage)
-		// puts in the secondary slot, as it puts the fifth in another.
-		private static void FormAbilities(PlayerBase player)
+		// The fifth and sixth ability packages (past the roll's, which its input doesn't start), which the character's
+		// special form (the father's shield, Kevin's vanish, Lucy's rage) puts in the primary and secondary slots: what
+		// their keys start in the character's HFSM while it lasts.
+		private static void FormAbilities(PlayerBase player, int primary_event, int secondary_event)
 		{
 			PlayerInputControllerManager input = player.GetComponent<PlayerInputControllerManager>();
 			List<AbilityDataPackage> abilities = new List<AbilityDataPackage>(Get<AbilityDataPackage[]>(input, "ability_data_packages_"));
-			abilities.Add(Ability(PlayerAbilityTypeEnum.Secondary));
+			abilities[4] = Ability(PlayerAbilityTypeEnum.Primary, primary_event);
+			abilities.Add(Ability(PlayerAbilityTypeEnum.Secondary, secondary_event));
 			Fill(input, "ability_data_packages_", abilities.ToArray());
 		}
 
@@ -426,12 +483,12 @@ namespace Priterix.Boot
 		}
 
 		// The character's roll: the curve its roll state moves it along, and the end of its evade animations, which its roll
-		// state hears as a notification.
-		private static void Roll(PlayerBase player, Priterix_NotificationsEnum end_notification)
+		// state hears as a notification, with the notifications of their middle.
+		private static void Roll(PlayerBase player, Priterix_NotificationsEnum end_notification, params Priterix_NotificationsEnum[] midway)
 		{
 			Fill(player.GetComponent<HFSMComponent>(), "Roll_move_curve_", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "Evade", end_notification);
-			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "EvadeSheathed", end_notification);
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "Evade", end_notification, midway);
+			EndingClip(player.transform.Find("Body").GetComponent<Animator>(), "EvadeSheathed", end_notification, midway);
 		}
 
 		// A pooled prefab that the character spawns, blank but for the part that the character's code reads; it waits
