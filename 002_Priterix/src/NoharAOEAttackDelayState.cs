@@ -1,7 +1,7 @@
 /*
  * Pause before the Nohar area attack. It records the enemy clock time on entry and plays the stand
- * animation before its first update, then pushes ANIMATION_START_END_DONE on each update once
- * attack_delay_ has passed.
+ * animation before its first update, then pushes ANIMATION_COMPLETE (the event its transition
+ * waits for) on each update once attack_delay_ has passed.
  */
 using Valrarel;
 using UnityEngine;
@@ -58,7 +58,7 @@ internal class NoharAOEAttackDelayState : State
         // every update until the state is left; a delay of 0 pushes it on the first update.
         if (Time.pEnemy.pTime - pEnteringTime >= attack_delay_)
         {
-            PushEvent((int)Priterix_NotificationsEnum.ANIMATION_START_END_DONE);
+            PushEvent((int)Priterix_EventsEnum.ANIMATION_COMPLETE);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Chase phase of the Nohar with a random length. On entry it stores the enemy clock time, before
  * the first update it draws a duration from chasing_time_, and on each update it pushes
- * ANIMATION_END_DONE once that duration has passed.
+ * RANGE_READY (the event its transition to the ray check waits for) once that duration has passed.
  */
 using UnityEngine;
 using Priterix.Enemy;
@@ -53,7 +53,7 @@ internal class NoharChassingState : State
 		// repeats on every update until the state is left.
 		if(Time.pEnemy.pTime-pEnteringTime>= duration_)
 		{
-			PushEvent((int)Priterix_NotificationsEnum.ANIMATION_END_DONE);
+			PushEvent((int)Priterix_EventsEnum.RANGE_READY);
 		}
 	}
 }

@@ -1,6 +1,8 @@
 // The Cave's boss level, built in code the way the engine's loader builds it from the scene and prefab files: the boss
-// scene's setuper, the level prefab with its boss loader, the boss's prefab (DeadBois), and the fight's shared prefabs.
+// scene's setuper, the level prefab with its boss loader, the Cave's boss encounter with its bosses' prefabs (Nohar, and
+// DeadBois on later visits), and the fight's shared prefabs.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Valrarel;
@@ -19,12 +21,18 @@ using Priterix.Enemy;
 using Priterix.King;
 using Priterix.LevelGeneration;
 using Priterix.LevelGeneration.CameraManager;
+using Priterix.LevelGeneration.KeyMaker;
+using Priterix.Level;
+using Priterix.Narrative;
+using Plugins.Physics;
 using Priterix.MaterialsAndShaders;
 using Priterix.RenderOrder;
 using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Utilities;
 using Priterix.VFX;
+using Priterix.VFX.Corpse;
+using Priterix.VFX.Throw;
 using Priterix.Weapon;
 
 namespace Priterix.Boot
@@ -47,16 +55,18 @@ namespace Priterix.Boot
 		#endregion
 
 		#region Prefabs
-		// The boss level's data: its scene, and its pooled level prefab (one room, as the Cave's first level, with the boss
-		// music) with the boss loader, which the pool's acquiring registers and which loads the boss above the players'
-		// start; a boss level handle holds the level and names the boss.
+		// The boss level's data: its scene, and its pooled level prefab (the boss hall, with the boss music and the players'
+		// entities for its cutscenes) with the boss loader, which the pool's acquiring registers and which loads the level's
+		// boss prefab halfway up the hall; a boss level handle holds the level and names that prefab: the Cave's boss
+		// encounter, which brings its bosses in itself.
 		private SceneData BossLevel(GameObject managers)
 		{
 			GameObject level = LevelPrefab(managers.transform, kBossScene);
 			LevelMusic(level, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient);
+			PlayerEntities(level);
 			Transform boss_point = new GameObject("Boss point").transform;
 			boss_point.SetParent(level.transform.Find("Room"));
-			boss_point.localPosition = Architect.LocationToPosition(3, 5);
+			boss_point.localPosition = Architect.LocationToPosition(4, 8);
 			PooledObjectComponent pooled = level.AddComponent<PooledObjectComponent>();
 			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
 			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
@@ -64,8 +74,176 @@ namespace Priterix.Boot
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
 			handle.name = kBossScene;
 			handle.Initialize(level, true);
-			Fill(handle, "boss_prefab_", DeadBoisPrefab(managers.transform));
+			Fill(handle, "boss_prefab_", CaveBossEncounter(managers.transform));
 			return new SceneData(new Valrarel.Scene() { pSceneName = kBossScene }, handle);
+		}
+
+		// The Cave's boss encounter (CaveBossCutsceneLoader), which the boss loader puts in and the players start as they
+		// come into the hall: its cutscene loader waits for them at the hall's bottom (its trigger lies 12.6 units below
+		// it), walks them up to it and plays the boss's entrance; the boss then comes in above them, the hall's door (below) locked.
+		// Until the Cave's captive is saved (the profile's record AnaeedSaved), the boss is Nohar, whose place it holds:
+		// his death reveals the stairs behind the stair wall, where the final cutscene's loader waits for the players at
+		// the hall's top (14.22 units above the loader); its cutscene takes the corruption away, records the saving and
+		// ends the level, won. On later visits DeadBois comes in his stead (the corruption is shown cleansed), and his
+		// death fades out to the same end. The cutscenes are blank, the entrance's and the final one's with their line's
+		// placeholder.
+		private PrefabHandle CaveBossEncounter(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Cave boss encounter");
+			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
+			CaveBossCutsceneLoader encounter = root.AddComponent<CaveBossCutsceneLoader>();
+			// The players coming into the hall's bottom start it, once a visit (the pool's acquiring turns the trigger on).
+			BoxCollider2D entrance = Part<BoxCollider2D>(root, "Hall entrance", 0f, -12f);
+			entrance.size = new Vector2(14f, 8f);
+			entrance.isTrigger = true;
+			TriggerComponent entrance_trigger = Fill(Fill(entrance.gameObject.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true), "disable_on_enter_", true);
+			Get<ValrarelEvent>(entrance_trigger, "on_enter_").AddTarget(new ValrarelEventTarget(encounter, "Initialize_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(entrance_trigger, "EnableTrigger"));
+
+			GameObject loader_object = new GameObject("Boss cutscene loader");
+			loader_object.transform.SetParent(root.transform, false);
+			CircleCollider2D trigger = loader_object.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			InGameCutsceneLoaderComponent loader = Fill(Fill(loader_object.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
+			Fill(loader, "release_on_unload_", false);
+			// Its trigger, which covers the hall's bottom, takes the players in as soon as it is on.
+			TriggerComponent trigger_component = Fill(loader_object.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
+			Get<ValrarelEvent>(trigger_component, "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
+			Fill(encounter, "loader_", loader);
+			Fill(encounter, "boss_wait_player_sequence_", PlayerWaitSequence("Nohar"));
+			Fill(encounter, "boss_sequence_", LineSequence(InLevelSequence("Nohar entrance"), "(Nohar's entrance line: placeholder)"));
+			Fill(encounter, "main_boss_prefab_", NoharPrefab(parent));
+			Fill(encounter, "normal_boss_prefab_", DeadBoisPrefab(parent));
+			Fill(encounter, "normal_boss_wait_player_sequence_", PlayerWaitSequence("Dead Bois"));
+			Fill(encounter, "normal_boss_sequence_", InLevelSequence("Dead Bois entrance"));
+			GameObject stairs_loader = Prefab(parent, "Stairs cutscene loader");
+			stairs_loader.AddComponent<PooledObjectComponent>();
+			Fill(encounter, "stairs_cutsceneloader_", PooledHandle(stairs_loader));
+			Fill(encounter, "stairs_wait_sequence_", PlayerWaitSequence("Stairs"));
+			Fill(encounter, "stairs_sequence_", BlankSequence("Nohar platform stairway"));
+			Fill(encounter, "final_cutsceneloader_", InGameCutsceneLoaderPrefab(parent));
+			// The final cutscene plays at the hall's top, past the stairs.
+			SequenceAsset final_wait = PlayerWaitSequence("Final");
+			SequenceAsset final_sequence = LineSequence(InLevelSequence("Final"), "(The Cave's final line: placeholder)");
+			foreach (Transform position in final_wait.GetPrefab().GetComponentsInChildren<Transform>(true).Concat(final_sequence.GetPrefab().GetComponentsInChildren<Transform>(true)))
+			{
+				if (position.name.StartsWith("Start ") || position.name.StartsWith("Finish "))
+				{
+					position.localPosition += new Vector3(0f, 14f);
+				}
+			}
+			Fill(Fill(encounter, "final_wait_sequence_", final_wait), "final_sequnce_", final_sequence);
+
+			Fill(encounter, "boss_spawn_position_", Part<Transform>(root, "Boss spawn position", 0f, 4f));
+			PlayerOnlyDoorComponent door = Part<PlayerOnlyDoorComponent>(root, "Hall door", 0f, -16f);
+			Fill(encounter, "door_", Fill(door, "animators_", new List<Animator> { door.gameObject.AddComponent<Animator>() }));
+			BoxCollider2D level_camera_trigger = Part<BoxCollider2D>(root, "Level camera trigger", 0f, 0f);
+			level_camera_trigger.size = new Vector2(14f, 30f);
+			BoxCollider2D finish_camera_trigger = Part<BoxCollider2D>(root, "Finish camera trigger", 0f, 14f);
+			finish_camera_trigger.size = new Vector2(14f, 4f);
+			level_camera_trigger.isTrigger = finish_camera_trigger.isTrigger = true;
+			Fill(Fill(encounter, "level_camera_trigger_", level_camera_trigger), "finish_camera_trigger_", finish_camera_trigger);
+			// The stair wall closes the hall's top row off, on the layer that stops the players, until the stairs show.
+			BoxCollider2D stair_wall = Part<BoxCollider2D>(root, "Stair wall", 0f, 8f);
+			stair_wall.gameObject.layer = LayerMask.NameToLayer("ObstacleHigh");
+			Fill(stair_wall.gameObject.AddComponent<BoxPhysicComponent>(), "collider_", stair_wall).InitializeBoxCollider(new Vector2(14f, 2f), Vector2.zero);
+			Fill(encounter, "stair_wall_", stair_wall);
+			Fill(encounter, "nohar_place_", Part<SpriteRenderer>(root, "Nohar place", 0f, 4f).gameObject);
+			GameObject stairs = Part<SpriteRenderer>(root, "Revealed stairs", 0f, 8f).gameObject;
+			stairs.SetActive(false);
+			Fill(encounter, "revealed_stairs_", stairs);
+			Fill(encounter, "to_disable_objects_", new[] { Part<Animator>(root, "Corruption", -4f, 2f).gameObject, Part<Animator>(root, "Corruption", 4f, 2f).gameObject });
+			Fill(encounter, "win_session_end_message_", ConstValues.SessionEndMessages.GetChapterClearedMessage());
+			return PooledHandle(root);
+		}
+
+		// A part of a prefab, at its offset from the prefab's root.
+		private static T Part<T>(GameObject root, string name, float x, float y) where T : Component
+		{
+			GameObject part = new GameObject(name);
+			part.transform.SetParent(root.transform, false);
+			part.transform.localPosition = new Vector2(x, y);
+			return typeof(T) == typeof(Transform) ? part.GetComponent<T>() : part.AddComponent<T>();
+		}
+
+		// A sequence whose narrator says a line while it plays.
+		private static SequenceAsset LineSequence(SequenceAsset sequence, string line)
+		{
+			Narrator(sequence.GetPrefab(), 1f, line);
+			return sequence;
+		}
+
+		// The Cave's main boss: Nohar (his own HFSM, 600 health), with his shield and his weapons. Out of reach (4 units)
+		// he chooses, even chances, between a stun attack (a ring that grows round him, halting and pushing the players,
+		// then a stun shot) and a plain shot; in reach, between chasing the player to strike (his area attack, after which
+		// he goes on between a ray attack and chasing) and his ray attack: his shield comes round him, his body can't be
+		// hit, and he shoots rays all round twice (his clip's two shots), then stands again, or, his shield broken first,
+		// cools down. Each of his clips tells his HFSM when it ends; the shots and strikes come at their clips' events.
+		private PrefabHandle NoharPrefab(Transform parent)
+		{
+			Nohar boss = EnemyPrefab<Nohar, NoharHFSM>(parent, "Nohar", EnemyCharacterEnum.Nohar, 600f, 2f, 4f, "AttackStart", "Attack", "StunStart", "Stun", "StunRangeStart", "StunRange", "Range", "RayStart", "Ray", "RayEnd", "RayCoolDownStart", "RayCoolDown", "RayToStand", "Hit", "Die");
+			GameObject root = boss.gameObject;
+			StatComponent stats = root.GetComponent<StatComponent>();
+			stats.AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(150f)));
+			stats.AddStat(StatEnum.PrimaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(3f)));
+			stats.AddStat(StatEnum.SecondaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(2f)));
+			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
+			// His death throws his corpse along an arc.
+			EnemyCorpseThrowHandle corpse_throw = ScriptableObject.CreateInstance<EnemyCorpseThrowHandle>();
+			corpse_throw.name = "Nohar corpse throw";
+			corpse_throw.pStates = new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) };
+			corpse_throw.Initialize(ThrowArc(parent, "Nohar corpse throw"), true);
+			Fill(boss, "corpse_throw_handle_", corpse_throw);
+			// He looks for the players' hitable layer past the obstacles.
+			Fill(root.GetComponent<EnemySenseComponent>(), "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
+			Fill(boss, "m_minimum_distance_", new RangeValue(1.5f, 2f));
+			Fill(boss, "body_collider_", root.GetComponent<CircleCollider2D>());
+			Fill(boss, "shield_", NoharShieldPrefab(parent));
+			Fill(boss, "shield_position_", Part<Transform>(root, "Shield position", 0f, 0f));
+			Fill(boss, "aurora_", Part<Animator>(root, "Aurora", 0f, 0f));
+			Fill(boss, "ray_weapon_", Part<RangeWeaponComponent>(root, "Ray weapon", 0f, 0f));
+			Fill(boss, "stun_range_weapon_", Part<RangeWeaponComponent>(root, "Stun range weapon", 0f, 0f));
+			NoharHFSM hfsm = root.GetComponent<NoharHFSM>();
+			Fill(Fill(hfsm, "Stun_or_Ray_Behavior_Choose_ray_probality_", 0.5f), "Melee_or_Ray_Behavior_Choose_ray_probality_", 0.5f);
+			Fill(Fill(hfsm, "AOE_Attack_pMeleeWeapon", Part<CircleWeaponComponent>(root, "AOE weapon", 0f, 0f)), "Stun_Attack_pMeleeWeapon", Part<CircleWeaponComponent>(root, "Stun weapon", 0f, 0f));
+			Fill(Fill(hfsm, "Should_Ray_charge_offset_", 1f), "Attack_Delay_attack_delay_", 0.5f);
+			Fill(hfsm, "Chasing_chasing_time_", new RangeValue(3f, 3f));
+			Fill(Fill(hfsm, "Ray_Attack_ray_count_", new RangeValue(6f, 6f)), "Ray_Attack_attack_count_", new RangeValue(2f, 2f));
+			Fill(Fill(hfsm, "Ray_Attack_move_around_speed_", 1f), "Ray_Attack_move_around_duration_", 0.5f);
+			Fill(Fill(hfsm, "Stun_Attack_halt_duration_stat_", StatNodeReference.CreateConstMode(1f)), "Stun_Attack_stun_push_speed_", StatNodeReference.CreateConstMode(8f));
+			Fill(Fill(hfsm, "Stun_Attack_ground_effect_", new Transform[0]), "Stun_Attack_circle_thickness_", 1f);
+			Fill(hfsm, "Stun_Attack_weapon_move_curve_", AnimationCurve.Linear(0f, 1f, 0.3f, 4f));
+			Fill(hfsm, "Ray_Cooldown_ray_cooldown_duration_", new RangeValue(1f, 1f));
+			Arm(root, CombatLayer.Player, 3f);
+			AnimatorOverrideController clips = (AnimatorOverrideController)boss.transform.Find("Body").GetComponent<Animator>().runtimeAnimatorController;
+			// His area and stun attacks arm their weapons from a tenth of a second to four tenths; his shots come at a
+			// quarter of a second, his rays at a tenth and three tenths.
+			foreach (string attack in new[] { "Attack", "Stun" })
+			{
+				clips[attack].AddEvent(new AnimationEvent() { time = 0.1f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE });
+				clips[attack].AddEvent(new AnimationEvent() { time = 0.4f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE });
+			}
+			foreach (string shot in new[] { "Range", "StunRange" })
+			{
+				clips[shot].AddEvent(new AnimationEvent() { time = 0.25f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_SHOOT });
+			}
+			clips["Ray"].AddEvent(new AnimationEvent() { time = 0.1f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_SHOOT });
+			clips["Ray"].AddEvent(new AnimationEvent() { time = 0.3f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.ANIMATION_SHOOT });
+			return PooledHandle(root);
+		}
+
+		// Nohar's shield (100 health): it stands round him through his ray attack and breaks when the players destroy it,
+		// or at the attack's end; its own animator's death clip gives it back to the pool.
+		private PrefabHandle NoharShieldPrefab(Transform parent)
+		{
+			NoharShield shield = EnemyPrefab<NoharShield, NoharShieldHFSM>(parent, "Nohar shield", EnemyCharacterEnum.NoharShield, 100f, 0f, 1f, "Hit");
+			Animator main = shield.gameObject.AddComponent<Animator>();
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			clips["Die"] = EventClip("Die", 0.5f, "AnimationEvent_Die");
+			main.runtimeAnimatorController = clips;
+			Fill(shield, "main_animator_", main);
+			shield.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			return PooledHandle(shield.gameObject);
 		}
 
 		// The boss's prefab: DeadBois with its body, stats (1000 health: its first phase lasts down to 800), sense, effects,
@@ -123,7 +301,14 @@ namespace Priterix.Boot
 			clips["Blink"] = EventClip("Blink", 0.2f, "BlinkAnimationEnded");
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
-			FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));
+			VFXStaticDataContainer vfx = FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));
+			// The corpse that an enemy whose death throws it (Nohar) leaves: a sprite with its material's medium.
+			GameObject corpse = Prefab(managers.transform, "Enemy throwable corpse");
+			corpse.AddComponent<PooledObjectComponent>();
+			SpriteRenderer corpse_sprite = corpse.AddComponent<SpriteRenderer>();
+			EnemyCorpseComponent corpse_component = Fill(corpse.AddComponent<EnemyCorpseComponent>(), "sprite_renderer_", corpse_sprite);
+			Fill(Fill(corpse_component, "material_medium_", Fill(corpse.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { corpse_sprite })), "shadow_transform_", corpse.transform);
+			Fill(vfx, "enemy_throwable_corpse_prefab_", PooledHandle(corpse));
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);

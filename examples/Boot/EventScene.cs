@@ -88,6 +88,16 @@ namespace Priterix.Boot
 		// rooms' discovery.
 		private void CaveCutscenes(GameObject level, Transform parent)
 		{
+			PlayerEntities(level);
+			GameObject exploration = new GameObject("Exploration pass");
+			exploration.transform.SetParent(level.transform);
+			Fill(exploration.AddComponent<ExplorationMatrixPassDataLoader>(), "player_discovery_radius_", StatNodeReference.CreateConstMode(6f));
+			Fill(parent.gameObject.AddComponent<ExplorationMatrixPassStaticDataContainer>(), "discovery_update_delay_", 0.2f);
+		}
+
+		// The players' entities in a level, which its cutscenes play while the players are hidden.
+		private static void PlayerEntities(GameObject level)
+		{
 			GameObject entities = new GameObject("Entities");
 			entities.transform.SetParent(level.transform);
 			entities.AddComponent<EntityContainerComponent>();
@@ -97,10 +107,6 @@ namespace Priterix.Boot
 				entity_object.transform.SetParent(entities.transform);
 				Fill(entity_object.AddComponent<EntityComponent>(), "entity_enum_", entity);
 			}
-			GameObject exploration = new GameObject("Exploration pass");
-			exploration.transform.SetParent(level.transform);
-			Fill(exploration.AddComponent<ExplorationMatrixPassDataLoader>(), "player_discovery_radius_", StatNodeReference.CreateConstMode(6f));
-			Fill(parent.gameObject.AddComponent<ExplorationMatrixPassStaticDataContainer>(), "discovery_update_delay_", 0.2f);
 		}
 
 		// An in-level cutscene's sequence that waits for the players: its conditional loop plays until they have walked

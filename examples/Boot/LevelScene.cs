@@ -77,9 +77,15 @@ namespace Priterix.Boot
 			players.transform.SetParent(level.transform);
 			PlayersMatrixPassDataGenerator players_generator = players.AddComponent<PlayersMatrixPassDataGenerator>();
 			players.AddComponent<PlayersMatrixPassDataLoader>();
-			if (name != kCaveScene)
+			if (name == kBossScene)
 			{
-				PredesignedRoom(level, players_generator);
+				// The Cave's boss room is a hall: the players come in at its bottom, the boss waits halfway up, and the
+				// stairs that its death reveals lead on to its top.
+				PredesignedRoom(level, players_generator, 9, 17, 2);
+			}
+			else if (name != kCaveScene)
+			{
+				PredesignedRoom(level, players_generator, 7, 7, 3);
 			}
 			GameObject key_maker = new GameObject("KeyMaker pass");
 			key_maker.transform.SetParent(level.transform);
@@ -111,20 +117,19 @@ namespace Priterix.Boot
 			return level;
 		}
 
-		private static void PredesignedRoom(GameObject level, PlayersMatrixPassDataGenerator players)
+		private static void PredesignedRoom(GameObject level, PlayersMatrixPassDataGenerator players, int width, int height, int start_y)
 		{
-			const int kSize = 7;
 			GameObject room = new GameObject("Room");
 			room.transform.SetParent(level.transform);
 			room.AddComponent<RoomComponent>();
-			for (int x = 0; x < kSize; ++x)
+			for (int x = 0; x < width; ++x)
 			{
-				for (int y = 0; y < kSize; ++y)
+				for (int y = 0; y < height; ++y)
 				{
 					Tile tile = new GameObject("Tile " + x + "," + y).AddComponent<Tile>();
 					tile.transform.SetParent(room.transform);
 					tile.pLocalLocation = new Vector2(x, y);
-					bool wall = x == 0 || y == 0 || x == kSize - 1 || y == kSize - 1;
+					bool wall = x == 0 || y == 0 || x == width - 1 || y == height - 1;
 					Fill(Fill(tile, "tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground), "initial_tile_physic_enum_", wall ? TilePhysicEnum.Wall : TilePhysicEnum.Ground);
 					if (wall)
 					{
@@ -137,7 +142,7 @@ namespace Priterix.Boot
 			}
 			Transform start = new GameObject("Players start").transform;
 			start.SetParent(room.transform);
-			start.localPosition = Architect.LocationToPosition(kSize / 2, kSize / 2);
+			start.localPosition = Architect.LocationToPosition(width / 2, start_y);
 			Fill(Fill(players, "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
 		}
 
@@ -387,7 +392,13 @@ namespace Priterix.Boot
 			Get<ValrarelEvent>(globe.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(health_globe, "OnTriggerEnter_EventHandler"));
 			Fill(loot, "health_globe_prefab_handle_", PooledHandle(globe));
 
-			GameObject arc = Prefab(loot.transform, "Health globe throw");
+			return Fill(loot, "health_globe_throw_handle_", PooledHandle(ThrowArc(loot.transform, "Health globe throw")));
+		}
+
+		// An arc that something is thrown along, whose clip lands it after half a second.
+		private GameObject ThrowArc(Transform parent, string name)
+		{
+			GameObject arc = Prefab(parent, name);
 			arc.AddComponent<PooledObjectComponent>();
 			ThrowEffect effect = arc.AddComponent<ThrowEffect>();
 			Animator animator = arc.AddComponent<Animator>();
@@ -404,7 +415,7 @@ namespace Priterix.Boot
 			}
 			Fill(Fill(effect, "animator_", animator), "animator_time_applier_", time);
 			Fill(effect, "states_", new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) });
-			return Fill(loot, "health_globe_throw_handle_", PooledHandle(arc));
+			return arc;
 		}
 		#endregion
 

@@ -189,6 +189,16 @@ namespace Priterix.Boot
 		private SequenceAsset StorySequence(Transform parent, string name, float duration, bool father_shown, params string[] lines)
 		{
 			GameObject prefab = SequencePrefab(parent, name, duration);
+			Narrator(prefab, duration, lines);
+			EntityVisibilityState state = Fill(Fill(new EntityVisibilityState(), "visibility_", father_shown), "shadow_visibility_", father_shown);
+			Fill(Item<SetEntityVisibilityCinemaActorEvent>(Track(EntityGroup(prefab, EntityEnum.Father).gameObject), father_shown ? "Shown" : "Hidden"), "visibility_state_", state).Firetime = duration / 2f;
+			return SequenceOf(ScriptableObject.CreateInstance<SequenceAsset>(), prefab);
+		}
+
+		// A sequence's narrator group: it pushes its subtitle handle while the sequence plays and sets each line at its
+		// time, one after the other.
+		private static void Narrator(GameObject prefab, float duration, params string[] lines)
+		{
 			GameObject narrator = new GameObject("Narrator");
 			narrator.transform.SetParent(prefab.transform);
 			narrator.AddComponent<SubtitleHandle>();
@@ -201,9 +211,6 @@ namespace Priterix.Boot
 			{
 				Fill(Item<SetSubtitleCinemaDirectorActorEvent>(track, "Line " + (i + 1)), "value_", lines[i]).Firetime = duration * i / lines.Length;
 			}
-			EntityVisibilityState state = Fill(Fill(new EntityVisibilityState(), "visibility_", father_shown), "shadow_visibility_", father_shown);
-			Fill(Item<SetEntityVisibilityCinemaActorEvent>(Track(EntityGroup(prefab, EntityEnum.Father).gameObject), father_shown ? "Shown" : "Hidden"), "visibility_state_", state).Firetime = duration / 2f;
-			return SequenceOf(ScriptableObject.CreateInstance<SequenceAsset>(), prefab);
 		}
 
 		// A sequence's prefab, pooled: its start plays its cutscene, of the given length.
