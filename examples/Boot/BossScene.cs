@@ -242,6 +242,8 @@ namespace Priterix.Boot
 			clips["Die"] = EventClip("Die", 0.5f, "AnimationEvent_Die");
 			main.runtimeAnimatorController = clips;
 			Fill(shield, "main_animator_", main);
+			// A hit breaks into its stand whatever its power (no hit cancel resist); its death gives no experience.
+			shield.GetComponent<StatComponent>().AddStat(StatEnum.HitCancelResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			shield.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			return PooledHandle(shield.gameObject);
 		}

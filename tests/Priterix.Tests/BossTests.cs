@@ -6,7 +6,9 @@ using Priterix.Boot;
 using Priterix.Boss.DeadBois;
 using Priterix.Effect;
 using Priterix.GameManager;
+using Priterix.Enemy;
 using Priterix.King;
+using Priterix.Level;
 using Priterix.LevelGeneration;
 using Priterix.Morta;
 using Priterix.Player;
@@ -15,7 +17,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 8: bosses: the Cave's boss level, reached after its first level, and the rules its boss's fight rests on.
+	// Job 8: bosses: the Cave's boss level, reached after its first level, and the rules its bosses' fights rest on.
 	public class BossTests
 	{
 		static DamageEffect Hit(IDamageOwner owner, float damage)
@@ -23,8 +25,8 @@ namespace Priterix.Tests
 			return new DamageEffect(owner, DamageTypesEnum.Physical, damage, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1);
 		}
 
-		// Steps frames, the given key held at the tenth (and every so many frames); gives the states entered by the boss's
-		// HFSM (once there is a boss) and the game manager's.
+		// Steps frames, the given key held at the tenth (and every so many frames); gives the states entered by the bosses'
+		// HFSMs (once there is a boss) and the game manager's.
 		static List<string> Run(int frames, KeyCode key = KeyCode.None, int every = 0)
 		{
 			List<string> states = new List<string>();
@@ -32,8 +34,11 @@ namespace Priterix.Tests
 			{
 				Input.SetKey(key, frame == 10 || every > 0 && frame % every == 0);
 				EngineLoop.StepFrame();
-				DeadBois boss = Object.FindObjectOfType<DeadBois>();
-				string active = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames() + "|" + (boss != null ? boss.pHFSM.pHFSM.GetActiveStateNames() : "");
+				string active = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
+				foreach (EnemyBase boss in new EnemyBase[] { Object.FindObjectOfType<DeadBois>(), Object.FindObjectOfType<Nohar>() })
+				{
+					active += "|" + (boss != null ? boss.pHFSM.pHFSM.GetActiveStateNames() : "");
+				}
 				foreach (string state in active.Split('|'))
 				{
 					if (state.Trim().Length > 0 && !states.Contains(state.Trim()))
@@ -46,16 +51,22 @@ namespace Priterix.Tests
 		}
 
 		// From the start program's run into the Cave, whose first level the game finishes as its finish door does: the
-		// next level is the boss's. The boss's prefab may be given a change before the run starts.
-		static BootScene StartBossLevel(System.Action<DeadBois> change_boss = null)
+		// next level is the boss's. With the Cave's captive saved (a later visit), the boss is DeadBois, whose prefab may
+		// be given a change before the run starts.
+		static BootScene StartBossLevel(bool captive_saved = false, System.Action<DeadBois> change_boss = null)
 		{
 			BootScene scene = Engine.StartAtMorning();
+			if (captive_saved)
+			{
+				ProfileDataComponent.sSingleton.pDB.AddRecord("AnaeedSaved");
+			}
 			if (change_boss != null)
 			{
 				ScenePackage places = ScenePackage.CreateScenePackage(GameManagerComponent.sSingleton.pScenePackage);
 				places.SetActivePlace(MortaPlacesEnum.Cave);
 				places.TryGotoNextLevel();
-				change_boss(((BossLevelHandleAsset)places.pActivePlace.pActiveLevelScene.pSceneAdditionalPrefab).pBossPrefab.GetPrefab().GetComponent<DeadBois>());
+				CaveBossCutsceneLoader encounter = ((BossLevelHandleAsset)places.pActivePlace.pActiveLevelScene.pSceneAdditionalPrefab).pBossPrefab.GetPrefab().GetComponent<CaveBossCutsceneLoader>();
+				change_boss(BootScene.Get<Valrarel.Handle.PrefabHandle>(encounter, "normal_boss_prefab_").GetPrefab().GetComponent<DeadBois>());
 			}
 			GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
 			Engine.Frames(120);
@@ -63,37 +74,44 @@ namespace Priterix.Tests
 			return scene;
 		}
 
-		// The father swings his sword at the boss (the primary attack key) while it fights him through its first phase
-		// (pull out, branch attacks) and its second (backing away, digging in for its root attack, coming back): its death
-		// ends the run, won, and the session end window's home button takes the game home.
+		// The Cave's boss level on the first win: the encounter walks the father up the hall for Nohar's entrance; he
+		// swings his sword at Nohar (the primary attack key) while Nohar fights him through his stun, ray (with his shield)
+		// and area attacks, then a last blow kills him, which reveals the stairs; at the hall's top the final cutscene saves the captive
+		// and ends the run, won, with the win message; the session end window's home button takes the game home.
 		[Fact]
-		public void FatherFightsTheBossThroughItsPhasesToItsDeathWhichEndsTheRun()
+		public void FatherFightsNoharToHisDeathAndTheFinalCutsceneWinsTheRun()
 		{
 			BootScene scene = StartBossLevel();
 			try
 			{
-				List<string> fight = Run(60);
+				List<string> fight = Run(250);
 				string level = SceneManager.GetActiveScene().name;
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				fight.AddRange(Run(4400, KeyCode.Mouse0, 40));
-				string kills = BootScene.Get<Text>(SessionEndWindow.sSingleton, "enemy_kill_value_text").text;
-				float health = father.pHealth.pPoint;
+				CaveBossCutsceneLoader encounter = Object.FindObjectOfType<CaveBossCutsceneLoader>();
+				fight.AddRange(Run(1000, KeyCode.Mouse0, 40));
+				float nohar_health = Object.FindObjectOfType<Nohar>().pHealthComponent.pPoint;
+				Object.FindObjectOfType<Nohar>().pMainEffectReceiver.ApplyEffect(Hit(father, 1000f));
+				Run(120);
+				bool stair_wall = BootScene.Get<Collider2D>(encounter, "stair_wall_").enabled;
+				bool stairs = BootScene.Get<GameObject>(encounter, "revealed_stairs_").activeSelf;
+				Engine.Teleport(father.transform, encounter.transform.position + new Vector3(0f, 11f));
+				List<string> end = Run(300);
 				List<string> home = Run(60, KeyCode.E);
 
 				Assert.Equal(BootScene.kBossScene, level);
-				Assert.Contains("Pull Out", fight);
-				Assert.Contains("Branch Attack State", fight);
-				Assert.Contains("Phase 2 Behavior", fight);
-				Assert.Contains("Move Away From Player", fight);
-				Assert.Contains("Root Attack State", fight);
-				Assert.Contains("After All Roots Destroyed", fight);
-				Assert.Contains("Dead", fight);
-				Assert.InRange(health, 1f, 49f);
+				Assert.Contains("Stun Attack", fight);
+				Assert.Contains("Ray Attack", fight);
+				Assert.Contains("AOE Attack", fight);
+				Assert.Contains("Go to Player", fight);
+				Assert.InRange(nohar_health, 1f, 500f);
+				Assert.Null(Object.FindObjectOfType<Nohar>());
+				Assert.False(stair_wall);
+				Assert.True(stairs);
 				// The Cave has no level after its boss, so the run is won.
-				Assert.Contains("Session end", fight);
+				Assert.Contains("Session end", end);
 				Assert.Equal(GameRunFinishReasonEnum.Win, BootScene.Get<GameRunFinishReasonEnum>(SessionEndWindow.sSingleton, "run_finish_reason_"));
-				Assert.Equal(ConstValues.SessionEndMessages.GetNotImplementedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
-				Assert.Equal("1", kills);
+				Assert.Equal(ConstValues.SessionEndMessages.GetChapterClearedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
+				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName("AnaeedSaved"));
 				Assert.Contains("Day pass", home);
 			}
 			finally
@@ -102,25 +120,31 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The first phase lasts while the boss's health is above 800: a hit that leaves it at 801 keeps it, one more
-		// point takes it into the second phase, where it backs away from the player.
+		// On a later visit (the captive saved) the boss is DeadBois. His first phase lasts while his health is above 800: a
+		// hit that leaves it at 801 keeps it, one more point takes him into the second phase, where he backs away from the
+		// player; his death fades out to the same win as Nohar's final cutscene.
 		[Fact]
-		public void BossGoesIntoItsSecondPhaseAtItsHealthThreshold()
+		public void LaterVisitsBossGoesIntoItsSecondPhaseAtItsHealthThresholdAndItsDeathWinsTheRun()
 		{
-			BootScene scene = StartBossLevel();
+			BootScene scene = StartBossLevel(true);
 			try
 			{
-				Engine.Frames(120);
+				Engine.Frames(250);
 				DeadBois boss = Object.FindObjectOfType<DeadBois>();
 				boss.pMainEffectReceiver.ApplyEffect(Hit(null, 199f));
 				List<string> above = Run(30);
 				boss.pMainEffectReceiver.ApplyEffect(Hit(null, 1f));
 				List<string> at = Run(30);
+				boss.pMainEffectReceiver.ApplyEffect(Hit(null, 800f));
+				List<string> end = Run(300);
 
+				Assert.Null(Object.FindObjectOfType<Nohar>());
 				Assert.Contains("Phase 1 Behavior", above);
 				Assert.DoesNotContain("Phase 2 Behavior", above);
 				Assert.Contains("Phase 2 Behavior", at);
 				Assert.Contains("Move Away From Player", at);
+				Assert.Contains("Session end", end);
+				Assert.Equal(ConstValues.SessionEndMessages.GetChapterClearedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
 			}
 			finally
 			{
@@ -133,7 +157,7 @@ namespace Priterix.Tests
 		[Fact]
 		public void BossWithALongReachSlidesAtThePlayer()
 		{
-			BootScene scene = StartBossLevel(boss => Engine.Fill(boss, "reach_distance_", new Valrarel.RangeValue(5f, 5f)));
+			BootScene scene = StartBossLevel(true, boss => Engine.Fill(boss, "reach_distance_", new Valrarel.RangeValue(5f, 5f)));
 			try
 			{
 				List<string> fight = Run(600);
