@@ -63,10 +63,10 @@ namespace Priterix.Boot
 
 		// A level's prefab: the level designer with its floor's data and its players pass, and its rooms: the Cave's are
 		// made by the game's procedural generation (CaveGeneration), the others' one room is laid out in it (a predesigned
-		// level): ground tiles inside a ring of walls, the players' start point at its middle. Each wall tile holds the
-		// box physic that the geometry pass gives walls (on the high obstacle layer). The level's pathfinding: the key maker
-		// pass (which puts the doors between rooms), the A* object and the Tank that grids each room against the obstacle
-		// layers, and the Tank pass that has it do so on the level's first update.
+		// level): ground tiles inside a ring of walls, the players' start point at its middle (near the bottom of the boss's
+		// hall). Each wall tile holds the box physic that the geometry pass gives walls (on the high obstacle layer). The
+		// level's pathfinding: the key maker pass (which puts the doors between rooms), the A* object and the Tank that grids
+		// each room against the obstacle layers, and the Tank pass that has it do so on the level's first update.
 		public GameObject LevelPrefab(Transform parent, string name)
 		{
 			GameObject level = Prefab(parent, name + " level");
