@@ -123,7 +123,18 @@ namespace Priterix.Boot
 			clips["Blink"] = EventClip("Blink", 0.2f, "BlinkAnimationEnded");
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
-			FillAssets(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)));
+			VFXStaticDataContainer vfx = Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker));
+			// The corpse that an enemy's death throws (the enemies whose HFSM has a corpse throw): its sprite, with its
+			// material medium, and its shadow.
+			GameObject corpse = Prefab(managers.transform, "Enemy throwable corpse");
+			corpse.AddComponent<PooledObjectComponent>();
+			SpriteRenderer corpse_sprite = corpse.AddComponent<SpriteRenderer>();
+			MaterialPropertyBlockSetterComponent corpse_medium = Fill(corpse.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { corpse_sprite });
+			Priterix.VFX.Corpse.EnemyCorpseComponent corpse_component = Fill(corpse.AddComponent<Priterix.VFX.Corpse.EnemyCorpseComponent>(), "sprite_renderer_", corpse_sprite);
+			Transform shadow = new GameObject("Shadow").transform;
+			shadow.SetParent(corpse.transform, false);
+			Fill(Fill(corpse_component, "material_medium_", Fill(corpse_medium, "initialization_mode_", ActivationModeEnum.AtAwake)), "shadow_transform_", shadow);
+			FillAssets(Fill(vfx, "enemy_throwable_corpse_prefab_", PooledHandle(corpse)));
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);

@@ -119,11 +119,16 @@ namespace Priterix.Boot
 			return clip;
 		}
 
-		// The charger's prefab with what a champion needs: the stats that the champion modifier changes, a loot dropper,
-		// the champion's visual effect (its body's stroke and a skull), and its release by the pool.
+		// The charger's prefab with what a champion needs.
 		private PrefabHandle ChampionableCharger(Transform parent)
 		{
-			PrefabHandle handle = ChargerPrefab(parent);
+			return Championable(ChargerPrefab(parent), parent);
+		}
+
+		// An enemy's prefab with what a champion needs: the stats that the champion modifier changes, a loot dropper,
+		// the champion's visual effect (its body's stroke and a skull), and its release by the pool.
+		private PrefabHandle Championable(PrefabHandle handle, Transform parent)
+		{
 			GameObject root = handle.GetNormalPrefab();
 			StatComponent stats = root.GetComponent<StatComponent>();
 			foreach (StatEnum stat in new[] { StatEnum.HitCancelResist, StatEnum.PushbackResist, StatEnum.HaltDurationModifier, StatEnum.PoisonDurationMultiplier })
@@ -146,7 +151,7 @@ namespace Priterix.Boot
 			Fill(visual, "affected_stroke_components_", new[] { root.GetComponentInChildren<MaterialPropertyBlockSetterComponent>(true) });
 			Fill(Fill(Fill(visual, "particle_renderers_", new SpriteRenderer[0]), "particle_animators_", new Animator[0]), "skull_", skull.AddComponent<SpriteRenderer>());
 			Fill(visual, "spawn_area_", new Rect(0f, 0f, 1f, 1f));
-			Fill(root.GetComponent<Charger>(), "champion_visual_effect_", visual);
+			Fill(root.GetComponent<EnemyBase>(), "champion_visual_effect_", visual);
 			return handle;
 		}
 		#endregion

@@ -187,7 +187,7 @@ namespace Priterix.Boot
 			GameObject prefab = handle.GetPrefab();
 			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_"));
 			RefugeesCartDefenseData data = prefab.GetComponent<RefugeesCartDefenseData>();
-			Fill(Fill(data, "masher_goblin_", ChampionableCharger(parent)), "archer_goblin_", ChargerPrefab(parent));
+			Fill(Fill(data, "masher_goblin_", Championable(MasherGoblinPrefab(parent), parent)), "archer_goblin_", ChargerPrefab(parent));
 			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
 			return handle;
 		}
@@ -301,10 +301,11 @@ namespace Priterix.Boot
 			Fill(Get<ActivationCondition>(prefab.GetComponent<HFSMProceduralEvent>(), "activation_condition_"), "check_data_not_exists_", true);
 			PetFindingData data = prefab.GetComponent<PetFindingData>();
 			PrefabHandle charger = ChargerPrefab(parent);
+			PrefabHandle dark_claw = DarkClawPrefab(parent);
 			// The saving cutscene's loader comes where the players fight: its trigger takes them in at once.
 			PrefabHandle saving_loader = InGameCutsceneLoaderPrefab(parent);
 			Fill(saving_loader.GetPrefab().GetComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
-			Fill(Fill(data, "dark_claw_", charger), "saving_cutscene_loader_", saving_loader);
+			Fill(Fill(data, "dark_claw_", dark_claw), "saving_cutscene_loader_", saving_loader);
 			// Its quests' items at home (the cub's medicine plants, its last one, the wood for its nest), each lying in a room
 			// of its own, at the room's item point, in the next level.
 			PetFindingHFSM hfsm = prefab.GetComponent<PetFindingHFSM>();
@@ -341,7 +342,7 @@ namespace Priterix.Boot
 			{
 				start.localPosition += new Vector3(0f, -2f);
 			}
-			Fill(data, "waves_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }) }));
+			Fill(data, "waves_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(dark_claw, 2, 2, 2) }) }));
 			return handle;
 		}
 

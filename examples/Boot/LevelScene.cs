@@ -343,7 +343,17 @@ namespace Priterix.Boot
 		private PrefabHandle ChargerPrefab(Transform parent)
 		{
 			Charger charger = EnemyPrefab<Charger, ChargerHFSM>(parent, "Charger", EnemyCharacterEnum.Charger, 50f, 1f, 1f, "AttackStart", "Attack", "Hit", "Die");
-			GameObject root = charger.gameObject;
+			charger.m_attackMeleeWeapon = MeleeEnemyParts(charger, 2);
+			// Its attack lasts half a second.
+			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
+			return PooledHandle(charger.gameObject);
+		}
+
+		// What the enemies that walk at the players hold: their pathfinding, the melee weapon that hurts the players within
+		// a unit (returned), the stats of their row of the enemies' stat table, and their loot.
+		private CircleWeaponComponent MeleeEnemyParts(EnemyBase enemy, int row)
+		{
+			GameObject root = enemy.gameObject;
 			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path, which its sense follows
 			// while it can't see its target: it looks for the players' hitable layer past the obstacles.
 			root.AddComponent<Seeker>();
@@ -351,22 +361,22 @@ namespace Priterix.Boot
 			EnemySenseComponent sense = Fill(Fill(root.GetComponent<EnemySenseComponent>(), "use_pathfinder_", true), "pathfinder_", pathfinder);
 			Fill(sense, "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
-			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(charger, "EnemyBase_OnReleasing"));
+			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(enemy, "EnemyBase_OnReleasing"));
 			GameObject weapon = new GameObject("Attack melee weapon");
 			weapon.transform.SetParent(root.transform, false);
-			charger.m_attackMeleeWeapon = weapon.AddComponent<CircleWeaponComponent>();
-			// Its health, damage and move speed are those of the enemies' stat table's charger row (the table's second).
-			EnemyTableStats(root.GetComponent<StatComponent>(), 2);
-			// Its attack lasts half a second, its weapon hurting the players within a unit; its death gives 10 experience.
-			Fill(charger, "m_attackDuration", new RangeValue(0.5f, 0.5f));
+			CircleWeaponComponent melee_weapon = weapon.AddComponent<CircleWeaponComponent>();
+			// Its health, damage and move speed are those of its row of the enemies' stat table (the charger's is the
+			// table's second).
+			EnemyTableStats(root.GetComponent<StatComponent>(), row);
+			// Its weapon hurts the players within a unit; its death gives 10 experience.
 			Arm(root, CombatLayer.Player, 1f);
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
-			// Its loot: every charger drops a health globe and a resource when it dies.
+			// Its loot: it drops a health globe and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			List<LootDropParametersChance> drops = ResourceDrops(1f);
 			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
-			return PooledHandle(root);
+			return melee_weapon;
 		}
 		#endregion
 
@@ -387,7 +397,13 @@ namespace Priterix.Boot
 			Get<ValrarelEvent>(globe.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(health_globe, "OnTriggerEnter_EventHandler"));
 			Fill(loot, "health_globe_prefab_handle_", PooledHandle(globe));
 
-			GameObject arc = Prefab(loot.transform, "Health globe throw");
+			return Fill(loot, "health_globe_throw_handle_", ThrowArc(loot.transform, "Health globe throw", ScriptableObject.CreateInstance<PrefabHandle>()));
+		}
+
+		// A throw's arc, whose clip lands what it throws after half a second, as the handle's pooled prefab.
+		private T ThrowArc<T>(Transform parent, string name, T handle) where T : PrefabHandle
+		{
+			GameObject arc = Prefab(parent, name);
 			arc.AddComponent<PooledObjectComponent>();
 			ThrowEffect effect = arc.AddComponent<ThrowEffect>();
 			Animator animator = arc.AddComponent<Animator>();
@@ -404,7 +420,9 @@ namespace Priterix.Boot
 			}
 			Fill(Fill(effect, "animator_", animator), "animator_time_applier_", time);
 			Fill(effect, "states_", new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) });
-			return Fill(loot, "health_globe_throw_handle_", PooledHandle(arc));
+			handle.name = name;
+			handle.Initialize(arc, true);
+			return handle;
 		}
 		#endregion
 

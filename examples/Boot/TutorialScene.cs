@@ -113,7 +113,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "block_path_animators_", blocks);
 
 			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
-			// masher (a charger's body) comes and the two waves, empty here, run; then the screen fades out and the finish
+			// masher goblin comes and the two waves, empty here, run; then the screen fades out and the finish
 			// cutscene ends the level.
 			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 2, 5);
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
@@ -126,7 +126,7 @@ namespace Priterix.Boot
 			Fill(end, "finish_sequence_", IntroSequence(parent, Vector2.zero));
 			Fill(end, "dark_claw_pos_", new Transform[0]);
 			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 2, 4));
-			Fill(end, "masher_", ChargerPrefab(parent));
+			Fill(end, "masher_", MasherGoblinPrefab(parent));
 			foreach (string part in new[] { "animals_", "block_" })
 			{
 				Fill(end, part, Place<Transform>(end.transform, part.TrimEnd('_'), 0, 0));

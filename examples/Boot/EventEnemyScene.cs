@@ -1,0 +1,76 @@
+// The enemies that the game's events and its tutorial name, set in code the way a designer sets their prefab files:
+// each kind with its own class and HFSM, its clips and the events its states wait for, its weapons, its stats from the
+// enemies' stat table, and the corpse its death throws.
+using System.Collections.Generic;
+using UnityEngine;
+using Valrarel;
+using Valrarel.Data;
+using Valrarel.Handle;
+using Priterix.Enemy;
+using Priterix.Stat;
+using Priterix.VFX.Throw;
+
+namespace Priterix.Boot
+{
+	public partial class BootScene
+	{
+		#region Event enemies
+		// The masher goblin's prefab: it walks at the players and swings its club (its attack's clip enables its weapon at
+		// a fifth of a second, with the club's swing and sound), which hurts them within a unit. Its health, damage and move
+		// speed are those of the stat table's masher row (the table's fourth); its death throws its corpse.
+		private PrefabHandle MasherGoblinPrefab(Transform parent)
+		{
+			MasherGoblin masher = EnemyPrefab<MasherGoblin, MasherGoblinHSFM>(parent, "Masher goblin", EnemyCharacterEnum.MasherGoblin, 60f, 1f, 1f, "AttackStart", "Attack", "Hit");
+			masher.m_attackMeleeWeapon = MeleeEnemyParts(masher, 4);
+			CorpseThrow(masher);
+			ClipEvent(masher, "Attack", 0.2f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+			ClipEvent(masher, "Attack", 0.2f, "MasherGoblin_Attack");
+			GameObject club = new GameObject("Club");
+			club.transform.SetParent(masher.pAnimator.transform, false);
+			SpriteRenderer club_sprite = club.AddComponent<SpriteRenderer>();
+			club_sprite.enabled = false;
+			MasherGoblinHSFM hfsm = masher.GetComponent<MasherGoblinHSFM>();
+			Fill(Fill(hfsm, "Attack_pMeleeWeapon", masher.m_attackMeleeWeapon), "Attack_sprite_renderer_", club_sprite);
+			Fill(hfsm, "Attack_weapon_animator_", club.AddComponent<Animator>());
+			return PooledHandle(masher.gameObject);
+		}
+
+		// The dark claw's prefab: it comes in through its spawn clip when a spawner sets it, circles its target for half
+		// a second when it is within two units of it, lunges (its attack's start) and claws (its attack's clip enables its
+		// weapon at a fifth of a second, with its sound), which hurts the players within a unit and a half, then backs away; a hit stops it (its hit clip). Its
+		// health, damage and move speed are those of the stat table's dark claw row (the table's fifth); its death throws
+		// its corpse.
+		private PrefabHandle DarkClawPrefab(Transform parent)
+		{
+			DarkClaw claw = EnemyPrefab<DarkClaw, DarkClawHFSM>(parent, "Dark claw", EnemyCharacterEnum.DarkClaw, 40f, 1f, 2f, "Spawn", "AttackStart", "Attack", "Hit");
+			claw.m_attackMeleeWeapon = Fill(MeleeEnemyParts(claw, 5), "circle_radius_", 1.5f);
+			CorpseThrow(claw);
+			claw.GetComponent<StatComponent>().AddStat(StatEnum.HitCancelResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			Fill(claw, "m_wait_before_attack_time", new RangeValue(0.5f, 0.5f));
+			ClipEvent(claw, "Attack", 0.2f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+			ClipEvent(claw, "Attack", 0.2f, "DarkClaw_Attack");
+			ClipEvent(claw, "Attack", 0.4f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_DISABLE);
+			// Its walk and its attack sound on emitters of their own.
+			Get<Valrarel.FMOD.ValrarelSoundEmitter>(claw.GetComponentInChildren<EnemiesFMODEventHandler>(true), "sound_emitter_").gameObject.AddComponent<FMODUnity.StudioEventEmitter>();
+			DarkClawHFSM hfsm = Fill(claw.GetComponent<DarkClawHFSM>(), "Attack_pMeleeWeapon", claw.m_attackMeleeWeapon);
+			Fill(hfsm, "Attack_Start_move_curve_", AnimationCurve.Linear(0f, 0f, 0.5f, 1f));
+			return PooledHandle(claw.gameObject);
+		}
+
+		// The corpse that an enemy's death throws, along a throw's arc (the thrown corpse itself is the fight data's).
+		private void CorpseThrow(EnemyBase enemy)
+		{
+			EnemyCorpseThrowHandle handle = ThrowArc(enemy.transform.parent, enemy.name + " corpse throw", ScriptableObject.CreateInstance<EnemyCorpseThrowHandle>());
+			handle.pStates = new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) };
+			Fill(enemy, "corpse_throw_handle_", handle);
+		}
+
+		// An event of an enemy's clip: at that time it calls the body's method (the HFSM's notifications, the sounds).
+		private static void ClipEvent(EnemyBase enemy, string clip, float time, string method, int parameter = 0)
+		{
+			AnimationClip animation = ((AnimatorOverrideController)Get<Animator>(enemy, "animator_").runtimeAnimatorController)[clip];
+			animation.AddEvent(new AnimationEvent() { time = time, functionName = method, intParameter = parameter });
+		}
+		#endregion
+	}
+}
