@@ -6,9 +6,12 @@ using UnityEngine;
 using Valrarel;
 using Valrarel.Data;
 using Valrarel.Handle;
+using Priterix.Animation;
+using Priterix.Effect;
 using Priterix.Enemy;
 using Priterix.Stat;
 using Priterix.VFX.Throw;
+using Priterix.Weapon;
 
 namespace Priterix.Boot
 {
@@ -55,6 +58,44 @@ namespace Priterix.Boot
 			DarkClawHFSM hfsm = Fill(claw.GetComponent<DarkClawHFSM>(), "Attack_pMeleeWeapon", claw.m_attackMeleeWeapon);
 			Fill(hfsm, "Attack_Start_move_curve_", AnimationCurve.Linear(0f, 0f, 0.5f, 1f));
 			return PooledHandle(claw.gameObject);
+		}
+
+		// The spear soldier's prefab: in sense of its target it chooses every half a second to walk at it or, seeing it, to
+		// throw its spear (its weapon's aim clip readies the throw; its throw's clip shoots at a fifth of a second a spear
+		// that flies eight units and hurts the players); within a unit it thrusts (its attack's clip enables its weapon at
+		// a fifth of a second), which hurts them within a unit. A hit stops it, but not while it throws. Its health,
+		// damage and move speed are those of the stat table's spear soldier row (the table's sixth); its death throws its
+		// corpse.
+		private PrefabHandle SpearSoldierPrefab(Transform parent)
+		{
+			SpearSoldier soldier = EnemyPrefab<SpearSoldier, SpearSoldierHFSM>(parent, "Spear soldier", EnemyCharacterEnum.SpearSoldier, 40f, 1f, 1f, "AttackStart", "Attack", "Hit", "RangeAttackStart", "RangeAttack");
+			CircleWeaponComponent melee_weapon = MeleeEnemyParts(soldier, 6);
+			CorpseThrow(soldier);
+			StatComponent stats = soldier.GetComponent<StatComponent>();
+			stats.AddStat(StatEnum.HitCancelResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			stats.AddStat(StatEnum.SecondaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
+			ClipEvent(soldier, "Attack", 0.2f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+			ClipEvent(soldier, "Attack", 0.2f, "FMODEvent_SpearSoldier_MeleeAttack");
+			ClipEvent(soldier, "RangeAttackStart", 0f, "FMODEvent_SpearSoldier_RangeAttackStart");
+			ClipEvent(soldier, "RangeAttack", 0.2f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_SHOOT);
+			ClipEvent(soldier, "RangeAttack", 0.2f, "FMODEvent_SpearSoldier_RangeAttackShoot");
+			// Its spear: the range weapon, hidden until a throw shows it, whose animator's aim clip tells the HFSM when the
+			// throw is ready.
+			GameObject spear = new GameObject("Attack range weapon");
+			spear.transform.SetParent(soldier.transform, false);
+			RangeWeaponComponent range_weapon = Fill(spear.AddComponent<RangeWeaponComponent>(), "m_spriteRenderer", spear.AddComponent<SpriteRenderer>());
+			spear.AddComponent<AnimationEventToHFSMComponent>();
+			Animator spear_animator = spear.AddComponent<Animator>();
+			AnimatorOverrideController spear_clips = new AnimatorOverrideController();
+			spear_clips["Aim"] = EventClip("Aim", 0.5f);
+			spear_clips["Aim"].AddEvent(new AnimationEvent() { time = 0.5f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.RANGE_READY });
+			spear_clips["Shoot"] = EventClip("Shoot", 0.5f);
+			spear_animator.runtimeAnimatorController = spear_clips;
+			Arm(soldier.gameObject, CombatLayer.Player, 1f);
+			Fill(Fill(soldier, "m_attackMeleeWeapon", melee_weapon), "m_attackRangeWeapon", range_weapon);
+			SpearSoldierHFSM hfsm = Fill(Fill(soldier.GetComponent<SpearSoldierHFSM>(), "Attack_pMeleeWeapon", melee_weapon), "weapon_animator_", spear_animator);
+			Fill(hfsm, "Range_Attack_Start_RangeAttackHitCancelModifer", new StatModifier(StatModifierType.Additive, 10f));
+			return PooledHandle(soldier.gameObject);
 		}
 
 		// The corpse that an enemy's death throws, along a throw's arc (the thrown corpse itself is the fight data's).

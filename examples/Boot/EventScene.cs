@@ -170,7 +170,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "Cutscene_cutscene_spawning_tag_", cutscene_tag);
 			Fill(hfsm, "Cutscene_in_level_cutscene_room_", CaveEventRoom(parent, "Unchaining slaves", cutscene_tag));
 			UnchainingSlavesData data = Fill(prefab.AddComponent<UnchainingSlavesData>(), "cutscene_state_id_", 20);
-			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", ChargerPrefab(parent));
+			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", SpearSoldierPrefab(parent));
 			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(EventTarget(data, "CloseDoors", typeof(InGameCutsceneLoaderComponent)));
 			HFSMProceduralEvent slaves = HFSMEventOf(prefab, hfsm, data, "Unchaining slaves", "Initialize");
 			ActivationCondition condition = Get<ActivationCondition>(slaves, "activation_condition_");
