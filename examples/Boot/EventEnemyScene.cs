@@ -98,6 +98,34 @@ namespace Priterix.Boot
 			return PooledHandle(soldier.gameObject);
 		}
 
+		// The archer goblin's prefab: in sense of its target, while it is on the screen, it draws (its attack's start
+		// clip), aims its bow for half a second to a second and shoots (its bow's shoot start clip readies the shot; its
+		// shoot clip looses at a tenth of a second an arrow that flies eight units and hurts the players), then may step
+		// aside. A hit stops it. Its health, damage and move speed are those of the stat table's archer row (the table's
+		// seventh); its death throws its corpse.
+		private PrefabHandle ArcherGoblinPrefab(Transform parent)
+		{
+			ArcherGoblin archer = EnemyPrefab<ArcherGoblin, ArcherGoblinHFSM>(parent, "Archer goblin", EnemyCharacterEnum.ArcherGoblin, 40f, 1f, 6f, "AttackStart", "AttackShoot", "Hit");
+			EnemyParts(archer, 7);
+			CorpseThrow(archer);
+			archer.GetComponent<StatComponent>().AddStat(StatEnum.HitCancelResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
+			ClipEvent(archer, "AttackShoot", 0.1f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_SHOOT);
+			// Its bow: the range weapon, hidden but while it aims and shoots, whose animator's shoot start clip tells the
+			// HFSM when the shot is ready.
+			GameObject bow = new GameObject("Attack range weapon");
+			bow.transform.SetParent(archer.transform, false);
+			RangeWeaponComponent range_weapon = Fill(bow.AddComponent<RangeWeaponComponent>(), "m_spriteRenderer", bow.AddComponent<SpriteRenderer>());
+			bow.AddComponent<AnimationEventToHFSMComponent>();
+			Animator bow_animator = bow.AddComponent<Animator>();
+			AnimatorOverrideController bow_clips = new AnimatorOverrideController();
+			bow_clips["ShootStart"] = EventClip("ShootStart", 0.3f);
+			bow_clips["ShootStart"].AddEvent(new AnimationEvent() { time = 0.3f, functionName = "PushEvent", intParameter = (int)Priterix_EventsEnum.ANIMATION_END });
+			bow_animator.runtimeAnimatorController = bow_clips;
+			Arm(archer.gameObject, CombatLayer.Player, 1f);
+			Fill(Fill(archer, "m_attackRangeWeapon", range_weapon), "weapon_animator_", bow_animator);
+			return PooledHandle(archer.gameObject);
+		}
+
 		// The corpse that an enemy's death throws, along a throw's arc (the thrown corpse itself is the fight data's).
 		private void CorpseThrow(EnemyBase enemy)
 		{

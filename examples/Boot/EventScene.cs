@@ -187,7 +187,7 @@ namespace Priterix.Boot
 			GameObject prefab = handle.GetPrefab();
 			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_"));
 			RefugeesCartDefenseData data = prefab.GetComponent<RefugeesCartDefenseData>();
-			Fill(Fill(data, "masher_goblin_", Championable(MasherGoblinPrefab(parent), parent)), "archer_goblin_", ChargerPrefab(parent));
+			Fill(Fill(data, "masher_goblin_", Championable(MasherGoblinPrefab(parent), parent)), "archer_goblin_", ArcherGoblinPrefab(parent));
 			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
 			return handle;
 		}
@@ -483,7 +483,7 @@ namespace Priterix.Boot
 		private ProceduralEventHandleAsset CampRaid(Transform parent)
 		{
 			RefugeesCampRaidProceduralEvent raid = Event<RefugeesCampRaidProceduralEvent>(parent, "Refugees camp raid");
-			Fill(raid, "archer_goblin_", ChargerPrefab(parent));
+			Fill(raid, "archer_goblin_", ArcherGoblinPrefab(parent));
 			CampRaidData(parent, raid);
 			return EventHandle(raid.gameObject, "Refugees camp raid");
 		}

@@ -349,9 +349,21 @@ namespace Priterix.Boot
 			return PooledHandle(charger.gameObject);
 		}
 
-		// What the enemies that walk at the players hold: their pathfinding, the melee weapon that hurts the players within
-		// a unit (returned), the stats of their row of the enemies' stat table, and their loot.
+		// What the enemies that strike the players hold: their enemy parts and the melee weapon that hurts the players
+		// within a unit (returned).
 		private CircleWeaponComponent MeleeEnemyParts(EnemyBase enemy, int row)
+		{
+			GameObject weapon = new GameObject("Attack melee weapon");
+			weapon.transform.SetParent(enemy.transform, false);
+			CircleWeaponComponent melee_weapon = weapon.AddComponent<CircleWeaponComponent>();
+			Arm(enemy.gameObject, CombatLayer.Player, 1f);
+			EnemyParts(enemy, row);
+			return melee_weapon;
+		}
+
+		// What the enemies that come at the players hold: their pathfinding, the stats of their row of the enemies' stat
+		// table, and their loot.
+		private void EnemyParts(EnemyBase enemy, int row)
 		{
 			GameObject root = enemy.gameObject;
 			// Its pathfinding: the seeker, the Tank's agent and the wrapper that keeps its path, which its sense follows
@@ -362,21 +374,15 @@ namespace Priterix.Boot
 			Fill(sense, "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			// When the pool takes it back, it stops being a champion and its spawn area forgets it.
 			Get<ValrarelEvent>(root.GetComponent<PooledObjectComponent>(), "on_releasing_").AddTarget(new ValrarelEventTarget(enemy, "EnemyBase_OnReleasing"));
-			GameObject weapon = new GameObject("Attack melee weapon");
-			weapon.transform.SetParent(root.transform, false);
-			CircleWeaponComponent melee_weapon = weapon.AddComponent<CircleWeaponComponent>();
 			// Its health, damage and move speed are those of its row of the enemies' stat table (the charger's is the
-			// table's second).
+			// table's second); its death gives 10 experience.
 			EnemyTableStats(root.GetComponent<StatComponent>(), row);
-			// Its weapon hurts the players within a unit; its death gives 10 experience.
-			Arm(root, CombatLayer.Player, 1f);
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
 			// Its loot: it drops a health globe and a resource when it dies.
 			LootDropParameterAsset health_globes = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(LootTypeEnum.HealthGlobe, StatNodeReference.CreateConstMode(1f)) });
 			List<LootDropParametersChance> drops = ResourceDrops(1f);
 			drops.Insert(0, new LootDropParametersChance { pPair1 = health_globes, pPair2 = StatNodeReference.CreateConstMode(1f) });
 			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", drops);
-			return melee_weapon;
 		}
 		#endregion
 
