@@ -40,13 +40,13 @@ namespace Priterix.Boot
 
 		// The dark claw's prefab: it comes in through its spawn clip when a spawner sets it, circles its target for half
 		// a second when it is within two units of it, lunges (its attack's start) and claws (its attack's clip enables its
-		// weapon at a fifth of a second, with its sound), which hurts the players within a unit and a half, then backs away; a hit stops it (its hit clip). Its
-		// health, damage and move speed are those of the stat table's dark claw row (the table's fifth); its death throws
-		// its corpse.
+		// weapon at a fifth of a second, with its sound), which hurts the players within two units, then backs away; a hit
+		// stops it (its hit clip). Its health, damage and move speed are those of the stat table's dark claw row (the
+		// table's fifth); its death throws its corpse.
 		private PrefabHandle DarkClawPrefab(Transform parent)
 		{
 			DarkClaw claw = EnemyPrefab<DarkClaw, DarkClawHFSM>(parent, "Dark claw", EnemyCharacterEnum.DarkClaw, 40f, 1f, 2f, "Spawn", "AttackStart", "Attack", "Hit");
-			claw.m_attackMeleeWeapon = Fill(MeleeEnemyParts(claw, 5), "circle_radius_", 1.5f);
+			claw.m_attackMeleeWeapon = Fill(MeleeEnemyParts(claw, 5), "circle_radius_", 2f);
 			CorpseThrow(claw);
 			claw.GetComponent<StatComponent>().AddStat(StatEnum.HitCancelResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			Fill(claw, "m_wait_before_attack_time", new RangeValue(0.5f, 0.5f));
