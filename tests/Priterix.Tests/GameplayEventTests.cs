@@ -302,9 +302,9 @@ namespace Priterix.Tests
 					camp = Object.FindObjectOfType<RefugeesRaidReplacement>();
 				}
 				Engine.Frames(10);
-				EnemyBase[] archers = camp.GetComponentsInChildren<EnemyBase>();
+				ArcherGoblin[] archers = camp.GetComponentsInChildren<ArcherGoblin>();
 				Assert.Equal(2, archers.Length);
-				foreach (EnemyBase archer in archers)
+				foreach (ArcherGoblin archer in archers)
 				{
 					archer.pMainEffectReceiver.ApplyEffect(new DamageEffect(Father(), DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
 				}

@@ -180,13 +180,16 @@ namespace Priterix.Tests
 				Priterix.Enemy.EnemyBase[] enemies = slaves.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
 				Assert.Equal(3, enemies.Length);
 				// The father swings his sword (Mouse0) as they come at him, until they are dead.
-				for (int frame = 0; frame < 1800 && System.Array.Exists(enemies, enemy => !enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Dead")); ++frame)
+				// The ghost (a charger) ends dead, a spear soldier in the throw of its corpse.
+				System.Predicate<Priterix.Enemy.EnemyBase> dead = enemy => enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Dead") || enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Corps Throw");
+				for (int frame = 0; frame < 1800 && !System.Array.TrueForAll(enemies, dead); ++frame)
 				{
 					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
 					EngineLoop.StepFrame();
 				}
 				Input.SetKey(KeyCode.Mouse0, false);
-				Assert.All(enemies, enemy => Assert.Contains("Dead", enemy.pHFSM.pHFSM.GetActiveStateNames()));
+				Assert.All(enemies, enemy => Assert.True(dead(enemy)));
+				Assert.Equal(2, System.Array.FindAll(enemies, enemy => enemy is Priterix.Enemy.SpearSoldier).Length);
 				Engine.Frames(150);
 				Engine.Teleport(father.transform, slaves.transform.position + new Vector3(0f, -6f, 0f));
 				Engine.Frames(5);
@@ -295,8 +298,8 @@ namespace Priterix.Tests
 		}
 
 		// Over the visits of the Cave the pet finding takes the level's spare room. The father walks into its cutscene's
-		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves, whose chargers he
-		// kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
+		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves of dark claws, which
+		// he kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
 		// cub"). Back home after his death, the cub's home cutscene plays at nightfall and the medicine quest begins; in a
 		// later visit the father takes the medicine's plant (E), whose finding plays its narration line.
 		[Fact]
@@ -315,7 +318,7 @@ namespace Priterix.Tests
 					EngineLoop.StepFrame();
 				}
 				Assert.Contains("Fight", PetStates());
-				Assert.Equal(2, Object.FindObjectOfType<PetFindingEnemySpawner>().GetComponentsInChildren<Priterix.Enemy.EnemyBase>().Length);
+				Assert.Equal(2, Object.FindObjectOfType<PetFindingEnemySpawner>().GetComponentsInChildren<Priterix.Enemy.DarkClaw>().Length);
 				for (int frame = 0; frame < 2400 && PetStates().Contains("Fight"); ++frame)
 				{
 					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
