@@ -190,11 +190,7 @@ namespace Priterix.Boot
 			stats.AddStat(StatEnum.SecondaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(2f)));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
 			// His death throws his corpse along an arc.
-			EnemyCorpseThrowHandle corpse_throw = ScriptableObject.CreateInstance<EnemyCorpseThrowHandle>();
-			corpse_throw.name = "Nohar corpse throw";
-			corpse_throw.pStates = new List<ThrowStateLengthPair> { new ThrowStateLengthPair("Throw", 1f) };
-			corpse_throw.Initialize(ThrowArc(parent, "Nohar corpse throw"), true);
-			Fill(boss, "corpse_throw_handle_", corpse_throw);
+			CorpseThrow(boss);
 			// He looks for the players' hitable layer past the obstacles.
 			Fill(root.GetComponent<EnemySenseComponent>(), "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			Fill(boss, "m_minimum_distance_", new RangeValue(1.5f, 2f));
@@ -323,13 +319,17 @@ namespace Priterix.Boot
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
 			VFXStaticDataContainer vfx = Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker));
 			FillAssets(Fill(Fill(vfx, "hit_spark_prefab_", SparkPrefab(managers.transform, "Hit spark")), "critical_spark_prefab_", SparkPrefab(managers.transform, "Critical spark")));
-			// The corpse that an enemy whose death throws it (Nohar) leaves: a sprite with its material's medium.
+			// The corpse that an enemy's death throws (the enemies whose HFSM has a corpse throw): its sprite, with its
+			// material medium, and its shadow.
 			GameObject corpse = Prefab(managers.transform, "Enemy throwable corpse");
 			corpse.AddComponent<PooledObjectComponent>();
 			SpriteRenderer corpse_sprite = corpse.AddComponent<SpriteRenderer>();
-			EnemyCorpseComponent corpse_component = Fill(corpse.AddComponent<EnemyCorpseComponent>(), "sprite_renderer_", corpse_sprite);
-			Fill(Fill(corpse_component, "material_medium_", Fill(corpse.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { corpse_sprite })), "shadow_transform_", corpse.transform);
-			Fill(vfx, "enemy_throwable_corpse_prefab_", PooledHandle(corpse));
+			MaterialPropertyBlockSetterComponent corpse_medium = Fill(corpse.AddComponent<MaterialPropertyBlockSetterComponent>(), "renderers_", new List<SpriteRenderer> { corpse_sprite });
+			Priterix.VFX.Corpse.EnemyCorpseComponent corpse_component = Fill(corpse.AddComponent<Priterix.VFX.Corpse.EnemyCorpseComponent>(), "sprite_renderer_", corpse_sprite);
+			Transform shadow = new GameObject("Shadow").transform;
+			shadow.SetParent(corpse.transform, false);
+			Fill(Fill(corpse_component, "material_medium_", Fill(corpse_medium, "initialization_mode_", ActivationModeEnum.AtAwake)), "shadow_transform_", shadow);
+			FillAssets(Fill(vfx, "enemy_throwable_corpse_prefab_", PooledHandle(corpse)));
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);

@@ -176,7 +176,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "Cutscene_cutscene_spawning_tag_", cutscene_tag);
 			Fill(hfsm, "Cutscene_in_level_cutscene_room_", CaveEventRoom(parent, "Unchaining slaves", cutscene_tag));
 			UnchainingSlavesData data = Fill(prefab.AddComponent<UnchainingSlavesData>(), "cutscene_state_id_", 20);
-			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", ChargerPrefab(parent));
+			Fill(Fill(data, "ghost_", ChargerPrefab(parent)), "spear_soldier_", SpearSoldierPrefab(parent));
 			Get<ValrarelEvent>(hfsm, "Cutscene_on_cutscene_finished_").AddTarget(EventTarget(data, "CloseDoors", typeof(InGameCutsceneLoaderComponent)));
 			HFSMProceduralEvent slaves = HFSMEventOf(prefab, hfsm, data, "Unchaining slaves", "Initialize");
 			ActivationCondition condition = Get<ActivationCondition>(slaves, "activation_condition_");
@@ -193,7 +193,7 @@ namespace Priterix.Boot
 			GameObject prefab = handle.GetPrefab();
 			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_"));
 			RefugeesCartDefenseData data = prefab.GetComponent<RefugeesCartDefenseData>();
-			Fill(Fill(data, "masher_goblin_", ChampionableCharger(parent)), "archer_goblin_", ChargerPrefab(parent));
+			Fill(Fill(data, "masher_goblin_", Championable(MasherGoblinPrefab(parent), parent)), "archer_goblin_", ArcherGoblinPrefab(parent));
 			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
 			return handle;
 		}
@@ -307,10 +307,11 @@ namespace Priterix.Boot
 			Fill(Get<ActivationCondition>(prefab.GetComponent<HFSMProceduralEvent>(), "activation_condition_"), "check_data_not_exists_", true);
 			PetFindingData data = prefab.GetComponent<PetFindingData>();
 			PrefabHandle charger = ChargerPrefab(parent);
+			PrefabHandle dark_claw = DarkClawPrefab(parent);
 			// The saving cutscene's loader comes where the players fight: its trigger takes them in at once.
 			PrefabHandle saving_loader = InGameCutsceneLoaderPrefab(parent);
 			Fill(saving_loader.GetPrefab().GetComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
-			Fill(Fill(data, "dark_claw_", charger), "saving_cutscene_loader_", saving_loader);
+			Fill(Fill(data, "dark_claw_", dark_claw), "saving_cutscene_loader_", saving_loader);
 			// Its quests' items at home (the cub's medicine plants, its last one, the wood for its nest), each lying in a room
 			// of its own, at the room's item point, in the next level.
 			PetFindingHFSM hfsm = prefab.GetComponent<PetFindingHFSM>();
@@ -347,7 +348,7 @@ namespace Priterix.Boot
 			{
 				start.localPosition += new Vector3(0f, -2f);
 			}
-			Fill(data, "waves_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(charger, 2, 2, 2) }) }));
+			Fill(data, "waves_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(dark_claw, 2, 2, 2) }) }));
 			return handle;
 		}
 
@@ -494,7 +495,7 @@ namespace Priterix.Boot
 		private ProceduralEventHandleAsset CampRaid(Transform parent)
 		{
 			RefugeesCampRaidProceduralEvent raid = Event<RefugeesCampRaidProceduralEvent>(parent, "Refugees camp raid");
-			Fill(raid, "archer_goblin_", ChargerPrefab(parent));
+			Fill(raid, "archer_goblin_", ArcherGoblinPrefab(parent));
 			CampRaidData(parent, raid);
 			return EventHandle(raid.gameObject, "Refugees camp raid");
 		}
