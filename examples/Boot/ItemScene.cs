@@ -121,8 +121,8 @@ namespace Priterix.Boot
 		}
 
 		// The Cave's chest: a prefab loader in the room puts it in, beside the players' start, when the level starts. A player
-		// at it opens it with the interaction key, once: its clip opens it and drops a schematic, two common parts, a rare part
-		// and a rune.
+		// at it opens it with the interaction key, once: its clip opens it and drops a schematic, two common parts, a rare part,
+		// a rune and a divine relic that no player holds yet.
 		private void CaveChest(Transform room, Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Cave chest");
@@ -137,7 +137,7 @@ namespace Priterix.Boot
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(chest, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(chest, "OnAcquired_EventHandler"));
 			List<LootDropParametersChance> drops = new List<LootDropParametersChance>();
-			foreach (LootTypeEnum type in new[] { LootTypeEnum.PassiveItem, LootTypeEnum.CommonPart, LootTypeEnum.CommonPart, LootTypeEnum.RarePart, LootTypeEnum.Rune })
+			foreach (LootTypeEnum type in new[] { LootTypeEnum.PassiveItem, LootTypeEnum.CommonPart, LootTypeEnum.CommonPart, LootTypeEnum.RarePart, LootTypeEnum.Rune, LootTypeEnum.DivineRelic })
 			{
 				LootDropParameterAsset drop = Fill(ScriptableObject.CreateInstance<LootDropParameterAsset>(), "drop_chances_", new List<LootTypeDropProbabilityPair> { new LootTypeDropProbabilityPair(type, StatNodeReference.CreateConstMode(1f)) });
 				drops.Add(new LootDropParametersChance { pPair1 = drop, pPair2 = StatNodeReference.CreateConstMode(1f) });

@@ -164,7 +164,7 @@ namespace Priterix.Boot
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts, from its item.
 		private void CaveRelic(Transform room, Transform parent)
 		{
-			SummonCompanionDivineRelic relic = RelicPrefab(parent, "Cave relic");
+			SummonCompanionDivineRelic relic = RelicPrefab<SummonCompanionDivineRelic>(parent, "Cave relic");
 			Fill(Fill(Fill(relic, "show_text_default_", false), "use_duration_", 1f), "cooldown_", 3f);
 			DivineRelicInventoryItemHandle item = RelicItem(parent, relic);
 

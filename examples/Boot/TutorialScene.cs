@@ -215,7 +215,7 @@ namespace Priterix.Boot
 		// The tutorial's relic.
 		private DivineRelicInventoryItemHandle TutorialRelic(Transform parent)
 		{
-			return RelicItem(parent, RelicPrefab(parent, "Tutorial relic"));
+			return RelicItem(parent, RelicPrefab<SummonCompanionDivineRelic>(parent, "Tutorial relic"));
 		}
 
 		// A relic's item: the handle that the pool clones the relic from, in an asset collection of the managers, so that
@@ -232,14 +232,14 @@ namespace Priterix.Boot
 			return item;
 		}
 
-		// A summon-companion relic's prefab, as the pool hands it out: its visual, shadow and pick-up trigger.
-		private SummonCompanionDivineRelic RelicPrefab(Transform parent, string name)
+		// A relic's prefab, as the pool hands it out: its visual, shadow and pick-up trigger.
+		private T RelicPrefab<T>(Transform parent, string name) where T : DivineRelicBase
 		{
 			GameObject prefab = Prefab(parent, name);
 			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
 			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
 			TriggerComponent trigger = prefab.AddComponent<TriggerComponent>();
-			SummonCompanionDivineRelic relic = prefab.AddComponent<SummonCompanionDivineRelic>();
+			T relic = prefab.AddComponent<T>();
 			pooled.pOnCreated.AddTarget(new ValrarelEventTarget(relic, "OnCreated_EventHandler"));
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(relic, "DivineRelicBase_OnAcquired_EventHandler"));
 			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(relic, "TriggerComponent_OnEnter"));
