@@ -262,6 +262,7 @@ namespace Priterix.Boot
 			stats.AddStat(StatEnum.HealthMaximum, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
 			stats.AddStat(StatEnum.PrimaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(50f)));
 			stats.AddStat(StatEnum.XPGain, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
+			stats.AddStat(StatEnum.Luck, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.CritChance, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.PrimaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
 			stats.AddStat(StatEnum.SecondaryAttackRangeFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
