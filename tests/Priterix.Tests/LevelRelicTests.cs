@@ -87,5 +87,40 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// A passive relic from the Cave's chest: the father opens it, steps off and back onto the relic it drops, which is
+		// then his, on his passive relics' HUD; a second relic drop gives one he doesn't hold.
+		[Fact]
+		public void FatherTakesThePassiveRelicTheCaveChestDrops()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Priterix.Objects.ChestComponent chest = Object.FindObjectOfType<Priterix.Objects.ChestComponent>();
+				father.transform.position = chest.transform.position;
+				for (int frame = 0; frame < 60; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 10);
+					Engine.Frames(1);
+				}
+				PassiveDivineRelicBase relic = Object.FindObjectOfType<PassiveDivineRelicBase>();
+				father.transform.position = chest.transform.position + Vector3.right * 3f;
+				Engine.Frames(10);
+				father.transform.position = relic.transform.position;
+				Engine.Frames(10);
+				Priterix.UI.PassiveDivineRelicHUDElementComponent icon = Object.FindObjectOfType<Priterix.UI.PassiveDivineRelicHUDElementComponent>();
+				GameObject second = Priterix.Loot.LootStaticDataContainer.sSingleton.DropDivineRelic(chest.transform.position, Vector2.right)[0];
+
+				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
+				Assert.Equal(relic.pGUID, father.pDivineRelicContainer.GetDivineRelicGUID(0));
+				Assert.Equal(relic, icon.pDivineRelic);
+				Assert.NotEqual(relic.pGUID, second.GetComponent<DivineRelicBase>().pGUID);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
