@@ -330,6 +330,10 @@ namespace Priterix.Boot
 			shadow.SetParent(corpse.transform, false);
 			Fill(Fill(corpse_component, "material_medium_", Fill(corpse_medium, "initialization_mode_", ActivationModeEnum.AtAwake)), "shadow_transform_", shadow);
 			FillAssets(Fill(vfx, "enemy_throwable_corpse_prefab_", PooledHandle(corpse)));
+			// The secret finder's effect: it moves to the secret it is given and goes back to its pool there.
+			GameObject finder = Prefab(managers.transform, "Secret finder");
+			finder.AddComponent<PooledObjectComponent>();
+			Fill(vfx, "secret_finder_prefab_", PooledHandle(Fill(finder.AddComponent<SecretFinderComponent>(), "move_speed_", 4f).gameObject));
 
 			GameObject canvas = new GameObject("World space canvas", typeof(Canvas));
 			canvas.transform.SetParent(managers.transform);

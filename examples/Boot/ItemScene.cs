@@ -146,7 +146,7 @@ namespace Priterix.Boot
 		// at it opens it with the interaction key, once: its clip opens it and drops a schematic, two common parts, a rare part,
 		// a rune and a divine relic that no player holds yet. Its room's discovery tells it to mark itself on the minimap,
 		// which the game does only for a chest that needs a soul to open, not this one.
-		private void CaveChest(Transform room, Transform parent)
+		private PrefabHandle CaveChest(Transform room, Transform parent)
 		{
 			GameObject prefab = Prefab(parent, "Cave chest");
 			PooledObjectComponent pooled = prefab.AddComponent<PooledObjectComponent>();
@@ -178,7 +178,20 @@ namespace Priterix.Boot
 			loader.transform.SetParent(room);
 			loader.transform.localPosition = Architect.LocationToPosition(2, 4);
 			PrefabLoaderComponent chest_loader = Fill(loader.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.AtStart);
-			Fill(Fill(chest_loader, "prefabs_handle_", new List<IdentifiableAsset> { PooledHandle(prefab) }), "load_points_", new List<Transform>());
+			PrefabHandle chest_handle = PooledHandle(prefab);
+			Fill(Fill(chest_loader, "prefabs_handle_", new List<IdentifiableAsset> { chest_handle }), "load_points_", new List<Transform>());
+			return chest_handle;
+		}
+
+		// A secret in the Cave's start room, a blank sprite: a soul sacrifice made while it is on the screen reveals it, and
+		// it gives its reward there, a chest like the room's.
+		private void CaveSecret(Transform room, PrefabHandle chest)
+		{
+			GameObject secret = new GameObject("Secret");
+			secret.transform.SetParent(room);
+			secret.transform.localPosition = Architect.LocationToPosition(6, 6);
+			secret.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			secret.AddComponent<SecretComponent>().secretReward = chest;
 		}
 		#endregion
 	}

@@ -165,7 +165,7 @@ namespace Priterix.Boot
 			Fill(level.GetComponentInChildren<KeyMakerMatrixPassDataLoader>(true), "finish_door_prefab_", FinishDoorPrefab(parent));
 			CaveRelic(start, parent);
 			CaveShrine(start, parent);
-			CaveChest(start, parent);
+			CaveSecret(start, CaveChest(start, parent));
 		}
 
 		// The Cave's divine relic: a prefab loader in the room puts it in when the level starts, from its item.

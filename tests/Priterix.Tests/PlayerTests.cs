@@ -190,6 +190,24 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
+		// The secret in the Cave's start room, on the screen where the run starts, is revealed by a soul sacrifice, and its
+		// reward (a chest) comes where it was.
+		[Fact]
+		public void SoulSacrificeRevealsTheSecretOnTheScreenAndItsChest()
+		{
+			string log = InRun(PlayerCharacterEnum.FATHER, player =>
+			{
+				SecretComponent secret = Object.FindObjectOfType<SecretComponent>();
+				Assert.Contains(secret, SecretComponent.levelSecretsOnScreenList);
+				Priterix.Inventory.InventoryComponent.sSingleton.AddItem(Priterix.Loot.LootStaticDataContainer.sSingleton.GetSoulInventoryAsset(), 1);
+				Press(KeyCode.H);
+				Engine.Frames(30);
+				Assert.False(secret.gameObject.activeSelf);
+				Assert.Contains(Object.FindObjectsOfType<Priterix.Objects.ChestComponent>(), chest => (chest.transform.position - secret.transform.position).sqrMagnitude < 0.01f);
+			});
+			Assert.False(log.Contains("Exception"), log);
+		}
+
 		// The father's roll goes into a swing from its middle; behind his shield (A held) his slam (Mouse1) hurts the Cave's
 		// guards that came at him and his dash (Mouse0) slides him on, each back behind the shield.
 		[Fact]
