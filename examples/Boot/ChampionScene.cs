@@ -48,7 +48,7 @@ namespace Priterix.Boot
 				StatModifer = ChampionModifierPrefab(managers),
 				chance = 1f,
 				color_ = Color.green,
-				skull_sprite_ = Sprite.Create(new Texture2D(8, 8), new Rect(0f, 0f, 8f, 8f), new Vector2(0.5f, 0.5f)),
+				skull_sprite_ = BlankSprite(8),
 				skull_destroy_vfx_ = PooledHandle(skull),
 				powers = new List<PrefabHandle> { PoisonPoolPowerPrefab(managers, 10f) }
 			};

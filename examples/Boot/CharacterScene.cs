@@ -127,7 +127,7 @@ namespace Priterix.Boot
 					PrefabHandle sky_arrow = EffectPrefab<ShootableFromSky>(linda, "Sky arrow", delegate (ShootableFromSky arrow)
 						{
 							Get<ValrarelEvent>(arrow.GetComponent<PooledObjectComponent>(), "on_created_").AddTarget(new ValrarelEventTarget(arrow, "OnCreatedInitialize"));
-							arrow.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(8, 8), new Rect(0f, 0f, 8f, 8f), new Vector2(0.5f, 0.5f));
+							arrow.gameObject.AddComponent<SpriteRenderer>().sprite = BlankSprite(8);
 							Fill(arrow, "defaultGroundHitEffect", EffectPrefab<ShootableSkyAreaDamage>(linda, "Sky arrow blast", delegate (ShootableSkyAreaDamage blast)
 								{
 									Fill(Fill(blast, "Radius", StatNodeReference.CreateConstMode(1.5f)), "m_sensibleLayers", new List<CombatLayer> { CombatLayer.Enemy });
@@ -356,7 +356,7 @@ namespace Priterix.Boot
 			// change each fight after a level-up (see the README's Status).
 			GameObject level_up = new GameObject("Level up");
 			level_up.transform.SetParent(root.transform, false);
-			level_up.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			level_up.AddComponent<SpriteRenderer>().sprite = BlankSprite(32);
 			AnimatorOverrideController level_up_clips = new AnimatorOverrideController();
 			level_up_clips["Level up"] = EventClip("Level up", 0.5f, "ShrinkTime", "Hide");
 			level_up_clips["Level up"].wrapMode = WrapMode.Loop;

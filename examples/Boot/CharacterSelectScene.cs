@@ -39,7 +39,7 @@ namespace Priterix.Boot
 				GameObject character = new GameObject(kPlayableNames[i], typeof(RectTransform));
 				character.transform.SetParent(character_select.transform);
 				CharacterSelectButton button = FillAssets(Fill(Fill(Fill(character.AddComponent<CharacterSelectButton>(), "player_character_enum_", kPlayableCharacters[i]), "nameString", kPlayableNames[i]), "description", "(" + kPlayableNames[i] + "'s description: placeholder)"));
-				Get<Image>(button, "icon").sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0f, 0f, 64f, 64f), new Vector2(0.5f, 0.5f));
+				Get<Image>(button, "icon").sprite = BlankSprite(64);
 				ButtonUIController look = FillAssets(Fill(character.AddComponent<ButtonUIController>(), "target_ui_controller_", button));
 				character.transform.position = new Vector3(i * 2f, 4f, 0f);
 				Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", look), "navigations_", new List<UINavigationData>());

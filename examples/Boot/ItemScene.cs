@@ -190,7 +190,7 @@ namespace Priterix.Boot
 			GameObject secret = new GameObject("Secret");
 			secret.transform.SetParent(room);
 			secret.transform.localPosition = Architect.LocationToPosition(6, 6);
-			secret.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			secret.AddComponent<SpriteRenderer>().sprite = BlankSprite(32);
 			secret.AddComponent<SecretComponent>().secretReward = chest;
 		}
 		#endregion

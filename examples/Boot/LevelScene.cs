@@ -206,7 +206,7 @@ namespace Priterix.Boot
 			MinimapIndicator(pooled, shrine, "SetMinimapIndicator");
 			Fill(shrine, "fmod_event_handler_", Fill(prefab.AddComponent<GenericFMODEventHandler>(), "sound_emitter_", Emitters(prefab, "Sound", 1)));
 			Fill(Fill(shrine, "shrine_Name", "Shrine of Swiftness"), "shrine_type_", ShrineTypeEnum.MovementSpeedUp);
-			Fill(shrine, "icon_", Sprite.Create(new Texture2D(16, 16), new Rect(0f, 0f, 16f, 16f), new Vector2(0.5f, 0.5f)));
+			Fill(shrine, "icon_", BlankSprite(16));
 			StatAndModifierPair speed_up = new StatAndModifierPair { pPair1 = StatEnum.MoveSpeed, pPair2 = new StatModifier(StatModifierType.Additive, 2f) };
 			Fill(Fill(shrine, "statModifiers", new List<StatAndModifierPair> { speed_up }), "duration", StatNodeReference.CreateConstMode(10f));
 			GameObject interactible_object = new GameObject("Interactible");
@@ -311,7 +311,7 @@ namespace Priterix.Boot
 			GameObject body = new GameObject("Body");
 			body.transform.SetParent(root.transform, false);
 			SpriteRenderer visual = body.AddComponent<SpriteRenderer>();
-			visual.sprite = Sprite.Create(new Texture2D(32, 32), new Rect(0f, 0f, 32f, 32f), new Vector2(0.5f, 0.5f));
+			visual.sprite = BlankSprite(32);
 			Animator animator = body.AddComponent<Animator>();
 			animator.runtimeAnimatorController = BossClips(0.5f, clips);
 			body.AddComponent<AnimationEventToHFSMComponent>();

@@ -26,7 +26,7 @@ namespace Priterix.Boot
 			List<GizmoSpritePair> sprites = new List<GizmoSpritePair>();
 			foreach (GizmoSpriteEnum gizmo in new[] { GizmoSpriteEnum.Player, GizmoSpriteEnum.Escortee, GizmoSpriteEnum.Shrine, GizmoSpriteEnum.Chest, GizmoSpriteEnum.HPPotion })
 			{
-				sprites.Add(Fill(Fill(new GizmoSpritePair(), "pair1_", gizmo), "pair2_", Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f))));
+				sprites.Add(Fill(Fill(new GizmoSpritePair(), "pair1_", gizmo), "pair2_", BlankSprite(4)));
 			}
 			List<GizmoColorPair> colors = new List<GizmoColorPair>
 			{

@@ -76,7 +76,7 @@ namespace Priterix.Boot
 			T relic = RelicPrefab<T>(parent, title);
 			relic.m_title = title;
 			relic.m_description = description;
-			return Fill(relic, "hud_icon_", Sprite.Create(new Texture2D(16, 16), new Rect(0f, 0f, 16f, 16f), new Vector2(0.5f, 0.5f)));
+			return Fill(relic, "hud_icon_", BlankSprite(16));
 		}
 		#endregion
 	}
