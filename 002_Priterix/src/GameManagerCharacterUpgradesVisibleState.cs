@@ -1,13 +1,17 @@
+using Priterix.King;
+using Priterix.UI;
 using ZenraRen;
 
 public class GameManagerCharacterUpgradesVisibleState : State
 {
 	protected override void Enter( int event_code , object sender , params object[] event_parameters )
 	{
+		PlayableCharacterUpgradeMenu.sSingleton.ShowMenu( ProfileDataComponent.sSingleton.pLastSelectedChar );
 	}
 
 	protected override void Exit( int event_code , object sender , params object[] event_parameters )
 	{
+		PlayableCharacterUpgradeMenu.sSingleton.HideMenu();
 	}
 
 	protected override void BeforeFirstUpdate( int event_code , object sender , params object[] event_parameters )

@@ -25,10 +25,11 @@ namespace Priterix.Boot
 		// The character select menu, shown over the home before going to a place of Morta: a button a playable character (its
 		// name and its description tab's text, a placeholder) in a row (the left and right arrows go from one to the next), the
 		// tabs (T and R switch them), the upgrade tab's nodes below the row, and the two equipment slots that each take a
-		// schematic of the workshop. It opens on its upgrade tab, the first of its tab keys' round.
+		// schematic of the workshop. It opens on its upgrade tab, the first of its tab keys' round. Its elements lie a hundred
+		// pixels or more apart about the screen's centre, where its raycaster finds them under the mouse.
 		private void BuildCharacterSelect(Transform parent)
 		{
-			GameObject character_select = new GameObject("Character select menu", typeof(Canvas));
+			GameObject character_select = new GameObject("Character select menu", typeof(Canvas), typeof(GraphicRaycaster));
 			character_select.transform.SetParent(parent);
 			character_select.GetComponent<Canvas>().enabled = false;
 			character_select.SetActive(false);
@@ -41,7 +42,7 @@ namespace Priterix.Boot
 				CharacterSelectButton button = FillAssets(Fill(Fill(Fill(character.AddComponent<CharacterSelectButton>(), "player_character_enum_", kPlayableCharacters[i]), "nameString", kPlayableNames[i]), "description", "(" + kPlayableNames[i] + "'s description: placeholder)"));
 				Get<Image>(button, "icon").sprite = BlankSprite(64);
 				ButtonUIController look = FillAssets(Fill(character.AddComponent<ButtonUIController>(), "target_ui_controller_", button));
-				character.transform.position = new Vector3(i * 2f, 4f, 0f);
+				character.transform.position = new Vector3(i * 200f, 400f, 0f);
 				Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", look), "navigations_", new List<UINavigationData>());
 				if (i > 0)
 				{
@@ -92,10 +93,31 @@ namespace Priterix.Boot
 			}
 			Fill(character_select.AddComponent<CharacterEquipmentSlotsManager>(), "slots_", slots);
 			character_select.SetActive(true);
+			BuildUpgradeMenu(parent);
+		}
+
+		// The upgrade menu on its own, which the game manager's `Character upgrade visible` shows (the cheat's Ctrl+U): the
+		// last chosen character's nodes and points, and its exit button, which the mouse clicks, top right. It is active in
+		// the scene, so that it awakes after the character select's upgrade tab and is the upgrade menu that the state shows;
+		// its nodes show once it shows them, and its points' text doesn't take the pointer.
+		private void BuildUpgradeMenu(Transform parent)
+		{
+			GameObject view = new GameObject("Character upgrade menu", typeof(Canvas), typeof(GraphicRaycaster));
+			view.transform.SetParent(parent);
+			PlayableCharacterUpgradeMenu menu = view.AddComponent<PlayableCharacterUpgradeMenu>();
+			UpgradeNodes(menu, null);
+			menu.buttons.ForEach(node => node.gameObject.SetActive(false));
+			Get<Text>(FillAssets(menu), "skill_point_text_").raycastTarget = false;
+			GameObject exit = new GameObject("Exit button", typeof(RectTransform));
+			exit.transform.SetParent(view.transform);
+			exit.transform.position = new Vector3(800f, 400f, 0f);
+			exit.AddComponent<Image>();
+			UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(exit.AddComponent<Button>().onClick, menu.ExitButtonClicked);
 		}
 
 		// The upgrade tab's two nodes, side by side below the first character's button (the down arrow goes to them); the
-		// increase and decrease keys (I, D) stage points on the highlighted node, accept goes to the play button.
+		// increase and decrease keys (I, D) stage points on the highlighted node, accept goes to the play button. A node's
+		// tooltip raiser lies on it, so the pointer resting on its images raises it.
 		private void UpgradeNodes(PlayableCharacterUpgradeMenu upgrades, UIElement character)
 		{
 			upgrades.buttons = new List<PlayableCharacterUpgradeButton>();
@@ -103,10 +125,14 @@ namespace Priterix.Boot
 			{
 				GameObject node = new GameObject("Node " + i, typeof(RectTransform));
 				node.transform.SetParent(upgrades.transform);
-				PlayableCharacterUpgradeButton button = FillAssets(Fill(node.AddComponent<PlayableCharacterUpgradeButton>(), "sound_emitter_", Emitters(node, "Sound", 1)));
-				node.transform.position = new Vector3(i * 2f, 2f, 0f);
+				PlayableCharacterUpgradeButton button = Fill(node.AddComponent<PlayableCharacterUpgradeButton>(), "sound_emitter_", Emitters(node, "Sound", 1));
+				FillAssets(Fill(button, "tool_tip_", node.AddComponent<TooltipRaiserComponent>()));
+				node.transform.position = new Vector3(i * 200f, 200f, 0f);
 				UIElement element = Fill(Fill(Get<UIElement>(button, "ui_element_"), "controller_", button), "navigations_", new List<UINavigationData>());
-				Link(i == 0 ? character : upgrades.buttons[0].GetUIElement(), element);
+				if (i > 0 || character != null)
+				{
+					Link(i == 0 ? character : upgrades.buttons[0].GetUIElement(), element);
+				}
 				upgrades.buttons.Add(button);
 			}
 		}
@@ -118,12 +144,14 @@ namespace Priterix.Boot
 			Get<GridLayoutGroup>(tab, "items_parent_").constraintCount = 4;
 			Fill(Fill(tab, "edge_character_1_", buttons[0].GetUIElement()), "edge_character_2_", buttons[1].GetUIElement());
 			Fill(tab, "play_button_", play);
+			// The drag visual shows only while a schematic is dragged.
+			Get<Image>(tab, "drag_visual_").gameObject.SetActive(false);
 			GameObject holder = new GameObject("Equipment slot (prefab)");
 			holder.transform.SetParent(tab.transform);
 			holder.SetActive(false);
 			GameObject prefab = new GameObject("Equipment slot", typeof(RectTransform));
 			prefab.transform.SetParent(holder.transform);
-			CharacterSelectEquipableComponent slot = FillAssets(prefab.AddComponent<CharacterSelectEquipableComponent>());
+			CharacterSelectEquipableComponent slot = FillAssets(Fill(prefab.AddComponent<CharacterSelectEquipableComponent>(), "tooltip_", prefab.AddComponent<TooltipRaiserComponent>()));
 			Fill(Fill(Get<UIElement>(slot, "ui_element_"), "controller_", slot), "navigations_", new List<UINavigationData>());
 			Valrarel.Handle.PrefabHandle handle = ScriptableObject.CreateInstance<Valrarel.Handle.PrefabHandle>();
 			handle.name = prefab.name;

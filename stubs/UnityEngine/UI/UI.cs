@@ -129,7 +129,7 @@ namespace UnityEngine.UI
 			get
 			{
 				Canvas c = canvas;
-				if (c == null || !isActiveAndEnabled)
+				if (c == null || !isActiveAndEnabled || !c.isActiveAndEnabled || !c.rootCanvas.enabled)
 				{
 					return -1;
 				}
@@ -824,7 +824,7 @@ namespace UnityEngine.UI
 			for (int i = 0; i < graphics.Count; ++i)
 			{
 				Graphic graphic = graphics[i];
-				if (!graphic.raycastTarget || graphic.canvasRenderer.cull)
+				if (graphic.depth == -1 || !graphic.raycastTarget || graphic.canvasRenderer.cull)
 				{
 					continue;
 				}
