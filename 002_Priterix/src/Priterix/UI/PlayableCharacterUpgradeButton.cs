@@ -3,7 +3,7 @@
  * candidate points with the add and remove buttons or the increase and decrease inputs, and
  * commits them to the node's stat on Confirm. ResetData must run first with the node's data and
  * the player's level stat, since it sets pData and the level cap that pLocked, the tooltip and the
- * buttons read. Staged points are counted both here in pCandidPoints and in the menu singleton's
+ * buttons read. Staged points are counted both here in pCandidPoints and in its menu's (the one it lies under)
  * pSpendCandidate, and the add and remove handlers change both together. The menu also draws the
  * prerequisite lines between nodes through ConnectDependancyLine and clears them with
  * HideDependancyLine.
@@ -174,7 +174,7 @@ namespace Priterix.UI
             this.remove_button_.gameObject.SetActive(!this.pLocked);
             if (!this.pLocked)
             {
-                this.add_button_.interactable = PlayableCharacterUpgradeMenu.sSingleton.pAvailablePoints > 0;
+                this.add_button_.interactable = this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pAvailablePoints > 0;
                 this.remove_button_.interactable = this.pCandidPoints > 0;
             }
         }
@@ -200,12 +200,12 @@ namespace Priterix.UI
             // Staging only needs an unspent point on the menu; the lock is checked by the hidden
             // button or by UIFocusUpdate. Raising pSpendCandidate lowers pAvailablePoints and
             // makes every active node recheck its buttons.
-            if (PlayableCharacterUpgradeMenu.sSingleton.pAvailablePoints > 0)
+            if (this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pAvailablePoints > 0)
             {
                 this.sound_emitter_.Play(0, "event:/UI/General Click");
                 ++this.pCandidPoints;
                 this.RefreshText();
-                ++PlayableCharacterUpgradeMenu.sSingleton.pSpendCandidate;
+                ++this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pSpendCandidate;
             }
         }
 
@@ -222,7 +222,7 @@ namespace Priterix.UI
                 this.sound_emitter_.Play(0, "event:/UI/General Click");
                 --this.pCandidPoints;
                 this.RefreshText();
-                --PlayableCharacterUpgradeMenu.sSingleton.pSpendCandidate;
+                --this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pSpendCandidate;
             }
         }
 

@@ -145,8 +145,6 @@ namespace Priterix.UI
 
         private void ShowMenu(PlayableCharacterUpgradeData data)
         {
-            // The shown menu is the one its nodes reach, whichever of the scene's upgrade menus awoke last.
-            sSingleton = this;
             this.gameObject.SetActive(true);
             // Skill points and level are read per character, and the casts expect these concrete
             // stat types.
