@@ -332,5 +332,74 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// The cheat's Ctrl+U shows the upgrade menu's own view (the state's menu, not the character select's tab) on the
+		// last chosen character; a click on its exit button, which the screen-space canvas's raycaster finds under the
+		// mouse, closes it.
+		[Fact]
+		public void CheatCtrlUShowsTheUpgradeMenuAndItsExitButtonClosesIt()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				foreach (KeyCode key in new[] { KeyCode.C, KeyCode.H, KeyCode.E, KeyCode.A, KeyCode.T, KeyCode.U })
+				{
+					Input.SetKey(KeyCode.LeftControl, key == KeyCode.U);
+					Input.SetKey(key, true);
+					Engine.Frames(1);
+					Input.SetKey(key, false);
+					Engine.Frames(1);
+				}
+				Input.SetKey(KeyCode.LeftControl, false);
+				PlayableCharacterUpgradeMenu menu = PlayableCharacterUpgradeMenu.sSingleton;
+				string shown = States();
+				bool visible = menu.gameObject.activeInHierarchy && menu.GetComponent<Canvas>().enabled && menu.buttons[0].gameObject.activeSelf;
+				Input.mousePosition = new Vector3(1760f, 940f, 0f);
+				Press(KeyCode.Mouse0);
+				Input.mousePosition = Vector3.zero;
+
+				Assert.NotSame(BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_"), menu);
+				Assert.Contains("Character upgrade visible", shown);
+				Assert.True(visible);
+				Assert.Contains("No menu", States());
+				Assert.False(menu.gameObject.activeSelf);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// The pointer resting on an upgrade node of the character select raises its tooltip after its time (the node's
+		// raiser takes the pointer's entering, through the menu canvas's raycaster); leaving it hides the tooltip.
+		[Fact]
+		public void PointerRestingOnAnUpgradeNodeRaisesItsTooltipAndLeavingHidesIt()
+		{
+			BootScene scene = StartWithTheCaveOpen();
+			try
+			{
+				Press(KeyCode.E);
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
+				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
+				Text tooltip = BootScene.Get<Text>(TooltipComponent.sSingleton, "text_");
+				Input.mousePosition = upgrades.buttons[0].transform.position;
+				Engine.Frames(60);
+				bool early = tooltip.transform.parent.gameObject.activeSelf;
+				Engine.Frames(60);
+				string raised = tooltip.transform.parent.gameObject.activeSelf ? tooltip.text : null;
+				Input.mousePosition = new Vector3(300f, 300f, 0f);
+				Engine.Frames(1);
+				Input.mousePosition = Vector3.zero;
+
+				Assert.False(early);
+				Assert.Equal("John_HP", raised);
+				Assert.False(tooltip.transform.parent.gameObject.activeSelf);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
