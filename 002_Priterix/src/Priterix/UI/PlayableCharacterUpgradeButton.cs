@@ -3,8 +3,8 @@
  * candidate points with the add and remove buttons or the increase and decrease inputs, and
  * commits them to the node's stat on Confirm. ResetData must run first with the node's data and
  * the player's level stat, since it sets pData and the level cap that pLocked, the tooltip and the
- * buttons read. Staged points are counted both here in pCandidPoints and in its menu's (the one it lies under)
- * pSpendCandidate, and the add and remove handlers change both together. The menu also draws the
+ * buttons read. Staged points are counted both here in pCandidPoints and in the pSpendCandidate
+ * of the menu it lies under, and the add and remove handlers change both together. The menu also draws the
  * prerequisite lines between nodes through ConnectDependancyLine and clears them with
  * HideDependancyLine.
  */
