@@ -24,8 +24,10 @@ public enum TutorialHFSMProjectSettings_EventsEnum
 	TUTORIAL_END = 19,
 	CHECKPOINT_REACHED = 37,
 	Restart = 38,
-	CheckRune = 39,
-	CheckMartyre = 40,
-	CheckRelic = 41,
-	RelicGathered = 42,
+	// The steps' checks, which unblock the paths: the rune taken (Paths unblocked 1 -> 2), the shrine's blessing (the raw
+	// code 12 of Paths unblocked 3 -> 4), the relic gathered (5 -> 6) and checked (the raw code 17 of 6 -> 7).
+	CheckRune = VISIT_ALL_ONCE,
+	CheckMartyre = 12,
+	RelicGathered = ALL_NODES_VISITED,
+	CheckRelic = 17,
 }

@@ -30,7 +30,7 @@ namespace Priterix.Boot
 		}
 
 		// What the boot scene's managers hold for champions: the indicator, one power for each champion, and the Cave's
-		// one set of champions: a green one whose modifier doubles its health and damage (and its death's experience),
+		// one set of champions (the tutorial's elite claw's too): a green one whose modifier doubles its health and damage (and its death's experience),
 		// with the poison pool power, whose pools hurt by 10.
 		private void BootDataForChampions(Transform managers)
 		{
@@ -54,7 +54,9 @@ namespace Priterix.Boot
 			};
 			MortaPlaceChampionPowerPair place = new MortaPlaceChampionPowerPair();
 			Fill(Fill(place, "pair1_", MortaPlacesEnum.Cave), "pair2_", new List<ChampionData> { cave });
-			Fill(container, "chapterChampionData_", new List<MortaPlaceChampionPowerPair> { place });
+			MortaPlaceChampionPowerPair tutorial = new MortaPlaceChampionPowerPair();
+			Fill(Fill(tutorial, "pair1_", MortaPlacesEnum.Tutorial), "pair2_", new List<ChampionData> { cave });
+			Fill(container, "chapterChampionData_", new List<MortaPlaceChampionPowerPair> { place, tutorial });
 			champion_charger_ = ChampionableCharger(managers);
 		}
 

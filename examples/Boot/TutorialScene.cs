@@ -16,6 +16,8 @@ using Priterix.DivineRelic;
 using Priterix.LevelGeneration;
 using Priterix.Morta;
 using Priterix.Narrative;
+using Priterix.Player;
+using Priterix.Rune;
 using Priterix.ThirdParties.CinemaDirector;
 using Priterix.Tutorial;
 using Priterix.UI;
@@ -63,12 +65,6 @@ namespace Priterix.Boot
 			Fill(manager, "camera_manager_", Fill(level_camera, "director_handle_", director_handle));
 			FollowPlayers(level_camera);
 
-			// The relic, loaded when the tutorial starts.
-			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 5, 4);
-			Fill(relic_loader, "initialize_mode_", ActivationModeEnum.Manual);
-			Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { TutorialRelic(parent) });
-			Fill(manager, "relic_prefab_loader_", relic_loader);
-
 			// With no checkpoint reached yet, the intro cutscene plays and leaves the father on the start checkpoint.
 			InGameCutsceneLoaderComponent intro = Place<InGameCutsceneLoaderComponent>(room, "Intro cutscene", 2, 1);
 			Fill(intro, "initialize_mode_", ActivationModeEnum.Manual);
@@ -94,35 +90,104 @@ namespace Priterix.Boot
 			Fill(hfsm, "start_checkpoint_objects_to_disable_", new List<GameObject> { intro.gameObject });
 			Fill(hfsm, "start_checkpoint_components_to_disable_", new List<Behaviour> { start });
 			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 4, 1);
-			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 5, 1));
+			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 4, 1));
 			Fill(hfsm, "block_pass_checkpoint_components_to_disable_", new List<Behaviour> { block_pass });
 			Fill(hfsm, "ambient_fmod_event_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.SFX.Ambient));
 
-			// The move sign, where the start checkpoint puts the father.
-			TriggerComponent move_sign = Trigger(room, "Move sign", 2, 1);
-			TutorialSignComponent sign = Fill(move_sign.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP);
-			Get<ValrarelEvent>(move_sign, "on_enter_").AddTarget(new ValrarelEventTarget(sign, "PushEventToTutorialHFSM"));
+			// The tutorial's path goes right along the room's bottom row, up its right column and left along its top row to
+			// the end. Each step's sign lies where the step begins; its popup shows the step's text until the step is done.
+			// The paths' blocks lie along it, removed one by one as the steps are done.
+			Sign(room, "Move sign", 2, 1, TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP);
 			Fill(hfsm, "move_tutorial_keyboard_text_", "Move with the arrow keys");
 			Fill(hfsm, "move_tutorial_joystick_text_", "Move with the left stick");
-
-			// The tutorial's path goes right along the room's bottom row, up its right column past the relic and left along
-			// its top row to the end; the paths' blocks lie along it, removed one by one as the tutorial goes on.
 			List<Animator> blocks = new List<Animator>();
-			Vector2[] path = { new Vector2(3, 1), new Vector2(5, 1), new Vector2(5, 2), new Vector2(5, 3), new Vector2(5, 5), new Vector2(4, 5), new Vector2(3, 5) };
+			Vector2[] path = { new Vector2(4, 1), new Vector2(5, 3), new Vector2(5, 4), new Vector2(3, 4), new Vector2(3, 5), new Vector2(2, 5), new Vector2(1, 5) };
 			for (int i = 0; i < path.Length; ++i)
 			{
 				blocks.Add(Place<Animator>(room, "Path block " + (i + 1), (int)path[i].x, (int)path[i].y));
 			}
 			Fill(hfsm, "block_path_animators_", blocks);
 
+			// The attack sign: the spawner brings in a dark claw, whose death unblocks the first path.
+			TriggerComponent attack_sign = Sign(room, "Attack sign", 3, 1, TutorialHFSMProjectSettings_EventsEnum.ATTACK_POPUP);
+			Fill(hfsm, "attack_tutorial_keyboard_text_", "Attack with the left mouse button");
+			Fill(hfsm, "attack_tutorial_joystick_text_", "Attack with X");
+			PrefabHandle dark_claw = Championable(DarkClawPrefab(parent), parent);
+			TutorialEnemySpawner spawner = Place<TutorialEnemySpawner>(room, "Enemy spawner", 3, 2);
+			Fill(Fill(spawner, "prefabs_handle_", new List<IdentifiableAsset> { dark_claw }), "load_points_", new List<Transform> { spawner.transform });
+			Fill(Fill(spawner, "initialize_mode_", ActivationModeEnum.Manual), "event_", TutorialHFSMProjectSettings_EventsEnum.UNBLOCK_PASS);
+			Animator corruption = Place<Animator>(spawner.transform, "Corruption block", 0, 0);
+			corruption.gameObject.AddComponent<MaterialPropertyBlockSetterComponent>();
+			Fill(spawner, "corruption_block_animator_", corruption);
+			Get<ValrarelEvent>(attack_sign, "on_enter_").AddTarget(new ValrarelEventTarget(spawner, "Initialize_EventHandler"));
+
+			// The roll sign, at the block pass checkpoint, and the rune sign past it, below the father's rune: picking it up
+			// unblocks the second path.
+			Sign(room, "Roll sign", 4, 1, TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP);
+			Fill(hfsm, "roll_tutorial_keyboard_text_", "Roll with S");
+			Fill(hfsm, "roll_tutorial_joystick_text_", "Roll with B");
+			Sign(room, "Rune sign", 5, 1, TutorialHFSMProjectSettings_EventsEnum.RUNE_POPUP);
+			Fill(hfsm, "rune_tutorial_keyboard_text_", "Walk over the rune to take it");
+			Fill(hfsm, "rune_tutorial_joystick_text_", "Walk over the rune to take it");
+			Fill(hfsm, "Rune_Tutorial_rune_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_16_the_shard));
+			RunePrefabHandleAsset rune = RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnPrimaryAttackPushback);
+			rune.collider_radius_ = 0.5f;
+			Loader(room, "Rune", 5, 2, rune);
+
+			// The elite claw waits in its stand till its cutscene has played, when the father comes past the rune; its death
+			// unblocks the third path.
+			TutorialEliteClawEventComponent elite = Place<TutorialEliteClawEventComponent>(room, "Elite claw event", 4, 3);
+			Fill(Fill(elite, "dark_claw_handle_", dark_claw), "dark_calw_position_", elite.transform);
+			SequenceLoaderComponent elite_cutscene = Place<SequenceLoaderComponent>(elite.transform, "Elite claw cutscene", 0, 0);
+			Fill(Fill(elite_cutscene, "sequence_", IntroSequence(parent, Vector2.zero)), "position_", elite_cutscene.transform);
+			Fill(elite_cutscene, "additional_entities_", new List<EntityEnum>());
+			Fill(elite, "cutscene_loader_", elite_cutscene);
+			Fill(elite, "tutorial_sign_component_", Fill(elite.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.QUEST_COMPLETE));
+			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(elite, "Initilization"));
+			Get<ValrarelEvent>(Trigger(room, "Elite claw zone", 5, 3), "on_enter_").AddTarget(new ValrarelEventTarget(elite_cutscene, "PlaySequence_EventHandler"));
+
+			// The interact sign, at the deer, who tells its narration when the father interacts with it.
+			Sign(room, "Interact sign", 5, 5, TutorialHFSMProjectSettings_EventsEnum.INTERACT_POPUP);
+			Fill(hfsm, "interact_tutorial_keyboard_text_", "Interact with E");
+			Fill(hfsm, "interact_tutorial_joystick_text_", "Interact with A");
+			InGameInteractibleComponent deer = Fill(Place<InGameInteractibleComponent>(room, "Deer", 5, 5), "disable_after_interaction_", true);
+			deer.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+			Get<ValrarelEvent>(deer, "on_interact_").AddTarget(new ValrarelEventTarget(deer.gameObject.AddComponent<TutorialDeerNarration>(), "OnInteract"));
+			TutorialSignComponent deer_done = Fill(deer.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.ESCAPE);
+			Get<ValrarelEvent>(deer, "on_interact_").AddTarget(new ValrarelEventTarget(deer_done, "PushEventToTutorialHFSM"));
+
+			// The shrine sign, at the shrine: its blessing unblocks the fourth and fifth paths, up to the relic.
+			Sign(room, "Shrine sign", 4, 5, TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP);
+			Fill(hfsm, "shrine_tutorial_keyboard_text_", "Pray at the shrine with E");
+			Fill(hfsm, "shrine_tutorial_joystick_text_", "Pray at the shrine with A");
+			Fill(hfsm, "Shrine_Tutorial_shrine_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_15_the_shrine));
+			Fill(hfsm, "Shrine_Tutorial_no_soul_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_14_a_small));
+			Fill(hfsm, "Shrine_Tutorial_soul_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_17_his_skin));
+			Loader(room, "Shrine", 4, 5, ShrinePrefab(parent));
+
+			// The shield sign, at the relic, loaded when the tutorial starts: gathering it unblocks the last paths, and the
+			// relic sign past it teaches its use.
+			Sign(room, "Shield sign", 3, 5, TutorialHFSMProjectSettings_EventsEnum.SHIELD_POPUP);
+			Fill(hfsm, "shield_tutorial_keyboard_text_", "Raise your shield with A");
+			Fill(hfsm, "shield_tutorial_joystick_text_", "Raise your shield with Y");
+			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 3, 5);
+			Fill(relic_loader, "initialize_mode_", ActivationModeEnum.Manual);
+			Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { TutorialRelic(parent) });
+			Fill(manager, "relic_prefab_loader_", relic_loader);
+			Fill(hfsm, "Paths_unblocked_5_divine_relic_gather_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_22_the_relic));
+			Sign(room, "Relic sign", 2, 5, TutorialHFSMProjectSettings_EventsEnum.RELIC_POPUP);
+			Fill(hfsm, "relic_tutorial_keyboard_text_", "Use the relic with G");
+			Fill(hfsm, "relic_tutorial_joystick_text_", "Use the relic with RB");
+			Fill(hfsm, "Relic_Tutorial_divine_relic_use_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_23_the_divine));
+
 			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
 			// masher goblin comes and the two waves, empty here, run; then the screen fades out and the finish
 			// cutscene ends the level.
-			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 2, 5);
+			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 1, 5);
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
 			InGameCutsceneLoaderComponent first_loader = TutorialEndCutscene(end.transform, "End cutscene");
 			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Vector2.zero));
-			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 2, 5);
+			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 1, 5);
 			Get<ValrarelEvent>(end_zone, "on_enter_").AddTarget(new ValrarelEventTarget(first_loader, "Initialize_JumpToMainSequence"));
 			Fill(end, "first_loader_", first_loader);
 			Fill(end, "finish_loader_", TutorialEndCutscene(end.transform, "Finish cutscene"));
@@ -168,6 +233,22 @@ namespace Priterix.Boot
 			zone.isTrigger = true;
 			zone.size = new Vector2(2f, 2f);
 			return Fill(zone.gameObject.AddComponent<TriggerComponent>(), "disable_on_enter_", true);
+		}
+
+		// A tutorial sign: its trigger pushes its event to the tutorial's HFSM.
+		private static TriggerComponent Sign(Transform room, string name, int x, int y, TutorialHFSMProjectSettings_EventsEnum hfsm_event)
+		{
+			TriggerComponent trigger = Trigger(room, name, x, y);
+			TutorialSignComponent sign = Fill(trigger.gameObject.AddComponent<TutorialSignComponent>(), "event_", hfsm_event);
+			Get<ValrarelEvent>(trigger, "on_enter_").AddTarget(new ValrarelEventTarget(sign, "PushEventToTutorialHFSM"));
+			return trigger;
+		}
+
+		// A prefab loader at a tile of the room that puts its prefab in when the level starts.
+		private static void Loader(Transform room, string name, int x, int y, IdentifiableAsset prefab)
+		{
+			PrefabLoaderComponent loader = Fill(Place<PrefabLoaderComponent>(room, name, x, y), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(loader, "prefabs_handle_", new List<IdentifiableAsset> { prefab }), "load_points_", new List<Transform>());
 		}
 
 		private static TriggerComponent Checkpoint(Transform room, string name, int x, int y)
