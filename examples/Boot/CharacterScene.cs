@@ -40,6 +40,10 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.JohnPrimaryAttackBonusNoOfEnemiesHit, "base_value", "bonus_value"), Rune(RuneTypeEnum.JohnShieldDashFireTrail, "duration"),
 				Rune(RuneTypeEnum.JohnShieldSlamFire, "duration"), Rune(RuneTypeEnum.JohnSwordFallStun, "stun_duration"), Rune(RuneTypeEnum.JohnPrimaryAttackBleed),
 				Rune(RuneTypeEnum.JohnPrimaryAttackPushback), Rune(RuneTypeEnum.JohnSwordFallBiggerRange) };
+			// The pushback rune's visual, which a swing that hurts puts on the enemy (a blank pooled object).
+			GameObject pushback_visual = Prefab(parent, "Pushback visual");
+			pushback_visual.AddComponent<PooledObjectComponent>();
+			john_runes[10].prefab_handle = PooledHandle(pushback_visual);
 			players[(int)PlayerCharacterEnum.FATHER] = CharacterPrefab<Father, FatherHFSM>(parent, john_runes, delegate (Father father)
 				{
 					// Behind his shield, Mouse0 dashes and Mouse1 slams.
