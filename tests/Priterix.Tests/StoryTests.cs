@@ -1,7 +1,6 @@
 using System.IO;
 using Priterix.Boot;
 using Priterix.GameManager;
-using Priterix.Inventory;
 using Priterix.King;
 using Priterix.Morta;
 using Priterix.Player;
@@ -115,27 +114,50 @@ namespace Priterix.Tests
 			}
 		}
 
-		// A new game by the keys alone: the father walks the tutorial's path past its checkpoint and relic into its end. At home the den's
-		// opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is in
-		// the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
+		// The README's new-game keys: each key, held from its first frame to its last, counted from the start.
+		static readonly (KeyCode key, int from, int to)[] kNewGameKeys = { (KeyCode.Mouse0, 250, 250), (KeyCode.RightArrow, 760, 775),
+			(KeyCode.UpArrow, 776, 778), (KeyCode.Mouse0, 790, 790), (KeyCode.Mouse0, 865, 865), (KeyCode.Mouse0, 940, 940),
+			(KeyCode.RightArrow, 1065, 1082), (KeyCode.RightArrow, 1085, 1100), (KeyCode.S, 1090, 1090), (KeyCode.UpArrow, 1160, 1200),
+			(KeyCode.Mouse0, 1205, 1205), (KeyCode.Mouse0, 1280, 1280), (KeyCode.Mouse0, 1355, 1355), (KeyCode.UpArrow, 1417, 1425),
+			(KeyCode.S, 1417, 1417), (KeyCode.E, 1485, 1485), (KeyCode.LeftArrow, 1500, 1533), (KeyCode.E, 1540, 1540),
+			(KeyCode.LeftArrow, 1550, 1565), (KeyCode.A, 1570, 1570), (KeyCode.LeftArrow, 1580, 1596), (KeyCode.G, 1605, 1605),
+			(KeyCode.LeftArrow, 1615, 1640) };
+
+		// Steps the frames up to the given one, holding the new game's keys on theirs; the elite claw's fight aims left of
+		// the father, at the mouse's pixel.
+		static void PlayNewGame(ref int frame, int to)
+		{
+			for (; frame < to; ++frame)
+			{
+				Input.mousePosition = frame < 1205 ? Vector3.zero : new Vector3(700f, 560f);
+				foreach (KeyCode key in new[] { KeyCode.Mouse0, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.S, KeyCode.E, KeyCode.A, KeyCode.G })
+				{
+					int now = frame;
+					Input.SetKey(key, System.Array.Exists(kNewGameKeys, held => held.key == key && held.from <= now && now <= held.to));
+				}
+				EngineLoop.StepFrame();
+			}
+		}
+
+		// A new game by the keys alone: the father walks the tutorial's path, each step's popup showing at its sign and
+		// hidden once he does it (he kills the spawner's dark claw and the elite claw, takes the rune, speaks to the deer,
+		// prays at the shrine, gathers and uses the relic), the paths unblocking one by one, into its end. At home the
+		// den's opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is
+		// in the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
 		[Fact]
 		public void NewGameByTheKeysGoesThroughTheTutorialAndTheDenOpeningIntoTheSavedMorning()
 		{
 			BootScene scene = Start(true);
 			try
 			{
-				Run(700, 250);
-				Assert.Contains("Playing state", GameStates());
-				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers(true)[0];
-
-				Hold(KeyCode.RightArrow, 100);
-				Assert.Contains("Block Pass Checkpoint", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				Hold(KeyCode.UpArrow, 100);
-				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
-				string relic = father.pDivineRelicContainer.GetDivineRelicGUID(0);
-				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount((InventoryItemHandle)Valrarel.Data.IdentifiableAssetCollectionManagerComponent.sSingleton.GetAsset(relic)));
-				Hold(KeyCode.LeftArrow, 100);
-				Run(700);
+				int frame = 0;
+				PlayNewGame(ref frame, 1000);
+				Assert.Contains("Paths unblocked 1", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
+				PlayNewGame(ref frame, 1400);
+				Assert.Contains("Idle| Paths unblocked 3| Block Pass Checkpoint", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
+				PlayNewGame(ref frame, 1610);
+				Assert.Contains("Idle| Paths unblocked 7", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
+				PlayNewGame(ref frame, 2300);
 
 				Assert.Contains("Morning", GameStates());
 				Assert.Contains("Cave", StoryStates());
@@ -157,6 +179,7 @@ namespace Priterix.Tests
 			{
 				// As a new game does, clearing the save drops the tutorial's last checkpoint too.
 				GameManagerComponent.sSingleton.ClearSaveDataGame(true, SaveClearMode.Delete);
+				Input.mousePosition = Vector3.zero;
 				Quit(scene);
 			}
 		}
