@@ -40,8 +40,9 @@ namespace Priterix.Boot
 
 		#region Level
 		// The tutorial level's prefab: the level's room, in which the intro cutscene brings the father to the start
-		// checkpoint, the move sign just past it, the relic that the tutorial spawns, the path blocks that it removes one
-		// by one, the popup window, and the tutorial manager with its HFSM that runs it all.
+		// checkpoint, each step's sign along the path with what the step needs (the spawner's dark claw, the elite claw,
+		// the rune, the deer, the shrine, the relic that the tutorial spawns), the path blocks that it removes one by one,
+		// the popup window, and the tutorial manager with its HFSM that runs it all.
 		public GameObject TutorialLevelPrefab(Transform parent)
 		{
 			GameObject level = LevelPrefab(parent, kTutorialScene);
