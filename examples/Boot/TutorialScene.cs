@@ -18,6 +18,7 @@ using Priterix.Morta;
 using Priterix.Narrative;
 using Priterix.Player;
 using Priterix.Rune;
+using Priterix.Stat;
 using Priterix.ThirdParties.CinemaDirector;
 using Priterix.Tutorial;
 using Priterix.UI;
@@ -114,6 +115,14 @@ namespace Priterix.Boot
 			Fill(hfsm, "attack_tutorial_keyboard_text_", "Attack with the left mouse button");
 			Fill(hfsm, "attack_tutorial_joystick_text_", "Attack with X");
 			PrefabHandle dark_claw = Championable(DarkClawPrefab(parent), parent);
+			// The tutorial's claws give no experience: the father begins his first run at his first level.
+			foreach (StatTypePair stat in dark_claw.GetNormalPrefab().GetComponent<StatComponent>().pStats)
+			{
+				if (stat.pStatEnum == StatEnum.DeathXPReward)
+				{
+					stat.pStat = new StatComponentEntry(StatNodeReference.CreateConstMode(0f));
+				}
+			}
 			TutorialEnemySpawner spawner = Place<TutorialEnemySpawner>(room, "Enemy spawner", 3, 2);
 			Fill(Fill(spawner, "prefabs_handle_", new List<IdentifiableAsset> { dark_claw }), "load_points_", new List<Transform> { spawner.transform });
 			Fill(Fill(spawner, "initialize_mode_", ActivationModeEnum.Manual), "event_", TutorialHFSMProjectSettings_EventsEnum.UNBLOCK_PASS);
