@@ -194,7 +194,7 @@ namespace Priterix.Boot
 			// He looks for the players' hitable layer past the obstacles.
 			Fill(root.GetComponent<EnemySenseComponent>(), "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
 			Fill(boss, "m_minimum_distance_", new RangeValue(1.5f, 2f));
-			Fill(boss, "body_collider_", root.GetComponent<CircleCollider2D>());
+			Fill(boss, "body_collider_", boss.pMainEffectReceiver.GetComponent<CircleCollider2D>());
 			Fill(boss, "shield_", NoharShieldPrefab(parent));
 			Fill(boss, "shield_position_", Part<Transform>(root, "Shield position", 0f, 0f));
 			Fill(boss, "aurora_", Part<Animator>(root, "Aurora", 0f, 0f));

@@ -8,6 +8,7 @@ using Valrarel.Events;
 using Valrarel.FMOD;
 using Valrarel.Handle;
 using Valrarel.Pool;
+using Valrarel.Randomness;
 using Priterix.Animation;
 using Priterix.Character.Daughter01.AbilitySlowArea;
 using Priterix.Character.Player.Daughter01.Rain_Of_Arrow;
@@ -88,9 +89,25 @@ namespace Priterix.Boot
 				Rune(RuneTypeEnum.KevinMaxFrenzyMultiDirectionChance), Rune(RuneTypeEnum.KevinSDPoison), Rune(RuneTypeEnum.KevinSDStun, "stun_time"), Rune(RuneTypeEnum.KevinVanishAOE),
 				Rune(RuneTypeEnum.kevinSDChanceAttackMore) }, delegate (Kevin kevin)
 				{
-					// Vanished, Mouse0 executes; Mouse1 keeps his fan of knives: his shadow dance's shadows find the enemy as
-					// their target's parent (KevinShadowAttackComponent), which the start program's enemies are not.
-					FormAbilities(kevin, 140, 92);
+					// Vanished, Mouse0 executes and Mouse1 starts his shadow dance: a shadow at an enemy within reach, whose
+					// animation plays when the pool hands it out, strikes the enemy midway and goes back to the pool at its end.
+					FormAbilities(kevin, 140, 141);
+					Son02HFSM kevin_hfsm = kevin.GetComponent<Son02HFSM>();
+					Fill(kevin_hfsm, "ShadowDance_attack_effect_package", Damage(DamageRangeEnum.Melee));
+					Fill(kevin_hfsm, "ShadowDance_shadowEffectHandle", EffectPrefab<KevinShadowAttackComponent>(kevin, "Shadow", delegate (KevinShadowAttackComponent shadow)
+						{
+							Animator shadow_animator = shadow.gameObject.AddComponent<Animator>();
+							AnimatorStatePlayerComponent shadow_player = Fill(shadow.gameObject.AddComponent<AnimatorStatePlayerComponent>(), "state_names_", new List<string> { "Strike" });
+							Fill(shadow_player, "activation_mode_", ActivationModeEnum.Manual);
+							Get<ValrarelEvent>(shadow.GetComponent<PooledObjectComponent>(), "on_acquired_").AddTarget(new ValrarelEventTarget(shadow_player, "Activate_EventHandler"));
+							AnimationClip strike = new AnimationClip() { name = "Strike" };
+							strike.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+							strike.AddEvent(new AnimationEvent() { time = 0.25f, functionName = "DamageEnemy" });
+							strike.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "EffectEnd" });
+							AnimatorOverrideController clips = new AnimatorOverrideController();
+							clips["Strike"] = strike;
+							shadow_animator.runtimeAnimatorController = clips;
+						}));
 					Roll(kevin, Priterix_NotificationsEnum.ANIMATION_CACHE_ENABLE);
 					// His swing, his fan of knives thrown midway, and his vanish, which leaves its effect where he stood.
 					Animator animator = kevin.transform.Find("Body").GetComponent<Animator>();
@@ -167,7 +184,6 @@ namespace Priterix.Boot
 					// In her focus (which drains over ten seconds) Mouse1 rains arrows: her sky arrow, loosed midway, turns out of
 					// sight into a rain of four arrows over where she aims, whose ground effect hurts the enemies within a unit
 					// and a half every quarter of a second until they have fallen.
-					linda.GetComponent<FocusComponent>().depletionRatio = StatNodeReference.CreateConstMode(1f);
 					Get<AbilityDataPackage[]>(linda.GetComponent<PlayerInputControllerManager>(), "ability_data_packages_")[4] = Ability(PlayerAbilityTypeEnum.Secondary, 128);
 					EndingClip(animator, PlayerAnimationStates.Linda.RainOfArrow, (int)Priterix_EventsEnum.ANIMATION_COMPLETE, null, Priterix_NotificationsEnum.ANIMATION_SHOOT);
 					Fill(hfsm, "RainOfArrow_remaining_roa_cooldown_stat_", Cooldown());
@@ -231,11 +247,22 @@ namespace Priterix.Boot
 						}));
 					Fill(lucy, "DecoyHandle", EffectPrefab<LucyDecoy>(lucy, "Decoy"));
 					Fill(lucy, "m_pAttackRangeWeapon", RangeWeapon(lucy, "Primary attack weapon"));
-					// Her fire ray stays off until her fire ray state turns it on.
+					// Her fire ray stays off until her fire ray state turns it on; its own animation starts it (a fifth of a
+					// second), keeps it and ends it (then it goes off).
 					GameObject fire_ray = new GameObject("Fire ray");
 					fire_ray.transform.SetParent(lucy.transform);
 					fire_ray.SetActive(false);
-					FireRay ray = Fill(FillAssets(fire_ray.AddComponent<FireRay>()), "laser_max_length_", 6f);
+					AnimatorOverrideController ray_clips = new AnimatorOverrideController();
+					foreach (string clip in new[] { "Start", "Enabled", "End" })
+					{
+						ray_clips[clip] = new AnimationClip() { name = clip, wrapMode = clip == "Enabled" ? WrapMode.Loop : WrapMode.Default };
+						ray_clips[clip].SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.2f, 1f));
+					}
+					ray_clips["Start"].AddEvent(new AnimationEvent() { time = 0.2f, functionName = "OnStartAnimationOver" });
+					ray_clips["End"].AddEvent(new AnimationEvent() { time = 0.2f, functionName = "OnEnded" });
+					Animator ray_animator = fire_ray.AddComponent<Animator>();
+					ray_animator.runtimeAnimatorController = ray_clips;
+					FireRay ray = Fill(FillAssets(Fill(fire_ray.AddComponent<FireRay>(), "animator_", ray_animator)), "laser_max_length_", 6f);
 					Fill(lucy, "m_fireRay", ray);
 					LineWeapon ray_weapon = Fill(Fill(Get<LineWeapon>(ray, "weapon_"), "sensible_layers_", new List<CombatLayer> { CombatLayer.Enemy }), "radius", 0.5f);
 					Fill(ray_weapon, "effectPackage", Damage(DamageRangeEnum.Range));
@@ -474,13 +501,14 @@ namespace Priterix.Boot
 			((AnimatorOverrideController)animator.runtimeAnimatorController)[name] = clip;
 		}
 
-		// The focus that a focus-based character (Linda, Lucy) fills by hitting and that drains while it runs.
+		// The focus that a focus-based character (Linda, Lucy) fills by hitting and that drains while it runs: ten points,
+		// a point a second.
 		private static void Focus(PlayerBase player)
 		{
 			FocusComponent focus = player.gameObject.AddComponent<FocusComponent>();
 			Fill(focus, "maxEnergyStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(10f)));
 			Fill(focus, "m_regenSpeedStat", Fill(ScriptableObject.CreateInstance<SerializableStatAsset>(), "default_value_", StatNodeReference.CreateConstMode(0f)));
-			focus.depletionRatio = StatNodeReference.CreateConstMode(5f);
+			focus.depletionRatio = StatNodeReference.CreateConstMode(1f);
 		}
 
 		// The character's roll: the curve its roll state moves it along, and the end of its evade animations, which its roll

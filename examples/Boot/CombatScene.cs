@@ -66,9 +66,9 @@ namespace Priterix.Boot
 			return PooledHandle(shot);
 		}
 
-		// The effects that a body takes (the others are dropped), and its halt, which stops its animations and turning
-		// (and a character's input).
-		public static EffectReceiver Receiver(GameObject root, AnimatorTimeApplierComponent clock, NormalPlayerInputControllerComponent input = null)
+		// The effects that a body takes (the others are dropped; on its hitable child, if it has one), and its halt, which
+		// stops its animations and turning (and a character's input).
+		public static EffectReceiver Receiver(GameObject root, AnimatorTimeApplierComponent clock, NormalPlayerInputControllerComponent input = null, GameObject hitable = null)
 		{
 			HaltEffectComponent halt = root.AddComponent<HaltEffectComponent>();
 			Fill(Fill(halt, "animators_go_to_state_", new AnimatorStateNamePair[0]), "animator_time_appliers_", new[] { clock });
@@ -86,7 +86,7 @@ namespace Priterix.Boot
 					Fill(halt, look, handle);
 				}
 			}
-			return Fill(root.AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage, EffectEnum.Push, EffectEnum.Slow, EffectEnum.Halt, EffectEnum.Poison });
+			return Fill((hitable ?? root).AddComponent<EffectReceiver>(), "applicable_effect_types_", new List<EffectEnum> { EffectEnum.Damage, EffectEnum.Push, EffectEnum.Slow, EffectEnum.Halt, EffectEnum.Poison });
 		}
 
 		// The clock that an animator runs on: it stops when the game's clock of that type stops (pause, session end).

@@ -318,9 +318,16 @@ namespace Priterix.Boot
 			body.AddComponent<ScreenVisibilityComponent>();
 			Fill(body.AddComponent<EnemiesFMODEventHandler>(), "sound_emitter_", Emitters(body, "Sound", 1));
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
-			// The enemy stands on the layer that the players' weapons hurt, with its body's collider.
-			root.layer = LayerMask.NameToLayer("EnemyHitable");
-			root.AddComponent<CircleCollider2D>().radius = 0.5f;
+			// Its body's collider gives its movement its size; its hitable child, on the layer that the players' weapons
+			// hurt, holds the collider that stands in the world and the effect receiver, and its parent holds the enemy (as
+			// Kevin's shadows read it).
+			CircleCollider2D body_size = root.AddComponent<CircleCollider2D>();
+			body_size.radius = 0.5f;
+			body_size.enabled = false;
+			GameObject hitable = new GameObject("Hitable");
+			hitable.transform.SetParent(root.transform, false);
+			hitable.layer = LayerMask.NameToLayer("EnemyHitable");
+			hitable.AddComponent<CircleCollider2D>().radius = 0.5f;
 			StatComponent stats = root.AddComponent<StatComponent>();
 			foreach (StatEnum stat_enum in new[] { StatEnum.HealthMaximum, StatEnum.HealthRegeneration, StatEnum.MoveSpeed, StatEnum.SpeedFactor, StatEnum.PrimaryAttackSpeed, StatEnum.Damage, StatEnum.PrimaryAttackPushSpeed })
 			{
@@ -338,7 +345,7 @@ namespace Priterix.Boot
 			root.AddComponent<StatModifierEffectHandlerComponent>();
 			root.AddComponent<SlowEffectComponent>();
 			root.AddComponent<PoisonEffectComponent>();
-			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Enemy));
+			EffectReceiver receiver = Receiver(root, Clock(animator, TimeType.Enemy), null, hitable);
 			// Where a blow's spark shows: the middle of its body.
 			Transform hit_point = new GameObject("Hit VFX").transform;
 			hit_point.SetParent(body.transform, false);

@@ -85,6 +85,7 @@ namespace Priterix.Tests
 				Input.SetKey(KeyCode.RightArrow, false);
 				Input.SetKey(KeyCode.Mouse0, false);
 				Input.SetKey(KeyCode.A, false);
+				Input.mousePosition = Vector3.zero;
 				Engine.Quit(scene);
 				System.Console.SetOut(console);
 			}
@@ -247,8 +248,9 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
-		// Kevin vanished (A) executes on Mouse0, back in his attack; Lucy in her rage casts her arcane blast (Mouse1), which
-		// hurts the guards around her, and her fire ray (Mouse0 held).
+		// Kevin vanished (A) executes on Mouse0, back in his attack, and shadow-dances on Mouse1: his shadow hurts a guard
+		// and he stands again; Lucy in her rage casts her arcane blast (Mouse1), which hurts the guards around her, and her
+		// fire ray (Mouse0 held, aimed at a guard), which hurts it until she lets go.
 		[Fact]
 		public void KevinVanishedExecutesAndLucyInHerRageCastsHerArcaneBlastAndFireRay()
 		{
@@ -260,6 +262,17 @@ namespace Priterix.Tests
 				Press(KeyCode.Mouse0);
 				Assert.Contains("Execute", States(player));
 				Engine.Frames(62);
+				Assert.Matches(kStanding, States(player));
+				Priterix.LevelGeneration.KeyMaker.FinishDoorComponent door = Object.FindObjectOfType<Priterix.LevelGeneration.KeyMaker.FinishDoorComponent>();
+				Engine.Teleport(player.transform, door.transform.position + new Vector3(0f, -4f, 0f));
+				Engine.Frames(60);
+				Priterix.Enemy.Charger[] chargers = door.GetComponentsInChildren<Priterix.Enemy.Charger>();
+				Press(KeyCode.A);
+				Engine.Frames(62);
+				Press(KeyCode.Mouse1);
+				Assert.Contains("ShadowDance", States(player));
+				Engine.Frames(30);
+				Assert.True(chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint < 100f);
 				Assert.Matches(kStanding, States(player));
 			});
 			log += InRun(PlayerCharacterEnum.DAUGHTER_02, player =>
@@ -278,15 +291,20 @@ namespace Priterix.Tests
 				Assert.Contains("ArcaneBlast", States(player));
 				Engine.Frames(40);
 				Assert.True(chargers[0].pHealthComponent.pPoint + chargers[1].pHealthComponent.pPoint < health);
-				Engine.Frames(200);
-				for (int hit = 0; hit < 10; ++hit)
-				{
-					((Lucy)player).OnPrimaryAttackHit();
-				}
-				Engine.Frames(62);
+				Engine.Frames(30);
+				health = chargers[0].pHealthComponent.pPoint;
+				Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f) + (chargers[0].transform.position - player.transform.position) * 100f;
 				Input.SetKey(KeyCode.Mouse0, true);
 				Engine.Frames(2);
 				Assert.Contains("FireRayStart", States(player));
+				Engine.Frames(90);
+				Assert.Contains("FireRay|", States(player));
+				Assert.True(chargers[0].pHealthComponent.pPoint < health);
+				Input.SetKey(KeyCode.Mouse0, false);
+				Engine.Frames(2);
+				Assert.Contains("FireRayEnd", States(player));
+				Engine.Frames(62);
+				Assert.Contains("Stand Move ParentInRage", States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
 		}
@@ -455,6 +473,8 @@ namespace Priterix.Tests
 				Assert.Contains("RageForm", States(lucy));
 				Assert.True(lucy.pHealth.pPoint > 40f);
 
+				// What her rage's abilities spend (eight points) leaves a second of its drain (a point a second).
+				lucy.FocusComponent.UseFocus(8f);
 				Engine.Frames(180);
 				Assert.False(lucy.isInFocus());
 				Assert.Contains("NormalForm", States(lucy));
