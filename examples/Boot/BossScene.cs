@@ -317,7 +317,8 @@ namespace Priterix.Boot
 			clips["Blink"] = EventClip("Blink", 0.2f, "BlinkAnimationEnded");
 			animator.runtimeAnimatorController = clips;
 			Fill(Fill(blinker.AddComponent<BlinkEffectComponent>(), "animator_", animator), "blink_effect_state_name_", "Blink");
-			VFXStaticDataContainer vfx = Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker));
+			// The same blink flashes a hit egg (the explosive blinker).
+			VFXStaticDataContainer vfx = Fill(Fill(managers.AddComponent<VFXStaticDataContainer>(), "enemy_blinker_prefab_", PooledHandle(blinker)), "explosive_blinker_prefab_", PooledHandle(blinker));
 			FillAssets(Fill(Fill(vfx, "hit_spark_prefab_", SparkPrefab(managers.transform, "Hit spark")), "critical_spark_prefab_", SparkPrefab(managers.transform, "Critical spark")));
 			// The corpse that an enemy's death throws (the enemies whose HFSM has a corpse throw): its sprite, with its
 			// material medium, and its shadow.

@@ -29,6 +29,7 @@ using Priterix.LevelGeneration.Copenhagen;
 using Priterix.LevelGeneration.KeyMaker;
 using Priterix.LevelGeneration.PathFinding;
 using Priterix.LevelGeneration.Players;
+using Priterix.Morta;
 using Priterix.Loot;
 using Priterix.Shrines;
 using Priterix.Sound;
@@ -71,21 +72,26 @@ namespace Priterix.Boot
 		{
 			GameObject level = Prefab(parent, name + " level");
 			LevelDesigner designer = level.AddComponent<LevelDesigner>();
-			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", name == kCaveScene ? LevelDesignModeEnum.Procedural : LevelDesignModeEnum.Predesigned));
+			bool wind_temple = name == kWindTempleScene || name == kWindBossScene;
+			FillAssets(Fill(Get<LevelDesignParameters>(designer, "level_design_parameters_"), "mode_", name == kCaveScene || name == kWindTempleScene ? LevelDesignModeEnum.Procedural : LevelDesignModeEnum.Predesigned));
 			FillAssets(designer);
 			// The floor's name that the player reads: the session end's place, the minimap's title.
-			Fill(designer.pLevelDesignParameters.pFloorData, "player_friendly_name_", name == kTutorialScene ? "the Tutorial" : "the Cave");
+			Fill(designer.pLevelDesignParameters.pFloorData, "player_friendly_name_", name == kTutorialScene ? "the Tutorial" : wind_temple ? "the Wind Temple" : "the Cave");
+			if (wind_temple)
+			{
+				Fill(designer.pLevelDesignParameters.pFloorData, "place_", MortaPlacesEnum.WindTemple);
+			}
 			GameObject players = new GameObject("Players pass");
 			players.transform.SetParent(level.transform);
 			PlayersMatrixPassDataGenerator players_generator = players.AddComponent<PlayersMatrixPassDataGenerator>();
 			players.AddComponent<PlayersMatrixPassDataLoader>();
-			if (name == kBossScene)
+			if (name == kBossScene || name == kWindBossScene)
 			{
 				// The Cave's boss room is a hall: the players come in at its bottom, the boss waits halfway up, and the
 				// stairs that its death reveals lead on to its top.
 				PredesignedRoom(level, players_generator, 9, 17, 2);
 			}
-			else if (name != kCaveScene)
+			else if (name != kCaveScene && name != kWindTempleScene)
 			{
 				PredesignedRoom(level, players_generator, 7, 7, 3);
 			}
@@ -115,6 +121,11 @@ namespace Priterix.Boot
 			{
 				CaveGeneration(level, parent, players_generator);
 				LevelMusic(level, FMODEvents.Musics.Cave.Cave_Music, FMODEvents.Musics.Cave.Cave_Ambient);
+			}
+			else if (name == kWindTempleScene)
+			{
+				WindTempleGeneration(level, parent, players_generator);
+				LevelMusic(level, FMODEvents.Musics.Wind.Wind_Temple_Music, FMODEvents.Musics.Wind.Wind_Ambient);
 			}
 			return level;
 		}

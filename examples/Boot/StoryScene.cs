@@ -37,14 +37,18 @@ namespace Priterix.Boot
 		{
 			GameObject prefab = Prefab(parent, "Main story");
 			MainStoryHFSM hfsm = Fill(prefab.AddComponent<MainStoryHFSM>(), "initialize_mode_", ActivationModeEnum.Manual);
-			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_", "Cave_wind_portal_active_idle_" })
+			foreach (string sequence in new[] { "Fall_of_Morta_nightmare_sequence_", "backers_credits_sequence_", "Cave_wind_opening_in_den_sequence_" })
 			{
 				Fill(hfsm, sequence, BlankSequence(sequence.Trim('_')));
 			}
 			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, true, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
 			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, false, "(The father leaving: placeholder)"));
 			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, true, "(The den opening: placeholder)"));
-			MainStoryData data = prefab.AddComponent<MainStoryData>();
+			// The Wind portal's idle in the den, which the story starts once its opening is played, and at each home's start
+			// from then on.
+			SequenceAsset wind_portal_idle = PortalIdle(parent, "Wind portal idle", EntityEnum.WindPortal);
+			Fill(hfsm, "Cave_wind_portal_active_idle_", wind_portal_idle);
+			MainStoryData data = Fill(prefab.AddComponent<MainStoryData>(), "wind_portal_active_state_", wind_portal_idle);
 			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
 			Fill(story, "event_name_", "Main story");
 			Fill(story, "hfsm_", hfsm);

@@ -35,7 +35,7 @@ namespace Priterix.Tests
 				Input.SetKey(key, frame == 10 || every > 0 && frame % every == 0);
 				EngineLoop.StepFrame();
 				string active = GameManagerComponent.sSingleton.pGameStateManagerHFSM.pHFSM.GetActiveStateNames();
-				foreach (EnemyBase boss in new EnemyBase[] { Object.FindObjectOfType<DeadBois>(), Object.FindObjectOfType<Nohar>() })
+				foreach (EnemyBase boss in new EnemyBase[] { Object.FindObjectOfType<DeadBois>(), Object.FindObjectOfType<Nohar>(), Object.FindObjectOfType<Priterix.Boss.ScorpionKing>() })
 				{
 					active += "|" + (boss != null ? boss.pHFSM.pHFSM.GetActiveStateNames() : "");
 				}
@@ -113,6 +113,45 @@ namespace Priterix.Tests
 				Assert.Equal(ConstValues.SessionEndMessages.GetChapterClearedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
 				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName("AnaeedSaved"));
 				Assert.Contains("Day pass", home);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
+		// The Wind Temple, open once the Cave is won: the play button's run loads its procedural level (three rooms), whose
+		// finish leads on to its boss level, where the Wind Temple's boss encounter brings in the Scorpion King; he fights
+		// the father, who swings at him, through his HFSM, and his death ends the run, won.
+		[Fact]
+		public void WindTempleRunGoesThroughItsLevelToTheScorpionKingWhoseDeathWinsTheRun()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				ProfileDataComponent.sSingleton.UnlockPlace(MortaPlacesEnum.WindTemple);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.WindTemple);
+				Engine.Frames(120);
+				string level = SceneManager.GetActiveScene().name;
+				int rooms = Matrix.sSinglton.pStructure.pTileContainersCount;
+				GameFlowInterface.Scenes.Playing.LevelFinished("Wind Temple 01 cleared", false);
+				List<string> fight = Run(250);
+				string boss_level = SceneManager.GetActiveScene().name;
+				Priterix.Boss.ScorpionKing boss = Object.FindObjectOfType<Priterix.Boss.ScorpionKing>();
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, boss.transform.position + new Vector3(0f, -1.5f));
+				fight.AddRange(Run(900, KeyCode.Mouse0, 40));
+				float health = boss.pHealthComponent.pPoint;
+				boss.pMainEffectReceiver.ApplyEffect(Hit(GameManagerComponent.sSingleton.GetPlayers()[0], 1000f));
+				List<string> end = Run(600);
+
+				Assert.Equal(BootScene.kWindTempleScene, level);
+				Assert.Equal(3, rooms);
+				Assert.Equal(BootScene.kWindBossScene, boss_level);
+				Assert.Contains("Behavior Phase 1", fight);
+				Assert.InRange(health, 1f, 799f);
+				Assert.Contains("Session end", end);
+				Assert.Equal(GameRunFinishReasonEnum.Win, BootScene.Get<GameRunFinishReasonEnum>(SessionEndWindow.sSingleton, "run_finish_reason_"));
+				Assert.Equal(ConstValues.SessionEndMessages.GetChapterClearedMessage(), BootScene.Get<Text>(SessionEndWindow.sSingleton, "title_text").text);
 			}
 			finally
 			{
