@@ -44,8 +44,8 @@ namespace Priterix.Boot
 			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, true, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
 			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, false, "(The father leaving: placeholder)"));
 			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, true, "(The den opening: placeholder)"));
-			// The Wind portal's idle in the den, which the story starts once its opening is played, and at each home's start
-			// from then on.
+			// The Wind portal's idle in the den (it holds the portal's entity), which the story starts once its opening is
+			// played, and at each home's start from then on.
 			SequenceAsset wind_portal_idle = PortalIdle(parent, "Wind portal idle", EntityEnum.WindPortal);
 			Fill(hfsm, "Cave_wind_portal_active_idle_", wind_portal_idle);
 			MainStoryData data = Fill(prefab.AddComponent<MainStoryData>(), "wind_portal_active_state_", wind_portal_idle);
