@@ -3,16 +3,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Valrarel;
 using Valrarel.Data;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Plugins.Physics;
+using Priterix.AI;
+using Priterix.Animation;
 using Priterix.DivineRelic;
 using Priterix.Effect;
 using Priterix.Loot;
 using Priterix.Stat;
 using Priterix.UI;
 using Priterix.Weapon;
+using ZenraRen;
 
 namespace Priterix.Boot
 {
@@ -59,6 +63,8 @@ namespace Priterix.Boot
 			Fill(Fill(slow, "duration_", 2f), "speedModifier_", new StatModifier(StatModifierType.Multiplying, 0.5f));
 			SlowDownEnemyDivineRelic sloth = PassiveRelic<SlowDownEnemyDivineRelic>(parent, "Relic of sloth", "Your strikes slow enemies down");
 			relics.Add(RelicItem(parent, Fill(sloth, "m_effectPackage", new EffectAssetPackage(new List<EffectAssetBase> { slow }))));
+			CombatPetDivineRelic companion = PassiveRelic<CombatPetDivineRelic>(parent, "Relic of the hound", "A hound fights at your side");
+			relics.Add(RelicItem(parent, Fill(companion, "pet_prefab_handle_", CombatPetPrefab(parent))));
 			Fill(loot, "divine_relics_prefab_handle_", relics);
 
 			GameObject element = Prefab(parent, "Passive relic HUD element");
@@ -67,6 +73,59 @@ namespace Priterix.Boot
 			Fill(element.AddComponent<PassiveDivineRelicHUDElementComponent>(), "image_", element.AddComponent<Image>());
 			Fill(parent.gameObject.AddComponent<HUDStaticDataContainer>(), "divine_relic_prefab_", PooledHandle(element));
 			return loot;
+		}
+
+		// The combat pet that the relic of the hound brings: a melee pet that keeps within a unit and a half of its player,
+		// sees the enemies within eight units, runs to them and bites those within a unit, once a second, with half its
+		// player's base damage; further than ten units from him it comes back, further than fifteen it appears beside
+		// him again. Its body's clips tell its HFSM when its appearing and its bite end, and the bite's middle swings its
+		// weapon.
+		private PrefabHandle CombatPetPrefab(Transform parent)
+		{
+			GameObject root = Prefab(parent, "Hound");
+			root.AddComponent<PooledObjectComponent>();
+			root.AddComponent<Rigidbody2D>();
+			root.AddComponent<CircleCollider2D>().isTrigger = true;
+			GameObject body = new GameObject("Body");
+			body.transform.SetParent(root.transform, false);
+			body.AddComponent<SpriteRenderer>().sprite = BlankSprite(16);
+			Animator animator = body.AddComponent<Animator>();
+			AnimatorOverrideController clips = new AnimatorOverrideController();
+			foreach (string name in new[] { "Respawn", "Stand", "Move", "Attack" })
+			{
+				AnimationClip clip = new AnimationClip() { name = name };
+				clip.SetCurve("", typeof(Transform), "localScale.x", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+				if (name == "Attack")
+				{
+					clip.AddEvent(new AnimationEvent() { time = 0.25f, functionName = "PushNotification", intParameter = (int)Priterix_NotificationsEnum.WEAPON_SWING });
+				}
+				if (name == "Respawn" || name == "Attack")
+				{
+					clip.AddEvent(new AnimationEvent() { time = 0.5f, functionName = "PushEventPet", intParameter = (int)(name == "Respawn" ? PetProject_EventsEnum.RESPAWN_COMPLETED : PetProject_EventsEnum.ATTACK_END) });
+				}
+				clips[name] = clip;
+			}
+			animator.runtimeAnimatorController = clips;
+			body.AddComponent<AnimationEventToHFSMComponent>();
+			Clock(animator, TimeType.Game);
+			GameObject weapon = new GameObject("Weapon");
+			weapon.transform.SetParent(root.transform, false);
+			weapon.AddComponent<CircleWeaponComponent>();
+			Arm(root, CombatLayer.Enemy, 1f);
+			root.AddComponent<MovementComponent>();
+			Fill(root.AddComponent<FaceDirectionComponent>(), "body_", body.transform);
+			EnemySenseComponent sense = root.AddComponent<EnemySenseComponent>();
+			Fill(Fill(sense, "seek_types_", new[] { SeekableType.Enemy }), "add_agro_callback_", false);
+			Fill(Fill(sense, "in_sense_event_", new EnumInt((int)PetProject_EventsEnum.ATTACK_START)), "not_in_sense_event_", new EnumInt((int)PetProject_EventsEnum.ATTACK_STOP));
+			Fill(sense, "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("EnemyHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
+			CombatPetHFSM hfsm = Fill(root.AddComponent<CombatPetHFSM>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			Fill(Fill(Fill(hfsm, "player_reach_distance_", 1.5f), "recall_distance_", 10f), "enemy_reach_distance_", 1f);
+			Fill(Fill(Fill(hfsm, "move_speed_", 5f), "Attack_Enemy_damage_multiplier_", 0.5f), "StunAttack_halt_duration_", StatNodeReference.CreateConstMode(1f));
+			Fill(Fill(hfsm, "summon_back_distance_", 15f), "recall_reach_distance_", 1.5f);
+			CombatPet pet = root.AddComponent<CombatPet>();
+			Fill(Fill(Fill(pet, "pet_type_", PetType.Melee), "combatSenseRange", 8f), "time_between_attacks_", 1f);
+			Fill(Fill(Fill(pet, "move_component_", root.GetComponent<MovementComponent>()), "sense_component_", sense), "hfsm_", hfsm);
+			return PooledHandle(root);
 		}
 
 		// A passive relic's prefab: its title and description, which the screen shows when it is taken, and its HUD icon (a

@@ -30,7 +30,7 @@ using Priterix.Workshop;
 
 namespace Priterix.Player
 {
-	public abstract class PlayerBase : MonoBehaviour, ISeekable, ICharacter, IDamageOwner
+	public abstract class PlayerBase : MonoBehaviour, ISeekable, ICharacter, IDamageOwner, ILuck
 	{
 		#region <HFSM events>
 
@@ -245,6 +245,9 @@ namespace Priterix.Player
 		public float GetRollStartSpeed() { return this.roll_start_speed_stat_.GetValue(); }
 
 		public PlayerLevelStat GetPlayerLevel() { return this.level_stat_; }
+
+		// The loot his kills drop reads it (LootDropperComponent): a drop's chance is multiplied by it.
+		public IStat GetLuckStat() { return this.pStatsComponent.FindStat(StatEnum.Luck); }
 
 		#endregion </stats>
 
