@@ -122,5 +122,43 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// The relic of the hound from the Cave's chest's relics: taken by the father, its pet appears beside him, and by the
+		// finish door's guards it runs to them and bites them, while he doesn't strike.
+		[Fact]
+		public void HoundRelicsPetFollowsTheFatherAndBitesTheGuards()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Valrarel.Handle.GuidPrefabHandleAsset hound_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of the hound");
+				GameObject relic = hound_item.AcquireInstance();
+				relic.transform.position = father.transform.position + Vector3.right * 4f;
+				Engine.Frames(10);
+				father.transform.position = relic.transform.position;
+				Engine.Frames(60);
+				CombatPet pet = Object.FindObjectOfType<CombatPet>();
+				string states = pet.pHFSM.GetActiveStateINames();
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
+				Charger[] guards = door.GetComponentsInChildren<Charger>();
+				bool bitten = false;
+				for (int frame = 0; frame < 600 && !bitten; ++frame)
+				{
+					Engine.Frames(1);
+					bitten = System.Array.Exists(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint < guard.GetComponent<Priterix.HealthComponent>().GetMaxHealthValue());
+				}
+
+				Assert.Same(father, pet.pPlayer);
+				Assert.Contains("Normal| Out of Sense", states);
+				Assert.True(bitten);
+				Assert.InRange(Vector3.Distance(pet.transform.position, father.transform.position), 0f, 10f);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
