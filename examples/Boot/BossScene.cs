@@ -56,8 +56,9 @@ namespace Priterix.Boot
 		#endregion
 
 		#region Prefabs
-		// The boss level's data: its scene, and its pooled level prefab (the boss hall, with the boss music and the players'
-		// entities for its cutscenes) with the boss loader, which the pool's acquiring registers and which loads the level's
+		// The boss level's data: its scene, and its level prefab (the boss hall, with the boss music and the players'
+		// entities for its cutscenes), cloned anew at each visit as the Cave's levels are (its level designer and pathfinding
+		// register at their start), with the boss loader, which its acquiring registers and which loads the level's
 		// boss prefab halfway up the hall; a boss level handle holds the level and names that prefab: the Cave's boss
 		// encounter, which brings its bosses in itself.
 		private SceneData BossLevel(GameObject managers)
@@ -74,7 +75,7 @@ namespace Priterix.Boot
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
 			handle.name = kBossScene;
-			handle.Initialize(level, true);
+			handle.Initialize(level, false);
 			Fill(handle, "boss_prefab_", CaveBossEncounter(managers.transform));
 			return new SceneData(new Valrarel.Scene() { pSceneName = kBossScene }, handle);
 		}

@@ -44,7 +44,8 @@ namespace Priterix.Boot
 			Fill(hfsm, "Fall_of_Morta_intro_sequence_", StorySequence(parent, "Fall of Morta intro", 2f, true, "(Intro, first line: placeholder)", "(Intro, second line: placeholder)"));
 			Fill(hfsm, "Fall_of_Morta_intro_john_leaving_sequence_", StorySequence(parent, "Father leaving", 1f, false, "(The father leaving: placeholder)"));
 			Fill(hfsm, "Den_Opening_den_opening_sequence_", StorySequence(parent, "Den opening", 1f, true, "(The den opening: placeholder)"));
-			MainStoryData data = prefab.AddComponent<MainStoryData>();
+			// Once the Wind Temple is open, the home's start plays the den's wind portal idling, the story's own idle sequence.
+			MainStoryData data = Fill(prefab.AddComponent<MainStoryData>(), "wind_portal_active_state_", Get<SequenceAsset>(hfsm, "Cave_wind_portal_active_idle_"));
 			HFSMProceduralEvent story = prefab.AddComponent<HFSMProceduralEvent>();
 			Fill(story, "event_name_", "Main story");
 			Fill(story, "hfsm_", hfsm);

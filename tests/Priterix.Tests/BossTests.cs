@@ -122,7 +122,8 @@ namespace Priterix.Tests
 
 		// On a later visit (the captive saved) the boss is DeadBois. His first phase lasts while his health is above 800: a
 		// hit that leaves it at 801 keeps it, one more point takes him into the second phase, where he backs away from the
-		// player; his death fades out to the same win as Nohar's final cutscene.
+		// player; his death fades out to the same win as Nohar's final cutscene. Home and back in the same session, the
+		// boss level loads again.
 		[Fact]
 		public void LaterVisitsBossGoesIntoItsSecondPhaseAtItsHealthThresholdAndItsDeathWinsTheRun()
 		{
@@ -137,7 +138,14 @@ namespace Priterix.Tests
 				List<string> at = Run(30);
 				boss.pMainEffectReceiver.ApplyEffect(Hit(null, 800f));
 				List<string> end = Run(300);
+				Run(500, KeyCode.E);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				GameFlowInterface.Scenes.Playing.LevelFinished("Cave 01 cleared", false);
+				List<string> again = Run(250);
 
+				Assert.Equal(BootScene.kBossScene, SceneManager.GetActiveScene().name);
+				Assert.Contains("Playing state", again);
 				Assert.Null(Object.FindObjectOfType<Nohar>());
 				Assert.Contains("Phase 1 Behavior", above);
 				Assert.DoesNotContain("Phase 2 Behavior", above);
