@@ -56,9 +56,8 @@ namespace Priterix.Boot
 		#endregion
 
 		#region Prefabs
-		// The boss level's data: its scene, and its level prefab (the boss hall, with the boss music and the players'
-		// entities for its cutscenes), cloned anew at each visit as the Cave's levels are (its level designer and pathfinding
-		// register at their start), with the boss loader, which its acquiring registers and which loads the level's
+		// The boss level's data: its scene, and its pooled level prefab (the boss hall, with the boss music and the players'
+		// entities for its cutscenes) with the boss loader, which the pool's acquiring registers and which loads the level's
 		// boss prefab halfway up the hall; a boss level handle holds the level and names that prefab: the Cave's boss
 		// encounter, which brings its bosses in itself.
 		private SceneData BossLevel(GameObject managers)
@@ -73,9 +72,11 @@ namespace Priterix.Boot
 			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
 			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
+			// Its level designer, which leaving the level unregisters, registers again each time the pool hands the level out.
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(level.GetComponent<LevelDesigner>(), "Start"), "version_", 1), "target_parameter_indices_", new List<int>()));
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
 			handle.name = kBossScene;
-			handle.Initialize(level, false);
+			handle.Initialize(level, true);
 			Fill(handle, "boss_prefab_", CaveBossEncounter(managers.transform));
 			return new SceneData(new Valrarel.Scene() { pSceneName = kBossScene }, handle);
 		}
