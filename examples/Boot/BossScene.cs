@@ -72,6 +72,8 @@ namespace Priterix.Boot
 			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
 			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
+			// Its level designer, which leaving the level unregisters, registers again each time the pool hands the level out.
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(level.GetComponent<LevelDesigner>(), "Start"), "version_", 1), "target_parameter_indices_", new List<int>()));
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
 			handle.name = kBossScene;
 			handle.Initialize(level, true);
