@@ -34,9 +34,10 @@ namespace UnityEngine
 			set { distance_ = value; }
 		}
 
+		// The hit object's transform: that of the body the collider moves with, if it has one, as the engine gives it.
 		public Transform transform
 		{
-			get { return collider_ != null ? collider_.transform : null; }
+			get { return collider_ == null ? null : collider_.Body != null ? collider_.Body.transform : collider_.transform; }
 		}
 
 		public static implicit operator bool(RaycastHit2D hit)
