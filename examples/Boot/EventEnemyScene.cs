@@ -9,6 +9,7 @@ using Valrarel.Handle;
 using Priterix.Animation;
 using Priterix.Effect;
 using Priterix.Enemy;
+using Priterix.MiniBoss;
 using Priterix.Stat;
 using Priterix.VFX.Throw;
 using Priterix.Weapon;
@@ -124,6 +125,41 @@ namespace Priterix.Boot
 			Arm(archer.gameObject, CombatLayer.Player, 1f);
 			Fill(Fill(archer, "m_attackRangeWeapon", range_weapon), "weapon_animator_", bow_animator);
 			return PooledHandle(archer.gameObject);
+		}
+
+		// The goblin queen's prefab, the mini-boss challenge's mini-boss: in reach (two units) she chooses, even chances,
+		// to charge or to chase the players for a second; within three units she charges, else she strikes (her attack's
+		// clip enables her fist at a fifth of a second, a lunge of a unit). Her charge's start clip turns her at her target
+		// and moves her on (its alert's sound), then she runs at six units a second for half a second to a second (her
+		// charge's clip, its run's sound), her charge's weapon hurting the players within a unit, and slows down (her
+		// charge's end clip) and stands. A hit doesn't stop her charge. Her health, damage and move speed are those of the
+		// stat table's goblin queen row (the table's eighth); she shows the boss's health bar, and her death throws her
+		// corpse and, as a mini-boss, leaves the level going on.
+		private PrefabHandle GoblinQueenPrefab(Transform parent)
+		{
+			GoblinQueen queen = EnemyPrefab<GoblinQueen, GoblinQueenHFSM>(parent, "Goblin queen", EnemyCharacterEnum.GoblinQueen, 150f, 1f, 2f, "AttackStart", "Attack", "ChargeStart", "Charge", "ChargeEnd", "Hit");
+			CircleWeaponComponent charge_weapon = Part<CircleWeaponComponent>(queen.gameObject, "Charge weapon", 0f, 0f);
+			CircleWeaponComponent melee_weapon = MeleeEnemyParts(queen, 8);
+			CorpseThrow(queen);
+			queen.GetComponent<StatComponent>().AddStat(StatEnum.SecondaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(2f)));
+			Fill(Fill(queen, "is_this_mini_boss_", true), "hpBarHandle", HealthBarPrefab(parent));
+			Fill(Fill(queen, "m_charge_attack_duration_", new RangeValue(0.5f, 1f)), "m_minimum_distance_", new RangeValue(1.5f, 2f));
+			ClipEvent(queen, "Attack", 0.2f, "PushNotification", (int)Priterix_NotificationsEnum.ANIMATION_MELEE_WEAPON_ENABLE);
+			ClipEvent(queen, "Attack", 0.2f, "GoblinQueen_Fist");
+			ClipEvent(queen, "ChargeStart", 0f, "FMODEVENT_GoblinQueen_ChargeAlert");
+			ClipEvent(queen, "Charge", 0f, "GoblinQueen_ChargeWalk");
+			// Her walk, on an emitter of its own, with each step of her move clip.
+			((AnimatorOverrideController)queen.pAnimator.runtimeAnimatorController)["Move"] = EventClip("Move", 0.5f, "GoblinQueen_Walk");
+			Get<Valrarel.FMOD.ValrarelSoundEmitter>(queen.GetComponentInChildren<EnemiesFMODEventHandler>(true), "sound_emitter_").gameObject.AddComponent<FMODUnity.StudioEventEmitter>();
+			GoblinQueenHFSM hfsm = queen.GetComponent<GoblinQueenHFSM>();
+			Fill(Fill(hfsm, "Behavior_Choose_charge_probality_", 0.5f), "Chasing_chasing_time_", new RangeValue(1f, 1f));
+			Fill(Fill(hfsm, "Should_Charge_charge_offset_", 1f), "Attack_Delay_attack_delay_", 0.5f);
+			Fill(Fill(hfsm, "Melee_Attack_pMoveStartSpeed", 4f), "Melee_Attack_pMoveStopAcceleration", 8f);
+			Fill(Fill(hfsm, "Melee_Attack_pMeleeWeapon", melee_weapon), "Charge_Attack_pMeleeWeapon", charge_weapon);
+			Fill(Fill(hfsm, "Charge_Attack_pDisableHit", true), "Charge_Attack_pMoveStartSpeed", 6f);
+			Fill(hfsm, "Charge_Attack_Start_charge_start_move_curve_", AnimationCurve.Linear(0f, 0f, 0.5f, 2f));
+			Fill(hfsm, "Charge_Attack_End_charge_start_move_curve_", AnimationCurve.Linear(0f, 2f, 0.5f, 0f));
+			return PooledHandle(queen.gameObject);
 		}
 
 		// The corpse that an enemy's death throws, along a throw's arc (the thrown corpse itself is the fight data's).

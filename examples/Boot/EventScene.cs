@@ -584,13 +584,13 @@ namespace Priterix.Boot
 			return EventHandle(challenge.gameObject, "Wave based challenge");
 		}
 
-		// The mini-boss challenge: the challenge room, whose mini-boss (a charger of 150 health) comes after its cutscene,
+		// The mini-boss challenge: the challenge room, whose mini-boss (the goblin queen) comes after its cutscene,
 		// in a level labelled for it.
 		private ProceduralEventHandleAsset MiniBossChallenge(Transform parent)
 		{
 			MiniBossChallengeProceduralEvent challenge = Event<MiniBossChallengeProceduralEvent>(parent, "Mini boss challenge");
 			ChallengeMiniBossSelectData boss = EventData(new ChallengeMiniBossSelectData(), parent, "Mini boss");
-			Fill(Fill(boss, "boss_name_", "Charger"), "boss_", ChargerPrefab(parent));
+			Fill(Fill(boss, "boss_name_", "Goblin queen"), "boss_", GoblinQueenPrefab(parent));
 			Fill(challenge, "mini_boss_", new List<ChallengeMiniBossSelectData> { boss });
 			Fill(challenge, "activation_level_label_", LevelLabelEnum.MinibossChallenge);
 			ChallengeRoom(challenge.pTileContainerGeneratorAsset);

@@ -188,8 +188,9 @@ namespace Priterix.Boot
 			GameObject trigger = Get<GameObject>(challenge, "trigger_");
 			trigger.GetComponent<CircleCollider2D>().radius = 3f;
 			InGameCutsceneLoaderComponent loader = Fill(Get<InGameCutsceneLoaderComponent>(challenge, "cutscene_loader_"), "initialize_mode_", ActivationModeEnum.Manual);
-			Fill(loader, "collider_", loader.gameObject.AddComponent<CircleCollider2D>()).GetComponent<CircleCollider2D>().isTrigger = true;
-			Get<ValrarelEvent>(loader.gameObject.AddComponent<Plugins.Physics.TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
+			CircleCollider2D collider = Get<CircleCollider2D>(loader, "collider_");
+			collider.isTrigger = true;
+			Get<ValrarelEvent>(collider.gameObject.AddComponent<Plugins.Physics.TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
 			foreach (Transform middle in new[] { trigger.transform, loader.transform, Get<Transform>(challenge, "boss_spawn_position_") })
 			{
 				middle.localPosition = Architect.LocationToPosition(4, 4);
