@@ -320,8 +320,8 @@ namespace Priterix.Tests
 		}
 
 		// The mini-boss challenge's room: the father coming near starts its cutscene (his AI walks him to its start, its
-		// entrance plays), after which its mini-boss (a charger) comes at him; killed by his sword, the challenge is
-		// accomplished.
+		// entrance plays), after which its mini-boss (the goblin queen) comes at him; killed by his sword, the challenge is
+		// accomplished and, she being a mini-boss, the level goes on.
 		[Fact]
 		public void MiniBossComesAfterItsCutsceneAndItsDeathAccomplishesTheChallenge()
 		{
@@ -332,7 +332,7 @@ namespace Priterix.Tests
 				Transform boss_point = BootScene.Get<Transform>(challenge, "boss_spawn_position_");
 				Walk(boss_point.position + Vector3.down * 5f);
 				Engine.Frames(240);
-				EnemyBase boss = boss_point.GetComponentInChildren<EnemyBase>();
+				Priterix.MiniBoss.GoblinQueen boss = boss_point.GetComponentInChildren<Priterix.MiniBoss.GoblinQueen>();
 				Assert.NotNull(boss);
 				for (int swing = 0; swing < 20 && boss.pHealthComponent.pIsAlive; ++swing)
 				{
