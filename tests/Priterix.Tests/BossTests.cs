@@ -90,6 +90,11 @@ namespace Priterix.Tests
 				CaveBossCutsceneLoader encounter = Object.FindObjectOfType<CaveBossCutsceneLoader>();
 				fight.AddRange(Run(1000, KeyCode.Mouse0, 40));
 				float nohar_health = Object.FindObjectOfType<Nohar>().pHealthComponent.pPoint;
+				// His ray attack (with his shield) makes him unhittable: the last blow comes once it is over.
+				for (int wait = 0; wait < 600 && Object.FindObjectOfType<Nohar>().pHFSM.pHFSM.GetActiveStateNames().Contains("Ray Attack"); ++wait)
+				{
+					Run(1);
+				}
 				Object.FindObjectOfType<Nohar>().pMainEffectReceiver.ApplyEffect(Hit(father, 1000f));
 				Run(120);
 				bool stair_wall = BootScene.Get<Collider2D>(encounter, "stair_wall_").enabled;
