@@ -62,8 +62,15 @@ namespace Priterix.Boot
 		// encounter, which brings its bosses in itself.
 		private SceneData BossLevel(GameObject managers)
 		{
-			GameObject level = LevelPrefab(managers.transform, kBossScene);
-			LevelMusic(level, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient);
+			return BossLevel(managers, kBossScene, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient, CaveBossEncounter, true);
+		}
+
+		// A place's boss level (the Cave's, the Wind Temple's): its hall with its music, whose boss loader puts the place's
+		// boss encounter halfway up it; the Cave's level designer also registers again each time the pool hands the level out.
+		private SceneData BossLevel(GameObject managers, string scene, string music, string ambient, System.Func<Transform, PrefabHandle> encounter, bool designer_on_acquire)
+		{
+			GameObject level = LevelPrefab(managers.transform, scene);
+			LevelMusic(level, music, ambient);
 			PlayerEntities(level);
 			Transform boss_point = new GameObject("Boss point").transform;
 			boss_point.SetParent(level.transform.Find("Room"));
@@ -72,13 +79,16 @@ namespace Priterix.Boot
 			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
 			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
-			// Its level designer, which leaving the level unregisters, registers again each time the pool hands the level out.
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(level.GetComponent<LevelDesigner>(), "Start"), "version_", 1), "target_parameter_indices_", new List<int>()));
+			if (designer_on_acquire)
+			{
+				// Its level designer, which leaving the level unregisters, registers again each time the pool hands the level out.
+				Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(level.GetComponent<LevelDesigner>(), "Start"), "version_", 1), "target_parameter_indices_", new List<int>()));
+			}
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
-			handle.name = kBossScene;
+			handle.name = scene;
 			handle.Initialize(level, true);
-			Fill(handle, "boss_prefab_", CaveBossEncounter(managers.transform));
-			return new SceneData(new Valrarel.Scene() { pSceneName = kBossScene }, handle);
+			Fill(handle, "boss_prefab_", encounter(managers.transform));
+			return new SceneData(new Valrarel.Scene() { pSceneName = scene }, handle);
 		}
 
 		// The Cave's boss encounter (CaveBossCutsceneLoader), which the boss loader puts in and the players start as they
@@ -95,24 +105,7 @@ namespace Priterix.Boot
 			GameObject root = Prefab(parent, "Cave boss encounter");
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
 			CaveBossCutsceneLoader encounter = root.AddComponent<CaveBossCutsceneLoader>();
-			// The players coming into the hall's bottom start it, once a visit (the pool's acquiring turns the trigger on).
-			BoxCollider2D entrance = Part<BoxCollider2D>(root, "Hall entrance", 0f, -12f);
-			entrance.size = new Vector2(14f, 8f);
-			entrance.isTrigger = true;
-			TriggerComponent entrance_trigger = Fill(Fill(entrance.gameObject.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true), "disable_on_enter_", true);
-			Get<ValrarelEvent>(entrance_trigger, "on_enter_").AddTarget(new ValrarelEventTarget(encounter, "Initialize_EventHandler"));
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(entrance_trigger, "EnableTrigger"));
-
-			GameObject loader_object = new GameObject("Boss cutscene loader");
-			loader_object.transform.SetParent(root.transform, false);
-			CircleCollider2D trigger = loader_object.AddComponent<CircleCollider2D>();
-			trigger.isTrigger = true;
-			InGameCutsceneLoaderComponent loader = Fill(Fill(loader_object.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
-			Fill(loader, "release_on_unload_", false);
-			// Its trigger, which covers the hall's bottom, takes the players in as soon as it is on.
-			TriggerComponent trigger_component = Fill(loader_object.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
-			Get<ValrarelEvent>(trigger_component, "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
-			Fill(encounter, "loader_", loader);
+			Fill(encounter, "loader_", EncounterLoader(root, pooled, encounter));
 			Fill(encounter, "boss_wait_player_sequence_", PlayerWaitSequence("Nohar"));
 			Fill(encounter, "boss_sequence_", LineSequence(InLevelSequence("Nohar entrance"), "(Nohar's entrance line: placeholder)"));
 			Fill(encounter, "main_boss_prefab_", NoharPrefab(parent));
@@ -158,6 +151,29 @@ namespace Priterix.Boot
 			Fill(encounter, "to_disable_objects_", new[] { Part<Animator>(root, "Corruption", -4f, 2f).gameObject, Part<Animator>(root, "Corruption", 4f, 2f).gameObject });
 			Fill(encounter, "win_session_end_message_", ConstValues.SessionEndMessages.GetChapterClearedMessage());
 			return PooledHandle(root);
+		}
+
+		// A boss encounter's start: the players coming into the hall's bottom start it, once a visit (the pool's acquiring
+		// turns the trigger on), and its cutscene loader, whose trigger covers the hall's bottom and takes the players in as
+		// soon as it is on.
+		private static InGameCutsceneLoaderComponent EncounterLoader(GameObject root, PooledObjectComponent pooled, MonoBehaviour encounter)
+		{
+			BoxCollider2D entrance = Part<BoxCollider2D>(root, "Hall entrance", 0f, -12f);
+			entrance.size = new Vector2(14f, 8f);
+			entrance.isTrigger = true;
+			TriggerComponent entrance_trigger = Fill(Fill(entrance.gameObject.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true), "disable_on_enter_", true);
+			Get<ValrarelEvent>(entrance_trigger, "on_enter_").AddTarget(new ValrarelEventTarget(encounter, "Initialize_EventHandler"));
+			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(entrance_trigger, "EnableTrigger"));
+
+			GameObject loader_object = new GameObject("Boss cutscene loader");
+			loader_object.transform.SetParent(root.transform, false);
+			CircleCollider2D trigger = loader_object.AddComponent<CircleCollider2D>();
+			trigger.isTrigger = true;
+			InGameCutsceneLoaderComponent loader = Fill(Fill(loader_object.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
+			Fill(loader, "release_on_unload_", false);
+			TriggerComponent trigger_component = Fill(loader_object.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
+			Get<ValrarelEvent>(trigger_component, "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
+			return loader;
 		}
 
 		// A part of a prefab, at its offset from the prefab's root.

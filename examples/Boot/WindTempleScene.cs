@@ -119,21 +119,7 @@ namespace Priterix.Boot
 		// the players' entities, and the boss loader, which puts the Wind Temple's boss encounter halfway up the hall.
 		private SceneData WindBossLevel(GameObject managers)
 		{
-			GameObject level = LevelPrefab(managers.transform, kWindBossScene);
-			LevelMusic(level, FMODEvents.Musics.Wind.Wind_Boss, FMODEvents.Musics.Wind.Wind_Ambient);
-			PlayerEntities(level);
-			Transform boss_point = new GameObject("Boss point").transform;
-			boss_point.SetParent(level.transform.Find("Room"));
-			boss_point.localPosition = Architect.LocationToPosition(4, 8);
-			PooledObjectComponent pooled = level.AddComponent<PooledObjectComponent>();
-			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
-			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
-			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
-			handle.name = kWindBossScene;
-			handle.Initialize(level, true);
-			Fill(handle, "boss_prefab_", WindBossEncounter(managers.transform));
-			return new SceneData(new Valrarel.Scene() { pSceneName = kWindBossScene }, handle);
+			return BossLevel(managers, kWindBossScene, FMODEvents.Musics.Wind.Wind_Boss, FMODEvents.Musics.Wind.Wind_Ambient, WindBossEncounter, false);
 		}
 
 		// The Wind Temple's boss encounter (WindBossCutsceneLoader): the players coming into the hall's bottom start it; its
@@ -144,22 +130,7 @@ namespace Priterix.Boot
 			GameObject root = Prefab(parent, "Wind boss encounter");
 			PooledObjectComponent pooled = root.AddComponent<PooledObjectComponent>();
 			WindBossCutsceneLoader encounter = root.AddComponent<WindBossCutsceneLoader>();
-			BoxCollider2D entrance = Part<BoxCollider2D>(root, "Hall entrance", 0f, -12f);
-			entrance.size = new Vector2(14f, 8f);
-			entrance.isTrigger = true;
-			TriggerComponent entrance_trigger = Fill(Fill(entrance.gameObject.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true), "disable_on_enter_", true);
-			Get<ValrarelEvent>(entrance_trigger, "on_enter_").AddTarget(new ValrarelEventTarget(encounter, "Initialize_EventHandler"));
-			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(entrance_trigger, "EnableTrigger"));
-
-			GameObject loader_object = new GameObject("Boss cutscene loader");
-			loader_object.transform.SetParent(root.transform, false);
-			CircleCollider2D trigger = loader_object.AddComponent<CircleCollider2D>();
-			trigger.isTrigger = true;
-			InGameCutsceneLoaderComponent loader = Fill(Fill(loader_object.AddComponent<InGameCutsceneLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "collider_", trigger);
-			Fill(loader, "release_on_unload_", false);
-			TriggerComponent trigger_component = Fill(loader_object.AddComponent<TriggerComponent>(), "call_on_enter_in_enabling_", true);
-			Get<ValrarelEvent>(trigger_component, "on_enter_").AddTarget(new ValrarelEventTarget(loader, "PlayerEnteredTrigger_EventHandler"));
-			Fill(encounter, "loader_", loader);
+			Fill(encounter, "loader_", EncounterLoader(root, pooled, encounter));
 			Fill(encounter, "boss_wait_player_sequence_", PlayerWaitSequence("Scorpion King"));
 			Fill(encounter, "boss_sequence_", LineSequence(InLevelSequence("Scorpion King entrance"), "(The Scorpion King's entrance line: placeholder)"));
 			Fill(encounter, "boss_prefab_", ScorpionKingPrefab(parent));
