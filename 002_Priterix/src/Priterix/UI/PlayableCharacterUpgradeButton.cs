@@ -200,12 +200,13 @@ namespace Priterix.UI
             // Staging only needs an unspent point on the menu; the lock is checked by the hidden
             // button or by UIFocusUpdate. Raising pSpendCandidate lowers pAvailablePoints and
             // makes every active node recheck its buttons.
-            if (this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pAvailablePoints > 0)
+            PlayableCharacterUpgradeMenu menu = this.GetComponentInParent<PlayableCharacterUpgradeMenu>();
+            if (menu.pAvailablePoints > 0)
             {
                 this.sound_emitter_.Play(0, "event:/UI/General Click");
                 ++this.pCandidPoints;
                 this.RefreshText();
-                ++this.GetComponentInParent<PlayableCharacterUpgradeMenu>().pSpendCandidate;
+                ++menu.pSpendCandidate;
             }
         }
 
