@@ -44,7 +44,8 @@ namespace Priterix.Boot
 
 		#region Scene
 		// The boss level's scene: the scene setuper that, when the game asks, puts the level's prefab in and hands the
-		// setup to the boss scene setuper, which has the level designer lay the level out and the boss loader load the boss.
+		// setup to the boss scene setuper, which has the level designer lay the level out and the boss loader load the boss;
+		// and the upgrade menu's view, as a level's scene.
 		public void BuildBossLevel()
 		{
 			GameObject level = new GameObject("Level");
@@ -52,6 +53,7 @@ namespace Priterix.Boot
 			BossSceneSetuperComponent boss_setuper = level.AddComponent<BossSceneSetuperComponent>();
 			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(boss_setuper, "StartSetupingLevel_EventHandler"));
 			Get<ValrarelEvent>(scene_setuper, "on_scene_exiting_").AddTarget(new ValrarelEventTarget(boss_setuper, "ExitLevel_EventHandler"));
+			BuildUpgradeMenu(level.transform);
 		}
 		#endregion
 

@@ -98,8 +98,9 @@ namespace Priterix.Boot
 
 		// The upgrade menu on its own, which the game manager's `Character upgrade visible` shows (the cheat's Ctrl+U): the
 		// last chosen character's nodes and points, and its exit button, which the mouse clicks, top right. It is active in
-		// the scene, so that it awakes after the character select's upgrade tab and is the upgrade menu that the state shows;
-		// its nodes show once it shows them, and its points' text doesn't take the pointer.
+		// its scene, so that it awakes as the scene loads (at home after the character select's upgrade tab) and is the
+		// upgrade menu that the state shows: the home and each level's scene hold one. Its nodes show once it shows them, and
+		// its points' text doesn't take the pointer.
 		private void BuildUpgradeMenu(Transform parent)
 		{
 			GameObject view = new GameObject("Character upgrade menu", typeof(Canvas), typeof(GraphicRaycaster));

@@ -42,7 +42,8 @@ namespace Priterix.Boot
 {
 	public partial class BootScene
 	{
-		// A level's scene: the scene setuper that, when the game asks, puts the level's prefab in and starts setting it up.
+		// A level's scene: the scene setuper that, when the game asks, puts the level's prefab in and starts setting it up,
+		// and the upgrade menu's view that the game manager's state shows in the level.
 		public void BuildLevel(bool traced = false)
 		{
 			GameObject level = new GameObject("Level");
@@ -56,6 +57,7 @@ namespace Priterix.Boot
 			// A procedural level's generation takes a step each time its setuper hands out a step token, every fiftieth of a
 			// second.
 			Fill(level_setuper, "delay_", 0.02f);
+			BuildUpgradeMenu(level.transform);
 			if (traced && pTraceDirectory != null)
 			{
 				LevelTrace(level_setuper);

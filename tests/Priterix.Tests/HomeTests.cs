@@ -335,7 +335,7 @@ namespace Priterix.Tests
 
 		// The cheat's Ctrl+U shows the upgrade menu's own view (the state's menu, not the character select's tab) on the
 		// last chosen character; a click on its exit button, which the screen-space canvas's raycaster finds under the
-		// mouse, closes it.
+		// mouse, closes it. In the Cave the same.
 		[Fact]
 		public void CheatCtrlUShowsTheUpgradeMenuAndItsExitButtonClosesIt()
 		{
@@ -363,6 +363,21 @@ namespace Priterix.Tests
 				Assert.True(visible);
 				Assert.Contains("No menu", States());
 				Assert.False(menu.gameObject.activeSelf);
+
+				// In a level, the state shows the level scene's own view, the home's gone with the home; its exit closes it.
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				Input.SetKey(KeyCode.LeftControl, true);
+				Press(KeyCode.U);
+				Input.SetKey(KeyCode.LeftControl, false);
+				shown = States();
+				Input.mousePosition = new Vector3(1760f, 940f, 0f);
+				Press(KeyCode.Mouse0);
+				Input.mousePosition = Vector3.zero;
+
+				Assert.Contains("Character upgrade visible", shown);
+				Assert.Contains("Playing state| No menu", States());
+				Assert.False(PlayableCharacterUpgradeMenu.sSingleton.gameObject.activeSelf);
 			}
 			finally
 			{
