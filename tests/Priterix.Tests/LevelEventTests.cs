@@ -157,8 +157,8 @@ namespace Priterix.Tests
 		}
 
 		// The Cave's level is labelled for narrative events with a spare room: over the visits of the Cave the slaves wake
-		// and take the room. The father walks into their cutscene's trigger, the cutscene plays and their fight begins;
-		// the ghost and the spear soldiers dead, the old slave's interactible (E) unchains them: the event is done, leaves
+		// and take the room. The father walks into their cutscene's trigger, the cutscene plays and their fight begins, a
+		// spear soldier's blow hurting him; the ghost and the spear soldiers dead, the old slave's interactible (E) unchains them: the event is done, leaves
 		// its save record and unloads, and doesn't wake again.
 		[Fact]
 		public void SlavesPlayTheirCutsceneFightAndDoneInTheCave()
@@ -179,6 +179,14 @@ namespace Priterix.Tests
 				UnchainingSlavesReplacement slaves = Object.FindObjectOfType<UnchainingSlavesReplacement>();
 				Priterix.Enemy.EnemyBase[] enemies = slaves.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
 				Assert.Equal(3, enemies.Length);
+				// He first lets them come: a spear soldier's thrust or thrown spear hurts him.
+				List<object> hurt_by = new List<object>();
+				father.pHealth.OnHit += (owner, effect, amount) => hurt_by.Add(effect.GetOwner());
+				for (int frame = 0; frame < 900 && !hurt_by.Exists(owner => owner is Priterix.Enemy.SpearSoldier); ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains(hurt_by, owner => owner is Priterix.Enemy.SpearSoldier);
 				// The father swings his sword (Mouse0) as they come at him, until they are dead.
 				// The ghost (a charger) ends dead, a spear soldier in the throw of its corpse.
 				System.Predicate<Priterix.Enemy.EnemyBase> dead = enemy => enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Dead") || enemy.pHFSM.pHFSM.GetActiveStateNames().Contains("Corps Throw");
