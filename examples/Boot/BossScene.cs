@@ -43,11 +43,14 @@ namespace Priterix.Boot
 		public const string kBossScene = "Cave Boss";
 
 		#region Scene
-		// The boss level's scene: the scene setuper that, when the game asks, puts the level's prefab in and hands the
-		// setup to the boss scene setuper, which has the level designer lay the level out and the boss loader load the boss.
+		// The boss level's scene: the boss's hall (nine tiles by seventeen: the boss waits halfway up, and the stairs that
+		// its death reveals lead on to its top), a room of the scene that the level's matrix takes in and that goes with the
+		// scene, and the scene setuper that, when the game asks, puts the level's prefab in and hands the setup to the boss
+		// scene setuper, which has the level designer lay the level out and the boss loader load the boss.
 		public void BuildBossLevel()
 		{
 			GameObject level = new GameObject("Level");
+			PredesignedRoom(level.transform, null, 9, 17, 0);
 			SceneSetuper scene_setuper = level.AddComponent<SceneSetuper>();
 			BossSceneSetuperComponent boss_setuper = level.AddComponent<BossSceneSetuperComponent>();
 			Get<ValrarelEvent>(scene_setuper, "on_scene_setup_starting_").AddTarget(new ValrarelEventTarget(boss_setuper, "StartSetupingLevel_EventHandler"));
@@ -62,27 +65,31 @@ namespace Priterix.Boot
 		// encounter, which brings its bosses in itself.
 		private SceneData BossLevel(GameObject managers)
 		{
-			return BossLevel(managers, kBossScene, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient, CaveBossEncounter, true);
+			return BossLevel(managers, kBossScene, FMODEvents.Musics.Cave.Cave_Boss_Music, FMODEvents.Musics.Cave.Cave_Ambient, CaveBossEncounter);
 		}
 
 		// A place's boss level (the Cave's, the Wind Temple's): its hall with its music, whose boss loader puts the place's
-		// boss encounter halfway up it; the Cave's level designer also registers again each time the pool hands the level out.
-		private SceneData BossLevel(GameObject managers, string scene, string music, string ambient, System.Func<Transform, PrefabHandle> encounter, bool designer_on_acquire)
+		// boss encounter halfway up it.
+		private SceneData BossLevel(GameObject managers, string scene, string music, string ambient, System.Func<Transform, PrefabHandle> encounter)
 		{
 			GameObject level = LevelPrefab(managers.transform, scene);
 			LevelMusic(level, music, ambient);
 			PlayerEntities(level);
+			int margin = level.GetComponent<LevelDesigner>().pLevelDesignParameters.pMapMarginSize;
 			Transform boss_point = new GameObject("Boss point").transform;
-			boss_point.SetParent(level.transform.Find("Room"));
-			boss_point.localPosition = Architect.LocationToPosition(4, 8);
+			boss_point.SetParent(level.transform);
+			boss_point.localPosition = Architect.LocationToPosition(4 + margin, 8 + margin);
 			PooledObjectComponent pooled = level.AddComponent<PooledObjectComponent>();
 			Fill(Fill(level.AddComponent<PrefabLoaderComponent>(), "initialize_mode_", ActivationModeEnum.Manual), "load_points_", new List<Transform> { boss_point });
 			BossPrefabLoaderComponent boss_loader = level.AddComponent<BossPrefabLoaderComponent>();
 			Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(new ValrarelEventTarget(boss_loader, "OnAquired_EventHandler"));
-			if (designer_on_acquire)
+			// Each time the pool hands the level out, its level designer, which leaving the level unregisters, registers
+			// again, and its A* object and Tank, whose level-wide instances the other levels' took over since, are the
+			// pathfinding's again.
+			Transform pathfinding = level.transform.Find("Pathfinding");
+			foreach ((MonoBehaviour component, string method) in new (MonoBehaviour, string)[] { (level.GetComponent<LevelDesigner>(), "Start"), (pathfinding.GetComponent<AstarPath>(), "Awake"), (pathfinding.GetComponent<Priterix.AI.Pathfinding.Tank>(), "Awake") })
 			{
-				// Its level designer, which leaving the level unregisters, registers again each time the pool hands the level out.
-				Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(level.GetComponent<LevelDesigner>(), "Start"), "version_", 1), "target_parameter_indices_", new List<int>()));
+				Get<ValrarelEvent>(pooled, "on_acquired_").AddTarget(Fill(Fill(new ValrarelEventTarget(component, method), "version_", 1), "target_parameter_indices_", new List<int>()));
 			}
 			BossLevelHandleAsset handle = ScriptableObject.CreateInstance<BossLevelHandleAsset>();
 			handle.name = scene;
@@ -296,13 +303,14 @@ namespace Priterix.Boot
 			return PooledHandle(root);
 		}
 
-		// The boss's health bar: a canvas whose image fills with the boss's health.
+		// The boss's health bar: a canvas whose image fills with the boss's health, full again each time the pool hands it out.
 		private PrefabHandle HealthBarPrefab(Transform parent)
 		{
 			GameObject bar = Prefab(parent, "Boss health bar");
 			bar.AddComponent<Canvas>();
-			bar.AddComponent<PooledObjectComponent>();
-			Get<Image>(FillAssets(bar.AddComponent<HealthBar>()), "HPImage").type = Image.Type.Filled;
+			HealthBar health_bar = FillAssets(bar.AddComponent<HealthBar>());
+			Get<ValrarelEvent>(bar.AddComponent<PooledObjectComponent>(), "on_acquired_").AddTarget(new ValrarelEventTarget(health_bar, "OnAcquired"));
+			Get<Image>(health_bar, "HPImage").type = Image.Type.Filled;
 			return PooledHandle(bar);
 		}
 

@@ -87,13 +87,14 @@ namespace Priterix.Boot
 			players.AddComponent<PlayersMatrixPassDataLoader>();
 			if (name == kBossScene || name == kWindBossScene)
 			{
-				// The Cave's boss room is a hall: the players come in at its bottom, the boss waits halfway up, and the
-				// stairs that its death reveals lead on to its top.
-				PredesignedRoom(level, players_generator, 9, 17, 2);
+				// The boss's room is a hall of its scene (BuildBossLevel), which the matrix takes in and moves by the map's
+				// margin: the players come in at its bottom.
+				int margin = designer.pLevelDesignParameters.pMapMarginSize;
+				PlayersStart(level.transform, players_generator, Architect.LocationToPosition(4 + margin, 2 + margin));
 			}
 			else if (name != kCaveScene && name != kWindTempleScene)
 			{
-				PredesignedRoom(level, players_generator, 7, 7, 3);
+				PredesignedRoom(level.transform, players_generator, 7, 7, 3);
 			}
 			GameObject key_maker = new GameObject("KeyMaker pass");
 			key_maker.transform.SetParent(level.transform);
@@ -130,10 +131,10 @@ namespace Priterix.Boot
 			return level;
 		}
 
-		private static void PredesignedRoom(GameObject level, PlayersMatrixPassDataGenerator players, int width, int height, int start_y)
+		private static void PredesignedRoom(Transform parent, PlayersMatrixPassDataGenerator players, int width, int height, int start_y)
 		{
 			GameObject room = new GameObject("Room");
-			room.transform.SetParent(level.transform);
+			room.transform.SetParent(parent);
 			room.AddComponent<RoomComponent>();
 			for (int x = 0; x < width; ++x)
 			{
@@ -153,9 +154,17 @@ namespace Priterix.Boot
 					}
 				}
 			}
+			if (players != null)
+			{
+				PlayersStart(room.transform, players, Architect.LocationToPosition(width / 2, start_y));
+			}
+		}
+
+		private static void PlayersStart(Transform parent, PlayersMatrixPassDataGenerator players, Vector2 position)
+		{
 			Transform start = new GameObject("Players start").transform;
-			start.SetParent(room.transform);
-			start.localPosition = Architect.LocationToPosition(width / 2, start_y);
+			start.SetParent(parent);
+			start.localPosition = position;
 			Fill(Fill(players, "mode_", PlayersMatrixPassDataGenerator.Mode.Transform), "spawn_points_transform_", new[] { start });
 		}
 

@@ -119,7 +119,7 @@ namespace Priterix.Boot
 		// the players' entities, and the boss loader, which puts the Wind Temple's boss encounter halfway up the hall.
 		private SceneData WindBossLevel(GameObject managers)
 		{
-			return BossLevel(managers, kWindBossScene, FMODEvents.Musics.Wind.Wind_Boss, FMODEvents.Musics.Wind.Wind_Ambient, WindBossEncounter, false);
+			return BossLevel(managers, kWindBossScene, FMODEvents.Musics.Wind.Wind_Boss, FMODEvents.Musics.Wind.Wind_Ambient, WindBossEncounter);
 		}
 
 		// The Wind Temple's boss encounter (WindBossCutsceneLoader): the players coming into the hall's bottom start it; its
