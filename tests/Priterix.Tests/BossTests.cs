@@ -167,7 +167,7 @@ namespace Priterix.Tests
 		// On a later visit (the captive saved) the boss is DeadBois. His first phase lasts while his health is above 800: a
 		// hit that leaves it at 801 keeps it, one more point takes him into the second phase, where he backs away from the
 		// player; his death fades out to the same win as Nohar's final cutscene. Home and back in the same session, the
-		// boss level loads again.
+		// boss level loads again and the encounter brings him in again, at full health.
 		[Fact]
 		public void LaterVisitsBossGoesIntoItsSecondPhaseAtItsHealthThresholdAndItsDeathWinsTheRun()
 		{
@@ -190,6 +190,8 @@ namespace Priterix.Tests
 
 				Assert.Equal(BootScene.kBossScene, SceneManager.GetActiveScene().name);
 				Assert.Contains("Playing state", again);
+				Assert.Contains("Phase 1 Behavior", again);
+				Assert.Equal(1000f, Object.FindObjectOfType<DeadBois>().pHealthComponent.pPoint);
 				Assert.Null(Object.FindObjectOfType<Nohar>());
 				Assert.Contains("Phase 1 Behavior", above);
 				Assert.DoesNotContain("Phase 2 Behavior", above);
