@@ -301,7 +301,9 @@ namespace Priterix.Tests
 		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves of dark claws, which
 		// he kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
 		// cub"). Back home after his death, the cub's home cutscene plays at nightfall and the medicine quest begins; in a
-		// later visit the father takes the medicine's plant (E), whose finding plays its narration line.
+		// later visit the father takes the medicine's plant (E), whose finding plays its narration line; in the next, the
+		// last plant's miniboss comes after its cutscene and dies to his swings, and he takes the last plant; in the next,
+		// the wood and nails, and back home the event is done and unloaded.
 		[Fact]
 		public void PetFindingFightsForTheCubSavesItAndGoesOnAtHome()
 		{
@@ -339,6 +341,45 @@ namespace Priterix.Tests
 				}
 				Assert.Contains("Last Medicine Item", PetStates());
 				Assert.Equal(FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Generice_Mushroom, BootScene.Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_").Event);
+				GoHome();
+				Priterix.Utilities.InGameCutsceneLoaderComponent guard = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>(), item => item.name == "Miniboss cutscene loader"));
+				Assert.NotNull(guard);
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, guard.transform.position);
+				Priterix.Enemy.Charger miniboss = null;
+				for (int frame = 0; frame < 600 && miniboss == null; ++frame)
+				{
+					EngineLoop.StepFrame();
+					miniboss = System.Array.Find(Object.FindObjectsOfType<Priterix.Enemy.Charger>(), charger => Vector2.Distance(charger.transform.position, guard.transform.position) < 1f);
+				}
+				Assert.NotNull(miniboss);
+				for (int frame = 0; frame < 900 && miniboss.pIsAlive; ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
+					EngineLoop.StepFrame();
+				}
+				Input.SetKey(KeyCode.Mouse0, false);
+				Assert.False(miniboss.pIsAlive);
+				Engine.Frames(120);
+				Priterix.Inventory.InventoryItemComponent last_plant = System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Last medical plant"));
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, last_plant.transform.position);
+				for (int frame = 0; frame < 10; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 5);
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("Cub healed home cutscene", PetStates());
+				GoHome();
+				Assert.Contains("Find items to build the nest", PetStates());
+				Priterix.Inventory.InventoryItemComponent wood = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Wood and nails")));
+				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, wood.transform.position);
+				for (int frame = 0; frame < 10; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 5);
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("All nest items found home cutscene", PetStates());
+				GoHome();
+				Assert.Null(Active("Pet finding"));
 			}
 			finally
 			{
