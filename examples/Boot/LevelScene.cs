@@ -93,7 +93,8 @@ namespace Priterix.Boot
 			}
 			else if (name != kCaveScene && name != kWindTempleScene)
 			{
-				PredesignedRoom(level, players_generator, 7, 7, 3);
+				// The tutorial's room is wider: its bottom row holds the block pass too.
+				PredesignedRoom(level, players_generator, name == kTutorialScene ? 10 : 7, 7, 3);
 			}
 			GameObject key_maker = new GameObject("KeyMaker pass");
 			key_maker.transform.SetParent(level.transform);

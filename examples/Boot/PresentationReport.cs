@@ -19,7 +19,7 @@ namespace Priterix.Boot
 		private Dictionary<DialogueBoxComponent, string> shown_dialogues_ = new Dictionary<DialogueBoxComponent, string>();
 		private string[] played_music_ = new string[0];
 		private bool shown_shake_;
-		private FMODUnity.StudioEventEmitter played_narration_;
+		private FMOD.Studio.EventInstance played_narration_;
 		private HashSet<Priterix.Narrative.MentalBubbleTextComponent> shown_bubbles_ = new HashSet<Priterix.Narrative.MentalBubbleTextComponent>();
 		private Dictionary<Priterix.Player.LevelUpVisualizer, bool> shown_level_ups_ = new Dictionary<Priterix.Player.LevelUpVisualizer, bool>();
 
@@ -63,9 +63,11 @@ namespace Priterix.Boot
 			}
 
 			FMODUnity.StudioEventEmitter narration = Priterix.Sound.NarrationVoiceManagerComponent.sSingleton != null ? Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_") : null;
-			if (narration != played_narration_)
+			// Each line is an event instance of its own, though the voice's emitter plays them all.
+			FMOD.Studio.EventInstance line = narration != null ? narration.EventInstance : default(FMOD.Studio.EventInstance);
+			if (!line.Equals(played_narration_))
 			{
-				played_narration_ = narration;
+				played_narration_ = line;
 				if (narration != null)
 				{
 					Console.WriteLine("[narration] frame " + frame + " " + narration.Event);

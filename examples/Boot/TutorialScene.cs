@@ -91,8 +91,8 @@ namespace Priterix.Boot
 			Fill(hfsm, "start_checkpoint_spawn_pos_", Place<Transform>(room, "Start checkpoint spawn", 2, 1));
 			Fill(hfsm, "start_checkpoint_objects_to_disable_", new List<GameObject> { intro.gameObject });
 			Fill(hfsm, "start_checkpoint_components_to_disable_", new List<Behaviour> { start });
-			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 4, 1);
-			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 4, 1));
+			TriggerComponent block_pass = Checkpoint(room, "Block pass checkpoint", 7, 1);
+			Fill(hfsm, "block_pass_checkpoint_spawn_pos_", Place<Transform>(room, "Block pass checkpoint spawn", 7, 1));
 			Fill(hfsm, "block_pass_checkpoint_components_to_disable_", new List<Behaviour> { block_pass });
 			Fill(hfsm, "ambient_fmod_event_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.SFX.Ambient));
 
@@ -103,7 +103,7 @@ namespace Priterix.Boot
 			Fill(hfsm, "move_tutorial_keyboard_text_", "Move with the arrow keys");
 			Fill(hfsm, "move_tutorial_joystick_text_", "Move with the left stick");
 			List<Animator> blocks = new List<Animator>();
-			Vector2[] path = { new Vector2(4, 1), new Vector2(5, 3), new Vector2(5, 4), new Vector2(3, 4), new Vector2(3, 5), new Vector2(2, 5), new Vector2(1, 5) };
+			Vector2[] path = { new Vector2(4, 1), new Vector2(8, 3), new Vector2(8, 4), new Vector2(6, 4), new Vector2(6, 5), new Vector2(5, 5), new Vector2(4, 5) };
 			for (int i = 0; i < path.Length; ++i)
 			{
 				blocks.Add(Place<Animator>(room, "Path block " + (i + 1), (int)path[i].x, (int)path[i].y));
@@ -131,22 +131,59 @@ namespace Priterix.Boot
 			Fill(spawner, "corruption_block_animator_", corruption);
 			Get<ValrarelEvent>(attack_sign, "on_enter_").AddTarget(new ValrarelEventTarget(spawner, "Initialize_EventHandler"));
 
+			// The block pass, past the first path block: the father coming to it plays the block's sequence, in which the dark
+			// claws standing before it come to life; once they are dead their wave comes, and once it is over the cleansing
+			// beacon takes his interaction, after which the cleansing cutscene plays when he comes to the block, whose start
+			// takes the block away. The block pass checkpoint, past it, leaves it out of a start from there.
+			TutorialBlockPathEventComponent block_event = Place<TutorialBlockPathEventComponent>(room, "Block pass event", 5, 1);
+			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(block_event, "Initilzation_EventHandler"));
+			Get<ValrarelEvent>(Trigger(block_event.transform, "Block pass zone", 0, 0), "on_enter_").AddTarget(new ValrarelEventTarget(block_event, "TriggerOnEnter_EventHandler"));
+			Transform block = Place<Transform>(block_event.transform, "Corruption block", 1, 0);
+			Fill(Fill(Fill(block_event, "block_", block), "block_position_", block), "block_path_sequence_", IntroSequence(parent, Vector2.zero));
+			Fill(block_event, "dark_claw_", new[] { dark_claw, dark_claw });
+			Fill(block_event, "pre_cutscene_claws_", new[] { Place<Transform>(block_event.transform, "Standing dark claw 1", 0, 1), Place<Transform>(block_event.transform, "Standing dark claw 2", 1, 1) });
+			Fill(block_event, "first_batch_dark_claw_position_", new[] { Place<Transform>(block_event.transform, "Dark claw position 1", 0, 1), Place<Transform>(block_event.transform, "Dark claw position 2", 1, 1) });
+			GameObject block_waves = Place<Transform>(block_event.transform, "Waves", 1, 1).gameObject;
+			SpawnpointsManagerComponent block_spawn_points = Fill(Fill(block_waves.AddComponent<SpawnpointsManagerComponent>(), "m_spawnpoints", new[] { block_waves.transform }), "m_inOrder", true);
+			PooledObjectSpawnerComponent block_spawner = block_waves.AddComponent<PooledObjectSpawnerComponent>();
+			Fill(Fill(Fill(block_spawner, "spawn_check_delay_", 0.5f), "spawn_point_manager_", block_spawn_points), "spawned_objects_parent_transform_", block_waves.transform);
+			WaveBasedSpawnManagerComponent block_wave_manager = Fill(block_waves.AddComponent<WaveBasedSpawnManagerComponent>(), "spawner_components_", new List<PooledObjectSpawnerComponent> { block_spawner });
+			Get<ValrarelEvent>(block_wave_manager, "on_waves_finished_").AddTarget(new ValrarelEventTarget(block_event, "OnWaveFinished_EventHandler"));
+			Fill(Fill(block_event, "wave_manager_", block_wave_manager), "wave_data_", WavesDataAsset.CreateData(new List<WaveData> { new WaveData(1f, new List<SpawnBatchData> { new SpawnBatchData(dark_claw, 1, 1, 1) }) }));
+			InGameInteractibleComponent beacon = Place<InGameInteractibleComponent>(block_event.transform, "Cleansing beacon", 0, 2);
+			CircleCollider2D beacon_trigger = beacon.gameObject.AddComponent<CircleCollider2D>();
+			beacon_trigger.isTrigger = true;
+			beacon_trigger.radius = 1f;
+			Get<ValrarelEvent>(beacon, "on_interact_").AddTarget(new ValrarelEventTarget(block_event, "OnInteract_EventHandler"));
+			Fill(block_event, "interactible_component_", beacon);
+			InGameCutsceneLoaderComponent cleanse = Place<InGameCutsceneLoaderComponent>(block_event.transform, "Cleansing cutscene", 1, 0);
+			CircleCollider2D cleanse_trigger = cleanse.gameObject.AddComponent<CircleCollider2D>();
+			cleanse_trigger.isTrigger = true;
+			cleanse_trigger.enabled = false;
+			Fill(Fill(cleanse, "initialize_mode_", ActivationModeEnum.Manual), "collider_", cleanse_trigger);
+			Get<ValrarelEvent>(cleanse.gameObject.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(cleanse, "PlayerEnteredTrigger_EventHandler"));
+			InGameCutsceneLoaderData cleanse_data = ScriptableObject.CreateInstance<InGameCutsceneLoaderData>();
+			Fill(Fill(cleanse_data, "sequence_asset_", InLevelSequence("Cleansing")), "player_wait_sequence_asset_", PlayerWaitSequence("Cleansing"));
+			Fill(Fill(cleanse_data, "doors_action_", InGameCutsceneLoaderData.TileContainerDoorAction.DoNothing), "player_trigger_radius_", 1f);
+			Fill(block_event, "ingame_cutscene_loader_", Fill(cleanse, "data_", cleanse_data));
+			Fill(hfsm, "block_pass_checkpoint_objects_to_disable_", new List<GameObject> { block_event.gameObject });
+
 			// The roll sign, at the block pass checkpoint, and the rune sign past it, below the father's rune: picking it up
 			// unblocks the second path.
-			Sign(room, "Roll sign", 4, 1, TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP);
+			Sign(room, "Roll sign", 7, 1, TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP);
 			Fill(hfsm, "roll_tutorial_keyboard_text_", "Roll with S");
 			Fill(hfsm, "roll_tutorial_joystick_text_", "Roll with B");
-			Sign(room, "Rune sign", 5, 1, TutorialHFSMProjectSettings_EventsEnum.RUNE_POPUP);
+			Sign(room, "Rune sign", 8, 1, TutorialHFSMProjectSettings_EventsEnum.RUNE_POPUP);
 			Fill(hfsm, "rune_tutorial_keyboard_text_", "Walk over the rune to take it");
 			Fill(hfsm, "rune_tutorial_joystick_text_", "Walk over the rune to take it");
 			Fill(hfsm, "Rune_Tutorial_rune_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_16_the_shard));
 			RunePrefabHandleAsset rune = RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnPrimaryAttackPushback);
 			rune.collider_radius_ = 0.5f;
-			Loader(room, "Rune", 5, 2, rune);
+			Loader(room, "Rune", 8, 2, rune);
 
 			// The elite claw waits in its stand till its cutscene has played, when the father comes past the rune; its death
 			// unblocks the third path.
-			TutorialEliteClawEventComponent elite = Place<TutorialEliteClawEventComponent>(room, "Elite claw event", 4, 3);
+			TutorialEliteClawEventComponent elite = Place<TutorialEliteClawEventComponent>(room, "Elite claw event", 7, 3);
 			Fill(Fill(elite, "dark_claw_handle_", dark_claw), "dark_calw_position_", elite.transform);
 			SequenceLoaderComponent elite_cutscene = Place<SequenceLoaderComponent>(elite.transform, "Elite claw cutscene", 0, 0);
 			Fill(Fill(elite_cutscene, "sequence_", IntroSequence(parent, Vector2.zero)), "position_", elite_cutscene.transform);
@@ -154,38 +191,38 @@ namespace Priterix.Boot
 			Fill(elite, "cutscene_loader_", elite_cutscene);
 			Fill(elite, "tutorial_sign_component_", Fill(elite.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.QUEST_COMPLETE));
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(elite, "Initilization"));
-			Get<ValrarelEvent>(Trigger(room, "Elite claw zone", 5, 3), "on_enter_").AddTarget(new ValrarelEventTarget(elite_cutscene, "PlaySequence_EventHandler"));
+			Get<ValrarelEvent>(Trigger(room, "Elite claw zone", 8, 3), "on_enter_").AddTarget(new ValrarelEventTarget(elite_cutscene, "PlaySequence_EventHandler"));
 
 			// The interact sign, at the deer, who tells its narration when the father interacts with it.
-			Sign(room, "Interact sign", 5, 5, TutorialHFSMProjectSettings_EventsEnum.INTERACT_POPUP);
+			Sign(room, "Interact sign", 8, 5, TutorialHFSMProjectSettings_EventsEnum.INTERACT_POPUP);
 			Fill(hfsm, "interact_tutorial_keyboard_text_", "Interact with E");
 			Fill(hfsm, "interact_tutorial_joystick_text_", "Interact with A");
-			InGameInteractibleComponent deer = Fill(Place<InGameInteractibleComponent>(room, "Deer", 5, 5), "disable_after_interaction_", true);
+			InGameInteractibleComponent deer = Fill(Place<InGameInteractibleComponent>(room, "Deer", 8, 5), "disable_after_interaction_", true);
 			deer.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
 			Get<ValrarelEvent>(deer, "on_interact_").AddTarget(new ValrarelEventTarget(deer.gameObject.AddComponent<TutorialDeerNarration>(), "OnInteract"));
 			TutorialSignComponent deer_done = Fill(deer.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.ESCAPE);
 			Get<ValrarelEvent>(deer, "on_interact_").AddTarget(new ValrarelEventTarget(deer_done, "PushEventToTutorialHFSM"));
 
 			// The shrine sign, at the shrine: its blessing unblocks the fourth and fifth paths, up to the relic.
-			Sign(room, "Shrine sign", 4, 5, TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP);
+			Sign(room, "Shrine sign", 7, 5, TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP);
 			Fill(hfsm, "shrine_tutorial_keyboard_text_", "Pray at the shrine with E");
 			Fill(hfsm, "shrine_tutorial_joystick_text_", "Pray at the shrine with A");
 			Fill(hfsm, "Shrine_Tutorial_shrine_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_15_the_shrine));
 			Fill(hfsm, "Shrine_Tutorial_no_soul_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_14_a_small));
 			Fill(hfsm, "Shrine_Tutorial_soul_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_17_his_skin));
-			Loader(room, "Shrine", 4, 5, ShrinePrefab(parent));
+			Loader(room, "Shrine", 7, 5, ShrinePrefab(parent));
 
 			// The shield sign, at the relic, loaded when the tutorial starts: gathering it unblocks the last paths, and the
 			// relic sign past it teaches its use.
-			Sign(room, "Shield sign", 3, 5, TutorialHFSMProjectSettings_EventsEnum.SHIELD_POPUP);
+			Sign(room, "Shield sign", 6, 5, TutorialHFSMProjectSettings_EventsEnum.SHIELD_POPUP);
 			Fill(hfsm, "shield_tutorial_keyboard_text_", "Raise your shield with A");
 			Fill(hfsm, "shield_tutorial_joystick_text_", "Raise your shield with Y");
-			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 3, 5);
+			PrefabLoaderComponent relic_loader = Place<PrefabLoaderComponent>(room, "Relic", 6, 5);
 			Fill(relic_loader, "initialize_mode_", ActivationModeEnum.Manual);
 			Fill(relic_loader, "prefabs_handle_", new List<IdentifiableAsset> { TutorialRelic(parent) });
 			Fill(manager, "relic_prefab_loader_", relic_loader);
 			Fill(hfsm, "Paths_unblocked_5_divine_relic_gather_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_22_the_relic));
-			Sign(room, "Relic sign", 2, 5, TutorialHFSMProjectSettings_EventsEnum.RELIC_POPUP);
+			Sign(room, "Relic sign", 5, 5, TutorialHFSMProjectSettings_EventsEnum.RELIC_POPUP);
 			Fill(hfsm, "relic_tutorial_keyboard_text_", "Use the relic with G");
 			Fill(hfsm, "relic_tutorial_joystick_text_", "Use the relic with RB");
 			Fill(hfsm, "Relic_Tutorial_divine_relic_use_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_23_the_divine));
@@ -193,17 +230,17 @@ namespace Priterix.Boot
 			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
 			// masher goblin comes and the two waves, empty here, run; then the screen fades out and the finish
 			// cutscene ends the level.
-			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 1, 5);
+			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 4, 5);
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
 			InGameCutsceneLoaderComponent first_loader = TutorialEndCutscene(end.transform, "End cutscene");
 			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Vector2.zero));
-			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 1, 5);
+			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 4, 5);
 			Get<ValrarelEvent>(end_zone, "on_enter_").AddTarget(new ValrarelEventTarget(first_loader, "Initialize_JumpToMainSequence"));
 			Fill(end, "first_loader_", first_loader);
 			Fill(end, "finish_loader_", TutorialEndCutscene(end.transform, "Finish cutscene"));
 			Fill(end, "finish_sequence_", IntroSequence(parent, Vector2.zero));
 			Fill(end, "dark_claw_pos_", new Transform[0]);
-			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 2, 4));
+			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 5, 4));
 			Fill(end, "masher_", MasherGoblinPrefab(parent));
 			foreach (string part in new[] { "animals_", "block_" })
 			{

@@ -1,4 +1,7 @@
 // Stand-in for the FMOD Studio C# API (FMOD, FMOD.Studio): no audio device; event instances keep their state (playing until stopped, parameters, 3D attributes).
+// No bank can be had, so each event's audio is a blank placeholder: music, ambiences, loops and sounds play until stopped; a voice
+// line (an event of a Narrations folder) is a one-shot whose placeholder lasts two seconds of the engine's unscaled time, after
+// which it stops by itself.
 using System;
 using System.Collections.Generic;
 
@@ -54,11 +57,14 @@ namespace FMOD.Studio
 			public PLAYBACK_STATE playback = PLAYBACK_STATE.STOPPED;
 			public bool releaseRequested;
 			public bool destroyed;
+			public float started;
 			public FMOD.ATTRIBUTES_3D attributes;
 			public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 		}
 
 		State state_;
+
+		const float kVoiceLineLength = 2f;
 
 		internal static EventInstance Create(string path)
 		{
@@ -69,6 +75,11 @@ namespace FMOD.Studio
 
 		public bool isValid()
 		{
+			if (state_ != null && state_.playback == PLAYBACK_STATE.PLAYING && state_.path.Contains("/Narrations/") && UnityEngine.Time.unscaledTime - state_.started >= kVoiceLineLength)
+			{
+				state_.playback = PLAYBACK_STATE.STOPPED;
+				state_.destroyed = state_.releaseRequested;
+			}
 			return state_ != null && !state_.destroyed;
 		}
 
@@ -79,6 +90,7 @@ namespace FMOD.Studio
 				return FMOD.RESULT.ERR_INVALID_HANDLE;
 			}
 			state_.playback = PLAYBACK_STATE.PLAYING;
+			state_.started = UnityEngine.Time.unscaledTime;
 			return FMOD.RESULT.OK;
 		}
 
