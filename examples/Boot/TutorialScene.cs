@@ -230,17 +230,17 @@ namespace Priterix.Boot
 			// The tutorial's end, past the last path block: the father walking into it starts its cutscene, after which the
 			// masher goblin comes and the two waves, empty here, run; then the screen fades out and the finish
 			// cutscene ends the level.
-			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 4, 5);
+			TutorialEndSceneLoader end = Place<TutorialEndSceneLoader>(room, "Tutorial end", 3, 5);
 			Get<ValrarelEvent>(manager, "on_tutorial_started_").AddTarget(new ValrarelEventTarget(end, "Initilization"));
 			InGameCutsceneLoaderComponent first_loader = TutorialEndCutscene(end.transform, "End cutscene");
 			Fill(first_loader.pData, "sequence_asset_", IntroSequence(parent, Vector2.zero));
-			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 4, 5);
+			TriggerComponent end_zone = Trigger(room, "Tutorial end zone", 3, 5);
 			Get<ValrarelEvent>(end_zone, "on_enter_").AddTarget(new ValrarelEventTarget(first_loader, "Initialize_JumpToMainSequence"));
 			Fill(end, "first_loader_", first_loader);
 			Fill(end, "finish_loader_", TutorialEndCutscene(end.transform, "Finish cutscene"));
 			Fill(end, "finish_sequence_", IntroSequence(parent, Vector2.zero));
 			Fill(end, "dark_claw_pos_", new Transform[0]);
-			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 5, 4));
+			Fill(end, "masher_pos_", Place<Transform>(room, "Masher position", 4, 4));
 			Fill(end, "masher_", MasherGoblinPrefab(parent));
 			foreach (string part in new[] { "animals_", "block_" })
 			{

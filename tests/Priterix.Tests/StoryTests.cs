@@ -117,11 +117,15 @@ namespace Priterix.Tests
 		// The README's new-game keys: each key, held from its first frame to its last, counted from the start.
 		static readonly (KeyCode key, int from, int to)[] kNewGameKeys = { (KeyCode.Mouse0, 250, 250), (KeyCode.RightArrow, 760, 775),
 			(KeyCode.UpArrow, 776, 778), (KeyCode.Mouse0, 790, 790), (KeyCode.Mouse0, 865, 865), (KeyCode.Mouse0, 940, 940),
-			(KeyCode.RightArrow, 1065, 1082), (KeyCode.RightArrow, 1085, 1100), (KeyCode.S, 1090, 1090), (KeyCode.UpArrow, 1160, 1200),
-			(KeyCode.Mouse0, 1205, 1205), (KeyCode.Mouse0, 1280, 1280), (KeyCode.Mouse0, 1355, 1355), (KeyCode.UpArrow, 1417, 1425),
-			(KeyCode.S, 1417, 1417), (KeyCode.E, 1485, 1485), (KeyCode.LeftArrow, 1500, 1533), (KeyCode.E, 1540, 1540),
-			(KeyCode.LeftArrow, 1550, 1565), (KeyCode.A, 1570, 1570), (KeyCode.LeftArrow, 1580, 1596), (KeyCode.G, 1605, 1605),
-			(KeyCode.LeftArrow, 1615, 1640) };
+			(KeyCode.RightArrow, 1065, 1110), (KeyCode.Mouse0, 1240, 1240), (KeyCode.Mouse0, 1275, 1275), (KeyCode.Mouse0, 1310, 1310),
+			(KeyCode.Mouse0, 1345, 1345), (KeyCode.Mouse0, 1380, 1380), (KeyCode.Mouse0, 1415, 1415), (KeyCode.Mouse0, 1450, 1450),
+			(KeyCode.Mouse0, 1485, 1485), (KeyCode.Mouse0, 1520, 1520), (KeyCode.Mouse0, 1555, 1555), (KeyCode.Mouse0, 1590, 1590),
+			(KeyCode.Mouse0, 1625, 1625), (KeyCode.Mouse0, 1660, 1660), (KeyCode.UpArrow, 1785, 1836), (KeyCode.RightArrow, 1840, 1850),
+			(KeyCode.E, 1860, 1860), (KeyCode.DownArrow, 1870, 1920), (KeyCode.RightArrow, 1925, 1955), (KeyCode.RightArrow, 2050, 2073),
+			(KeyCode.RightArrow, 2076, 2091), (KeyCode.S, 2081, 2081), (KeyCode.UpArrow, 2151, 2191), (KeyCode.Mouse0, 2196, 2196),
+			(KeyCode.Mouse0, 2271, 2271), (KeyCode.Mouse0, 2346, 2346), (KeyCode.UpArrow, 2408, 2416), (KeyCode.S, 2408, 2408),
+			(KeyCode.E, 2476, 2476), (KeyCode.LeftArrow, 2491, 2524), (KeyCode.E, 2531, 2531), (KeyCode.LeftArrow, 2541, 2556),
+			(KeyCode.A, 2561, 2561), (KeyCode.LeftArrow, 2571, 2587), (KeyCode.G, 2596, 2596), (KeyCode.LeftArrow, 2606, 2655) };
 
 		// Steps the frames up to the given one, holding the new game's keys on theirs; the elite claw's fight aims left of
 		// the father, at the mouse's pixel.
@@ -129,8 +133,8 @@ namespace Priterix.Tests
 		{
 			for (; frame < to; ++frame)
 			{
-				Input.mousePosition = frame < 1205 ? Vector3.zero : new Vector3(700f, 560f);
-				foreach (KeyCode key in new[] { KeyCode.Mouse0, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.LeftArrow, KeyCode.S, KeyCode.E, KeyCode.A, KeyCode.G })
+				Input.mousePosition = frame < 1240 ? Vector3.zero : frame < 2196 ? new Vector3(1000f, 700f) : new Vector3(700f, 560f);
+				foreach (KeyCode key in new[] { KeyCode.Mouse0, KeyCode.RightArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.S, KeyCode.E, KeyCode.A, KeyCode.G })
 				{
 					int now = frame;
 					Input.SetKey(key, System.Array.Exists(kNewGameKeys, held => held.key == key && held.from <= now && now <= held.to));
@@ -140,24 +144,30 @@ namespace Priterix.Tests
 		}
 
 		// A new game by the keys alone: the father walks the tutorial's path, each step's popup showing at its sign and
-		// hidden once he does it (he kills the spawner's dark claw and the elite claw, takes the rune, speaks to the deer,
+		// hidden once he does it (he kills the spawner's dark claw, the block pass's claws and their wave, uses its beacon,
+		// kills the elite claw, takes the rune, speaks to the deer,
 		// prays at the shrine, gathers and uses the relic), the paths unblocking one by one, into its end. At home the
 		// den's opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is
 		// in the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
 		[Fact]
 		public void NewGameByTheKeysGoesThroughTheTutorialAndTheDenOpeningIntoTheSavedMorning()
 		{
+			// Seeded as the start program's --seed 1 does, so that the block pass's fight comes out the same.
+			Random.InitState(1);
 			BootScene scene = Start(true);
 			try
 			{
 				int frame = 0;
 				PlayNewGame(ref frame, 1000);
 				Assert.Contains("Paths unblocked 1", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				PlayNewGame(ref frame, 1400);
+				// The block pass: its claws and their wave dead, the beacon used, the cleansing cutscene took the block away.
+				PlayNewGame(ref frame, 2050);
+				Assert.False(BootScene.Get<Transform>(Object.FindObjectOfType<TutorialBlockPathEventComponent>(), "block_").gameObject.activeSelf);
+				PlayNewGame(ref frame, 2400);
 				Assert.Contains("Idle| Paths unblocked 3| Block Pass Checkpoint", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				PlayNewGame(ref frame, 1610);
+				PlayNewGame(ref frame, 2610);
 				Assert.Contains("Idle| Paths unblocked 7", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				PlayNewGame(ref frame, 2300);
+				PlayNewGame(ref frame, 3300);
 
 				Assert.Contains("Morning", GameStates());
 				Assert.Contains("Cave", StoryStates());
