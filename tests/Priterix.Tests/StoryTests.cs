@@ -145,8 +145,8 @@ namespace Priterix.Tests
 
 		// A new game by the keys alone: the father walks the tutorial's path, each step's popup showing at its sign and
 		// hidden once he does it (he kills the spawner's dark claw, the block pass's claws and their wave, uses its beacon,
-		// kills the elite claw, takes the rune, speaks to the deer,
-		// prays at the shrine, gathers and uses the relic), the paths unblocking one by one, into its end. At home the
+		// kills the elite claw, takes the rune, speaks to the deer, prays at the shrine, gathers and uses the relic), the
+		// paths unblocking one by one, into its end. At home the
 		// den's opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is
 		// in the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
 		[Fact]
