@@ -35,9 +35,9 @@ namespace Priterix.Boot
 			Fill(spitter, "m_attackRangeWeapon", weapon.AddComponent<RangeWeaponComponent>());
 			Arm(root, CombatLayer.Player, 4f);
 			EnemyTableStats(root.GetComponent<StatComponent>(), 3);
-			// Its death gives 10 experience and drops a resource.
+			// Its death gives 10 experience and drops a crystal.
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
-			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", ResourceDrops(1f));
+			CrystalDropper(root.AddComponent<LootDropperComponent>());
 			return PooledHandle(root);
 		}
 

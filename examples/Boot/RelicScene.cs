@@ -5,6 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Valrarel;
 using Valrarel.Data;
+using Valrarel.Events;
+using Valrarel.FMOD;
 using Valrarel.Handle;
 using Valrarel.Pool;
 using Plugins.Physics;
@@ -65,6 +67,10 @@ namespace Priterix.Boot
 			relics.Add(RelicItem(parent, Fill(sloth, "m_effectPackage", new EffectAssetPackage(new List<EffectAssetBase> { slow }))));
 			CombatPetDivineRelic companion = PassiveRelic<CombatPetDivineRelic>(parent, "Relic of the hound", "A hound fights at your side");
 			relics.Add(RelicItem(parent, Fill(companion, "pet_prefab_handle_", CombatPetPrefab(parent))));
+			LootGathererPetDivineRelic gatherer = PassiveRelic<LootGathererPetDivineRelic>(parent, "Relic of the gatherer", "A sprite gathers the crystals");
+			relics.Add(RelicItem(parent, Fill(gatherer, "petTransform", GathererPet(gatherer.transform))));
+			crystal_ = Crystal(parent);
+			crystal_throw_ = Get<PrefabHandle>(loot, "health_globe_throw_handle_");
 			Fill(loot, "divine_relics_prefab_handle_", relics);
 
 			GameObject element = Prefab(parent, "Passive relic HUD element");
@@ -126,6 +132,42 @@ namespace Priterix.Boot
 			Fill(Fill(Fill(pet, "pet_type_", PetType.Melee), "combatSenseRange", 8f), "time_between_attacks_", 1f);
 			Fill(Fill(Fill(pet, "move_component_", root.GetComponent<MovementComponent>()), "sense_component_", sense), "hfsm_", hfsm);
 			return PooledHandle(root);
+		}
+
+		// The loot gatherer that the relic of the gatherer holds, off until its relic is taken: it keeps within two units of its
+		// player, sees the resources within ten units, goes to the nearest at five units a second and gathers it (its trigger).
+		private LootGathererPet GathererPet(Transform relic)
+		{
+			GameObject root = new GameObject("Loot gatherer");
+			root.transform.SetParent(relic, false);
+			root.SetActive(false);
+			root.AddComponent<Rigidbody2D>();
+			root.AddComponent<CircleCollider2D>().isTrigger = true;
+			root.AddComponent<SpriteRenderer>().sprite = BlankSprite(16);
+			root.AddComponent<MovementComponent>();
+			Fill(root.AddComponent<lootgatherer>(), "initialize_mode_", ActivationModeEnum.AtStart);
+			return root.AddComponent<LootGathererPet>();
+		}
+
+		// The crystal, a resource that the spitter worms drop (a dropper's specific loot, thrown along the health globe's
+		// arc): whoever steps onto it gathers it (its trigger), and it goes back to the pool.
+		private PrefabHandle crystal_, crystal_throw_;
+
+		private PrefabHandle Crystal(Transform parent)
+		{
+			GameObject prefab = Prefab(parent, "Crystal");
+			prefab.AddComponent<PooledObjectComponent>();
+			prefab.AddComponent<SpriteRenderer>().sprite = BlankSprite(16);
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			ResourceComponent crystal = Fill(Fill(prefab.AddComponent<ResourceComponent>(), "value_", 1), "collect_fmod_event_", new FMODEvent());
+			Get<ValrarelEvent>(prefab.AddComponent<TriggerComponent>(), "on_enter_").AddTarget(new ValrarelEventTarget(crystal, "Trigger_OnEnter"));
+			return PooledHandle(prefab);
+		}
+
+		private LootDropperComponent CrystalDropper(LootDropperComponent dropper)
+		{
+			Fill(Fill(dropper, "drop_specific_loot_", true), "specific_loot_handle_", crystal_);
+			return Fill(Fill(dropper, "specific_loot_throw_handle_", crystal_throw_), "specific_loot_chance_", StatNodeReference.CreateConstMode(1f));
 		}
 
 		// A passive relic's prefab: its title and description, which the screen shows when it is taken, and its HUD icon (a

@@ -160,5 +160,50 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+	
+
+		// The relic of the gatherer: taken by the father, its loot gatherer follows him into the hall, where he kills the
+		// spitter worm, and goes to the crystal the worm drops and gathers it.
+		[Fact]
+		public void GathererRelicsPetFollowsTheFatherAndGathersTheWormsCrystal()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Valrarel.Handle.GuidPrefabHandleAsset gatherer_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of the gatherer");
+				GameObject relic = gatherer_item.AcquireInstance();
+				relic.transform.position = father.transform.position + Vector3.right * 4f;
+				Engine.Frames(10);
+				father.transform.position = relic.transform.position;
+				Engine.Frames(10);
+				LootGathererPet pet = Object.FindObjectOfType<LootGathererPet>();
+				ZenraRen.HFSMComponent hfsm = pet.GetComponent<ZenraRen.HFSMComponent>();
+				SpitterWorm worm = Object.FindObjectOfType<SpitterWorm>();
+				Engine.Teleport(father.transform, worm.transform.position + Vector3.down * 4f);
+				worm.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 100f, null, Vector2.up, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
+				Engine.Frames(1);
+				Priterix.Loot.ResourceComponent crystal = Object.FindObjectOfType<Priterix.Loot.ResourceComponent>();
+				Vector3 crystal_position = crystal.transform.position;
+				string states = "";
+				for (int frame = 0; frame < 300 && crystal.gameObject.activeInHierarchy; ++frame)
+				{
+					crystal_position = crystal.transform.position;
+					Engine.Frames(1);
+					states += hfsm.GetActiveStateINames();
+				}
+
+				Assert.Same(father.transform, pet.GetPlayerTarget());
+				Assert.Contains("Follow Player", states);
+				Assert.Contains("Follow Loot", states);
+				Assert.False(crystal.gameObject.activeInHierarchy);
+				Assert.InRange(Vector3.Distance(pet.transform.position, crystal_position), 0f, 1.5f);
+				Assert.True(Vector3.Distance(father.transform.position, crystal_position) > 2f);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
