@@ -35,9 +35,9 @@ namespace Priterix.Boot
 			Fill(spitter, "m_attackRangeWeapon", weapon.AddComponent<RangeWeaponComponent>());
 			Arm(root, CombatLayer.Player, 4f);
 			EnemyTableStats(root.GetComponent<StatComponent>(), 3);
-			// Its death gives 10 experience and drops a resource.
+			// Its death gives 10 experience and, at one death in two (its killer's luck divides the roll), drops a resource.
 			root.GetComponent<StatComponent>().AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(10f)));
-			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", ResourceDrops(1f));
+			Fill(root.AddComponent<LootDropperComponent>(), "drop_paramters_chance_", ResourceDrops(0.5f));
 			return PooledHandle(root);
 		}
 
