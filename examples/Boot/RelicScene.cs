@@ -27,7 +27,8 @@ namespace Priterix.Boot
 		// the relic of might adds 20 to its player's primary attack damage; the relic of fortune doubles his luck; the relic
 		// of frailty halves the enemies' health (the stat data's enemies' health multiplier is its stat); the thorn relic
 		// hurts the enemies within a unit and a half of its player every 0.3 seconds, with half his primary attack damage;
-		// the relic of sloth slows an enemy that its player hurts, at one hit in five, to half its speed for two seconds.
+		// the relic of sloth slows an enemy that its player hurts, at one hit in five, to half its speed for two seconds; the
+		// relic of vengeance hurts each enemy on screen, with half its player's primary attack damage, when he is hurt or dies.
 		// The HUD's data holds the passive relics' HUD element, its icon.
 		private LootStaticDataContainer RelicData(LootStaticDataContainer loot)
 		{
@@ -65,6 +66,8 @@ namespace Priterix.Boot
 			relics.Add(RelicItem(parent, Fill(sloth, "m_effectPackage", new EffectAssetPackage(new List<EffectAssetBase> { slow }))));
 			CombatPetDivineRelic companion = PassiveRelic<CombatPetDivineRelic>(parent, "Relic of the hound", "A hound fights at your side");
 			relics.Add(RelicItem(parent, Fill(companion, "pet_prefab_handle_", CombatPetPrefab(parent))));
+			DamageEnemiesOnScreenDivineRelic vengeance = PassiveRelic<DamageEnemiesOnScreenDivineRelic>(parent, "Relic of vengeance", "Your wounds hurt the enemies in sight");
+			relics.Add(RelicItem(parent, Fill(Fill(vengeance, "m_effectPackage", Damage(DamageRangeEnum.Range)), "damage_multiplier_", 0.5f)));
 			Fill(loot, "divine_relics_prefab_handle_", relics);
 
 			GameObject element = Prefab(parent, "Passive relic HUD element");
