@@ -160,5 +160,42 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 		}
+
+		// The relic of vengeance from the Cave's chest's relics: taken by the father, by the finish door's guards, whose blows
+		// hurt him, each of his hurts hurts them, on screen, while he doesn't strike.
+		[Fact]
+		public void VengeanceRelicHurtsTheGuardsOnScreenWhenTheFatherIsHurt()
+		{
+			// The screen's enemies are a static list, which the enemies of the earlier tests' scenes, destroyed with them, stay on.
+			Priterix.Enemy.EnemyBase.GetOnScreenEnemies().Clear();
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Valrarel.Handle.GuidPrefabHandleAsset vengeance_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of vengeance");
+				GameObject relic = vengeance_item.AcquireInstance();
+				relic.transform.position = father.transform.position + Vector3.right * 4f;
+				Engine.Frames(10);
+				father.transform.position = relic.transform.position;
+				Engine.Frames(10);
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
+				Charger[] guards = door.GetComponentsInChildren<Charger>();
+				bool hurt = false;
+				for (int frame = 0; frame < 600 && !hurt; ++frame)
+				{
+					Engine.Frames(1);
+					hurt = System.Array.Exists(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint < guard.GetComponent<Priterix.HealthComponent>().GetMaxHealthValue());
+				}
+
+				Assert.True(father.pHealth.pPoint < father.pHealth.GetMaxHealthValue());
+				Assert.True(hurt);
+				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
 	}
 }
