@@ -166,8 +166,6 @@ namespace Priterix.Tests
 		[Fact]
 		public void VengeanceRelicHurtsTheGuardsOnScreenWhenTheFatherIsHurt()
 		{
-			// The screen's enemies are a static list, which the enemies of the earlier tests' scenes, destroyed with them, stay on.
-			Priterix.Enemy.EnemyBase.GetOnScreenEnemies().Clear();
 			BootScene scene = Engine.StartInCave();
 			try
 			{

@@ -576,6 +576,15 @@ namespace UnityEngine
 				return;
 			}
 			game_object.is_being_destroyed_ = true;
+			// A renderer seen by a camera stops being seen as it goes: its scripts get OnBecameInvisible.
+			foreach (Renderer renderer in game_object.GetComponentsInChildren<Renderer>(true))
+			{
+				if (renderer.isVisible)
+				{
+					renderer.isVisible = false;
+					Camera.SendRenderMessage(renderer.gameObject, "OnBecameInvisible", new object[0], false);
+				}
+			}
 			if (game_object.activeInHierarchy)
 			{
 				DeactivateHierarchy(game_object);
