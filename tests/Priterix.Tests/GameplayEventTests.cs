@@ -357,8 +357,8 @@ namespace Priterix.Tests
 		}
 
 		// The refugees' camp raid's quest room hangs on a hall; the father coming to its left side starts its cutscene,
-		// which leaves the raided camp and its two archers; they dead, the husband's interactible gives the reward: the
-		// raid is done (its save record) and leaves SollaDor.
+		// which leaves the raided camp and its two archers, whose arrows hurt him; they dead, the husband's interactible
+		// gives the reward: the raid is done (its save record) and leaves SollaDor.
 		[Fact]
 		public void CampRaidIsDoneWhenItsArchersAreDeadAndTheHusbandIsTalkedTo()
 		{
@@ -376,6 +376,13 @@ namespace Priterix.Tests
 				Engine.Frames(10);
 				ArcherGoblin[] archers = camp.GetComponentsInChildren<ArcherGoblin>();
 				Assert.Equal(2, archers.Length);
+				bool shot = false;
+				Father().GetComponentInChildren<Priterix.HealthComponent>().OnHit += (owner, effect, damage) => shot |= effect.GetOwner() is MonoBehaviour shooter && shooter.GetComponent<ArcherGoblin>() != null;
+				for (int frame = 0; frame < 900 && !shot; ++frame)
+				{
+					Engine.Frames(1);
+				}
+				Assert.True(shot);
 				foreach (ArcherGoblin archer in archers)
 				{
 					archer.pMainEffectReceiver.ApplyEffect(new DamageEffect(Father(), DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
