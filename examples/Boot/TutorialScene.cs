@@ -203,14 +203,17 @@ namespace Priterix.Boot
 			TutorialSignComponent deer_done = Fill(deer.gameObject.AddComponent<TutorialSignComponent>(), "event_", TutorialHFSMProjectSettings_EventsEnum.ESCAPE);
 			Get<ValrarelEvent>(deer, "on_interact_").AddTarget(new ValrarelEventTarget(deer_done, "PushEventToTutorialHFSM"));
 
-			// The shrine sign, at the shrine: its blessing unblocks the fourth and fifth paths, up to the relic.
+			// The shrine sign, at the shrine: its blessing, bought with a soul, unblocks the fourth and fifth paths, up to the relic.
 			Sign(room, "Shrine sign", 7, 5, TutorialHFSMProjectSettings_EventsEnum.SHRINE_POPUP);
 			Fill(hfsm, "shrine_tutorial_keyboard_text_", "Pray at the shrine with E");
 			Fill(hfsm, "shrine_tutorial_joystick_text_", "Pray at the shrine with A");
 			Fill(hfsm, "Shrine_Tutorial_shrine_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_15_the_shrine));
 			Fill(hfsm, "Shrine_Tutorial_no_soul_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_14_a_small));
 			Fill(hfsm, "Shrine_Tutorial_soul_gain_narration_", Fill(new FMODEvent(), "path_", FMODEvents.Story.Main.Tutorial.Narrations.id_17_his_skin));
-			Loader(room, "Shrine", 7, 5, ShrinePrefab(parent));
+			// The tutorial's shrine takes a soul, as the step's lines tell: the one that the elite claw drops.
+			PrefabHandle shrine = ShrinePrefab(parent);
+			shrine.GetNormalPrefab().GetComponentInChildren<InGameInteractibleComponent>(true).needs_soul = true;
+			Loader(room, "Shrine", 7, 5, shrine);
 
 			// The shield sign, at the relic, loaded when the tutorial starts: gathering it unblocks the last paths, and the
 			// relic sign past it teaches its use.

@@ -1,7 +1,9 @@
 using System.IO;
 using Priterix.Boot;
 using Priterix.GameManager;
+using Priterix.Inventory;
 using Priterix.King;
+using Priterix.Loot;
 using Priterix.Morta;
 using Priterix.Player;
 using Priterix.SollaDor;
@@ -124,8 +126,9 @@ namespace Priterix.Tests
 			(KeyCode.E, 1860, 1860), (KeyCode.DownArrow, 1870, 1920), (KeyCode.RightArrow, 1925, 1955), (KeyCode.RightArrow, 2050, 2073),
 			(KeyCode.RightArrow, 2076, 2091), (KeyCode.S, 2081, 2081), (KeyCode.UpArrow, 2151, 2191), (KeyCode.Mouse0, 2196, 2196),
 			(KeyCode.Mouse0, 2271, 2271), (KeyCode.Mouse0, 2346, 2346), (KeyCode.UpArrow, 2408, 2416), (KeyCode.S, 2408, 2408),
-			(KeyCode.E, 2476, 2476), (KeyCode.LeftArrow, 2491, 2524), (KeyCode.E, 2531, 2531), (KeyCode.LeftArrow, 2541, 2556),
-			(KeyCode.A, 2561, 2561), (KeyCode.LeftArrow, 2571, 2587), (KeyCode.G, 2596, 2596), (KeyCode.LeftArrow, 2606, 2655) };
+			(KeyCode.E, 2476, 2476), (KeyCode.LeftArrow, 2491, 2524), (KeyCode.E, 2531, 2531), (KeyCode.DownArrow, 2541, 2605),
+			(KeyCode.E, 2605, 2605), (KeyCode.UpArrow, 2611, 2676), (KeyCode.E, 2686, 2686), (KeyCode.LeftArrow, 2757, 2772),
+			(KeyCode.A, 2777, 2777), (KeyCode.LeftArrow, 2787, 2803), (KeyCode.G, 2812, 2812), (KeyCode.LeftArrow, 2822, 2871) };
 
 		// Steps the frames up to the given one, holding the new game's keys on theirs; the elite claw's fight aims left of
 		// the father, at the mouse's pixel.
@@ -145,7 +148,7 @@ namespace Priterix.Tests
 
 		// A new game by the keys alone: the father walks the tutorial's path, each step's popup showing at its sign and
 		// hidden once he does it (he kills the spawner's dark claw, the block pass's claws and their wave, uses its beacon,
-		// kills the elite claw, takes the rune, speaks to the deer, prays at the shrine, gathers and uses the relic), the
+		// kills the elite claw, takes the rune, speaks to the deer, takes the elite claw's soul and prays at the shrine with it, gathers and uses the relic), the
 		// paths unblocking one by one, into its end. At home the
 		// den's opening unlocks the Cave and goes on to the morning, which saves the story at its next node; the family is
 		// in the den, whose Cave portal is offered at once, and the next start reads the Cave open and the story there.
@@ -165,9 +168,13 @@ namespace Priterix.Tests
 				Assert.False(BootScene.Get<Transform>(Object.FindObjectOfType<TutorialBlockPathEventComponent>(), "block_").gameObject.activeSelf);
 				PlayNewGame(ref frame, 2400);
 				Assert.Contains("Idle| Paths unblocked 3| Block Pass Checkpoint", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				PlayNewGame(ref frame, 2610);
+				// The shrine wants a soul: he takes the one that the elite claw dropped, in the shrine's step.
+				PlayNewGame(ref frame, 2680);
+				Assert.Contains("Shrine Tutorial", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
+				Assert.Equal(1, InventoryComponent.sSingleton.GetItemCount(LootStaticDataContainer.sSingleton.GetSoulInventoryAsset()));
+				PlayNewGame(ref frame, 2826);
 				Assert.Contains("Idle| Paths unblocked 7", TutorialManager.sSingleton.pHFSM.pHFSM.GetActiveStateNames());
-				PlayNewGame(ref frame, 3300);
+				PlayNewGame(ref frame, 3516);
 
 				Assert.Contains("Morning", GameStates());
 				Assert.Contains("Cave", StoryStates());
