@@ -299,6 +299,23 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The level's item whose name begins so.
+		static Priterix.Inventory.InventoryItemComponent Item(string name)
+		{
+			return System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith(name));
+		}
+
+		// The father, put on the item, takes it (E).
+		static void Take(Component item)
+		{
+			Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, item.transform.position);
+			for (int frame = 0; frame < 10; ++frame)
+			{
+				Input.SetKey(KeyCode.E, frame == 5);
+				EngineLoop.StepFrame();
+			}
+		}
+
 		static string PetStates()
 		{
 			HFSMProceduralEvent pet = Active("Pet finding") as HFSMProceduralEvent;
@@ -340,13 +357,8 @@ namespace Priterix.Tests
 				GoHome();
 				Assert.Contains("Find items to save the cub", PetStates());
 				Assert.Contains("Morning", States());
-				Priterix.Inventory.InventoryItemComponent plant = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Medical plant")));
-				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, plant.transform.position);
-				for (int frame = 0; frame < 10; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 5);
-					EngineLoop.StepFrame();
-				}
+				Priterix.Inventory.InventoryItemComponent plant = VisitCaveUntil(() => Item("Medical plant"));
+				Take(plant);
 				Assert.Contains("Last Medicine Item", PetStates());
 				Assert.Equal(FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Generice_Mushroom, BootScene.Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_").Event);
 				GoHome();
@@ -368,23 +380,13 @@ namespace Priterix.Tests
 				Input.SetKey(KeyCode.Mouse0, false);
 				Assert.False(miniboss.pIsAlive);
 				Engine.Frames(120);
-				Priterix.Inventory.InventoryItemComponent last_plant = System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Last medical plant"));
-				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, last_plant.transform.position);
-				for (int frame = 0; frame < 10; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 5);
-					EngineLoop.StepFrame();
-				}
+				Priterix.Inventory.InventoryItemComponent last_plant = Item("Last medical plant");
+				Take(last_plant);
 				Assert.Contains("Cub healed home cutscene", PetStates());
 				GoHome();
 				Assert.Contains("Find items to build the nest", PetStates());
-				Priterix.Inventory.InventoryItemComponent wood = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Inventory.InventoryItemComponent>(), item => item.name.StartsWith("Wood and nails")));
-				Engine.Teleport(GameManagerComponent.sSingleton.GetPlayers()[0].transform, wood.transform.position);
-				for (int frame = 0; frame < 10; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 5);
-					EngineLoop.StepFrame();
-				}
+				Priterix.Inventory.InventoryItemComponent wood = VisitCaveUntil(() => Item("Wood and nails"));
+				Take(wood);
 				Assert.Contains("All nest items found home cutscene", PetStates());
 				GoHome();
 				Assert.Null(Active("Pet finding"));
