@@ -123,6 +123,15 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The loot data's relic of that name, handed out beside the father, who steps onto it.
+		static void TakeRelic(PlayerBase father, string name)
+		{
+			GameObject relic = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == name).AcquireInstance();
+			relic.transform.position = father.transform.position + Vector3.right * 4f;
+			Engine.Frames(10);
+			father.transform.position = relic.transform.position;
+		}
+
 		// The relic of the hound from the Cave's chest's relics: taken by the father, its pet appears beside him, and by the
 		// finish door's guards it runs to them and bites them, while he doesn't strike.
 		[Fact]
@@ -132,11 +141,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Valrarel.Handle.GuidPrefabHandleAsset hound_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of the hound");
-				GameObject relic = hound_item.AcquireInstance();
-				relic.transform.position = father.transform.position + Vector3.right * 4f;
-				Engine.Frames(10);
-				father.transform.position = relic.transform.position;
+				TakeRelic(father, "Relic of the hound");
 				Engine.Frames(60);
 				CombatPet pet = Object.FindObjectOfType<CombatPet>();
 				string states = pet.pHFSM.GetActiveStateINames();
@@ -170,11 +175,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Valrarel.Handle.GuidPrefabHandleAsset vengeance_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of vengeance");
-				GameObject relic = vengeance_item.AcquireInstance();
-				relic.transform.position = father.transform.position + Vector3.right * 4f;
-				Engine.Frames(10);
-				father.transform.position = relic.transform.position;
+				TakeRelic(father, "Relic of vengeance");
 				Engine.Frames(10);
 				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
 				Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
@@ -205,11 +206,7 @@ namespace Priterix.Tests
 			try
 			{
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Valrarel.Handle.GuidPrefabHandleAsset gatherer_item = BootScene.Get<System.Collections.Generic.List<Valrarel.Handle.GuidPrefabHandleAsset>>(Priterix.Loot.LootStaticDataContainer.sSingleton, "divine_relics_prefab_handle_").Find(item => item.name == "Relic of the gatherer");
-				GameObject relic = gatherer_item.AcquireInstance();
-				relic.transform.position = father.transform.position + Vector3.right * 4f;
-				Engine.Frames(10);
-				father.transform.position = relic.transform.position;
+				TakeRelic(father, "Relic of the gatherer");
 				Engine.Frames(10);
 				LootGathererPet pet = Object.FindObjectOfType<LootGathererPet>();
 				ZenraRen.HFSMComponent hfsm = pet.GetComponent<ZenraRen.HFSMComponent>();
