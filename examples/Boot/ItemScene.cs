@@ -70,6 +70,7 @@ namespace Priterix.Boot
 				Fill(loot, throw_handle, arc);
 			}
 			Fill(loot, "rune_handles_", new List<RunePrefabHandleAsset> { RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnPrimaryAttackPushback),
+				RuneHandle(parent, PlayerCharacterEnum.FATHER, RuneTypeEnum.JohnShieldSlamFire),
 				RuneHandle(parent, PlayerCharacterEnum.SON_02, RuneTypeEnum.KevinFONPushback), RuneHandle(parent, PlayerCharacterEnum.DAUGHTER_01, RuneTypeEnum.LindaPrimaryAttackPushBack) });
 			GameObject collection = new GameObject("Item assets");
 			collection.transform.SetParent(parent);
