@@ -89,7 +89,8 @@ namespace Priterix.Tests
 		}
 
 		// A passive relic from the Cave's chest: the father opens it, steps off and back onto the relic it drops, which is
-		// then his, on his passive relics' HUD; a second relic drop gives one he doesn't hold.
+		// then his, on his passive relics' HUD; he takes its rune too, and a second drop of a chest like it gives a relic he
+		// doesn't hold.
 		[Fact]
 		public void FatherTakesThePassiveRelicTheCaveChestDrops()
 		{
@@ -110,12 +111,17 @@ namespace Priterix.Tests
 				father.transform.position = relic.transform.position;
 				Engine.Frames(10);
 				Priterix.UI.PassiveDivineRelicHUDElementComponent icon = Object.FindObjectOfType<Priterix.UI.PassiveDivineRelicHUDElementComponent>();
-				GameObject second = Priterix.Loot.LootStaticDataContainer.sSingleton.DropDivineRelic(chest.transform.position, Vector2.right)[0];
+				Priterix.Rune.RuneComponentBase rune = Object.FindObjectOfType<Priterix.Rune.RuneComponentBase>();
+				father.transform.position = rune.transform.position;
+				Engine.Frames(10);
+				chest.GetComponent<Priterix.Loot.LootDropperComponent>().Drop(father, Vector2.right);
+				PassiveDivineRelicBase second = System.Array.Find(Object.FindObjectsOfType<PassiveDivineRelicBase>(), item => item != relic);
 
 				Assert.Equal(1, father.pDivineRelicContainer.pRelicCount);
 				Assert.Equal(relic.pGUID, father.pDivineRelicContainer.GetDivineRelicGUID(0));
 				Assert.Equal(relic, icon.pDivineRelic);
-				Assert.NotEqual(relic.pGUID, second.GetComponent<DivineRelicBase>().pGUID);
+				Assert.True(father.pRuneManager.HasRune(rune.pRuneEnum));
+				Assert.NotEqual(relic.pGUID, second.pGUID);
 			}
 			finally
 			{
