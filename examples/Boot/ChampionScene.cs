@@ -30,8 +30,9 @@ namespace Priterix.Boot
 		}
 
 		// What the boot scene's managers hold for champions: the indicator, one power for each champion, and the Cave's
-		// one set of champions (the tutorial's elite claw's too): a green one whose modifier doubles its health and damage (and its death's experience),
-		// with the poison pool power, whose pools hurt by 10.
+		// one set of champions: a green one whose modifier doubles its health and damage (and its death's experience),
+		// with the poison pool power, whose pools hurt by 10; the tutorial's elite claw is the same champion, whose loot
+		// is sure (the tutorial's shrine asks for a soul from it).
 		private void BootDataForChampions(Transform managers)
 		{
 			ChampionStaticDataContainer container = managers.gameObject.AddComponent<ChampionStaticDataContainer>();
@@ -45,7 +46,7 @@ namespace Priterix.Boot
 			ChampionData cave = new ChampionData()
 			{
 				championType = ChampionStaticDataContainer.ChampionType.Elite,
-				StatModifer = ChampionModifierPrefab(managers),
+				StatModifer = ChampionModifierPrefab(managers, "Champion modifier", 0.5f),
 				chance = 1f,
 				color_ = Color.green,
 				skull_sprite_ = BlankSprite(8),
@@ -55,15 +56,18 @@ namespace Priterix.Boot
 			MortaPlaceChampionPowerPair place = new MortaPlaceChampionPowerPair();
 			Fill(Fill(place, "pair1_", MortaPlacesEnum.Cave), "pair2_", new List<ChampionData> { cave });
 			MortaPlaceChampionPowerPair tutorial = new MortaPlaceChampionPowerPair();
-			Fill(Fill(tutorial, "pair1_", MortaPlacesEnum.Tutorial), "pair2_", new List<ChampionData> { cave });
+			ChampionData elite = cave;
+			elite.StatModifer = ChampionModifierPrefab(managers, "Elite champion modifier", 1f);
+			Fill(Fill(tutorial, "pair1_", MortaPlacesEnum.Tutorial), "pair2_", new List<ChampionData> { elite });
 			Fill(container, "chapterChampionData_", new List<MortaPlaceChampionPowerPair> { place, tutorial });
 			champion_charger_ = ChampionableCharger(managers);
 		}
 
-		// The champion modifier's prefab: the stat modifiers that it puts on its enemy, and the champion's loot (a resource).
-		private PrefabHandle ChampionModifierPrefab(Transform parent)
+		// The champion modifier's prefab: the stat modifiers that it puts on its enemy, and the champion's loot (a resource
+		// at the given chance: the Cave's champions drop it at one in two, sure with the relic of fortune's doubled luck).
+		private PrefabHandle ChampionModifierPrefab(Transform parent, string name, float loot_chance)
 		{
-			GameObject root = Prefab(parent, "Champion modifier");
+			GameObject root = Prefab(parent, name);
 			root.AddComponent<PooledObjectComponent>();
 			ChampionModifier modifier = root.AddComponent<ChampionModifier>();
 			foreach (string field in new[] { "hpModifier", "dmgModifier", "deathXpReward" })
@@ -74,7 +78,7 @@ namespace Priterix.Boot
 			{
 				Fill(modifier, field, new StatModifier(StatModifierType.Multiplying, 1f));
 			}
-			Fill(modifier, "lootDropChampion", ResourceDrops(1f));
+			Fill(modifier, "lootDropChampion", ResourceDrops(loot_chance));
 			return PooledHandle(root);
 		}
 
