@@ -197,6 +197,35 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The relic of fortune: taken by the father, his luck is doubled, and a champion's loot, at one in two, drops at each
+		// of his kills.
+		[Fact]
+		public void FortuneRelicMakesAChampionsLootSure()
+		{
+			BootScene scene = Engine.StartInCave();
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				TakeRelic(father, "Relic of fortune");
+				Engine.Frames(10);
+				EnemyBase champion = scene.pChampionCharger.AcquireInstance().GetComponent<EnemyBase>();
+				Priterix.LevelGeneration.Smith.EnemySpawnAreaComponent.MakeEnemyChampion(champion);
+				Priterix.Loot.LootDropperComponent dropper = champion.GetComponent<Priterix.Loot.LootDropperComponent>();
+				int drops = 0;
+				dropper.OnItemDropped += (type, sender) => ++drops;
+				for (int i = 0; i < 20; ++i)
+				{
+					dropper.Drop(father, Vector2.zero);
+				}
+
+				Assert.Equal(20, drops);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// The relic of the gatherer: taken by the father, its loot gatherer follows him into the hall, where he kills the
 		// spitter worm, and goes to the crystal the worm drops and gathers it.
 		[Fact]
