@@ -87,7 +87,8 @@ namespace Priterix.Boot
 		}
 
 		// Where each enemy of a level stands, whether it sees its target, and if not, whether it has a path from the Tank's
-		// pathfinder; printed when it has moved by more than a tile or its sight changes.
+		// pathfinder, and whether a slow effect is on it (its move speed lowered); printed when it has moved by more than a
+		// tile or its sight or slow changes.
 		private Dictionary<Priterix.Enemy.EnemyBase, (Vector3 position, string sight)> shown_enemies_ = new Dictionary<Priterix.Enemy.EnemyBase, (Vector3, string)>();
 
 		private void ReportEnemies(int frame)
@@ -96,7 +97,8 @@ namespace Priterix.Boot
 			{
 				Vector3 position = enemy.transform.position;
 				Priterix.EnemySenseComponent sense = enemy.GetComponent<Priterix.EnemySenseComponent>();
-				string sight = sense == null || sense.pSelectedTarget == null ? string.Empty : sense.CanSeeTarget() ? ", sees its target" : ", out of sight of its target" + (enemy.pPathfinder != null && enemy.pPathfinder.pHasPath ? ", on its path" : string.Empty);
+				string sight = (sense == null || sense.pSelectedTarget == null ? string.Empty : sense.CanSeeTarget() ? ", sees its target" : ", out of sight of its target" + (enemy.pPathfinder != null && enemy.pPathfinder.pHasPath ? ", on its path" : string.Empty))
+					+ (enemy.pMainEffectReceiver != null && enemy.pMainEffectReceiver.ContainsEffectType(Priterix.Effect.EffectEnum.Slow) ? ", slowed" : string.Empty);
 				(Vector3 position, string sight) last;
 				if (!shown_enemies_.TryGetValue(enemy, out last) || last.sight != sight || Vector2.Distance(position, last.position) > Architect.DistanceLocationToPosition(1f))
 				{
