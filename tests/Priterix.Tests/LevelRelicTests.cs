@@ -197,6 +197,42 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The relic of sloth from the Cave's chest's relics: taken by the father, by the finish door's guards his sword's hits
+		// slow one of them, at one hit in five: a slow effect on the guard, still alive, that halves its move speed (the
+		// draws from the seed 9 on give a slowing hit that doesn't kill).
+		[Fact]
+		public void SlothRelicsHitSlowsAGuardToHalfItsSpeed()
+		{
+			BootScene scene = Engine.StartInCave(7);
+			try
+			{
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				TakeRelic(father, "Relic of sloth");
+				Engine.Frames(10);
+				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+				Random.InitState(9);
+				Engine.Teleport(father.transform, door.transform.position + new Vector3(-2f, -4f, 0f));
+				Engine.Frames(200);
+				Charger[] guards = door.GetComponentsInChildren<Charger>();
+				float speed = guards[0].pStatsComponent.FindStat(Priterix.Stat.StatEnum.MoveSpeed).GetValue();
+				Charger slowed = null;
+				for (int frame = 0; frame < 400 && slowed == null; ++frame)
+				{
+					Input.SetKey(KeyCode.Mouse0, frame % 40 == 0);
+					Engine.Frames(1);
+					slowed = System.Array.Find(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint > 0 && guard.pMainEffectReceiver.GetAppliedEffects(EffectEnum.Slow).Count > 0);
+				}
+				Input.SetKey(KeyCode.Mouse0, false);
+
+				Assert.NotNull(slowed);
+				Assert.Equal(speed / 2f, slowed.pStatsComponent.FindStat(Priterix.Stat.StatEnum.MoveSpeed).GetValue(), 3);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// The relic of the gatherer: taken by the father, its loot gatherer follows him into the hall, where he kills the
 		// spitter worm, and goes to the crystal the worm drops and gathers it.
 		[Fact]
