@@ -204,7 +204,7 @@ namespace Priterix.Tests
 		}
 
 		// The relic of fortune: taken by the father, his luck is doubled, and a champion's loot, at one in two, drops at each
-		// of his kills.
+		// drop made for him (its dropper takes his luck).
 		[Fact]
 		public void FortuneRelicMakesAChampionsLootSure()
 		{
