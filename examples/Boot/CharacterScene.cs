@@ -364,10 +364,12 @@ namespace Priterix.Boot
 			stats.AddStat(StatEnum.HealthRegeneration, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.PhysicalDamageReduction, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			stats.AddStat(StatEnum.HG_HealFactor, new StatComponentEntry(StatNodeReference.CreateConstMode(1f)));
+			// A push moves the character when its power is above this resist, and slows down by its stop acceleration.
+			stats.AddStat(StatEnum.PushbackResist, new StatComponentEntry(StatNodeReference.CreateConstMode(0f)));
 			FillAssets(Fill(root.AddComponent<THFSM>(), "initialize_mode_", ActivationModeEnum.Manual));
 			root.AddComponent<HealthComponent>();
 			root.AddComponent<MovementComponent>();
-			root.AddComponent<PushComponent>();
+			Fill(root.AddComponent<PushComponent>(), "m_stopAcceleration", 20f);
 			root.AddComponent<StatModifierEffectHandlerComponent>();
 			root.AddComponent<RuneManagerComponent>();
 			root.AddComponent<DivineRelicContainerComponent>();

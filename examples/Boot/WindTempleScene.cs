@@ -163,6 +163,7 @@ namespace Priterix.Boot
 			stats.AddStat(StatEnum.DeathXPReward, new StatComponentEntry(StatNodeReference.CreateConstMode(200f)));
 			stats.AddStat(StatEnum.PrimaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(3f)));
 			stats.AddStat(StatEnum.SecondaryAttackDamage, new StatComponentEntry(StatNodeReference.CreateConstMode(2f)));
+			stats.AddStat(StatEnum.SecondaryAttackPushSpeed, new StatComponentEntry(StatNodeReference.CreateConstMode(6f)));
 			Fill(boss, "hpBarHandle", HealthBarPrefab(parent));
 			CorpseThrow(boss);
 			Fill(root.GetComponent<EnemySenseComponent>(), "can_see_player_layer_mask", (LayerMask)(1 << LayerMask.NameToLayer("PlayerHitable") | 1 << LayerMask.NameToLayer("ObstacleHigh") | 1 << LayerMask.NameToLayer("ObstacleLow")));
@@ -197,6 +198,8 @@ namespace Priterix.Boot
 			Fill(Fill(hfsm, "Stinger_Attack_stinger_attack_count_", new RangeValue(2f, 3f)), "Poison_Pool_Spawn_poison_pool_counts_", 3);
 			Fill(Fill(hfsm, "Phase_02_Spawn_Babies_babies_spawn_count_", new RangeValue(2f, 2f)), "Stinger_Cooldown_attack_delay_", 0.5f);
 			Arm(root, CombatLayer.Player, 3f);
+			// His underground strike also pushes the player away from him (at his secondary attack's push speed).
+			Get<List<EffectAssetBase>>(Get<EffectAssetPackage>(jump, "effect_package_"), "effects_").Add(Fill(ScriptableObject.CreateInstance<PushEffectAsset>(), "pushback_power_", 1));
 			// His strikes arm their weapons from a tenth of a second to four tenths; his shots come at a quarter of a second,
 			// his egg throw and his spawns at a fifth, his digging's and his coming up's shadow at the same, and his
 			// disappearing leaves its sand holes or pools at a fifth.

@@ -164,6 +164,40 @@ namespace Priterix.Tests
 			}
 		}
 
+		// The Scorpion King's digging in his first phase: underground he moves, then comes up by the father and strikes, his
+		// strike hurting him and pushing him away (his secondary attack's damage and push speed).
+		[Fact]
+		public void ScorpionKingsUndergroundStrikeHurtsAndPushesTheFather()
+		{
+			BootScene scene = Engine.StartAtMorning(4);
+			try
+			{
+				ProfileDataComponent.sSingleton.UnlockPlace(MortaPlacesEnum.WindTemple);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.WindTemple);
+				Engine.Frames(120);
+				GameFlowInterface.Scenes.Playing.LevelFinished("Wind Temple 01 cleared", false);
+				Engine.Frames(250);
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Priterix.Boss.ScorpionKing boss = Object.FindObjectOfType<Priterix.Boss.ScorpionKing>();
+				for (int wait = 0; wait < 1800 && !boss.pHFSM.pHFSM.GetActiveStateNames().Contains("Underground Attack|"); ++wait)
+				{
+					Engine.Frames(1);
+				}
+				string strike = boss.pHFSM.pHFSM.GetActiveStateNames();
+				float health = father.pHealth.pPoint;
+				float distance = Vector2.Distance(father.transform.position, boss.transform.position);
+				Engine.Frames(30);
+
+				Assert.Contains("Behavior Phase 1| Underground Attack|", strike);
+				Assert.True(father.pHealth.pPoint < health);
+				Assert.True(Vector2.Distance(father.transform.position, boss.transform.position) > distance + 0.5f);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		// On a later visit (the captive saved) the boss is DeadBois. His first phase lasts while his health is above 800: a
 		// hit that leaves it at 801 keeps it, one more point takes him into the second phase, where he backs away from the
 		// player; his death fades out to the same win as Nohar's final cutscene. Home and back in the same session, the
