@@ -68,6 +68,11 @@ namespace Priterix.Boot
 			Fill(menu, "exit_button_", MenuButton(exit, menu, "ExitButton_EventHandler").GetUIElement());
 			Link(purchase_button.GetUIElement(), Get<UIElement>(menu, "exit_button_"));
 			Fill(menu, "schematic_button_prefab_", SchematicButton(menu_object.transform, purchase_button.GetUIElement()));
+			// The menu's camera handle, which takes the shown camera's place while the menu shows, lies in the home's world, not
+			// on the menu's screen-space canvas.
+			GameObject camera = new GameObject("Workshop camera");
+			camera.transform.SetParent(parent);
+			Fill(menu, "camera_handle_", FillAssets(camera.AddComponent<Priterix.CameraManager.CameraHandle>()));
 			FillAssets(menu);
 			menu_object.SetActive(true);
 		}
