@@ -261,7 +261,8 @@ namespace Priterix.Tests
 		// A schematic found in a run (put in the inventory as its pickup does) shows the equipment cabinet in the home that
 		// the run goes back to: at the morning the right arrow highlights the cabinet and accept opens the workshop menu on
 		// the schematic, the down arrow goes to the purchase button whose accept upgrades it with the parts (the item table's
-		// row 1: two common parts and a rare one), and the cancel key saves and closes the menu.
+		// row 1: two common parts and a rare one), and the cancel key saves and closes the menu. The camera stays on the
+		// house while the menu shows.
 		[Fact]
 		public void EquipmentsCabinetOpensTheWorkshopWithTheKeysAndCancelClosesIt()
 		{
@@ -281,8 +282,10 @@ namespace Priterix.Tests
 				Assert.Contains("Morning", States());
 
 				Press(KeyCode.RightArrow);
+				Vector3 house = Priterix.CameraManager.CameraManagerComponent.sSingleton.GetCurrentTransformPosition();
 				Press(KeyCode.E);
 				Assert.Contains("Equipments menu visible", States());
+				Assert.True(Vector2.Distance(house, Priterix.CameraManager.CameraManagerComponent.sSingleton.GetCurrentTransformPosition()) < 1f);
 				Assert.True(WorkshopMenuManager.sSingleton.GetComponent<Canvas>().enabled);
 				Assert.Same(WorkshopMenuManager.sSingleton, UIManager.sSingleton.pActiveMenu);
 				Press(KeyCode.DownArrow);
