@@ -138,6 +138,22 @@ namespace Priterix.Tests
 			father.transform.position = relic.transform.position;
 		}
 
+		// Puts the father below the finish door's guards, who come at him, and steps frames (ten seconds at most) till one of
+		// them is hurt; tells whether one was, while he doesn't strike.
+		static bool GuardHurtByTheFinishDoor(PlayerBase father)
+		{
+			FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
+			Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
+			Charger[] guards = door.GetComponentsInChildren<Charger>();
+			bool hurt = false;
+			for (int frame = 0; frame < 600 && !hurt; ++frame)
+			{
+				Engine.Frames(1);
+				hurt = System.Array.Exists(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint < guard.GetComponent<Priterix.HealthComponent>().GetMaxHealthValue());
+			}
+			return hurt;
+		}
+
 		// The relic of the hound from the Cave's chest's relics: taken by the father, its pet appears beside him, and by the
 		// finish door's guards it runs to them and bites them, while he doesn't strike.
 		[Fact]
@@ -151,15 +167,7 @@ namespace Priterix.Tests
 				Engine.Frames(60);
 				CombatPet pet = Object.FindObjectOfType<CombatPet>();
 				string states = pet.pHFSM.GetActiveStateINames();
-				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
-				Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
-				Charger[] guards = door.GetComponentsInChildren<Charger>();
-				bool bitten = false;
-				for (int frame = 0; frame < 600 && !bitten; ++frame)
-				{
-					Engine.Frames(1);
-					bitten = System.Array.Exists(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint < guard.GetComponent<Priterix.HealthComponent>().GetMaxHealthValue());
-				}
+				bool bitten = GuardHurtByTheFinishDoor(father);
 
 				Assert.Same(father, pet.pPlayer);
 				Assert.Contains("Normal| Out of Sense", states);
@@ -183,15 +191,7 @@ namespace Priterix.Tests
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				TakeRelic(father, "Relic of vengeance");
 				Engine.Frames(10);
-				FinishDoorComponent door = Object.FindObjectOfType<FinishDoorComponent>();
-				Engine.Teleport(father.transform, door.transform.position + Vector3.down * 3f);
-				Charger[] guards = door.GetComponentsInChildren<Charger>();
-				bool hurt = false;
-				for (int frame = 0; frame < 600 && !hurt; ++frame)
-				{
-					Engine.Frames(1);
-					hurt = System.Array.Exists(guards, guard => guard.GetComponent<Priterix.HealthComponent>().pPoint < guard.GetComponent<Priterix.HealthComponent>().GetMaxHealthValue());
-				}
+				bool hurt = GuardHurtByTheFinishDoor(father);
 
 				Assert.True(father.pHealth.pPoint < father.pHealth.GetMaxHealthValue());
 				Assert.True(hurt);
