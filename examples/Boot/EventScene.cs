@@ -186,15 +186,20 @@ namespace Priterix.Boot
 
 		// The refugees' cart defense: its cutscene's replacement (the refugees, their cart and lama) waits in its room with
 		// the goblins that attack it, a champion masher and two archers; the goblins dead, the old man's interactible
-		// stands him up, and his standing gives the reward, a gift among it, and ends the quest.
+		// stands him up, and his standing gives the reward (a health globe, the gift and experience) and ends the quest.
 		private ProceduralEventHandleAsset CartDefense(Transform parent)
 		{
 			ProceduralEventHandleAsset handle = HFSMEvent<RefugeesCartDefenseHFSM, RefugeesCartDefenseData>(parent, "Refugees cart defense", "Initialize", "Cutscene_on_cutscene_finished_", "CloseDoors", "cutscene_state_id_", 20);
 			GameObject prefab = handle.GetPrefab();
-			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_"));
+			PrefabHandle replacement = Replacement<RefugeesDefenseReplacement>(parent, "Refugees cart defense replacement", "old_man_animator_", "Old Man - Stand Up", "OldManStand", "archer_positions_");
+			Fill(Fill(prefab.GetComponent<RefugeesCartDefenseHFSM>(), "verbose_", true), "cutscene_replacement_prefab_", replacement);
+			RewardGlobe(Get<LootDropperComponent>(replacement.GetPrefab().GetComponent<RefugeesDefenseReplacement>(), "loot_dropper_"));
 			RefugeesCartDefenseData data = prefab.GetComponent<RefugeesCartDefenseData>();
 			Fill(Fill(data, "masher_goblin_", Championable(MasherGoblinPrefab(parent), parent)), "archer_goblin_", ArcherGoblinPrefab(parent));
-			Fill(data, "gift_item_", EventItem(parent, "Refugees' gift"));
+			// The gift lies where the old man stood up, for the player to take.
+			InventoryItemHandle gift = EventItem(parent, "Refugees' gift");
+			PlacedItem(parent, gift, "Refugees' gift");
+			Fill(data, "gift_item_", gift);
 			return handle;
 		}
 
@@ -415,6 +420,7 @@ namespace Priterix.Boot
 			AnimatorOverrideController clips = new AnimatorOverrideController();
 			clips[clip_name] = clip;
 			animator.runtimeAnimatorController = clips;
+			event_states_[clips] = new List<string> { clip_name };
 			ValrarelEvent end = new ValrarelEvent();
 			end.AddTarget(new ValrarelEventTarget(replacement, clip_end));
 			Fill(animator.gameObject.AddComponent<AnimationEventToValrarelEventComponent>(), "events_", new List<ValrarelEvent> { end });

@@ -398,6 +398,76 @@ namespace Priterix.Tests
 			}
 		}
 
+		static string CartDefenseStates()
+		{
+			HFSMProceduralEvent cart = Active("Refugees cart defense") as HFSMProceduralEvent;
+			return cart == null ? string.Empty : cart.pHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// Over the visits of the Cave the cart defense takes the level's room. The father walks into its cutscene's
+		// trigger; after the cutscene the champion masher and the two archers beset the refugees; they dead, he walks into
+		// the old man's reach and talks to him (E): the stand-up's end gives the reward (100 XP, the gift lying in the
+		// level, the room's doors unlocked) and the event is done, leaves its save record and unloads; the gift taken
+		// tells of itself on the screen.
+		[Fact]
+		public void CartDefenseWonGivesTheOldMansRewardAtTheEndOfHisStandUp()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				Priterix.Utilities.InGameCutsceneLoaderComponent loader = VisitCaveUntil("Refugees cart defense cutscene_sequence");
+				Assert.NotNull(loader);
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Engine.Teleport(father.transform, loader.transform.position + new Vector3(9f, -2f, 0f));
+				for (int frame = 0; frame < 600 && !CartDefenseStates().Contains("Fight"); ++frame)
+				{
+					EngineLoop.StepFrame();
+				}
+				Assert.Contains("Fight", CartDefenseStates());
+				RefugeesDefenseReplacement refugees = Object.FindObjectOfType<RefugeesDefenseReplacement>();
+				Priterix.Enemy.EnemyBase[] goblins = refugees.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
+				Assert.Equal(3, goblins.Length);
+				foreach (Priterix.Enemy.EnemyBase goblin in goblins)
+				{
+					goblin.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1), false);
+				}
+				Engine.Frames(60);
+				Priterix.LevelGeneration.KeyMaker.DoorComponentBase[] doors = System.Array.FindAll(Object.FindObjectsOfType<Priterix.LevelGeneration.KeyMaker.DoorComponentBase>(), door => door.pIsLocked);
+				Assert.NotEmpty(doors);
+				float xp = Priterix.Stat.StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, Priterix.Stat.StatEnum.XP).GetValue();
+				Transform old_man = BootScene.Get<Priterix.Utilities.InGameInteractibleComponent>(refugees, "interactible_component_").transform;
+				Engine.Teleport(father.transform, old_man.position + new Vector3(0f, -6f, 0f));
+				Engine.Frames(5);
+				Engine.Teleport(father.transform, old_man.position);
+				for (int frame = 0; frame < 120; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame == 5);
+					EngineLoop.StepFrame();
+				}
+
+				Assert.Null(Active("Refugees cart defense"));
+				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName("Refugees cart defense"));
+				Assert.Equal(xp + 100f, Priterix.Stat.StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, Priterix.Stat.StatEnum.XP).GetValue());
+				Assert.All(doors, door => Assert.False(door.pIsLocked));
+				Priterix.Inventory.InventoryItemComponent gift = Item("Refugees' gift");
+				Assert.Equal((Vector2)BootScene.Get<Transform>(refugees, "gift_position_").position, (Vector2)gift.transform.position);
+				// The goblins' drops lie about him too: each E takes one thing.
+				UnityEngine.UI.Text title = BootScene.Get<UnityEngine.UI.Text>(Priterix.UI.ScreenTextHUDComponent.sSingleton, "title_text_");
+				for (int frame = 0; frame < 60 && title.text != "You recieved a gift"; ++frame)
+				{
+					Input.SetKey(KeyCode.E, frame % 6 == 5);
+					EngineLoop.StepFrame();
+				}
+				Input.SetKey(KeyCode.E, false);
+				Assert.Equal("You recieved a gift", title.text);
+			}
+			finally
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+
 		static Priterix.Utilities.InGameCutsceneLoaderComponent Loader(string sequence)
 		{
 			foreach (Priterix.Utilities.InGameCutsceneLoaderComponent loader in Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>())
