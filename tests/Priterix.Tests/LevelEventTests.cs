@@ -150,10 +150,25 @@ namespace Priterix.Tests
 			return found;
 		}
 
-		static string SlavesStates()
+		// The active states of an event run by its HFSM, none once it has left SollaDor.
+		static string EventStates(string guid)
 		{
-			HFSMProceduralEvent slaves = Active(BootScene.kUnchainingSlavesGUID) as HFSMProceduralEvent;
-			return slaves == null ? string.Empty : slaves.pHFSM.pHFSM.GetActiveStateNames();
+			HFSMProceduralEvent procedural_event = Active(guid) as HFSMProceduralEvent;
+			return procedural_event == null ? string.Empty : procedural_event.pHFSM.pHFSM.GetActiveStateNames();
+		}
+
+		// The father steps out of the reach of what stands at the position and back into it, and interacts with it (E).
+		static void Interact(Transform father, Vector3 position)
+		{
+			Engine.Teleport(father, position + new Vector3(0f, -6f, 0f));
+			Engine.Frames(5);
+			Engine.Teleport(father, position);
+			Engine.Frames(5);
+			for (int frame = 0; frame < 120; ++frame)
+			{
+				Input.SetKey(KeyCode.E, frame == 0);
+				EngineLoop.StepFrame();
+			}
 		}
 
 		// The Cave's level is labelled for narrative events with a spare room: over the visits of the Cave the slaves wake
@@ -168,14 +183,14 @@ namespace Priterix.Tests
 			{
 				Priterix.Utilities.InGameCutsceneLoaderComponent loader = VisitCaveUntil("Unchaining slaves");
 				Assert.NotNull(loader);
-				Assert.Contains("Cutscene", SlavesStates());
+				Assert.Contains("Cutscene", EventStates(BootScene.kUnchainingSlavesGUID));
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Engine.Teleport(father.transform, loader.transform.position + new Vector3(9f, -2f, 0f));
-				for (int frame = 0; frame < 600 && !SlavesStates().Contains("Fight"); ++frame)
+				for (int frame = 0; frame < 600 && !EventStates(BootScene.kUnchainingSlavesGUID).Contains("Fight"); ++frame)
 				{
 					EngineLoop.StepFrame();
 				}
-				Assert.Contains("Fight", SlavesStates());
+				Assert.Contains("Fight", EventStates(BootScene.kUnchainingSlavesGUID));
 				UnchainingSlavesReplacement slaves = Object.FindObjectOfType<UnchainingSlavesReplacement>();
 				Priterix.Enemy.EnemyBase[] enemies = slaves.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
 				Assert.Equal(3, enemies.Length);
@@ -199,15 +214,7 @@ namespace Priterix.Tests
 				Assert.All(enemies, enemy => Assert.True(dead(enemy)));
 				Assert.Equal(2, System.Array.FindAll(enemies, enemy => enemy is Priterix.Enemy.SpearSoldier).Length);
 				Engine.Frames(150);
-				Engine.Teleport(father.transform, slaves.transform.position + new Vector3(0f, -6f, 0f));
-				Engine.Frames(5);
-				Engine.Teleport(father.transform, slaves.transform.position);
-				Engine.Frames(5);
-				for (int frame = 0; frame < 120; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 0);
-					EngineLoop.StepFrame();
-				}
+				Interact(father.transform, slaves.transform.position);
 
 				Assert.Null(Active(BootScene.kUnchainingSlavesGUID));
 				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName(BootScene.kUnchainingSlavesGUID));
@@ -316,12 +323,6 @@ namespace Priterix.Tests
 			}
 		}
 
-		static string PetStates()
-		{
-			HFSMProceduralEvent pet = Active("Pet finding") as HFSMProceduralEvent;
-			return pet == null ? string.Empty : pet.pHFSM.pHFSM.GetActiveStateNames();
-		}
-
 		// Over the visits of the Cave the pet finding takes the level's spare room. The father walks into its cutscene's
 		// trigger; after the cutscene its replacement's spawner brings the dark claws and the waves of dark claws, which
 		// he kills with his sword; the waves over, the saving cutscene plays where the cub was and saves it ("You saved the
@@ -337,29 +338,29 @@ namespace Priterix.Tests
 			{
 				Priterix.Utilities.InGameCutsceneLoaderComponent loader = VisitCaveUntil("Pet finding find_cub_sequence");
 				Assert.NotNull(loader);
-				Assert.Contains("Finding cub in level", PetStates());
+				Assert.Contains("Finding cub in level", EventStates("Pet finding"));
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Engine.Teleport(father.transform, loader.transform.position + new Vector3(1f, -4f, 0f));
-				for (int frame = 0; frame < 600 && !PetStates().Contains("Fight"); ++frame)
+				for (int frame = 0; frame < 600 && !EventStates("Pet finding").Contains("Fight"); ++frame)
 				{
 					EngineLoop.StepFrame();
 				}
-				Assert.Contains("Fight", PetStates());
+				Assert.Contains("Fight", EventStates("Pet finding"));
 				Assert.Equal(2, Object.FindObjectOfType<PetFindingEnemySpawner>().GetComponentsInChildren<Priterix.Enemy.DarkClaw>().Length);
-				for (int frame = 0; frame < 2400 && PetStates().Contains("Fight"); ++frame)
+				for (int frame = 0; frame < 2400 && EventStates("Pet finding").Contains("Fight"); ++frame)
 				{
 					Input.SetKey(KeyCode.Mouse0, frame % 25 == 0);
 					EngineLoop.StepFrame();
 				}
 				Input.SetKey(KeyCode.Mouse0, false);
-				Assert.Contains("Cub needs medicine cutscene", PetStates());
+				Assert.Contains("Cub needs medicine cutscene", EventStates("Pet finding"));
 				Assert.Equal("You saved the cub", BootScene.Get<UnityEngine.UI.Text>(Priterix.UI.ScreenTextHUDComponent.sSingleton, "title_text_").text);
 				GoHome();
-				Assert.Contains("Find items to save the cub", PetStates());
+				Assert.Contains("Find items to save the cub", EventStates("Pet finding"));
 				Assert.Contains("Morning", States());
 				Priterix.Inventory.InventoryItemComponent plant = VisitCaveUntil(() => Item("Medical plant"));
 				Take(plant);
-				Assert.Contains("Last Medicine Item", PetStates());
+				Assert.Contains("Last Medicine Item", EventStates("Pet finding"));
 				Assert.Equal(FMODEvents.Story.Procedural_Events.Pet_Finding.Narrations.Pet_Finding_Generice_Mushroom, BootScene.Get<FMODUnity.StudioEventEmitter>(Priterix.Sound.NarrationVoiceManagerComponent.sSingleton, "emiter_").Event);
 				GoHome();
 				Priterix.Utilities.InGameCutsceneLoaderComponent guard = VisitCaveUntil(() => System.Array.Find(Object.FindObjectsOfType<Priterix.Utilities.InGameCutsceneLoaderComponent>(), item => item.name == "Miniboss cutscene loader"));
@@ -382,12 +383,12 @@ namespace Priterix.Tests
 				Engine.Frames(120);
 				Priterix.Inventory.InventoryItemComponent last_plant = Item("Last medical plant");
 				Take(last_plant);
-				Assert.Contains("Cub healed home cutscene", PetStates());
+				Assert.Contains("Cub healed home cutscene", EventStates("Pet finding"));
 				GoHome();
-				Assert.Contains("Find items to build the nest", PetStates());
+				Assert.Contains("Find items to build the nest", EventStates("Pet finding"));
 				Priterix.Inventory.InventoryItemComponent wood = VisitCaveUntil(() => Item("Wood and nails"));
 				Take(wood);
-				Assert.Contains("All nest items found home cutscene", PetStates());
+				Assert.Contains("All nest items found home cutscene", EventStates("Pet finding"));
 				GoHome();
 				Assert.Null(Active("Pet finding"));
 			}
@@ -396,12 +397,6 @@ namespace Priterix.Tests
 				SollaDorComponent.sSingleton.ClearActiveNarratives();
 				Engine.Quit(scene);
 			}
-		}
-
-		static string CartDefenseStates()
-		{
-			HFSMProceduralEvent cart = Active("Refugees cart defense") as HFSMProceduralEvent;
-			return cart == null ? string.Empty : cart.pHFSM.pHFSM.GetActiveStateNames();
 		}
 
 		// Over the visits of the Cave the cart defense takes the level's room. The father walks into its cutscene's
@@ -419,11 +414,11 @@ namespace Priterix.Tests
 				Assert.NotNull(loader);
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				Engine.Teleport(father.transform, loader.transform.position + new Vector3(9f, -2f, 0f));
-				for (int frame = 0; frame < 600 && !CartDefenseStates().Contains("Fight"); ++frame)
+				for (int frame = 0; frame < 600 && !EventStates("Refugees cart defense").Contains("Fight"); ++frame)
 				{
 					EngineLoop.StepFrame();
 				}
-				Assert.Contains("Fight", CartDefenseStates());
+				Assert.Contains("Fight", EventStates("Refugees cart defense"));
 				RefugeesDefenseReplacement refugees = Object.FindObjectOfType<RefugeesDefenseReplacement>();
 				Priterix.Enemy.EnemyBase[] goblins = refugees.GetComponentsInChildren<Priterix.Enemy.EnemyBase>();
 				Assert.Equal(3, goblins.Length);
@@ -436,14 +431,7 @@ namespace Priterix.Tests
 				Assert.NotEmpty(doors);
 				float xp = Priterix.Stat.StatStaticDataContainer.sSingleton.GetPlayerStat(PlayerCharacterEnum.FATHER, Priterix.Stat.StatEnum.XP).GetValue();
 				Transform old_man = BootScene.Get<Priterix.Utilities.InGameInteractibleComponent>(refugees, "interactible_component_").transform;
-				Engine.Teleport(father.transform, old_man.position + new Vector3(0f, -6f, 0f));
-				Engine.Frames(5);
-				Engine.Teleport(father.transform, old_man.position);
-				for (int frame = 0; frame < 120; ++frame)
-				{
-					Input.SetKey(KeyCode.E, frame == 5);
-					EngineLoop.StepFrame();
-				}
+				Interact(father.transform, old_man.position);
 
 				Assert.Null(Active("Refugees cart defense"));
 				Assert.NotNull(ProfileDataComponent.sSingleton.pDB.QueryByName("Refugees cart defense"));
