@@ -27,7 +27,7 @@ namespace Plugins.Valrarel.Alpha
                         }
                         else
                         {
-                            elapsed_time_ += Time.unscaledTime2;
+                            elapsed_time_ += Time.unscaledDeltaTime2;
 
                             Color new_color = sprite_renderer_.color;
                             new_color.a = fade_out_animation_curve_.Evaluate(elapsed_time_);
