@@ -108,7 +108,10 @@ namespace Valrarel.Data
 
 	    public string GetNodeAddress ( int node_row_key,int node_column_key)
 	    {
-            CheckCache ( );
+            if (!CheckCache ( ))
+            {
+                throw new Exception ( "No table loaded!" );
+            }
 	        return CSVUtility.GetNodeAddress ( cached_table_.ColumnKeyToIndex ( node_column_key ), cached_table_.RowKeyToIndex ( node_row_key ) );
 	    }
 
