@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Valrarel.Utilities;
 
@@ -54,10 +55,11 @@ namespace Valrarel.Data
                                 float value;
                                 try
                                 {
-                                    value = float.Parse ( raw );
+                                    value = float.Parse ( raw, CultureInfo.InvariantCulture );
                                 }
                                 catch
                                 {
+                                    Debug.LogWarning ( "Value '" + raw + "' in '" + csv_file_asset.name + "' is not a number, using 0" );
                                     value = 0;
                                 }
 
