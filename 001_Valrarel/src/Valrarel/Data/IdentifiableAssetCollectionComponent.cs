@@ -32,7 +32,10 @@ namespace Valrarel.Data
                 T ident = assets_[i] as T;
                 if (ident == null)
                 {
-                    Debug.LogError ( "There's a null asset in '" + LogUtility.GetGameObjectFullName ( gameObject ) + "'");
+                    if ( assets_[i] == null )
+                    {
+                        Debug.LogError ( "There's a null asset in '" + LogUtility.GetGameObjectFullName ( gameObject ) + "'");
+                    }
                     continue;
                 }
 
@@ -87,7 +90,11 @@ namespace Valrarel.Data
         {
             for ( int i = 0; i < assets_.Count; i++)
             {
-                collection.Add ( assets_[i] as T );
+                T ident = assets_[i] as T;
+                if ( ident != null )
+                {
+                    collection.Add ( ident );
+                }
             }
             
             if (recursive == true)
@@ -118,6 +125,11 @@ namespace Valrarel.Data
             for ( int i = 0; i < assets_.Count; i++ )
             {
                 T ident = assets_[i] as T;
+
+                if (ident == null)
+                {
+                    continue;
+                }
 
                 if (traverse_method ( ident ) == false)
                 {
