@@ -25,9 +25,11 @@ namespace Valrarel.Data
 
         public void SerializeToFile(String file_name, Object value, Encoding encoding)
         {
-            FileStream EXPORT_FILE = new FileStream(file_name, FileMode.Create);
-            SerializeToStream(EXPORT_FILE, value, encoding);
-            EXPORT_FILE.Close();
+            using (FileStream EXPORT_FILE = new FileStream(file_name, FileMode.Create))
+            {
+                SerializeToStream(EXPORT_FILE, value, encoding);
+                EXPORT_FILE.Close();
+            }
         }
 
         public void SerializeToStream(Stream stream, object value, Encoding encoding)
@@ -48,10 +50,12 @@ namespace Valrarel.Data
 
         public T DeserializeFromFile<T>(String FILE_NAME)
         {
-            FileStream IMPORT_FILE = new FileStream(FILE_NAME, FileMode.Open);
-            T output = DeserializeFromStream<T>(IMPORT_FILE);
-            IMPORT_FILE.Close();
-            return output;
+            using (FileStream IMPORT_FILE = new FileStream(FILE_NAME, FileMode.Open))
+            {
+                T output = DeserializeFromStream<T>(IMPORT_FILE);
+                IMPORT_FILE.Close();
+                return output;
+            }
         }
 
         public T DeserializeFromStream<T>(Stream STREAM)
@@ -139,10 +143,12 @@ namespace Valrarel.Data
 
         public T DeserializeFromEncryptedFile<T>(String file_name, Byte[] key)
         {
-            FileStream file_stream = new FileStream(file_name, FileMode.Open);
-            T output = DeserializeFromEncryptedStream<T>(file_stream, key);
-            file_stream.Close();
-            return output;
+            using (FileStream file_stream = new FileStream(file_name, FileMode.Open))
+            {
+                T output = DeserializeFromEncryptedStream<T>(file_stream, key);
+                file_stream.Close();
+                return output;
+            }
         }
     }
 }
