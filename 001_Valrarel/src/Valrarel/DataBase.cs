@@ -146,6 +146,11 @@ namespace Valrarel
                 {
                     var field_name = records_or_fields[1].Trim();
 
+                    if (record == null)
+                    {
+                        return null;
+                    }
+
                     var field = record.pFields.Find(f => f.pName == field_name);
 
                     return field;
