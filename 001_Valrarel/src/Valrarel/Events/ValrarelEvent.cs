@@ -22,6 +22,7 @@ namespace Valrarel.Events
         #region Constructors
         public ValrarelEvent()
         {
+            targets_ = new List<ValrarelEventTarget>();
         }
         #endregion
 
