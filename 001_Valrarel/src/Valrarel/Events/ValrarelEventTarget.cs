@@ -546,7 +546,10 @@ namespace Valrarel.Events
         #region IValrarelClonable<ValrarelEventTarget> Implementation
         public ValrarelEventTarget Clone()
         {
-            return new ValrarelEventTarget(target_behaviour_, target_method_name_);
+            var clone = new ValrarelEventTarget(target_behaviour_, target_method_name_);
+            clone.version_ = version_;
+            clone.target_parameter_indices_ = (target_parameter_indices_ == null) ? null : new List<int>(target_parameter_indices_);
+            return clone;
         }
 
         public object ObjectClone()
