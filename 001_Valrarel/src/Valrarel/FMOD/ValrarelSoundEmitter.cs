@@ -25,7 +25,7 @@ namespace Valrarel.FMOD
 
         void Update()
         {
-            timer_ += Time.realtimeSinceStartup2;
+            timer_ += Time.deltaTime2;
             if (timer_ > kDisableStopedEventsDelay)
             {
                 DisableStopedEmitters();
@@ -166,7 +166,7 @@ namespace Valrarel.FMOD
         {
             for (int i = 0; i < emitters_.Length; ++i)
             {
-                if (emitters_[i].Event == event_path)
+                if (emitters_[i].Event == event_path && emitters_[i].IsPlaying())
                     return i;
             }
 
