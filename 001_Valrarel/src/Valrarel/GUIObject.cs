@@ -314,8 +314,8 @@ namespace Valrarel
         {
             GUIDraggableComponent sender_draggable = (GUIDraggableComponent)sender;
 
-            new_area.xMin = sender_draggable.pArea.x; // == current
-            new_area.yMin = GetLimitedBottom(new_area.yMin + sender_draggable.pArea.height) - sender_draggable.pArea.height; // >=minY, <=maxY
+            new_area.x = sender_draggable.pArea.x; // == current
+            new_area.y = GetLimitedBottom(new_area.y + sender_draggable.pArea.height) - sender_draggable.pArea.height; // >=minY, <=maxY
 
             Rect old_pArea = new Rect(pArea);
 
@@ -364,8 +364,8 @@ namespace Valrarel
         {
             GUIDraggableComponent sender_draggable = (GUIDraggableComponent)sender;
 
-            new_area.xMin = GetLimitedRight(new_area.xMin + sender_draggable.pArea.width) - sender_draggable.pArea.width; // >=minX, <=maxX
-            new_area.yMin = sender_draggable.pArea.y; // == current
+            new_area.x = GetLimitedRight(new_area.x + sender_draggable.pArea.width) - sender_draggable.pArea.width; // >=minX, <=maxX
+            new_area.y = sender_draggable.pArea.y; // == current
 
             Rect old_draggable_area = new Rect(pArea);
 
