@@ -210,6 +210,7 @@ namespace Valrarel.Handle
         public void RemoveHandleAtOffset(int offset)
         {
             handle_stack_.RemoveAt(handle_stack_.Count - 1 - offset);
+            UpdateActiveHandle();
         }
 
         public void ActiveItemUsed()
