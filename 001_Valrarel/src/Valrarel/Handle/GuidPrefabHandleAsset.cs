@@ -10,6 +10,10 @@ namespace Valrarel.Handle
         public override GameObject ForceClonePrefab()
         {
             GameObject instance = base.ForceClonePrefab();
+            if (instance == null)
+            {
+                return null;
+            }
             // copy the GUID from 'this' and 'base' (GuidSet) to the prefab's 'GuidSet'
             IGuidSet[] guid_set_components = instance.GetComponents<IGuidSet>();
             if (guid_set_components.Length > 0)
