@@ -16,8 +16,10 @@ namespace Valrarel.Materials
 			RenderTexture current = source;
 			for(int i = 0; i < post_effect_materials_.Length; ++i)
 			{
-				Graphics.Blit(current, destination, post_effect_materials_[i]);
-				current = destination;
+				RenderTexture target = (i == post_effect_materials_.Length - 1) ? destination : RenderTexture.GetTemporary(source.width, source.height, 0, source.format);
+				Graphics.Blit(current, target, post_effect_materials_[i]);
+				if(current != source) RenderTexture.ReleaseTemporary(current);
+				current = target;
 			}
 		}
 	}
