@@ -38,7 +38,7 @@ namespace Valrarel
 		#endregion
 		public override string ToString ()
 		{
-			return "<" + pair1_.ToString() + ", " + pair2_.ToString() + ">";
+			return "<" + pair1_ + ", " + pair2_ + ">";
 		}
 	}
 }
