@@ -12,7 +12,7 @@ namespace Valrarel
 
 		public static PairType FindWithPair1<PairType, T1, T2>(this List<PairType> list, T1 pair1) where PairType : Pair<T1, T2>
 		{
-			return list.Find((PairType pair)=>{return pair.pPair1.Equals(pair1);});
+			return list.Find((PairType pair)=>{return EqualityComparer<T1>.Default.Equals(pair.pPair1, pair1);});
 		}
 	}
 }
