@@ -21,6 +21,7 @@ namespace Valrarel.Pool
 
 		public List<T> GetAnItem<T>()
 		{
+			last_used_time_ = Time.realtimeSinceStartup2;
 			if(pPool.Count > 0)
 			{
 				var last_index = pPool.Count - 1;
