@@ -44,6 +44,11 @@ namespace Valrarel.Pool
             this.InitializeDependencyCategories();
         }
 
+        private void OnEnable()
+        {
+            this.is_active = true;
+        }
+
         private void OnDisable()
         {
             this.is_active = false;
