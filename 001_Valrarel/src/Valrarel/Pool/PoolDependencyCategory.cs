@@ -14,7 +14,7 @@ namespace Valrarel.Pool
             {
                 if (!this.is_parent_initialized_)
                 {
-                    this.parent_ = GetComponentInParent<PoolDependencyCategory>();
+                    this.parent_ = this.transform.parent != null ? this.transform.parent.GetComponentInParent<PoolDependencyCategory>() : null;
                     this.is_parent_initialized_ = true;
                 }
 
@@ -45,9 +45,9 @@ namespace Valrarel.Pool
             }
 
             //preorder parent
-            if (this.parent_ != null)
+            if (this.pParent != null)
             {
-                this.parent_.PreorderDependencies(count);
+                this.pParent.PreorderDependencies(count);
             }
         }
 
