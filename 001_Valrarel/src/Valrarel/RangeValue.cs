@@ -52,7 +52,7 @@ namespace Valrarel
         public int GetRandomInt()
         {
             int upper = Mathf.FloorToInt(this.upper_bound_);
-            int lower = Mathf.FloorToInt(this.lower_bound_);
+            int lower = Mathf.CeilToInt(this.lower_bound_);
 
             if (lower > upper)
             {
