@@ -81,6 +81,13 @@ namespace Valrarel
 
                     if (stat_modifier.pType == type)
                     {
+                        if (!stat_modifier.GetIsValid())
+                        {
+                            this.modifiers_.RemoveAt(i);
+                            i --;
+                            continue;
+                        }
+
                         if (stat_modifier.pID != StatModifier.kFreeID)
                         {
                             if (ids == null)
@@ -193,7 +200,7 @@ namespace Valrarel
                 {
                     if (this.remove_on_owner_disable_)
                     {
-                        if (!this.owner_.activeInHierarchy)
+                        if (this.owner_ == null || !this.owner_.activeInHierarchy)
                         {
                             return false;
                         }
