@@ -63,6 +63,7 @@ namespace Valrarel.Tools
         {
             for (int i = 0; i < game_objects_instantiator.Count; i++)
             {
+                prefab_number_ = i;
                 InstatiateGameObject(game_objects_instantiator[i]);
             }
         }
@@ -85,6 +86,7 @@ namespace Valrarel.Tools
 
             for (int i = 0; i < game_objects_instantiator.Count; i++)
             {
+                prefab_number_ = i;
                 loaded_prefabs.Add(InstatiateGameObject(game_objects_instantiator[i]));
             }
             return loaded_prefabs;
