@@ -28,8 +28,10 @@ namespace Valrarel.Utilities
         public static byte[] MakeRandomSeed()
         {
             byte[] seed = new byte[48]; // 48 bytes: 32 key bytes + 12 nonce bytes + 4 block number bytes
-            RandomNumberGenerator r = new RNGCryptoServiceProvider(); // cryptographically-secure rng
-            r.GetBytes(seed);
+            using (RandomNumberGenerator r = new RNGCryptoServiceProvider()) // cryptographically-secure rng
+            {
+                r.GetBytes(seed);
+            }
 
             return seed;
         }
