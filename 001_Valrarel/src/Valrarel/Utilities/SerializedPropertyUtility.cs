@@ -17,9 +17,12 @@ namespace Valrarel.Utilities
             // Start navigation
             object owner = root_object;
             string[] paths = internal_path.Split('.');
+            object[] owners = new object[paths.Length];
 
             for (int i = 0; i < paths.Length; i++)
             {
+                owners[i] = owner;
+
                 // Get path
                 string path = paths[i];
 
@@ -45,6 +48,22 @@ namespace Valrarel.Utilities
                     else
                         owner = GetValue(owner, path);
                 }
+            }
+
+            // Write value-type owners back into their parents
+            for (int i = paths.Length - 1; i > 0; i--)
+            {
+                if (owners[i] == null || !owners[i].GetType().IsValueType)
+                    break;
+
+                string parent_path = paths[i - 1];
+                if (parent_path.Contains("["))
+                {
+                    int parent_index = Convert.ToInt32(parent_path.Substring(parent_path.IndexOf("[")).Replace("[", string.Empty).Replace("]", string.Empty));
+                    SetValue(owners[i - 1], parent_index, owners[i]);
+                }
+                else
+                    SetValue(owners[i - 1], parent_path, owners[i]);
             }
         }
 
