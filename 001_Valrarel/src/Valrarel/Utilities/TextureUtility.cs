@@ -41,7 +41,14 @@ namespace Valrarel.Utilities
         public static void SaveToPNGFile(this RenderTexture render_texture, FilterMode filter_mode, string file_name)
         {
             Texture2D tex2D = render_texture.CreateTexture2D(filter_mode);
-            SaveToPNGFile(tex2D, file_name);
+            try
+            {
+                SaveToPNGFile(tex2D, file_name);
+            }
+            finally
+            {
+                Object.DestroyImmediate(tex2D);
+            }
         }
     }
 }
