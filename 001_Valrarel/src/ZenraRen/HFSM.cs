@@ -171,6 +171,8 @@ namespace ZenraRen
         {
             is_update_start_until_late_update_start_ = false;    // since late update is starting, the middle_update_state_list_ should be applied to left hand update list.
             LinkedArrayNode<State> node;
+            if (middle_update_state_list_ == null && current_update_state_list_ == null)
+                return;
             if (middle_update_state_list_ == null)
                 node = current_update_state_list_.pFirst;
             else
