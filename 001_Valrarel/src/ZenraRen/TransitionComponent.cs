@@ -80,6 +80,7 @@ namespace ZenraRen
 					path_to_initial.RemoveFirst();
 				}
 
+				if (pSourceState != pTargetState)
 				do
 				{
 					path_to_initial.RemoveFirst();
@@ -95,7 +96,7 @@ namespace ZenraRen
 
 					common_ancestor = common_ancestor.pActiveChildren[0];
 				}
-				while (path_to_initial.pFirst.pValue == common_ancestor);
+				while (path_to_initial.pFirst.pValue == common_ancestor && common_ancestor != pTargetState);
 			}
 
 
