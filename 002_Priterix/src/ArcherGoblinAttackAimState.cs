@@ -31,7 +31,7 @@ public class ArcherGoblinAttackAimState : State
         // time rather than player time.
         this.pEnteringTime = Time.pEnemy.pTime;
 
-        this.enemy_.SetIsHitAnimationEnabled(true);
+        this.enemy_.SetIsHitAnimationEnabled(false);
     }
 
     protected override void Exit(int event_code, object sender, params object[] event_parameters)
