@@ -329,6 +329,16 @@ namespace Assets.SollaDor
             escortee_.GetComponentInChildren<Animator>().Play("Die");
             ScreenTextHUDComponent.sSingleton.ShowText("Escort Failed", "The boy died", null, 3.0f);
             escortee_.enabled = false;
+            EndEscortFailed();
+        }
+
+        private void EndEscortFailed()
+        {
+            if (first_chunk_doors_ != null)
+            {
+                for (int i = 0; i < first_chunk_doors_.Count; i++)
+                    first_chunk_doors_[i].SetLock(false);
+            }
         }
 
         private void OnSucess01()
@@ -368,6 +378,7 @@ namespace Assets.SollaDor
             escortee_.GetComponentInChildren<Animator>().Play("Die");
             ScreenTextHUDComponent.sSingleton.ShowText("Escort Failed", "The boy died", null, 3.0f);
             escortee_.enabled = false;
+            EndEscortFailed();
         }
 
         private void OnSucess02()
@@ -408,6 +419,7 @@ namespace Assets.SollaDor
             escortee_.GetComponentInChildren<Animator>().Play("Die");
             ScreenTextHUDComponent.sSingleton.ShowText("Escort Failed", "The boy died", null, 3.0f);
             escortee_.enabled = false;
+            EndEscortFailed();
         }
 
         private void OnSucess03()
