@@ -46,8 +46,11 @@ namespace Assets.ThirdParties.CinemaDirector
 				//
 				// Update the animator speed according to time factor.
 				//
-				backup_speed_ = handler.pRelativeSpeed;
-				handler.pRelativeSpeed = time_factor_;
+				if(handler != null)
+				{
+					backup_speed_ = handler.pRelativeSpeed;
+					handler.pRelativeSpeed = time_factor_;
+				}
 				
 				animator.Play(StateName, Layer, normalized_time_);
 			}
@@ -65,7 +68,8 @@ namespace Assets.ThirdParties.CinemaDirector
 			if(animator == null)
 				return;
 			
-			handler.pRelativeSpeed = backup_speed_;
+			if(handler != null)
+				handler.pRelativeSpeed = backup_speed_;
 		}
 	}
 }
