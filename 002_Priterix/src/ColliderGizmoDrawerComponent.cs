@@ -73,7 +73,7 @@ public class ColliderGizmoDrawerComponent : MonoBehaviour
             for(int i=0; i< box_collider_.Length; i++)
             {
 
-                GizmosUtility.DrawRectangle(box_collider_[i].bounds.center, box_collider_[i].offset.x, box_collider_[i].offset.y, color_);
+                GizmosUtility.DrawRectangle(box_collider_[i].bounds.center, box_collider_[i].size.x, box_collider_[i].size.y, color_);
             }
         }
 
