@@ -44,6 +44,7 @@ public class CombatPetStunAttack : State
         can_move_ = true;
         pet_.pAnimator.Play("Attack");
         ISeekable seekable = pet_.pSenseComponent.pSelectedTarget;
+        target_ = null;
 
         if (seekable.GetSeekableType() == SeekableType.Enemy && seekable.GetIsSeekableNow())
         {
