@@ -99,7 +99,7 @@ public class DarkCorpseSpawner : MonoBehaviour
             {
                 GameObject enemy = pair.pPair1.AcquireInstance(false);
                 enemy.GetComponent<EnemyBase>().pIsSpawned = true;
-                enemy.transform.position = spawn_positions_[i + j + count_multiplier - 1].position;
+                enemy.transform.position = spawn_positions_[(i * count_multiplier + j) % spawn_positions_.Length].position;
             }
         }
 
