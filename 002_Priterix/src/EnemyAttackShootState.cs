@@ -52,7 +52,7 @@ public abstract class EnemyAttackShootState : State {
 		}
 		else
 		{
-            pDirection = (Vector2)(targetPosition - pEnemy.pTransform.position);
+            pDirection = (Vector2)(targetPosition - pEnemy.pTransform.position).normalized;
 		}
 
         pEnemy.pFaceDirectionComponent.SetDirection(pDirection);
