@@ -12,6 +12,7 @@ using Priterix.Enemy;
 public abstract class EnemyAttackThrowState : ThrowState
 {
 	private Vector2  aimVector;
+	private float  aimDistance;
 	private RangeValue  m_distanceRange = new RangeValue(0, 10);
 	
 	protected EnemyBase  pEnemy { get; private set; }
@@ -24,9 +25,9 @@ public abstract class EnemyAttackThrowState : ThrowState
 	{
 		get
 		{
-			float  distance = aimVector.magnitude;
+			float  distance = aimDistance;
 			
-			// Both ends of the range are set to the aim vector's current length, reusing the
+			// Both ends of the range are set to the aim vector's length before normalization, reusing the
 			// m_distanceRange field on every read.
 			m_distanceRange.Set(distance, distance);
 			
@@ -53,6 +54,8 @@ public abstract class EnemyAttackThrowState : ThrowState
 		// Now we choose the aim vector
 		
 		aimVector = (Vector2)pEnemy.pTransform.position + pEnemy.pEnemySenseComponent.GetSelectedTargetVector() - pPosition;
+		
+		aimDistance = aimVector.magnitude;
 		
 		aimVector.Normalize();
 		
