@@ -20,14 +20,14 @@ public class IceSlipperSlipState : State
 {
 	private Priterix.Enemy.IceSlipper enemy_;
 	/// <summary>
-	/// Starts at zero and is not cleared on Enter. After a re-entry the slide reuses the last
-	/// direction until ChangeMove runs; on the very first entry it adds no speed at all.
+	/// Starts at zero and is rerolled by ChangeMove on every Enter, so each slide starts in a
+	/// fresh direction.
 	/// </summary>
 	private Vector2 random_direction_;
 
 	/// <summary>
-	/// Time of the last reroll. It is never reset on entry, so on the first entry the first reroll
-	/// comes once bounce_duration_ has passed since time zero.
+	/// Time of the last reroll. It is reset on entry, so the first reroll comes once
+	/// bounce_duration_ has passed since entering.
 	/// </summary>
 	private float move_time_;
 	private float start_time_;
@@ -56,10 +56,8 @@ public class IceSlipperSlipState : State
 	{
 		pEnteringTime = Time.pEnemy.pTime;
 
-		// The weapon receives the direction held at this moment; rerolls in ChangeMove do not hand
-		// it a new one.
-		enemy_.pSlipAttackMeleeWeapon.SetDirection(random_direction_);		
-		enemy_.pSlipAttackMeleeWeapon.EnableWeapon(EffectUtility.CommonEffectAdapter(enemy_, null,damage_stat_, random_direction_, push_speed_stat_.GetValue(), null));
+		// ChangeMove rolls a direction and arms the weapon with it; each reroll hands it the new one.
+		ChangeMove();
 	}
 
 	protected override void Exit(int event_code, object sender, params object[] event_parameters)
@@ -74,6 +72,8 @@ public class IceSlipperSlipState : State
 		random_direction_.Set(UnityEngine.Random.Range(-1.0f, 1.0f), UnityEngine.Random.Range(-1.0f, 1.0f));
 		move_time_ = Time.pEnemy.pTime;
 		enemy_.pFaceDirectionComponent.SetDirection(random_direction_);
+		enemy_.pSlipAttackMeleeWeapon.SetDirection(random_direction_);		
+		enemy_.pSlipAttackMeleeWeapon.EnableWeapon(EffectUtility.CommonEffectAdapter(enemy_, null,damage_stat_, random_direction_, push_speed_stat_.GetValue(), null));
 	}
 
 	protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters)
