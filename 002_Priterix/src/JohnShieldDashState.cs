@@ -161,7 +161,8 @@ public class JohnShieldDashState : PlayerAttackMeleeState, IEnergyAbility
                     float current_token = move_curve_.Evaluate(time_);
 
                     //Add speed
-                    pPlayer.pMovementComponent.AddSpeed((current_token - prev_token) * pFaceDirection * max_shield_dash_distance / Time.pPlayer.pDeltaTime, false);
+                    if (Time.pPlayer.pDeltaTime > 0f)
+                        pPlayer.pMovementComponent.AddSpeed((current_token - prev_token) * pFaceDirection * max_shield_dash_distance / Time.pPlayer.pDeltaTime, false);
 
                     distanceTravelled = current_token * max_shield_dash_distance;
                 }
