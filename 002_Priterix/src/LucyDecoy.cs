@@ -29,6 +29,7 @@ public class LucyDecoy : MonoBehaviour, ISeekable
     {
         SeekManagerComponent.sSingleton.AddSeekable(this);
 
+        health_.OnDie -= OnDieHandler;
         health_.OnDie += OnDieHandler;
         effectReciever_.Initialize();
         health_.Initialize_OnCreated(this, stats_, effectReciever_, null);
