@@ -204,7 +204,7 @@ public class LucyHFSM : HFSMComponent
 		fireRay.AddTransition(new TransitionComponent( hfsm_, fireRay, 136, null, FireRayEnd_1192));
 		standMove1.AddTransition(new TransitionComponent( hfsm_, standMove1, 143, null, soulSacrifice1, InitializeConditions(ownertransform, standMove1, soulSacrifice1, new HasSoulCondition())));
 		soulSacrifice1.AddTransition(new TransitionComponent( hfsm_, soulSacrifice1, 11, null, standMove1));
-		PrimaryAttack_1173.AddTransition(new TransitionComponent( hfsm_, PrimaryAttack_1173, 143, null, soulSacrifice1));
+		PrimaryAttack_1173.AddTransition(new TransitionComponent( hfsm_, PrimaryAttack_1173, 143, null, soulSacrifice1, InitializeConditions(ownertransform, PrimaryAttack_1173, soulSacrifice1, new HasSoulCondition())));
 		standMove1.AddTransition(new TransitionComponent( hfsm_, standMove1, 145, null, soulInteraction1, InitializeConditions(ownertransform, standMove1, soulInteraction1, new HasSoulCondition())));
 		soulInteraction1.AddTransition(new TransitionComponent( hfsm_, soulInteraction1, 11, null, standMove1));
 		stand2.AddTransition(new TransitionComponent( hfsm_, stand2, 1, null, move2));
