@@ -241,11 +241,11 @@ public class LucyPAttackParentState : PlayerAttackShootState
 
       Vector2 angle_weapon_direction = MathUtility.Rotate(weapon_direction_, triple_projectile_angle);
       EffectAdapterDelegate angle_effectAdapter = pPlayer.GetEffectAdapter(null, GetDamageDoneCallback(), angle_weapon_direction, pDamageStat, pPushSpeed);
-      pRangeWeapon.Shoot(effectAdapter, angle_weapon_direction, pRangeFactor, arrowSpawnPosition);
+      pRangeWeapon.Shoot(angle_effectAdapter, angle_weapon_direction, pRangeFactor, arrowSpawnPosition);
 
       angle_weapon_direction = MathUtility.Rotate(weapon_direction_, -triple_projectile_angle);
       EffectAdapterDelegate angle_effectAdapter2 = pPlayer.GetEffectAdapter(null, GetDamageDoneCallback(), angle_weapon_direction, pDamageStat, pPushSpeed);
-      pRangeWeapon.Shoot(effectAdapter, angle_weapon_direction, pRangeFactor, arrowSpawnPosition);
+      pRangeWeapon.Shoot(angle_effectAdapter2, angle_weapon_direction, pRangeFactor, arrowSpawnPosition);
     }
 
     pPlayer.mFaceFourDirectionComponent.Unlock();
