@@ -65,6 +65,10 @@ public class MissionSlotUI : MonoBehaviour {
         }
         else
         {
+            if(grade == MissionGrades.SideQuest && assignedMember_ != FamilyMembers.AnyOne)
+            {
+                transform.parent.GetComponent<MissionUI>().assingnedMembers.Remove(assignedMember_);
+            }
             assignedMember = MissionManager.Instance.selectedFamilyMember;
             MissionManager.Instance.selectedFamilyMember = FamilyMembers.AnyOne;
             MissionManager.Instance.RemoveAssignedPlayerFromOtherSlots(this);
