@@ -64,6 +64,8 @@ class NoharRayAttackState : EnemyAttackShootState
     protected override void Exit(int event_code, object sender, params object[] event_parameters)
     {
         base.Exit(event_code, sender, event_parameters);
+        if (shield_obj_ != null)
+            shield_obj_.GetComponent<EnemyBase>().OnEnteredDieState -= Enemy_OnEnteredDieState;
         enemy_.pBodyCollider.enabled = true;
         enemy_.SetIsHitAnimationEnabled(true);
         enemy_.pHealthComponent.SetPhysicalDamageEnabled(true);
