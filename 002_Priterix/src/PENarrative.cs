@@ -111,6 +111,13 @@ public class PEPutInventoryItemInLevelState : HFSMProceduralEventStateBase
             return;
         }
 
+        if (Mathf.Max(0, item_target_level_ - 1) != 0 ||
+            InventoryComponent.sSingleton.GetItemCount(inventory_items_[item_obtain_count_]) != 0)
+        {
+            PlaceItem(level_design_parameters);
+            return;
+        }
+
         if (busy_home_)
         {
             Log("Setting home busy.");
