@@ -5,8 +5,12 @@ public class PeriodicShake : MonoBehaviour {
 
     public bool test = false;
 
+    private Vector3 shakeOrigin;
+    private bool isShaking = false;
+
     public void PlayShake()
     {
+        if (isShaking) Camera.main.transform.position = shakeOrigin;
         StopAllCoroutines();
         StartCoroutine("Shake");
     }
@@ -32,6 +36,8 @@ public class PeriodicShake : MonoBehaviour {
         float randomStartY = Random.Range(-1000f, 1000f);
 
         Vector3 originalCamPos = Camera.main.transform.position;
+        shakeOrigin = originalCamPos;
+        isShaking = true;
 
         while (elapsed < duration)
         {
@@ -47,11 +53,12 @@ public class PeriodicShake : MonoBehaviour {
             x *= magnitude * damper;
             y *= magnitude * damper;
 
-            Camera.main.transform.position = new Vector3(x, y, originalCamPos.z);
+            Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 
             yield return null;
         }
 
         Camera.main.transform.position = originalCamPos;
+        isShaking = false;
     }
 }
