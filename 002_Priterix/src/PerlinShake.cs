@@ -5,8 +5,13 @@ public class PerlinShake : MonoBehaviour
 {
     public bool test = false;
 
+    private bool shaking_ = false;
+    private Vector3 shakeOriginPos_;
+
     public void PlayShake()
     {
+        if (shaking_)
+            Camera.main.transform.position = shakeOriginPos_;
         StopAllCoroutines();
         StartCoroutine("Shake");
     }
@@ -29,6 +34,8 @@ public class PerlinShake : MonoBehaviour
         float elapsed = 0.0f;
 
         Vector3 originalCamPos = Camera.main.transform.position;
+        shakeOriginPos_ = originalCamPos;
+        shaking_ = true;
 
         float randomStart = Random.Range(-1000.0f, 1000.0f);
 
@@ -47,11 +54,12 @@ public class PerlinShake : MonoBehaviour
             x *= magnitude_ * damper;
             y *= magnitude_ * damper;
 
-            Camera.main.transform.position = new Vector3(x, y, originalCamPos.z);
+            Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 
             yield return null;
         }
 
         Camera.main.transform.position = originalCamPos;
+        shaking_ = false;
     }
 }
