@@ -136,7 +136,7 @@ public class PlayerAI_MoveState : State, IPlayerInputController
             // Only x and y count. Example: from (0,0) to (5,0) the direction is (1,0); at (5.2,0)
             // the remaining vector is (-0.2,0) and the dot product is -0.2, which is arrival.
             // Standing exactly on the target gives 0, which is not yet arrival.
-            if (Vector2.Dot(remaining_vector, move_vector_) < 0.0f)
+            if (move_vector_ == Vector2.zero || Vector2.Dot(remaining_vector, move_vector_) < 0.0f)
             {
                 is_target_reached_ = true;
                 if (on_target_reached_ != null)
