@@ -21,7 +21,7 @@ public abstract class PlayerAttackMeleeState : State
     protected Vector2 face_direction_;
     protected Vector2 weapon_direction_;
     protected Vector2 pFaceDirection { get { return face_direction_; } }
-    protected Vector2 pWeaponDirection { get { return face_direction_; } }
+    protected Vector2 pWeaponDirection { get { return weapon_direction_; } }
 
     bool is_in_state_;
 
