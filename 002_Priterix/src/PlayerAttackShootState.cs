@@ -108,7 +108,9 @@ public abstract class PlayerAttackShootState : State {
 					RaycastHit2D closest_enemy = hit_enemies[0];
 					float closest_distance = aimAssistRadius;
 					for(int i = 0; i < hit_enemies.Length; ++i) {
-						float distance_value = Vector3.Distance(hit_enemies[i].collider.transform.position, pWeaponDirection);
+						Vector2 to_enemy = hit_enemies[i].collider.transform.position - pPlayer.transform.position;
+						Vector2 aim_direction = pWeaponDirection.normalized;
+						float distance_value = Mathf.Abs(to_enemy.x * aim_direction.y - to_enemy.y * aim_direction.x);
 						if(distance_value < closest_distance) {
 							closest_distance = distance_value;
 							closest_enemy = hit_enemies[i];
