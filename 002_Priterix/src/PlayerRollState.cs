@@ -82,7 +82,7 @@ public class PlayerRollState : State {
 			Collider2D[] collisions = Physics2D.OverlapCircleAll(mPlayer.transform.position, 0.5f, 1<<LayerMask.NameToLayer("OtherHitable"));
 			for(int i = 0; i < collisions.Length; ++i) {
 				if(collisions[i].GetComponent<Destructible>() == null) {
-					return;
+					continue;
 				}
 				EffectReceiver am = collisions[i].GetComponent<EffectReceiver>();
 				if(am != null) {
