@@ -169,6 +169,9 @@ namespace Priterix.AI
             // Removes the entry that Escort added to the SeekManager.
             SeekManagerComponent.sSingleton.RemoveSeekable(this);
 
+            if (hp_bar_ != null)
+                RemoveHpBar();
+
             // Destroys the marker created in StartEscort, so this expects StartEscort to have run.
             RemoveMinimapIndicator();
         }
