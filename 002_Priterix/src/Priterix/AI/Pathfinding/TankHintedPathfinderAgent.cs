@@ -32,9 +32,6 @@ namespace Priterix.AI.Pathfinding {
       start_ = start;
       goal_ = goal;
       FindComplexPath(rooms, check_points);
-
-      rooms_found_path_ = 0;
-      FindNextIntraPath();
     }
 
 
@@ -61,9 +58,15 @@ namespace Priterix.AI.Pathfinding {
       }
 
       RoomComponent last_room = rooms[rooms.Count - 1];
+      for (; check_index < check_points.Count && check_points[check_index].pPair1 == last_room; ++check_index) {
+        GridNode check_node = (GridNode)graphs[last_room].GetNearest(check_points[check_index].pPair2).node;
+        pIntraRoomPathfinders.Add(new TankIntraRoomPathfinder(FindNextIntraPath, pSeeker, last_room, graphs[last_room], start_node, check_node));
+        start_node = check_node;
+      }
       GridNode end_node = (GridNode)graphs[last_room].GetNearest(goal_).node;
       pIntraRoomPathfinders.Add(new TankIntraRoomPathfinder(FindNextIntraPath, pSeeker, last_room, graphs[last_room], start_node, end_node));
 
+      rooms_found_path_ = 0;
       FindNextIntraPath();
     }
 
@@ -84,7 +87,13 @@ namespace Priterix.AI.Pathfinding {
         rooms_found_path_++;
         pIntraRoomPathfinders[rooms_found_path_ - 1].CalculatePath();
       } else {
-        callback_.Invoke(true, this);
+        bool success = true;
+        for (int i = 0; i < pIntraRoomPathfinders.Count; ++i) {
+          if (pIntraRoomPathfinders[i].pPath.error) {
+            success = false;
+          }
+        }
+        callback_.Invoke(success, this);
       }
     }
 
