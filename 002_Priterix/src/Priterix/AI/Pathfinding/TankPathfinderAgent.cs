@@ -128,6 +128,11 @@ namespace Priterix.AI.Pathfinding {
 
     public void FindNextIntraPath() {
 
+      if (rooms_found_path_ > 0 && pIntraRoomPathfinders[rooms_found_path_ - 1].pPath.error) {
+        callback_.Invoke(false, this);
+        return;
+      }
+
       if (rooms_found_path_ < pIntraRoomPathfinders.Count) {
         rooms_found_path_++;
         pIntraRoomPathfinders[rooms_found_path_ - 1].CalculatePath();
