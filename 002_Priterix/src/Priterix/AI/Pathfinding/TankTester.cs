@@ -19,9 +19,9 @@ public class TankTester : MonoBehaviour {
     
     void Update() {
         if(target_ != null && Time.time2 > next_repath_) {
-            // The next time is advanced from its previous value rather than from now. Because it
+            // The next time is set one interval from now. Because it
             // starts at 0, the first request goes out on the first Update.
-            next_repath_ += repath_interval_;
+            next_repath_ = Time.time2 + repath_interval_;
             agent_.FindPath(transform.position, target_.transform.position, PathfindingDone);
         }
     }
