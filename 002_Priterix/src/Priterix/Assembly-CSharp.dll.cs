@@ -287,11 +287,11 @@ public class LucyPAttackRangeWeaponShootState : PlayerAttackShootState
 
 				Vector2 l_newWeaponDirection = Valrarel.Utilities.MathUtility.Rotate(this.pWeaponDirection, angleToAdd);
 				Priterix.Effect.EffectAdapterDelegate l_effect_adapter2 = this.pPlayer.GetEffectAdapter(null, this.GetDamageDoneCallback(), l_newWeaponDirection, this.pDamageStat, this.pPushSpeed);
-				this.pRangeWeapon.Shoot(l_effect_adapter, l_newWeaponDirection, this.pRangeFactor, this.arrowSpawnPosition);
+				this.pRangeWeapon.Shoot(l_effect_adapter2, l_newWeaponDirection, this.pRangeFactor, this.arrowSpawnPosition);
 
 				l_newWeaponDirection = Valrarel.Utilities.MathUtility.Rotate(this.pWeaponDirection, -angleToAdd);
 				Priterix.Effect.EffectAdapterDelegate l_effect_adapter3 = this.pPlayer.GetEffectAdapter(null, this.GetDamageDoneCallback(), l_newWeaponDirection, this.pDamageStat, this.pPushSpeed);
-				this.pRangeWeapon.Shoot(l_effect_adapter, l_newWeaponDirection, this.pRangeFactor, this.arrowSpawnPosition);
+				this.pRangeWeapon.Shoot(l_effect_adapter3, l_newWeaponDirection, this.pRangeFactor, this.arrowSpawnPosition);
 			}
 		}
 	}
@@ -500,14 +500,14 @@ namespace Priterix
 
 			Vector2 l_directionToGo = (chosenRandomPosition_ - new Vector2(transform.position.x, transform.position.y)).normalized;
 
-			if((l_directionToGo.x*direction_.x <= 0 || l_directionToGo.y*direction_.y <= 0))
+			if(Vector2.Dot(l_directionToGo, direction_) <= 0)
 			{
 				ChooseRandomDirection();
 			}
 
 		}
 		
-		void OnCollisionEnter()
+		void OnCollisionEnter2D()
 		{
 			ChooseRandomDirection();
 		}
