@@ -131,7 +131,7 @@ namespace Priterix.Boss
         private void ScorpionKing_EggOnSpawnedDied(ScorpionEgg scorpion_egg)
         {
             eggs_.Remove(scorpion_egg);
-            scorpion_egg.EggOnSpawned -= ScorpionKing_EggOnSpawnedDied;
+            scorpion_egg.OnScorpionDie -= ScorpionKing_EggOnSpawnedDied;
         }
         protected override void AcquireComponentsEverytime()
         {
