@@ -145,6 +145,11 @@ namespace Priterix.CameraManager
 					timer_ = Mathf.Min(Time.pGame.pDeltaTime + timer_, duration_);
 					float n = timer_ / duration_;				
 
+					if (duration_ <= 0f)
+					{
+						n = 1f;
+					}
+
 					InterpolatePosition(n);
 					InterpolateScreenOverlay(n);
 					InterpolateSize(n);
