@@ -48,7 +48,7 @@ namespace Priterix.Champion.ElectrifiedPower
             Vector2 direction = new Vector2(1f, 0);
             direction = rot_random * direction;
 
-            var rot = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, 360 / count), Vector3.one);
+            var rot = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, 360f / count), Vector3.one);
             for (int i = 0; i < count; i++)
             {
                 direction = rot * direction;
