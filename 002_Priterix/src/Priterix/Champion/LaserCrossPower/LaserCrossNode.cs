@@ -79,10 +79,14 @@ namespace Priterix.Champion.LaserCrossPower
 
         void OnAcquired_EventHandler(object sender, object parameter)
         {
-            lasers = new LaserComponent[4];
+            if (lasers == null)
+                lasers = new LaserComponent[4];
 
             for (int i = 0; i < 4; i++)
             {
+                if (lasers[i] != null && lasers[i].transform.parent == transform)
+                    continue;
+
                 var obj = laser_prefab_.AcquireInstance();
 
                 obj.transform.SetParent(transform);
@@ -116,6 +120,7 @@ namespace Priterix.Champion.LaserCrossPower
                     {
                         currentState = LaserCrossNodeStates.disable;
                         Die();
+                        break;
                     }
 
                     if (Time.pEnemy.pTime >= delayBetweenAttaks_ + lastAttackTime)
