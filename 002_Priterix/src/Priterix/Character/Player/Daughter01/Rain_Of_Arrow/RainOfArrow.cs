@@ -65,7 +65,7 @@ namespace Priterix.Character.Player.Daughter01.Rain_Of_Arrow
 
         IEnumerator Rain(float delay) {
 
-            while (shotCount <= amount.GetValue()) {
+            while (shotCount < amount.GetValue()) {
                 GameObject shootableGameObject = m_shootable.AcquireInstance();
                 float x = Random.Range(target_.x - radius.GetValue(), target_.x + radius.GetValue());
                 float y = Random.Range(target_.y - radius.GetValue(), target_.y + radius.GetValue());
@@ -90,6 +90,7 @@ namespace Priterix.Character.Player.Daughter01.Rain_Of_Arrow
         void FinishRain() {
 
             isOver = true;
+            player_.GetComponent<FocusComponent>().OnFocusEmptiedEvent -= OnPlayerFocusEnded;
             AOE_.GetComponent<RainOfArrowAOE>().RainOver();
         }
 
