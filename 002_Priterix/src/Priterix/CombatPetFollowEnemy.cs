@@ -48,6 +48,7 @@ namespace Priterix
                     if (pet_.pSenseComponent.pSelectedTarget == pet_.pPlayer)
                     {
                         this.PushEvent((int)PetProject_EventsEnum.ATTACK_STOP, this, null);
+                        return;
                     }
                     
                     var direction = pet_.pSenseComponent.GetVectorToWaypoint(pet_.transform.position, enemy_reach_distance_, m_targetPointDirection);
