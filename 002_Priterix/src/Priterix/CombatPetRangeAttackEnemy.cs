@@ -38,6 +38,7 @@ namespace Priterix
             {
                 pet_.pAnimator.Play("Attack");
 
+                target_ = null;
                 var actual_target = pet_.pSenseComponent.pSelectedTarget;
                 if (actual_target.GetSeekableType() == AI.SeekableType.Enemy && actual_target.GetIsSeekableNow())
                 {
@@ -72,7 +73,7 @@ namespace Priterix
             public override void CheckNotification(object sender, params object[] notification_parameters)
             {
                 var code = (Priterix_NotificationsEnum)((int)notification_parameters[0]);
-                if (code == Priterix_NotificationsEnum.ANIMATION_SHOOT)
+                if (code == Priterix_NotificationsEnum.ANIMATION_SHOOT && target_ != null)
                 {
 
                     pDirection = (target_.transform.position + (Vector3)target_.GetComponentInChildren<Effect.EffectReceiver>().GetComponent<Collider2D>().offset - transform_.position).normalized;
