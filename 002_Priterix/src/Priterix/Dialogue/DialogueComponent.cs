@@ -91,7 +91,7 @@ namespace Priterix.Dialogue
                     Vector3 offset = dialogue_boxs_[i].pPair1.pOffset;
                     Vector3 pos = character_trans.position + offset;
 
-                    dialogue_boxs_[i].pPair2.transform.position = Vector2.zero;
+                    dialogue_boxs_[i].pPair2.transform.position = pos;
                 }
             }
         }
