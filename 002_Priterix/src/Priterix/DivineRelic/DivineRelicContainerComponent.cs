@@ -142,6 +142,7 @@ namespace Priterix.DivineRelic
         {
             passive_divine_relic_guids_.Remove(passive_divine_relic.pGUID);
             passive_divine_relics_.Remove(passive_divine_relic);
+            InventoryComponent.sSingleton.UnregisterOnChange(passive_divine_relic.pGUID, PassiveRelicRemoved_EventHandler);
             ObjectPool.sSingleton.ReleaseInstance(passive_divine_relic.gameObject);
         }
 
