@@ -285,6 +285,8 @@ namespace Priterix.Effect
                                         this.damage_value_,
                                         this.on_damage_done_,
                                         this.direction_,
+                                        this.duration_,
+                                        this.step_time_,
                                         this.is_critical_,
                                         this.critical_factor_,
                                         this.attack_cancel_power_,
