@@ -104,7 +104,7 @@ namespace Priterix.Effect
 
 			for (int i = 0; i < effects.Count; i++)
 			{
-				all_effects_applied = all_effects_applied && this.ApplyEffect (effects[i], clone);
+				all_effects_applied = this.ApplyEffect (effects[i], clone) && all_effects_applied;
 			}
 
 			return all_effects_applied;
