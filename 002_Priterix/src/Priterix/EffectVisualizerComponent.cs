@@ -69,6 +69,15 @@ namespace Priterix
 				DamageTypesEnum damageType = (effect as DamageEffect).GetDamageType();
 				switch( damageType )
 				{
+				case DamageTypesEnum.Poison:
+					{
+						m_activePoisonCount++;
+						if( m_activePoisonCount == 1 )
+						{
+							EnablePoisonVFX();
+						}
+					}
+					break;
 				case DamageTypesEnum.Fire:
 					{
 						m_activeFireCount++;
