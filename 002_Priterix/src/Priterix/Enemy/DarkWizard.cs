@@ -102,6 +102,7 @@ namespace Priterix.Enemy
         public void EventHandler_OnRelease(object sender, object parameter)
         {
             isForRitual_ = false;
+            ritual_ = null;
 
 
             // The flag is cleared first, so a reused wizard starts outside any ritual.
