@@ -196,7 +196,7 @@ namespace Priterix
 
         public Valrarel.DirectionEnum GetCurrentDirection( FaceDirectionMode face_direction_mode )
         {
-            if ( face_direction_mode == FaceDirectionMode.ComponentMode )
+            if ( face_direction_mode == FaceDirectionMode.ComponentMode && mode_ != FaceDirectionMode.ComponentMode )
             {
                 return GetCurrentDirection();
             }
@@ -226,7 +226,7 @@ namespace Priterix
 
         public Valrarel.DirectionEnum GetDirection( FaceDirectionMode face_direction_mode, Valrarel.DirectionEnum current_direction, Vector2 vector )
         {
-            if ( face_direction_mode == FaceDirectionMode.ComponentMode )
+            if ( face_direction_mode == FaceDirectionMode.ComponentMode && mode_ != FaceDirectionMode.ComponentMode )
             {
                 return GetDirection( vector );
             }
@@ -479,6 +479,8 @@ namespace Priterix
             private void Awake()
             {
                 is_initialized_ = false;
+
+                UpdateThresholdMs();
             }
 
         #endregion
