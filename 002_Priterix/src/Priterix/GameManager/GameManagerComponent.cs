@@ -405,7 +405,14 @@ namespace Priterix.GameManager
 
 				for( int i = 0 , player_count = players_description_.Count ; i < player_count ; i++ )
 				{
-					if( players_[ i ].pPlayerDescription.Equals( players_description_[ i ] ) == false )
+					if( players_[ i ] == null )
+					{
+						if( players_description_[ i ].pPlayerCharacterEnum != PlayerCharacterEnum.NO_ONE )
+						{
+							return false;
+						}
+					}
+					else if( players_[ i ].pPlayerDescription.Equals( players_description_[ i ] ) == false )
 					{
 						return false;
 					}
@@ -810,7 +817,7 @@ namespace Priterix.GameManager
 						players_[ i ].gameObject.SetActive( false );
 					}
 				}
-				else
+				else if( players_[ i ] != null )
 				{
 					players_[ i ].CleanAndRelease();
 				}
