@@ -201,7 +201,7 @@ namespace Priterix
 
                 // Clear the visual effect from the player if set.
 
-                    if ( enabled == true )
+                    if ( enabled == true && halt_effect_count == 0 )
                     {
                         if ( player_input_controller_ != null )
                         {
