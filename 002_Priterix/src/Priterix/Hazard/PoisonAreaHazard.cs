@@ -14,7 +14,11 @@ namespace Priterix.Hazard {
     Valrarel.RangeValue damage_value_;
 
     public void Trigger_OnStay_EventHandler(object sender, object parameter) {
-      (parameter as Collider2D).GetComponent<PlayerBase>().pMainEffectReceiver.ApplyEffectPackage(m_effectPackage,
+      PlayerBase player = (parameter as Collider2D).GetComponent<PlayerBase>();
+      if (player == null) {
+        return;
+      }
+      player.pMainEffectReceiver.ApplyEffectPackage(m_effectPackage,
         EffectUtility.CommonEffectAdapter(this, null, damage_value_, Vector2.zero, 0.0f, null));
     }
 
