@@ -52,7 +52,9 @@ namespace Priterix.Hazard
 		}
 
 		public void Trigger_OnEnter_EventHandler(object sender, object parameter) {
-			m_players.Add((parameter as Collider2D).GetComponent<PlayerBase>());
+			PlayerBase player = (parameter as Collider2D).GetComponent<PlayerBase>();
+			if(player == null) {return;}
+			m_players.Add(player);
 			SetBehaviorState(SandHoleHazardBehaviorStates.Start);
 		}
 
