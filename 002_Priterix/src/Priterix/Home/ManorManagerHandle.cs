@@ -102,6 +102,7 @@ namespace Priterix.Home
         {
             is_home_door_open_ = source.is_home_door_open_;
             home_overlay_opacity_ = source.home_overlay_opacity_;
+            outdoor_wall_upper_opacity_ = source.outdoor_wall_upper_opacity_;
             day_time_ = source.day_time_;
             house_general_opacity_ = source.house_general_opacity_;
             stairs_opacity_ = source.stairs_opacity_;
