@@ -220,7 +220,7 @@ namespace Priterix.King
                     enemy_clone_list[i].pMainEffectReceiver.ApplyEffect(lethal_damage.Clone(), false);
                 }
             }
-            else if (Input.GetKey(KeyCode.F12))
+            else if (Input.GetKeyDown(KeyCode.F12))
             {
                 ScreenshotUtility.CaptureScreenshot("Screenshots", FilterMode.Point);
             }
