@@ -300,6 +300,11 @@ namespace Priterix.LevelGeneration
 			float ulc_x, ulc_y;
 			int ULMT_col,ULMT_row;
 			Tile[,] tile_grid = GridifyAllTiles(tiles_, out ulc_x, out ulc_y, out ULMT_col, out ULMT_row);
+			if(ULMT_row < 0 || ULMT_col < 0)
+			{
+				Debug.LogWarning("Dordoozi not done: no wall tile found.");
+				return;
+			}
 			// Go around eight possible
 			//   7     0     1
 			//
