@@ -112,7 +112,7 @@ namespace Priterix.LevelGeneration.Copenhagen
 				pDoors.Clear();
 			}
 
-			for (int i = 0; i < pDoorsCount; i++)
+			for (int i = 0; i < pDoorsCount && i < doors_around_me.Count; i++)
 			{
 				pDoors.Add(doors_around_me[i]);
 			}
