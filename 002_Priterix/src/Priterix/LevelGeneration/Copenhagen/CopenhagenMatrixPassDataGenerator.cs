@@ -86,7 +86,10 @@ namespace Priterix.LevelGeneration.Copenhagen
 		private static void CreatePoint(LayoutPathNode parent_node, LayoutPoint point_component)
 		{
 			LayoutPointNode new_point = point_component.CreateNode(parent_node);
-			parent_node.pPoints.Add(new_point);
+			if (new_point != null)
+			{
+				parent_node.pPoints.Add(new_point);
+			}
 		}
 	}
 }

@@ -42,6 +42,7 @@ namespace Priterix.LevelGeneration.Copenhagen
 			if (container == null)
 			{
 				UnityEngine.Debug.LogError(LogUtility.GetGameObjectFullName(point_component.gameObject) + " is out of chunk!", point_component);
+				return null;
 			}
 
 			return new LayoutPointNode(point_component.name, parent, point_component.pSpawningTag, container.pTileContainerID, position);
