@@ -90,7 +90,7 @@ namespace Priterix.LevelGeneration
 			#endregion
 
 			#region Calculate direction
-			Tile first_door_tile = tiles_[0];
+			Tile first_door_tile = tiles_.Count > 0 ? tiles_[0] : null;
 			if(first_door_tile != null)
 			{
 				Vector2 direction_vector = first_door_tile.pMoveToNextWallTileVector;
