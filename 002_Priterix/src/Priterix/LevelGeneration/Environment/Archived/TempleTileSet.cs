@@ -402,7 +402,7 @@ namespace Priterix.LevelGeneration.Environment.Archived
             
             if (tile_up == TileTypeEnum.Ground)
             {
-                TileTypeEnum tile_floor_up = matrix.pTileMap[x][y + 1].GetTileTypeEnum();
+                TileTypeEnum tile_floor_up = matrix.pTileMap[x + i][y + 1].GetTileTypeEnum();
 
                 if (tile_floor_up == TileTypeEnum.Ground)
                 {
