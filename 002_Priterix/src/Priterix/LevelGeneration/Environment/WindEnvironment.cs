@@ -398,7 +398,7 @@ namespace Priterix.LevelGeneration.Environment
                 for (int y = 0; y < map_height; y++)
                 {
                     Tile tile = tile_map[x][y];
-                    if (tile != null && tile.pSetSprite == false)
+                    if (tile == null || tile.pSetSprite == false)
                         continue;
 
                     TileTypeEnum tile_type = tile.GetTileTypeEnum();
