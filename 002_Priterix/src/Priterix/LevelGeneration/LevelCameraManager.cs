@@ -259,7 +259,10 @@ namespace Priterix.LevelGeneration
 				UpdateSelectedPlayer();
 			}
 			
-			last_player_postion_ = (Vector2)player_transform_.position;
+			if (player_transform_ != null)
+			{
+				last_player_postion_ = (Vector2)player_transform_.position;
+			}
 		}
 
         private Vector3 CalculateLeadVector()
@@ -270,7 +273,7 @@ namespace Priterix.LevelGeneration
 
 
             float r = Mathf.Sqrt(mouse_screen_position_normalized.x * mouse_screen_position_normalized.x +
-                                 mouse_screen_position_normalized.y * mouse_screen_position_normalized.y / lead_b_on_a_ * lead_b_on_a_);
+                                 mouse_screen_position_normalized.y * mouse_screen_position_normalized.y / (lead_b_on_a_ * lead_b_on_a_));
 
             float b = r * lead_b_on_a_;
 
@@ -416,7 +419,7 @@ namespace Priterix.LevelGeneration
                 y_top = max_y_;
             }
 
-            Vector2 parent_position = transform.parent.position;
+            Vector2 parent_position = transform.parent != null ? (Vector2)transform.parent.position : Vector2.zero;
 
             Vector2 clamp_left_bottom = new Vector2(x_left, y_bottom)  + parent_position;
             Vector2 clamp_left_top = new Vector2(x_left, y_top) + parent_position;
