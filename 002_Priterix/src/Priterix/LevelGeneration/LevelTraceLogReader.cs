@@ -39,11 +39,22 @@ namespace Priterix.LevelGeneration
             }
         }
 
+        private void OnEnable()
+        {
+            if (file_stream_ == null && stream_position_ > 0)
+            {
+                file_stream_ = new FileStream(log_file_name_, FileMode.Open, FileAccess.Read);
+                file_stream_.Position = stream_position_;
+            }
+        }
+
         private void OnDisable()
         {
             if(file_stream_ != null)
             {
+                stream_position_ = file_stream_.Position;
                 file_stream_.Close();
+                file_stream_ = null;
             }
         }
 
@@ -142,6 +153,7 @@ namespace Priterix.LevelGeneration
 
         private BinaryFormatter binary_formater_;
         private FileStream file_stream_;
+        private long stream_position_;
 
         private MatrixStructure loaded_matrix_structure_;
         private string loaded_commit_hash_;
