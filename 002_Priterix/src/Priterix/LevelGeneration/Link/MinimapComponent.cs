@@ -131,7 +131,7 @@ namespace Priterix.LevelGeneration.Link
             {
                 for (int h = 0; h < pixels_per_tile; h++)
                 {
-                    mask_texture_.SetPixel(i + w, j + h, new_color);
+                    mask_texture_.SetPixel(i * pixels_per_tile + w, j * pixels_per_tile + h, new_color);
                 }
             }
         }
