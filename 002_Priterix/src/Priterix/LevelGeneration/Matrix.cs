@@ -636,6 +636,11 @@ namespace Priterix.LevelGeneration
 
 		private void LoadDatas(MatrixPassDataLoadTimeEnum load_time)
 		{
+			if (waiting_loaders_ == null)
+			{
+				return;
+			}
+
 			bool all_loaded = true;
 
 			Dictionary<Type, List<Type>> loaders_dependencies = GetDependencies(waiting_loaders_);
