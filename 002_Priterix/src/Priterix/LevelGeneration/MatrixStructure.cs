@@ -96,6 +96,19 @@ namespace Priterix.LevelGeneration
 				}
 				else
 				{
+					int first_connection_index;
+					int last_connection_index;
+					Architect.GetTileContainersIndexRangeAtPath(source_path_node_count, branch_parameters.pConnectionLocationRange, out first_connection_index, out last_connection_index);
+					bool has_free_node = false;
+					for (int node_index = first_connection_index; node_index <= last_connection_index && !has_free_node; node_index++)
+					{
+						int node_max_con_points = Architect.GetTileContainerGenerator(tile_container_generators, source_path[node_index].pTileContainerGeneratorAssetGUID).GetStructureGenerator().GetMaxConnectableSideDoors(place);
+						has_free_node = node_max_con_points > GetTileContainerCurrentConnectedSideDoors(main_path, branches, source_branch_index, node_index).Count;
+					}
+					if (!has_free_node)
+					{
+						throw (new Exception("No free side door for branch " + branch_index));
+					}
 					branch_index--;
 				}
 			}
@@ -193,6 +206,10 @@ namespace Priterix.LevelGeneration
 						if (capsule1.pConflictingTileContainerGenerators.Count > capsule2.pConflictingTileContainerGenerators.Count)
 						{
 							return 1;
+						}
+						if (capsule1.pConflictingTileContainerGenerators.Count < capsule2.pConflictingTileContainerGenerators.Count)
+						{
+							return -1;
 						}
 						int max_cancel_count_of_capsule1 = 0;
 						for (int j = 0; j < capsule1.pConflictingTileContainerGenerators.Count; j++)
