@@ -42,6 +42,8 @@ namespace Priterix.LevelGeneration
             {
                 float probabilities_sum = this.CalcualteProbabilitiesSum(tile_container_generator_capsules);
                 TileContainerGeneratorCapsule tile_container_generator_capsule = this.GetRandomTileContainerGeneratorCapsule(tile_container_generator_capsules, ref tile_container_generators, probabilities_sum);
+                if(tile_container_generator_capsule == null)
+                    break;
                 tile_container_generator_capsules.Add(tile_container_generator_capsule);
             }
             return tile_container_generator_capsules;
@@ -74,7 +76,7 @@ namespace Priterix.LevelGeneration
                     continue;
                 last = current;
                 current += this.rooms_parameters_[current_index].pProbability;
-                if(p >= last && p < current)
+                if(p >= last && (p < current || (p == probabilities_sum && current == probabilities_sum && current > last)))
                     return this.rooms_parameters_[current_index].CreateTileContainerGeneratorCapsule(ref tile_container_generators);
             }
             return null;
