@@ -49,7 +49,7 @@ namespace Priterix.LevelGeneration
         //------------------------------
         public RoomPlacementParameters GetPlacementOptions(string room_asset_guid)
         {
-            RoomPlacementParameters placement_parameters = this.placements_.Find(placement => { return placement.pRoomAsset.pGUID == room_asset_guid; });
+            RoomPlacementParameters placement_parameters = this.placements_.Find(placement => { return placement.pRoomAsset != null && placement.pRoomAsset.pGUID == room_asset_guid; });
             return placement_parameters;
         }
         //------------------------------
