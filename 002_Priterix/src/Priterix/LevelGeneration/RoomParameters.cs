@@ -56,6 +56,7 @@ namespace Priterix.LevelGeneration
         public RoomParameters Clone()
         {
             RoomParameters clone = new RoomParameters(this.room_type_, this.probability_, this.max_count_, this.owner_text_);
+            clone.name_ = this.name_;
             return clone;
         }
         //------------------------------
