@@ -42,6 +42,7 @@ namespace Priterix.LevelGeneration
         public RoomPlacementParameters Clone()
         {
             RoomPlacementParameters clone = new RoomPlacementParameters(this.room_asset_, this.placement_options_.CloneListRecursive());
+            clone.name_ = this.name_;
             return clone;
         }
         //------------------------------
