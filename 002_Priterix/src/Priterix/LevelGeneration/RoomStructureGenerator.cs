@@ -146,8 +146,10 @@ namespace Priterix.LevelGeneration
 
 				return tile_container_proxy;
 			}
-			catch
+			catch( Exception e )
 			{
+				Debug.LogException( e, this );
+
 				return null;
 			}
 		}
