@@ -56,6 +56,10 @@ namespace Priterix.LevelGeneration
 
         public void Remove(TileContainerProxy tile_container_proxy)
         {
+            if (pDoors.Exists(door => door.pOwnerTileContainerID == tile_container_proxy.pTileContainerID && door.pIsConnected))
+            {
+                throw new Exception("Door is connected!");
+            }
             pTileContainersProxy.Remove(tile_container_proxy);
 
             for (int i = 0; i < pDoors.Count; i++)
