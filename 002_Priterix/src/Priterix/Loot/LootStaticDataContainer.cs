@@ -279,12 +279,14 @@ namespace Priterix.Loot
 
             Debug.LogError("NO VALID DIVINE RELIC IS AVAILABLE. USING FIRST ENTRY.");
 
-            return new List<GameObject>() { this.divine_relics_prefab_handle_[0].AcquireInstance() };
+            GameObject fallback_relic = this.divine_relics_prefab_handle_[0].AcquireInstance();
+            fallback_relic.transform.position = position;
+            return new List<GameObject>() { fallback_relic };
         }
 
         public List<GameObject> DropPassiveItem(Vector2 position, Vector2 normalized_direction)
         {
-            GameObject passive_item = this.schematic_inventory_prefab_handle_.FindAll(i => InventoryComponent.sSingleton.GetItemCount(i) == 0).GetRandomItem().AcquireInstance();
+            GameObject passive_item = this.schematic_inventory_prefab_handle_.FindAll(i => InventoryComponent.sSingleton.GetItemCount(i) == 0).GetRandomItem()?.AcquireInstance();
             if (passive_item != null)
             {
                 PriterixUtility.Throw(this.schematic_throw_handle_, passive_item.transform, position, this.GetRandomDirection(normalized_direction));
@@ -331,8 +333,11 @@ namespace Priterix.Loot
 
                     return isPlayerType && isRuneUnlocked && hasNoRune;
                 });
-            }).GetRandomItem().AcquireInstance();
-            PriterixUtility.Throw(this.rune_throw_handle_, rune.transform, position, this.GetRandomDirection(normalized_direction));
+            }).GetRandomItem()?.AcquireInstance();
+            if (rune != null)
+            {
+                PriterixUtility.Throw(this.rune_throw_handle_, rune.transform, position, this.GetRandomDirection(normalized_direction));
+            }
 
             return new List<GameObject>() { rune };
         }
