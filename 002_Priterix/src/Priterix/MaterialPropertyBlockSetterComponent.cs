@@ -128,7 +128,10 @@ namespace Priterix
         {
             for (int i = 0; i < renderers_.Count; ++i)
             {
-                normal_materials_[i] = renderers_[i].sharedMaterial;
+                if (!is_stroke_enabled_)
+                {
+                    normal_materials_[i] = renderers_[i].sharedMaterial;
+                }
                 renderers_[i].material = stroke_material_;
             }
 
@@ -161,6 +164,15 @@ namespace Priterix
         {
             is_color_grade_enabled_ = false;
             UpdateEnabledState();
+
+            for (int i = 0; i < renderers_.Count; ++i)
+            {
+                property_blocks_[i].Clear();
+            }
+
+            UpdateBlinkData(false);
+            UpdateStrokeData(false);
+            UpdateCommonData(true);
         }
 
         void UpdateBlinkData(bool set_on_material)
