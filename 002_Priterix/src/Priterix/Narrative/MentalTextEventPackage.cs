@@ -142,6 +142,7 @@ namespace Priterix.Narrative {
     public void AddPackage(MentalTextEventPackage event_package) {
       packages_.Add(event_package);
       AddWeight(event_package);
+      pNeededSlots += event_package.pFreshnessSlots;
     }
 
     public void AddWeight(MentalTextEventPackage event_package) {
