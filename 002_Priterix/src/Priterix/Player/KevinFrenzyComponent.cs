@@ -262,6 +262,11 @@ namespace Priterix.Player
 				{
 					pOwner.pStatsComponent.FindStat(StatEnum.EnergyRegenSpeedFactor).pModification.RemoveModifier(manaRegenModifier);
 				}
+
+				if (old_rune.pRuneEnum == RuneTypeEnum.KevinMaxFrenzyStayUntilHit)
+				{
+					pOwner.RemoveOnHitMethod(OnHitStackRemain);
+				}
 			}
 		}
 		public bool CheckIsInMaxStack()
