@@ -108,6 +108,9 @@ namespace Priterix.Player
                     saturated_normal_lighting_[i] = saturate_materials_[i].GetFloat("light_");
                 }
             }
+            else if(state_ == FocusEffectState.EnteringNormal) {
+                transition_start_time_ = Time.pPlayer.pTime;
+            }
 
             state_ = FocusEffectState.EnteringFocus;
         }
@@ -127,7 +130,7 @@ namespace Priterix.Player
 
         void EnteringFocusTransition() {
 
-            float current_time = Time.pLevel.pTime - transition_start_time_;
+            float current_time = Time.pPlayer.pTime - transition_start_time_;
 
             if(current_time > entering_focus_duration_) {
 
@@ -186,6 +189,11 @@ namespace Priterix.Player
         }
 
         public void OnRelease_EventHandler(System.Object sender, System.Object parameters) {
+
+            if(focus_component_ != null) {
+                focus_component_.OnFocusFilledEvent -= SetStateEnteringFocus;
+                focus_component_.OnFocusEmptiedEvent -= SetStateEnteringNormal;
+            }
 
             if(state_ != FocusEffectState.Normal) {
 
