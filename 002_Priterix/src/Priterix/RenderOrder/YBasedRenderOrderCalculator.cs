@@ -17,7 +17,10 @@ namespace Priterix.RenderOrder {
         #region Properties
         public Transform pPivotBaseTransform {
             get { return pivot_base_transform_; }
-            set { pivot_base_transform_ = value; }
+            set {
+                pivot_base_transform_ = value;
+                pIsValid = false;
+            }
         }
         public Vector2 pBasePositionOffset {
             get { return base_position_offset_; }
@@ -28,11 +31,17 @@ namespace Priterix.RenderOrder {
         }
         public float pFloorNumber {
             get { return floor_number_; }
-            set { floor_number_ = value; }
+            set {
+                floor_number_ = value;
+                pIsValid = false;
+            }
         }
         public YBasedRenderOrderModeEnum pMode {
             get { return mode_; }
-            set { mode_ = value; }
+            set {
+                mode_ = value;
+                pIsValid = false;
+            }
         }
         public bool pIsValid { get; set; }
         #endregion
