@@ -267,6 +267,7 @@ namespace Priterix
                                 hit_effect.transform.position = this.transform.position;
                                 hit_effect.transform.rotation = Quaternion.Euler(new Vector3(0, 0, Mathf.Atan2(normalized_direction_.y, normalized_direction_.x) * Mathf.Rad2Deg));
                                 Ended();
+                                break;
                             }
                         }
                     }
