@@ -87,6 +87,7 @@ namespace Priterix
             playerBase_ = player;
             focusComp_ = playerBase_.GetComponent<FocusComponent>();
             rainOfArrowComponent_ = playerBase_.GetComponentInChildren<RainOfArrow>();
+            explosionObject = null;
 
             startTransform_ = startPostion;
             direction = new Vector3((target_.x - startPostion.x)/2.0f,target_.y,0) - startPostion;
@@ -116,7 +117,7 @@ namespace Priterix
         {
             if (currentState_ == ArrowStates.rising)
             {
-                if ((focusComp_.isInFocus == false) || ((Player.Linda)playerBase_).rainOfArrowIsLocked())
+                if (explosionObject != null)
                 {
                     fmod_event_handler_.FMODEvent_Player02_ExplosiveArrowImpact();
                     StartCoroutine(startFalling(0.2f));
