@@ -92,7 +92,7 @@ namespace Priterix.SollaDor {
         }
 
         void Update() {
-            if (Time.pLevel.pTime - start_time_ > time_) {
+            if (start_time_ >= 0f && Time.pLevel.pTime - start_time_ > time_) {
                 final_door_.SetLock(true);
                 start_time_ = -100f;
             } else if (start_time_ > 0f) {
