@@ -65,6 +65,7 @@ namespace Priterix.SollaDor {
 			wave_manager_.pWavesData = null;
 			wave_manager_.gameObject.SetActive(false);
 			count_down_text_.gameObject.SetActive(false);
+			enabled = false;
 		}
 
 		private void Wave_manager__OnWavesFinished(WaveBasedSpawnManagerComponent spawn_manager) {
