@@ -202,6 +202,8 @@ namespace Priterix.Sollador
 			InventoryItemHandle item)
 		{
 			Sollador.ItemProceduralNarrativeData data = datas_[selected_data_index_];
+			if (change != InventoryItemStateChangeEnum.Added)
+				return;
 			GameManagerComponent.sSingleton.AddEventReport(new ReportItemData(data.pItemAsset.pReportSprite, data.pEndScreenReportText));
 			ScreenTextHUDComponent.sSingleton.ShowText(data.pOnGatherText, data.pItemAsset.pDisplayName, data.pItemAsset.pSprite, 3.0f);
 		}
