@@ -286,7 +286,7 @@ public class PEHomeSequenceState : HFSMProceduralEventStateBase
     {
         base.NotifyBeforeHomeDayPassStateSet(state);
 
-        if (state == day_pass_play_time_)
+        if (start_before_home_day_pass_state_set_ && state == day_pass_play_time_)
         {
             StartSequences();
         }
@@ -296,7 +296,7 @@ public class PEHomeSequenceState : HFSMProceduralEventStateBase
     {
         base.NotifyBeforeHomeStartScreenStateSet(state);
 
-        if (state == start_screen_play_time_)
+        if (start_before_home_start_screen_state_set_ && state == start_screen_play_time_)
         {
             StartSequences();
         }
