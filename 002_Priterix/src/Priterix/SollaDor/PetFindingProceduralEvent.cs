@@ -248,7 +248,7 @@ namespace Priterix.SollaDor
 				&& ProfileDataComponent.sSingleton.pHomeBusyResponsibleGUID == pHandle.pGUID) {
 				ProfileDataComponent.sSingleton.SetHomeBusyState(pHandle.pGUID, false);
 			}
-			if (state_ == PetFindingEventStateEnum.InLevelFinding 
+			if ((state_ == PetFindingEventStateEnum.InLevelFinding || state_ == PetFindingEventStateEnum.InLevelSaving)
 				&& ProfileDataComponent.sSingleton.pHomeBusyResponsibleGUID == pHandle.pGUID) { // Level Closed. because of player exit level or player died.
 				ProfileDataComponent.sSingleton.SetHomeBusyState(pHandle.pGUID, false);
 			}
@@ -257,6 +257,7 @@ namespace Priterix.SollaDor
 				if (ProfileDataComponent.sSingleton.pLevelBusyResponsibleGUID == pHandle.pGUID) {
 					ProfileDataComponent.sSingleton.SetLevelBusyState(pHandle.pGUID, false);
 				}
+				SetState(PetFindingEventStateEnum.InLevelFinding);
 			}
 		}
 		public override void NotifyLoadingHomeEntities(List<EntityEnum> entities) {
