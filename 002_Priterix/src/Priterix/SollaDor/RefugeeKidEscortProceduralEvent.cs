@@ -173,7 +173,7 @@ namespace Priterix.SollaDor
                 string first_room_dynamic_guid = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(first_room_, false, new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(room_one, new RangeValue(0, 0), false) }, GetRoomOwnerText());
                 for (int a = 0; a < quest_branch_room_count_; ++a)
                 {
-                    string middle_room_dynamic_guid = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(middle_rooms_[Random.Range(0, middle_rooms_.Length)], false, new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(room_one, new RangeValue((1 / quest_branch_room_count - 1) * a + 1, (1 / quest_branch_room_count - 1) * a + 1), false) }, GetRoomOwnerText());
+                    string middle_room_dynamic_guid = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(middle_rooms_[Random.Range(0, middle_rooms_.Length)], false, new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(room_one, new RangeValue((1f / (quest_branch_room_count - 1)) * (a + 1), (1f / (quest_branch_room_count - 1)) * (a + 1)), false) }, GetRoomOwnerText());
                 }
                 string second_room_dynamic_guid = level_design_parameters.pProceduralParameters.pStructure.pRooms.AddRoom(second_room_, false, new RoomPlacementOptionParameters[] { new RoomPlacementOptionParameters(room_one, new RangeValue(1, 1), false) }, GetRoomOwnerText());
 
