@@ -17,7 +17,7 @@ namespace Priterix {
 
         void Update() {
             // get the current rotation into a variable
-            var rot = transform.localRotation;
+            var rot = transform.localEulerAngles;
 
             // change the rotation
             transform.localRotation = Quaternion.Euler(rot.x, is_mirror_ ? -180 : 0, rot.z);

@@ -192,6 +192,12 @@ namespace UnityEngine
 			set { local_rotation_ = value; }
 		}
 
+		public Vector3 localEulerAngles
+		{
+			get { return local_rotation_.eulerAngles; }
+			set { local_rotation_ = Quaternion.Euler(value); }
+		}
+
 		public Vector3 localScale
 		{
 			get { return local_scale_; }
