@@ -30,7 +30,7 @@ namespace Priterix
         {
             if (target_ != null)
             {
-                Quaternion rotation = Quaternion.FromToRotation(transform_.forward, target_.position - transform_.position);
+                Quaternion rotation = Quaternion.FromToRotation(transform_.forward, target_.position - transform_.position) * transform_.rotation;
 
                 transform_.rotation = Quaternion.Lerp(transform_.rotation, rotation, homing_speed_ * Time.GetTimeData(time_type_).pDeltaTime);
             }
