@@ -36,8 +36,11 @@ namespace Priterix.ThirdParties.CinemaDirector
             try
             {
 
-                backup_speed_ = time_applier.pRelativeSpeed;
-                time_applier.pRelativeSpeed = time_factor_;
+                if (time_applier != null)
+                {
+                    backup_speed_ = time_applier.pRelativeSpeed;
+                    time_applier.pRelativeSpeed = time_factor_;
+                }
                 animator.Play(state, Layer, Normalizedtime);
             }
             catch(Exception e)
@@ -54,7 +57,8 @@ namespace Priterix.ThirdParties.CinemaDirector
             if (animator == null)
                 return;
 
-            time_applier.pRelativeSpeed = backup_speed_;
+            if (time_applier != null)
+                time_applier.pRelativeSpeed = backup_speed_;
         }
 
     }
