@@ -79,7 +79,7 @@ namespace Priterix
     if (effect_package_ != null) {
      for (int i = 0; i < raycastHitInfos.Length; i++) {
       RaycastHit2D hitInfo = raycastHitInfos[i];
-      if (!sensedRaycastHit2Ds.Contains(hitInfo)) {
+      if (!sensedRaycastHit2Ds.Exists(h => h.collider == hitInfo.collider)) {
        sensedRaycastHit2Ds.Add(hitInfo);
        hitInfo.collider.GetComponent<EffectReceiver>().ApplyEffectPackage(effect_package_, effect_adapter_);
        transform_.position = hitInfo.point;
