@@ -71,6 +71,7 @@ namespace Priterix.TimeScale
             {
                 time_scale_wihtout_shrink_time_ = Time.GetTimeData(pTimeType).pTimeScale;
                 Enable();
+                currentState = TimeScaleManagerStates.Disabled;
                 shrink_time_start_time_ = Time.pGame.pTimeScale;
                 shrink_time_duration_ = shrink_time_time;
                 Time.GetTimeData(pTimeType).pTimeScale *= shrink_time_factor;
