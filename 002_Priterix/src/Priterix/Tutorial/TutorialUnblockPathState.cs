@@ -37,7 +37,7 @@ namespace Priterix.Tutorial
         {
             base.Enter(event_code, sender, event_parameters);
             // Play last block previus unblocked.
-            for (int i = 0; i < index_ - 1; i++)
+            for (int i = 0; i < index_; i++)
             {
                 block_path_animators_[i].Play(kUnblockAnimState, -1, 1.0f);
             }
