@@ -251,7 +251,7 @@ namespace Priterix.UI
             }
 
 
-            if( InputFoundationComponent.sSingleton.pUIPackage.pNextTabButton.pPressed && !CooldownUtility.CoolingDown("UITabSwitch") )
+            if( InputFoundationComponent.sSingleton.pUIPackage.pNextTabButton.pJustPressed && !CooldownUtility.CoolingDown("UITabSwitch") )
             {
                 CooldownUtility.StartUITabSwitchCooldown();
 
