@@ -10,6 +10,7 @@ public class PassiveDivineRelicHUDElementComponent : MonoBehaviour{
     [SerializeField]private Image image_;
 
     public void Initialize(PassiveDivineRelicBase divine_relic){
+        if(pDivineRelic != null) pDivineRelic.OnActivated -= Divine_relic_OnActivated;
         pDivineRelic = divine_relic;
         image_.sprite = divine_relic.pHUDIcon;
         divine_relic.OnActivated += Divine_relic_OnActivated;
