@@ -85,7 +85,7 @@ namespace Priterix.UI
 
 			canvas_.enabled = false;
 
-			if (!GameManagerComponent.sSingleton.pIsInHome)
+			if (!(GameManagerComponent.sSingleton.pIsInHome || GameManagerComponent.sSingleton.pActiveFloorData.pPlace == MortaPlacesEnum.Tutorial))
 				SFXManagerComponent.sSingleton.FMODEvent_OnExitPauseMusicAndSFX();
 		}
 
