@@ -122,7 +122,14 @@ namespace Priterix.UI
                 this.buttons[i].pCandidPoints = 0;
             }
 
-            this.pSpendCandidate = 0;
+            if (this.skill_points_stat_ != null)
+            {
+                this.pSpendCandidate = 0;
+            }
+            else
+            {
+                this.spend_candidate_ = 0;
+            }
         }
 
         public void ShowMenu(PlayerCharacterEnum character_enum)
