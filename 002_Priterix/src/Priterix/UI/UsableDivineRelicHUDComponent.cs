@@ -25,6 +25,7 @@ public class UsableDivineRelicHUDComponent : MonoBehaviour{
     }
     public void FinalizeForPool(PlayerBase player){
         player.pDivineRelicContainer.OnUsableDivineRelicAdded -= DivineRelicContainerComponent_OnUsableDivineRelicAdded;
+        if (pDivineRelic != null) Divine_relic_OnDroped(pDivineRelic);
     }
 
     void DivineRelicContainerComponent_OnUsableDivineRelicAdded(UsableDivineRelicBase divine_relic){
