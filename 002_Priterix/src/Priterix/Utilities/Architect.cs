@@ -90,7 +90,7 @@ namespace Priterix.Utilities
 		//Tile
 		public static bool IsTileLocationInMapArea(int x, int y, int map_width, int map_height)
 		{
-			return x > 0 && x < map_width && y > 0 && y < map_height;
+			return x >= 0 && x < map_width && y >= 0 && y < map_height;
 		}
 		public static Tile GetNeighborTile( Tile[][] tile_map, int x, int y, Vector2 direction )
 		{
