@@ -91,7 +91,7 @@ namespace Priterix.Utilities
 			Transform visual_transform = PriterixUtility.CreateSpriteObjectWithDynamicRenderOrder ( "Back wall", sprite, RenderOrderEnum.DEFAULT_Object3D, false, position, Color.white, parent_transform, occluder_position, Quaternion.identity, false, flip, false, MaterialStaticDataContainer.sSingleton.pSpriteLitWholeAreaInterpolated, use_discovery_texture );
 
 			if ( shadow_sprite != null )
-				AddShadowVisual ( shadow_sprite, visual_transform, false );
+				AddShadowVisual ( shadow_sprite, visual_transform, flip );
 
 			if ( add_occluder_layer )
 			{
