@@ -62,14 +62,19 @@ namespace Priterix.Utilities
         {
             if (TryGetGitExe(out string git))
             {
-                var p = Process.Start(new ProcessStartInfo(git, command)
+                using (var p = Process.Start(new ProcessStartInfo(git, command)
                 {
                     CreateNoWindow = true,
                     WindowStyle = ProcessWindowStyle.Hidden,
                     RedirectStandardOutput = true,
                     UseShellExecute = false
-                });
-                return p.StandardOutput;
+                }))
+                {
+                    var encoding = p.StandardOutput.CurrentEncoding;
+                    string output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    return new StreamReader(new MemoryStream(encoding.GetBytes(output)), encoding);
+                }
             }
 
             return null;
