@@ -20,7 +20,7 @@ namespace Priterix.Utilities {
 
         public void AddInteractible(InGameInteractibleComponent interactible) {
             interactibles_.Add(interactible);
-            if (interactibles_.Count == 0) {
+            if (interactibles_.Count == 1) {
                 SetActiveInteractible(interactible);
             }
         }
