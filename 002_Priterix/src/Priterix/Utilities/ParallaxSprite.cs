@@ -72,7 +72,7 @@ namespace Priterix.Utilities {
                 base_position_ = transform.localPosition;
             }
             else {
-                transform_.localPosition = CalculateVisualPosition();
+                transform_.localPosition = (Vector3)CalculateVisualPosition() + Vector3.forward * transform_.localPosition.z;
             }
         }
 
