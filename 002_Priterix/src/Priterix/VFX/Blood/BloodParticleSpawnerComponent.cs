@@ -67,6 +67,7 @@ namespace Priterix.VFX.Blood
 			particle_color_ = particle_color;
 
 			particles_.Clear();
+			drop_locations_.Clear();
 
 			timer_ = 0f;
 		}
@@ -150,7 +151,7 @@ namespace Priterix.VFX.Blood
 		/// </summary>
 		private void SpawnParticle()
 		{
-			Vector2 position = (new Vector2(Random.value, Random.value)).normalized * Random.Range(0, spawn_radius_);
+			Vector2 position = Random.insideUnitCircle.normalized * Random.Range(0, spawn_radius_);
 			
 			GameObject particle = VFXStaticDataContainer.sSingleton.pBloodParticlePrefab.AcquireInstance(false);
 			BloodParticleComponent component = particle.GetComponent<BloodParticleComponent>();
