@@ -46,6 +46,7 @@ namespace Priterix.VFX
 
         private void ObtainNewTarget()
         {
+            flicker_start_pos_ = flicker_target_position_;
             float amount = flicker_amount_.GetRandomFloat();
             flicker_target_position_ = Valrarel.Utilities.RandomUtility.GetRandomPositionInCircle(amount, flicker_distribution_);
             current_flicker_duration_ = flicker_interval_.GetRandomFloat();
