@@ -10,9 +10,15 @@ public class RandomShake : MonoBehaviour {
     public bool test;
     public float duration = 0.5f;
     public float magnitude = 0.1f;
+    private bool shaking;
+    private Vector3 shakeOrigin;
 
     public void PlayShake() {
         StopAllCoroutines ();
+        if (shaking) {
+            Camera.main.transform.position = shakeOrigin;
+            shaking = false;
+        }
         StartCoroutine ("Shake");
     }
 
@@ -27,6 +33,8 @@ public class RandomShake : MonoBehaviour {
         float elapsed = 0.0f;
 
         Vector3 originalCamPos = Camera.main.transform.position;
+        shakeOrigin = originalCamPos;
+        shaking = true;
 
         while (elapsed < duration) {
 
@@ -43,11 +51,12 @@ public class RandomShake : MonoBehaviour {
             x *= magnitude * damper;
             y *= magnitude * damper;
 
-            Camera.main.transform.position = new Vector3(x, y, originalCamPos.z);
+            Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 
             yield return null;
         }
 
         Camera.main.transform.position = originalCamPos;
+        shaking = false;
     }
 }
