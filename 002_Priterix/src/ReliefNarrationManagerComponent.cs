@@ -36,7 +36,7 @@ public class ReliefNarrationManagerComponent : MonoBehaviour {
 
         ++count_;
 
-        if(count_ > events_.Count)
+        if(count_ >= events_.Count)
         {
             RandomizeEvents(events_);
             count_ = 0;
