@@ -154,6 +154,7 @@ public class ScorpionEgg : MonoBehaviour, IThrowable
     void OnDie(MonoBehaviour damagedOwnerComponent, DamageEffect damageEffect, float applyedDamagePoint)
     {
         animator_.Play("Die");
+        state_ = State.Spawned;
 
         on_die_damage_effect_ = damageEffect;
     }
@@ -186,6 +187,7 @@ public class ScorpionEgg : MonoBehaviour, IThrowable
 
     public void SpawnScorpion()
     {
+        state_ = State.Spawned;
         Spawn();
     }
 
@@ -226,7 +228,8 @@ public class ScorpionEgg : MonoBehaviour, IThrowable
     /// </summary>
     void ScorpionEgg_OnEnteredDieState(Priterix.Enemy.EnemyBase enemy)
     {
-        OnScorpionDie(this);
+        if (OnScorpionDie != null)
+            OnScorpionDie(this);
         enemy.OnEnteredDieState -= ScorpionEgg_OnEnteredDieState;
     }
 
