@@ -87,6 +87,9 @@ public class Son02PAttack01State : PlayerAttackMeleeState
 	{
 		pPlayer.AbilityUsed(PlayerAbilityEnum.Kevin_Primary);
 		damagedEnemy = false;
+		var weapon = (pPlayer as Kevin).pPrimaryAttackMeleeWeapon;
+		defaultRadius = weapon.pAimRadius;
+		defaultOffset = weapon.pCircleRadius;
 		base.Enter(event_code, sender, event_parameters);
 	}
 
