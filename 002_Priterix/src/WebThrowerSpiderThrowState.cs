@@ -78,6 +78,6 @@ public class WebThrowerSpiderThrowState : State {
         Throwable throwable = pThrow.pThrowable.AcquireInstance(false).GetComponent<Throwable>();
         InitializeThrowable(throwable);
 
-        PriterixUtility.Throw(throw_effect_prefab_handle, throwable.transform, pEnemy.pTransform.position, pDirection, aimVector.magnitude/7, 1.0f);
+        PriterixUtility.Throw(throw_effect_prefab_handle, throwable.transform, pPosition, pDirection, aimVector.magnitude/7, 1.0f);
     }
 }
