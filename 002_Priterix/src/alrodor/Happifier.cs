@@ -23,7 +23,8 @@ namespace alrodor
 
             Debug.Log("Adding +10 to your health!");
             EmotionTest ps = collider_2d.gameObject.GetComponent<EmotionTest>();
-            ps.ChangeHappiness(10);
+            if (ps != null)
+                ps.ChangeHappiness(10);
         }
     }
 }
