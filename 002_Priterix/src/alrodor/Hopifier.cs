@@ -12,7 +12,8 @@ namespace alrodor
 
             Debug.Log("Adding +10 to your hope!");
             EmotionTest ps = collider_2d.gameObject.GetComponent<EmotionTest>();
-            ps.ChangeHope(10);
+            if (ps != null)
+                ps.ChangeHope(10);
         }
     }
 }
