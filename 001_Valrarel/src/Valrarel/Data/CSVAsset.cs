@@ -117,13 +117,19 @@ namespace Valrarel.Data
 
 	    public int GetNodeRowAddress ( int node_row_key )
 	    {
-            CheckCache ( );
+            if (!CheckCache ( ))
+            {
+                throw new Exception ( "No table loaded!" );
+            }
 	        return CSVUtility.GetNodeRowAddress ( cached_table_.RowKeyToIndex ( node_row_key ) );
 	    }
 
 	    public string GetNodeColumnAddress ( int node_column_key )
 	    {
-            CheckCache ( );
+            if (!CheckCache ( ))
+            {
+                throw new Exception ( "No table loaded!" );
+            }
 	        return CSVUtility.GetNodeColumnAddress ( cached_table_.ColumnKeyToIndex ( node_column_key ) );
 	    }
     }
