@@ -10,6 +10,10 @@ public class ChampionPowerPrefabHandleAsset : PrefabHandle
     public override GameObject ForceClonePrefab()
     {
         var prefab = base.ForceClonePrefab();
+        if (prefab == null)
+        {
+            return null;
+        }
         prefab.GetComponent<ChampionPowerParent>().SetDamageStat(damageStats);
         return prefab;
     }
