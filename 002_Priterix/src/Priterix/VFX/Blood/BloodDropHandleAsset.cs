@@ -21,6 +21,10 @@ namespace Priterix.VFX.Blood
 		public override GameObject ForceClonePrefab ()
 		{
 			GameObject ret = base.ForceClonePrefab();
+			if (ret == null)
+			{
+				return null;
+			}
 
 			BloodDropComponent component = ret.GetComponent<BloodDropComponent>();
 
