@@ -24,6 +24,10 @@ namespace Priterix.VFX
         public override GameObject ForceClonePrefab()
         {
             GameObject instance = base.ForceClonePrefab();
+            if (instance == null)
+            {
+                return null;
+            }
             ThrowEffect throw_effect = instance.GetComponent<ThrowEffect>();
             throw_effect.pStates = states_;
             return instance;
