@@ -26,6 +26,10 @@ namespace Priterix.Rune
 		override public GameObject ForceClonePrefab()
 		{
 			var rune = base.ForceClonePrefab();
+			if (rune == null)
+			{
+				return null;
+			}
 
 			rune.GetComponent<RuneComponentBase>().Initialize( rune_type_, slot_, icon_, name_, description_, rune_color_, collider_radius_ );
 
