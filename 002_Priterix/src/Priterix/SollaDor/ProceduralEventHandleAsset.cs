@@ -25,6 +25,10 @@ namespace Priterix.SollaDor
 		public override GameObject ForceClonePrefab ()
 		{
 			GameObject cloned_go = base.ForceClonePrefab();
+			if (cloned_go == null)
+			{
+				return null;
+			}
 			cloned_go.transform.SetParent(SollaDorComponent.sSingleton.transform);
 			
 			ProceduralEventBase 		narration 	= cloned_go.GetComponent<ProceduralEventBase>();
