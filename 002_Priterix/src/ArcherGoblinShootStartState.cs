@@ -24,8 +24,7 @@ public class ArcherGoblinShootStartState : State
 
     protected override void Enter(int event_code, object sender, params object[] event_parameters)
     {
-        // Hit animation stays on here; only Attack Shoot turns it off.
-        this.enemy_.SetIsHitAnimationEnabled(true);
+        this.enemy_.SetIsHitAnimationEnabled(false);
     }
 
     protected override void Exit(int event_code, object sender, params object[] event_parameters)
