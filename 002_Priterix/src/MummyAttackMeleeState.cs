@@ -36,6 +36,7 @@ public class MummyAttackMeleeState : EnemyAttackMeleeState
 
 		var n = this.move_curve_.Evaluate( this.time_ );
 
-		this.pEnemy.pMovementComponent.AddSpeed( ( n - s )*this.distance_*this.direction_.normalized/Time.pEnemy.pDeltaTime, false );
+		if( Time.pEnemy.pDeltaTime > 0f )
+			this.pEnemy.pMovementComponent.AddSpeed( ( n - s )*this.distance_*this.direction_.normalized/Time.pEnemy.pDeltaTime, false );
 	}
 }
