@@ -48,7 +48,7 @@ class NoharRangeAttackState : EnemyAttackShootState
         }
         else
         {
-            pDirection = (target - pEnemy.pTransform.position);
+            pDirection = (target - pEnemy.pTransform.position).normalized;
         }
      
         pEnemy.pFaceDirectionComponent.SetDirection(pDirection);
