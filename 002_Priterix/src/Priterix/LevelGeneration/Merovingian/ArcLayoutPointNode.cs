@@ -22,6 +22,10 @@ namespace Priterix.LevelGeneration.Merovingian {
         public static ArcLayoutPointNode CreatePoint(LayoutPathNode parent, LayoutPoint point_component, float center_angle_radian, float angle_range_radian) {
             Vector3 point_position = point_component.transform.position;
             RoomComponent tile_container_component = Matrix.sSinglton.FindTileContainerByPosition(point_position);
+            if (tile_container_component == null) {
+                Debug.LogError(Valrarel.Utilities.LogUtility.GetGameObjectFullName(point_component.gameObject) + " is out of chunk!", point_component);
+                return null;
+            }
             return new ArcLayoutPointNode(point_component.name, parent,
                 point_component.pSpawningTag, tile_container_component.pTileContainerID, point_position,
                 center_angle_radian, angle_range_radian);
