@@ -98,6 +98,7 @@ namespace Priterix.LevelGeneration
         public RoomBatchParameters Clone()
         {
             RoomBatchParameters clone = new RoomBatchParameters(this.count_range_.Clone(), this.rooms_parameters_.CloneListRecursive());
+            clone.name_ = this.name_;
             return clone;
         }
         //------------------------------
