@@ -137,8 +137,8 @@ namespace Priterix.SollaDor
 
         void OnInventoryItemStateChanged(InventoryComponent inventory, InventoryItemStateChangeEnum change, InventoryItemHandle item)
         {
-            // Runs for every change reported on the gift's GUID, whatever the change value, so
-            // each change adds an event report and shows the screen text.
+            if (change != InventoryItemStateChangeEnum.Added)
+                return;
             GameManagerComponent.sSingleton.AddEventReport(new Priterix.CameraManager.ReportItemData(gift_item_.pReportSprite, "You recieved a " + gift_item_.pDisplayName + " as a gift"));
             ScreenTextHUDComponent.sSingleton.ShowText("You recieved a gift", gift_item_.pDisplayName, gift_item_.pSprite, 3f);
         }
