@@ -103,13 +103,13 @@ class NoharRayAttackState : EnemyAttackShootState
 
     public void Shoot()
     {
-        // Rays are spread evenly from a random start angle of 0 to 179 degrees. The step 360 /
-        // count is integer division: 5 rays step 72 degrees and 7 rays step 51.
+        // Rays are spread evenly from a random start angle of 0 to 179 degrees, 360 / count
+        // degrees apart.
         int count = ray_count_.GetRandomInt();
         Vector2 direction = Vector2.right;
         Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, Random.Range(0, 180)), Vector3.one);
         direction = matrix * direction;
-        matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, 360 / count), Vector3.one);
+        matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, 360f / count), Vector3.one);
         for (int i = 0; i < count; i++)
         {
             // Rotation comes before the shot, so the first ray leaves one step past the start
