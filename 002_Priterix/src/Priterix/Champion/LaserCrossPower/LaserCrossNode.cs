@@ -187,7 +187,7 @@ namespace Priterix.Champion.LaserCrossPower
                     .normalized;
         }
 
-        void OnCollisionEnter()
+        void OnCollisionEnter2D()
         {
             if (currentState == LaserCrossNodeStates.lurking)
             {
