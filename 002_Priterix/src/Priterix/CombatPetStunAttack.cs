@@ -37,6 +37,7 @@ namespace Priterix
             {
                 pet_.pAnimator.Play("Attack");
 
+                target_ = null;
                 var actual_target = pet_.pSenseComponent.pSelectedTarget;
                 if (actual_target.GetSeekableType() == AI.SeekableType.Enemy && actual_target.GetIsSeekableNow())
                 {
