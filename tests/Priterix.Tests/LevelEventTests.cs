@@ -227,52 +227,62 @@ namespace Priterix.Tests
 		}
 	
 
-		// The kid escort takes the Cave level's room and plays its cutscene, then waits for a later Cave level, where its
-		// escort adds a branch of two rooms: the father walks into the kid's cutscene, starts his escort (E) and keeps by
-		// him; the kid walks to his three targets, each target's wave charger dies, and the victory cutscene leads on to the
-		// broken cart.
+		// Over the visits of the Cave the kid escort takes the level's room and plays its cutscene, then waits for a later
+		// Cave level, where its escort adds a branch of two rooms: the father walks into the kid's cutscene and starts his
+		// escort (E). Gives the kid's event, the escort's cutscene loader and the kid.
+		static Priterix.AI.EscorteeComponent StartKidEscort(out HFSMProceduralEvent kid, out Priterix.Utilities.InGameCutsceneLoaderComponent escort)
+		{
+			kid = null;
+			escort = null;
+			PlayerBase father = null;
+			bool cutscene_then_escort = false;
+			for (int visit = 0; visit < 12 && escort == null; ++visit)
+			{
+				Random.InitState(visit);
+				GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
+				Engine.Frames(120);
+				kid = Active("Kid escort") as HFSMProceduralEvent;
+				father = GameManagerComponent.sSingleton.GetPlayers()[0];
+				Priterix.Utilities.InGameCutsceneLoaderComponent finding = Loader("Kid escort Finding_Amir_in_leve_sequence");
+				if (finding != null)
+				{
+					Engine.Teleport(father.transform, finding.transform.position + new Vector3(0.69f, -6.53f, 0f));
+					Engine.Frames(600);
+					cutscene_then_escort = kid.pHFSM.pHFSM.GetActiveStateNames().Contains("Ostollab is Broken");
+				}
+				escort = cutscene_then_escort ? Loader("Kid escort Ostollab_is_Broken_ostollab_sequence") : null;
+				if (escort == null)
+				{
+					GoHome();
+				}
+			}
+			Assert.NotNull(escort);
+			Engine.Teleport(father.transform, escort.transform.position + new Vector3(3f, -2.3f, 0f));
+			for (int frame = 0; frame < 600 && Object.FindObjectOfType<Priterix.AI.EscorteeComponent>() == null; ++frame)
+			{
+				EngineLoop.StepFrame();
+			}
+			Engine.Frames(150);
+			Priterix.AI.EscorteeComponent amir = Object.FindObjectOfType<Priterix.AI.EscorteeComponent>();
+			Engine.Teleport(father.transform, amir.transform.position + new Vector3(-1f, 0f, 0f));
+			Input.SetKey(KeyCode.E, true);
+			EngineLoop.StepFrame();
+			Input.SetKey(KeyCode.E, false);
+			return amir;
+		}
+
+		// The kid escort, started: the father keeps by the kid; the kid walks to his three targets, each target's wave
+		// charger dies, and the victory cutscene leads on to the broken cart.
 		[Fact]
 		public void KidEscortPlaysItsCutsceneThenTheEscortToItsEnd()
 		{
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
-				HFSMProceduralEvent kid = null;
-				PlayerBase father = null;
-				Priterix.Utilities.InGameCutsceneLoaderComponent escort = null;
-				bool cutscene_then_escort = false;
-				for (int visit = 0; visit < 12 && escort == null; ++visit)
-				{
-					Random.InitState(visit);
-					GameFlowInterface.Scenes.Home.GoToMorta(PlayerCharacterEnum.FATHER, MortaPlacesEnum.Cave);
-					Engine.Frames(120);
-					kid = Active("Kid escort") as HFSMProceduralEvent;
-					father = GameManagerComponent.sSingleton.GetPlayers()[0];
-					Priterix.Utilities.InGameCutsceneLoaderComponent finding = Loader("Kid escort Finding_Amir_in_leve_sequence");
-					if (finding != null)
-					{
-						Engine.Teleport(father.transform, finding.transform.position + new Vector3(0.69f, -6.53f, 0f));
-						Engine.Frames(600);
-						cutscene_then_escort = kid.pHFSM.pHFSM.GetActiveStateNames().Contains("Ostollab is Broken");
-					}
-					escort = cutscene_then_escort ? Loader("Kid escort Ostollab_is_Broken_ostollab_sequence") : null;
-					if (escort == null)
-					{
-						GoHome();
-					}
-				}
-				Assert.NotNull(escort);
-				Engine.Teleport(father.transform, escort.transform.position + new Vector3(3f, -2.3f, 0f));
-				for (int frame = 0; frame < 600 && Object.FindObjectOfType<Priterix.AI.EscorteeComponent>() == null; ++frame)
-				{
-					EngineLoop.StepFrame();
-				}
-				Engine.Frames(150);
-				Priterix.AI.EscorteeComponent amir = Object.FindObjectOfType<Priterix.AI.EscorteeComponent>();
-				Engine.Teleport(father.transform, amir.transform.position + new Vector3(-1f, 0f, 0f));
-				Input.SetKey(KeyCode.E, true);
-				EngineLoop.StepFrame();
-				Input.SetKey(KeyCode.E, false);
+				HFSMProceduralEvent kid;
+				Priterix.Utilities.InGameCutsceneLoaderComponent escort;
+				Priterix.AI.EscorteeComponent amir = StartKidEscort(out kid, out escort);
+				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
 				// The kid's mark on the Cave level's minimap follows him as he walks.
 				Engine.Frames(10);
 				Priterix.LevelGeneration.Link.MinimapGizmoComponent mark = System.Array.Find(Object.FindObjectsOfType<Priterix.LevelGeneration.Link.MinimapGizmoComponent>(), gizmo => gizmo.name == "Escortee");
@@ -298,6 +308,32 @@ namespace Priterix.Tests
 
 				Assert.Equal(3, waves);
 				Assert.Contains("Broken Cart in Level", kid.pHFSM.pHFSM.GetActiveStateNames());
+			}
+			finally
+			{
+				SollaDorComponent.sSingleton.ClearActiveNarratives();
+				Engine.Quit(scene);
+			}
+		}
+
+		// The kid, started on his escort, dies of a blow beyond his health: the doors of the escort's first room, locked
+		// at its cutscene's end, are unlocked, and the event does not go on to the broken cart.
+		[Fact]
+		public void KidEscortUnlocksTheFirstRoomsDoorsWhenTheKidDies()
+		{
+			BootScene scene = Engine.StartAtMorning();
+			try
+			{
+				HFSMProceduralEvent kid;
+				Priterix.Utilities.InGameCutsceneLoaderComponent escort;
+				Priterix.AI.EscorteeComponent amir = StartKidEscort(out kid, out escort);
+				List<Priterix.LevelGeneration.KeyMaker.DoorComponentBase> doors = Priterix.Utilities.Architect.GetRoomDoors(escort.GetComponentInParent<RoomComponent>().pTileContainerID);
+				Assert.Contains(doors, door => door.pIsLocked);
+				amir.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));
+				Engine.Frames(10);
+
+				Assert.All(doors, door => Assert.False(door.pIsLocked));
+				Assert.DoesNotContain("Broken Cart in Level", kid.pHFSM.pHFSM.GetActiveStateNames());
 			}
 			finally
 			{
