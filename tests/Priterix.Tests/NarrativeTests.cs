@@ -136,7 +136,7 @@ namespace Priterix.Tests
 		}
 
 		// A new game with the story, through the tutorial (the father reaches its end) back home, where the story has
-		// brought the family: the morning's idle takes the mother, who says her idle dialogue, typed in its box that stays
+		// brought the family: the morning's idle takes the mother, who says her idle dialogue, typed in its box above her that stays
 		// up for its pause (three seconds) and then closes, and is offered to a click, which raises her mental bubble with a line of the mental text packs: the mouse
 		// clicks her.
 		[Fact]
@@ -160,6 +160,7 @@ namespace Priterix.Tests
 				Priterix.Dialogue.DialogueBoxComponent box = Object.FindObjectOfType<Priterix.Dialogue.DialogueBoxComponent>();
 				Engine.Frames(120);
 				Assert.Equal("[000000FF](Mother's idle line: placeholder)[-][00000000][-]", Priterix.Boot.BootScene.Get<Text>(box, "text_").text);
+				Assert.Equal((Vector2)mother.transform.position + new Vector2(0f, 2f), (Vector2)box.transform.position);
 				Assert.False(box.pClosed);
 				Engine.Frames(200);
 				Assert.True(box.pClosed);
