@@ -413,7 +413,8 @@ namespace Priterix.Tests
 			Assert.False(log.Contains("Exception"), log);
 		}
 
-		// Linda in her focus rains arrows (Mouse1) where the mouse points, and their ground effect hurts the guard there.
+		// Linda in her focus rains arrows (Mouse1) where the mouse points, the start program's four and no more, and their
+		// ground effect hurts the guard there.
 		[Fact]
 		public void LindaInHerFocusRainsArrowsThatHurtTheGuardWhereSheAims()
 		{
@@ -433,6 +434,7 @@ namespace Priterix.Tests
 				Engine.Frames(150);
 				Input.mousePosition = Vector3.zero;
 				Assert.True(charger.pHealthComponent.pPoint < 50f);
+				Assert.Equal(4, Object.FindObjectsOfType<Priterix.Character.Player.Daughter01.Rain_Of_Arrow.ArrowRainArrow>().Length);
 				Assert.Matches(kStanding, States(player));
 			});
 			Assert.False(log.Contains("Exception"), log);
