@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 8: bosses: the Cave's boss level, reached after its first level, and the rules its bosses' fights rest on.
+	// Bosses: the Cave's boss level, reached after its first level, and the rules its bosses' fights rest on.
 	public class BossTests
 	{
 		static DamageEffect Hit(IDamageOwner owner, float damage)

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 8: champions: an enemy that a spawn area makes a champion, with its modifier, its look and its power.
+	// Champions: an enemy that a spawn area makes a champion, with its modifier, its look and its power.
 	public class ChampionTests
 	{
 		// A room's enemy spawn area, with one spot at the given position, as the level's rooms hold them.

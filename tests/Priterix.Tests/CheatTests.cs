@@ -27,7 +27,7 @@ namespace Priterix.Tests
 		{
 			Engine.NewScene();
 			GameObject managers = new GameObject("Managers");
-			// Only the game manager's answers are used here: its own start is another job's.
+			// Only the game manager's answers are used here: its own start is GameFlowTests'.
 			GameManagerComponent game = managers.AddComponent<GameManagerComponent>();
 			game.enabled = false;
 			managers.AddComponent<CheatComponent>();

@@ -62,7 +62,7 @@ namespace Priterix.Tests
 			return new DamageEffect(null, type, value, null, Vector2.right, duration, step, false, 1f, 0, shield_cancels, false, DamageRangeEnum.Melee, ignore, owner_id);
 		}
 
-		// Job 7 from the start: in the Cave the guards come at the father and hurt him (his HUD's health bar follows); his
+		// From the start: in the Cave the guards come at the father and hurt him (his HUD's health bar follows); his
 		// sword (the primary attack key) sparks on them and kills them, their globes heal him and their deaths' experience
 		// takes him to level 2.
 		[Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Jobs 1 to 3: the game started from its first scene as the start program builds it.
+	// The game started from its first scene as the start program builds it.
 	public class GameFlowTests
 	{
 		// A fresh start: no save file in the game's save folder.

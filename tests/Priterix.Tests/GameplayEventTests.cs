@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Issue 17's gameplay events: in a Cave level labelled for gameplay events, the gambler and the sequence puzzle wake
+	// The gameplay events: in a Cave level labelled for gameplay events, the gambler and the sequence puzzle wake
 	// in rooms of their own, which the player discovers as he comes near.
 	public class GameplayEventTests
 	{

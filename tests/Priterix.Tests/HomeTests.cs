@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 3: the home, reached through the splash and the start screen as the start program builds it.
+	// The home, reached through the splash and the start screen as the start program builds it.
 	public class HomeTests
 	{
 		static string States()

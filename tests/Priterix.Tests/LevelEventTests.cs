@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 11: the procedural events that the game's data holds dormant, woken by SollaDor when a run meets their
+	// The procedural events that the game's data holds dormant, woken by SollaDor when a run meets their
 	// conditions, and run by their own code to their end.
 	public class LevelEventTests
 	{

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 9: the loot of a level's run: what the Cave's first level's guards drop when they die, and the father picking
+	// The loot of a level's run: what the Cave's first level's guards drop when they die, and the father picking
 	// it up.
 	public class LevelLootTests
 	{

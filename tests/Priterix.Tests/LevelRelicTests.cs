@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 10: a divine relic in a level's run: the Cave's first level's relic, picked up by the father and used with its
+	// A divine relic in a level's run: the Cave's first level's relic, picked up by the father and used with its
 	// key.
 	public class LevelRelicTests
 	{

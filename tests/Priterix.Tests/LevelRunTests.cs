@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Jobs 1, 5, 8, 20: a level's run from its start to its exit: the Cave's first level, its finish door's guards, the
+	// A level's run from its start to its exit: the Cave's first level, its finish door's guards, the
 	// door that they keep locked, and the way on to the Cave's boss.
 	public class LevelRunTests
 	{

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 10: a shrine in a level's run: the Cave's first level's shrine of swiftness, used by the father with the
+	// A shrine in a level's run: the Cave's first level's shrine of swiftness, used by the father with the
 	// interaction key.
 	public class LevelShrineTests
 	{

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 4: the map of Morta at home: choosing a place starts its level.
+	// The map of Morta at home: choosing a place starts its level.
 	public class MortaTests
 	{
 		// Steps frames; gives the game manager's states in the order entered.

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 22: pathfinding: the Tank grids the level's rooms, enemies' seekers find their way, the seek manager picks targets.
+	// Pathfinding: the Tank grids the level's rooms, enemies' seekers find their way, the seek manager picks targets.
 	public class PathfindingTests
 	{
 		class Target : ISeekable

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 17: the start program prints what the screen shows, the HUD's and the enemies' health bars among it.
+	// The start program prints what the screen shows, the HUD's and the enemies' health bars among it.
 	public class ScreenReportTests
 	{
 		[Fact]

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Jobs 12, 11 and 1: the main story, a procedural event that SollaDor wakes up when the home enters its initial
+	// The main story, a procedural event that SollaDor wakes up when the home enters its initial
 	// state, runs a new game from the start screen through the intro into the tutorial.
 	public class StoryTests
 	{

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// Job 13: the tutorial: its manager starts its HFSM once the tutorial's level is set up, and the HFSM runs the
+	// The tutorial: its manager starts its HFSM once the tutorial's level is set up, and the HFSM runs the
 	// intro, the checkpoints and the popups as the father goes.
 	public class TutorialTests
 	{
