@@ -23,95 +23,95 @@ public class ArcherGoblinHFSM : HFSMComponent
         this.hfsm_ = new HFSM(transform);
 
         var root_state = new EmptyState();
-        root_state.InitializeStateBasics(transform, this.hfsm_, (int)V.ROOT, "ROOT");
+        root_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.ROOT, "ROOT");
         // AddParallel opens slot 0, which every AddChild call below targets; each composite here
         // does this before it receives children.
         root_state.AddParallel();
 
         var initialize_state = new ArcherGoblinInitializeState();
-        initialize_state.InitializeStateBasics(transform, this.hfsm_, (int)V.Initial, "Initial");
+        initialize_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.Initial, "Initial");
         // The true flag goes to exactly one child per parent (Initial, In Screen Behavior, Out of
         // Sense, Stand and Condition), marking where each parent starts.
-        root_state.AddChild((int)V.Parallel0, initialize_state, true);
+        root_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, initialize_state, true);
 
         var in_screen_state = new EnemyInScreenState();
-        in_screen_state.InitializeStateBasics(transform, this.hfsm_, (int)V.InScreen, "In Screen");
+        in_screen_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.InScreen, "In Screen");
         in_screen_state.AddParallel();
-        root_state.AddChild((int)V.Parallel0, in_screen_state);
+        root_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, in_screen_state);
 
         var in_screen_behavior_state = new EmptyState();
-        in_screen_behavior_state.InitializeStateBasics(transform, this.hfsm_, (int)V.InScreenBehavior, "In Screen Behavior");
+        in_screen_behavior_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.InScreenBehavior, "In Screen Behavior");
         in_screen_behavior_state.AddParallel();
-        in_screen_state.AddChild((int)V.Parallel0, in_screen_behavior_state, true);
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, in_screen_behavior_state, true);
 
         var out_of_sense_state = new EnemyOutOfSenseState();
-        out_of_sense_state.InitializeStateBasics(transform, this.hfsm_, (int)V.OutOfSense, "Out of Sense");
+        out_of_sense_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.OutOfSense, "Out of Sense");
         out_of_sense_state.AddParallel();
-        in_screen_behavior_state.AddChild((int)V.Parallel0, out_of_sense_state, true);
+        in_screen_behavior_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, out_of_sense_state, true);
 
         var stand_state = new ArcherGoblinStandState();
-        stand_state.InitializeStateBasics(transform, this.hfsm_, (int)V.Stand, "Stand");
+        stand_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.Stand, "Stand");
         // Outside sense range the goblin only stands.
-        out_of_sense_state.AddChild((int)V.Parallel0, stand_state, true);
+        out_of_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, stand_state, true);
 
         var in_sense_state = new EnemyInSenseState();
-        in_sense_state.InitializeStateBasics(transform, this.hfsm_, (int)V.InSense, "In Sense");
+        in_sense_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.InSense, "In Sense");
         in_sense_state.AddParallel();
-        in_screen_behavior_state.AddChild((int)V.Parallel0, in_sense_state);
+        in_screen_behavior_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, in_sense_state);
 
         var attack_start_state = new ArcherGoblinAttackStartState();
-        attack_start_state.InitializeStateBasics(transform, this.hfsm_, (int)V.AttackStart, "Attack Start");
-        in_sense_state.AddChild((int)V.Parallel0, attack_start_state);
+        attack_start_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.AttackStart, "Attack Start");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, attack_start_state);
 
         var attack_shoot_state = new ArcherGoblinAttackShootState();
-        attack_shoot_state.InitializeStateBasics(transform, this.hfsm_, (int)V.AttackShoot, "Attack Shoot");
-        in_sense_state.AddChild((int)V.Parallel0, attack_shoot_state);
+        attack_shoot_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.AttackShoot, "Attack Shoot");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, attack_shoot_state);
 
         var attack_start_condition = new ArcherGoblinAttackStartCondition();
-        // Condition is registered under the id V.ConditionsEnd, and as the flagged child of In
+        // Condition is registered under the id ArcherGoblinStateCodeEnum.ConditionsEnd, and as the flagged child of In
         // Sense it is where the attack loop always begins.
-        attack_start_condition.InitializeStateBasics(transform, this.hfsm_, (int)V.ConditionsEnd, "Condition");
-        in_sense_state.AddChild((int)V.Parallel0, attack_start_condition, true);
+        attack_start_condition.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.ConditionsEnd, "Condition");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, attack_start_condition, true);
 
         var attack_aim_state = new ArcherGoblinAttackAimState();
-        attack_aim_state.InitializeStateBasics(transform, this.hfsm_, (int)V.AttackAim, "Attack Aim");
-        in_sense_state.AddChild((int)V.Parallel0, attack_aim_state);
+        attack_aim_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.AttackAim, "Attack Aim");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, attack_aim_state);
 
 
         var enemy_random_move_state = new EnemyRandomMoveState();
-        enemy_random_move_state.InitializeStateBasics(transform, this.hfsm_, (int)V.RandomMove, "Random Move");
-        in_sense_state.AddChild((int)V.Parallel0, enemy_random_move_state);
+        enemy_random_move_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.RandomMove, "Random Move");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, enemy_random_move_state);
 
         var behavior_choose_state = new ArcherGoblinChooseBehaviorState();
-        behavior_choose_state.InitializeStateBasics(transform, this.hfsm_, (int)V.BehaviorChoose, "Behavior Choose");
-        in_sense_state.AddChild((int)V.Parallel0, behavior_choose_state);
+        behavior_choose_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.BehaviorChoose, "Behavior Choose");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, behavior_choose_state);
 
         var attack_shoot_start_state = new ArcherGoblinShootStartState();
-        attack_shoot_start_state.InitializeStateBasics(transform, this.hfsm_, (int)V.AttackShootStart, "Attack Shoot Start");
-        in_sense_state.AddChild((int)V.Parallel0, attack_shoot_start_state);
+        attack_shoot_start_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.AttackShootStart, "Attack Shoot Start");
+        in_sense_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, attack_shoot_start_state);
 
 
         var hit_redo_state = new RedoState();
-        hit_redo_state.InitializeStateBasics(transform, this.hfsm_, (int)V.HitRedo, "Hit Redo");
+        hit_redo_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.HitRedo, "Hit Redo");
         // These states are siblings of In Screen Behavior, so a transition into one leaves the
         // whole behavior subtree, including any attack in progress.
-        in_screen_state.AddChild((int)V.Parallel0, hit_redo_state);
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, hit_redo_state);
 
         var corpse_throw_state = new EnemyCorpseThrowState();
-        corpse_throw_state.InitializeStateBasics(transform, this.hfsm_, (int)V.CorpseThrow, "Corpse throw");
-        in_screen_state.AddChild((int)V.Parallel0, corpse_throw_state);
+        corpse_throw_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.CorpseThrow, "Corpse throw");
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, corpse_throw_state);
 
         var hit_state = new EnemyHitState();
-        hit_state.InitializeStateBasics(transform, this.hfsm_, (int)V.Hit, "Hit");
-        in_screen_state.AddChild((int)V.Parallel0, hit_state);
+        hit_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.Hit, "Hit");
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, hit_state);
 
         var dead_state = new EnemyDeadState();
-        dead_state.InitializeStateBasics(transform, this.hfsm_, (int)V.Dead, "Dead");
-        in_screen_state.AddChild((int)V.Parallel0, dead_state);
+        dead_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.Dead, "Dead");
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, dead_state);
 
         var halt_state = new HaltState();
-        halt_state.InitializeStateBasics(transform, this.hfsm_, (int)V.Halt, "Halt State");
-        in_screen_state.AddChild((int)V.Parallel0, halt_state);
+        halt_state.InitializeStateBasics(transform, this.hfsm_, (int)ArcherGoblinStateCodeEnum.Halt, "Halt State");
+        in_screen_state.AddChild((int)ArcherGoblinStateCodeEnum.Parallel0, halt_state);
 
 
         // 초기화가 끝나면 적이 화면에 표시되는위치로 온 상태로 시작한다.

@@ -2,7 +2,7 @@
  * State ids and thread index of the archer goblin's HFSM (ArcherGoblinHFSM). The common enemy states
  * keep the ids they have in the other enemy HFSMs; the archer's own states take ids of their own.
  */
-public enum V
+public enum ArcherGoblinStateCodeEnum
 {
 	ROOT = -1,
 	// The first and only thread of a state that is not parallel.
