@@ -51,9 +51,9 @@ public class ReliefNarrationManagerComponent : MonoBehaviour {
         {
             int rn = Random.Range(i, collection_size);
 
-            Valrarel.FMOD.FMODEvent _tempOffAssestLine = events[i];
+            Valrarel.FMOD.FMODEvent swapped_event = events[i];
             events[i] = events[rn];
-            events[rn] = _tempOffAssestLine;
+            events[rn] = swapped_event;
         }
     }
     
