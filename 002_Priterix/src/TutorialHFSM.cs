@@ -185,14 +185,14 @@ public class TutorialHFSM : HFSMComponent
 
     Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 2, null, Rune_Tutorial_16));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.RUNE_POPUP, null, Rune_Tutorial_16));
     Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.ATTACK_POPUP, null, Attack_Tutorial_15));
     Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.MOVE_POPUP, null, Move_Tutorial_14));
 
     Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
     Rune_Tutorial_16.AddTransition(new TransitionComponent(hfsm_, Rune_Tutorial_16, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 4, null, Roll_Tutorial_17));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP, null, Roll_Tutorial_17));
 
     Roll_Tutorial_17.AddTransition(new TransitionComponent(hfsm_, Roll_Tutorial_17, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
@@ -204,7 +204,7 @@ public class TutorialHFSM : HFSMComponent
 
     Shrine_Tutorial_19.AddTransition(new TransitionComponent(hfsm_, Shrine_Tutorial_19, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
-    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, 5, null, Shield_Tutorial_21));
+    Idle_13.AddTransition(new TransitionComponent(hfsm_, Idle_13, (int)TutorialHFSMProjectSettings_EventsEnum.SHIELD_POPUP, null, Shield_Tutorial_21));
 
     Shield_Tutorial_21.AddTransition(new TransitionComponent(hfsm_, Shield_Tutorial_21, (int)TutorialHFSMProjectSettings_EventsEnum.ESCAPE, null, Idle_13));
 
@@ -220,7 +220,7 @@ public class TutorialHFSM : HFSMComponent
 
     Paths_unblocked_5_28.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_5_28, (int)TutorialHFSMProjectSettings_EventsEnum.ALL_NODES_VISITED, null, Paths_unblocked_6_30));
 
-    Paths_unblocked_6_30.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_6_30, 17, null, Paths_unblocked_7_31));
+    Paths_unblocked_6_30.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_6_30, (int)TutorialHFSMProjectSettings_EventsEnum.CheckRelic, null, Paths_unblocked_7_31));
 
     Move_Tutorial_14.AddTransition(new TransitionComponent(hfsm_, Move_Tutorial_14, (int)TutorialHFSMProjectSettings_EventsEnum.ATTACK_POPUP, null, Attack_Tutorial_15));
     Attack_Tutorial_15.AddTransition(new TransitionComponent(hfsm_, Attack_Tutorial_15, (int)TutorialHFSMProjectSettings_EventsEnum.ROLL_POPUP, null, Roll_Tutorial_17));
@@ -234,9 +234,9 @@ public class TutorialHFSM : HFSMComponent
 
     Start_Checkpoint_33.AddTransition(new TransitionComponent(hfsm_, Start_Checkpoint_33, (int)TutorialHFSMProjectSettings_EventsEnum.CHECKPOINT_REACHED, null, Block_Pass_Checkpoint_34));
 
-    Paths_unblocked_3_26.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_3_26, 12, null, Paths_unblocked_4_27));
+    Paths_unblocked_3_26.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_3_26, (int)TutorialHFSMProjectSettings_EventsEnum.CheckMartyre, null, Paths_unblocked_4_27));
     Paths_unblocked_4_27.AddTransition(new TransitionComponent(hfsm_, Paths_unblocked_4_27, -1, null, Paths_unblocked_5_28));
-    State29.AddTransition(new TransitionComponent(hfsm_, State29, 19, null, Unloading_36));
+    State29.AddTransition(new TransitionComponent(hfsm_, State29, (int)TutorialHFSMProjectSettings_EventsEnum.TUTORIAL_END, null, Unloading_36));
 
     ROOT.SetParentParallelIndex(null, 0);
 

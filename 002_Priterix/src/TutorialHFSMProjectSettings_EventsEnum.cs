@@ -6,7 +6,7 @@ public enum TutorialHFSMProjectSettings_EventsEnum
 {
 	// The active tutorial popup is done (its input was performed).
 	ESCAPE = 1,
-	// Tutorial signs: show a popup. RUNE_POPUP, ROLL_POPUP and SHIELD_POPUP match the raw codes 2, 4 and 5 of TutorialHFSM's Idle transitions.
+	// Tutorial signs: show a popup.
 	RUNE_POPUP = 2,
 	MOVE_POPUP = 3,
 	ROLL_POPUP = 4,
@@ -24,8 +24,8 @@ public enum TutorialHFSMProjectSettings_EventsEnum
 	TUTORIAL_END = 19,
 	CHECKPOINT_REACHED = 37,
 	Restart = 38,
-	// The steps' checks, which unblock the paths: the rune taken (Paths unblocked 1 -> 2), the shrine's blessing (the raw
-	// code 12 of Paths unblocked 3 -> 4), the relic gathered (5 -> 6) and checked (the raw code 17 of 6 -> 7).
+	// The steps' checks, which unblock the paths: the rune taken (Paths unblocked 1 -> 2), the shrine's blessing (3 -> 4),
+	// the relic gathered (5 -> 6) and checked (6 -> 7).
 	CheckRune = VISIT_ALL_ONCE,
 	CheckMartyre = 12,
 	RelicGathered = ALL_NODES_VISITED,
