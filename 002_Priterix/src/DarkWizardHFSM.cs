@@ -216,12 +216,12 @@ public class DarkWizardHFSM : HFSMComponent
         // Random Move 1121 returns to Stand 1130 on 46.
         State_Random_Move_1121.AddTransition(new TransitionComponent(hfsm_, State_Random_Move_1121, 46, null, State_Stand_1130));
 
-        State_Stand_1130.AddTransition(new TransitionComponent(hfsm_, State_Stand_1130, 101, null, State_Random_Move_1121));
+        State_Stand_1130.AddTransition(new TransitionComponent(hfsm_, State_Stand_1130, (int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR1, null, State_Random_Move_1121));
 
-        State_Stand_1130.AddTransition(new TransitionComponent(hfsm_, State_Stand_1130, 102, null, State_Move_to_Player_1231));
+        State_Stand_1130.AddTransition(new TransitionComponent(hfsm_, State_Stand_1130, (int)Priterix_EventsEnum.DARK_WIZARD_BEHAVIOR2, null, State_Move_to_Player_1231));
 
-        // Move to Player returns to Stand 1130 on code 0.
-        State_Move_to_Player_1231.AddTransition(new TransitionComponent(hfsm_, State_Move_to_Player_1231, 0, null, State_Stand_1130));
+        // Move to Player returns to Stand 1130 when its move is complete.
+        State_Move_to_Player_1231.AddTransition(new TransitionComponent(hfsm_, State_Move_to_Player_1231, (int)Priterix_EventsEnum.MOVE_COMPLETE, null, State_Stand_1130));
 
         // Spawn Start to Spawn Corruption on 11, Spawn Corruption to Spawn End on 46, Spawn End to
         // Stand 1233 on 11.
