@@ -126,13 +126,13 @@ namespace Priterix.Player
 		public override void Initialize_LevelStart()
 		{
 			base.Initialize_LevelStart();
-			lastDamageTime = Time.GetTimeData((TimeType)0).pTime;
+			lastDamageTime = Time.GetTimeData(TimeType.Level).pTime;
 			pHealth.OnHit += OnHitHandler;
 		}
 
 		void OnHitHandler(MonoBehaviour damagedOwnerComponent, DamageEffect damageEffect, float applyedDamagePoint)
 		{
-			lastDamageTime = Time.GetTimeData((TimeType)0).pTime;
+			lastDamageTime = Time.GetTimeData(TimeType.Level).pTime;
 		}
 
 		protected override void Initialize_RunStart()
@@ -277,7 +277,7 @@ namespace Priterix.Player
 		{
 			if (ppassiveAbilities.GetPassiveAbility(PlayableCharacterUpgradeEnum.Lucy_ProtectiveWard).statUpgradeAsset.GetValue() < 1.0f)
 				return;
-			if (!protectiveShieldIsActive && Time.GetTimeData((TimeType)0).pTime > lastDamageTime + protectiveWardDuration.GetValue())
+			if (!protectiveShieldIsActive && Time.GetTimeData(TimeType.Level).pTime > lastDamageTime + protectiveWardDuration.GetValue())
 				ActivateProtectiveShield();
 		}
 
