@@ -58,7 +58,7 @@ pEnteringTime = Time.pEnemy.pTime;
 protected override void Exit(int event_code, object sender, params object[] event_parameters) {
 }
 protected override void BeforeFirstUpdate(int event_code, System.Object sender, params System.Object[] event_parameters) {
-pEnemy.pAnimator.Play(Priterix.Enemy.EnemyAnimationStates.sStand, (int)0, 0.0f);
+pEnemy.pAnimator.Play(Priterix.Enemy.EnemyAnimationStates.sStand, 0, 0.0f);
 // Drawn once per visit. Enter resets the start time.
 duration_ = enemy_.pCoolDown.GetRandomFloat();
 }

@@ -170,7 +170,7 @@ public class KevinFanOfKnivesState : State, IEnergyAbility {
 			if (pPlayer.pRuneManager.HasRune(RuneTypeEnum.KevinFONFocusedCone)) {
 				amount_angle = 9F;
 				amount = 10;
-				vector = ( ((Matrix4x4)Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, -45F), Vector3.one)) * pPlayer.pPlayerInputsController.pInputWeaponAimDirection);
+				vector = ( Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, -45F), Vector3.one) * pPlayer.pPlayerInputsController.pInputWeaponAimDirection);
 
 			}
 

@@ -274,7 +274,7 @@ pEnteringTime = Time.pEnemy.pTime;
 protected override void Exit(int event_code, object sender, params object[] event_parameters) {
 }
 protected override void BeforeFirstUpdate(int event_code, object sender, params object[] event_parameters) {
-enemy_.pAnimator.Play(Priterix.Enemy.EnemyAnimationStates.sMove, (int)0, 0.0f);
+enemy_.pAnimator.Play(Priterix.Enemy.EnemyAnimationStates.sMove, 0, 0.0f);
 enemy_.StoreRandomMoveSpeedFactor();
 // The duration is drawn once per visit, after the move animation restarts from normalized time 0
 // on layer 0.

@@ -98,7 +98,7 @@ namespace Priterix
       delegate(MonoBehaviour damaged_component, DamageEffect damage_effect, float applied_damage, bool is_dead) {
        ((playerBase_ as Linda)).OnSecAttackHit();
       },
-      receiver.transform.position - (Vector3)transform.position,
+      receiver.transform.position - transform.position,
       playerBase_.GetSecondaryAttackDamageStat(),
       ac_bonus_stat,
       playerBase_.GetSecondaryAttackPushSpeed(),

@@ -47,7 +47,7 @@ namespace Priterix {
         }
 
         public void UseOnce(float amount) {
-            ChangePlayerEnergy(-(int)Mathf.CeilToInt(amount));
+            ChangePlayerEnergy(-Mathf.CeilToInt(amount));
         }
     }
 }

@@ -50,12 +50,12 @@ namespace Priterix.Effect
 
         public float GetSpeed()
         {
-            return (float)speed_;
+            return speed_;
         }
 
         public Vector2 GetDirection()
         {
-            return (Vector2)this.direction_;
+            return this.direction_;
         }
 
         public bool CanShieldCancelEffect()

@@ -44,7 +44,7 @@ namespace Priterix.Champion.ElectrifiedPower
             int count = spark_count_.GetRandomInt();
 
             var rot_random = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0,
-                (int)UnityEngine.Random.Range(0, 180)), Vector3.one);
+                UnityEngine.Random.Range(0, 180)), Vector3.one);
             Vector2 direction = new Vector2(1f, 0);
             direction = rot_random * direction;
 
