@@ -107,15 +107,7 @@ namespace Valrarel
                             }
                         }
 
-                        if (stat_modifier.GetIsValid())
-                        {
-                            base_value = stat_modifier.Modify(base_value);
-                        }
-                        else
-                        {
-                            this.modifiers_.RemoveAt(i);
-                            i --;
-                        }
+                        base_value = stat_modifier.Modify(base_value);
                     }
                 }
 
