@@ -170,9 +170,7 @@ namespace Priterix
                 property_blocks_[i].Clear();
             }
 
-            UpdateBlinkData(false);
-            UpdateStrokeData(false);
-            UpdateCommonData(true);
+            OnWillRenderObject();
         }
 
         void UpdateBlinkData(bool set_on_material)
