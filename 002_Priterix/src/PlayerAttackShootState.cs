@@ -107,9 +107,9 @@ public abstract class PlayerAttackShootState : State {
 				if(hit_enemies != null && hit_enemies.Length > 0) {
 					RaycastHit2D closest_enemy = hit_enemies[0];
 					float closest_distance = aimAssistRadius;
+					Vector2 aim_direction = pWeaponDirection.normalized;
 					for(int i = 0; i < hit_enemies.Length; ++i) {
 						Vector2 to_enemy = hit_enemies[i].collider.transform.position - pPlayer.transform.position;
-						Vector2 aim_direction = pWeaponDirection.normalized;
 						float distance_value = Mathf.Abs(to_enemy.x * aim_direction.y - to_enemy.y * aim_direction.x);
 						if(distance_value < closest_distance) {
 							closest_distance = distance_value;
