@@ -1,5 +1,7 @@
 using System.IO;
 using System.Text;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Valrarel.Utilities;
 using UnityEngine;
@@ -41,7 +43,7 @@ namespace Priterix.Save {
         }
 
         public static bool LoadData<T>(FileStream file, out T data) where T : class {
-            BinaryFormatter binary_formatter = new BinaryFormatter() { SurrogateSelector = SerializationUtility.CreateUnitySurrogateSelector() };
+            BinaryFormatter binary_formatter = new BinaryFormatter() { SurrogateSelector = SerializationUtility.CreateUnitySurrogateSelector(), Binder = new SaveDataBinder() };
             data = (T) binary_formatter.Deserialize(file);
             StringBuilder string_builder = new StringBuilder();
             string_builder.Append("Data loaded from '");
@@ -70,6 +72,36 @@ namespace Priterix.Save {
             string_builder.Append(full_path);
             string_builder.Append("'");
             LogUtility.Log(kTag, string_builder.ToString(), LogTypeEnum.Log);
+        }
+
+        // A save holds the game's, the framework's and the engine's types, their lists and plain values; a file naming any other type is refused before it is built.
+        private class SaveDataBinder : SerializationBinder {
+            public override System.Type BindToType(string assembly_name, string type_name) {
+                System.Type type = System.Type.GetType(type_name + ", " + assembly_name, true);
+                if (!IsSaveType(type)) {
+                    throw new SerializationException("Type '" + type.FullName + "' can't be read from a save.");
+                }
+                return type;
+            }
+
+            private static bool IsSaveType(System.Type type) {
+                if (type.IsArray) {
+                    return IsSaveType(type.GetElementType());
+                }
+                if (type.IsGenericType) {
+                    foreach (System.Type argument in type.GetGenericArguments()) {
+                        if (!IsSaveType(argument)) {
+                            return false;
+                        }
+                    }
+                    type = type.GetGenericTypeDefinition();
+                    if (type == typeof(List<>)) {
+                        return true;
+                    }
+                }
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type.Assembly == typeof(SaveUtility).Assembly
+                    || type.Assembly == typeof(SerializationUtility).Assembly || type.Assembly == typeof(Vector2).Assembly;
+            }
         }
     }
 }
