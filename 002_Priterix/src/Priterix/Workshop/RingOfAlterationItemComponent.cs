@@ -71,9 +71,9 @@ namespace Priterix.Workshop
 			if (bonusIsActive)
 			{
 				StatStaticDataContainer.sSingleton.GetPlayerStats (mPlayer.pPlayerDescription.pPlayerCharacterEnum).GetStat (StatEnum.BaseDamage).pModification.RemoveModifier (dmgModifier);
-				mPlayer.pStatsComponent.FindStat(StatEnum.HG_HealFactor).pModification.RemoveModifier (hgFactorModifier);
 				bonusIsActive = false;
 			}
+			mPlayer.pStatsComponent.FindStat(StatEnum.HG_HealFactor).pModification.RemoveModifier (hgFactorModifier);
 
 			mPlayer.pHealth.OnHealthGlobeAcquired -= OnHealthGlobeAcquired;
 			Valrarel.Pool.ObjectPool.sSingleton.ReleaseInstance (this.gameObject);
