@@ -116,9 +116,9 @@ namespace Priterix.Narrative
 					}
 				}
 			}
-			RaiseOnStarted(entities, runtime_additional_entities);
 			on_finished_ = on_finished;
 			is_finishing_ = false;
+			RaiseOnStarted(entities, runtime_additional_entities);
 		}
 
 		private void FinishSequence(bool assign_idles, bool call_on_finished, bool call_on_abort)
