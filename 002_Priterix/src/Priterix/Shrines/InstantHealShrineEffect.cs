@@ -4,7 +4,7 @@ using Priterix.Player;
 namespace Priterix.Shrines {
 
     /// <summary>
-    /// Fully heals HP and energy. Instant, so effect is immediately deleted after it is applied.
+    /// Fully heals HP and energy. Instant, so effect deletes itself on the controller's first update after it is added.
     /// </summary>
     public class InstantHealShrineEffect : ShrineEffect {
         public InstantHealShrineEffect(PlayerBase player,
@@ -17,6 +17,9 @@ namespace Priterix.Shrines {
         protected override void CreateEffect() {
             player_.pHealth.FillPointToMax();
             player_.pPlayerEnergyComponent.FillPlayerEnergyToMax();
+        }
+
+        public override void Update() {
             player_.pShrineEffectController.RemoveEffect(this);
         }
     }
