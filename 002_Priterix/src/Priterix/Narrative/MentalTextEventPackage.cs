@@ -238,7 +238,8 @@ namespace Priterix.Narrative {
                   package_idx = k;
                 }
               }
-              if(package_idx == -1 || string.IsNullOrEmpty(packages_[package_idx].pCondition) || condition != null) break;
+              if(package_idx != -1 && string.IsNullOrEmpty(packages_[package_idx].pCondition)) added_packages_[package_idx] = true;
+              else if(package_idx != -1 && condition != null) break;
             } else if(fields[j].pName == "MentalRecordCondition") {
               condition = fields[j].GetString();
               if(package_idx != -1) break;
