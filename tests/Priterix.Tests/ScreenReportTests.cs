@@ -10,7 +10,8 @@ using Xunit;
 
 namespace Priterix.Tests
 {
-	// The start program prints what the screen shows, the HUD's and the enemies' health bars among it.
+	// The start program prints what the screen shows, the HUD's and the enemies' health bars among it (the HUD's from
+	// the father's full health at the start).
 	public class ScreenReportTests
 	{
 		[Fact]
@@ -22,9 +23,9 @@ namespace Priterix.Tests
 			float health;
 			try
 			{
+				Console.SetOut(printed);
 				scene.Report(0);
 				PlayerBase father = GameManagerComponent.sSingleton.GetPlayers()[0];
-				Console.SetOut(printed);
 				father.pMainEffectReceiver.ApplyEffect(new DamageEffect(father, DamageTypesEnum.Physical, 10f, null, Vector2.right, 0f, -1f, false, 1f, 1, false, false, DamageRangeEnum.Melee, 0f, -1));
 				EngineLoop.StepFrame();
 				scene.Report(1);
@@ -36,6 +37,7 @@ namespace Priterix.Tests
 				Engine.Quit(scene);
 			}
 			Assert.InRange(health, 0.01f, 0.99f);
+			Assert.Contains("[screen] frame 0 Player HUD/health_slider: 1" + Environment.NewLine, printed.ToString());
 			Assert.Contains("[screen] frame 1 Player HUD/health_slider: " + health.ToString("0.###", CultureInfo.InvariantCulture), printed.ToString());
 		}
 

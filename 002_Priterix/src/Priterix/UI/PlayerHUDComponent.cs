@@ -71,7 +71,9 @@ namespace Priterix.UI{
             player_.pShrineEffectController.on_add_ += ShrineApplied;
             player_.pShrineEffectController.on_remove_ += ShrineExpired;
 
-            health_slider_.value = Random.value;
+            // The engine's random number is still drawn, so that a seeded run draws the same numbers after it.
+            _ = Random.value;
+            health_slider_.value = player_.pHealth.GetHealthRatio();
 
             level_stat_ = player_.GetPlayerLevel();
             xp_stat_ = StatStaticDataContainer.sSingleton.GetPlayerStats(player_.pPlayerDescription.pPlayerCharacterEnum).GetStat(StatEnum.XP);
