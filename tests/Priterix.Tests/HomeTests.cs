@@ -208,6 +208,34 @@ namespace Priterix.Tests
 			}
 		}
 
+		// At level 4 (three points, three ranks open) the increase key stages the first node up to its cap: its remove
+		// button stays shown and usable, so that the mouse can take the staged points back.
+		[Fact]
+		public void PointsStagedUpToTheLevelCapKeepTheRemoveButton()
+		{
+			BootScene scene = StartWithTheCaveOpen();
+			try
+			{
+				ProfileDataComponent.sSingleton.AddXPDirect(PlayerCharacterEnum.FATHER, 60, 1f);
+				PlayableCharacterUpgradeMenu upgrades = BootScene.Get<PlayableCharacterUpgradeMenu>(CharacterSelectMenu.sSingleton, "upgrade_tab_manager_");
+				Press(KeyCode.E);
+				Press(KeyCode.RightArrow);
+				Press(KeyCode.E);
+				Press(KeyCode.DownArrow);
+				Press(KeyCode.I);
+				Press(KeyCode.I);
+				Press(KeyCode.I);
+				Button remove = BootScene.Get<Button>(upgrades.buttons[0], "remove_button_");
+
+				Assert.Equal(3, upgrades.buttons[0].pCandidPoints);
+				Assert.True(remove.gameObject.activeSelf && remove.interactable);
+			}
+			finally
+			{
+				Engine.Quit(scene);
+			}
+		}
+
 		[Fact]
 		public void SchematicGoesInTheChosenSlotAndNotInBoth()
 		{
