@@ -534,6 +534,15 @@ public class DeadBoisHFSM : HFSMComponent
 			new ICondition[] {}
 		));
 		
+		state39.AddTransition(new TransitionComponent(
+			hfsm_, 
+			state39, 
+			46, 
+			null_transition_action, 
+			state40,
+			new ICondition[] {}
+		));
+		
 		state40.AddTransition(new TransitionComponent(
 			hfsm_, 
 			state40, 
