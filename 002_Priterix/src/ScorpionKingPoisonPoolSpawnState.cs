@@ -56,10 +56,10 @@ public class ScorpionKingPoisonPoolSpawnState : ZenraRen.State {
             GameObject poison_pool = enemy_.pPoisonPool.AcquireInstance();
             poison_pool.GetComponent<Priterix.Champion.PoisonPoolPower.PoisonPool>().SetDamageStat(enemy_.pPoisonPoolDamage);
             poison_pool.transform.position = random_position;
-
-            // The finish event is pushed inside the loop, once for each pool that is spawned.
-            PushEvent(EVENT_FINISH, null, null);
         }
+
+        // The finish event is pushed once, after the loop, however many pools were spawned.
+        PushEvent(EVENT_FINISH, null, null);
     }
 
     public override void CheckNotification(System.Object sender, params System.Object[] notification_parameters) {
