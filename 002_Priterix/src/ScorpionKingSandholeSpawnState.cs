@@ -75,10 +75,10 @@ public class ScorpionKingSandholeSpawnState : ZenraRen.State {
             enemy_.sandholes_.Add(sand_hole);
             // The boss is notified once for each hole, right after that hole joins its list.
             enemy_.SanholeSpawned();
-
-            // The finish event is pushed once for each spawned hole.
-            PushEvent(EVENT_FINISH, null, null);
         }
+
+        // The finish event is pushed once, after the loop, however many holes were placed.
+        PushEvent(EVENT_FINISH, null, null);
     }
 
     public override void CheckNotification(System.Object sender, params System.Object[] notification_parameters) {
