@@ -178,9 +178,9 @@ namespace Valrarel
         public static RangeValue operator |(RangeValue r1, RangeValue r2)
         {
             float min_lower = Mathf.Min(r1.lower_bound_, r2.lower_bound_);
-            float min_upper = Mathf.Min(r1.upper_bound_, r2.upper_bound_);
+            float max_upper = Mathf.Max(r1.upper_bound_, r2.upper_bound_);
             
-            return new RangeValue(min_lower, min_upper);
+            return new RangeValue(min_lower, max_upper);
         }
 
         //IStat
