@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Valrarel;
+using Valrarel.Collection;
 using Valrarel.Data;
 using Valrarel.Handle;
 using Valrarel.Messaging;
@@ -130,6 +131,24 @@ namespace Priterix.Tests
 
 			Assert.Same(first, pool.AcquireInstance(handle));
 			Assert.NotSame(first, pool.AcquireInstance(handle));
+		}
+
+		class ListHolder : MonoBehaviour
+		{
+			public LinkedArray<string> list_ = new LinkedArray<string>();
+		}
+
+		[Fact]
+		public void LinkedArrayKeepsEveryNodeThroughInstantiate()
+		{
+			Engine.NewScene();
+			ListHolder holder = new GameObject("List").AddComponent<ListHolder>();
+			holder.list_.AddFirst("second");
+			holder.list_.AddFirst("first");
+
+			LinkedArray<string> copy = Object.Instantiate(holder).list_;
+			Assert.Equal("first", copy.pFirst.pValue);
+			Assert.Equal("second", copy.pFirst.pNext.pValue);
 		}
 
 		[Fact]

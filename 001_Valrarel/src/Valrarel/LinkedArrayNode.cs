@@ -14,10 +14,13 @@ namespace Valrarel
             }
 
 			public T pValue { get { return value_; } }
-			public LinkedArrayNode<T> pNext { get; set; }
+			public LinkedArrayNode<T> pNext { get { return next_; } set { next_ = value; } }
 
             [SerializeField]
             private T value_;
+
+            [SerializeField]
+            private LinkedArrayNode<T> next_;
 		}
 	}
 }
