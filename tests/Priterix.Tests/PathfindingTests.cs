@@ -53,7 +53,7 @@ namespace Priterix.Tests
 		}
 
 		// The level's grid has each room: its walls and the rock in a hall of the Cave are blocked; an enemy's path to a
-		// target behind the rock goes around it and ends at the target.
+		// target behind the rock goes around it and ends at the target; one to a target outside every room drops it.
 		[Fact]
 		public void EnemyPathGoesAroundARockInTheLevelRoom()
 		{
@@ -89,6 +89,12 @@ namespace Priterix.Tests
 					detour = Mathf.Max(detour, Mathf.Abs(point.y - rock.y));
 				}
 				Assert.True(detour > 1f);
+
+				// A new target outside every room is refused at once: the enemy's old path is dropped, not kept pending.
+				Transform lost = new GameObject("Lost").transform;
+				lost.position = rock + new Vector3(500f, 0f, 0f);
+				Assert.False(enemy.GetNextWaypoint(start, TankPathfinderWrapper.default_dist_tolerance_, lost, null, out waypoint));
+				Assert.Equal(TankPathSearchResult.Failed, enemy.pCurrentSearchResult);
 			}
 			finally
 			{

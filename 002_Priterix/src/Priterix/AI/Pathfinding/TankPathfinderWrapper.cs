@@ -158,13 +158,14 @@ namespace Priterix.AI.Pathfinding {
             if (transform != null && target_ != null) {
                 // A null seekability check counts as always seekable.
                 if(seekability_check_ == null || seekability_check_()) {
+                    // Pending before the request, so an answer that FindPath gives at once stands.
+                    current_search_result_ = TankPathSearchResult.Pending;
                     if(pathfinder_.FindPath(client_pos_, target_.position, PathFound)) {
                         success = true;
                     }
                 }
             }
 		    if (success) {
-		        current_search_result_ = TankPathSearchResult.Pending;
                 if (log_to_console_) {
                     Debug.Log("Path pending.");
                 }
