@@ -372,6 +372,9 @@ namespace Priterix.Enemy {
 			this.pStatsComponent = this.GetComponentInChildren<StatComponent>();
 
 			this.m_speedFactorStat = this.pStatsComponent.FindStat(StatEnum.SpeedFactor);
+			this.m_primaryAttackDamageStat = this.pStatsComponent.FindStat(StatEnum.PrimaryAttackDamage);
+			this.m_secondaryAttackDamageStat = this.pStatsComponent.FindStat(StatEnum.SecondaryAttackDamage);
+			this.m_CritChanceStat = this.pStatsComponent.FindStat(StatEnum.CritChance);
 			this.m_moveSpeedStat = this.pStatsComponent.FindStat(StatEnum.MoveSpeed);
 			this.m_attackSpeedStat = this.pStatsComponent.FindStat(StatEnum.PrimaryAttackSpeed);
 
