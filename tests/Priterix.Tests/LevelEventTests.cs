@@ -229,8 +229,8 @@ namespace Priterix.Tests
 
 		// Over the visits of the Cave the kid escort takes the level's room and plays its cutscene, then waits for a later
 		// Cave level, where its escort adds a branch of two rooms: the father walks into the kid's cutscene and starts his
-		// escort (E). Gives the kid's event, the escort's cutscene loader and the kid.
-		static Priterix.AI.EscorteeComponent StartKidEscort(out HFSMProceduralEvent kid, out Priterix.Utilities.InGameCutsceneLoaderComponent escort)
+		// escort (E), unless told not to. Gives the kid's event, the escort's cutscene loader and the kid.
+		static Priterix.AI.EscorteeComponent StartKidEscort(out HFSMProceduralEvent kid, out Priterix.Utilities.InGameCutsceneLoaderComponent escort, bool start = true)
 		{
 			kid = null;
 			escort = null;
@@ -264,6 +264,10 @@ namespace Priterix.Tests
 			}
 			Engine.Frames(150);
 			Priterix.AI.EscorteeComponent amir = Object.FindObjectOfType<Priterix.AI.EscorteeComponent>();
+			if (!start)
+			{
+				return amir;
+			}
 			Engine.Teleport(father.transform, amir.transform.position + new Vector3(-1f, 0f, 0f));
 			Input.SetKey(KeyCode.E, true);
 			EngineLoop.StepFrame();
@@ -316,17 +320,19 @@ namespace Priterix.Tests
 			}
 		}
 
-		// The kid, started on his escort, dies of a blow beyond his health: the doors of the escort's first room, locked
-		// at its cutscene's end, are unlocked, and the event does not go on to the broken cart.
-		[Fact]
-		public void KidEscortUnlocksTheFirstRoomsDoorsWhenTheKidDies()
+		// The kid, started on his escort or not yet, dies of a blow beyond his health: the doors of the escort's first
+		// room, locked at its cutscene's end, are unlocked, and the event does not go on to the broken cart.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void KidEscortUnlocksTheFirstRoomsDoorsWhenTheKidDies(bool started)
 		{
 			BootScene scene = Engine.StartAtMorning();
 			try
 			{
 				HFSMProceduralEvent kid;
 				Priterix.Utilities.InGameCutsceneLoaderComponent escort;
-				Priterix.AI.EscorteeComponent amir = StartKidEscort(out kid, out escort);
+				Priterix.AI.EscorteeComponent amir = StartKidEscort(out kid, out escort, started);
 				List<Priterix.LevelGeneration.KeyMaker.DoorComponentBase> doors = Priterix.Utilities.Architect.GetRoomDoors(escort.GetComponentInParent<RoomComponent>().pTileContainerID);
 				Assert.Contains(doors, door => door.pIsLocked);
 				amir.pMainEffectReceiver.ApplyEffect(new DamageEffect(null, DamageTypesEnum.Physical, 1000f, null, Vector2.right, 0f, -1f, false, 1f, 0, false, false, DamageRangeEnum.Melee, 0f, -1));

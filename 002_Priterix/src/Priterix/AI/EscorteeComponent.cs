@@ -172,8 +172,9 @@ namespace Priterix.AI
             if (hp_bar_ != null)
                 RemoveHpBar();
 
-            // Destroys the marker created in StartEscort, so this expects StartEscort to have run.
-            RemoveMinimapIndicator();
+            // The marker is created in StartEscort, so it is there only once the escort has started.
+            if (minimap_gizmo_ != null)
+                RemoveMinimapIndicator();
         }
 
         /// <summary>
