@@ -169,7 +169,7 @@ namespace Priterix
             Vector2 selected_target_vector = GetSelectedTargetVector();
 
             if (!pathfinder_.pHasPath)
-                return target_offset + target_offset;
+                return selected_target_vector + target_offset;
 
             return selected_target_vector;
         }

@@ -280,15 +280,15 @@ namespace Priterix.AI
         }
 
         /// <summary>
-        /// Returns twice the given offset when the pathfinder has no path, and the straight vector
-        /// to the target otherwise.
+        /// Returns the vector to the target plus the given offset when the pathfinder has no path,
+        /// and the straight vector to the target otherwise.
         /// </summary>
         public Vector2 GetSelectedPlayerVector(Vector2 player_offset)
         {
             Vector2 vector_to_player = GetSelectedTargetVector();
             if (!pathfinder_.pHasPath)
             {
-                return player_offset + player_offset;
+                return vector_to_player + player_offset;
             }
 
             return vector_to_player;
