@@ -169,8 +169,8 @@ namespace Priterix.UI
         {
             CargoComponent cargo = CargoComponent.sSingleton;
             // Locked nodes hide the add button, and the remove button unless they hold staged points
-            // (a node staged up to the level cap counts as locked); on unlocked nodes add stays usable while the menu has unspent points,
-            // and remove stays usable while this node has staged points.
+            // (a node staged up to the level cap counts as locked); on unlocked nodes add stays usable
+            // while the menu has unspent points, and remove stays usable while this node has staged points.
             this.add_button_.gameObject.SetActive(!this.pLocked);
             this.remove_button_.gameObject.SetActive(!this.pLocked || this.pCandidPoints > 0);
             this.remove_button_.interactable = this.pCandidPoints > 0;
